@@ -1,0 +1,74 @@
+using LittleEmpire2;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.ClientConf;
+using LittleEmpire2.GameLogic.UI;
+using UnityEngine;
+
+/// <summary>
+/// Fragment detail panel. With a held fragment it shows its count; without one it shows a default
+/// fragment and a confirm button.
+/// </summary>
+public class ArtifactFragmentInfoFrameWrapper : MonoBehaviour
+{
+    public UILabel Name;
+    public UILabel Desc;
+    public UILabel Num;
+    public GameObject ConfirmButton;
+    public GameObject NumDescObject;
+    public GameObject IconItem;
+    private int itemGId;
+   
+    // Use this for initialization
+    void Start ()
+    {
+
+    }
+	
+    // Update is called once per frame
+    void Update ()
+    {
+
+    }
+
+    /// <summary>
+    /// The loot-list action runs only in the default-fragment case, which is the one that shows the
+    /// confirm button.
+    /// </summary>
+    void CommonDialogSure()
+    {
+        if (ArtifactFragmentInfoFrame.Instance.fragment == null)
+        {
+            LootListFrame.Instance.HandleFragmentClick(itemGId);
+        }
+        App.Instance.GUIManager.DeActive((int)ActiveFrameType.ArtifactFragmentInfoFrame);
+    }
+
+    void CloseUI()
+    {
+        App.Instance.GUIManager.DeActive((int)ActiveFrameType.ArtifactFragmentInfoFrame);
+    }
+
+    public void RefreshUI()
+    {
+        if (ArtifactFragmentInfoFrame.Instance.fragment != null)
+        {
+            this.itemGId = ArtifactFragmentInfoFrame.Instance.fragment.gid;
+            Num.text = ArtifactFragmentInfoFrame.Instance.fragment.count.ToString();
+            this.ConfirmButton.SetActive(false);
+            this.NumDescObject.SetActive(true);
+        }
+        else
+        {
+            this.itemGId = ArtifactFragmentInfoFrame.Instance.defaultFragmentGid;
+            Num.text = string.Empty;
+            this.ConfirmButton.SetActive(true);
+            this.NumDescObject.SetActive(false);
+        }
+        // itemGId must be set on both branches first, as the icon and both config lookups depend
+        // on it.
+        IconItem.GetComponent<LotteryItem>().RefreshItemByGid(this.itemGId);
+        var fragmentConf = App.Instance.ConfManager.GetArtifactFragmentConf(itemGId);
+        Name.text = App.Instance.GetMutiText(fragmentConf.nameId);
+        Desc.text = App.Instance.GetMutiText(fragmentConf.desc);
+    }
+}

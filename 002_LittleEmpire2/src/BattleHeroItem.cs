@@ -1,0 +1,108 @@
+using UnityEngine;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.UI;
+using com.zenmera.highlordserver.proto.view;
+using com.zenmera.highlordserver.proto.config;
+
+public class BattleHeroItem : MonoBehaviour {
+	public BattleHeroInfo Info;
+	public UISprite  HeadIcon;
+	public UISprite  LevelIcon;
+	public UISprite	 BackIcon;
+	public UISprite	 SelIcon;
+	public UISprite  Back2Icon;
+	
+	private bool mInstance;
+	
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	/// <summary>
+	/// The checks run in order, so a protected state overrides lock and empty visuals, and lock
+	/// overrides empty.
+	/// </summary>
+	void InitBattleHeroItem(BattleHeroInfo info)
+	{
+		Info = info;
+		if(info.hero != null)
+		{
+			PBWarriorConf conf = App.Instance._configMgr.GetHeroConf(info.hero.gid, info.hero.star);
+			HeadIcon.spriteName = conf.icon;
+			LevelIcon.spriteName = GameLogic.UI.Utils.UIUtils.GetSpriteNameByQuality(conf.hero.quality);
+			Back2Icon.spriteName = GameLogic.UI.Utils.UIUtils.GetBackgroundNameByQuality(conf.hero.quality);
+		}
+		if(info.IsEmpty)
+		{
+			HeadIcon.spriteName = "icon_add";
+			LevelIcon.spriteName = string.Empty;
+			Back2Icon.spriteName = string.Empty;
+			BackIcon.spriteName = "panel_changtaikuang";
+		}
+		if(info.IsLock)
+		{
+			HeadIcon.spriteName = "icon_lock";
+			LevelIcon.spriteName = string.Empty;
+			BackIcon.spriteName = "panel_huikuang";
+			Back2Icon.spriteName = string.Empty;
+		}
+		if(info.WarriorIsProtected)
+		{
+			HeadIcon.spriteName = "H_005_icon_03";
+			LevelIcon.spriteName = string.Empty;
+			BackIcon.spriteName = string.Empty;
+		}
+		if(info.IsSelect)
+		{
+			SelIcon.spriteName = "panel_pitch_on";
+		}
+		else
+		{
+			SelIcon.spriteName = string.Empty;
+		}
+		
+		var scale =	gameObject.GetComponentInChildren<TweenScale>();
+		// An empty slot pulses only while some hero is available to fill it.
+		if(info.IsEmpty && HeroChooseFrame.GetAvailHeroList().Count > 0)
+		{
+			scale.enabled = true;
+		}
+		else
+		{
+			scale.enabled =	 false;
+		}
+	}
+	
+	void OnClick()
+	{
+		if(Info.hero != null)
+		{
+			BattleHeroItemMsg msg = new BattleHeroItemMsg("BattleHeroItemMsg");
+			msg.Hero = Info.hero;
+			App.Instance._gameLogic._logicActive.SendMsg(msg);
+		}
+		// Empty and locked slot actions are skipped while an item is being dragged.
+		if(!HeroToBattleFrame.Instance.IsDragItem)
+		{
+			if(Info.IsEmpty)
+			{
+				ActiveHeroMsg msg = new ActiveHeroMsg("ActiveHeroMsg");
+				msg.TableIndex = Info.TableIndex;
+				App.Instance._gameLogic._logicActive.SendMsg(msg);
+			}
+			if(Info.IsLock)
+			{
+				string str = App.LanguageMgr.GetMutiText("text_424");
+				// The lock index is shown 1-based, e.g. LockenIndex 2 prints 3.
+				str = str.Replace("{0}", (Info.LockenIndex+1).ToString());
+				UICommon.ShowToast(str);
+			}
+		}
+	}
+}

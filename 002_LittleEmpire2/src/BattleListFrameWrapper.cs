@@ -1,0 +1,207 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.Base.Log;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.GameLogic.DataSystem.Extension;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.HttpMsgHandler.SoonHandler;
+
+
+using LittleEmpire2.UnityEx;
+using com.zenmera.highlordserver.proto.view;
+using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2.GameLogic.HttpMsgSender.Soon;
+
+/// <summary>
+/// Arena panel with ranking, countdown, leaderboard and prize shop. Each list is tracked in a
+/// dictionary so it can be cleared.
+/// </summary>
+public class BattleListFrameWrapper : MonoBehaviour 
+{
+	public UILabel RewardTime;
+	public UILabel Score;
+	public UILabel No;
+	public UILabel Cost;
+	public GameObject Grid;
+	public GameObject BattleItemObj;
+	public GameObject TopGrid;
+	public GameObject TopItem;
+	public UIGrid GridBattleShop;
+	public GameObject BattleShopItemGO;
+	public Dictionary<BattleItemInfo, GameObject> Objs = new Dictionary<BattleItemInfo, GameObject>();
+	public Dictionary<TopListItemInfo, GameObject> TopObjs = new Dictionary<TopListItemInfo, GameObject>();
+	public Dictionary<int, GameObject> shopObjs = new Dictionary<int, GameObject>();
+
+	// Use this for initialization
+	void Start () 
+	{
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		DataSysBattleList dsBattleList = LittleEmpire2.App.sshdwangwang.data.GetDataSys(DataSysConstant.BattleList) as DataSysBattleList;
+
+		// Polled every frame so the countdown ticks without events.
+		RewardTime.text = SysUtil.SecToStr(dsBattleList.rewardTime);
+
+		DataSysUser dataUser = LittleEmpire2.App.sshdwangwang.data.GetDataSys(DataSysConstant.User) as DataSysUser;
+
+		// With no arena data the score and rank labels keep their previous text.
+		if(dataUser.userRole.arena != null)
+		{
+			Score.text = dataUser.userRole.arena.score.ToString();
+			// Rank is zero-based and shown plus one, so rank 0 displays as "1".
+			No.text = (dataUser.userRole.arena.rank+1).ToString();
+		}
+
+	}
+
+	private void SetSelfInfo()
+	{
+
+	}
+
+	private void ClearBattleList()
+	{
+		if(Objs.Count == 0)
+		{
+			return;
+		}
+
+		foreach(GameObject go in Objs.Values)
+		{
+			GameObject.Destroy(go);
+		}
+
+		Objs.Clear();
+	}
+
+	//清空列表
+	private void ClearShopList()
+	{
+		if (shopObjs.Count == 0)
+		{
+			return;
+		}
+		
+		foreach (GameObject go in shopObjs.Values)
+		{
+			GameObject.Destroy(go);
+		}
+		
+		shopObjs.Clear();
+	}
+
+	private void ClearTopList()
+	{
+		if (TopObjs.Count == 0)
+		{
+			return;
+		}
+		
+		foreach (GameObject go in TopObjs.Values)
+		{
+			GameObject.Destroy(go);
+		}
+		
+		TopObjs.Clear();
+	}
+
+	private void ArenaShopExchangeReq(int arenaShopId)
+	{
+		HttpShopSender.BattleShopExchangeRequest(arenaShopId);
+	}
+
+	/**只用于第一次生成item*/
+	private void InitShopItemList()
+	{
+		ClearShopList();
+		Dictionary<int, PBArenaShopConf> dataBase = LittleEmpire2.App.sshdwangwang.config.GetBattleShopDic();
+		DataSysUser dataUser = LittleEmpire2.App.sshdwangwang.data.GetDataSys(DataSysConstant.User) as DataSysUser;
+		List<PBViewUserBuyRecord> records = dataUser.userRole.buyRecord;
+		// ToDictionary throws if two buy records share a gid.
+		Dictionary<int, PBViewUserBuyRecord> kvRecord = records.ToDictionary(rcd => rcd.gid);
+		foreach (KeyValuePair<int, PBArenaShopConf> pair in dataBase)
+		{
+			PBArenaShopConf conf = pair.Value;				
+			PBViewUserBuyRecord recordInfo = null;
+			// No record means null is passed, and the item is shown as never bought.
+			if (kvRecord.ContainsKey(conf.gid))
+			{
+				recordInfo = kvRecord[conf.gid];
+			}
+			GameObject obj = Instantiate(this.BattleShopItemGO) as GameObject;
+			obj.SetActive(true);
+			obj.transform.parent = GridBattleShop.transform;
+			obj.transform.ResetLocalTRS();
+            shopObjs.Add(conf.gid, obj);
+			BattleShopItem itemInfo = obj.GetComponent<BattleShopItem>();
+			itemInfo.InitBattleShopItem(conf, recordInfo);
+		}
+		GridBattleShop.repositionNow = true;
+		UIScrollView sv = GridBattleShop.transform.parent.gameObject.GetComponent<UIScrollView>(); 
+		sv.ResetPosition();
+	}
+	private void AddTopItem(TopListItemInfo info)
+	{
+		GameObject go = Instantiate(this.TopItem) as GameObject;
+		go.SetActive(true);
+		go.transform.parent = TopGrid.transform;
+		go.transform.localPosition = Vector3.zero;
+		go.transform.localScale = Vector3.one;
+		go.SendMessage("InitTopItemInfo", info);
+
+		// Keyed by the info object, so adding the same info twice throws.
+		TopObjs.Add(info, go);
+	}
+
+	private void ResetTopItem()
+	{
+		UIGrid grid = TopGrid.GetComponent<UIGrid>();
+		grid.repositionNow = true;
+		UIScrollView sv = TopGrid.transform.parent.gameObject.GetComponent<UIScrollView>();
+		sv.ResetPosition();
+	}
+
+	private void AddBattleItem(BattleItemInfo info)
+	{
+		GameObject go = Instantiate(this.BattleItemObj) as GameObject;
+		go.SetActive(true);
+		go.transform.parent = Grid.transform;
+		go.transform.localPosition = Vector3.zero;
+		go.transform.localScale = Vector3.one;
+        go.SendMessage("InitBattleItemInfo", info);
+
+		Objs.Add(info, go);
+
+		// The player's own row also refreshes the header score and rank.
+		if(info.self)
+		{
+			Score.text = info.data.pvpRank.score.ToString();
+			No.text = (info.data.pvpRank.rank+1).ToString();
+
+            BattleListFrame.Instance.SelfRank = info.rank;
+		}
+	}
+
+	private void ResetBattleItem()
+	{
+		UIGrid grid = Grid.GetComponent<UIGrid>();
+		grid.repositionNow = true;
+		UIScrollView sv = Grid.transform.parent.gameObject.GetComponent<UIScrollView>();
+		sv.ResetPosition();
+	}
+
+	private void SetCost()
+	{
+		string info = LittleEmpire2.App.localization.GetMutiText("text_688");
+		// The placeholder is filled with a fixed 2.
+		info = info.Replace("{0}", "2");
+		Cost.text = info;
+	}
+}

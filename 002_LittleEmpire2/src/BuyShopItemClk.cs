@@ -1,0 +1,59 @@
+using UnityEngine;
+
+using com.zenmera.highlordserver.proto.config;
+using com.zenmera.highlordserver.proto.view;
+
+using LittleEmpire2.App;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.UI;
+
+// 商品购买的事件处理(单个商品)
+public class BuyShopItemClk : MonoBehaviour {
+
+	public GameObject ShopItem;
+
+	/// <summary>
+	/// Use this for initialization
+	/// </summary>
+	void Start () {
+		
+	}
+	
+	/// <summary>
+	/// Update is called once per frame
+	/// </summary>
+	void Update () {
+	
+	}
+	
+	/// <summary>
+	/// Raises the click event.
+	/// </summary>
+	void OnClick()
+	{
+        // Checks the remaining purchase allowance for this item before asking to buy it.
+        DataSysUser userData = (My.GameEngine.GetDataSys((int)GameDataSystem.USER) as DataSysUser);
+
+        int gid = ShopItem.GetComponent<ShopItem>().Info.itemCfg.itemGid;
+        int total = ShopItem.GetComponent<ShopItem>().Info.itemCfg.dailyQuantity;
+        // A count of zero or below means the daily limit is used up, so the message box shows and
+        // no buy request is sent.
+        int count = ShopFrame.m_userShopData.GetMaxBuyNumber(gid);
+
+        //显示不可购买的提示信息
+        if (count <= 0)
+        {
+            UICommon.ShowMessageBox(App.My.LocalText.GetMutiText("text_577"));
+            return;
+        }
+		
+        BuyShopItemMsg msg = new BuyShopItemMsg("BuyShopItemMsg");
+        msg.Gid = ShopItem.GetComponent<ShopItem>().Info.itemCfg.itemGid;
+        // The item's position goes with its gid so the receiver can tell which shop slot was
+        // bought.
+        msg.ItemCursor = ShopItem.GetComponent<ShopItem>().Info.currentPos;
+         
+		App.My.GameEngine.CurrentGameState.Dispatcher.SendMsg(msg);
+	}
+
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+using LittleEmpire2.UnityEx;
+
+[RequireComponent(typeof(UIGrid))]
+public class EquipSelect2x1Item : MonoBehaviour {
+
+	public ArtifactListEquipItem Item;
+	
+	private UIGrid mGrid;
+	private ArtifactListEquipItem[] mItems;
+	private ArtifactListEquipItem.ArtifactListEquipItemData[] mDatas;
+	private bool mIsChanged = false;
+	
+	private const int ROW_COUNT = 2;
+	
+	void Awake(){
+		mGrid = GetComponent<UIGrid>();
+		mGrid.gameObject.RemoveAllChildren();
+		
+		// instantiate currently 2 sub items
+		mItems = new ArtifactListEquipItem[ROW_COUNT];
+		for(int idx = 0; idx < mItems.Length; ++idx){
+			mItems[idx] = NGUITools.AddChild(mGrid.gameObject, Item.gameObject).GetComponent<ArtifactListEquipItem>(); 
+		}
+		// Data pushed before Awake is still drawn on the first Update.
+		mIsChanged = mDatas != null;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(mIsChanged){
+			RefreshUI();
+			mIsChanged = false;
+			
+			mGrid.repositionNow = true;
+		}
+	}
+	
+	private void RefreshUI(){
+		int sub = 0;
+		// The first null entry ends the visible items and the rest are hidden.
+		for(; sub < mDatas.Length && mDatas[sub] != null; ++sub){
+			mItems[sub].gameObject.SetActive(true);
+			mItems[sub].PushData(mDatas[sub]);
+		}
+		
+		for(; sub < mItems.Length; ++sub){
+			mItems[sub].gameObject.SetActive(false);
+		}
+	}
+	
+	public void PushData(object items){
+		mDatas = (ArtifactListEquipItem.ArtifactListEquipItemData[])items;
+		mIsChanged = true;
+	}
+}

@@ -1,0 +1,167 @@
+using UnityEngine;
+
+public class ExpandTerrainFrameWrapper : MonoBehaviour {
+    public GameObject NeedLevel;
+    public GameObject Desc;
+
+    public GameObject Group1;
+    public GameObject Group2;
+    public GameObject Group3;
+
+    public GameObject BattleBtn;
+
+    public GameObject MonsterItem1;
+    public GameObject MonsterItem2;
+    public GameObject MonsterItem3;
+    public GameObject MonsterItem4;
+    public GameObject MonsterItem5;   
+    
+    // Use this for initialization
+    void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+
+    /// <summary>
+    /// Only positions 3 to 5 have a group; any other value leaves all three hidden.
+    /// </summary>
+    void SetGroupInfo(int positionIndex)
+    {
+        Group1.SetActive(false);
+        Group2.SetActive(false);
+        Group3.SetActive(false);
+
+        if (positionIndex == 3)
+        {
+            Group1.SetActive(true);
+        }
+        else if (positionIndex == 4)
+        {
+            Group2.SetActive(true);
+        }
+        else if (positionIndex == 5)
+        {
+            Group3.SetActive(true);
+        }
+      
+    }
+
+    /// <summary>
+    /// Number of monster stages on this screen, matching MonsterItem1 to MonsterItem5.
+    /// </summary>
+    int GetMaxLevelCount()
+    {
+        return 5;
+    }
+
+    /// <summary>
+    /// Positions are 1-based; values outside 1 to 5 return null.
+    /// </summary>
+    GameObject GetCurMonsterItem(int positionIndex)
+    {
+        GameObject curItem = null;
+        if (positionIndex == 1)
+        {
+            curItem = MonsterItem1;
+        }
+        else if (positionIndex == 2)
+        {
+            curItem = MonsterItem2;
+        }
+        else if (positionIndex == 3)
+        {
+            curItem = MonsterItem3;
+        }
+        else if (positionIndex == 4)
+        {
+            curItem = MonsterItem4;
+        }
+        else if (positionIndex == 5)
+        {
+            curItem = MonsterItem5;
+        }
+        return curItem;
+    }
+
+
+    GameObject GetActiveGroup(int positionIndex)
+    {
+        GameObject curGroup = null;
+        if (positionIndex == 3)
+        {
+            curGroup = Group1;
+        }
+        else if (positionIndex == 4)
+        {
+            curGroup = Group2;
+        }
+        else if (positionIndex == 5)
+        {
+            curGroup = Group3;
+        }
+        return curGroup;
+    }
+
+    void SetExpandTerrainDesc() {
+        int maxLevelCount = GetMaxLevelCount();
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataUser = LittleEmpire2.App.DataCenter.DataSysManager.GetDataSys(DataSystemName.MainPlayer) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+        
+
+        // Stages come from the next city level (cityLevel + 1) at positions 1 to 5.
+        for (int i = 1; i <= maxLevelCount; i++)
+        {
+            com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf data = LittleEmpire2.App.DataCenter.FindConfig.GetEnlargeInstanceConf(dataUser.SelfData.cityLevel + 1, i);
+            GameObject monsterItem = GetCurMonsterItem(i);
+            
+            MonsterItemInfo modelInfo = new MonsterItemInfo();
+            if (data == null) {
+                LittleEmpire2.GameLogic.UI.UICommon.ShowMessageBox("PBEnlargeInstanceConf is null");
+
+                modelInfo.IsShowProgress = false;
+                modelInfo.monsterMasterId = -1;
+                modelInfo.IsShowLockObj = true;
+                // A missing config shows the stage locked with an unreachable required level.
+                modelInfo.needUserLevel = 1000;
+                monsterItem.SendMessage("InitMonsterModelItem", modelInfo, SendMessageOptions.RequireReceiver);
+            } else {
+                // Stages before enlargeProgress are done and show progress, the stage at it is
+                // current, and later stages are locked.
+                if (i < dataUser.SelfData.enlargeProgress) {
+                    modelInfo.IsShowProgress = true;
+                    modelInfo.monsterMasterId = data.uiMasterId;
+                    modelInfo.IsShowLockObj = false;
+                    modelInfo.needUserLevel =  data.minUserLevel;
+
+                }
+                else if (i == dataUser.SelfData.enlargeProgress) {
+                    modelInfo.IsShowProgress = false;
+                    modelInfo.monsterMasterId = data.uiMasterId;
+                    modelInfo.IsShowLockObj = false;
+                    modelInfo.needUserLevel = data.minUserLevel;
+                } else {
+                    modelInfo.IsShowProgress = false;
+                    modelInfo.monsterMasterId = data.uiMasterId;
+                    modelInfo.IsShowLockObj = true;
+                    modelInfo.needUserLevel = data.minUserLevel;
+                }
+                
+                monsterItem.SendMessage("InitMonsterModelItem", modelInfo, SendMessageOptions.RequireReceiver);
+            }
+
+
+           
+        }
+
+        // The description is for the current stage; a missing config here throws when
+        // descriptionId is read.
+        com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf data2 = LittleEmpire2.App.DataCenter.FindConfig.GetEnlargeInstanceConf(dataUser.SelfData.cityLevel + 1, dataUser.SelfData.enlargeProgress);
+
+       
+
+        UILabel uiDesc = Desc.GetComponent<UILabel>();
+        uiDesc.text = LittleEmpire2.App.LocalizationManager.GetMutiText(data2.descriptionId);
+   }
+
+}

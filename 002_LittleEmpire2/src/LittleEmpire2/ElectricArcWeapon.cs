@@ -1,0 +1,165 @@
+using UnityEngine;
+using com.zenmera.utility;
+
+using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.Terrain;
+using com.zenmera.framework.graphics;
+using VALRORIO.Actions;
+
+namespace LittleEmpire2
+{
+    //投射武器
+    class ElectricArcWeapon : WeaponUpdator
+    {
+        /// <summary>
+        /// Moves a bolt in a straight line from a start point to a height set by the attacker's
+        /// chest or head bone.
+        /// </summary>
+        private float attackerStartPosX;
+        private float attackerStartPosY;
+        private float attackerStartPosZ;
+        private float weaponTargetX;
+        protected float weaponStartY = 0.7f;
+        private float weaponTargetY;
+        private float weaponTargetZ;
+        protected float weaponStartZ = 0;
+        private Vector3 oldWeaponPos;
+        private Vector3 weaponDirection = Vector3.forward;
+
+        public override void InitiateInternal(bool isTick)
+        {
+            PBSkillConf skillConf = App.GetInstance().dataTableManager.GetSkillConf(data.skillData.skillId);
+            
+            if (skillConf != null)
+            {
+                // A tick chains from the previous hit: the last end point becomes the new start,
+                // so repeated ticks continue from where the bolt ended.
+                if (isTick)
+                {
+                    weaponStartY = weaponTargetY;
+                    attackerStartPosX = weaponTargetX;
+                    attackerStartPosZ = weaponTargetZ;
+
+                    // The end X comes from the action's start point fields; building attackers
+                    // keep their own start Z, so for them Z does not change along the path.
+                    weaponTargetX = data.startPointX;
+                    if (data.attacker != null && data.attacker.isBuilding)
+                    {
+                        // Must run before attackerStartPosZ is overwritten below in the non-tick
+                        // branch, so a building's first shot reads the previous value of the
+                        // field.
+                        weaponTargetZ = attackerStartPosZ;
+                    }
+                    else
+                    {
+                        weaponTargetZ = data.startPointZ;
+                    }
+                }
+                else
+                {
+                    weaponTargetX = data.startPointX;
+                    if (data.attacker != null && data.attacker.isBuilding)
+                    {
+                        weaponTargetZ = attackerStartPosZ;
+                    }
+                    else
+                    {
+                        weaponTargetZ = data.startPointZ;
+                    }
+
+                    // The start position is only fetched for the first shot; ticks reuse the
+                    // previous end point.
+                    Vector3 startPos = App.GetInstance().battleManager.GetBattleFieldManager().GetWeaponStartPosition(data, skillConf);
+                    attackerStartPosX = startPos.x;
+                    weaponStartY = startPos.y;
+                    attackerStartPosZ = startPos.z;
+                }
+
+                if (data.attacker != null)
+                {
+                    PBWarriorConf warrior;
+                    // Heroes are looked up by level; other warriors always use level 0.
+                    if (data.attacker.isHero)
+                    {
+                        warrior = App.GetInstance().dataTableManager.GetHeroConf(data.attacker.baseInfo.protoId, data.attacker.baseInfo.level);
+                    }
+                    else
+                    {
+                        warrior = App.GetInstance().dataTableManager.GetWarriorConf(data.attacker.baseInfo.protoId, 0);
+                    }
+                    if (warrior != null)
+                    {
+                        LogicObj obj = App.GetInstance().battleManager.GetBattleFieldManager().GetLogicObjectByWarrior(data.attacker);
+                        if (obj != null)
+                        {
+                            EffectComp boneComp = obj.GetComp(ComponentEnum.EFFECT) as EffectComp;
+                            if (boneComp != null)
+                            {
+                                // The attacker's bone height plus the configured offset sets the
+                                // end height; for example a chest bone at 1.2 with offset 0.3
+                                // gives 1.5.
+                                switch (skillConf.hitBone)
+                                {
+                                    case PBEWarriorAtkHitBone.CHEST:
+                                        Transform chestBone = boneComp.GetBoneTransformByType(EBoneType.CHEST);
+                                        // If the bone is missing the end height keeps its previous
+                                        // value.
+                                        if (chestBone != null)
+                                        {
+                                            weaponTargetY = chestBone.position.y + warrior.chestPositionY;
+                                        }
+                                        break;
+                                    case PBEWarriorAtkHitBone.HEAD:
+                                        Transform headBone = boneComp.GetBoneTransformByType(EBoneType.HEAD);
+                                        if (headBone != null)
+                                        {
+                                            weaponTargetY = headBone.position.y + warrior.headPositionY;
+                                        }
+                                        break;
+                                    default:
+                                        weaponTargetY = 0;
+                                        break;
+                                }
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    // With no attacker the bolt ends at ground height.
+                    weaponTargetY = 0;
+                }
+            }
+            else
+            {
+                Logger.LogError("no target skill for this weapon.");
+            }
+        }
+
+        public override Vector3 UpdatePosition()
+        {
+            // flyPercent is used as given, with no clamp, so values outside 0..1 extend the line
+            // past its ends.
+            float percent = data.flyPercent;
+
+            float weaponX = attackerStartPosX + percent * (weaponTargetX - attackerStartPosX);
+            float weaponZ = attackerStartPosZ + percent * (weaponTargetZ - attackerStartPosZ);
+            float weaponY = weaponStartY + percent * (weaponTargetY - weaponStartY);
+
+            Vector3 newPos = new Vector3(weaponX, weaponY, weaponZ);
+            return newPos;
+        }
+
+        public override Vector3 GetTargetPosition()
+        {
+            return new Vector3(weaponTargetX, weaponTargetY, weaponTargetZ);
+        }
+
+        public override Vector3 GetDirection()
+        {
+            return weaponDirection;
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.GameState;
+
+namespace LittleEmpire2.GameLogic.Adventure
+{
+	public class AdventureChapterCloseBtn : MonoBehaviour
+	{
+		/// <summary>
+		/// Guards against switching state twice while the transition is in progress; it resets
+		/// whenever the button is re-enabled.
+		/// </summary>
+		private bool mClicked = false;
+		
+		public bool Clicked
+		{
+			get { return mClicked; }
+		}
+		
+		void OnEnable()
+		{
+			mClicked = false;	
+		}
+	
+		void OnClick()
+		{
+			if (!mClicked)
+			{
+				SwitchingStateParam param = new SwitchingStateParam();
+				
+				param.switchState = "zhucheng";
+				param.buildingID = 4;
+				param.buildingState = new BuildingStateParam();
+				param.style = SwitchingStateParam.SwitchingStyle.Normal;
+				
+				// Switches to the city state focused on building 4; any later click before
+				// re-enable is only logged.
+				App.MyGame.StateMgr.SwitchTo(12, param);
+				App.Sound.Play(LittleEmpire2.Base.Sound.AudioResources.build_placing, false, false, 1f);
+				
+				Logger.Log("On Adventure Chapter close button click.");
+				
+				mClicked = true;
+			}
+			else
+			{
+				Logger.Log("On Adventure Chapter close button click (duplicate).");	
+			}
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+using LittleEmpire2.GameLogic.Conf;
+
+namespace LittleEmpire2.GameLogic.Adventure
+{
+	public class AdventureChapterInfo : MonoBehaviour
+	{
+		public int AdventureID;
+		
+		/// <summary>
+		/// Despite its name, this returns the config's PrevInstanceID and not a level; it is 0 when
+		/// the config is missing.
+		/// </summary>
+		public int RequiredLevel
+		{
+			get
+			{
+				InstanceConfig config = App.MyGame.GameTable.Instances.GetInstanceConfig(AdventureID);
+				
+				if (config != null)
+				{
+					return config.PrevInstanceID;
+				}
+				
+				Logger.LogWarning("Failed to get adventure config of adventure ID: " + AdventureID);
+				return 0;
+			}
+		}
+	}
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+
+using LittleEmpire2.GameLogic.Camera;
+
+namespace LittleEmpire2.GameLogic.Adventure
+{
+	public class AdventureLevelCloseBtn : MonoBehaviour
+	{
+		public AdventureLevelCloseBtn()
+		{
+		}
+		
+		void OnClick()
+		{			
+			ChapterContainer containerScript = UnityEngine.Object.FindObjectOfType<ChapterContainer>();			
+
+			AdventureChapterCameraAI camAI = (AdventureChapterCameraAI)App.MyGame.Scene.CameraMgr.CurrCameraAI;
+			 
+			// Everything inside this callback runs only after the camera has left the chapter. The
+			// lines after the call run immediately.
+			camAI.PopFromChapter(delegate
+			{	
+				this.gameObject.SetActive(false);
+
+				containerScript.ChapterButtonSet.SetActive(true);
+				
+				
+                LittleEmpire2.GameLogic.DataSystem.DataSysAdventure advData =
+                    (LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.MyGame.DataSystemMgr.GetDataSys(301);
+				
+				if (advData.NewlyOpenInstanceID != null)
+				{
+					foreach (AdventureChapterButton button in containerScript.ChapterButtonSet.transform.GetComponentsInChildren<AdventureChapterButton>())
+					{
+						if (button.InstanceID == advData.NewlyOpenInstanceID.Value)
+						{
+							// A sub-index above 0 plays the unlock animation in place. Otherwise
+							// the map first moves forward and the animation plays when the move
+							// ends.
+							if (App.MyGame.GameTable.Instances.GetIslandSubIndexByID(advData.NewlyOpenInstanceID.Value) > 0)
+							{
+								button.PlayUnlockAnimation();
+							}
+							else
+							{
+								LittleEmpire2.GameLogic.Operation.AdventureChapterOperationMgr opMgr =
+									(LittleEmpire2.GameLogic.Operation.AdventureChapterOperationMgr) App.MyGame.Scene.CurrOperationMgr;
+								
+								opMgr.AutoMoveForward(delegate 
+								{
+									button.PlayUnlockAnimation();
+								});
+							}
+							
+							break;
+						}
+					}
+					
+					// Cleared after the first pass, so the unlock animation never replays on later
+					// closes.
+					advData.ResetNewlyOpenInstance();
+				}
+			});
+
+			containerScript.ChapterMapCloseObj.SetActive(true);
+			containerScript.ChestInfoBoard.SetActive(false);
+
+            AdventureLevelCanvas.Instance.gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,95 @@
+using UnityEngine;
+using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.Building;
+using LittleEmpire2.Base.ResMgr;
+using com.zenmera.highlordserver.proto.config;
+using System.Collections.Generic;
+namespace LittleEmpire2.GameLogic.DataSystem
+{
+    /// <summary>
+    /// 研究院升级信息
+    /// </summary>
+    public class ScienceUpgradeInfo
+    {
+        public int mID;
+        /// <summary>
+        /// 等级：-1 - 无法研究
+        /// </summary>
+        public int mLevel;
+        public string mDetail = string.Empty;
+        public float mTime;
+        public string mName = string.Empty;
+        public bool mCanResearch = true;
+        public long mUUID;
+    }
+
+    /// <summary>
+    /// 研究数据系统
+    /// </summary>
+    public class DataSysScienceUpgrade : DataSys
+    {
+        public ScienceUpgradeInfo mCurScienceUpgradeInfo;
+        public bool mActive;
+        public List<ScienceUpgradeInfo> mList = new List<ScienceUpgradeInfo>();
+        public DataSysScienceUpgrade(int pInID)
+            : base(pInID)
+        {
+        }
+
+
+        /// <summary>
+        /// 初始化升级信息
+        /// </summary>
+        /// <param name="pInServerId"></param>
+        public void InitScienceUpgradeInfo(long pInServerId)
+        {
+            mList.Clear();
+            LogicObj tObj = App.mApp.mLogicMgr.GetObjByServerId(pInServerId);
+            var tDataComp = tObj.GetComp(1) as SampleBuildingDataComp;
+            PBBuildingConf tBuildInfo = App.mApp.mArchiveMgr.GetBuildingConf(tDataComp.mDataComponent.type);
+            DataSysWarrior tSys = App.mApp.mDataSysMgr.GetDataSys(200) as DataSysWarrior;
+            DataSysUser tUser = App.mApp.mDataSysMgr.GetDataSys(14) as DataSysUser;
+            foreach (PBBuildingProductionConf tTemp in tBuildInfo.productionConf)
+            {
+                //玩家当前等级只能研究比当前等级低一级的
+                if (tUser.GetTechProductLevel(tTemp.productionId) == tTemp.productionLevel)
+                {
+                    PBTechConf tConf = App.mApp.mArchiveMgr.GetTechConf(tTemp.productionId);
+                    ScienceUpgradeInfo tInfo = new ScienceUpgradeInfo();
+                    tInfo.mID = tTemp.productionId;
+
+                    if (tUser.HasLearnedTech(tTemp.productionId))
+                    {
+                        tInfo.mLevel = tTemp.productionLevel;
+                    }
+                    else
+                    {
+                        // A level of -1 marks a tech that has not been learned.
+                        tInfo.mLevel = -1;
+                    }
+                    tInfo.mDetail = tConf.desc;
+                    tInfo.mTime = tTemp.useTime;
+                    tInfo.mName = tConf.name;
+             
+                    // mCanResearch is false when the building level is at or above the entry's
+                    // buildingLevel.
+                    if (tDataComp.mDataComponent.level >= tTemp.buildingLevel)
+                    {
+                        tInfo.mCanResearch = false;
+                    }
+                    else
+                    {
+                        tInfo.mCanResearch = true;
+                    }
+                    mList.Add(tInfo);
+                }
+            }
+        }
+
+        public override void Update()
+        {
+            base.Update();
+        }
+    }
+}

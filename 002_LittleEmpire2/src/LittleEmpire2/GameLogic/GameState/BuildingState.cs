@@ -1,0 +1,1044 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Assets.Scripts.GameLogic.LogicObjs.Building;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.GameEvent;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.Building;
+using LittleEmpire2.GameLogic.Operation;
+using LittleEmpire2.Base.Sound;
+using LittleEmpire2.GameLogic.Camera;
+using LittleEmpire2.GameLogic.LogicObjs.generic;
+using com.zenmera.highlordserver.proto.config;
+namespace LittleEmpire2.GameLogic.GameState
+{
+    public class BuildingState : GameState
+    {
+          public enum BuildingMode : int
+          {
+              create = 0,
+              translate = 1,
+              normal = 2
+          }
+          public static int s_fristID;
+          public static int s_secondID = -1;
+
+          //場景的攝影機
+          public GameObject cam;
+          public bool needGC = true;
+          public float gcTime = 0;
+
+          public GameObject bg;
+
+          public readonly BuildingOperationSoundMgr soundEffect = new BuildingOperationSoundMgr();
+
+          public BuildingMode mode = BuildingMode.normal;
+
+          public BuildingState(int id)
+              : base(id)
+          {
+              App.GetGameManager().GameEventMgr.RegisterHandler("UserBuildingCreate", BuildingCreate);
+              App.GetGameManager().GameEventMgr.RegisterHandler("UserBuildingDelete", BuildingDelete);
+              App.GetGameManager().GameEventMgr.RegisterHandler("UserBuildingUpdate", BuildingUpdate);
+          }
+
+          private void OpenCachedFrame()
+          {
+              // Zero means no frame is queued. Both static ids are reset after use, so the queued
+              // frame opens once only.
+              if (s_fristID == 0)
+              {
+                  return;
+              }
+              // The second id is only passed on for the hero information frame. Its value of -1
+              // means it is unset.
+              if (s_secondID != -1 && s_fristID == (int)Const.FrameDefine.UI_HERO_INFORMATION)
+              {
+                  HeroInformationFrame.curBigFrameID = s_secondID;
+              }
+
+              App.GetGameManager().FrameMgr.Active(s_fristID);
+              // The restore stack is cleared so the frame-restore step in InitGUI doesn't reopen
+              // older frames over this one.
+              App.GetGameManager().FrameMgr.ClearFrameNeedRestoreStack();
+
+              s_fristID = 0;
+              s_secondID = -1;
+          }
+
+          #region event
+          private void BuildingCreate(GameEvent.Event e)
+          {
+              Logger.Log("BuildingCreate");
+              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              if (user.viewUser.buildings.Count > 1)
+              {
+                  Logger.LogError("how can do that???");
+              }
+
+              com.zenmera.highlordserver.proto.view.PBViewBuilding pBViewBuilding = null;
+              LogicObj logicObj = null;
+              // The loop expects exactly one building, which the count check above logs about.
+              // After the loop, pBViewBuilding holds the last entry. An empty list leaves it null,
+              // and the type lookup after the loop then throws.
+              foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.viewUser.buildings)
+              {
+                  pBViewBuilding = v;
+                  builds.buildView.Add(v);
+
+                  //get operation logicObj
+                  if (App.GetGameManager().CurLevel.opMgr==null) continue; //on test case
+                  logicObj = (App.GetGameManager().CurLevel.opMgr as Operation.CreateBuildingOperation).CurLogicObj;
+                  if (logicObj == null) continue; //in teach guide
+
+                  // The placeholder object from the create operation takes the server key. After
+                  // that, later updates reach it through GetObjByServerId.
+                  logicObj.Key = v.key; ;
+                  var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+                  dataSys.curBuildingId = logicObj.Key;
+
+                  var dataComponent = logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp;
+                  dataComponent.sampleBuilding = v;
+                  logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingConstructingState);
+
+                  if (v.type == 10000008 || v.type == 10000010)
+                  {
+                      dataSys.AddUnitSoldierInfo(logicObj.Key);
+                  }
+
+                  //sound
+                  if (v.timeLeft <= 0)
+                  {
+                      App.AudioMgr.Play(AudioResources.build_fall, false, false, 1.0f);
+                  }
+                  else
+                  {
+                      App.AudioMgr.Play(AudioResources.build_up, false, false, 1.0f);
+                  }
+                              
+              }
+
+              // If the player can afford and place another building of the same type, creation
+              // mode starts again with a new placeholder. Otherwise the view returns to normal.
+              if (CanContinueBuild(pBViewBuilding.type))
+              {
+                  ((App.GetGameManager().CurGameState) as BuildingState).ToCreateBuildingOperation(pBViewBuilding.type);
+              }
+              else
+              {
+                  //on teach guide
+                  if (App.GetGameManager().guideMgr.CurRunGuideEntry != null )
+                  {
+                      if (App.GetGameManager().guideMgr.CurRunGuideEntry.GuideConf.TargetName == "Camera/Anchor/Panel/MenuPos/ButtonCreateOk")
+                      {
+                          App.GetGameManager().guideMgr.NextStep();
+                      }
+                  }
+
+                  var config = App.GetGameManager().GameConfigMgr.GetBuildingConf(pBViewBuilding.type);
+
+                  var ai = App.GetGameManager().CurLevel.CamMgr.camAI as NormalCamAI;
+                  // A focus id of -1 means no building is focused. The view changes, and the
+                  // surround effect is only cached. Otherwise the effect plays at once. Both read
+                  // logicObj, which is null when the loop skipped it.
+                  if (ai.CurFocusBuildingId == -1)
+                  {
+                      ai.ChangeView();
+                // Only configs with buildCamera set to 1 get the camera effect, using the new
+                // building's position.
+                if (config.buildCamera == 1)//for wall and some buildings need camera effect
+                {
+                    ai.SetCacheSurroundingCenterPosition(logicObj.Comps.transform.position);
+                }
+                  }
+                  else
+                  {
+                if (config.buildCamera == 1)//for wall and some buildings need camera effect
+                {
+                    ai.PlaySurroundingEffect(logicObj.Comps.transform.position);
+                }
+                  }
+
+                  (App.GetGameManager().CurGameState as BuildingState).ToNormalOperation();
+              }
+
+              // Population capacity and forbidden areas are refreshed after each creation,
+              // including when the loop added nothing to the scene.
+              user.SetMaxPopulation(App.GetGameManager().CurLevel.GetMaxPopulation());
+              App.GetGameManager().CurLevel.ResetForbiddenBuilding();
+          }
+
+          private void BuildingDelete(GameEvent.Event e)
+          {
+              Logger.Log("BuildingDelete");
+              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+
+              //find destory building. higher and homeland may destory in one cmd
+              foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.delBuilds.buildings)
+              {
+                  LogicObj logicObj = App.GetGameManager().CurLevel.GetObjByServerId(v.key);
+                  if (logicObj == null) continue;
+
+                  //destory 必须最早入手， 后面有用到product
+                  App.GetGameManager().CurLevel.DestroyLogicObjImm(logicObj.ID);
+
+                  var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+                  dataSys.DeleteUnit(logicObj.Key);
+
+                  builds.DelBuilding(v);
+                // Population capacity is recalculated only for these building types. The same type
+                // check appears in HarvestConstructResponse.
+                if (v.type == 10000003 || (v.type >= 10100001 && v.type <= 10100014))
+                {
+                    user.SetMaxPopulation(App.GetGameManager().CurLevel.GetMaxPopulation());
+                }
+              }
+          }
+
+          /// <summary>
+          /// Every check always runs, and any single failure returns false. Config level 0 is the
+          /// cost to build a new one.
+          /// </summary>
+          bool CanContinueBuild(int type)
+          {
+              bool flag = true;
+              //gold
+              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              var update = App.GetGameManager().GameConfigMgr.GetBuildingUpgradeConf(type, 0);
+              int gold = App.GetGameManager().GameConfigMgr.GetCostGold(update);
+              int mojo = App.GetGameManager().GameConfigMgr.GetCostMojo(update);
+              if (user.userData.gold < gold)
+              {
+                  flag = false;
+              }
+              if (user.userData.mojo < mojo)
+              {
+                  flag = false;
+              }
+
+
+
+              //count
+              var count = App.GetGameManager().GameConfigMgr.GetBuildingCountConf(type, user.userData.level);
+              // Stops once the placed count reaches the cap allowed at the player's current level.
+              if (App.GetGameManager().CurLevel.GetBuildingCount(type) >= count.count)
+              {
+                  flag = false;
+              }
+
+              //userlevel
+              if (user.userData.level < update.userLevel)
+              {
+                  flag = false;
+              }
+
+              //bad position
+              if (!App.GetGameManager().CurLevel.CanPlaceNewBuilding(type))
+              {
+                  flag = false;
+              }
+
+              return flag;
+          }
+
+          private void BuildingUpdate(GameEvent.Event evt)
+          {
+              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+
+              foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.updateBuilds.buildings)
+              {
+                  builds.UpdateBuilding(v);
+                  // Routes by the new status: 0 goes to harvest, 2 to produce, and 4 to upgrade.
+                  // Status 1 and any other value only update the stored data.
+                  if (v.status == 0)
+                  {
+                      HarvestResponse(v);
+                  }
+                  else if (v.status == 1)
+                  {
+                      continue;
+                  }
+                  else if (v.status == 2)
+                  {
+                      ProduceResponse(v);
+                  }
+                  else if (v.status == 4)
+                  {
+                      UpgradeResponse(v);
+                  }
+              }
+
+              // Forbidden areas are recalculated once after the whole batch, not per building.
+              App.GetGameManager().CurLevel.ResetForbiddenBuilding();
+          }
+          private void ProduceResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
+          {
+              LogicObj logicObj =App.GetGameManager().CurLevel.GetObjByServerId(v.key);
+              var p= (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp);
+              p.sampleBuilding = v;
+              logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingProducingState);
+
+          // The recruitment unit has to exist already, as added by CreateBuilding or
+          // BuildingCreate for these types. If it doesn't, GetUnit's result is dereferenced here.
+          if (v.type == 10000008 || v.type == 10000010)
+              {
+                  var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+                  SoldierRecruitmentUnit buildingInfo = dataSys.GetUnit(v.key);
+                  buildingInfo.productionState = true;
+              }
+          }
+
+          private void UpgradeResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
+          {
+              LogicObj logicObj =App.GetGameManager().CurLevel.GetObjByServerId(v.key);
+              var p= (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp);
+              p.sampleBuilding = v;
+              logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingConstructingState);
+          }
+
+          private void HarvestResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
+          {
+              LogicObj logicObj = App.GetGameManager().CurLevel.GetObjByServerId(v.key);
+              var p = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp);
+
+              // Branches on the status stored before this update, since the incoming building
+              // always has status 0 here. Each branch replaces sampleBuilding with the new view
+              // before calling the helper. The 2 and default branches read it right after, so the
+              // replacement has to come first.
+              switch (p.sampleBuilding.status)
+              {
+                  case 4:
+                      p.sampleBuilding = v;
+                      // The upgrade path destroys the old object and creates a new one. logicObj
+                      // is reassigned so the final state change applies to the new object, not the
+                      // destroyed one.
+                      logicObj = HarvestUpgradeResponse(v);
+                      break;
+                  case 1:
+                      p.sampleBuilding = v;
+                      HarvestConstructResponse(v);
+                      break;
+                  case 2:
+                      p.sampleBuilding = v;
+                      HarvestProduceResponse(v);
+                      break;
+                  default:
+                      p.sampleBuilding = v;
+                // Checks the previous FSM state before the final change to BuildingCreatedState
+                // below. Moving that change above this check would stop the effect from ever
+                // playing.
+                if (p.sampleBuilding.type == 10000002 && logicObj.Fsm.CurState is SampleBuildingProduceCompleteState)
+                {
+                    var fx = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("fxs010")) as GameObject;
+                    var position = logicObj.Comps.transform.position;
+                    position.y += 3;
+                    fx.transform.position =position ;
+                    fx.AddComponent<Deleter>();
+                    App.AudioMgr.Play(AudioResources.addresources, false, false, 1.0f);
+                }
+                      break;
+              }
+              // Every harvest path ends with the building in its created state, whichever branch
+              // ran.
+              logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingCreatedState);
+          }
+
+
+          private void HarvestProduceResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
+          {
+              if (v.type == 10000008 || v.type == 10000010)
+              {
+                  var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+                  SoldierRecruitmentUnit buildingInfo = dataSys.GetUnit(v.key);
+                  buildingInfo.productionState = false;
+                  buildingInfo.productionInfos.Clear();
+
+                  // The unit is removed and added again, so the finished building starts with
+                  // fresh recruitment data.
+                  dataSys.DeleteUnit(v.key);
+                  dataSys.AddUnitSoldierInfo(v.key);
+              }
+          }
+          private void HarvestConstructResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
+          {
+                if (v.type == 10000003 || (v.type >= 10100001 && v.type <= 10100014))
+                {
+                    var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+                    user.SetMaxPopulation(App.GetGameManager().CurLevel.GetMaxPopulation());
+                }
+          }
+          private LogicObj HarvestUpgradeResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
+          {
+              LogicObj logicObj = App.GetGameManager().CurLevel.GetObjByServerId(v.key);
+
+              var operationMgr = App.GetGameManager().CurLevel.opMgr as BuildingOperationMgr;
+              if (operationMgr != null)
+              {
+                  // Clears the selection when it points at the object about to be destroyed, so
+                  // the operation manager keeps no destroyed object.
+                  if (operationMgr.clickSelectedObj == logicObj)
+                  {
+                      operationMgr.clickSelectedObj = null;
+                  }
+              }
+
+              var p = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp);
+
+              // The position is read from OriginalPos before the object is destroyed, because the
+              // data component goes away with it. The new building is placed at the same spot.
+              Vector3 pos = p.OriginalPos;
+              App.GetGameManager().CurLevel.DestroyLogicObjImm(logicObj.ID);
+              var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+                  dataSys.DeleteUnit(logicObj.Key);
+
+              // The server's center coordinates are overwritten with the stored position. The
+              // building's world Z is saved into centerY, which CreateBuilding maps back to Z.
+              v.centerX = pos.x;
+              v.centerY = pos.z;
+
+              // The rebuilt object takes the upgraded type and level from v, while keeping the old
+              // position.
+              logicObj = CreateBuilding(v);
+
+              var dataSys2 = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDCREAT) as DataSysBuildingCreate;
+              dataSys2.InitBuildingCreateInfo();
+
+              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              user.SetMaxPopulation(App.GetGameManager().CurLevel.GetMaxPopulation());
+              return logicObj;
+          }
+          #endregion
+
+          public override void Enter(GameStateParam param)
+          {
+              Logger.Log("Building State Begin...");
+              
+
+              //New Operation Mgr
+              OperationMgr opMgr = new BuildingOperationMgr();
+              App.GetGameManager().CurLevel.SetOpMgr(opMgr);
+
+              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              int beginTerrainId = user.userData.cityLevel;
+
+              // Order matters. The camera is set first because InitGUI and later steps use
+              // mainCam. Terrain comes before pathfinding and buildings, which are placed on it.
+              InitCam();
+              InitGUI();
+              InitTerrain(beginTerrainId);
+              InitArena();
+              InitPathfinding(beginTerrainId);
+              InitBuildings();
+              InitMonster();
+              CreateAvatars();
+
+              cam.AddComponent<SoldierGoHome>();
+              cam.AddComponent<HeroWandering>();
+
+              mode = BuildingMode.normal;
+
+              ShowTerrainExpand();
+
+              // Starts a six-second countdown. Update decreases it by the timer's frame delta.
+              gcTime = 6;
+
+              bg = FindCgGo();
+              // While the intro scene plays, the main camera stays off until OnCgOver turns it
+              // back on and starts the city music.
+              if (App.GetGameManager().NeedPlayCg)
+              {
+                  cam.SetActive(false);
+                  bg.SetActive(true);
+                  App.GMusicAudioController.Play(MusicResources.beach, 0.6f, true, false);
+              }
+              else
+              {
+                  bg.SetActive(false);
+
+                  //on teach guide
+                  if (App.GetGameManager().guideMgr.CurMainGuideType == 1)
+                  {
+                      App.GetGameManager().guideMgr.NextStep();
+                  }
+
+                  App.GMusicAudioController.Play(MusicResources.city, 0.6f, true, false);
+              }
+          }
+
+          private void DisabelMeshCollider()
+          {
+              foreach (GameObject it in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>())
+              {
+                  var mCollider = it.GetComponent<MeshCollider>();
+                  if (mCollider != null)
+                  {
+                      Logger.LogError(it.name);
+                      mCollider.enabled = false;
+                  }
+              }
+          }
+
+          void InitNameFrame()
+          {
+                  App.GetGameManager().FrameMgr.Active((int)Const.FrameDefine.UI_CHOOSE_HERO);
+          }
+
+          void ChooseHero(bool isWaiting)
+          {
+              Http_Login_Sender.SendChooseHeroRequest();
+          }
+
+          void ShowTerrainExpand()
+          {
+              var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              bool needToDisplay = dataSys.isInitOk;
+              if (needToDisplay)
+              {
+                  //to show congratulations 
+                  var conf = App.GetGameManager().GameConfigMgr.GetEnlargeInstanceConf(dataSys.lastShowConCityLevel + 1, 5);
+
+                  if (conf != null && !string.IsNullOrEmpty(conf.sucessHintID))
+                  {
+                      ExpandTerrainWinFrame.s_Args.tips = App.GameConfigMgr.GetMutiText(conf.sucessHintID);
+                      App.GetGameManager().FrameMgr.Active((int)Const.FrameDefine.UI_WIN_EXPAND_TERRAIN);
+
+                      dataSys.lastShowConCityLevel = dataSys.userData.cityLevel;
+                  }
+
+                  // The flag is cleared even when no message is shown.
+                  dataSys.isInitOk = false;
+              }
+          }
+
+          public void InitMonster()
+          {
+              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              // The monster comes from the config for the next city level at the current progress.
+              // If there is no config, nothing is spawned.
+              var conf = App.GetGameManager().GameConfigMgr.GetEnlargeInstanceConf(user.userData.cityLevel + 1, user.userData.enlargeProgress);
+              if (conf == null)
+              {
+                  return;
+              }
+              var ICConf = App.GetGameManager().GameConfigMgr.GetWarriorConf(conf.mapMasterId, 0);
+              if (ICConf == null)
+              {
+                  Logger.LogError(conf.mapMasterId);
+                  Logger.LogError("WConf is null");
+                  return;
+              }
+
+              LogicObjFactory.CreateMonster(SysUtil.CreateGUID(), ICConf.model, ICConf.texture, ICConf.sceneSize, ICConf.shadowX, ICConf.shadowY);
+          }
+
+          public void InitTerrain(int beginTerrainId)
+          {
+              // Scene objects named m1 to m12 each become a terrain piece.
+              for (int i = 1; i <= 12; i++) //Total is 12
+              {
+                  GameObject go = GameObject.Find("m" + i);
+                  LogicObjFactory.CreateTerrain( go,i);
+              }
+
+              // Expands pieces 1 through the city level. The next piece, if there is one, waits to
+              // be expanded.
+              for (int i = 1; i < beginTerrainId + 1; i++)
+              {
+                  App.GetGameManager().CurLevel.ExpandTerrain(i);
+              }
+
+              LogicObj logicObj = App.GetGameManager().CurLevel.GetTerrainObj(beginTerrainId + 1);
+              if (logicObj != null)
+              {
+                  logicObj.Fsm.ChangeToState((int)Const.TerrainState.TerrainWaitExpandState);
+              }
+          }
+
+          public void InitArena()
+          {
+              GameObject arenaGo = GameObject.Find("Commandpost");
+              LogicObjFactory.CreateArena(arenaGo);
+          }
+
+          public void CreateAvatars()
+          {
+              LogicObj logicObj = LogicObjFactory.CreateSampleAvatar(SysUtil.CreateGUID(), "NewWorker1");
+              logicObj.Comps.transform.localScale = new Vector3(2f, 2f, 2f);
+
+              logicObj = LogicObjFactory.CreateSampleAvatar(SysUtil.CreateGUID(), "NewWorker2");
+              logicObj.Comps.transform.localScale = new Vector3(2f, 2f, 2f);
+          }
+
+          private void InitGUI()
+          {
+              GUIFrameFact.BuildBuildingUI();
+
+              if (!App.GetGameManager().NeedPlayCg)
+              {
+                  App.GetGameManager().FrameMgr.Active((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST);
+                  MainUIFrame.instance.NormalState();
+              }
+
+              OpenCachedFrame();
+
+              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              bool needToShow = user.isInitOk;
+
+              //save badk frames
+              if (needToShow)
+              {
+                  App.GetGameManager().FrameMgr.ClearFrameNeedRestoreStack();
+              }
+              else
+              {
+                  App.GetGameManager().FrameMgr.PopStoreFrame();
+              }
+
+          }
+
+          private void DestoryGui()
+          {
+              App.GetGameManager().FrameMgr.CloseAllActiveFrm();
+          }
+
+          private void InitBuildings()
+          {
+              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in builds.buildView)
+              {
+                  CreateBuilding(v);
+              }
+
+              var buildcreate = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDCREAT) as DataSysBuildingCreate;
+              buildcreate.InitBuildingCreateInfo();
+
+              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              user.SetMaxPopulation(App.GetGameManager().CurLevel.GetMaxPopulation());
+
+              var troopCntrInfos = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+              troopCntrInfos.CacheSoldier(10000008);
+              troopCntrInfos.CacheSoldier(10000010);
+          }
+
+
+          static LogicObj CreateBuilding(com.zenmera.highlordserver.proto.view.PBViewBuilding showBuilding)
+          {
+              LogicObj logicObj = LogicObjFactory.CreateSampleBuilding(SysUtil.CreateGUID(), showBuilding.type, showBuilding.level);
+              Vector3 pos = new Vector3((float)(showBuilding.centerX), 0, (float)(showBuilding.centerY));
+              logicObj.Comps.transform.position = pos;
+              logicObj.Key = showBuilding.key;
+
+              var p = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp);
+              p.sampleBuilding = showBuilding;
+              p.OriginalPos = pos;
+
+              if (showBuilding.type == 10000008 || showBuilding.type == 10000010)
+              {
+                  var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+                  dataSys.AddUnitSoldierInfo(showBuilding.key);
+
+                  // Status 2 is the producing status, the same value that BuildingUpdate routes to
+                  // ProduceResponse. Only a producing building has its queue rebuilt from the
+                  // server's production list.
+                  if (showBuilding.status == 2)
+                  {
+                      // Accumulates in seconds the full time of every queued entry for this
+                      // building.
+                      float totalUsetime = 0;
+                      SoldierRecruitmentUnit buildingInfo = dataSys.GetUnit(showBuilding.key);
+                      buildingInfo.productionState = false;
+                      buildingInfo.productionInfos.Clear();
+                      foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding.PBViewBuildingProduction pr in showBuilding.productions)
+                      {
+                          Logger.Log("highlordserver.proto.view.PBViewBuilding.PBViewBuildingProduction");
+                          var warrior = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_WARRIOR) as DataSysWarrior;
+                          int level = warrior.GetSoldierProductLevel(pr.production);
+
+                          SoldierProduceInfo spInfo = new SoldierProduceInfo();
+                          var buildingPC = App.GetGameManager().GameConfigMgr.GetBuildingProductionConf(showBuilding.type, level, pr.production);
+                          spInfo.productCount = pr.productionCount;
+                          // Total time for this queue entry is the per-unit time times the count.
+                          // For example, 4 units at 12s each come to 48s. The sum over all entries
+                          // feeds the elapsed-time calculation below.
+                          spInfo.totalUsedTime = buildingPC.useTime * spInfo.productCount;
+                          spInfo.usedTime = buildingPC.useTime;
+                          spInfo.leftTime = buildingPC.useTime;
+                          totalUsetime += spInfo.totalUsedTime;
+
+                          spInfo.productid = pr.production;
+                          spInfo.buildingId = showBuilding.key;
+
+                          var archer = App.GetGameManager().GameConfigMgr.GetWarriorConf(spInfo.productid, 0);
+                          spInfo.peopleCount = archer.population;
+
+                          buildingInfo.productionInfos.Add(spInfo);
+                      }
+                      // Only marks the building as producing when the server sent at least one
+                      // production entry. An empty list leaves productionState false.
+                      if (buildingInfo.productionInfos.Count > 0)
+                      {
+                          // Rebuilds first-item progress after a reload. The queue's total time
+                          // minus the server's timeLeft is the time already spent. That spent time
+                          // is subtracted from one item's time. Example: 3 items at 10s each give
+                          // total 30; timeLeft 25 means 5s spent, so usedTime = 10 - (30 - 25) =
+                          // 5.
+                          buildingInfo.productionInfos[0].usedTime = buildingInfo.productionInfos[0].leftTime - (totalUsetime - showBuilding.timeLeft);
+                          buildingInfo.productionState = true;
+                      }
+                  }
+              }
+              return logicObj;
+          }
+
+          GameObject FindMainCameraGo()
+          {
+              return GameObject.Find("Main Camera");
+          }
+
+          GameObject FindCgCameraGo()
+          {
+              return GameObject.Find("CGCamera");
+          }
+
+          GameObject FindCgGo()
+          {
+              return GameObject.Find("CityCG");
+          }
+          private void InitHighLightCam()
+          {
+              var go = new GameObject("HighLightCamera");
+              var camera = go.AddComponent<UnityEngine.Camera>();
+              camera.CopyFrom(App.GetGameManager().CurLevel.CamMgr.mainCam);
+              camera.depth = 100;
+              camera.clearFlags = CameraClearFlags.Depth;
+              // Renders only the HighLight layer, on top of the main camera, and clears depth
+              // only. It starts disabled, and as a child of the main camera it follows it.
+              camera.cullingMask = 1 << LayerMask.NameToLayer("HighLight");
+              camera.enabled = false;
+              camera.transform.parent = App.GetGameManager().CurLevel.CamMgr.mainCam.gameObject.transform;
+              App.GetGameManager().CurLevel.highLightCam = camera;
+          }
+
+          private void InitCam()
+          {
+              cam = FindMainCameraGo();
+
+              UICamera uica = cam.AddComponent<UICamera>();
+
+              // UI events reach only objects on the BuildingMenu layer.
+              int maskLayer = 1 << LayerMask.NameToLayer("BuildingMenu");
+              uica.eventReceiverMask = (LayerMask)(maskLayer);
+
+              App.GetGameManager().CurLevel.CamMgr.mainCam = cam.GetComponent<UnityEngine.Camera>();
+
+              NormalCamAIParam param = new NormalCamAIParam();
+              param.position = cam.transform.localPosition;
+              param.rotation = cam.transform.localRotation;
+              param.nearClip = App.GetGameManager().CurLevel.CamMgr.mainCam.nearClipPlane;
+              param.farClip = App.GetGameManager().CurLevel.CamMgr.mainCam.farClipPlane;
+              param.focalDis = 30;
+              param.focalRadius = 2.5f;
+              param.IsShouldRotateAroundFocus = false;
+
+              App.GetGameManager().CurLevel.CamMgr.ActiveCameraAI((int)Const.CameraState.STATE_NORMAL, param);
+              App.GetGameManager().CurLevel.CamMgr.UpdateCameraAI((int)Const.CameraState.STATE_NORMAL, param);
+
+              var ai = App.GetGameManager().CurLevel.CamMgr.camAI as NormalCamAI; ;
+              // A focus id of 1, not -1, makes the first BuildingCreate take the surround-effect
+              // branch.
+              ai.CurFocusBuildingId = 1;
+          }
+
+          private void InitPathfinding(int cityLevel)
+          {
+              GameObject pathFindGo = GameObject.Find("APath");
+              PathfindingManager pathFinding = pathFindGo.AddComponent<PathfindingManager>();
+              pathFinding.Initiate(cityLevel);
+          }
+
+          public void OnCgOver()
+          {
+              GameObject cgCameraGo = FindCgCameraGo();
+              if (cgCameraGo != null)
+              {
+                  cgCameraGo.SetActive(false);
+              }
+
+              cam.SetActive(true);
+              App.GetGameManager().NeedPlayCg = false;
+
+              bg.SetActive(false);
+              App.GetGameManager().FrameMgr.Active((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST);
+              MainUIFrame.instance.NormalState();
+
+              InitNameFrame();
+
+              App.GMusicAudioController.Play(MusicResources.city, 0.6f, true, false);
+          }
+
+          public override void Update()
+          {
+              if (gcTime > 0)
+              {
+                  gcTime -= App.TimerMgr.deltaTime;
+              }
+          }
+
+          public override void Exit()
+          {
+              Radical.RemoveComponent(cam, typeof(SoldierGoHome));
+              Radical.RemoveComponent(cam, typeof(HeroWandering));
+
+              // Sends building position changes to the server when the state is left.
+              Http_Building_Sender.SendBuildingTransformChangeRequest();
+
+              App.GetGameManager().FrameMgr.DeActive((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST, false);
+
+              DestoryGui();
+          }
+
+          public void ToCreateBuildingOperation(int type)
+          {
+              OperationMgr curOpMgr = App.GetGameManager().CurLevel.opMgr;
+              CreateBuildingOperation cOpMgr = null;
+              if (!(curOpMgr is CreateBuildingOperation))
+              {
+                  cOpMgr = new CreateBuildingOperation();
+                  App.GetGameManager().CurLevel.SetOpMgr(cOpMgr);
+              }
+              else
+              {
+                  cOpMgr = (curOpMgr as CreateBuildingOperation);
+              }
+
+
+              Guid id = Guid.NewGuid();
+              cOpMgr.CurLogicObj = LogicObjFactory.CreateSampleBuilding(SysUtil.CreateGUID(), type, 0);
+              cOpMgr.CurBuildingObj = cOpMgr.CurLogicObj;
+
+              Vector3 pos = App.GetGameManager().CurLevel.FindFreeBuildingPos(cOpMgr.CurBuildingObj);
+
+              // A zero vector means no free spot was found. The building then goes where the
+              // camera's forward ray meets the terrain, with x and z truncated to whole units.
+              // OriginalPos isn't set on that path.
+              if (pos != Vector3.zero)
+              {
+                  cOpMgr.CurLogicObj.Comps.transform.position = pos;
+                  var dc = (cOpMgr.CurBuildingObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp);
+                  dc.OriginalPos = pos;
+              }
+              else
+              {
+                  Ray ray = new Ray(App.GetGameManager().CurLevel.CamMgr.mainCam.transform.position, App.GetGameManager().CurLevel.CamMgr.mainCam.transform.forward);
+                  pos = App.GetGameManager().CurLevel.GetTerrainInsect(ray);
+                  cOpMgr.CurLogicObj.Comps.transform.position = new Vector3((int)pos.x, pos.y, (int)pos.z);
+              }
+
+              var sb = cOpMgr.CurLogicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingCreatingState) as SampleBuildingCreatingState;
+
+              // Building is allowed only when the position isn't forbidden, and only then is it
+              // marked as a new building.
+              if (App.GetGameManager().CurLevel.IsForbidenBuild(pos, cOpMgr.CurBuildingObj))
+              {
+                  sb.canConstruct = false;
+              }
+              else
+              {
+                  sb.canConstruct = true;
+                  sb.createNewBuilding = true;
+              }
+
+              this.mode = BuildingMode.create;
+
+              MainUIFrame frame = App.GetGameManager().FrameMgr.GetFrame((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST) as MainUIFrame;
+              frame.CreateState();
+          }
+
+
+          public void ToTranslateOperation(LogicObj logicObj)
+          {
+              this.mode = BuildingMode.translate;
+              // Current positions are saved so RestoreAllBuildingPos can undo moves. Clearing
+              // first avoids duplicate-key errors in Add.
+              StoreAllBuildingPos();
+              ShowAllBuildingsGrounds();
+              if (logicObj != null)
+              {
+                  TranslateBuildingOperation op = new TranslateBuildingOperation(logicObj);
+                  App.GetGameManager().CurLevel.SetOpMgr(op);
+                  logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingTranslateState);
+              }
+
+
+              //to state
+              var frame = App.GetGameManager().FrameMgr.GetFrame((int)Const.FrameDefine.UI_MAIN_STORE_BUTTON_LIST) as CityMainUIFrame;
+              frame.TransformState();
+              App.GetGameManager().FrameMgr.DeActive((int)Const.FrameDefine.UI_MAIN_BACKPACK_LIST, false);
+              App.GetGameManager().FrameMgr.DeActive((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST, false);
+
+
+              App.GetGameManager().FrameMgr.Active((int)Const.FrameDefine.UI_MAIN_STORE_BUTTON_LIST);
+          }
+
+          public void ToNormalOperation()
+          {
+              this.mode = BuildingMode.normal;
+              OperationMgr op = new BuildingOperationMgr();
+              App.GetGameManager().CurLevel.SetOpMgr(op);
+
+              HideAllBuildingsGrounds();
+
+              MainUIFrame frame = App.GetGameManager().FrameMgr.GetFrame((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST) as MainUIFrame;
+              frame.NormalState();
+              App.GetGameManager().FrameMgr.Active((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST);
+              App.GetGameManager().FrameMgr.DeActive((int)Const.FrameDefine.UI_MAIN_STORE_BUTTON_LIST, false);
+          }
+
+          public void OutOfBag()
+          {
+              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              if (builds.bag.Count > 0)
+              {
+                  // Takes the oldest building from the bag, returns it to the created state and
+                  // removes it from the bag.
+                  LogicObj logicObj = builds.bag[0];
+                  logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingCreatedState);
+                  builds.bag.Remove(logicObj);
+              }
+              else
+              {
+                  Logger.Log("Bag is empty");
+              }
+          }
+
+          public override void OnGUI()
+          {
+          }
+
+
+          public void StoreAllBuildingPos()
+          {
+              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              builds.oldPos.Clear();
+              List<LogicObj> lst = App.GetGameManager().CurLevel.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+              foreach (LogicObj logicObj in lst)
+              {
+                  builds.oldPos.Add(logicObj.ID, logicObj.Comps.transform.position);
+              }
+          }
+
+          public void RestoreAllBuildingPos()
+          {
+              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              // Ids that no longer match an object are skipped. The saved positions are cleared
+              // afterwards.
+              foreach (string id in builds.oldPos.Keys)
+              {
+                  LogicObj logicObj = App.GetGameManager().CurLevel.GetObj(id);
+                  if (logicObj != null)
+                  {
+                      logicObj.Comps.transform.position = builds.oldPos[id];
+                  }
+              }
+
+              builds.oldPos.Clear();
+          }
+
+          public void ShowAllBuildingsGrounds()
+          {
+              List<LogicObj> lst = App.GetGameManager().CurLevel.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+              foreach (LogicObj logicObj in lst)
+              {
+                  var dataC = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX)) as SampleBuildingDataComp;
+                  dataC.ShowGround(0);
+              }
+          }
+
+          public void HideAllBuildingsGrounds()
+          {
+              List<LogicObj> lst = App.GetGameManager().CurLevel.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+              foreach (LogicObj logicObj in lst)
+              {
+                  var dataC = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX)) as SampleBuildingDataComp;
+                  dataC.HideGround();
+              }
+          }
+
+
+          public void AllObjToTransformState()
+          {
+              if (App.GetGameManager().CurLevel.opMgr is TranslateBuildingOperation)
+              {
+                  List<LogicObj> lst = App.GetGameManager().CurLevel.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+                  foreach (LogicObj logicObj in lst)
+                  {
+                      // Buildings on their way to the bag keep their state. All others become
+                      // movable.
+                      if (!(logicObj.Fsm.CurState is SampleBuildingToBagState))
+                      {
+                          logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingTranslateState);
+                      }
+                  }
+
+                  CityMainUIFrame frame = App.GetGameManager().FrameMgr.GetFrame((int)Const.FrameDefine.UI_MAIN_STORE_BUTTON_LIST) as CityMainUIFrame;
+                  frame.ToAllTransformState();
+              }
+          }
+
+          public void ToSelectRowState()
+          {
+              if (App.GetGameManager().CurLevel.opMgr is TranslateBuildingOperation)
+              {
+                  LogicObj baseObj = (App.GetGameManager().CurLevel.opMgr as TranslateBuildingOperation).CurLogicObj;
+                  var dataC = (baseObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX)) as SampleBuildingDataComp;
+                  List<LogicObj> lst = App.GetGameManager().CurLevel.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+                  foreach (LogicObj logicObj in lst)
+                  {
+                      if (!(logicObj.Fsm.CurState is SampleBuildingToBagState))
+                      {
+                          var logicdataC = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX)) as SampleBuildingDataComp;
+                          // Selects buildings of the same type that share an exact x or z
+                          // coordinate with the base building. The float comparison depends on
+                          // positions being snapped.
+                          if (baseObj.Comps.transform.position.x == logicObj.Comps.transform.position.x ||
+                                      baseObj.Comps.transform.position.z == logicObj.Comps.transform.position.z)
+                          {
+                              if (dataC.sampleBuilding.type == logicdataC.sampleBuilding.type)
+                              {
+                                  logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingTranslateState);
+                              }
+                          }
+                      }
+                  }
+
+                  CityMainUIFrame frame = App.GetGameManager().FrameMgr.GetFrame((int)Const.FrameDefine.UI_MAIN_STORE_BUTTON_LIST) as CityMainUIFrame;
+                  frame.ToSelectRowState();
+              }
+              
+          }
+
+          private void SaveLocalBuildingData()
+          {
+              List<LogicObj> lst = App.GetGameManager().CurLevel.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+              var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              dataSys.buildView.Clear();
+              foreach (LogicObj logicObj in lst)
+              {
+                  var dataC = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX)) as SampleBuildingDataComp;
+                  // The scene position is written back into the view data, with world Z stored as
+                  // centerY, matching CreateBuilding.
+                  dataC.sampleBuilding.centerX = logicObj.Comps.transform.position.x;
+                  dataC.sampleBuilding.centerY = logicObj.Comps.transform.position.z;
+                  dataSys.buildView.Add(dataC.sampleBuilding);
+              }
+          }
+    }
+}

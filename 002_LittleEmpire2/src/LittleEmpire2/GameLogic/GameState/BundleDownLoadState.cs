@@ -1,0 +1,185 @@
+using UnityEngine;
+using System.Collections.Generic;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.Base.ResMgr;
+using LittleEmpire2.Base.Util;
+
+namespace LittleEmpire2.GameLogic.GameState
+{
+    public class BundleDownLoadState:GameState
+    {
+        public static GameObject mLoadInfo = null;
+        List<BundleElement> mDownLoadList = new List<BundleElement>();
+        int mTotalBundleNumber;
+        int mDownLoadedBundleNumber;
+        float mLoadAddition = 0;
+        float idleTime = 0;
+        bool waitingForIdleFinish = false;
+
+        public BundleDownLoadState(int iD) : base(iD)
+        {
+
+        }
+        
+        /// <summary>
+        /// 检查更新，下载资源包，然后切换至登陆状态
+        /// </summary>
+        /// <param name="param"></param>
+        public override void Enter(GameStateParam param)
+        {
+            Debug.Log("BundleDownLoad State Begin...");
+
+            App.My.idleSys.SetOpMgr(null);
+            waitingForIdleFinish = false;
+            idleTime = 0;
+
+            App.My.uiMgr.Active(GUIFrameFact.FrameIDBundleDownload);
+            mDownLoadList.Clear();
+            App.checkModules.GetChecksumData(BundleCheckModule.eBasic).LoadLocalChecksum();
+            App.wwwMgr.LoadWWWFile(BundleMgr.WWWURL + App.checkModules.GetChecksumData(BundleCheckModule.eBasic).GetChecksumBundleName(),
+                new WWWListener(OnChecksumDownloaded));
+
+            mLoadAddition = 0;
+        }
+
+        public void ReStartDownloadTasks()
+        {
+            App.wwwMgr.Shutdown();
+            mDownLoadList.Clear();
+            App.checkModules.GetChecksumData(BundleCheckModule.eBasic).LoadLocalChecksum();
+            App.wwwMgr.LoadWWWFile(BundleMgr.WWWURL + App.checkModules.GetChecksumData(BundleCheckModule.eBasic).GetChecksumBundleName(),
+                new WWWListener(OnChecksumDownloaded));
+            mLoadAddition = 0;
+        }
+
+        public override void Update()
+        {
+            if (waitingForIdleFinish)
+            {
+                idleTime += Time.deltaTime;
+                if (idleTime > 0.01f)
+                {
+                    waitingForIdleFinish = false;
+                    BundleLoadOver();
+                }
+            }
+        }
+
+        public override void Exit()
+        {
+            App.My.uiMgr.DeActive(GUIFrameFact.FrameIDBundleDownload, false);
+        }
+
+        public void BundleLoadOver()
+        {
+            LittleEmpire2.GameLogic.UI.GUIFrameFact.BuildGlobalUI();
+            App.My.uiMgr.InitAssetBarUI();
+            Screen.sleepTimeout = SleepTimeout.SystemSetting;
+            SwitchToLoginFrame();
+        }
+
+        public void SwitchToLoginFrame()
+        {
+            App.My.gameStateMgr.PushWaitingState(GameStateID.Login, new LoginStateParam());
+            LoadingStateParam param = new LoadingStateParam("Login");
+            App.My.gameStateMgr.SwitchTo(GameStateID.Loading, param);
+        }
+
+        private void OnChecksumDownloaded(WWW result)
+        {
+            TextAsset asset = result.assetBundle.Load(App.checkModules.GetChecksumData(BundleCheckModule.eBasic).GetChecksumFileName()) as TextAsset;
+            result.assetBundle.Unload(false);
+            App.checkModules.GetChecksumData(BundleCheckModule.eBasic).SetServerChecksumDic(asset.text);
+            List<BundleElement> downloadList = App.checkModules.GetChecksumData(BundleCheckModule.eBasic).ComputeNeedDownLoadBundles();
+            mDownLoadList.AddRange(downloadList);
+            mTotalBundleNumber = mDownLoadList.Count;
+            if (mTotalBundleNumber == 0)
+            {
+                BundleLoadOver();
+                return;
+            }
+
+            BundleDownloadFrame frame = App.My.uiMgr.GetFrame(GUIFrameFact.FrameIDBundleDownload) as BundleDownloadFrame;
+            frame.CallWapperFunction("SetTotal", mTotalBundleNumber);
+
+            Logger.Log("Start download new bundles, bunlde number: " + mTotalBundleNumber);
+            string showLog = string.Empty;
+            foreach (BundleElement element in mDownLoadList)
+            {
+                showLog = showLog + element.BundleName + "          ";
+                App.wwwMgr.LoadWWWFile(GetFileURL(element.BundleName), new WWWListener(OnSingleBundleDownloaded));
+            }
+
+            //show console log
+            BundleDownloadFrameWapper wapper = frame.WorldObj.GetComponent<BundleDownloadFrameWapper>();
+            wapper.SetTotalInfo(showLog);
+        }
+
+        string GetFileURL(string name)
+        {
+            return BundleMgr.WWWURL + name;
+        }
+
+        private void OnSingleBundleDownloaded(WWW result)
+        {
+            string fileName = System.IO.Path.GetFileName(result.url);
+            Logger.Log("load bundle : " + fileName);
+
+            int downloaded = 0;
+            string console = string.Empty;
+            foreach (BundleElement element in mDownLoadList)
+            {
+                if (element.BundleName == fileName)
+                {
+                    element.hasFinishDownload = true;
+                    console = console + "[00ff00]" + element.BundleName + "[-]          ";
+                }
+
+                if (element.hasFinishDownload)
+                {
+                    downloaded++;
+                }
+                else
+                {
+                    if (App.wwwMgr.IsDownloading(GetFileURL(element.BundleName)))
+                    {
+                        console = console + "[ffff00]" + element.BundleName + "[-]          ";
+                    }
+                    else
+                    {
+                        console = console + element.BundleName + "          ";
+                    }
+                }
+             }
+
+            //save ver info and crc code
+  #if !UNITY_WEBPLAYER 
+            App.checkModules.GetChecksumData(BundleCheckModule.eBasic).SaveChecksumToDisk();
+  #endif
+
+            mLoadAddition = (float)downloaded / (float)mDownLoadList.Count;
+
+            BundleDownloadFrame frame = App.My.uiMgr.GetFrame(GUIFrameFact.FrameIDBundleDownload) as BundleDownloadFrame;
+            BundleDownloadFrameWapper wapper = frame.WorldObj.GetComponent<BundleDownloadFrameWapper>();         
+            wapper.SetTotalInfo(console);
+            if (mDownLoadList.Count == downloaded)
+            {
+                wapper.SetNowNum(downloaded);
+				wapper.BundleDownloadFinish();
+                waitingForIdleFinish = true;                
+            }
+            else
+            {
+                wapper.SetNowNum(downloaded);
+            }
+        }
+
+        private void OnLoadPrefab(Object resource, string name)
+        {
+            GameObject go = Object.Instantiate(resource, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject parent = GameObject.Find("Main Camera");
+            go.transform.parent = parent.transform;
+            go.transform.localPosition = Vector3.forward;
+        }
+    }
+}

@@ -1,0 +1,148 @@
+using LittleEmpire2.Base.UI;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.TileMap;
+using LittleEmpire2.GameLogic.Operation;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.LocalBuilding;
+using LittleEmpire2.Base.ResMgr;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.Base.es;
+using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+
+
+namespace LittleEmpire2.GameLogic.GameState
+{
+    public class LoginState : GameState
+    {
+        public enum ELoginState
+        {
+            eNull,
+            eCheckAccount,
+            eWaitServerListResponse,
+            eLogin,
+            eWaitLoginResponse,
+        }
+
+        /// <summary>
+        /// Kept across entries because the state object is reused; it is eNull only before the
+        /// first Enter.
+        /// </summary>
+        ELoginState mState;
+        public static bool bUse3366 = false;
+        DataSysLocalAccount _localAccountData;
+
+        public LoginState(int iD) : base(iD) { }
+        
+        public override void Enter(GameStateParam param)
+        {
+            Logger.Log("Login State Begin...");
+
+            // The first entry uses the data systems as already built and only sets the flag. Every
+            // later entry clears and rebuilds them.
+            if (DataSysFact.mFirstBuildDataSystem)
+            {
+                DataSysFact.Clear(App.My.dataMgr);
+                DataSysFact.Build(App.My.dataMgr);
+            }
+            DataSysFact.mFirstBuildDataSystem = true;
+
+
+            _localAccountData = App.My.dataMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
+            _localAccountData.InitRecordPath();
+            _localAccountData.LoadLocalRecordData();
+
+            App.My.idleSys.SetOpMgr(null);
+
+            // A first entry checks the saved account, while a return to login skips straight to
+            // showing the login frame.
+            if (mState == ELoginState.eNull)
+            {
+                mState = ELoginState.eCheckAccount;
+            }
+            else
+            {
+                mState = ELoginState.eLogin;
+            }
+        }
+
+        public override void Update()
+        {
+            if (mState == ELoginState.eCheckAccount)
+            {
+                if (_localAccountData.HaveAccountInfoOnThisDevice())
+                {
+                    PBViewUserAccount userAccount = _localAccountData.GetLastLoginUserAccount();
+                    // Without a last-login account, the new-user server list request is sent and
+                    // the state moves directly to eWaitLoginResponse rather than
+                    // eWaitServerListResponse.
+                    if (userAccount == null)
+                    {
+                        Http_Login_Sender.SendNewUserGetServerListRequest();
+                        mState = ELoginState.eWaitLoginResponse;
+                    }
+                    else
+                    {
+                        Http_Login_Sender.SendGetServerListRequest(userAccount.email, userAccount.password);
+                        mState = ELoginState.eWaitServerListResponse;
+                    }
+                }
+                else
+                {
+                    App.My.uiMgr.Active(101);
+                }
+            }
+            else if (mState == ELoginState.eWaitServerListResponse)
+            {
+
+            }
+            else if (mState == ELoginState.eLogin)
+            {
+                // One-shot flag: it is cleared as soon as the account login frame is pushed, so
+                // the next login shows the normal frame.
+                if (bUse3366)
+                {
+                    App.My.uiMgr.PushAccountLoginFrame();
+                    bUse3366 = false;
+                }
+                else
+                {
+                    App.My.uiMgr.Active(GUIFrameFact.FrameIDLogin);
+                }
+                mState = ELoginState.eWaitLoginResponse;
+            }
+            else if (mState == ELoginState.eWaitLoginResponse)
+            {
+
+            }
+        }
+        
+        public override void Exit()
+        {
+            App.My.uiMgr.DeActive(GUIFrameFact.FrameIDLogin, false);
+            App.httpMgr.Stop();
+            App.cmsPlayer.ClearLoopsAndStoped();
+        }
+        
+        public void EnterBuildingState()
+        {
+            App.My.gameStateMgr.PushWaitingState(GameStateID.Building, new BuildingStateParam());
+            LoadingStateParam lParam = new LoadingStateParam("zhucheng");
+            App.My.gameStateMgr.SwitchTo(GameStateID.Loading, lParam);
+        }
+
+        public override void OnGUI()
+        {
+           
+        }
+
+        /// <summary>
+        /// Called once the server list arrives; the next Update then shows the login frame.
+        /// </summary>
+        public void GetServerListDone()
+        {
+            mState = ELoginState.eLogin;
+        }
+    }
+}

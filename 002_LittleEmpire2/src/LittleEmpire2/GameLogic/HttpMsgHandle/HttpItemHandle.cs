@@ -1,0 +1,435 @@
+using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2.GameLogic.DataSystem;
+using com.zenmera.highlordserver.proto.rpc;
+using com.zenmera.framework.ui;
+using LittleEmpire2.GameLogic.UI;
+
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using com.zenmera.highlordserver.proto.config;
+
+namespace LittleEmpire2.GameLogic.HttpMsgHandle
+{
+	/// <summary>
+	/// Static handlers for item-related server replies. Each checks commonResponse.success first;
+	/// on failure it logs and shows the error code, and no local data or screen is touched.
+	/// </summary>
+	class HttpItemHandle
+	{
+		/// <summary>
+		/// Handles the bag resort reply. On success it rebuilds the bag list and then asks the bag
+		/// frame to redraw it.
+		/// </summary>
+		public static void HandleBagResortResponse(PBBaseMessage messageBack)
+		{
+			PBResortBagMessage resortBagMessage = messageBack.resortBag;
+
+			if (resortBagMessage.commonResponse.success)
+			{
+				// CommonResponseHandle.Handle runs before ReBuildBagList in every handler, so the
+				// rebuild reads data already updated from this reply.
+				CommonResponseHandle.Handle(resortBagMessage.commonResponse);
+				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				dsitem.ReBuildBagList();
+				// The bag frame is fetched without an IsActive check, so this path expects
+				// GetFrame to return a BagFrame.
+				BagFrame frame =App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.BagFrame) as BagFrame;
+				frame.CallWapperFunction("RefreshBag",null);
+			}
+			else
+			{
+				Logger.Log("error code:" + resortBagMessage.commonResponse.error);
+				UICommon.ShowNetErrorCode(resortBagMessage.commonResponse.error);
+			}
+		}
+
+		/// <summary>
+		/// Handles the sell reply the same way as the resort reply, since both only change bag
+		/// contents.
+		/// </summary>
+		public static void HandleSellBagItemResponse(PBBaseMessage messageBack)
+		{
+			PBItemSellMessage resortBagMessage = messageBack.itemSell;
+
+			if (resortBagMessage.commonResponse.success)
+			{
+				CommonResponseHandle.Handle(resortBagMessage.commonResponse);
+				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				dsitem.ReBuildBagList();
+				BagFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.BagFrame) as BagFrame;
+				frame.CallWapperFunction("RefreshBag", null);
+
+			}
+			else
+			{
+				Logger.Log("error code:" + resortBagMessage.commonResponse.error);
+				UICommon.ShowNetErrorCode(resortBagMessage.commonResponse.error);
+			}
+		}
+
+		/// <summary>
+		/// On failure this handler only logs. It shows no error code, unlike the other item
+		/// handlers.
+		/// </summary>
+		public static void HandleEquipFragmentSynthesisResponse(PBBaseMessage messageBack)
+		{
+			PBSynthesisEquipMessage synthesisEquipMsg = messageBack.synthesisEquip;
+			if (synthesisEquipMsg.commonResponse.success)
+			{
+				CommonResponseHandle.Handle(synthesisEquipMsg.commonResponse);
+				EquipFragmentFrame.GetInstance().EquipFragmentSynthesisSuccess();
+			}
+			else
+			{
+				Logger.Log("EquipFragmentSynthesisResponse Error");
+			}
+		}
+
+		/// <summary>
+		/// Handles the enhance reply. It refreshes the selected equip and each open screen that
+		/// shows that equip or a hero's gear.
+		/// </summary>
+		public static void HandleEquipEnhanceResponse(PBBaseMessage messageBack)
+		{
+			PBEquipEnhanceMessage EquipEnhanceMsg = messageBack.equipEnhance;
+
+			if (EquipEnhanceMsg.commonResponse.success)
+			{
+				CommonResponseHandle.Handle(EquipEnhanceMsg.commonResponse);
+				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				dsitem.ReBuildBagList();
+
+				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.EquipUpgradeFrame))
+				{
+					// The static selection is re-fetched after the rebuild so the frames get the
+					// enhanced copy and not the stale object.
+					EquipUpgradeFrame.s_SelectedItem = dsitem.GetEquip(EquipUpgradeFrame.s_SelectedItem.id);
+					EquipUpgradeFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipUpgradeFrame) as EquipUpgradeFrame;
+					// This passes s_SelectedEquip.currUseCount, while s_SelectedItem is the field
+					// reassigned just above.
+					frame.CallWapperFunction("OnUpgradeFromServer", EquipUpgradeFrame.s_SelectedEquip.currUseCount);
+					if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.EquipChooseFrame))
+					{
+						EquipChooseFrame frameChoose = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipChooseFrame) as EquipChooseFrame;
+						frameChoose.CallWapperFunction("UpdateItem", EquipUpgradeFrame.s_SelectedItem);
+					}
+                    // The choose and equip lists are only updated while the upgrade frame is
+                    // active, because they read the selection it holds.
+                    if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.EquipFrame))
+                    {
+                        EquipFrame frameEquip = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipFrame) as EquipFrame;
+                        frameEquip.CallWapperFunction("UpdateItem", EquipUpgradeFrame.s_SelectedItem);
+                    }
+				}
+
+				// Hero screens show stats that come from gear, so they refresh whenever they are
+				// open, whichever frame sent the request.
+				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.HeroInformationFrame))
+				{
+					HeroInformationFrame.GetInstance().Refresh();
+				}
+				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.HeroToBattleFrame))
+				{
+					HeroToBattleFrame.GetInstance().Refresh();
+				}
+
+			}
+			else
+			{
+				Logger.Log("error code:" + EquipEnhanceMsg.commonResponse.error);
+				UICommon.ShowNetErrorCode(EquipEnhanceMsg.commonResponse.error);
+			}
+		}
+
+		/// <summary>
+		/// The decompose frame is refreshed without an IsActive check, so ReInitUI runs even if
+		/// that frame is hidden.
+		/// </summary>
+		public static void HandleEquipDecomposeResponse(PBBaseMessage messageBack)
+		{
+			PBEquipDecomposeMessage resortBagMessage = messageBack.equipDecompose;
+
+			if (resortBagMessage.commonResponse.success)
+			{
+				CommonResponseHandle.Handle(resortBagMessage.commonResponse);
+				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				dsitem.ReBuildBagList();
+
+				EquipDecomposeFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipDecomposeFrame) as EquipDecomposeFrame;
+				frame.CallWapperFunction("ReInitUI",null);
+
+			}
+			else
+			{
+				Logger.Log("error code:" + resortBagMessage.commonResponse.error);
+				UICommon.ShowNetErrorCode(resortBagMessage.commonResponse.error);
+			}
+		}
+
+		/// <summary>
+		/// Handles the gem synthesis reply. If the gem frame is not active, it is flagged to reload
+		/// its data when next shown instead of being redrawn now.
+		/// </summary>
+		public static void HandleGemSynthesisResponse(PBBaseMessage messageBack)
+		{
+			PBGemSynthesisMessage gemSynthesisMsg = messageBack.gemSynthesis;
+
+			if (gemSynthesisMsg.commonResponse.success)
+			{
+				CommonResponseHandle.Handle(gemSynthesisMsg.commonResponse);
+				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				dsitem.ReBuildBagList();
+				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.GemFrame))
+				{
+					// SynthesisSuccess runs before the wrapper callback, in this order.
+					GemFrame.GetInstance().SynthesisSuccess();
+
+					GemFrame.GetInstance().CallWapperFunction("OnSynthesisSuccess", null);
+				}
+				else
+				{
+					GemFrame.GetInstance().m_attachedObject.GetComponent<GemFrameWrapper>().NeedReloadData();
+				}
+			}
+			else
+			{
+				Logger.Log("error code:" + gemSynthesisMsg.commonResponse.error);
+				UICommon.ShowNetErrorCode(gemSynthesisMsg.commonResponse.error);
+			}
+		}
+
+		/// <summary>
+		/// Handles the gem inlay reply. The equip is re-fetched first so every frame gets the copy
+		/// that holds the new gem.
+		/// </summary>
+		public static void HandleGemInlayResponse(PBBaseMessage messageBack)
+		{
+			PBGemInlayMessage gemInlayMsg = messageBack.gemInlay;
+
+			if (gemInlayMsg.commonResponse.success)
+			{
+				CommonResponseHandle.Handle(gemInlayMsg.commonResponse);
+
+				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				GemChooseFrame.s_SelectedEquip = dsitem.GetEquip(GemChooseFrame.s_SelectedEquip.id);
+
+				// s_PreFrameType records which screen opened gem choosing. Only that screen's
+				// selection and view are refreshed; any other value skips the switch.
+				switch (GemChooseFrame.s_PreFrameType)
+				{
+					case (byte)LogicFrame.FrameType.EquipInlayFrame:
+						EquipInlayFrame.s_SelectedEquip = dsitem.GetEquip(EquipInlayFrame.s_SelectedEquip.id);
+						EquipInlayFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipInlayFrame) as EquipInlayFrame;
+						frame.CallWapperFunction("OnInlaySuccess", GemChooseFrame.s_SelectedEquip);
+						break;
+					case (byte)LogicFrame.FrameType.EquipInformationFrame:
+						EquipInformationFrame.s_SelectedEquip = dsitem.GetEquip(EquipInformationFrame.s_SelectedEquip.id);
+						EquipInformationFrame frame1 = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipInformationFrame) as EquipInformationFrame;
+						frame1.CallWapperFunction("InitUI", GemChooseFrame.s_SelectedEquip);
+						break;
+				}
+				// The rebuild comes after the switch here, unlike the other handlers; GetEquip is
+				// read before the bag list is rebuilt.
+				dsitem.ReBuildBagList();
+				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.EquipChooseFrame))
+				{
+					EquipChooseFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipChooseFrame) as EquipChooseFrame;
+					// These list updates pass GemInlayFrame.s_SelectedEquip, which this method
+					// never reassigns.
+					frame.CallWapperFunction("UpdateItem", GemInlayFrame.s_SelectedEquip);
+				}
+                if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.EquipFrame))
+                {
+                    EquipFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipFrame) as EquipFrame;
+                    frame.CallWapperFunction("UpdateItem", GemInlayFrame.s_SelectedEquip);
+                }
+				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.HeroToBattleFrame))
+				{
+					HeroToBattleFrame.GetInstance().Refresh();
+				}
+			}
+			else
+			{
+				Logger.Log("error code:" + gemInlayMsg.commonResponse.error);
+				UICommon.ShowNetErrorCode(gemInlayMsg.commonResponse.error);
+			}
+		}
+
+		/// <summary>
+		/// Handles the gem removal reply. The gem info popup is closed first, then the equip and
+		/// its source screen are refreshed as in the inlay handler.
+		/// </summary>
+		public static void HandleGemUnInlayResponse(PBBaseMessage messageBack)
+		{
+			PBGemUnInlayMessage gemUnInlayMsg = messageBack.gemUnInlay;
+
+			if (gemUnInlayMsg.commonResponse.success)
+			{
+
+				CommonResponseHandle.Handle(gemUnInlayMsg.commonResponse);
+				App.GetInstance().mFrameManager.DeActive((byte)LogicFrame.FrameType.GemInformationFrame, false);
+				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				GemChooseFrame.s_SelectedEquip = dsitem.GetEquip(GemChooseFrame.s_SelectedEquip.id);
+
+				switch (GemChooseFrame.s_PreFrameType)
+				{
+					case (byte)LogicFrame.FrameType.EquipInlayFrame:
+						EquipInlayFrame.s_SelectedEquip = dsitem.GetEquip(EquipInlayFrame.s_SelectedEquip.id);
+						EquipInlayFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipInlayFrame) as EquipInlayFrame;
+						frame.CallWapperFunction("OnUnInlaySuccess", GemChooseFrame.s_SelectedEquip);
+						break;
+					case (byte)LogicFrame.FrameType.EquipInformationFrame:
+						EquipInformationFrame.s_SelectedEquip = dsitem.GetEquip(EquipInformationFrame.s_SelectedEquip.id);
+						EquipInformationFrame frame1 = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipInformationFrame) as EquipInformationFrame;
+						frame1.CallWapperFunction("InitUI",GemChooseFrame.s_SelectedEquip);
+						break;
+				}
+				dsitem.ReBuildBagList();
+                if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.EquipFrame))
+                {
+                    EquipFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipFrame) as EquipFrame;
+                    frame.CallWapperFunction("UpdateItem", GemInlayFrame.s_SelectedEquip);
+                }
+				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.HeroToBattleFrame))
+				{
+					HeroToBattleFrame.GetInstance().Refresh();
+				}
+				// ReBuildBagList runs a second time here, after the hero screen refresh.
+				dsitem.ReBuildBagList();
+			}
+			else
+			{
+				Logger.Log("error code:" + gemUnInlayMsg.commonResponse.error);
+				UICommon.ShowNetErrorCode(gemUnInlayMsg.commonResponse.error);
+			}
+		}
+
+		/// <summary>
+		/// Handles the purchase reply. Inside the shop it redraws the current tab; elsewhere it
+		/// updates whichever popup started the purchase.
+		/// </summary>
+		public static void HandleBuyItemResponse(PBBaseMessage messageBack)
+		{
+			Logger.Log("HandleBuyItemResponse");
+			PBItemBuyMessage itemBuyMessageBask = messageBack.itemBuy;
+			if (itemBuyMessageBask.commonResponse.success)
+			{
+				CommonResponseHandle.Handle(itemBuyMessageBask.commonResponse);
+				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.ShopFrame))
+				{
+					ShopFrame.GetInstance().Refresh(ShopFrame.GetInstance().m_currentGoodsType, ShopFrame.GetInstance().m_currentShopCategory);
+					ShopCountFrame.GetInstance().ShowBuyResultTips();
+				}
+				else
+				{
+					// A gold purchase returns early, so none of the item count dialogs below are
+					// touched.
+					if (ShopCountFrame.GetInstance().m_buyGoodType == ShopCountFrame.BUY_GOLD)
+					{
+						ShopCountFrame.GetInstance().ShowBuyGoldTips();
+						return;
+					}
+                    //双倍经验
+                    UICommon.ShowMessageBox(Localization.GetInstance().GetMutiText("text_820"));
+					if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.CommonDialogFrame2))
+					{
+						DataSysItem itemsystem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+						CommonDialogFrame.GetInstance().CallWapperFunction("SetValue2", itemsystem.GetUnUsedItemCount(HttpItemSender.ExpRead).ToString());
+					}
+					// Each open dialog gets the unused item count so its displayed stock matches
+					// after the purchase.
+					if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.CettainServerFrame))
+					{
+						DataSysItem itemsystem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+						CommonDialogFrame.GetInstance().CallWapperFunction("SetValue2", itemsystem.GetUnUsedItemCount(HttpItemSender.ExpRead).ToString());
+					}
+					if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.GoldInformationFrame))
+					{
+						DataSysShop dsShop = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Shop) as DataSysShop;
+						// The item id is also used below for the unused count, so both values in
+						// the gold info dialog describe the same item.
+						int powerMojo = dsShop.CalSingleShopItemMojo(50000004);//50000004 体力
+						DataSysItem itemsystem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+						CommonDialogFrame.GetInstance().CallWapperFunction("SetValue2",itemsystem.GetUnUsedItemCount(50000004).ToString());
+						CommonDialogFrame.GetInstance().CallWapperFunction("SetValue1", powerMojo.ToString());
+					}
+					if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.FirstItemBuyConfirmFrame))
+					{
+						DataSysItem itemsystem = (DataSysItem)App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item);
+						CommonDialogFrame.GetInstance().CallWapperFunction("SetValue2", itemsystem.GetUnUsedItemCount(HttpItemSender.ExpRead).ToString());
+					}
+						
+				}
+			}
+			else
+			{
+				Logger.Log("error code:" + itemBuyMessageBask.commonResponse.error);
+				UICommon.ShowNetErrorCode(itemBuyMessageBask.commonResponse.error);
+			}
+		}
+
+		/// <summary>
+		/// Handles the item use reply. A tip string set by the bag decides whether anything is
+		/// shown; rewards from the reply take the place of the tip text.
+		/// </summary>
+		public static void HandlePBItemUseMessage(PBBaseMessage messageBack)
+		{
+			PBItemUseMessage itemPBItemUseMessageBask = messageBack.itemUse;
+			if (itemPBItemUseMessageBask.commonResponse.success)
+			{
+				CommonResponseHandle.Handle(itemPBItemUseMessageBask.commonResponse);
+				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.BagFrame) || App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.FirstItemBuyConfirmFrame))
+				{
+					if (!string.IsNullOrEmpty(BagFrame.UseItemTipStr))
+					{
+						// When the reply carries rewards, the reward frame is shown instead of the
+						// toast.
+						if (itemPBItemUseMessageBask.response.generateRewards.Count > 0)
+						{
+							LogicFrame.ReceiveRewardFrame frame = (LogicFrame.ReceiveRewardFrame)App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.ReceiveRewardFrame);
+							frame.GetRewardList = itemPBItemUseMessageBask.response.generateRewards;
+							App.GetInstance().mFrameManager.Active((byte)LogicFrame.FrameType.ReceiveRewardFrame);
+						}
+						else
+						{
+							UICommon.ShowToast(BagFrame.UseItemTipStr);
+						}
+					}
+					// The tip is cleared after one use so a later reply does not show it again.
+					// This runs only on the bag or confirm path, so the else branch leaves it set.
+					BagFrame.UseItemTipStr = string.Empty;
+					DataSysItem itemsystem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+					itemsystem.ReBuildBagList();
+					if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.BagFrame))
+					{
+						BagFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.BagFrame) as BagFrame;
+						frame.CallWapperFunction("UpdateBag", itemsystem.GetItemList());
+					}
+				}
+				else
+				{
+					if (!string.IsNullOrEmpty(BagFrame.UseItemTipStr))
+					{
+						UICommon.ShowToast(BagFrame.UseItemTipStr);
+					}
+				}
+				// This toast appears while the gold info frame is open. It is shown in addition to
+				// any bag tip shown above.
+				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.GoldInformationFrame))
+				{
+					PBItemConf itemConfig = App.GetInstance().mGameData.GetItemConf(50000004);//50000004 体力
+					UICommon.ShowToast(string.Format(Localization.GetInstance().GetMutiText("text_528"), itemConfig.power));
+				}
+			}
+			else
+			{
+				Logger.Log("error code:" + itemPBItemUseMessageBask.commonResponse.error);
+				UICommon.ShowNetErrorCode(itemPBItemUseMessageBask.commonResponse.error);
+			}
+		}
+      
+
+	}
+
+
+
+}

@@ -1,0 +1,116 @@
+using com.zenmera.framework3d;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.View.LEmpire;
+
+namespace LittleEmpire2.GameLogic.HttpMsgHandle
+{
+    /// <summary>
+    /// Handlers for ranking and opponent list replies; several are empty and ignore their reply.
+    /// </summary>
+    class HttpPvpHandle
+    {
+        public HttpPvpHandle()
+        {
+        }
+
+        public static void HandleGetPVPRegionRankResponse(com.zenmera.highlordserver.proto.rpc.PBBaseMessage message)
+        {
+        }
+
+        public static void HandleGetPVPTopRankResponse(com.zenmera.highlordserver.proto.rpc.PBBaseMessage message)
+        {
+            Logger.Log("HandleGetPVPTopRankResponseHandleGetPVPTopRankResponse");
+            com.zenmera.highlordserver.proto.rpc.PBGetPVPTopRankMessage getPVPTopRankMessage = message.getPVPTopRank;
+            if (getPVPTopRankMessage.commonResponse.success)
+            {
+                CommonResponseHandle.Handle(getPVPTopRankMessage.commonResponse);
+                DataSysBattleList dataPvpTop = App.s_Instance.m_dataSysMgr.GetDataSys(EDataSystemType.ePvpBattleList) as DataSysBattleList;
+                // The whole top list is replaced, so entries that are no longer ranked disappear.
+                dataPvpTop.m_topListDic.Clear();//clear first and than set
+                foreach (var item in getPVPTopRankMessage.response.topRankItems)
+                {
+                    TopListItemInfo data = new TopListItemInfo();
+                    data.m_topListViewData = item;
+                    // Dictionary.Add throws on a repeated id, which would stop the rebuild
+                    // halfway; the opponent list below checks for this first.
+                    dataPvpTop.m_topListDic.Add(data.m_topListViewData.id, data);
+                }
+                // The refresh happens only after the dictionary is fully rebuilt.
+                BattleListFrame.s_instance.Refresh();
+            }
+            else
+            {
+                Logger.Log("error code:" + getPVPTopRankMessage.commonResponse.error);
+                UICommon.ShowNetErrorCode(getPVPTopRankMessage.commonResponse.error);
+            }
+        }
+
+        //com.zenmera.highlordserver.proto.rpc.PBBaseMessage
+        //com.zenmera.highlordserver.proto.rpc.PBArenaPVPFightMessage
+        public static void HandleArenaPVPFightResponse(com.zenmera.highlordserver.proto.rpc.PBBaseMessage message)
+        {
+        }
+
+        //com.zenmera.highlordserver.proto.rpc.PBBaseMessage
+        //com.zenmera.highlordserver.proto.rpc.PBArenaPVPFightMessage
+        public static void HandleArenaPVPExerciseResponse(com.zenmera.highlordserver.proto.rpc.PBBaseMessage msg)
+        {
+        }
+
+        //com.zenmera.highlordserver.proto.rpc.PBBaseMessage
+        //com.zenmera.highlordserver.proto.rpc.PBFindPVPOpponentMessage
+        public static void HandleFindPVPOpponentResponse(com.zenmera.highlordserver.proto.rpc.PBBaseMessage message)
+        {
+            Logger.Log("HandleFindPVPOpponentResponseHandleFindPVPOpponentResponse");
+            com.zenmera.highlordserver.proto.rpc.PBFindPVPOpponentMessage getFindOppsMessage = message.findPVPOpponent;
+            if (getFindOppsMessage.commonResponse.success)
+            {
+                CommonResponseHandle.Handle(getFindOppsMessage.commonResponse);
+                DataSysBattleList dataBattleList = App.s_Instance.m_dataSysMgr.GetDataSys(EDataSystemType.ePvpBattleList) as DataSysBattleList;
+                // The previous opponents are dropped before the new reply is filled in.
+                dataBattleList.m_battleListDic.Clear();//clear first and than set
+                DataSysUser dataUser = App.s_Instance.m_dataSysMgr.GetDataSys(EDataSystemType.ePlayerSet) as DataSysUser;
+
+                foreach (var item in getFindOppsMessage.response.opps)
+                {
+                    BattleItemInfo data = new BattleItemInfo();
+                    data.m_battleListViewData = item;
+                    //if the user is self, then mark it
+                    if (data.m_battleListViewData.userSimple.id == dataUser.m_userData.userInfo.id)
+                    {
+                        data.m_isGroupLeader = true;
+                    }
+                    else
+                    {
+                        data.m_isGroupLeader = false;
+                    }
+                    // If an id appears twice, the first entry is kept and later ones are only
+                    // logged.
+                    if (!dataBattleList.m_battleListDic.ContainsKey(data.m_battleListViewData.userSimple.id))
+                    {
+                        dataBattleList.m_battleListDic.Add(data.m_battleListViewData.userSimple.id, data);
+                    }
+                    else
+                    {
+                        Logger.LogWarning("key exsit!!!");
+                    }
+                }
+                BattleListFrame.s_instance.Refresh();
+            }
+            else
+            {
+                Logger.Log("error code:" + getFindOppsMessage.commonResponse.error);
+                UICommon.ShowNetErrorCode(getFindOppsMessage.commonResponse.error);
+            }
+        }
+
+
+        //com.zenmera.highlordserver.proto.rpc.PBBaseMessage
+        //com.zenmera.highlordserver.proto.rpc.PBSpyUserHeroMessage
+        public static void HandleSpyUserHeroResponse(com.zenmera.highlordserver.proto.rpc.PBBaseMessage message)
+        {
+        }
+    }
+}

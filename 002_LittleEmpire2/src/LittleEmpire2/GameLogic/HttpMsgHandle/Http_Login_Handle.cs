@@ -1,0 +1,238 @@
+using com.zenmera.networkframework;
+
+using com.zenmera.highlordserver.proto.rpc;
+using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.Storage;
+using LittleEmpire2.GameLogic.GameState;
+
+namespace LittleEmpire2.GameLogic.HttpMsgHandle
+{
+    /// <summary>
+    /// Static handlers for login, registration, server list and account replies. They update the
+    /// local account store and move the login flow forward.
+    /// </summary>
+    class Http_Login_Handle
+    {
+		public static void HandleLoginResponse(PBBaseMessage messageBack)
+		{
+			DataSysLocalAccount datasys = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.LocalAccount) as DataSysLocalAccount;
+			PBLoginMessage loginMsg = messageBack.login;
+			if(loginMsg.commonResponse.success)
+			{
+                // When the reply has no config, local config data is loaded before Handle runs, so
+                // the game still has configuration.
+                if (loginMsg.commonResponse.conf == null)
+                {
+                    App.GetInstance().mGameData.InitGameConfigWithLocalData();
+                }
+                CommonResponseHandle.Handle(loginMsg.commonResponse);
+				PBViewUser user = loginMsg.commonResponse.city;
+				// The session token is stored before the account record is saved and the state
+				// changes, so requests made after entering the building state carry it.
+				DataSysUser.SessionId = loginMsg.response.token;
+				datasys.RefreshCurrentAccountLastLoginedInfo(datasys.GetLastLoginServerID(),QuickLoginFrame.GetInstance().GetLoginedUserName());
+				datasys.SaveLocalRecordData();
+				CommonResponseHandle.TryParseMailIDs(loginMsg.commonResponse);
+				// The per-user storage path is created before entering the building state, which
+				// may read or write user files.
+				StorageConfig.CURINSWORAGE.CreateCurrentUserPathIfNone();
+				((LoginState)App.GetInstance().GameStateInLine.LoginState).EnterBuildingState();
+			}
+			else
+			{
+				Logger.Log("error code:" + loginMsg.commonResponse.error);
+				UICommon.ShowNetErrorCode(loginMsg.commonResponse.error);
+			}
+      }
+		/// <summary>
+		/// Handles the register reply. It records the new account, marks it as last logged in, and
+		/// saves the data. It does not change the game state.
+		/// </summary>
+		public static void HandleCompleteRegisterResponse(PBBaseMessage messageBack)
+		{
+			DataSysLocalAccount datasys = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.LocalAccount) as DataSysLocalAccount;
+			PBRegisterMessage registerMsg = messageBack.register;
+			PBViewUser user;
+			if(registerMsg.commonResponse.success)
+			{
+				CommonResponseHandle.Handle(registerMsg.commonResponse);
+				user = registerMsg.commonResponse.city;
+                // This looks up a local account by the server's user id. If none exists,
+                // AddOrRefreshLocalAccount receives null.
+                PBViewUserAccount account = datasys.GetLocalAccountByID(user.userInfo.id);
+                datasys.AddOrRefreshLocalAccount(account,datasys.email);
+                datasys.SetLastLoginedAccountID(user.userInfo.id);
+                datasys.SetLastLoginServerID(datasys.bkMark);
+				datasys.SaveLocalRecordData();
+            }
+			else
+			{
+				Logger.Log("error code:" + registerMsg.commonResponse.error);
+				UICommon.ShowNetErrorCode(registerMsg.commonResponse.error);
+			}
+      }
+      
+        /// <summary>
+        /// Handles the server list reply. A reply without an account counts as failure and sends
+        /// the user back to the account login frame.
+        /// </summary>
+        public static void HandleGetServerListRequest(PBBaseMessage messageBack)
+        {
+            DataSysLocalAccount datasys = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.LocalAccount) as DataSysLocalAccount;
+            PBGetServerListMessage fetchServerMsg = messageBack.getServerList;
+            if (fetchServerMsg.commonResponse.success && fetchServerMsg.response.account != null)
+            {
+                CommonResponseHandle.Handle(fetchServerMsg.commonResponse);
+                datasys.InitServerList(fetchServerMsg.response.servers);
+                datasys.m_suggestedServerID = fetchServerMsg.response.suggestServerIdInt;
+                datasys.m_userID = fetchServerMsg.response.userId;
+                // The -1 default is always replaced: it takes the last server if the reply
+                // specifies one, and the suggested server otherwise.
+                int lastLogedServerID = -1;
+                if (fetchServerMsg.response.lastServerIdIntSpecified)
+                {
+                    lastLogedServerID = fetchServerMsg.response.lastServerIdInt;
+                }
+                else
+                {
+                    lastLogedServerID = fetchServerMsg.response.suggestServerIdInt;
+                }
+                datasys.m_lastLogedServerID = lastLogedServerID;
+                datasys.SetLastLoginServerID(lastLogedServerID);
+                datasys.SetLastLoginedAccountID(fetchServerMsg.response.account.id);
+                // The reply's account email is overwritten with the locally held one before it is
+                // stored.
+                fetchServerMsg.response.account.email = DataSysLocalAccount.m_currentAccountEmail;
+                // A non-empty cached email means account data was cached before this request. That
+                // account is stored under the cached email and given the suggested server instead
+                // of the last one.
+                if (!string.IsNullOrEmpty(datasys.cauchEmail))
+                {
+                    datasys.AddOrRefreshLocalAccount(fetchServerMsg.response.account, datasys.cauchEmail);
+                    datasys.ChangeAccountLastLoginServerId(fetchServerMsg.response.account.id, fetchServerMsg.response.suggestServerIdInt);
+                    datasys.UpdataLocalAccountsByUserServerList(fetchServerMsg.response.userServers, fetchServerMsg.response.account, datasys.cauchServerID, datasys.cauchEmail);
+                }
+                else
+                {
+                    if (datasys.GetLocalAccountByID(fetchServerMsg.response.account.id) == null)
+                    {
+                        datasys.AddOrRefreshLocalAccount(fetchServerMsg.response.account, datasys.email);
+                    }
+                    datasys.ChangeAccountLastLoginServerId(fetchServerMsg.response.account.id, lastLogedServerID);
+                    datasys.UpdataLocalAccountsByUserServerList(fetchServerMsg.response.userServers, fetchServerMsg.response.account,  datasys.cauchServerID, datasys.email);
+                }
+
+                // For a switched account, the next screen depends on whether the last server
+                // appears in its used servers. No used servers, or no match, leads to choosing a
+                // new server.
+                if (DataSysLocalAccount.m_state == UserLoginState.eAskingServerListForSwitchedAccount)
+                {
+                    if (fetchServerMsg.response.userServers.Count == 0)
+                    {
+                        DataSysLocalAccount.m_state = UserLoginState.eNewAccountHaveNoUsedServer;
+                        App.GetInstance().mFrameManager.Active((byte)LogicFrame.FrameType.ChooseServerFrame2);
+                    }
+                    else
+                    {
+                        foreach (PBViewUserServerInfo info in fetchServerMsg.response.userServers)
+                        {
+                            if (info.serverIdInt == lastLogedServerID)
+                            {
+                                datasys.m_currentLoginedAccount = datasys.GetLocalAccountByID(fetchServerMsg.response.account.id);
+                                DataSysLocalAccount.m_state = UserLoginState.eHaveToSetNewAccountServerList;
+                                App.GetInstance().mFrameManager.Active((byte)LogicFrame.FrameType.ChooseServerFrame2);
+                                // This return skips ClearCachedAccountData, so the cached account
+                                // data stays set on this path.
+                                return;
+                            }
+                        }
+                        Logger.LogError("server mistake, switched account have no used server,lastServerIdInt:" + lastLogedServerID);
+                        DataSysLocalAccount.m_state = UserLoginState.eNewAccountHaveNoUsedServer;
+                        App.GetInstance().mFrameManager.Active((byte)LogicFrame.FrameType.ChooseServerFrame2);
+                    }
+                }
+                else
+                {
+                    (App.GetInstance().GameStateInLine.LoginState as LoginState).GetServerListDone();
+                }
+                // Cached account data is cleared only after all the uses above.
+                datasys.ClearCachedAccountData();
+            }
+            else
+            {
+                App.GetInstance().mFrameManager.PushAccountLoginFrame();
+                UICommon.ShowToast(Localization.GetInstance().GetMutiText("cd_key_not_right"));
+            }
+        }
+        public static void HandleChangePasswordRequest(PBBaseMessage messageBack)
+        {
+            PBChangePasswordMessage fetchServerMsg = messageBack.changePassword;
+            if (fetchServerMsg.commonResponse.success)
+            {
+                CommonResponseHandle.Handle(fetchServerMsg.commonResponse);
+                DataSysLocalAccount datasys = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.LocalAccount) as DataSysLocalAccount;
+                // The password change is applied to the local account, keyed by the cached server
+                // id and email.
+                datasys.ChangeAccountPassword(datasys.cauchServerID, datasys.email);
+            }
+            else
+            {
+                Logger.Log("error code:" + fetchServerMsg.commonResponse.error);
+                UICommon.ShowNetErrorCode(fetchServerMsg.commonResponse.error);
+            }
+        }
+        public static void HandleSetNameRequest(PBBaseMessage messageBack)
+        {
+            PBSetNameMessage fetchServerMsg = messageBack.setName;
+            if (fetchServerMsg.commonResponse.success)
+            {
+                CommonResponseHandle.Handle(fetchServerMsg.commonResponse);
+                DataSysLocalAccount datasys = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.LocalAccount) as DataSysLocalAccount;
+                PBViewUserAccount localAccount = datasys.GetLastLoginUserAccount();
+                // If no last logged-in account exists, the error is logged but the save and
+                // success flow still run.
+                if(localAccount==null)
+                {
+                    Logger.LogError("no valid local user data store in local");
+                }
+                else
+                {
+                    localAccount.accountName = datasys.cacheName;
+                }
+				datasys.SaveLocalRecordData();
+				CreateNameFrame.GetInstance().HandleCreateNameSuccess();
+                Logger.Log("set user name success");
+
+                // Only guide step 1 is advanced here.
+                if (App.GetInstance().mGuide.CurGuideID == 1)
+                {
+                    App.GetInstance().mGuide.NextStep();
+                }
+            }
+            else
+			{
+				// Name errors go to the name frame rather than the shared error code popup, so it
+				// can show them there.
+				CreateNameFrame.GetInstance().HandleCreateNameFailed(fetchServerMsg.commonResponse.error);
+                Logger.Log("error code:" + fetchServerMsg.commonResponse.error);
+            }
+        }
+
+        public static void HandleChooseHeroRequest(PBBaseMessage messageBack)
+        {
+            PBSelectHeroMessage chooseHeroMsg = messageBack.selectHero;
+            if (chooseHeroMsg.commonResponse.success)
+            {
+                CommonResponseHandle.Handle(chooseHeroMsg.commonResponse);
+            }
+            else
+            {
+                Logger.Log("error code:" + chooseHeroMsg.commonResponse.error);
+                UICommon.ShowNetErrorCode(chooseHeroMsg.commonResponse.error);
+            }
+        }
+    }
+}

@@ -1,0 +1,140 @@
+using com.zenmera.highlordserver.proto.rpc;
+using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2.Base.NetWork;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameState;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using win.belvinor.hlcom.proto;
+
+namespace LittleEmpire2.GameLogic.HttpMsgSender
+{
+    /// <summary>
+    /// Static senders for army layout, arena fights, and dungeon and raid battles. The prepare
+    /// requests store state that the matching fight requests read back later.
+    /// </summary>
+    class HttpBattleSender
+    {
+        public HttpBattleSender()
+        {
+        }
+
+        public static void SendLayoutArmyMessageRequset(PBViewLayout layout)
+        {
+            PBLayoutArmyMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBLayoutArmyMessage>();
+            // The layout object is attached by reference, not copied; changing it before the
+            // message is serialized changes what is sent.
+            msg.request.layout = layout; 
+
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.LAYOUT_ARMY;//布阵
+            baseMessage.layoutArmy = msg;
+
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+            Logger.Log("SendLayoutArmyMessageRequset");
+        }
+
+        //pvp战斗
+        public static void SendArenaPVPFightMessageRequset(long oppID,PBViewLayout layout)
+        {
+            PBArenaPVPFightMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBArenaPVPFightMessage>();
+            msg.request.oppId = oppID;
+            msg.request.layout = layout;
+
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.ARENA_PVP_FIGHT;
+            baseMessage.arenaPVPFight = msg;
+
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+            Logger.Log("SendArenaPVPFightMessageRequset");
+        }
+
+        /// <summary>
+        /// 挑战副本请求
+        /// </summary>
+        public static void InstancePrepareRequest(int levelId)
+        {
+            DataSysPlayBackData.challenge = null;
+            DataSysPlayBackData.instanceId = levelId;
+
+            PBInstancePrepareMessage prepareMessage = HttpMessageBuilder.Builder.BuildCommonMessage<PBInstancePrepareMessage>();
+            prepareMessage.request.levelId = levelId;
+
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.INSTANCE_PREPARE;
+            baseMessage.instancePrepare = prepareMessage;
+
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+        }
+
+        /// <summary>
+        /// 挑战副本战斗结果请求
+        /// </summary>
+        public static void InstanceFightRequest(VALRORIO.Data.PlaybackData playback, bool isVictory)
+        {
+            PBInstanceFightMessage fightMessage = HttpMessageBuilder.Builder.BuildCommonMessage<PBInstanceFightMessage>();
+            // The level comes from the id stored by InstancePrepareRequest, not from an argument,
+            // so a prepare for another level in between would report against the wrong level.
+            fightMessage.request.levelId = DataSysPlayBackData.instanceId;
+            fightMessage.request.playback = playback;
+            fightMessage.request.type = isVictory ? PBResultType.VICTORY : PBResultType.DEFEAT;
+            // fightHeros is assumed to be filled by the time the fight ends; AddRange would throw
+            // if it were null.
+            fightMessage.request.heroLayoutData.AddRange(DataSysPlayBackData.fightHeros);
+            // The difficulty is read from global battle state at send time, so it must still hold
+            // the difficulty chosen when the challenge started.
+            fightMessage.request.difficulty = (int)(Battle3DState.GameDifficulty); // 发起挑战请求时选择的难度
+
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.INSTANCE_FIGHT;
+            baseMessage.instanceFight = fightMessage;
+
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+            Logger.Log("DataSysPlayBackData.fightHeros: "+ DataSysPlayBackData.fightHeros.Count);
+        }
+
+        /// <summary>
+        /// 挑战团队副本战斗前请求
+        /// </summary>
+        public static void RaidInstancePrepareRequest(int type, int difficulty)
+        {
+            DataSysPlayBackData.raid = null;
+            Battle3DState.RaidType = type;
+            PBRaidInstancePrepareMessage prepareMessage = HttpMessageBuilder.Builder.BuildCommonMessage<PBRaidInstancePrepareMessage>();
+            prepareMessage.request.type = type;
+            prepareMessage.request.difficulty = difficulty;
+
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.RAID_INSTANCE_PREPARE;
+            baseMessage.raidInstancePrepare = prepareMessage;
+
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+        }
+
+        /// <summary>
+        /// 挑战团队副本战斗结果请求
+        /// </summary>
+        public static void RaidInstanceFightRequest(VALRORIO.Data.PlaybackData playback, bool isVictory)
+        {
+            PBRaidInstanceFightMessage fightMessage = HttpMessageBuilder.Builder.BuildCommonMessage<PBRaidInstanceFightMessage>();
+            // The raid type is taken from state set by RaidInstancePrepareRequest, so the prepare
+            // request must come before this one.
+            fightMessage.request.type = Battle3DState.RaidType;
+            fightMessage.request.playback = playback;
+            // This uses the result enum nested in the raid message, not the shared PBResultType
+            // used for dungeon fights.
+            fightMessage.request.resultType = isVictory ? PBRaidInstanceFightMessage.PBResultType.VICTORY : PBRaidInstanceFightMessage.PBResultType.DEFEAT;
+            fightMessage.request.heroLayoutData.AddRange(DataSysPlayBackData.fightHeros);
+            // Difficulty is read from Battle3DState.RaidDifficulty, not from the difficulty passed
+            // to the prepare request; both must refer to the same raid.
+            fightMessage.request.difficulty = (int)Battle3DState.RaidDifficulty;
+
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.RAID_INSTANCE_FIGHT;
+            baseMessage.raidInstanceFight = fightMessage;
+
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+        }
+    }
+}

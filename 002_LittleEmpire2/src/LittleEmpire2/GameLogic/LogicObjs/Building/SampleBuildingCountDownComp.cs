@@ -1,0 +1,190 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.Base.Util;
+
+namespace LittleEmpire2.GameLogic.LogicObjs.Building
+{
+    public class SampleBuildingCountDownComp : LogicObjComp
+    {
+        /// <summary>
+        /// When true, the bar shows production progress; when false, it shows upgrade progress.
+        /// </summary>
+        public bool isCreating = false;
+
+        private GameObject CountDown;
+        private UISprite mProgress;
+        private UILabel Time;
+        private UISprite Icon;
+
+        private SampleBuildingDataComp dataComp;
+
+        private DataSysSoldierRecruitment mSoldierRecruitmentData;
+
+        private GlobalType mGlobalType;
+        private long mBulidingKey;
+
+        private DataSysSoldierUpgrade mSoldierUpgrade;
+
+        protected override void OnEnableInternal()
+        {
+            base.OnEnableInternal();
+            dataComp = ParentObj.GetComp((int)CompType.Data) as SampleBuildingDataComp;
+            mBulidingKey = dataComp.erl.key;
+            try
+            {
+                // If the casted type has no matching case, the Update switch simply shows nothing.
+                mGlobalType = (GlobalType)dataComp.erl.type;
+            }
+            catch (Exception)
+            {
+                
+            }
+
+            if (isCreating)
+            {
+                mSoldierRecruitmentData = App.appLogic.dataManager.GetDataSys((int)DataIdType.SoldierRecruitment) as DataSysSoldierRecruitment;
+
+                DataSysWarrior dataSysWarrior = App.appLogic.dataManager.GetDataSys((int)DataIdType.Warrior) as DataSysWarrior;
+
+                // Only the first production entry is read, so a building that is creating must
+                // have at least one production.
+                int level = dataSysWarrior.GetSoldierProductLevel(dataComp.erl.productions[0].production);
+
+                if (level == -1)
+                {
+                    level = 0; // 没有产物则用1级的
+                }
+
+                var conf = App.appLogic.appConfigMgr.GetBuildingProductionConf(dataComp.erl.type, level, dataComp.erl.productions[0].production);
+
+                dataComp.mMaxTime = conf.useTime;
+
+                Icon.gameObject.SetActive(true);
+            }
+            else
+            {
+                // The upgrade time comes from the configuration for level + 1, because the
+                // countdown is for reaching the next level.
+                var conf = App.appLogic.appConfigMgr.GetBuildingUpgradeConf(dataComp.erl.type, dataComp.erl.level + 1); // 注意使用的是下一等级的时间
+
+                dataComp.mMaxTime = conf.useTime;
+
+                Icon.gameObject.SetActive(false);
+            }
+
+            NGUITools.SetActive(CountDown, true);
+        }
+
+        protected override void OnDisableInternal()
+        {
+            base.OnDisableInternal();
+            if (CountDown != null)
+            {
+                NGUITools.SetActive(CountDown, false);
+            }
+        }
+
+        protected override void OnDestoryInternal()
+        {
+            if (CountDown != null)
+            {
+                GameObject.Destroy(CountDown);
+                CountDown = null;
+            }
+        }
+
+        private void Update()
+        {
+            // The bar turns to face the camera every frame so it stays readable as a billboard.
+            CountDown.transform.forward = App.appLogic.mGameManager.camera_.mCamera.transform.forward;
+
+            if (isCreating)
+            {
+                switch (mGlobalType)
+                {
+                    case GlobalType.Barracks://兵营
+                    case GlobalType.ElfTreeHouse: //花仙小屋
+                        {
+                            // An empty recruitment queue leaves the last shown time and progress
+                            // on screen.
+                            if (mSoldierRecruitmentData.buildingItems[mBulidingKey].itemUnits.Count <= 0)
+                            {
+                                return;
+                            }
+
+                            SoldierRecruitmentUnit soldierRecruitmentUnits = mSoldierRecruitmentData.buildingItems[mBulidingKey];
+
+                            Time.text = SysUtil.SecToStr((int)soldierRecruitmentUnits.itemUnits[0].time);
+                            Icon.spriteName = App.appLogic.appConfigMgr.GetWarriorConf(soldierRecruitmentUnits.itemUnits[0].conf, 0).icon;
+
+                            float percent;
+                            // Gives the fraction of time left for the head of the queue, for
+                            // example 30 of 120 seconds gives a bar at 0.25 width.
+                            percent = (float)soldierRecruitmentUnits.itemUnits[0].time / (float)soldierRecruitmentUnits.itemUnits[0].maxTime;
+
+                            mProgress.gameObject.transform.localScale = new Vector3(percent, 1, 1);
+                            break;
+                        }
+                    case GlobalType.TrainingInstitute: // 训练所
+                    case GlobalType.Knowledgetrees: // 知识树
+                        {
+                            Icon.spriteName = App.appLogic.appConfigMgr.GetWarriorConf(dataComp.erl.productions[0].production, 0).icon;
+
+                            Time.text = SysUtil.SecToStr(dataComp.erl.timeLeft);         
+                        }
+                        break;
+                }
+            }
+            else
+            {
+                Time.text = SysUtil.SecToStr(dataComp.erl.timeLeft);
+
+                // mMaxTime is set in OnEnableInternal; its default of 1 would make the bar far
+                // wider than full.
+                float percent = (float)dataComp.erl.timeLeft / dataComp.mMaxTime;
+
+                mProgress.gameObject.transform.localScale = new Vector3(percent, 1, 1);
+            }
+        }
+
+        protected override void OnResLoaded(GameObject obj)
+        {
+            base.OnResLoaded(obj);
+            CountDown = Resources.Load("CountDownUI") as GameObject;
+            CountDown = GameObject.Instantiate(CountDown) as GameObject;
+            CountDown.transform.parent = ParentObj.mObj.transform;
+
+            BoxCollider oldCollider = ParentObj.mObj.GetComponent<BoxCollider>();
+            float buildingScale = ParentObj.mObj.transform.localScale.y;
+            // The bar is placed one unit above the top of the building's collider, scaled by the
+            // building's height scale.
+            CountDown.transform.position = ParentObj.mObj.transform.position
+                                            + new Vector3(0,
+                                                            oldCollider.size.y * buildingScale + 1);
+            CountDown.transform.forward = App.appLogic.mGameManager.camera_.mCamera.transform.forward;
+
+            Transform tform;
+            tform = CountDown.transform.FindChild("TimeLabel");
+            if (tform != null)
+            {
+                if (tform.gameObject != null)
+                {
+                    Time = tform.gameObject.GetComponent<UILabel>(); // 倒计时数字
+                }
+            }
+
+            tform = CountDown.transform.FindChild("Progress");
+            if (tform != null)
+            {
+                mProgress = tform.gameObject.GetComponent<UISprite>(); // 倒计时百分比
+            }
+            tform = CountDown.transform.FindChild("Icon");
+            if (tform != null)
+            {
+                Icon = tform.GetComponent<UISprite>(); // 图标
+            }
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+namespace LittleEmpire2.GameLogic.LogicObjs.Building
+{
+    public class SampleBuildingCountdownState : LogicObjState
+    {
+        public SampleBuildingCountdownState(int id, LogicObjStateMgr mgr)
+            : base(id, mgr)
+        {
+
+        }
+
+        public override void Enter()
+        {
+            Logger.Log("building count down state");
+            SampleBuildingDataComp dataComp = pStateMachine.mOwner.GetComp((int)CompType.Data) as SampleBuildingDataComp;
+            // When no time is left, neither the countdown nor the scaffolding is enabled.
+            if (dataComp.erl.timeLeft <= 0)
+            {
+                return;
+            }
+            // countDown
+            SampleBuildingCountDownComp countDownComp = pStateMachine.mOwner.GetComp((int)CompType.CountDown) as SampleBuildingCountDownComp;
+            if (countDownComp != null)
+            {
+                countDownComp.enabled = true;
+            }
+
+            // 脚手架
+            SampleBuildingHelperComp helperComp = pStateMachine.mOwner.GetComp((int)CompType.Further) as SampleBuildingHelperComp;
+            if (helperComp != null)
+            {
+                // Exit does not turn the scaffolding off, so it stays on after this state ends.
+                helperComp.enabled = true;
+            }
+        }
+
+        public override void Exit()
+        {
+            // countDown
+            SampleBuildingCountDownComp countDownComp = pStateMachine.mOwner.GetComp((int)CompType.CountDown) as SampleBuildingCountDownComp;
+            if (countDownComp != null)
+            {
+                countDownComp.enabled = false;
+            }
+        }
+    }
+}

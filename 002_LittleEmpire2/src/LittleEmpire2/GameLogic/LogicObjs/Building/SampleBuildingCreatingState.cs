@@ -1,0 +1,181 @@
+using UnityEngine;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.Camera;
+using Assets.Scripts.GameLogic.LogicObjs.Building;
+
+namespace LittleEmpire2.GameLogic.LogicObjs.Building
+{
+    /// <summary>
+    /// 建筑物创建状态(进入游戏时, 或者游戏过程中确认"创建"建筑物时中调用)
+    /// </summary>
+    public class SampleBuildingCreatingState : LogicObjState
+    {
+        /// <summary>
+        /// When set, the camera is moved to centre on the building once any automatic camera move
+        /// has finished.
+        /// </summary>
+        public bool camMoved = false;
+        public SampleBuildingCreatingState(int id, LogicObjStateMgr mgr) : base(id, mgr)
+        {
+
+        }
+
+        private GameObject menu = null;
+        private SampleBuildingDataComp dataComp = null;
+
+
+        private bool btnFlag = false;
+        public bool BtnFlag
+        {
+            get
+            {
+                return btnFlag;
+            }
+            set
+            {
+                btnFlag = value;
+                // Flag 1 shows the transform texture on the ground and 2 shows the forbidden
+                // texture; the OK button follows the same flag.
+                dataComp.ShowGround(btnFlag ? 1 : 2);
+                btnOk.mbOk = value;
+            }
+        }
+
+        UIButton btnOk;
+        UnityEngine.Camera cam;
+        Transform pos;
+        public override void Enter()
+        {
+            Logger.Log("Building Creating state");
+            // 创建菜单按钮界面
+            if (menu == null)
+            {
+                menu = GameObject.Instantiate(Resources.Load("BuildingMenuCreate")) as GameObject;
+            }
+            // The menu stays hidden until Update sees the camera has stopped moving, so it never
+            // appears partway through a pan.
+            menu.SetActive(false);
+
+            Transform tzRunMenu = menu.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonCreateOk");
+            if (tzRunMenu != null)
+            {
+                btnOk = tzRunMenu.gameObject.GetComponent<UIButton>();
+            }
+
+
+            // 打开UI对应的构件
+            dataComp = pStateMachine.mOwner.GetComp((int)CompType.Data) as SampleBuildingDataComp;
+            dataComp.ShowGround(1);
+
+            BuildingMenuCreateFrame menuFrame = App.appLogic.mUIManager.GetFrame((int)UIFrameType.BuildingMenuCreate) as BuildingMenuCreateFrame;
+            menuFrame.bldgGameObj = pStateMachine.mOwner;
+            menuFrame.bIsTempMode = false;
+            menuFrame.gameObject = menu;
+
+            cam = menu.transform.FindChild("Camera").camera;
+            pos = menu.transform.FindChild("Camera/Anchor/Panel/MenuPos");
+            if (pos != null)
+            {
+                Vector3 wPos = pStateMachine.mOwner.mObj.transform.position;
+                Vector3 sPos = App.appLogic.mGameManager.camera_.mCamera.WorldToScreenPoint(wPos);
+                // The building's position on screen is mapped into the menu camera's space so the
+                // buttons sit over the building.
+                pos.position = cam.ScreenToWorldPoint(sPos);
+            }
+
+            // 特效
+
+            SampleBuildingSelectEffectComp effectComp = pStateMachine.mOwner.GetComp((int)CompType.SelectEffect) as SampleBuildingSelectEffectComp;
+            if (effectComp != null)
+            {
+                effectComp.enabled = true;
+            }
+            SampleBuildingClrEffectComp clrComp = pStateMachine.mOwner.GetComp((int)CompType.ClrEffect) as SampleBuildingClrEffectComp;
+            if (clrComp != null)
+            {
+                clrComp.enabled = true;
+            }
+
+            // 刷新寻路
+            BuildingAStar aStarComp = pStateMachine.mOwner.GetComp((int)CompType.BuildingAStar) as BuildingAStar;
+            if (aStarComp != null)
+            {
+                aStarComp.RequestRefresh();
+            }
+
+        }
+
+        private void MoveCamToCreatingBuilding()
+        {
+            GameCamera camera = App.appLogic.mGameManager.camera_;
+            UnityEngine.Ray ray = new Ray(camera.mCamera.transform.position, camera.mCamera.transform.forward); // 屏幕中心
+            Vector3 center = App.appLogic.mGameManager.GetTerrainInsect(ray);
+            Vector3 cur = pStateMachine.mOwner.mObj.transform.position;
+            // The offset on the ground plane, x and z, from the point at screen centre to the
+            // building is what the camera moves by.
+            Vector2 offSetTarget = new Vector2(cur.x - center.x, cur.z - center.z);
+            NormalCamAI mng = (NormalCamAI)App.appLogic.mGameManager.camera_.mCameraAI;
+            mng.AutoMoveCam(offSetTarget);
+        }
+
+        public override void Exit()
+        {
+            dataComp.HideGround();
+
+            SampleBuildingSelectEffectComp effectComp = pStateMachine.mOwner.GetComp((int)CompType.SelectEffect) as SampleBuildingSelectEffectComp;
+            if (effectComp != null)
+            {
+                effectComp.enabled = false;
+            }
+            SampleBuildingClrEffectComp clrComp = pStateMachine.mOwner.GetComp((int)CompType.ClrEffect) as SampleBuildingClrEffectComp;
+            if (clrComp != null)
+            {
+                clrComp.enabled = false;
+            }
+
+            if (menu != null)
+            {
+                menu.SetActive(false);
+            }
+        }
+
+        public override void Update()
+        {
+            Vector3 wPos = pStateMachine.mOwner.mObj.transform.position;
+            Vector3 sPos = App.appLogic.mGameManager.camera_.mCamera.WorldToScreenPoint(wPos);
+            // Setting z to 0 places the menu on the menu camera's near plane, whatever the
+            // building's depth.
+            sPos.z = 0;
+
+            if (menu != null)
+            {
+                if (pos != null)
+                {
+                    pos.position = cam.ScreenToWorldPoint(sPos);
+                }
+                NormalCamAI mng = App.appLogic.mGameManager.camera_.mCameraAI as NormalCamAI;
+                if (!mng.IsAutoMoving)
+                {
+                    menu.SetActive(true);
+                    if (camMoved)
+                    {
+                        MoveCamToCreatingBuilding();
+                        camMoved = false;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The menu is created once per state and reused on each Enter; it is destroyed only here.
+        /// </summary>
+        public override void Release()
+        {
+            if (menu != null)
+            {
+                GameObject.Destroy(menu);
+                menu = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using LittleEmpire2.GameLogic.LogicObjs;
+using Assets.Scripts.GameLogic.LogicObjs.Building;
+using LittleEmpire2.GameLogic;
+using UnityEngine;
+using LittleEmpire2.GameLogic.DataSystem;
+
+namespace LittleEmpire2.GameLogic.LogicObjs.Building
+{
+    /// <summary>
+    /// State a building rests in when no timed task is running; each frame it checks the current
+    /// task and moves to the matching timed state.
+    /// </summary>
+    public class SampleBuildingNormalState : LogicObjState
+    {
+        private SampleBuildingDataComp m_BuildingData;
+
+        public SampleBuildingNormalState(int index, LogicObjStateMgr mgr)
+            : base( index, mgr )
+        {
+
+        }
+
+        public override void Enter()
+        {
+            Logger.Log("building normal state");
+            // Cached here because Update reads it every frame; Update would throw if the object
+            // had no data component.
+            m_BuildingData = mgr.obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+            m_BuildingData.PlayAnimation(true);
+
+            SampleBuildingNormalEffectComp comp = mgr.obj.GetComp((int)LogicComponentType.NormalEffectComp) as SampleBuildingNormalEffectComp;
+            comp.enabled = true;
+            SampleBuildingHelperComp helperComp = mgr.obj.GetComp((int)LogicComponentType.HelperComp) as SampleBuildingHelperComp;
+            if (helperComp != null)
+            {
+                helperComp.enabled = false;
+            }
+            BuildingAStar astarComp = mgr.obj.GetComp((int)LogicComponentType.AstarComp) as Assets.Scripts.GameLogic.LogicObjs.Building.BuildingAStar;
+            if (astarComp != null)
+            {
+                astarComp.RefreshAstar();
+            }
+            // The connection component may be registered under either key, so the helper slot is
+            // tried first and the connection slot second.
+            ConnectionComp connectionComp = mgr.obj.GetComp((int)LogicComponentType.SHelperComp) as ConnectionComp;
+            if (connectionComp == null)
+            {
+                connectionComp = mgr.obj.GetComp((int)LogicComponentType.ConnectionComp) as ConnectionComp;
+            }
+            if (connectionComp != null)
+            {
+                connectionComp.ShowConnection = false;
+            }
+
+            // If the building stands on forbidden ground when it settles, it goes back to its last
+            // position. A last position of exactly zero is read as "never recorded" and the
+            // building is left where it is.
+            if (App.GameManager.LogicDataCenter.IsForbidenBuild(mgr.obj.BodyTransform.transform.position, mgr.obj))
+            {
+                SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+                if (sampleBuildingData.lastPosition != Vector3.zero)
+                {
+                    mgr.obj.BodyTransform.transform.position = sampleBuildingData.lastPosition;
+                    DataSysBuildings dataSys = App.GameManager.DataSysMgr.GetDataSys(DataSysType.Building) as DataSysBuildings;
+                    // Moving the transform alone changes only the visuals, so the building data
+                    // system is told about the new position too.
+                    dataSys.TransformBuilding(mgr.obj);
+                }
+            }
+        }
+
+        public override void Update()
+        {
+            // With no task there is nothing to move to, so the building stays in this state.
+            if (m_BuildingData.m_CurrentTask == null)
+            {
+                return;
+            }
+            switch (m_BuildingData.m_CurrentTask.status)
+            {
+                case (int)BuildingTaskType.normal:
+                    break;
+                case (int)BuildingTaskType.construct:
+                    // A construct or upgrade task whose time has run out (timeLeft 0 or below)
+                    // does not cause a change of state, and the building stays normal.
+                    if (m_BuildingData.m_CurrentTask.timeLeft > 0)
+                    {
+                        mgr.ChangeToState( (int)BuildingStateType.SampleBuildingTransforming);
+                    }
+                    break;
+                case (int)BuildingTaskType.product:
+                    if (m_BuildingData.m_CurrentTask.timeLeft > 0)
+                    {
+                        mgr.ChangeToState((int)BuildingStateType.SampleBuildingProduce);
+                    }
+                    break;
+                case (int)BuildingTaskType.upgrade:
+                    if (m_BuildingData.m_CurrentTask.timeLeft > 0)
+                    {
+                        mgr.ChangeToState( (int)BuildingStateType.SampleBuildingTransforming);
+                    }
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,182 @@
+using LittleEmpire2.GameLogic.LogicObjs;
+using Assets.Scripts.GameLogic.LogicObjs.Building;
+using LittleEmpire2.Base;
+using LittleEmpire2.UnityEx;
+using Priority_Queue;
+using LittleEmpire2.GameLogic.Operation;
+using Assets.Scripts.GameLogic.LogicObjs.Building.SampleBuildingComp;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.Base;
+using LittleEmpire2.GameLogic.Camera;
+using LittleEmpire2.Base.Sound;
+using UnityEngine;
+
+namespace LittleEmpire2.GameLogic.LogicObjs.Building
+{
+    /// <summary>
+    /// Selected state: it opens the building menu for the current task and turns on the selection
+    /// effects, plus the optional pop animation and build-finished particles.
+    /// </summary>
+    public class SampleBuildingSelectedState : LogicObjState
+    {
+        private SampleBuildingDataComp m_BuildingData;
+
+        public SampleBuildingSelectedState(int index, LogicObjStateMgr mgr)
+            : base(index, mgr)
+        {
+
+        }
+
+        public override void Enter()
+        {
+            m_BuildingData = mgr.obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+
+            BuildingMenuSelectFrame buildingMenu = App.GameManager.UIMgr.GetFrame((int)FrameType.BuildingMenuSelectFrame) as BuildingMenuSelectFrame;
+            // The menu is given the building before ShowCurrentMenu so the task-specific menu acts
+            // on this building.
+            buildingMenu.SelectedBuilding = mgr.obj;
+            
+            ShowCurrentMenu();
+
+            SampleBuildingSelectEffectComp comp = mgr.obj.GetComp((int)LogicComponentType.SelectEffectComp) as SampleBuildingSelectEffectComp;
+            if (comp != null)
+            {
+                comp.enabled = true;
+            }
+
+            // The pop animation plays only when the building is flagged to flash.
+            if (m_BuildingData.flashing)
+            {
+                SampleBuildingSelectedAnimComp comp2 = mgr.obj.GetComp((int)LogicComponentType.SelectedAnimComp) as SampleBuildingSelectedAnimComp;
+                if (comp2 != null)
+                {
+                    comp2.enabled = true;
+                }
+            }
+
+            SampleBuildingClrEffectComp comp3 = mgr.obj.GetComp((int)LogicComponentType.ClrEffectComp) as SampleBuildingClrEffectComp;
+            if (comp3 != null)
+            {
+                comp3.enabled = true;
+            }
+
+            //播放建造完成粒子效果
+            if (m_BuildingData.showFinishParticle)
+            {
+                //资源加载
+                UnityEngine.Object buildParticle = UnityEngine.Resources.Load("fxs008");
+
+                GameObject clone1 = UnityEngine.Object.Instantiate(buildParticle) as GameObject;
+                // One particle burst appears at the middle of each of the four footprint edges.
+                // Deleter is attached to each clone, and clean-up of the clones is left to it.
+                clone1.transform.position = new Vector3(mgr.obj.BodyTransform.transform.position.x + m_BuildingData.width / 2,
+                mgr.obj.BodyTransform.transform.position.y, mgr.obj.BodyTransform.transform.position.z);
+
+                clone1.AddComponent<Deleter>();
+
+                GameObject clone2 = UnityEngine.Object.Instantiate(buildParticle) as GameObject;                    
+                clone2.transform.position = new Vector3(mgr.obj.BodyTransform.transform.position.x,
+                mgr.obj.BodyTransform.transform.position.y, mgr.obj.BodyTransform.transform.position.z - m_BuildingData.length / 2);
+                clone2.AddComponent<Deleter>();
+
+                GameObject clone3 = UnityEngine.Object.Instantiate(buildParticle) as GameObject;                    
+                clone3.transform.position = new Vector3(mgr.obj.BodyTransform.transform.position.x - m_BuildingData.width / 2,
+                mgr.obj.BodyTransform.transform.position.y, mgr.obj.BodyTransform.transform.position.z);
+                clone3.AddComponent<Deleter>();
+
+                GameObject clone4 = UnityEngine.Object.Instantiate(buildParticle) as GameObject;
+                clone4.transform.position = new Vector3(mgr.obj.BodyTransform.transform.position.x,
+                mgr.obj.BodyTransform.transform.position.y, mgr.obj.BodyTransform.transform.position.z + m_BuildingData.length / 2);
+                clone4.AddComponent<Deleter>();                    
+
+                App.SoundManager.Play(AudioResources.build_fall, false , false, 1f);
+            }
+
+
+        }
+
+        public override void Exit()
+        {
+            // Exit reverses ShowCurrentMenu, switching the menu off and returning the main UI to
+            // its normal layout.
+            App.GameManager.UIMgr.DeActive((int)FrameType.BuildingMenuSelectFrame, false);
+
+            MainUIFrame mainMenu = App.GameManager.UIMgr.GetFrame((int)FrameType.MainUIFrame) as MainUIFrame;
+            mainMenu.NormalState();
+
+            SampleBuildingSelectEffectComp comp = mgr.obj.GetComp((int)LogicComponentType.SelectEffectComp) as SampleBuildingSelectEffectComp;
+            if (comp != null)
+            {
+                comp.enabled = false;
+            }
+
+            SampleBuildingSelectedAnimComp comp2 = mgr.obj.GetComp((int)LogicComponentType.SelectedAnimComp) as SampleBuildingSelectedAnimComp;
+            if (comp2 != null)
+            {
+                comp2.enabled = false;
+            }
+
+            SampleBuildingClrEffectComp comp3 = mgr.obj.GetComp((int)LogicComponentType.ClrEffectComp) as SampleBuildingClrEffectComp;
+            if (comp3 != null)
+            {
+                comp3.enabled = false;
+            }
+
+            SampleBuildingCountDownComp comp4 = mgr.obj.GetComp((int)LogicComponentType.CountDownComp) as SampleBuildingCountDownComp;
+            if (comp4 != null)
+            {
+                // The countdown is disabled here even though this state never enabled it.
+                comp4.enabled = false;
+            }
+        }
+
+        void ShowCurrentMenu()
+        {
+            App.GameManager.UIMgr.Active((int)FrameType.BuildingMenuSelectFrame);
+
+            MainUIFrame mainMenu = App.GameManager.UIMgr.GetFrame((int)FrameType.MainUIFrame) as MainUIFrame;
+            mainMenu.ContractState();
+
+            BuildingListFrame m_BuildingListFrame = App.GameManager.UIMgr.GetFrame((int)FrameType.BuildingList) as BuildingListFrame;
+            // The building list is closed so it does not stay open on top of the selection menu.
+            if (m_BuildingListFrame.IsFrameActive)
+            {
+                App.GameManager.UIMgr.DeActive((int)FrameType.BuildingList, false);
+            }
+
+            
+            BuildingMenuSelectFrame buildingMenu = App.GameManager.UIMgr.GetFrame((int)FrameType.BuildingMenuSelectFrame) as BuildingMenuSelectFrame;
+            // A task status outside the four known ones leaves the menu without a task-specific
+            // layout.
+            switch (m_BuildingData.m_CurrentTask.status)
+            {
+                case (int)BuildingTaskType.normal: buildingMenu.ShowNormalSelect();
+                    break;
+                case (int)BuildingTaskType.construct: buildingMenu.ShowConstructSelect();
+                    break;
+                case (int)BuildingTaskType.product: buildingMenu.ShowProduceSelect();
+                    break;
+                case (int)BuildingTaskType.upgrade: buildingMenu.ShowUpgradeSelect();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Switches to move mode. All positions are stored first so a cancelled move can put
+        /// buildings back, and the move operation is installed before the state change.
+        /// </summary>
+        public void ToTranslateOperation()
+        {
+            BuildingState bs = App.GameManager.StateMgr.CurState as BuildingState;
+            bs.buildingMode = BuildingState.BuildingMode.translate;
+            bs.StoreAllBuildingPos();
+            bs.ShowAllBuildingsGrounds();
+
+            TranslateBuildingOperation operation = new TranslateBuildingOperation(mgr.obj);
+            App.GameManager.LogicDataCenter.SetOpMgr(operation);
+            mgr.obj.stateMachine.ChangeToState((int)BuildingStateType.SampleBuildingTranslate);
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using LittleEmpire2.GameLogic.LogicObjs;
+using Assets.Scripts.GameLogic.LogicObjs;
+using UnityEngine;
+using LittleEmpire2.GameLogic.DataSystem;
+using Assets.Scripts.GameLogic.LogicObjs.Building;
+using com.zenmera.highlordserver.proto.data;
+
+namespace LittleEmpire2.GameLogic.LogicObjs.Building
+{
+    /// <summary>
+    /// Stored-away state: the building is hidden and taken out of the map's blocking and
+    /// pathfinding. On leaving, it comes back at a free position.
+    /// </summary>
+    public class SampleBuildingToBagState : LogicObjState
+    {
+        public SampleBuildingToBagState(int index, LogicObjStateMgr mgr)
+            : base(index, mgr)
+        {
+
+        }
+
+        public override void Enter()
+        {
+            Logger.Log("building to bag state");
+            MeshRenderer[] renderers = mgr.obj.BodyTransform.GetComponentsInChildren<MeshRenderer>();
+            foreach (MeshRenderer r in renderers)
+            {
+                r.enabled = false;
+            }
+
+            SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+            // Connection visuals are turned off only for these two building types.
+            if (sampleBuildingData.type == 10100001 || sampleBuildingData.type == 10100002)
+            {
+                ConnectionComp connectionComp = mgr.obj.GetComp((int)LogicComponentType.ConnectionComp) as ConnectionComp;
+                connectionComp.enabled = false;
+            }
+
+            // Removing the dynamic block frees the tiles so other buildings can be placed there
+            // while this one is stored.
+            App.GameManager.LogicDataCenter.RemoveLogicObj(mgr.obj.DynBlock);
+
+            BuildingAStar buildingAStar = mgr.obj.GetComp((int)LogicComponentType.AstarComp) as BuildingAStar;
+            if (buildingAStar != null)
+            {
+                buildingAStar.enabled = false;
+            }
+        }
+
+        public override void Exit()
+        {
+            MeshRenderer[] renderers = mgr.obj.BodyTransform.GetComponentsInChildren<MeshRenderer>();
+            foreach (MeshRenderer r in renderers)
+            {
+                r.enabled = true;
+            }
+
+            // It is added back before a free position is searched for, so the map knows about the
+            // object again.
+            App.GameManager.LogicDataCenter.AddLogicObj(mgr.obj);
+
+            SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+            if (sampleBuildingData.m_CurrentTask.type == 10100001 || sampleBuildingData.m_CurrentTask.type == 10100002)
+            {
+                ConnectionComp connectionComp = mgr.obj.GetComp((int)LogicComponentType.ConnectionComp) as ConnectionComp;
+                connectionComp.enabled = true;
+            }
+
+            // The building is placed at a free spot rather than at its old position, which may
+            // since have been taken.
+            Vector3 vPos = App.GameManager.LogicDataCenter.FindFreeBuildingPos(mgr.obj);
+            mgr.obj.BodyTransform.transform.position = vPos;
+
+            BuildingAStar buildingAStar = mgr.obj.GetComp((int)LogicComponentType.AstarComp) as BuildingAStar;
+            if (buildingAStar != null)
+            {
+                buildingAStar.enabled = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
+{
+    /// <summary>
+    /// Map-side data for another player's building, kept alongside its logic object.
+    /// </summary>
+    public class RemoteBuildingDataComp : LogicObjComp
+    {
+        public com.zenmera.highlordserver.proto.view.PBViewBuilding building;
+
+        public int helpedNum;
+        public int currentHelpTimes;
+    }
+}

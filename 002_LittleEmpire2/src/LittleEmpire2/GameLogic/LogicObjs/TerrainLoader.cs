@@ -1,0 +1,25 @@
+using UnityEngine;
+using LittleEmpire2.GameLogic.LogicObjs;
+using com.zenmera.framework;
+
+namespace LittleEmpire2.GameLogic.LogicObjs
+{
+    public class TerrainLoader : LogicObjLoader
+    {
+        public TerrainLoader(string ctrlName, int type)
+            : base(ctrlName, type)
+        {
+        }
+
+        /// <summary>
+        /// Uses a terrain object that already exists, adding a trigger collider if it lacks one.
+        /// </summary>
+        public override void Load(LoaderParam param)
+        {
+            GameObject terrain = ((TerrainLoaderParam)param).Terrain;
+            AddBoxCollider(terrain);
+            logicObj.mainHolder = terrain;
+            logicObj.isReady = true;
+        }
+    }
+}

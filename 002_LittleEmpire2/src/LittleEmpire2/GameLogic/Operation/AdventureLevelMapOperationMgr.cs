@@ -1,0 +1,76 @@
+using System;
+using LittleEmpire2.Base.InputManager;
+using LittleEmpire2.GameLogic.Adventure;
+using LittleEmpire2.GameLogic.Conf;
+using LittleEmpire2.GameLogic.DataStructures;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.LogicObjs;
+using UnityEngine;
+
+namespace LittleEmpire2.GameLogic.Operation
+{
+	/// <summary>
+	/// Selects level nodes on the map and moves the level selector onto the tapped node.
+	/// </summary>
+	public class AdventureLevelMapOperationMgr : OperationMgr
+	{
+		private LogicObj m_selectedObj;
+		
+		public AdventureLevelMapOperationMgr()
+		{
+            m_inputListener = new InputActionListener();
+            m_inputListener.m_isRealTimeCallBack = true;
+            m_inputListener.m_callBack = CaptureInputAction;
+            m_inputListener.m_priority = 2;
+
+            App.Instance.m_inputMgr.RegisterListener(m_inputListener);
+		}
+
+        public override void Release()
+        {
+            App.Instance.m_inputMgr.UnRegisterListener(m_inputListener);
+        }
+
+        protected override void CaptureInputAction(InputAction action)
+        {
+            Logger.Log("Capture Input Action.");
+            switch (action.m_type)
+            {
+                case (int)InputAction.Type.OnePointPress:
+                    // On devices, selection happens on press; in the editor, on click. Other
+                    // platforms never select.
+                    if (RuntimePlatform.Android == Application.platform || RuntimePlatform.IPhonePlayer == Application.platform)
+                    {
+                        IA_OnePointPress tap = action as IA_OnePointPress;
+                        // 500 is passed to SelectObj as a parameter of the pick.
+                        m_selectedObj = App.Instance.m_logicWorld.SelectObj(tap.m_pointBeganPos, 500);
+                        ExecuteSelection();
+                    }
+                    break;
+                case (int)InputAction.Type.OnePointClick:
+                    if (RuntimePlatform.OSXEditor == Application.platform || RuntimePlatform.WindowsEditor == Application.platform)
+                    {
+                        IA_OnePointClick tap = action as IA_OnePointClick;
+                        m_selectedObj = App.Instance.m_logicWorld.SelectObj(tap.m_screenPos, 500);
+                        ExecuteSelection();
+                    }
+                    break;                
+            }
+        }
+
+        private void ExecuteSelection()
+        {
+            // A miss leaves m_selectedObj null, so nothing moves.
+            if (null != m_selectedObj && null != m_selectedObj.m_object)
+            {
+                string selectedObjName = m_selectedObj.m_object.name;
+                Logger.Log("Tap action detected: " + selectedObjName);
+
+                GameObject selector = GameObject.Find("LevelSelector");
+                LevelSelector levelSelector = selector.GetComponent<LevelSelector>();
+                // GameObject.Find runs on every tap; a missing "LevelSelector" object throws here.
+                levelSelector.MoveTo(m_selectedObj.m_object.GetComponent<LevelNode>());
+            }
+        }
+	}
+}

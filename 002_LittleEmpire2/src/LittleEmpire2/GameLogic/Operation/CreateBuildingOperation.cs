@@ -1,0 +1,248 @@
+using LittleEmpire2.Base.InputManager;
+using LittleEmpire2.GameLogic.Camera;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameState;
+using UnityEngine;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.Building;
+
+
+namespace LittleEmpire2.GameLogic.Operation
+{
+    /// <summary>
+    /// Input handler for placing a newly created building: drags on it move it, other drags pan,
+    /// and two fingers zoom and rotate.
+    /// </summary>
+    class CreateBuildingOperation : OperationMgr
+    {
+        private bool isDraggingBuilding = false;
+        private bool isFirstValidMove = true;
+
+        public LogicObj createdBuilding;
+        public LogicObj pressedBuilding;
+        private Vector2 currentDragPos = Vector2.zero;
+        private Vector2 currentTwoPointDir = Vector2.zero;
+
+        private bool isFirstDrag = true;
+        private Vector2 lastDragPos = Vector2.zero;
+        private Vector2 lastTwoPointDir = Vector2.zero;
+        public CreateBuildingOperation()
+        {
+            chs = new InputActionListener();
+            chs.ࣈ = true;
+            chs.avf = CaptureInputAction;
+            chs.ࡕ = 2;
+            App.ࡑ.ࠔ.RegisterListener(chs);
+            // The placement grid is shown for the whole lifetime of this operation, and Release
+            // destroys it.
+            App.ࠎ.ࢇ.BuildGround();
+        }
+        public override void Release()
+        {
+            App.ࡑ.ࠔ.UnRegisterListener(chs);
+            if (App.ࠎ.ࠚ.ࡖ is BuildingState)
+            {
+                if (createdBuilding != null)
+                {
+                    createdBuilding.ࡦ.ChangeToState((int)StateType.BuildingNormal);
+                }
+            }
+            App.ࠎ.ࢇ.DestroyGround();
+        }
+
+        void ExecuteMoveBuilding()
+        {
+            // Only drags that began on the created building move it.
+            if (pressedBuilding == createdBuilding)
+            {
+                Vector3 v2 = App.ࠎ.ࢇ.GetTerrainInsect(currentDragPos);
+                SampleBuildingDataComp dataComp = pressedBuilding.GetComp(CompType.BuildingDataComp) as SampleBuildingDataComp;
+                int gridWidth = dataComp.ࡿ;
+                int gridHeight = dataComp.ࢱ;
+
+                float disX = 0.0f;
+                float disZ = 0.0f;
+
+                if (gridWidth % 2 == 0)
+                {
+                    disX = 0.0f;
+                }
+                else
+                {
+                    disX = 0.5f;
+                }
+
+                if (gridHeight % 2 == 0)
+                {
+                    disZ = 0.0f;
+                }
+                else
+                {
+                    disZ = 0.5f;
+                }
+
+                Vector3 v3 = new Vector3((int)v2.x - disX, v2.y, (int)v2.z - disZ);
+                createdBuilding.ࡣ.transform.position = v3;
+
+                // The cast assumes the BuildingUpgrading state is a SampleBuildingCreatingState;
+                // if not, the result is null and the next access throws.
+                SampleBuildingCreatingState creatingState = pressedBuilding.ࡦ.ChangeToState((int)StateType.BuildingUpgrading) as SampleBuildingCreatingState;
+                if (App.ࠎ.ࢇ.IsForbidenBuild(v3, createdBuilding))
+                {
+                    creatingState.ࡓ = false;
+                }
+                else
+                {
+                    creatingState.ࡓ = true;
+                    // The first valid position is recorded once per drag; the flag is reset when
+                    // the touch is released.
+                    if (isFirstValidMove)
+                    {
+                        dataComp.ࢵ = v3;
+                        isFirstValidMove = false;
+                    }
+                }
+            }
+        }
+
+        void ExecuteMoveCamByBuilding()
+        {
+            Vector3 lastPoint = App.ࠎ.ࢇ.GetTerrainInsect(lastDragPos);
+            Vector3 currentPoint = App.ࠎ.ࢇ.GetTerrainInsect(currentDragPos);
+            // Unlike ExecuteMoveCam, this moves with the finger and at three times the speed.
+            Vector2 v = new Vector2(-lastPoint.x + currentPoint.x, -lastPoint.z + currentPoint.z);
+            (App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI).CamMove(v * 3);
+        }
+        void ExecuteMoveCam()
+        {
+            Vector3 lastPoint = App.ࠎ.ࢇ.GetTerrainInsect(lastDragPos);
+            Vector3 currentPoint = App.ࠎ.ࢇ.GetTerrainInsect(currentDragPos);
+            Vector2 v = new Vector2(lastPoint.x - currentPoint.x, lastPoint.z - currentPoint.z);
+            (App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI).CamMove(v);
+        }
+
+
+        protected override void CaptureInputAction(InputAction inputAction)
+        {
+            switch (inputAction.ave)
+            {
+                case 3:
+                    {
+                        IA_OnePointDrag drag = inputAction as IA_OnePointDrag;
+                        if (lastDragPos == Vector2.zero)
+                        {
+                            lastDragPos = currentDragPos = drag.ࡷ;
+                        }
+                        else
+                        {
+                            lastDragPos = currentDragPos;
+                            currentDragPos = drag.ࡷ;
+                        }
+
+                        // Whether the drag moves the building is decided once, from where the drag
+                        // starts, and stays fixed until release.
+                        if (isFirstDrag)
+                        {
+                            isFirstDrag = false;
+                            isDraggingBuilding = App.ࠎ.ࢇ.IsSelectBuilding(drag.ࡷ, createdBuilding);
+                        }
+
+                        if (pressedBuilding != null && isDraggingBuilding)
+                        {
+                            ExecuteMoveBuilding();
+                        }
+                        else
+                        {
+                            ExecuteMoveCam();
+                        }
+                    }
+                    break;
+                case 5:
+                    {
+                        IA_OnePointPress press = inputAction as IA_OnePointPress;
+
+                        pressedBuilding = App.ࠎ.ࢇ.SelectBuilding(press.ࠕ);
+                        // Unlike BuildingOperationMgr, the press seeds the drag points, so the
+                        // first drag delta is measured from the press position.
+                        lastDragPos = currentDragPos = press.ࠕ;
+
+                        // The pick on the line above is always overwritten: only the created
+                        // building can be the pressed one.
+                        if (App.ࠎ.ࢇ.IsSelectBuilding(press.ࠕ ,createdBuilding))
+                        {
+                            pressedBuilding = createdBuilding;
+                        }
+                        else
+                        {
+                            pressedBuilding = null;
+                        }
+                    }
+                    break;
+                case 4:
+                    {
+                        NormalCamAI camAI = App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI;
+                        camAI.PrepareLookScale();
+                        this.lastDragPos = currentDragPos = Vector2.zero;
+                        this.lastTwoPointDir = currentTwoPointDir = Vector2.zero;
+                        isFirstValidMove = true;
+                        isFirstDrag = true;
+                    }
+
+                    break;
+                case 1:
+                    {
+                        NormalCamAI camAI = App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI;
+                        camAI.PrepareLookScale();
+                        this.lastDragPos = currentDragPos = Vector2.zero;
+                        this.lastTwoPointDir = currentTwoPointDir = Vector2.zero;
+                    }
+                    break;
+                case 10:
+                    {
+                        break;
+                    }
+                case 12:
+                    {
+                        NormalCamAI camAI = App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI;
+                        IA_TwoPointDrag twoPointDrag = inputAction as IA_TwoPointDrag;
+                        float distance = Vector2.Distance(twoPointDrag.auy, twoPointDrag.ࡎ);
+                        camAI.CamLookScale(distance);
+
+                        // A zero direction marks the first two-finger frame and only sets the
+                        // baseline.
+                        if (currentTwoPointDir == Vector2.zero)
+                        {
+                            currentTwoPointDir = twoPointDrag.ࡎ - twoPointDrag.auy;
+                        }
+                        else
+                        {
+                            lastTwoPointDir = currentTwoPointDir;
+                            currentTwoPointDir = twoPointDrag.ࡎ - twoPointDrag.auy;
+                            // Vector2.Angle has no sign, so the z sign of the cross product gives
+                            // the turn direction: positive means counter-clockwise on screen.
+                            float angle = Vector2.Angle(lastTwoPointDir, currentTwoPointDir);
+                            Vector3 cross = Vector3.Cross(new Vector3(lastTwoPointDir.x, lastTwoPointDir.y, 0), new Vector3(currentTwoPointDir.x, currentTwoPointDir.y, 0));
+
+                            if (cross.z > 0)
+                            {
+                                camAI.RotateCam(angle);
+                            }
+                            else
+                            {
+                                camAI.RotateCam(-angle);
+                            }
+                        }
+                    }
+                    break;
+                case 13://缩放结束
+                    {
+                        NormalCamAI camAI = App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI;
+                        camAI.PrepareLookScale();
+                        this.lastDragPos = currentDragPos = Vector2.zero;
+                        this.lastTwoPointDir = currentTwoPointDir = Vector2.zero;
+                    }
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,110 @@
+using UnityEngine;
+using LittleEmpire2.GameLogic.SceneLogic;
+using com.zenmera.framework.graphics3d;
+using com.zenmera.framework.graphics3d.objects;
+using LittleEmpire2.Base;
+using LittleEmpire2.Base.Util;
+using com.zenmera.framework.graphics2d;
+using LittleEmpire2.GameLogic.Flow;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.MsgStruct;
+using com.zenmera.framework.service;
+using LittleEmpire2.GameLogic.Network;
+using LittleEmpire2.GameLogic.Network.Msg;
+using LittleEmpire2.GameLogic.Conf;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+    class AccountLoginFrame: GUIFrame
+    {
+        public AccountLoginFrame(int zorder): base(zorder)
+        {
+            AccountLoginFrame.instance = this ; 
+			mIsInitialized = false;
+        }
+
+        public static AccountLoginFrame instance; 
+	
+		// RegisterHandlers
+		internal override void RegisterHandlers(GUIMsgMgr msgMgr)
+		{
+			base.RegisterHandlers(msgMgr); 
+			msgMgr.RegisterHandler(SysUtil.StringToHash("AccountLogin"),
+				HandleAccountLogin); 
+			msgMgr.RegisterHandler(SysUtil.StringToHash("CloseAccountLogin"),
+				HandleCloseAccountLogin); 
+			msgMgr.RegisterHandler(SysUtil.StringToHash("OpenChangePassword"),
+				HandleOpenChangePassword); 
+			msgMgr.RegisterHandler(SysUtil.StringToHash("MoreAccounts"),
+				HandleMoreAccounts); 
+		}
+		
+		internal override void UnRegisterHandlers(GUIMsgMgr msgMgr)
+		{
+			base.UnRegisterHandlers(msgMgr);
+			msgMgr.UnRegisterHandler(SysUtil.StringToHash("AccountLogin"),
+				HandleAccountLogin); 
+			msgMgr.UnRegisterHandler(SysUtil.StringToHash("CloseAccountLogin"),
+				HandleCloseAccountLogin); 
+			msgMgr.UnRegisterHandler(SysUtil.StringToHash("OpenChangePassword"),
+				HandleOpenChangePassword); 
+			msgMgr.UnRegisterHandler(SysUtil.StringToHash("MoreAccounts"),
+				HandleMoreAccounts); 
+		}
+
+
+        /// <summary>
+        /// Handles the login button; only an AccountLoginMsg carries the name and password, so any
+        /// other message is ignored.
+        /// </summary>
+        private void HandleAccountLogin(GUIMsg msg)
+        {
+            AccountLoginMsg loginMsg = msg as AccountLoginMsg;
+            if (loginMsg == null)
+            {
+                return;
+            }
+
+            // The credentials are stored before the request so the server-list reply can be
+            // matched to this switched account through userState.
+            DataSysLocalAccount dataAccount = App.GetInstance().context.GetDataSys(DATASYSTEM_KIND.LocalAccount) as DataSysLocalAccount;
+            dataAccount.username = loginMsg.name ; 
+            dataAccount.password = loginMsg.pwd ;
+            DataSysLocalAccount.userState = UserLoginState.eAskingServerListForSwitchedAccount;
+
+            Http_Login_Sender.SendGetServerListRequest(loginMsg.name, loginMsg.pwd); 
+
+            // The frame closes right after sending, without waiting for the reply.
+            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAccountLoginFrame); 
+        }
+        
+        /// <summary>
+        /// Closing without logging in reselects the last server used and goes back to the server
+        /// list frame.
+        /// </summary>
+        private void HandleCloseAccountLogin(GUIMsg msg)
+        {
+            DataSysLocalAccount dataAccount = App.GetInstance().context.GetDataSys(DATASYSTEM_KIND.LocalAccount) as DataSysLocalAccount;
+            dataAccount.selectedServerId = dataAccount.GetLastLoginServerID() ;
+
+			// show server list frame  
+			App.GetInstance().uIMgr.Active((int)GUI_FRAME_ID.eAccountLoginChangeServerListFrame); 
+            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAccountLoginFrame);
+        }
+
+		private void HandleOpenChangePassword(GUIMsg msg)
+		{
+            App.GetInstance().uIMgr.Active((int)GUI_FRAME_ID.eAccountLoginChangePasswordFrame); 
+			App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAccountLoginFrame);
+		}
+		/// <summary>
+		/// Opens the other-accounts frame in place of this one.
+		/// </summary>
+		private void HandleMoreAccounts(GUIMsg msg)
+		{
+			App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAccountLoginFrame);
+			App.GetInstance().uIMgr.Active((int)GUI_FRAME_ID.eAccountLoginOtherAccountsFrame);
+		}
+    }
+}

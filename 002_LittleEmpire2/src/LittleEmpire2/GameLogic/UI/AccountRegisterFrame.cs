@@ -1,0 +1,75 @@
+using UnityEngine;
+using LittleEmpire2.GameLogic.SceneLogic;
+using com.zenmera.framework.graphics3d;
+using com.zenmera.framework.graphics3d.objects;
+using LittleEmpire2.Base;
+using LittleEmpire2.Base.Util;
+using com.zenmera.framework.graphics2d;
+using LittleEmpire2.GameLogic.Flow;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.MsgStruct;
+using com.zenmera.framework.service;
+using LittleEmpire2.GameLogic.Network;
+using LittleEmpire2.GameLogic.Network.Msg;
+using LittleEmpire2.GameLogic.Network.Msg.Http;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+ 
+namespace LittleEmpire2.GameLogic.UI
+{
+    class AccountRegisterFrame: GUIFrame
+    {
+        public AccountRegisterFrame(int zorder): base(zorder)
+        {
+            AccountRegisterFrame.instance = this ; 
+        }
+
+        public static AccountRegisterFrame instance; 
+
+		// RegisterHandlers
+		internal override void RegisterHandlers(GUIMsgMgr msgMgr)
+		{
+			base.RegisterHandlers(msgMgr); 
+			msgMgr.RegisterHandler(SysUtil.StringToHash("RegisterAccount"),
+				HandleRegisterAccount); 
+			msgMgr.RegisterHandler(SysUtil.StringToHash("CloseRegisterAccount"),
+				HandleCloseRegisterAccount); 
+		}
+		
+		internal override void UnRegisterHandlers(GUIMsgMgr msgMgr)
+		{
+			base.UnRegisterHandlers(msgMgr);
+			msgMgr.UnRegisterHandler(SysUtil.StringToHash("RegisterAccount"),
+				HandleRegisterAccount); 
+			msgMgr.UnRegisterHandler(SysUtil.StringToHash("CloseRegisterAccount"),
+				HandleCloseRegisterAccount); 
+		}
+
+		/// <summary>
+		/// Completes registration for the last account that logged in, sent to that account's last
+		/// server.
+		/// </summary>
+		void HandleRegisterAccount(GUIMsg msg)
+		{
+            AccountLoginMsg loginMsg = msg as AccountLoginMsg;
+            if (loginMsg == null)
+            {
+                return;
+            }
+
+            DataSysLocalAccount dataAccount = App.GetInstance().context.GetDataSys(DATASYSTEM_KIND.LocalAccount) as DataSysLocalAccount;
+            // selectedUser is dereferenced below, so a last-login account must exist when this
+            // runs.
+            com.zenmera.highlordserver.proto.view.PBViewUserAccount selectedUser = dataAccount.GetLastLoginUserAccount() ; 
+            // Only the password is stored locally; the name is passed straight through to the
+            // request.
+            dataAccount.password = loginMsg.pwd ;
+
+            Http_Login_Sender.SendCompleteRegisterRequest(loginMsg.name, loginMsg.pwd, selectedUser.lastServerId);
+		}
+
+		void HandleCloseRegisterAccount(GUIMsg msg)
+		{
+			App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eCompleteRegisterAccountFrame);
+        }
+    }
+}

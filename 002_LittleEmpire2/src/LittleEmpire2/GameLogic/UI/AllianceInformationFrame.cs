@@ -1,0 +1,80 @@
+using UnityEngine;
+using com.zenmera.framework.graphics3d;
+using com.zenmera.framework.graphics3d.objects;
+using LittleEmpire2.Base;
+using LittleEmpire2.Base.Util;
+using com.zenmera.framework.graphics2d;
+using LittleEmpire2.GameLogic.Flow;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.MsgStruct;
+using com.zenmera.framework.service;
+using LittleEmpire2.GameLogic.Network;
+using LittleEmpire2.GameLogic.Network.Msg;
+using LittleEmpire2.GameLogic.Conf;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+    /// <summary>
+    /// Shows one alliance's details; allianceInfo is static and must be set before activation.
+    /// </summary>
+    class AllianceInformationFrame : GUIFrame
+    {
+
+        public static AllianceInformationFrame instance;
+
+        public static com.zenmera.highlordserver.proto.view.PBViewAllianceSimple allianceInfo = null;
+
+        public AllianceInformationFrame(int zorder)
+            : base(zorder)
+        {
+            instance = this;
+        }
+
+        internal override void RegisterHandlers(GUIMsgMgr msgMgr)
+        {
+            base.RegisterHandlers(msgMgr);
+
+            msgMgr.RegisterHandler(SysUtil.StringToHash("ApplyJoinAlliance"),
+               HandleApplyJoinAlliance);
+            msgMgr.RegisterHandler(SysUtil.StringToHash("AllianceApplyCloseMsg"),
+               HandleAllianceApplyCloseMsg);
+        }
+
+        internal override void UnRegisterHandlers(GUIMsgMgr msgMgr)
+        {
+            base.UnRegisterHandlers(msgMgr);
+
+            msgMgr.UnRegisterHandler(SysUtil.StringToHash("ApplyJoinAlliance"),
+              HandleApplyJoinAlliance);
+            msgMgr.UnRegisterHandler(SysUtil.StringToHash("AllianceApplyCloseMsg"),
+               HandleAllianceApplyCloseMsg);
+        }
+
+        public override void Active()
+        {
+            base.Active();
+
+            CallWapperFunction("InitAllianceInfo", allianceInfo);
+
+       
+
+        }
+
+        /// <summary>
+        /// Uses the key of the alliance currently shown, so allianceInfo must be non-null when the
+        /// join button is pressed.
+        /// </summary>
+        private void HandleApplyJoinAlliance(GUIMsg msg)
+        { 
+            HttpAllianceSender.SendPBAllianceRequestJoinMessage(allianceInfo.key);
+        }
+
+        private void HandleAllianceApplyCloseMsg(GUIMsg msg)
+        {
+            // Closes without the default handling by passing false, matching the other mini
+            // popups.
+            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAllianceInforFrame,false);
+        }
+    }
+}

@@ -1,0 +1,338 @@
+using System;
+using System.Collections.Generic;
+using LittleEmpire2.GameLogic.GameObjMgr;
+using LittleEmpire2.GameLogic.DataSystem;
+using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2.ConfigSystem;
+using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.Controller;
+using VALRORIO.Data;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+    /// <summary>
+    /// Result screen shown after a battle. Callers fill the static fields below before the frame is
+    /// activated, and Active reads them to build the dead-unit and reward lists.
+    /// </summary>
+    class BattleResultFrame : GUIFrame
+    {
+        public static PBBattleSummaryMessage battleReport = new PBBattleSummaryMessage();
+        /// <summary>
+        /// Flat triples of (id, level, star count), read three at a time in Active. A count that is
+        /// not a multiple of three makes the last read go out of range.
+        /// </summary>
+        public static List<int> decompRewards = new List<int>();
+        /// <summary>
+        /// Counts that go with the reward triples. This frame never reads them.
+        /// </summary>
+        public static List<long> decompCounts = new List<long>();
+
+        public static BattleResultFrame frame = null;
+
+        /// <summary>
+        /// When true, closing quits the battle state whatever the battle type, and replay uses
+        /// playBackInfo. The close handler resets it to false.
+        /// </summary>
+        public static bool uploadReplay = false;
+        public static bool isAttackSuccess = false;
+        public static PlaybackData playBackInfo = null;
+
+        public static List<long> killedEnemies = new List<long>();
+
+        public static int successedStars = 0;
+        public static int totalStars = 0;
+
+        /// <summary>
+        /// Every construction replaces the static frame reference with the newest instance.
+        /// </summary>
+        public BattleResultFrame(int assetId) :base(assetId)
+        {
+            frame = this;
+            needsMaskBG = true;
+            hideLastGUIWhenActive = false;
+        }
+
+        internal override void RegisterHandlers(GUIMsgMgr msgMgr)
+        {
+            base.RegisterHandlers(msgMgr);
+
+            msgMgr.RegisterHandler(Base.Util.SysUtil.StringToHash("CloseBattleResultMsg"), HandleCloseMessage);
+            msgMgr.RegisterHandler(Base.Util.SysUtil.StringToHash("BattleResultPlayPlayBack"), HandlePlayPlayBackMessage);
+        }
+
+        internal override void UnRegisterHandlers(GUIMsgMgr msgMgr)
+        {
+            base.UnRegisterHandlers(msgMgr);
+
+            msgMgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("CloseBattleResultMsg"), HandleCloseMessage);
+            msgMgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("BattleResultPlayPlayBack"), HandlePlayPlayBackMessage);
+        }
+
+
+        public override void Active()
+        {
+            base.Active();
+            if (battleReport != null)
+            {
+                CallWapperFunction("ClearAll", null);
+                CallWapperFunction("SetWinResult", battleReport.leftWin);
+
+                DataSysUser userData = App.instance.dataCenter.GetDataSys((int)DataSysConstants.USER_DATA) as DataSysUser;
+
+                // Own losses are never listed for arena or loot battles. For other types they are
+                // listed only once the player has reached the rookie protection end level.
+                if (Battle3DState.battleType != Battle3DState.EBattleType.eArena && Battle3DState.battleType != Battle3DState.EBattleType.eLoot)
+                {
+                    if (userData.userInfo.level >= App.instance.configCenter.configData.globalConf.rookieProtectEndLevel)
+                    {
+                        // Entries come in (id, level) pairs, so an odd count throws on the last
+                        // pair.
+                        for (int i = 0; i < battleReport.leftWarriorDead.Count; i += 2)
+                        {
+                            BattleResultInfo resultInfo = new BattleResultInfo();
+                            resultInfo.uId = battleReport.leftWarriorDead[i];
+                            resultInfo.level = battleReport.leftWarriorDead[i + 1];
+                            CallWapperFunction("AddMyDeadWarriorItem", resultInfo);
+                        }
+                    }
+                }
+
+                for (int i = 0; i < battleReport.rightWarriorDead.Count; i += 2)
+                {
+                    BattleResultInfo resultInfo = new BattleResultInfo();
+                    resultInfo.uId = battleReport.rightWarriorDead[i];
+                    resultInfo.level = battleReport.rightWarriorDead[i + 1];
+                    CallWapperFunction("AddEnemyDeadWarriorItem", resultInfo);
+                }
+
+                List<BattleResultInfo> reward = new List<BattleResultInfo>();
+                List<BattleResultInfo> goldReward = new List<BattleResultInfo>();
+                List<BattleResultInfo> rmbReward = new List<BattleResultInfo>();
+                List<BattleResultInfo> soulReward = new List<BattleResultInfo>();
+                List<BattleResultInfo> artifactReward = new List<BattleResultInfo>();
+                List<BattleResultInfo> fragmentReward = new List<BattleResultInfo>();
+                List<BattleResultInfo> equipReward = new List<BattleResultInfo>();
+                List<BattleResultInfo> gemReward = new List<BattleResultInfo>();
+                List<BattleResultInfo> itemReward = new List<BattleResultInfo>();
+
+                // Each reward goes into one bucket by id. Gold is checked first, then the id
+                // 98000001, then the type predicates in this order, so an id that matches more
+                // than one predicate lands in the first matching bucket. Anything unmatched joins
+                // the item bucket with quality 0.
+                for (int i = 0; i < decompRewards.Count; i+=3)
+                {
+                    BattleResultInfo resultInfo = new BattleResultInfo();
+                    resultInfo.uId = decompRewards[i];
+                    resultInfo.level = decompRewards[i + 1];
+                    resultInfo.starCount = decompRewards[i + 2];
+
+                    // Gold and the 98000001 id keep quality 0 and are never sorted; they are shown
+                    // ahead of all other rewards.
+                    if (resultInfo.uId == 98000005)
+                    {
+                        goldReward.Add(resultInfo);
+                    }
+                    else if(resultInfo.uId == 98000001)
+                    {
+                        rmbReward.Add(resultInfo);
+                    }
+                    else if (DataSysUser.IsSoul(resultInfo.uId))
+                    {
+                        resultInfo.quality = App.instance.configCenter.GetSoulConf(resultInfo.uId).quality;
+                        soulReward.Add(resultInfo);
+                    }
+                    else if (DataSysUser.IsArtifact(resultInfo.uId))
+                    {
+                        resultInfo.quality = App.instance.configCenter.GetArtifactConf(resultInfo.uId).quality;
+                        artifactReward.Add(resultInfo);
+                    }
+                    else if (DataSysUser.IsArtifactFragment(resultInfo.uId))
+                    {
+                        resultInfo.quality = App.instance.configCenter.GetArtifactConf(App.instance.configCenter.GetArtifactFragmentConf(resultInfo.uId).synthesisArtifactGid).quality;
+                        fragmentReward.Add(resultInfo);
+                    }
+                    else if (DataSysUser.IsEquip(resultInfo.uId))
+                    {
+                        resultInfo.quality = App.instance.configCenter.GetEquipConf(resultInfo.uId).quality;
+                        equipReward.Add(resultInfo);
+                    }
+                    else if (DataSysUser.IsGem(resultInfo.uId))
+                    {
+                        // Gems have no config lookup, so the star count stands in as the sort key.
+                        resultInfo.quality = resultInfo.starCount;
+                        gemReward.Add(resultInfo);
+                    }
+                    else if (DataSysUser.IsItem(resultInfo.uId))
+                    {
+                        // Items sort on the config showId rather than on a quality value.
+                        resultInfo.quality = App.instance.configCenter.GetItemConf(resultInfo.uId).showId;
+                        itemReward.Add(resultInfo);
+                    }
+                    else
+                    {
+                        itemReward.Add(resultInfo);
+                    }
+                }
+
+                if (soulReward.Count > 0)
+                {
+                    soulReward.Sort(DefaultComparator);
+                }
+
+                if (artifactReward.Count > 0)
+                {
+                    artifactReward.Sort(DefaultComparator);
+                }
+
+                if (fragmentReward.Count > 0)
+                {
+                    fragmentReward.Sort(DefaultComparator);
+                }
+
+                if (equipReward.Count > 0)
+                {
+                    equipReward.Sort(DefaultComparator);
+                }
+
+                if (gemReward.Count > 0)
+                {
+                    gemReward.Sort(DefaultComparator);
+                }
+                
+                if (itemReward.Count > 0)
+                {
+                    itemReward.Sort(DefaultComparator);
+                }
+
+                // This order fixes the display order of buckets: gold, 98000001, souls, artifacts,
+                // fragments, equipment, gems, items. Within each bucket, the entries are sorted.
+                reward.AddRange(goldReward);
+                reward.AddRange(rmbReward);
+                reward.AddRange(soulReward);
+                reward.AddRange(artifactReward);
+                reward.AddRange(fragmentReward);
+                reward.AddRange(equipReward);
+                reward.AddRange(gemReward);
+                reward.AddRange(itemReward);
+
+                for (int i = 0; i < reward.Count; i++)
+                {
+                    CallWapperFunction("AddRewardItem", reward[i]);
+                }
+
+
+            }
+            // Audio is stopped even when no report was set.
+            App.audioCenter.Stop();
+        }
+
+        /// <summary>
+        /// Sorts by quality, highest first; for example qualities 2, 5, 3 come out as 5, 3, 2. Ties
+        /// return 0, and List.Sort is not stable, so their order may change.
+        /// </summary>
+        int DefaultComparator(BattleResultInfo a,BattleResultInfo b)
+        {
+            if (a.quality == b.quality)
+            {
+                return 0;
+            }
+            else
+            {
+                return a.quality < b.quality ? 1 : -1;
+            }
+        }
+        
+        /// <summary>
+        /// Closes the frame, then leaves the battle state. Only the listed battle types quit; any
+        /// other type stays in its state.
+        /// </summary>
+        void HandleCloseMessage(GUIMsg msg)
+        {
+            App.instance.guiSystem.DeActive((int)ENUM_FrameID.FRAMEID_BATTLE_RESULT, false);
+
+            if (uploadReplay)
+            {
+                if (App.instance.gameStateCenter.currentState is GameState.Battle3DState)
+                {
+                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).BattleQuit();
+                }
+
+                // 重置上传功能
+                uploadReplay = false;
+            }
+            else
+            {
+                // These branches cast without checking, so a battle type here with a current state
+                // that is not Battle3DState throws.
+                if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eExpand)
+                {
+                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).BattleQuit();
+                }
+                else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eArena)
+                {
+                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).BattleQuit();
+                }
+                else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eLoot)
+                {
+                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).BattleQuit();
+                }
+                else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eInstance)
+                {
+                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).BattleQuit();
+                }
+                else if (Battle3DState.battleType == Battle3DState.EBattleType.eRaidInstance)
+                {
+                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).BattleQuit();
+                }
+            }
+
+            
+        }
+
+        /// <summary>
+        /// Replays the fight. An uploaded replay plays playBackInfo in place, or it enters a report
+        /// battle when not already in battle. Otherwise the backup data stored for the current
+        /// battle type is replayed.
+        /// </summary>
+        void HandlePlayPlayBackMessage(GUIMsg msg)
+        {
+            App.instance.guiSystem.DeActive((int)ENUM_FrameID.FRAMEID_BATTLE_RESULT, false);
+
+            if (uploadReplay && playBackInfo != null)
+            {
+                if (App.instance.gameStateCenter.currentState is GameState.Battle3DState)
+                {
+                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).PlayPlayBack(playBackInfo, isAttackSuccess);
+                }
+                else
+                {
+                    GameState.Battle3DState.EnterBattle(Battle3DState.EBattleType.eBattleReport, false, false);
+                }
+            }
+            else
+            {
+                if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eExpand)
+                {
+                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.expandBackupData, false);
+                }
+                else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eArena)
+                {
+                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.arenaBackupData, false);
+                }
+                else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eInstance)
+                {
+                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.instanceBackupData, false);
+                }
+                else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eRaidInstance)
+                {
+                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.riaidInstanceBackupData, false);
+                }
+                else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eLoot)
+                {
+                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.lootBackupData, false);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+using LittleEmpire2.Base.Sound;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.Mu.Misc;
+using LittleEmpire2.GameLogic.DataSystem;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+    /// <summary>
+    /// Screen for combining equipment fragments; other code reaches it through the static instance.
+    /// </summary>
+    class EquipFragmentFrame : GUIFrame
+    {
+        public static EquipFragmentFrame instance = null;
+
+        public EquipFragmentFrame(int id) : base(id)
+        {
+            instance = this;
+            // Marks the frame as closable through the shared close handling of the base frame.
+            needClose = true;
+        }
+
+        internal override void RegisterHandlers(GUIMsgMgr pMgr)
+        {
+            base.RegisterHandlers(pMgr);
+
+            pMgr.RegisterHandler(
+                SysUtil.StringToHash(UIMessageStr.CloseEquipFragmentMsg),
+                new GUIMsgMgr.GUIMsgHandler(HandleCloseEquipFragment));
+        }
+
+        internal override void UnRegisterHandlers(GUIMsgMgr pMgr)
+        {
+            base.UnRegisterHandlers(pMgr);
+
+            pMgr.UnRegisterHandler(
+                SysUtil.StringToHash(UIMessageStr.CloseEquipFragmentMsg),
+                new GUIMsgMgr.GUIMsgHandler(HandleCloseEquipFragment));
+        }
+
+        /// <summary>
+        /// Called from outside once a fragment combine succeeds, so the wrapper can refresh its
+        /// view.
+        /// </summary>
+        public void EquipFragmentSynthesisSuccess()
+        {
+            CallWapperFunction(UIMessageStr.EquipFragmentSynthesisSuccess, null);
+        }
+
+        public void ShowEquipFragmentFrame()
+        {
+            Res.uiMgr.Active((int)eUIID.equipFragment);
+        }
+
+        void HandleCloseEquipFragment(GUIMsg pMsg)
+        {
+            // The second argument is false here, unlike the one-argument close used by other
+            // screens.
+            Res.uiMgr.DeActive((int)eUIID.equipFragment, false);
+            
+            Res.audioSys.Play(AudioResources.bubble);
+        }
+
+        public override void Active()
+        {
+            base.Active();
+
+            CallWapperFunction(UIMessageStr.ShowEquipFragmentFrame, null);
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using UnityEngine;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.Building;
+using LittleEmpire2.GameLogic.Operation;
+using LittleEmpire2.Base.Data;
+
+using LittleEmpire2.GameLogic.LogicObjs.BuildingCondition; 
+using LittleEmpire2.Base.Util; 
+using LittleEmpire2.Base;
+using LittleEmpire2.Base.Util.Localization;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.Base.I18N;
+using com.zenmera.highlord.proto.confirmCenter;
+using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2.GameLogic.LogicObjs.Building.BuildingComps;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+    /// <summary>
+    /// Screen for the troop formation; it has no logic of its own and hands setup to the wrapper's
+    /// InitUI each time it opens.
+    /// </summary>
+    class FormationFrame : GUIFrame
+    {
+        public FormationFrame(int frameId)
+            : base(frameId)
+        {
+			// The last constructed frame is reachable through this static, so only one instance is
+			// expected at a time.
+			instance = this;
+            //need hero
+
+            show_hero = true;
+            use_top_space = false;
+        }
+        public static FormationFrame instance;
+        /// <summary>
+        /// Shared across instances; it keeps its value between openings of the screen.
+        /// </summary>
+        public static int curIndex = 0;
+
+        internal override void RegisterHandlers(GUIMsgMgr ingmsg)
+        {
+            base.RegisterHandlers(ingmsg);
+
+            ingmsg.RegisterHandler(SysUtil.StringToHash("CloseFormationUI"), HandleCloseMessage);
+        }
+
+        internal override void UnRegisterHandlers(GUIMsgMgr ingmsg)
+        {
+            base.UnRegisterHandlers(ingmsg);
+
+            // Must match the registration above, otherwise the handler stays attached after the
+            // frame is unregistered.
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("CloseFormationUI"), HandleCloseMessage);
+        }
+        private void HandleCloseMessage(GUIMsg ingmsg)
+        {
+			App.ins.uiMgr.DeActive((int)FrameID.FORMATION_UI, false);
+        }
+
+        public override void Active()
+        {
+            base.Active();
+            // Called after base.Active so the wrapper initialises against an already active frame.
+            CallWapperFunction("InitUI");
+        }
+    }
+}

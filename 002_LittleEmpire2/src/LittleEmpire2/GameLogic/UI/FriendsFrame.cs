@@ -1,0 +1,231 @@
+using UnityEngine;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.LogicObjs;
+
+using LittleEmpire2.GameLogic.Operation;
+using LittleEmpire2.Base.Data;
+
+using LittleEmpire2.GameLogic.LogicObjs.BuildingCondition;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.Base.I18N;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.Base.Util;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+    /// <summary>
+    /// Friends screen with four tabs: 0 friends, 1 nearby players, 2 requests, 3 blocked players.
+    /// </summary>
+    class FriendsFrame : GUIFrame
+    {
+        /// <summary>
+        /// Starts at 1, so the first opening shows nearby players; later openings reopen the last
+        /// tab shown.
+        /// </summary>
+        private int mLastFriendsType = 1;
+
+
+        public FriendsFrame(int frameId)
+            : base(frameId)
+        {
+            instance = this;
+        }
+
+
+        public static FriendsFrame instance = null;
+
+        internal override void RegisterHandlers(GUIMsgMgr ingmsg)
+        {
+            base.RegisterHandlers(ingmsg);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("FriendsMsg"), HandleFriendsMsg);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("AroundPlayersMsg"), HandleAroundPlayersMsg);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("RequestMsg"), HandleRequestMsg);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("BlackListMsg"), HandleBlackListMsg);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("FriendInfoMsg"), HandleFriendInfoMsg);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("AroundPlayerInfoMsg"), HandleAroundPlayerInfoMsg);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("InviteUserInfoMsg"), HandleInviteUserInfoMsg);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("BlackListInfoMsg"), HandleBlackListInfoMsg);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("FindUserFrameMsg"), HandleFindUserFrameMsg);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("CloseFriendsMsg"), HandleCloseFriendsMsg);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("ExtendFrmMsg"), HandleExtendFrmMsg);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("RefreshAroundUserMsg"), HandleRefreshAroundUserMsg);
+        }
+
+        internal override void UnRegisterHandlers(GUIMsgMgr ingmsg)
+        {
+            base.UnRegisterHandlers(ingmsg);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("FriendsMsg"), HandleFriendsMsg);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("AroundPlayersMsg"), HandleAroundPlayersMsg);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("RequestMsg"), HandleRequestMsg);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("BlackListMsg"), HandleBlackListMsg);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("FriendInfoMsg"), HandleFriendInfoMsg);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("AroundPlayerInfoMsg"), HandleAroundPlayerInfoMsg);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("InviteUserInfoMsg"), HandleInviteUserInfoMsg);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("BlackListInfoMsg"), HandleBlackListInfoMsg);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("FindUserFrameMsg"), HandleFindUserFrameMsg);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("CloseFriendsMsg"), HandleCloseFriendsMsg);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("ExtendFrmMsg"), HandleExtendFrmMsg);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("RefreshAroundUserMsg"), HandleRefreshAroundUserMsg);
+        }
+
+        /// <summary>
+        /// Refreshes nearby players only while that tab is the current one, so a refresh from
+        /// another tab sends no request.
+        /// </summary>
+        private void HandleRefreshAroundUserMsg(GUIMsg ingmsg)
+        {
+            Logger.Log("HandleRefreshAroundUserMsg");
+            if (mLastFriendsType == 1)
+            {
+                // Sends the request only; the list is filled later through Refresh once data
+                // arrives.
+                HttpSocialSender.SendGetAroundPlayerListRequset();
+            }
+        }
+
+        private void HandleExtendFrmMsg(GUIMsg ingmsg)
+        {
+            Logger.Log("HandleExtendFriendMsg");
+            App.ins.uiMgr.Active((int)FrameID.EXTEND_FRIENDSLIST);
+        }
+
+        private void HandleFindUserFrameMsg(GUIMsg ingmsg)
+        {
+            Logger.Log("HandleFindUserFrameMsg");
+            // The friends screen is closed before the find-user screen opens, so the two are never
+            // shown together.
+            App.ins.uiMgr.DeActive((int)FrameID.FRIENDS_UI, false);
+            App.ins.uiMgr.Active((int)FrameID.FIND_USER_UI);
+        }
+
+        public override void Active()
+        {
+            base.Active();
+            // Active rebuilds whichever tab was last visible instead of resetting to a fixed tab.
+            Refresh(mLastFriendsType);
+			CallWapperFunction ("UpdateFriendNum");
+        }
+
+        /// <summary>
+        /// Clears all four lists before filling one, so items from another tab never stay behind.
+        /// An index outside 0 to 3 leaves every list empty but is still stored as the last tab.
+        /// </summary>
+        public void Refresh(int index)
+        {
+            // The friend data system is assumed to be present; a failed cast would throw on the
+            // first loop.
+            var pDataSys = App.ins.gameMain.GetDataSys((int)DataSysType.DataFriends) as DataSysFriends;
+			CallWapperFunction ("ClearFriends");
+			CallWapperFunction ("ClearAroundPlayers");
+			CallWapperFunction ("ClearInviteUsers");
+			CallWapperFunction ("ClearBlackList");
+            if (index == 0)
+            {
+                foreach (var info in pDataSys.mFriends.Values)
+                {
+					CallWapperFunction ("AddFriendItem",info);
+                }
+            }
+            else if (index == 1)
+            {
+                foreach (var info in pDataSys.mAroundPlayers.Values)
+                {
+					CallWapperFunction ("AddAroundPlayerItem",info);
+                }
+            }
+            else if (index == 2)
+            {
+                foreach (var info in pDataSys.mInviteUsers.Values)
+                {
+					CallWapperFunction ("AddInviteUserItem",info);
+                }
+            }
+            else if (index == 3)
+            {
+                foreach (var info in pDataSys.mBlackList.Values)
+                {
+					CallWapperFunction ("AddBlackListItem",info);
+                }
+            }
+            // Stored after filling, so HandleRefreshAroundUserMsg and Active see the tab now on
+            // screen.
+            mLastFriendsType = index;
+        }
+
+        private void HandleFriendsMsg(GUIMsg ingmsg)
+        {
+            Refresh(0);
+        }
+        private void HandleAroundPlayersMsg(GUIMsg ingmsg)
+        {
+            // Unlike the other tabs this one asks the server first instead of drawing cached data.
+            HttpSocialSender.SendGetAroundPlayerListRequset();
+        }
+
+        private void HandleRequestMsg(GUIMsg ingmsg)
+        {
+            Refresh(2);
+        }
+        private void HandleBlackListMsg(GUIMsg ingmsg)
+        {
+            Refresh(3);
+        }
+
+        //显示好友信息界面
+        private void HandleFriendInfoMsg(GUIMsg ingmsg)
+        {
+            var renmsg = ingmsg as FriendInfoMsg;
+            // The interaction frame is filled in before it is activated so its Active sees the
+            // chosen player.
+            PlayerInteractionFrame PlayerInteractionframe = App.ins.uiMgr.GetFrame((int)FrameID.Player_Interaction_UI) as PlayerInteractionFrame;
+
+            PlayerInteractionframe.mPlayerId = renmsg.mInfo.mView.id;
+            PlayerInteractionframe.mPlayerType = PlayerInteractionType.FRIEND;
+            PlayerInteractionframe.mPlayerName = renmsg.mInfo.mView.name;
+            App.ins.uiMgr.Active((int)FrameID.Player_Interaction_UI);
+        }
+
+        //显示好友信息界面
+        private void HandleAroundPlayerInfoMsg(GUIMsg ingmsg)
+        {
+            var renmsg = ingmsg as AroundPlayerInfoMsg;
+            PlayerInteractionFrame PlayerInteractionframe = App.ins.uiMgr.GetFrame((int)FrameID.Player_Interaction_UI) as PlayerInteractionFrame;
+
+            PlayerInteractionframe.mPlayerId = renmsg.mInfo.mView.id;
+            PlayerInteractionframe.mPlayerType = PlayerInteractionType.AROUND;
+            PlayerInteractionframe.mPlayerName = renmsg.mInfo.mView.name;
+            App.ins.uiMgr.Active((int)FrameID.Player_Interaction_UI);
+        }
+
+        //申请好友信息界面
+        private void HandleInviteUserInfoMsg(GUIMsg ingmsg)
+        {
+            var renmsg = ingmsg as InviteUserInfoMsg;
+            PlayerInteractionFrame PlayerInteractionframe = App.ins.uiMgr.GetFrame((int)FrameID.Player_Interaction_UI) as PlayerInteractionFrame;
+
+            PlayerInteractionframe.mPlayerId = renmsg.mInfo.snsUserPublicInfoView.id;
+            PlayerInteractionframe.mPlayerType = PlayerInteractionType.INVITE_USER;
+            PlayerInteractionframe.mPlayerName = renmsg.mInfo.snsUserPublicInfoView.name;
+            App.ins.uiMgr.Active((int)FrameID.Player_Interaction_UI);
+        }
+
+        //黑名单列表显示玩家信息
+        private void HandleBlackListInfoMsg(GUIMsg ingmsg)
+        {
+            // Casts to InviteUserInfoMsg, so blocked-list messages must use that type or renmsg is
+            // null.
+            var renmsg = ingmsg as InviteUserInfoMsg;
+            PlayerInteractionFrame PlayerInteractionframe = App.ins.uiMgr.GetFrame((int)FrameID.Player_Interaction_UI) as PlayerInteractionFrame;
+
+            PlayerInteractionframe.mPlayerId = renmsg.mInfo.snsUserPublicInfoView.id;
+            PlayerInteractionframe.mPlayerType = PlayerInteractionType.BLACK_USER;
+            PlayerInteractionframe.mPlayerName = renmsg.mInfo.snsUserPublicInfoView.name;
+            App.ins.uiMgr.Active((int)FrameID.Player_Interaction_UI);
+        }
+
+        private void HandleCloseFriendsMsg(GUIMsg ingmsg)
+        {
+            App.ins.uiMgr.DeActive((int)FrameID.FRIENDS_UI, false);
+        }
+    }
+}

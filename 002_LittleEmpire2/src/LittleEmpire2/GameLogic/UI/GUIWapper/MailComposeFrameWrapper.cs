@@ -1,0 +1,55 @@
+using UnityEngine;
+using LittleEmpire2.Base.RenderSys;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using com.zenmera.highlordserver.proto.rpc;
+using System;
+
+namespace LittleEmpire2.GameLogic.UI.GUIWapper
+{
+    public class MailComposeFrameWrapper : MonoBehaviour
+    {                
+        public UILabel ToLabel;
+        public UILabel TitleLabel;
+        public UILabel ContentLabel;                
+
+        private MailItem originMail = null;
+
+        /// <summary>
+        /// Only the sender of the mail being answered is kept; a null mail is logged and leaves any
+        /// earlier receiver in place.
+        /// </summary>
+        void SetOriginMailOfReceiver(MailItem mailItem)
+        {
+            if (null == mailItem) {
+                Logger.Log("Got null parameter.");                
+                return;
+            }
+            originMail = mailItem;
+            ToLabel.text = mailItem.SenderName;
+        }
+
+        /// <summary>
+        /// Sends to the original sender with the title and content labels as they read; without an
+        /// origin mail it logs and sends nothing.
+        /// </summary>
+        void OnSendBtn(Action onSuccess)
+        {            
+            Action onSuccessCB = onSuccess;            
+            if (null == originMail) {
+                Logger.Log("ERROR: Null mail item in mail compose frame wrapper.");
+                return;
+            }            
+            HttpMailSender.SendMailSendingRequest(originMail.SenderID, TitleLabel.text, ContentLabel.text,
+                (PBBaseMessage msg) =>
+                {
+                    // Runs on any reply from the sender, with no check of the message, and assumes
+                    // a non-null callback.
+                    onSuccessCB();
+                });
+            Logger.Log("Send button pressed with receiver ID: " + originMail.SenderID);
+        }
+    }
+}

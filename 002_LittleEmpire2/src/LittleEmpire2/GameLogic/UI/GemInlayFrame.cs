@@ -1,0 +1,93 @@
+using UnityEngine;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.Building;
+using LittleEmpire2.GameLogic.Operation;
+using LittleEmpire2.Base.Data;
+
+using LittleEmpire2.GameLogic.LogicObjs.BuildingCondition;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.Base;
+using com.zenmera.highlordserver.proto.view;
+using com.zenmera.highlord.proto.confirmCenter;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.Base.I18N;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+	/// <summary>
+	/// Gem inlay screen for the static curEquip, which must be set before opening.
+	/// </summary>
+	class GemInlayFrame : GUIFrame
+	{
+		public GemInlayFrame(int frameId)
+			: base(frameId)
+		{
+			instance = this;
+			show_hero = true;
+		}
+		public static GemInlayFrame instance = null;
+		/// <summary>
+		/// Static id kept between openings.
+		/// </summary>
+		public static long curEquipId = 0;
+		internal override void RegisterHandlers(GUIMsgMgr ingmsg)
+		{
+			base.RegisterHandlers(ingmsg);
+
+			ingmsg.RegisterHandler(SysUtil.StringToHash("CloseGemInlay"), HandleCloseGemInlay);
+			ingmsg.RegisterHandler(SysUtil.StringToHash("GemInlay"), HandleGemInlay);
+			ingmsg.RegisterHandler(SysUtil.StringToHash("UnloadGem"), HandleUnloadGem);
+		}
+		internal override void UnRegisterHandlers(GUIMsgMgr ingmsg)
+		{
+			base.UnRegisterHandlers(ingmsg);
+
+			ingmsg.UnRegisterHandler(SysUtil.StringToHash("CloseGemInlay"), HandleCloseGemInlay);
+			ingmsg.UnRegisterHandler(SysUtil.StringToHash("GemInlay"), HandleGemInlay);
+			ingmsg.UnRegisterHandler(SysUtil.StringToHash("UnloadGem"), HandleUnloadGem);
+		}
+		public override void Active()
+		{
+			base.Active();
+			CallWapperFunction("InitUI", curEquip);
+		}
+		public static com.zenmera.highlordserver.proto.view.PBViewEquip curEquip;
+		public static int curSlot;
+		private void HandleCloseGemInlay(GUIMsg ingmsg)
+		{
+			App.ins.uiMgr.DeActive((int)FrameID.GEM_INLAY_UI, false);
+		}
+
+		private void HandleGemInlay(GUIMsg msg)
+		{
+			var renmsg = msg as QuickParamMsg;
+			// The slot index arrives in the ety field of the message.
+			curSlot = renmsg.ety;
+			App.ins.uiMgr.Active((int)FrameID.GEM_CHOOSE_UI);
+		}
+
+		public void InlayGemWithSlot(int slot)
+		{
+			curSlot = slot;
+			App.ins.uiMgr.Active((int)FrameID.GEM_CHOOSE_UI);
+		}
+
+		private void HandleUnloadGem(GUIMsg msg)
+		{
+			var renmsg = msg as QuickParamMsg;
+			Logger.Log(renmsg.ety+"  "+curEquip.slot2Gid);
+			// Slots 0 to 3 holding gem id 0 are empty; unloading an empty slot shows a toast and
+			// sends nothing. Other slot numbers are always sent.
+			if (renmsg.ety == 0 && 0 == curEquip.slot0Gid || renmsg.ety == 1 && 0 == curEquip.slot1Gid ||
+				renmsg.ety == 2 && 0 == curEquip.slot2Gid || renmsg.ety == 3 && 0 == curEquip.slot3Gid)
+			{
+				UICommon.ShowToast(App.textMgr.GetMutiText("text_318"));
+				return;
+			}
+
+			HttpItemSender.SendGemUnInlayRequset(curEquip.id, renmsg.ety);
+		}
+	}
+}

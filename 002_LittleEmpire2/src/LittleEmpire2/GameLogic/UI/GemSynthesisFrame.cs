@@ -1,0 +1,70 @@
+using UnityEngine;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.Building;
+using LittleEmpire2.GameLogic.Operation;
+using LittleEmpire2.Base.Data;
+
+using LittleEmpire2.GameLogic.LogicObjs.BuildingCondition;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.Base;
+using com.zenmera.highlordserver.proto.view;
+using com.zenmera.highlord.proto.confirmCenter;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.Base.I18N;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+	/// <summary>
+	/// Gem merging screen reached from the bag; closing it returns to the bag screen.
+	/// </summary>
+	class GemSynthesisFrame : GUIFrame
+	{
+		public GemSynthesisFrame(int frameId)
+			: base(frameId)
+		{
+			instance = this;
+			show_hero = true;
+		}
+		public static GemSynthesisFrame instance;
+		
+		internal override void RegisterHandlers(GUIMsgMgr ingmsg)
+		{
+			base.RegisterHandlers(ingmsg);
+
+			ingmsg.RegisterHandler(SysUtil.StringToHash("CloseGemSynthesis"), HandleCloseGemSynthesis);
+		}
+		internal override void UnRegisterHandlers(GUIMsgMgr ingmsg)
+		{
+			base.UnRegisterHandlers(ingmsg);
+
+			ingmsg.UnRegisterHandler(SysUtil.StringToHash("CloseGemSynthesis"), HandleCloseGemSynthesis);
+		}
+		public override void Active()
+		{
+			base.Active();
+			var data_sys_item = App.ins.gameMain.GetDataSys((int)DataDefine.DATA_ITEM) as DataSysItem;
+			data_sys_item.ReBuildBagList();
+			// Cleared on each opening so an earlier choice is not carried into a new session.
+			GemSynthesisFrame.selectedGemId = 0;
+			CallWapperFunction("RefreshUI");
+		}
+
+		private void HandleCloseGemSynthesis(GUIMsg msg)
+		{
+			App.ins.uiMgr.DeActive((int)FrameID.GEM_SYN_UI, false);
+			// Closing reopens the bag screen rather than just hiding this one.
+			App.ins.uiMgr.Active((int)FrameID.BAG_UI);
+		}
+		
+		public static com.zenmera.highlordserver.proto.view.PBViewGem curGem;
+		/// <summary>
+		/// Starting count of gems to merge, default 1.
+		/// </summary>
+		public static int dfu = 1;//默认选择合成宝石的数量
+
+		public static long selectedGemId = 0;
+
+	}
+}

@@ -1,0 +1,113 @@
+using UnityEngine;
+using System.Collections.Generic;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.Building;
+using LittleEmpire2.GameLogic.Operation;
+using LittleEmpire2.Base.Data;
+
+using LittleEmpire2.GameLogic.LogicObjs.BuildingCondition; 
+using LittleEmpire2.Base.Util; 
+using LittleEmpire2.Base;
+using LittleEmpire2.Base.Util.Localization;
+using LittleEmpire2.Base.Sound;
+using LittleEmpire2.Base.I18N;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+    /// <summary>
+    /// Hero picker for the altar; it edits copies of HeroAltarFrame's selection so cancelling can
+    /// restore the old one.
+    /// </summary>
+    public class HeroAltarChooseFrame : GUIFrame
+    {
+        public HeroAltarChooseFrame(int frameId)
+            : base(frameId)
+        {
+            instance = this;
+            show_hero = true;
+        }
+
+        /*** class properties  ***/
+        public static HeroAltarChooseFrame instance = null;
+
+        //存放选中的英雄信息
+        private Dictionary<int, ProtoBuf.IExtensible> mSelectedHeros = new Dictionary<int, ProtoBuf.IExtensible>();
+        /// <summary>
+        /// Keyed like mSelectedHeros; counts per chosen hero.
+        /// </summary>
+        private Dictionary<int, int> mSelectedCounts = new Dictionary<int, int>();
+        /*** memeber funcs  ***/
+        public void DeepClone()
+        {
+            mSelectedHeros = new Dictionary<int, ProtoBuf.IExtensible>();
+            mSelectedCounts = new Dictionary<int, int>();
+
+            foreach (var item in HeroAltarFrame.instance.mSelectedHeros)
+            {
+                mSelectedHeros.Add(item.Key, item.Value);
+            }
+
+            foreach(var item in HeroAltarFrame.instance.mSelectedCounts)
+            {
+                mSelectedCounts.Add(item.Key, item.Value);
+            }
+        }
+
+        public override void Active()
+        {
+            base.Active();
+
+            // The snapshot must be taken before InitFrame, while the altar's selection is
+            // unchanged.
+            DeepClone();
+            CallWapperFunction("InitFrame");
+        }
+
+        public void ShowFrame()
+        {
+            App.ins.uiMgr.Active((int)FrameID.HERO_ALTAR_ADD);
+        }
+
+        /// <summary>
+        /// Cancel hands the snapshot back so the altar reverts to the selection held at opening.
+        /// </summary>
+        public void CloseHeroAltarFrame(GUIMsg msg)
+        {
+            HeroAltarFrame.instance.RefreshSacrificeChanged(false, mSelectedHeros, mSelectedCounts);
+            App.ins.uiMgr.DeActive((int)FrameID.HERO_ALTAR_ADD, false);
+            App.audioMgr.Play(AudioResources.bubble, false, false, 1f);
+        }
+
+        public void ConfirmHeroAltarFrame(GUIMsg msg)
+        {
+            // Confirm passes false snapshots, so the altar keeps its current selection.
+            HeroAltarFrame.instance.RefreshSacrificeChanged(true, null, null);
+            App.ins.uiMgr.DeActive((int)FrameID.HERO_ALTAR_ADD, false);
+        }
+
+        public void SetSelectedNumber()
+        {
+            CallWapperFunction("SetSelectedNumber");
+        }
+
+        #region handle messages
+        internal override void RegisterHandlers(GUIMsgMgr ingmsg)
+        {
+            base.RegisterHandlers(ingmsg);
+
+            ingmsg.RegisterHandler(SysUtil.StringToHash("CloseHeroChooseAltarFrame"), CloseHeroAltarFrame);
+            ingmsg.RegisterHandler(SysUtil.StringToHash("ConfirmHeroChooseAltar"), ConfirmHeroAltarFrame);
+        }
+
+        internal override void UnRegisterHandlers(GUIMsgMgr ingmsg)
+        {
+            base.UnRegisterHandlers(ingmsg);
+
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("CloseHeroChooseAltarFrame"), CloseHeroAltarFrame);
+            ingmsg.UnRegisterHandler(SysUtil.StringToHash("ConfirmHeroChooseAltar"), ConfirmHeroAltarFrame);
+        }
+        #endregion    
+    }
+}

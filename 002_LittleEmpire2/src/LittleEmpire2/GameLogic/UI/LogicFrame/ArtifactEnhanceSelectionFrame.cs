@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2;
+using LittleEmpire2.Base.DataModel;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.UI;
+using UnityEngine;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.DataSystem.Extension;
+using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.UI.LogicFrame;
+namespace LittleEmpire2.GameLogic.UI.LogicFrame
+{
+	/// <summary>
+	/// Picks inputs used up by enhancement and hands the chosen ids to OnSelectionConfirmed.
+	/// </summary>
+	public class ArtifactEnhanceSelectionFrame : GUIFrame
+	{
+		public Action<List<long>> OnSelectionConfirmed;
+
+		public ArtifactEnhanceSelectionFrame(int frameId) : base(frameId)
+		{
+			this.cpe = true;
+		}
+
+		internal override void RegisterHandlers(GUIMsgMgr msgMgr)
+		{
+			base.RegisterHandlers(msgMgr);
+			msgMgr.RegisterHandler(SysUtil.StringToHash("OnArtifactEnhanceSelectionCloseBtn"), new GUIMsgMgr.GUIMsgHandler(this.OnCloseBtn));
+			msgMgr.RegisterHandler(SysUtil.StringToHash("OnArtifactEnhanceSelectConfirm"), new GUIMsgMgr.GUIMsgHandler(this.OnConfirmBtn));
+		}
+
+		internal override void UnRegisterHandlers(GUIMsgMgr msgMgr)
+		{
+			msgMgr.UnRegisterHandler(SysUtil.StringToHash("OnArtifactEnhanceSelectionCloseBtn"), new GUIMsgMgr.GUIMsgHandler(this.OnCloseBtn));
+			msgMgr.UnRegisterHandler(SysUtil.StringToHash("OnArtifactEnhanceSelectConfirm"), new GUIMsgMgr.GUIMsgHandler(this.OnConfirmBtn));
+			base.UnRegisterHandlers(msgMgr);
+		}
+
+		public override void Active()
+		{
+			base.Active();
+			this.CallWapperFunction("RefreshUI", null);
+		}
+
+		private void OnCloseBtn(GUIMsg msg)
+		{
+			App.ࠎ.ࡔ.DeActive(this.etn, false);
+		}
+
+		private void OnConfirmBtn(GUIMsg msg)
+		{
+			// With no callback set, the confirm button does nothing and the frame stays open.
+			if (this.OnSelectionConfirmed != null)
+			{
+				EnhanceInputSelectionContainter component = this.ets.gameObject.GetComponent<EnhanceInputSelectionContainter>();
+				DataSysUser dataSysUser = (DataSysUser)App.ࠎ.eqy.GetDataSys(14);
+				DataSysItem dataSysItem = (DataSysItem)App.ࠎ.eqy.GetDataSys(201);
+				bool flag = false;
+				// Ids are checked as artifacts first and as equipment only when no artifact
+				// matches.
+				using (List<long>.Enumerator enumerator = component.ࢵ.GetEnumerator())
+				{
+					while (enumerator.MoveNext())
+					{
+						long num = enumerator.Current;
+						PBViewHeroArtifact artifactByID = dataSysUser.GetArtifactByID(num);
+						if (artifactByID != null)
+						{
+							// Artifacts trigger the warning at quality 3 or higher, equipment only
+							// above 3; for example, quality-3 equipment gives no warning.
+							if (artifactByID.GetConfQuality() >= 3)
+							{
+								flag = true;
+								break;
+							}
+						}
+						else
+						{
+							PBViewEquip equip = dataSysItem.GetEquip(num);
+							if (equip != null && equip.GetConfQuality() > 3)
+							{
+								flag = true;
+								break;
+							}
+						}
+					}
+				}
+				if (flag)
+				{
+					// Valuable inputs need a second confirm through the shared dialog frame 499
+					// before the callback runs.
+					App.ࠎ.ࡔ.Active(499);
+					CommonDialogFrame.dei.dej = App.ࠌ.GetMutiText("text_328");
+					CommonDialogFrame.dei.dek = true;
+					// The handler is added again on each confirm; it captures the container, so
+					// the list is read when the dialog is answered.
+					CommonDialogFrame.dei.OnDialogConfirm += delegate(bool confirmed)
+					{
+						if (confirmed)
+						{
+							this.OnSelectionConfirmed(component.ࢵ);
+							App.ࠎ.ࡔ.DeActive(this.etn, false);
+						}
+					};
+				}
+				else
+				{
+					this.OnSelectionConfirmed(component.ࢵ);
+					App.ࠎ.ࡔ.DeActive(this.etn, false);
+				}
+			}
+		}
+
+		public void SetSelectedIDs(List<long> ids)
+		{
+			EnhanceInputSelectionContainter component = this.ets.gameObject.GetComponent<EnhanceInputSelectionContainter>();
+			// Replaces the selection rather than adding to it.
+			component.ࢵ.Clear();
+			component.ࢵ.AddRange(ids);
+		}
+
+		/// <summary>
+		/// Blocked ids are kept apart from the selection, and clearing them leaves the selection as
+		/// it is.
+		/// </summary>
+		public void ClearBlockIDs()
+		{
+			EnhanceInputSelectionContainter component = this.ets.gameObject.GetComponent<EnhanceInputSelectionContainter>();
+			component.ࢌ.Clear();
+		}
+
+		public void AddBlockID(long id)
+		{
+			EnhanceInputSelectionContainter component = this.ets.gameObject.GetComponent<EnhanceInputSelectionContainter>();
+			component.ࢌ.Add(id);
+		}
+	}
+}

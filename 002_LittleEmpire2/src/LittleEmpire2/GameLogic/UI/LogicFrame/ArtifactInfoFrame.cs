@@ -1,0 +1,75 @@
+using com.zenmera.highlordserver.proto.config;
+using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2;
+using LittleEmpire2.UI;
+using UnityEngine;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.BasicObject;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.DataSystem.Extension;
+using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.ProtoExtension;
+using LittleEmpire2.GameLogic.UI.Tutorial;
+namespace LittleEmpire2.GameLogic.UI.LogicFrame
+{
+	/// <summary>
+	/// Detail view for one artifact; PreviewMode overrides RichMode.
+	/// </summary>
+	public class ArtifactInfoFrame : GUIFrame
+	{
+		public com.zenmera.highlordserver.proto.view.PBViewHeroArtifact Artifact;
+
+		public long TargetHeroID;
+
+		public bool RichMode;
+
+		public bool PreviewMode;
+
+		public ArtifactInfoFrame(int frameId) : base(frameId)
+		{
+			this.cpe = true;
+		}
+
+		public override void Active()
+		{
+			base.Active();
+			this.CallWapperFunction("SetData", this.Artifact);
+			this.CallWapperFunction("SetTargetHeroID", this.TargetHeroID);
+			// Only one of the preview and rich mode settings is sent, so the UI keeps the other at
+			// its prior state.
+			if (this.PreviewMode)
+			{
+				this.CallWapperFunction("SetPreview", this.PreviewMode);
+			}
+			else
+			{
+				this.CallWapperFunction("SetRichMode", this.RichMode);
+			}
+			// When the current tutorial step targets the confirm button, opening this frame moves
+			// the tutorial on.
+			if (App.ࠎ.erb.ࡀ != null && App.ࠎ.erb.ࡀ.cgl.ࢧ == "ConfirmButton")
+			{
+				App.ࠎ.erb.NextStep();
+			}
+		}
+
+		internal override void RegisterHandlers(GUIMsgMgr msgMgr)
+		{
+			base.RegisterHandlers(msgMgr);
+			msgMgr.RegisterHandler(SysUtil.StringToHash("OnArtifactInfoCloseBtn"), new GUIMsgMgr.GUIMsgHandler(this.OnArtifactCloseBtn));
+		}
+
+		internal override void UnRegisterHandlers(GUIMsgMgr msgMgr)
+		{
+			msgMgr.UnRegisterHandler(SysUtil.StringToHash("OnArtifactInfoCloseBtn"), new GUIMsgMgr.GUIMsgHandler(this.OnArtifactCloseBtn));
+			base.UnRegisterHandlers(msgMgr);
+		}
+
+		private void OnArtifactCloseBtn(GUIMsg msg)
+		{
+			App.ࠎ.ࡔ.DeActive(this.etn, false);
+		}
+	}
+}

@@ -1,0 +1,197 @@
+using System.Collections.Generic;
+using System.Linq;
+using com.zenmera.highlordserver.proto.config;
+using com.zenmera.highlordserver.proto.rpc;
+using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2.Base.Events;
+using LittleEmpire2.Base.UI;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.GameLogic.Controller;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
+
+namespace LittleEmpire2.GameLogic.UI.LogicFrame
+{
+    /// <summary>
+    /// Detail screen for one system mail, set up with mailItem and fromFavorites by whoever opens
+    /// it. Active only pushes data when mailItem is set.
+    /// </summary>
+    public class SysMailContentFrame : GUIFrame
+    {
+        public MailItem mailItem;
+        public bool fromFavorites;
+
+        public SysMailContentFrame(int msgLevel) : base(msgLevel)
+        {
+            isLogicFrame = true;
+        }
+
+        internal override void RegisterHandlers(GUIMsgMgr msgMgr)
+        {
+            base.RegisterHandlers(msgMgr);
+            msgMgr.RegisterHandler(SysUtil.StringToHash("OnSMUICloseBtn"), OnUICloseBtn);
+            msgMgr.RegisterHandler(SysUtil.StringToHash("OnSMUIRemoveBtn"), OnUIRemoveBtn);
+            msgMgr.RegisterHandler(SysUtil.StringToHash("OnSMUIFavoriteBtn"), OnUIFavoriteBtn);
+            msgMgr.RegisterHandler(SysUtil.StringToHash("OnSMUIGetAttachmentBtn"), OnUIGetAttachmentBtn);
+        }
+
+        /// <summary>
+        /// Unregisters the same four hashed names RegisterHandlers added, then calls the base last,
+        /// the reverse of registration order.
+        /// </summary>
+        internal override void UnRegisterHandlers(GUIMsgMgr msgMgr)
+        {
+            msgMgr.UnRegisterHandler(SysUtil.StringToHash("OnSMUICloseBtn"), OnUICloseBtn);
+            msgMgr.UnRegisterHandler(SysUtil.StringToHash("OnSMUIRemoveBtn"), OnUIRemoveBtn);
+            msgMgr.UnRegisterHandler(SysUtil.StringToHash("OnSMUIFavoriteBtn"), OnUIFavoriteBtn);
+            msgMgr.UnRegisterHandler(SysUtil.StringToHash("OnSMUIGetAttachmentBtn"), OnUIGetAttachmentBtn);
+            base.UnRegisterHandlers(msgMgr);
+        }
+
+        public override void Active()
+        {
+            base.Active();
+            if (mailItem != null)
+            {
+                // The wrapper gets the mail only on activation; changing mailItem while the frame
+                // is open does not redraw it.
+                CallWapperFunction("SetData", mailItem);
+            }
+        }
+
+        private void OnUICloseBtn(GUIMsg guiMsg)
+        {
+            App.Instance.FrameManager.DeActive(FrameID, false);
+        }
+
+        private void OnUIRemoveBtn(GUIMsg guiMsg)
+        {
+            // The shared dialog is activated first and then configured, so its text and confirm
+            // handler are set on the live instance.
+            App.Instance.FrameManager.Active(FrameConfigDefine.COMMON_DIALOG_FORM_ID);
+            CommonDialogFrame.Instance.Message = App.Current.GetMutiText("text_621");
+            CommonDialogFrame.Instance.ConfirmText = App.Current.GetMutiText("text_13");
+            CommonDialogFrame.Instance.ShowCancelButton = true;
+            // The handler is added with += and not removed here, so each press of the remove
+            // button adds one more subscription to the shared dialog.
+            CommonDialogFrame.Instance.OnDialogConfirm += OnConfirmRemoval;
+        }
+
+        /// <summary>
+        /// Called by the confirm dialog. Both branches close the dialog at the end, whether or not
+        /// the player confirmed.
+        /// </summary>
+        private void OnConfirmRemoval(bool confirm)
+        {
+            // OnSMUIRemoveBtn
+            if (confirm)
+            {
+                Logger.Log("Mail removal confirmed.");
+                var list = new List<long>(); list.Add(mailItem.MailId);
+
+                // A favourited mail, or one opened from the favourites list, is removed by
+                // clearing its favourite flag rather than by a delete request.
+                if (mailItem.Favorite || fromFavorites)
+                {
+                    HttpMailSender.SendSetFavoriteRequest(list, false, pbBaseMessage =>
+                    {
+                        if (pbBaseMessage != null)
+                        {
+                            Logger.Log("Mail #" + mailItem.MailId + " remove response callback invoked.");
+                            MailController.Instance.TriggerChangeEvent();
+                        }
+                        // The frame is closed even when the response is null, so a failed request
+                        // still dismisses the mail view; the change event fires only on success.
+                        App.Instance.FrameManager.DeActive(22, false);
+                    });
+                }
+                else
+                {
+                    HttpMailSender.SendMailDeleteRequest(list, pbBaseMessage =>
+                    {
+                        if (pbBaseMessage != null)
+                        {
+                            Logger.Log("Mail #" + mailItem.MailId + " remove response callback invoked.");
+                            MailController.Instance.TriggerChangeEvent();
+                        }
+                        App.Instance.FrameManager.DeActive(22, false);
+                    });
+                }
+            }
+            else
+            {
+                Logger.Log("Mail removal canceled.");
+            }
+
+            App.Instance.FrameManager.DeActive(FrameConfigDefine.COMMON_DIALOG_FORM_ID, false);
+        }
+
+        /// <summary>
+        /// Only mail that is not yet favourited sends a request, so the button never unfavourites
+        /// from here.
+        /// </summary>
+        private void OnUIFavoriteBtn(GUIMsg guiMsg)
+        {
+            // OnSMUIFavoriteBtn
+            if (!mailItem.IsFavorited)
+                OnConfirmFavorite(true);
+        }
+
+        private void OnConfirmFavorite(bool confirm)
+        {
+            // OnSMUIFavoriteBtn
+            if (confirm)
+            {
+                // The flag sent is the inverse of the current state; coming from OnUIFavoriteBtn
+                // it is always true.
+                HttpMailSender.SendSetFavoriteRequest(
+                    new List<long>() {mailItem.MailId},
+                    !mailItem.IsFavorited,
+                    pbBaseMessage =>
+                    {
+                        if (pbBaseMessage != null)
+                        {
+                            Logger.Log("Mail #" + mailItem.MailId + " set favorite response callback invoked.");
+                            MailController.Instance.TriggerChangeEvent();
+                            UICommon.ShowToast(App.Current.GetMutiText("text_870"));
+                            CallWapperFunction("RefreshUI", null);
+                        }
+                    }
+                    );
+            }
+            else
+            {
+                Logger.Log("Mail set/unset favorite canceled.");
+            }
+
+            // Closes the common dialog even though the favourite path does not open it.
+            App.Instance.FrameManager.DeActive(FrameConfigDefine.COMMON_DIALOG_FORM_ID, false);
+        }
+
+        private void OnUIGetAttachmentBtn(GUIMsg guiMsg)
+        {
+            // Without an attachment the player gets a toast and no request is sent.
+            if (mailItem.Attachment)
+            {
+                HttpMailSender.SendGetPropertyRequest(mailItem.MailId, pbBaseMessage =>
+                {
+                    if (pbBaseMessage != null)
+                    {
+                        // This frame closes before the reward frame opens, and only when the
+                        // response is not null.
+                        App.Instance.FrameManager.DeActive(22, false);
+
+                        MailController.Instance.TriggerChangeEvent();
+                        ReceiveRewardFrame receiveRewardFrame = (ReceiveRewardFrame)App.Instance.FrameManager.GetFrame(FrameConfigDefine.RECEIVE_REWARD_FORM_ID);
+                        // Rewards are built from the local mailItem attachments, not from the
+                        // server response.
+                        receiveRewardFrame.Rewards = mailItem.Attachments.Select(item => item.ToViewReward()).ToList();
+                        App.Instance.FrameManager.Active(FrameConfigDefine.RECEIVE_REWARD_FORM_ID);
+                    }
+                });
+            }
+            else
+                UICommon.ShowToast(App.Current.GetMutiText("text_646"));
+        }
+    }
+}

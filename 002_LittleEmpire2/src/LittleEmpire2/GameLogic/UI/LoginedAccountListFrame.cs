@@ -1,0 +1,63 @@
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameEvent;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.GameLogic.Manager;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+    /// <summary>
+    /// Account picker that is opened and closed under resource id 105.
+    /// </summary>
+    class LoginedAccountListFrame : GUIFrame
+    {
+        public static LoginedAccountListFrame instance;
+
+        public LoginedAccountListFrame(int iResID): base(iResID)
+        {
+            instance = this;
+            cacheLayer = false;
+        }
+
+        internal override void RegisterHandlers(GUIMsgMgr msgManger)
+        {
+            base.RegisterHandlers(msgManger);
+
+            msgManger.RegisterHandler(SysUtil.StringToHash("CloseLoginedAccountUI"), new GUIMsgMgr.GUIMsgHandler(HandleCloseMessage));
+        }
+
+        internal override void UnRegisterHandlers(GUIMsgMgr msgManager)
+        {
+            base.UnRegisterHandlers(msgManager);
+            msgManager.UnRegisterHandler(SysUtil.StringToHash("CloseLoginedAccountUI"), new GUIMsgMgr.GUIMsgHandler(HandleCloseMessage));
+        }
+
+        void HandleCloseMessage(GUIMsg iMsg)
+        {
+            App.GameManager.GUIMan.DeActive(105);
+            // Closing the picker sends the player back to the account login screen instead of
+            // leaving no login UI.
+            App.GameManager.GUIMan.PushAccountLoginFrame();
+        }
+
+        public void SelectAccount(com.zenmera.highlordserver.proto.view.PBViewUserAccount account)
+        {
+            // The cast gives null if data system 13 is of another type, and the next line would
+            // then throw.
+            DataSysLocalAccount dataSysLocalAccount = App.GameManager.GameState.GetDataSys(13) as DataSysLocalAccount;
+            dataSysLocalAccount.Email = account.email;
+            dataSysLocalAccount.Password = account.password;
+            // The state is set before the request is sent, so the reply is handled as an account
+            // switch.
+            LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount.LoginState = LittleEmpire2.GameLogic.DataSystem.UserLoginState.eAskingServerListForSwitchedAccount;
+            LittleEmpire2.GameLogic.HttpMsgSender.Http_Login_Sender.SendGetServerListRequest(account.email, account.password);
+            // The screen closes right after sending the request, without waiting for the reply.
+            App.GameManager.GUIMan.DeActive(105);
+        }
+
+        public override void Active()
+        {
+            base.Active();
+            CallWapperFunction("InitAccounts");
+        }
+    }
+}

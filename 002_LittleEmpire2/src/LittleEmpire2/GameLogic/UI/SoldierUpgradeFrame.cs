@@ -1,0 +1,77 @@
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.Base.Sound;
+using LittleEmpire2.Base.Util;
+using com.zenmera.highlordserver.proto;
+using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+    /// <summary>
+    /// Lists upgradeable soldier types for mBuilding. mBuilding must be set before the frame opens.
+    /// </summary>
+    class SoldierUpgradeFrame : GUIFrame
+    {
+        public static SoldierUpgradeFrame Instance = null;
+        public LogicObj mBuilding;
+        
+        public SoldierUpgradeFrame(int id)
+            : base(id)
+        {
+            Instance = this;
+            AutoClose = true;
+            mMode = ENeedResBarType.eNeed;
+        }
+
+        internal override void RegisterHandlers(GUIMsgMgr msgMgr)
+        {
+            base.RegisterHandlers(msgMgr);
+            msgMgr.RegisterHandler(SysUtil.StringToHash("SoldierUpgradeCloseMsg"), HandleSoldierUpgradeCloseMsg);
+            msgMgr.RegisterHandler(SysUtil.StringToHash("SoldierUpgradeItemInfoMsg"), HandleSoldierUpgradeItemInfoMsg);
+        }
+
+        internal override void UnRegisterHandlers(GUIMsgMgr msgMgr)
+        {
+            base.UnRegisterHandlers(msgMgr);
+            msgMgr.UnRegisterHandler(SysUtil.StringToHash("SoldierUpgradeCloseMsg"), HandleSoldierUpgradeCloseMsg);
+            msgMgr.UnRegisterHandler(SysUtil.StringToHash("SoldierUpgradeItemInfoMsg"), HandleSoldierUpgradeItemInfoMsg);
+        }
+
+        public override void Active()
+        {
+            base.Active();
+            Refresh();
+        }
+
+        public void Refresh()
+        {
+            CallWapperFunction("SoldierUpgradeItemClear", null);
+            DataSysSoldierUpgrade dataSysSoldierUpgrade = (DataSysSoldierUpgrade)App.MySessionManager.GetDataSys(EDataSys.eSoldierUpgrade);
+            // Rebuilds mSoldierUpgradeInfoList from this building's id before the items are added.
+            // The UI list is cleared first, so repeated opens do not duplicate items.
+            dataSysSoldierUpgrade.InitSoldierUpgradeInfo(mBuilding.ID);
+
+            foreach (SoldierUpgradeInfo info in dataSysSoldierUpgrade.mSoldierUpgradeInfoList)
+            {
+                CallWapperFunction("AddSoldierUpgradeItem", info);
+            }
+        }
+
+        void HandleSoldierUpgradeCloseMsg(GUIMsg msg)
+        {
+            App.MainUI.GUIMgr.DeActive((int)GUIFrameId.SoldierUpgradeFrame, false);
+            App.MySoundManager.Play(AudioResources.bubble);
+        }
+
+        void HandleSoldierUpgradeItemInfoMsg(GUIMsg msg)
+        {
+            SoldierUpgradeItemInfoMsg soldierUpgradeItemInfoMsg = msg as SoldierUpgradeItemInfoMsg;
+            SoldierUpgradeInformationFrame frame = (SoldierUpgradeInformationFrame)App.MainUI.GUIMgr.GetFrame((int)GUIFrameId.SoldierUpgradeInformationFrame) as SoldierUpgradeInformationFrame;
+            // Store the selection before activating, since the information frame's Active passes
+            // mSoldierUpgradeInfo to its init wrapper.
+            frame.mSoldierUpgradeInfo = soldierUpgradeItemInfoMsg.mSoldierUpgradeInfo;
+            App.MainUI.GUIMgr.Active((int)GUIFrameId.SoldierUpgradeInformationFrame);
+        }
+    }
+}

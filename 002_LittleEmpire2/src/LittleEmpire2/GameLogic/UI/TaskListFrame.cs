@@ -1,0 +1,353 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using LittleEmpire2.Base.InfiniteList;
+using LittleEmpire2.Base.Sound;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.UI.LogicFrame;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+    /// <summary>
+    /// Lists main tasks (tab 1, Type 1) and daily tasks (tab 2, Type 2). isBusy blocks a second
+    /// link or completion until Refresh clears it.
+    /// </summary>
+    internal class TaskListFrame : GUIFrame
+    {
+        public static TaskListFrame Instance = null;
+
+        public TaskInfo SelectedTask;
+
+        public int TabIndex = 1;
+        private bool isBusy;
+        private InfiniteListPopulator listPopulator;
+
+        public TaskListFrame(int frameID) : base(frameID)
+        {
+            Instance = this;
+            isLogicFrame = true;
+        }
+
+        internal override void RegisterHandlers(GUIMsgMgr msgMgr)
+        {
+            base.RegisterHandlers(msgMgr);
+            msgMgr.RegisterHandler(SysUtil.StringToHash("TaskListCloseMsg"), HandleTaskListCloseMsg);
+            msgMgr.RegisterHandler(SysUtil.StringToHash("TaskDetailMsg"), HandleTaskDetailMsg);
+            msgMgr.RegisterHandler(SysUtil.StringToHash("TaskLinkClkMsg"), HandleTaskLinkClkMsg);
+        }
+
+        internal override void UnRegisterHandlers(GUIMsgMgr msgMgr)
+        {
+            base.UnRegisterHandlers(msgMgr);
+            msgMgr.UnRegisterHandler(SysUtil.StringToHash("TaskListCloseMsg"), HandleTaskListCloseMsg);
+            msgMgr.UnRegisterHandler(SysUtil.StringToHash("TaskDetailMsg"), HandleTaskDetailMsg);
+            msgMgr.UnRegisterHandler(SysUtil.StringToHash("TaskLinkClkMsg"), HandleTaskLinkClkMsg);
+        }
+
+        /// <summary>
+        /// Closes frame 35 first, then follows the link from the task config for the task's type.
+        /// isBusy stays set until the next Refresh.
+        /// </summary>
+        private void HandleTaskLinkClkMsg(GUIMsg guiMsg)
+        {
+            if (isBusy)
+                return;
+
+            isBusy = true;
+            App.Instance.FrameManager.DeActive(35, true);
+            TaskLinkClkMsg msg = guiMsg as TaskLinkClkMsg;
+            if (msg.TaskInfo.Type == 1)
+            {
+                var confTask = App.Instance.ConfigManager.GetTaskConf(msg.TaskInfo.UserTask.taskGid);
+                DoTaskLink(confTask.taskLink);
+            }
+
+            if (msg.TaskInfo.Type == 2)
+            {
+                var dailyTask = App.Instance.ConfigManager.GetDailyTaskConf(msg.TaskInfo.UserDailyTask.taskGid);
+                DoTaskLink(dailyTask.taskLink);
+            }
+        }
+
+        /// <summary>
+        /// Values above 1000 are passed on as the adventure chapter. Smaller values pick a screen
+        /// in the switch, and unlisted ones do nothing.
+        /// </summary>
+        private void DoTaskLink(int taskLink)
+        {
+            if (taskLink > 1000)
+            {
+                if (App.Instance.GuideManager.CurrentGuide != null)
+                {
+                    // The guide moves on only at steps 10, 12 or 16 when this link is followed.
+                    if (App.Instance.GuideManager.CurrentStepIndex == 10 || App.Instance.GuideManager.CurrentStepIndex == 12 || App.Instance.GuideManager.CurrentStepIndex == 16)
+                        App.Instance.GuideManager.NextStep();
+                }
+
+                var stateParam = new SwitchingStateParam();
+                stateParam.SceneName = "InstanceChapterSelectScene";
+                stateParam.TargetFrameID = 11;
+                stateParam.StateParam = new AdventureChapterStateParam(taskLink);
+                stateParam.Style = SwitchingStateParam.SwitchingStyle.Normal;
+                App.Instance.StateManager.SwitchTo(12, stateParam);
+                return;
+            }
+
+            switch (taskLink)
+            {
+                case 1:
+                    break;
+                case 2:
+                    // alliance page
+                    var userInfo = App.Instance.DataSysManager.GetDataSys(DataStatics.DataSys_User) as DataSysUser;
+                    // A missing user record, missing alliance or alliance key 0 counts as having
+                    // no alliance, and opens frame 501 instead of 500.
+                    if (userInfo.UserData == null || userInfo.UserData.allianceSimple == null || userInfo.UserData.allianceSimple.key == 0L)
+                    {
+                        //创建/加入 部落
+                        App.Instance.FrameManager.Active(501);
+                    }
+                    else
+                    {                        //部落内
+                        App.Instance.FrameManager.Active(500);
+                    }
+
+                    break;
+                case 3:
+                    App.Instance.FrameManager.Active(10);
+                    break;
+                case 4:
+                    App.Instance.FrameManager.Active(33);
+                    break;
+                case 5:
+                    App.Instance.FrameManager.Active(38);
+                    break;
+                case 6:
+                    App.Instance.FrameManager.Active(40);
+                    break;
+                case 7:
+                    App.Instance.FrameManager.Active(400);
+                    break;
+                case 8:
+                    // Opens recruitment for the barracks GetFreeBarracks returns; the building is
+                    // given to both the frame and the recruitment data before activation.
+                    LogicObj sr = App.Instance.LogicObjManager.GetFreeBarracks();
+                    if (sr != null)
+                    {
+                        SoldierRecruitmentFrame srf = App.Instance.FrameManager.GetFrame(FrameConfigDefine.SOLDIER_RECRUITMENT_FORM_ID) as SoldierRecruitmentFrame;
+                        srf.Building = sr;
+                        DataSysSoldierRecruitment soldierRecruitmentData = App.Instance.DataSysManager.GetDataSys(DataStatics.DataSys_SoldierRecruitment) as DataSysSoldierRecruitment;
+                        soldierRecruitmentData.CurrentBuildingId = sr.ObjectId;
+                        App.Instance.FrameManager.Active(FrameConfigDefine.SOLDIER_RECRUITMENT_FORM_ID);
+                    }
+                    else
+                        UICommon.ShowMessageBox("No Barrack or Barrack is busy!!!");
+                    break;
+                case 9:
+                    break;
+                case 10:
+                    LogicObj elfTree = App.Instance.LogicObjManager.GetFreeElfTreeHouse();
+                    if (elfTree != null)
+                    {
+                        SoldierRecruitmentFrame srf = App.Instance.FrameManager.GetFrame(FrameConfigDefine.SOLDIER_RECRUITMENT_FORM_ID) as SoldierRecruitmentFrame;
+                        srf.Building = elfTree;
+                        DataSysSoldierRecruitment soldierRecruitmentData = App.Instance.DataSysManager.GetDataSys(DataStatics.DataSys_SoldierRecruitment) as DataSysSoldierRecruitment;
+                        soldierRecruitmentData.CurrentBuildingId = elfTree.ObjectId;
+                        App.Instance.FrameManager.Active(FrameConfigDefine.SOLDIER_RECRUITMENT_FORM_ID);
+                    }
+                    else
+                        UICommon.ShowMessageBox("No ElfTreeHouse or ElfTreeHouse is busy!!!");
+                    break;
+                case 11:
+                    break;
+                case 12:
+                    App.Instance.FrameManager.Active(200);
+                    break;
+                case 13:
+                    break;
+                case 14:
+                    break;
+                case 15:
+                    App.Instance.FrameManager.Active(202);
+                    break;
+                case 16:
+                    App.Instance.FrameManager.Active(406);
+                    break;
+                case 17:
+                    break;
+                case 18:
+                    // Queues state 3 with login parameters, then switches to loading state 2 with
+                    // "Login".
+                    App.Instance.StateManager.PushWaitingState(3, new LoginStateParam());
+                    var loadingStateParam = new LoadingStateParam("Login", true);
+                    App.Instance.StateManager.SwitchTo(2, loadingStateParam);
+                    break;
+                case 19:
+                    SwitchingStateParam stateParam = new SwitchingStateParam();
+                    stateParam.SceneName = "InstanceChapterSelectScene";
+                    stateParam.TargetFrameID = 11;
+                    // Same scene switch as links above 1000, but with chapter 0.
+                    stateParam.StateParam = new AdventureChapterStateParam(0);
+                    stateParam.Style = SwitchingStateParam.SwitchingStyle.Normal;
+                    App.Instance.StateManager.SwitchTo(12, stateParam);
+                    break;
+                case 20:
+                    App.Instance.FrameManager.Active(601);
+                    break;
+                case 21:
+                    ArtifactFrame artifact = (ArtifactFrame)App.Instance.FrameManager.GetFrame(FrameConfigDefine.ARTIFACT_FORM_ID);
+                    artifact.FromTask = true;
+                    App.Instance.FrameManager.Active(FrameConfigDefine.ARTIFACT_FORM_ID);
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        public override void Active()
+        {
+            base.Active();
+            CallWapperFunction("SetTitle", null);
+            // The populator is fetched on every activation, before Refresh uses it.
+            listPopulator = GameObject_UIRoot.GetComponentInChildren<InfiniteListPopulator>();
+            Refresh(TabIndex);
+        }
+
+        /// <summary>
+        /// Sorts lower status after higher status. Equal status returns 0 first, so the
+        /// completeTime check below never decides anything and order within a status is not set by
+        /// this comparator.
+        /// </summary>
+        private int TaskComparator(TaskInfo left, TaskInfo right)
+        {
+            if (left.UserTask.status == right.UserTask.status)
+                return 0;
+
+            if (left.UserTask.status < right.UserTask.status || ((left.UserTask.status == right.UserTask.status) && (left.UserTask.completeTime < right.UserTask.completeTime)))
+                return 1;
+
+            return -1;
+        }
+
+        /// <summary>
+        /// Sorts daily tasks with lower status after higher status; equal status compares as equal.
+        /// </summary>
+        private int DailyTaskComparator(TaskInfo left, TaskInfo right)
+        {
+            if (left.UserDailyTask.status == right.UserDailyTask.status)
+                return 0;
+
+            if (left.UserDailyTask.status < right.UserDailyTask.status)
+                return 1;
+
+            return -1;
+        }
+
+        /// <summary>
+        /// Only tabs 1 and 2 rebuild the list; any other value only clears isBusy. The first task
+        /// after sorting becomes SelectedTask, and it stays null when the list is empty.
+        /// </summary>
+        public void Refresh(int tab)
+        {
+            isBusy = false;
+            if (tab == 1)
+            {
+                SelectedTask = null;
+                DataSysTaskList taskData = App.Instance.DataSysManager.GetDataSys(DataStatics.DataSys_TaskList) as DataSysTaskList;
+                List<TaskInfo> dailyTasks = new List<TaskInfo>();
+                foreach (var task in taskData.Tasks.Values)
+                {
+
+                    if (task.Type == 1)
+                        dailyTasks.Add(task);
+                }
+                dailyTasks.Sort(TaskComparator);
+                ArrayList list = new ArrayList();
+
+                foreach (var task in dailyTasks)
+                {
+                    if (task.Type == 1)
+                    {
+                        var confTask = App.Instance.ConfigManager.GetTaskConf(task.UserTask.taskGid);
+
+                        if (SelectedTask == null)
+                            SelectedTask = task;
+
+                        list.Add(task);
+                    }
+                }
+
+                listPopulator.InitTableView(list);
+                listPopulator.RefreshTableView();
+                CallWapperFunction("ResetTaskItem", null);
+            }
+
+            if (tab == 2)
+            {
+                SelectedTask = null;
+                DataSysTaskList taskData = App.Instance.DataSysManager.GetDataSys(DataStatics.DataSys_TaskList) as DataSysTaskList;
+                List<TaskInfo> dailyTasks = new List<TaskInfo>();
+                foreach (var task in taskData.DailyTasks.Values)
+                {
+                    // Daily tasks with status 2 are left out of the list.
+                    if (task.Type == 2 && task.UserDailyTask.status != 2)
+                        dailyTasks.Add(task);
+                }
+                dailyTasks.Sort(DailyTaskComparator);
+                ArrayList list = new ArrayList();
+
+                foreach (var task in dailyTasks)
+                {
+                    if (task.Type == 2)
+                    {
+                        var dailyTaskConf = App.Instance.ConfigManager.GetDailyTaskConf(task.UserDailyTask.taskGid);
+                        if (SelectedTask == null)
+                            SelectedTask = task;
+
+                        list.Add(task);
+                    }
+                }
+
+                listPopulator.InitTableView(list);
+                listPopulator.RefreshTableView();
+                CallWapperFunction("ResetTaskItem", null);
+            }
+        }
+
+        private void HandleTaskListCloseMsg(GUIMsg guiMsg)
+        {
+            App.Instance.FrameManager.DeActive(35, false);
+            App.SoundPlayer.Play(AudioResources.bubble);
+        }
+
+        /// <summary>
+        /// Only status 1 sends a completion request and sets isBusy, so further taps are ignored
+        /// until Refresh.
+        /// </summary>
+        private void HandleTaskDetailMsg(GUIMsg guiMsg)
+        {
+            if (isBusy)
+                return;
+
+            TaskDetailMsg msg = guiMsg as TaskDetailMsg;
+            SelectedTask = msg.TaskInfo;
+            if (SelectedTask.Type == 1 && SelectedTask.UserTask.status == 1)
+            {
+                Http_Building_Sender.CompleteTaskRequest(SelectedTask.UserTask.taskId);
+                isBusy = true;
+            }
+            if (SelectedTask.Type == 2 && SelectedTask.UserDailyTask.status == 1)
+            {
+                // Daily tasks set TaskGid on the completion frame before the request. Main tasks
+                // do not set it here.
+                TaskCompleteFrame.Instance.TaskGid = SelectedTask.UserDailyTask.taskGid;
+                Http_Building_Sender.CompleteDailyTaskRequest(SelectedTask.UserDailyTask.taskGid);
+                isBusy = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using UnityEngine;
+using com.zenmera.utility;
+
+using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.Terrain;
+using com.zenmera.framework.graphics;
+using VALRORIO.Actions;
+
+namespace LittleEmpire2
+{
+    /// <summary>
+    /// Drops a strike from its start height to the ground, reaching Y = 0 when flyPercent reaches
+    /// 1.
+    /// </summary>
+    class SkyFallWeapon : WeaponUpdator
+    {
+        private float attackerStartPosX;
+        private float attackerStartPosY;
+        private float attackerStartPosZ;
+        private float weaponTargetX;
+        private float weaponTargetZ;
+        private bool isFirstCallGetTargetPosition;
+
+        /// <summary>
+        /// Not read in the shown code.
+        /// </summary>
+        public static float SPEED = 5;
+
+        public override void InitiateInternal(bool isTick)
+        {
+            weaponTargetX = data.startPointX;
+            weaponTargetZ = data.startPointZ;
+
+            PBSkillConf skillConf = App.GetInstance().dataTableManager.GetSkillConf(data.skillData.skillId);
+            // skillConf is passed on unchecked and may be null if the skill is missing.
+            Vector3 startPos = App.GetInstance().battleManager.GetBattleFieldManager().GetWeaponStartPosition(data, skillConf);
+            attackerStartPosX = startPos.x;
+            attackerStartPosY = startPos.y;
+            attackerStartPosZ = startPos.z;
+        }
+
+        public override Vector3 UpdatePosition()
+        {
+            float percent = data.flyPercent;
+
+            float weaponX = attackerStartPosX + percent * (weaponTargetX - attackerStartPosX);
+            float weaponZ = attackerStartPosZ + percent * (weaponTargetZ - attackerStartPosZ);
+            // Height falls linearly: start 10 at 30% gives 7.
+            float weaponY = attackerStartPosY * (1 - percent);
+
+            Vector3 newPos = new Vector3(weaponX, weaponY, weaponZ);
+            return newPos;
+        }
+
+        public override Vector3 GetTargetPosition()
+        {
+            // Returns the offset from start to the ground point, not a world position.
+            return new Vector3(weaponTargetX, 0, weaponTargetZ) - new Vector3(attackerStartPosX, attackerStartPosY, attackerStartPosZ);
+        }
+
+        public override Vector3 GetDirection()
+        {
+            // Ground-plane direction only; the falling motion is left out.
+            return new Vector3(weaponTargetX - attackerStartPosX, 0, weaponTargetZ - attackerStartPosZ);
+        }
+    }
+}

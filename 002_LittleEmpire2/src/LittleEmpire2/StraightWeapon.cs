@@ -1,0 +1,163 @@
+using UnityEngine;
+using com.zenmera.utility;
+
+using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.Terrain;
+using com.zenmera.framework.graphics;
+using VALRORIO.Actions;
+
+namespace LittleEmpire2
+{
+    //投射武器
+    class StraightWeapon : WeaponUpdator
+    {
+        /// <summary>
+        /// Moves a shot in a straight line, height included, from the start to the attacker's bone
+        /// height.
+        /// </summary>
+        private float attackerStartPosX;
+        private float attackerStartPosZ;
+        private float weaponTargetX;
+        protected float weaponStartY = 0.5f;
+        private float weaponTargetZ;
+        private float weaponTargetY_tick;
+        private bool isFirstCallGetTargetPosition;
+
+        public override void InitiateInternal(bool isTick)
+        {
+            PBSkillConf skillConf = App.GetInstance().dataTableManager.GetSkillConf(data.skillData.skillId);
+
+            if (skillConf != null)
+            {
+                if (isTick)
+                {
+                    // On a tick the previous end point becomes the new start, chaining hits.
+                    weaponStartY = weaponTargetY_tick;
+                    attackerStartPosX = weaponTargetX;
+                    attackerStartPosZ = weaponTargetZ;
+                }
+                else
+                {
+                    Vector3 startPos = App.GetInstance().battleManager.GetBattleFieldManager().GetWeaponStartPosition(data, skillConf);
+                    attackerStartPosX = startPos.x;
+                    weaponStartY = startPos.y;
+                    attackerStartPosZ = startPos.z;
+                }
+
+                if (data.attacker != null)
+                {
+                    if (data.attacker.isBuilding)
+                    {
+                        // Shots from buildings end at a fixed height of 0.5.
+                        weaponTargetY_tick = 0.5f;
+                    }
+                    else
+                    {
+                        PBWarriorConf warrior;
+                        if (data.attacker.isHero)
+                        {
+                            warrior = App.GetInstance().dataTableManager.GetHeroConf(data.attacker.baseInfo.protoId, data.attacker.baseInfo.level);
+                        }
+                        else
+                        {
+                            warrior = App.GetInstance().dataTableManager.GetWarriorConf(data.attacker.baseInfo.protoId, 0);
+                        }
+                        if (warrior != null)
+                        {
+                            LogicObj obj = App.GetInstance().battleManager.GetBattleFieldManager().GetLogicObjectByWarrior(data.attacker);
+                            if (obj != null)
+                            {
+                                EffectComp boneComp = obj.GetComp(ComponentEnum.EFFECT) as EffectComp;
+                                if (boneComp != null)
+                                {
+                                    if (skillConf.hitBone == PBEWarriorAtkHitBone.CHEST)
+                                    {
+                                        Transform chestBone = boneComp.GetBoneTransformByType(EBoneType.CHEST);
+                                        if (chestBone != null)
+                                        {
+                                            weaponTargetY_tick = chestBone.position.y + warrior.chestPositionY;
+                                        }
+                                    }
+                                    else if (skillConf.hitBone == PBEWarriorAtkHitBone.HEAD)
+                                    {
+                                        Transform headBone = boneComp.GetBoneTransformByType(EBoneType.HEAD);
+                                        if (headBone != null)
+                                        {
+                                            weaponTargetY_tick = headBone.position.y + warrior.headPositionY;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        // With no bone chosen the shot stays level at its start
+                                        // height.
+                                        weaponTargetY_tick = weaponStartY;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    weaponTargetY_tick = weaponStartY;
+                }
+            }
+            // Runs even when the skill config is missing, so the end point is still set.
+            UpdateWeaponEndPos();
+        }
+
+
+        private void UpdateWeaponEndPos()
+        {
+            weaponTargetX = data.startPointX;
+            if (data.attacker != null && data.attacker.isBuilding)
+            {
+                weaponTargetZ = attackerStartPosZ;
+            }
+            else
+            {
+                weaponTargetZ = data.startPointZ;
+            }
+        }
+
+        public override Vector3 UpdatePosition()
+        {
+            // The end is recomputed every frame so the shot follows the current start point
+            // values.
+            this.UpdateWeaponEndPos();
+
+            float percent = data.flyPercent;
+            // Clamped to 0..1 so the shot stops at its end instead of overshooting.
+            if (percent > 1)
+                percent = 1;
+            else if (percent < 0)
+                percent = 0;
+
+            float weaponX = attackerStartPosX + percent * (weaponTargetX - attackerStartPosX);
+            float weaponZ = attackerStartPosZ + percent * (weaponTargetZ - attackerStartPosZ);
+            float weaponY = weaponStartY + percent * (weaponTargetY_tick - weaponStartY);
+
+            Vector3 newPos = new Vector3(weaponX, weaponY, weaponZ);
+            return newPos;
+        }
+
+        public override Vector3 GetTargetPosition()
+        {
+            // Only the first call returns the real target; later calls return Vector3.down as a
+            // marker.
+            if (isFirstCallGetTargetPosition)
+            {
+                return Vector3.down;
+            }
+            isFirstCallGetTargetPosition = true; // 发射时需要知道目标位置
+            return new Vector3(weaponTargetX, weaponTargetY_tick, weaponTargetZ);
+        }
+
+        public override Vector3 GetDirection()
+        {
+            return new Vector3(weaponTargetX - attackerStartPosX, weaponTargetY_tick - weaponStartY, weaponTargetZ - attackerStartPosZ);
+        }
+    }
+}

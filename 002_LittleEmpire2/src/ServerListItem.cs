@@ -1,0 +1,27 @@
+using LittleEmpire2.App;
+using LittleEmpire2.GameLogic.UI;
+using UnityEngine;
+
+/// <summary>
+/// Server row; every server shows the same state text, whatever its real status.
+/// </summary>
+public class ServerListItem : MonoBehaviour
+{
+    public UILabel serName;
+    public UILabel state;
+    private ServerItem serverItem;
+
+    public void Refresh(ServerItem item)
+    {
+        serverItem = item;
+        serName.text = item.name;
+        state.text = TextMgr.GetMutiText("server_state_0");
+    }
+
+    void OnClick()
+    {
+        QuickParamMsg msg = new QuickParamMsg("SelectServer");
+        msg.p1 = serverItem.id;
+        App.UIMgr.MsgCenter.SendMsg(msg);
+    }
+}

@@ -1,0 +1,129 @@
+using UnityEngine;
+using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.SysWindow;
+using LittleEmpire2.GameLogic.UI;
+
+using LittleEmpire2.GameLogic.UI.Utils;
+
+using LittleEmpire2.Base.Util;
+
+/// <summary>
+/// Shop list entry; it shows the cost, the daily purchase limit and the icon, name and description
+/// for an item, gem or equipment gid.
+/// </summary>
+public class ShopItem : MonoBehaviour
+{
+    public UILabel BuyCount;
+    public UILabel BuyInfo;
+    public GameObject ClickIcon;
+    public UILabel Desc;
+    public GameObject GoldLabel;
+    public ShopItemInfo Info;
+    public UILabel LeftBuyTimes;
+    public UILabel labelItemCost;
+    public GameObject nameLabel;
+    public GameObject textureUI;
+    public UISprite BackIcon;
+    public UISprite FrmIcon;
+
+    void OnIconClick(GameObject obj)
+    {
+        UIUtils.OnIconClickShowTips(Info.data.itemGid, Info.data.goodsLevel);
+    }
+
+    #region Public
+
+    /**
+     * 通过数据进行初始化
+     */
+    void InitiateByData(object data)
+    {
+        // The data must be a ShopItemInfo, otherwise this cast throws an InvalidCastException.
+        Info = (ShopItemInfo)data;
+        UILabel labelGold = GoldLabel.GetComponent<UILabel>();
+        labelGold.text = GetCost(Info.data.itemGid).ToString();
+
+        //labelTip 设置每日可购买的个数
+        labelGold = BuyCount.GetComponent<UILabel>();
+        labelGold.text = string.Empty;
+
+        //限制每天可购买的个数
+        labelGold = LeftBuyTimes.GetComponent<UILabel>();
+        // A dailyQuantity of zero means the goods have no daily limit, so the limit line is hidden
+        // and left empty.
+        if (Info.data.dailyQuantity == 0)
+        {
+            BuyInfo.gameObject.SetActive(false);
+            labelGold.text = string.Empty;
+        }
+        else
+        {
+            BuyInfo.gameObject.SetActive(true);
+            labelGold.text = ShopFrame.dim.GetMaxBuyNumber(Info.data.itemGid).ToString();
+        }
+
+        //设置图片
+        UISprite texImage = textureUI.GetComponent<UISprite>();
+        // Assigning onClick replaces any earlier handler, so calling this again on the same entry
+        // does not stack listeners.
+        UIEventListener.Get(ClickIcon).onClick = OnIconClick;
+
+        // The gid is checked as an item, then a gem, then equipment; a gid that matches none of
+        // them leaves the icon, name and description unchanged.
+        if (DataSysUser.IsItem(Info.data.itemGid))
+        {
+            PBItemConf item = App.Run.Config.GetItemConf(Info.data.itemGid);
+            texImage.spriteName = item.icon;
+            Desc.text = App.RunningEnv.GetMutiText(item.descId);
+            labelGold = nameLabel.GetComponent<UILabel>();
+            labelGold.text = App.RunningEnv.GetMutiText(item.nameId);
+
+            BackIcon.spriteName = UIUtils.GetBackgroundNameByQuality(item.quality);
+            FrmIcon.spriteName = UIUtils.GetSpriteNameByQuality(item.quality);
+        }
+        else if (DataSysUser.IsGem(Info.data.itemGid))
+        {
+            PBGemConf gem = App.Run.Config.GetGemConf(Info.data.itemGid);
+            // Gem icon, name and description are chosen per level, so goodsLevel must be a valid
+            // index into gem.levels.
+            texImage.spriteName = gem.levels[Info.data.goodsLevel].icon;
+            Desc.text = App.RunningEnv.GetMutiText(gem.levels[Info.data.goodsLevel].descId);
+            labelGold = nameLabel.GetComponent<UILabel>();
+            labelGold.text = App.RunningEnv.GetMutiText(gem.levels[Info.data.goodsLevel].nameId);
+        }
+        else if (DataSysUser.IsEquip(Info.data.itemGid))
+        {
+            PBEquipConf equip = App.Run.Config.GetEquipConf(Info.data.itemGid);
+            if (equip != null)
+            {
+                texImage.spriteName = equip.icon;
+                Desc.text = App.RunningEnv.GetMutiText(equip.information);
+                labelGold = nameLabel.GetComponent<UILabel>();
+                labelGold.text = App.RunningEnv.GetMutiText(equip.nameId);
+                BackIcon.spriteName = UIUtils.GetBackgroundNameByQuality(equip.quality);
+                FrmIcon.spriteName = UIUtils.GetSpriteNameByQuality(equip.quality);
+            }
+            else
+            {
+                UICommon.ShowMessageBox("ConfEuqip is null");
+            }
+        }
+    }
+#endregion
+
+#region Private
+
+    /// <summary>
+    /// The price is read from the shop data system that GetDataSys(107) returns, not from the goods
+    /// data.
+    /// </summary>
+    int GetCost(int uid)
+    {
+        DataSysShop dss = App.Run.DataSystemManager.GetDataSys(107) as DataSysShop;
+        return dss.CalSingleShopItemMojo(uid);
+    }
+
+    #endregion
+}

@@ -1,0 +1,34 @@
+using VALRORIO.Configs;
+using VALRORIO.Data;
+
+namespace VALRORIO
+{
+    /// <summary>
+    /// A conditional alternative to a parent spell; built with the parent's force type and the same
+    /// caster.
+    /// </summary>
+    class BranchSpell
+    {
+        public Conditions mConditions;
+        public Spell mSpell;
+
+        public BranchSpell(SpellConfig.BranchSpellConfig config, int forceType, Warrior caster)
+        {
+            mConditions = config.mConditions;
+            mSpell = Spell.Create(ConfigsManager.Instance.GetSpellConfig(config.mID, forceType), caster);
+        }
+
+        /// <summary>
+        /// Re-initiates the caster's shared bullet so the conditions see this spell's config.
+        /// </summary>
+        public bool ExtCanLaunch
+        {
+            get
+            {
+                Actions.Bullet bullet = this.mSpell.mCaster.ExtBullet;
+                bullet.Initiate(mSpell.mCaster, mSpell.mConfig);
+                return mConditions.Pass(bullet);
+            }
+        }
+    }
+}
