@@ -80,7 +80,9 @@ namespace com.zenmera.highlordserver.proto.config
     [global::ProtoBuf.ProtoEnum(Name=@"steelArmorPower", Value=32)]
     steelArmorPower = 32,
     [global::ProtoBuf.ProtoEnum(Name=@"shield", Value=33)]
-    shield = 33
+    shield = 33,
+    [global::ProtoBuf.ProtoEnum(Name=@"speed", Value=34)]
+    speed = 34
   }
     
 }

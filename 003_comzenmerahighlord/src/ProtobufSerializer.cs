@@ -109,7 +109,7 @@ namespace com.zenmera.highlord
 			if (gidSpecified)
 			{
 				int gid = instance.gid;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 				// WriteInt32 encodes negative values as a full 10-byte varint, so a gid of -1
 				// costs 10 bytes on the wire while a gid of 1 costs one byte.
 				ProtoBuf.ProtoWriter.WriteInt32(gid, writer);
@@ -118,35 +118,35 @@ namespace com.zenmera.highlord
 			if (stepNumSpecified)
 			{
 				int stepNum = instance.stepNum;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(stepNum, writer);
 			}
 			bool actionTypeSpecified = instance.actionTypeSpecified;
 			if (actionTypeSpecified)
 			{
 				int actionType = instance.actionType;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(actionType, writer);
 			}
 			bool levelSpecified = instance.levelSpecified;
 			if (levelSpecified)
 			{
 				int level = instance.level;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(level, writer);
 			}
 			bool preGidSpecified = instance.preGidSpecified;
 			if (preGidSpecified)
 			{
 				int preGid = instance.preGid;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(preGid, writer);
 			}
 			bool isForceSpecified = instance.isForceSpecified;
 			if (isForceSpecified)
 			{
 				bool isForce = instance.isForce;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteBoolean(isForce, writer);
 			}
 			// A string is written only when its flag is set and the value is non-null, so
@@ -304,28 +304,28 @@ namespace com.zenmera.highlord
 			if (guideGidSpecified)
 			{
 				int guideGid = instance.guideGid;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(guideGid, writer);
 			}
 			bool stepSpecified = instance.stepSpecified;
 			if (stepSpecified)
 			{
 				int step = instance.step;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(step, writer);
 			}
 			bool textXPosSpecified = instance.textXPosSpecified;
 			if (textXPosSpecified)
 			{
 				int textXPos = instance.textXPos;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(textXPos, writer);
 			}
 			bool textYPosSpecified = instance.textYPosSpecified;
 			if (textYPosSpecified)
 			{
 				int textYPos = instance.textYPos;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(textYPos, writer);
 			}
 			bool textSpecified = instance.textSpecified;
@@ -345,35 +345,35 @@ namespace com.zenmera.highlord
 			if (modelXSpecified)
 			{
 				int modelX = instance.modelX;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(modelX, writer);
 			}
 			bool modelYSpecified = instance.modelYSpecified;
 			if (modelYSpecified)
 			{
 				int modelY = instance.modelY;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(modelY, writer);
 			}
 			bool disModelSpecified = instance.disModelSpecified;
 			if (disModelSpecified)
 			{
 				bool disModel = instance.disModel;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteBoolean(disModel, writer);
 			}
 			bool disTextSpecified = instance.disTextSpecified;
 			if (disTextSpecified)
 			{
 				bool disText = instance.disText;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteBoolean(disText, writer);
 			}
 			bool scenarioIdSpecified = instance.scenarioIdSpecified;
 			if (scenarioIdSpecified)
 			{
 				int scenarioId = instance.scenarioId;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(10, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(10, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(scenarioId, writer);
 			}
 			ProtoBuf.ProtoWriter.AppendExtensionData(instance, writer);
@@ -548,35 +548,35 @@ namespace com.zenmera.highlord
 			if (gidSpecified)
 			{
 				int gid = instance.gid;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(gid, writer);
 			}
 			bool heroIdSpecified = instance.heroIdSpecified;
 			if (heroIdSpecified)
 			{
 				int heroId = instance.heroId;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(heroId, writer);
 			}
 			bool itemIdSpecified = instance.itemIdSpecified;
 			if (itemIdSpecified)
 			{
 				int itemId = instance.itemId;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(itemId, writer);
 			}
 			bool heroSkillIdSpecified = instance.heroSkillIdSpecified;
 			if (heroSkillIdSpecified)
 			{
 				int heroSkillId = instance.heroSkillId;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(heroSkillId, writer);
 			}
 			bool itemSkillIdSpecified = instance.itemSkillIdSpecified;
 			if (itemSkillIdSpecified)
 			{
 				int itemSkillId = instance.itemSkillId;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(itemSkillId, writer);
 			}
 			bool nameIdSpecified = instance.nameIdSpecified;
@@ -607,7 +607,7 @@ namespace com.zenmera.highlord
 			if (itemExtraPassiveSkillIdSpecified)
 			{
 				int itemExtraPassiveSkillId = instance.itemExtraPassiveSkillId;
-				ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(itemExtraPassiveSkillId, writer);
 			}
 			ProtoBuf.ProtoWriter.AppendExtensionData(instance, writer);

@@ -19,19 +19,19 @@ namespace com.zenmera.highlord
 				// varint takes 1 to 10 bytes: 0 takes one byte, while a negative int64 always
 				// takes ten.
 				long val = actualValue.id;
-				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
 				global::ProtoBuf.ProtoWriter.WriteInt64(val, writer);
 			}
 			{ // transferType
 				// An int32 is widened to 64 bits before it is encoded, so a negative transferType
 				// or status costs ten bytes on the wire, not five.
 				int val = actualValue.transferType;
-				global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+				global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
 				global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
 			}
 			{ // status
 				int val = actualValue.status;
-				global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+				global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
 				global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
 			}
 			// A null sub-message is skipped entirely. The reader then leaves sender as it was,
@@ -97,7 +97,7 @@ namespace com.zenmera.highlord
 			}
 			{ // sendtime
 				long val = actualValue.sendtime;
-				global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Varint, writer);
+				global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, writer);
 				global::ProtoBuf.ProtoWriter.WriteInt64(val, writer);
 			}
 			if(actualValue.attackUser!=null)
@@ -341,19 +341,19 @@ namespace com.zenmera.highlord
 				// The key is written unconditionally, so a key of 0 still appears on the wire as
 				// one byte.
 				int val = actualValue.key;
-				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
 				global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
 			}
 			if(actualValue.valueIntSpecified)
 			{
 				int val = actualValue.valueInt;
-				global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+				global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
 				global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
 			}
 			if(actualValue.valueLongSpecified)
 			{
 				long val = actualValue.valueLong;
-				global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+				global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
 				global::ProtoBuf.ProtoWriter.WriteInt64(val, writer);
 			}
 			if(actualValue.valueDoubleSpecified)
@@ -387,7 +387,7 @@ namespace com.zenmera.highlord
 				global::System.Collections.Generic.List<int> list = actualValue.valueIntArray;
                 foreach (int val in list)
 				{
-					global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, writer);
+					global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, writer);
 					global::ProtoBuf.ProtoWriter.WriteInt32(val, writer);
 				}
 			}
@@ -516,7 +516,7 @@ namespace com.zenmera.highlord
 							if (reader.WireType == global::ProtoBuf.WireType.String)
 	                        {
 								global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-								while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Varint, reader))
+								while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, reader))
 								{
 									int timp;
 									list.Add(timp = reader.ReadInt32());

@@ -1,0 +1,14 @@
+namespace com.zenmera.highlordserver.proto.config
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBBuildingPopulationConf")]
+  public class PBBuildingPopulationConf : global::ProtoBuf.IExtensible
+  {
+    [global::ProtoBuf.ProtoMember(1, Name=@"level")]
+    public int level { get; set; }
+    [global::ProtoBuf.ProtoMember(2, Name=@"popCount")]
+    public int popCount { get; set; }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

@@ -1,0 +1,12 @@
+namespace com.zenmera.highlordserver.proto.config
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBTavernRewardConf")]
+  public class PBTavernRewardConf : global::ProtoBuf.IExtensible
+  {
+    [global::ProtoBuf.ProtoMember(1, Name=@"level")]
+    public int level { get; set; }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

@@ -1,0 +1,52 @@
+namespace com.zenmera.highlordserver.proto.rpc
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBInstanceFightMessage")]
+  public class PBInstanceFightMessage : global::ProtoBuf.IExtensible
+  {
+    [global::ProtoBuf.ProtoMember(1, Name=@"commonRequest")]
+    public com.zenmera.highlordserver.proto.rpc.PBCommonRequest commonRequest { get; set; }
+    [global::ProtoBuf.ProtoMember(2, Name=@"request")]
+    public com.zenmera.highlordserver.proto.rpc.PBInstanceFightMessage.PBRequest request { get; set; }
+    [global::ProtoBuf.ProtoMember(3, Name=@"commonResponse")]
+    public com.zenmera.highlordserver.proto.rpc.PBCommonResponse commonResponse { get; set; }
+    [global::ProtoBuf.ProtoMember(4, Name=@"response")]
+    public com.zenmera.highlordserver.proto.rpc.PBInstanceFightMessage.PBResponse response { get; set; }
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBRequest")]
+    public class PBRequest : global::ProtoBuf.IExtensible
+    {
+      [global::ProtoBuf.ProtoMember(1, Name=@"difficulty")]
+      public int difficulty { get; set; }
+      [global::ProtoBuf.ProtoMember(2, Name=@"heroLayoutData")]
+      public global::System.Collections.Generic.List<long> heroLayoutData { get; } = new global::System.Collections.Generic.List<long>();
+      [global::ProtoBuf.ProtoMember(3, Name=@"levelId")]
+      public int levelId { get; set; }
+      [global::ProtoBuf.ProtoMember(4, Name=@"playback")]
+      public VALRORIO.Data.PlaybackData playback { get; set; }
+      [global::ProtoBuf.ProtoMember(5, Name=@"type")]
+      public com.zenmera.highlordserver.proto.rpc.PBResultType type { get; set; }
+      private global::ProtoBuf.IExtension extensionObject;
+      global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    }
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBResponse")]
+    public class PBResponse : global::ProtoBuf.IExtensible
+    {
+      [global::ProtoBuf.ProtoMember(1, Name=@"heroLevelUp")]
+      public global::System.Collections.Generic.List<long> heroLevelUp { get; } = new global::System.Collections.Generic.List<long>();
+      [global::ProtoBuf.ProtoMember(2, Name=@"reward")]
+      public global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewReward> reward { get; } = new global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewReward>();
+      [global::ProtoBuf.ProtoMember(3, Name=@"score")]
+      public int score { get; set; }
+      [global::ProtoBuf.ProtoMember(4, Name=@"star")]
+      public int star { get; set; }
+      [global::ProtoBuf.ProtoMember(5, Name=@"summary")]
+      public com.zenmera.highlordserver.proto.view.PBBattleSummaryMessage summary { get; set; }
+      private global::ProtoBuf.IExtension extensionObject;
+      global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

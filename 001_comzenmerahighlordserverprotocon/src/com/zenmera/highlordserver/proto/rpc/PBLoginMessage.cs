@@ -1,0 +1,48 @@
+namespace com.zenmera.highlordserver.proto.rpc
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBLoginMessage")]
+  public class PBLoginMessage : global::ProtoBuf.IExtensible
+  {
+    [global::ProtoBuf.ProtoMember(1, Name=@"commonRequest")]
+    public com.zenmera.highlordserver.proto.rpc.PBCommonRequest commonRequest { get; set; }
+    [global::ProtoBuf.ProtoMember(2, Name=@"request")]
+    public com.zenmera.highlordserver.proto.rpc.PBLoginMessage.PBRequest request { get; set; }
+    [global::ProtoBuf.ProtoMember(3, Name=@"commonResponse")]
+    public com.zenmera.highlordserver.proto.rpc.PBCommonResponse commonResponse { get; set; }
+    [global::ProtoBuf.ProtoMember(4, Name=@"response")]
+    public com.zenmera.highlordserver.proto.rpc.PBLoginMessage.PBResponse response { get; set; }
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBRequest")]
+    public class PBRequest : global::ProtoBuf.IExtensible
+    {
+      [global::ProtoBuf.ProtoMember(1, Name=@"deviceId")]
+      public string deviceId { get; set; }
+      [global::ProtoBuf.ProtoMember(2, Name=@"deviceModel")]
+      public string deviceModel { get; set; }
+      [global::ProtoBuf.ProtoMember(3, Name=@"email")]
+      public string email { get; set; }
+      [global::ProtoBuf.ProtoMember(4, Name=@"id")]
+      public long id { get; set; }
+      [global::ProtoBuf.ProtoMember(5, Name=@"inviteCode")]
+      public string inviteCode { get; set; }
+      [global::ProtoBuf.ProtoMember(6, Name=@"password")]
+      public string password { get; set; }
+      [global::ProtoBuf.ProtoMember(7, Name=@"serverId")]
+      public int serverId { get; set; }
+      private global::ProtoBuf.IExtension extensionObject;
+      global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    }
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBResponse")]
+    public class PBResponse : global::ProtoBuf.IExtensible
+    {
+      [global::ProtoBuf.ProtoMember(1, Name=@"token")]
+      public string token { get; set; }
+      private global::ProtoBuf.IExtension extensionObject;
+      global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

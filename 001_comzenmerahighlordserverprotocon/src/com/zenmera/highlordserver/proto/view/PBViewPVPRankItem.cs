@@ -1,0 +1,12 @@
+namespace com.zenmera.highlordserver.proto.view
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBViewPVPRankItem")]
+  public class PBViewPVPRankItem : global::ProtoBuf.IExtensible
+  {
+    [global::ProtoBuf.ProtoMember(1, Name=@"id")]
+    public long id { get; set; }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

@@ -1,0 +1,10 @@
+namespace com.zenmera.highlordserver.proto.view
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBViewUserBag")]
+  public class PBViewUserBag : global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}
