@@ -242,6 +242,35 @@ namespace Pathfinding.RVO {
 			}
 		}
 
+		/** Obstacle vertices found by the last CalculateNeighbours (once BufferSwitch has run) */
+		public System.Collections.Generic.List<ObstacleVertex> Obstacles {
+			get {
+				return TempBlockers;
+			}
+		}
+
+		public UnityEngine.Vector3 CalculatedTargetPoint { get; set; }
+
+		public float CalculatedSpeed { get; set; }
+
+		public UnityEngine.Vector3 WaypointPosition { get; set; }
+
+		public UnityEngine.Vector3 Destination { get; set; }
+
+		public float Delta { get; set; }
+
+		public bool UpdateFromAgent { get; set; }
+
+		public float WaypointSpeed { get; set; }
+
+		public float WantedMovementSpeed { get; set; }
+
+		public float WantedRotationalVelocity { get; set; }
+
+		public float MaxStepHeight { get; set; }
+
+		public int NeighbourCount { get; set; }
+
 		/** Internal use only */
 		public void BufferSwitch () {
 			// Copies the live settings into the Temp fields that CalculateNeighbours and

@@ -1,0 +1,17 @@
+// Stands in for the A* library's JsonFx JsonNameAttribute: the name a member is stored under in
+// serialized graph settings.
+using System;
+
+namespace Pathfinding.Serialization.JsonFx
+{
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    public class JsonNameAttribute : Attribute
+    {
+        public readonly string Name;
+
+        public JsonNameAttribute(string name)
+        {
+            Name = name;
+        }
+    }
+}

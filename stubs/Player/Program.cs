@@ -1,0 +1,216 @@
+// The host's part, playing the engine's role: it loads the game assembly, starts the component named
+// Main on a new GameObject (found by name, as the engine finds a script), runs frames at about 30 per
+// second through UnityEngine.Internal.PlayerLoop, and takes typed commands from standard input:
+//   click <functionName> [int] [long] [float] [string]   a QuickParamButton with these inspector values
+//                                                         gets OnClick, as a button of a screen would
+//   frames N      run N frames before the next command
+//   wait S        run S seconds before the next command
+//   quit          stop (OnApplicationQuit, OnDestroy) and exit
+// Option --frames N stops after N frames. The log (Debug) goes to standard output.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Globalization;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.Internal;
+
+namespace Player
+{
+    static class Program
+    {
+        const float FrameSeconds = 1f / 30f;
+        const string ButtonObjectName = "PlayerClickButton";
+
+        static readonly BlockingCollection<string> s_commands = new BlockingCollection<string>();
+        static Assembly s_game;
+        static int s_holdFrames;
+        static float s_holdUntil = -1f;
+
+        static int Main(string[] args)
+        {
+            int frameLimit = -1;
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--frames" && i + 1 < args.Length && int.TryParse(args[i + 1], out int n))
+                {
+                    frameLimit = n;
+                    i++;
+                }
+                else
+                {
+                    Console.Error.WriteLine("usage: Player [--frames N]");
+                    return 2;
+                }
+            }
+
+            s_game = Assembly.Load("LittleEmpire2");
+            Type mainType = FindScript("Main");
+            if (mainType == null)
+            {
+                Console.Error.WriteLine("error: the game assembly has no component class named Main.");
+                return 1;
+            }
+            new GameObject("Main").AddComponent(mainType);
+
+            Thread reader = new Thread(ReadCommands) { IsBackground = true, Name = "stdin" };
+            reader.Start();
+
+            Stopwatch clock = Stopwatch.StartNew();
+            double last = 0;
+            int frames = 0;
+            while (frameLimit < 0 || frames < frameLimit)
+            {
+                if (!RunCommands())
+                {
+                    break;
+                }
+                double now = clock.Elapsed.TotalSeconds;
+                PlayerLoop.Step((float)(now - last));
+                last = now;
+                frames++;
+                if (s_holdFrames > 0)
+                {
+                    s_holdFrames--;
+                }
+                if (PlayerLoop.QuitRequested)
+                {
+                    break;
+                }
+                double spare = FrameSeconds - (clock.Elapsed.TotalSeconds - now);
+                if (spare > 0)
+                {
+                    Thread.Sleep(TimeSpan.FromSeconds(spare));
+                }
+            }
+            PlayerLoop.Shutdown();
+            return 0;
+        }
+
+        // A class deriving from MonoBehaviour with that name, in the global namespace first.
+        static Type FindScript(string name)
+        {
+            Type found = null;
+            foreach (Type t in s_game.GetTypes())
+            {
+                if (t.Name == name && typeof(MonoBehaviour).IsAssignableFrom(t) && (found == null || t.Namespace == null))
+                {
+                    found = t;
+                }
+            }
+            return found;
+        }
+
+        static void ReadCommands()
+        {
+            string line;
+            while ((line = Console.In.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length > 0)
+                {
+                    s_commands.Add(line);
+                }
+            }
+        }
+
+        // Runs the typed commands due before this frame; false when the program should stop.
+        static bool RunCommands()
+        {
+            while (s_holdFrames == 0 && Time.time >= s_holdUntil && s_commands.TryTake(out string line))
+            {
+                Console.Out.WriteLine("> " + line);
+                string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                switch (words[0])
+                {
+                    case "click":
+                        Click(words, line);
+                        break;
+                    case "frames":
+                        if (words.Length > 1 && int.TryParse(words[1], out int n))
+                        {
+                            s_holdFrames = Math.Max(0, n);
+                        }
+                        break;
+                    case "wait":
+                        if (words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                        {
+                            s_holdUntil = Time.time + seconds;
+                        }
+                        break;
+                    case "quit":
+                        return false;
+                    default:
+                        Console.Out.WriteLine("unknown command: " + words[0] + " (click, frames, wait, quit)");
+                        break;
+                }
+            }
+            return true;
+        }
+
+        // click <functionName> [int] [long] [float] [string]: the player's button (made once) gets the
+        // values in its inspector fields and OnClick, as a button of a screen's layout would.
+        static void Click(string[] words, string line)
+        {
+            if (words.Length < 2)
+            {
+                Console.Out.WriteLine("usage: click <functionName> [int] [long] [float] [string]");
+                return;
+            }
+            Type buttonType = FindScript("QuickParamButton");
+            if (buttonType == null)
+            {
+                Console.Out.WriteLine("error: the game assembly has no component class named QuickParamButton.");
+                return;
+            }
+            int intValue = 0;
+            long longValue = 0;
+            float floatValue = 0f;
+            if ((words.Length > 2 && !int.TryParse(words[2], NumberStyles.Integer, CultureInfo.InvariantCulture, out intValue))
+                || (words.Length > 3 && !long.TryParse(words[3], NumberStyles.Integer, CultureInfo.InvariantCulture, out longValue))
+                || (words.Length > 4 && !float.TryParse(words[4], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue)))
+            {
+                Console.Out.WriteLine("usage: click <functionName> [int] [long] [float] [string]");
+                return;
+            }
+            GameObject holder = GameObject.Find(ButtonObjectName) ?? new GameObject(ButtonObjectName);
+            Component button = holder.GetComponent(buttonType) ?? holder.AddComponent(buttonType);
+            SetField(button, "functionName", words[1]);
+            SetField(button, "_int", intValue);
+            SetField(button, "_long", longValue);
+            SetField(button, "_float", floatValue);
+            SetField(button, "_string", words.Length > 5 ? RestOfLine(line, 5) : null);
+            button.SendMessage("OnClick", null, SendMessageOptions.RequireReceiver);
+        }
+
+        // The line from its n-th word on (so the string value may hold spaces).
+        static string RestOfLine(string line, int n)
+        {
+            int i = 0;
+            for (int word = 0; word < n; word++)
+            {
+                while (i < line.Length && line[i] == ' ')
+                {
+                    i++;
+                }
+                while (i < line.Length && line[i] != ' ')
+                {
+                    i++;
+                }
+            }
+            return line.Substring(i).Trim();
+        }
+
+        static void SetField(object target, string name, object value)
+        {
+            FieldInfo f = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f == null)
+            {
+                Console.Out.WriteLine("error: " + target.GetType().Name + " has no field " + name + ".");
+                return;
+            }
+            f.SetValue(target, value);
+        }
+    }
+}

@@ -1,0 +1,277 @@
+// Stands in for the engine's asset loading: Resources (files under LE2_RESOURCES_DIR, else a blank
+// placeholder of the asked type), TextAsset, AssetBundle (its bytes read as a zip archive of assets),
+// AssetBundleRequest, AsyncOperation, ScriptableObject.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction
+    {
+        internal bool m_done = true;
+
+        public bool isDone
+        {
+            get { return m_done; }
+        }
+    }
+
+    public class ScriptableObject : Object
+    {
+    }
+
+    public class TextAsset : Object
+    {
+        internal byte[] m_bytes = Array.Empty<byte>();
+
+        public string text
+        {
+            get { return AssetFiles.DecodeText(m_bytes); }
+        }
+
+        public byte[] bytes
+        {
+            get { return m_bytes; }
+        }
+    }
+
+    public sealed class Resources
+    {
+        static readonly Dictionary<(string, Type), Object> s_loaded = new Dictionary<(string, Type), Object>();
+
+        // LE2_RESOURCES_DIR, else the Resources folder in the data folder.
+        static string Root
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("LE2_RESOURCES_DIR");
+                return string.IsNullOrEmpty(dir) ? Path.Combine(Application.DataDir, "Resources") : dir;
+            }
+        }
+
+        public static Object Load(string path)
+        {
+            return Load(path, typeof(Object));
+        }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return Load(path, typeof(T)) as T;
+        }
+
+        // The same path and type give the same object until it is unloaded.
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (s_loaded.TryGetValue((path, systemTypeInstance), out Object cached) && !Object.IsNull(cached))
+            {
+                return cached;
+            }
+            Object asset = null;
+            string file = AssetFiles.FindFile(Root, path);
+            if (file != null)
+            {
+                asset = AssetFiles.FromBytes(Path.GetFileNameWithoutExtension(file), Path.GetExtension(file), File.ReadAllBytes(file), systemTypeInstance);
+            }
+            if (asset == null)
+            {
+                asset = AssetFiles.Placeholder(AssetFiles.LastName(path), systemTypeInstance);
+            }
+            s_loaded[(path, systemTypeInstance)] = asset;
+            return asset;
+        }
+
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            List<(string, Type)> keys = new List<(string, Type)>();
+            foreach (KeyValuePair<(string, Type), Object> pair in s_loaded)
+            {
+                if (ReferenceEquals(pair.Value, assetToUnload))
+                {
+                    keys.Add(pair.Key);
+                }
+            }
+            foreach ((string, Type) key in keys)
+            {
+                s_loaded.Remove(key);
+            }
+        }
+
+        // Nothing is held but the load cache, which callers still reference through their own fields.
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            return new AsyncOperation();
+        }
+    }
+
+    public class AssetBundleRequest : AsyncOperation
+    {
+        internal Object m_asset;
+
+        public Object asset
+        {
+            get { return m_asset; }
+        }
+    }
+
+    public class AssetBundle : Object
+    {
+        readonly Dictionary<string, ZipArchiveEntry> m_entries = new Dictionary<string, ZipArchiveEntry>(StringComparer.OrdinalIgnoreCase);
+        readonly List<Object> m_loaded = new List<Object>();
+        ZipArchive m_archive;
+
+        // A bundle here is a zip archive whose entries are the assets ("name.ext"); other bytes make an
+        // empty bundle whose loads give placeholders.
+        internal AssetBundle(byte[] bytes)
+        {
+            try
+            {
+                m_archive = new ZipArchive(new MemoryStream(bytes), ZipArchiveMode.Read);
+                foreach (ZipArchiveEntry entry in m_archive.Entries)
+                {
+                    if (entry.Name.Length > 0)
+                    {
+                        m_entries[Path.GetFileNameWithoutExtension(entry.Name)] = entry;
+                        m_entries[entry.FullName] = entry;
+                    }
+                }
+            }
+            catch (InvalidDataException)
+            {
+                m_archive = null;
+            }
+        }
+
+        public Object Load(string name)
+        {
+            return Load(name, typeof(Object));
+        }
+
+        public Object Load(string name, Type type)
+        {
+            Object asset = null;
+            if (m_entries.TryGetValue(name, out ZipArchiveEntry entry))
+            {
+                using (Stream s = entry.Open())
+                {
+                    MemoryStream ms = new MemoryStream();
+                    s.CopyTo(ms);
+                    asset = AssetFiles.FromBytes(Path.GetFileNameWithoutExtension(entry.Name), Path.GetExtension(entry.Name), ms.ToArray(), type);
+                }
+            }
+            if (asset == null)
+            {
+                asset = AssetFiles.Placeholder(AssetFiles.LastName(name), type);
+            }
+            m_loaded.Add(asset);
+            return asset;
+        }
+
+        public AssetBundleRequest LoadAsync(string name, Type type)
+        {
+            return new AssetBundleRequest { m_asset = Load(name, type) };
+        }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            if (unloadAllLoadedObjects)
+            {
+                foreach (Object o in m_loaded)
+                {
+                    Object.DestroyImmediate(o);
+                }
+            }
+            m_loaded.Clear();
+            m_entries.Clear();
+            m_archive?.Dispose();
+            m_archive = null;
+            m_destroyed = true;
+        }
+    }
+
+    // Turning files into assets: the asset type follows the file extension.
+    static class AssetFiles
+    {
+        static readonly string[] TextExtensions = { ".txt", ".bytes", ".json", ".xml", ".csv", ".htm", ".html", ".yaml", ".fnt" };
+        static readonly string[] ImageExtensions = { ".png", ".jpg", ".jpeg" };
+        static readonly string[] AudioExtensions = { ".ogg", ".wav", ".mp3" };
+
+        internal static string LastName(string path)
+        {
+            int slash = path.LastIndexOf('/');
+            return slash >= 0 ? path.Substring(slash + 1) : path;
+        }
+
+        // root/path.<any extension>, or null.
+        internal static string FindFile(string root, string path)
+        {
+            string full = Path.Combine(root, path.Replace('/', Path.DirectorySeparatorChar));
+            string dir = Path.GetDirectoryName(full);
+            if (!Directory.Exists(dir))
+            {
+                return null;
+            }
+            string[] files = Directory.GetFiles(dir, Path.GetFileName(full) + ".*");
+            Array.Sort(files, StringComparer.Ordinal);
+            return files.Length > 0 ? files[0] : null;
+        }
+
+        // The asset the bytes make, if it is of the asked type; else null.
+        internal static Object FromBytes(string name, string extension, byte[] bytes, Type type)
+        {
+            extension = extension.ToLowerInvariant();
+            Object asset;
+            if (Array.IndexOf(TextExtensions, extension) >= 0)
+            {
+                asset = new TextAsset { m_bytes = bytes };
+            }
+            else if (Array.IndexOf(ImageExtensions, extension) >= 0)
+            {
+                asset = Texture2D.FromImage(bytes);
+            }
+            else if (Array.IndexOf(AudioExtensions, extension) >= 0)
+            {
+                asset = AudioClip.FromFile(bytes, extension);
+            }
+            else
+            {
+                return null;
+            }
+            if (!type.IsInstanceOfType(asset))
+            {
+                return null;
+            }
+            asset.name = name;
+            return asset;
+        }
+
+        // A blank asset of the asked type: a new (asset) GameObject for a prefab, otherwise an empty
+        // object of that type.
+        internal static Object Placeholder(string name, Type type)
+        {
+            if (type == typeof(Object) || type == typeof(GameObject))
+            {
+                return new GameObject(name, true);
+            }
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject holder = new GameObject(name, true);
+                return type == typeof(Transform) ? holder.transform : holder.AttachNew(type);
+            }
+            if (type.IsAbstract)
+            {
+                return null;
+            }
+            Object asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = name;
+            return asset;
+        }
+
+        internal static string DecodeText(byte[] bytes)
+        {
+            return new UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF');
+        }
+    }
+}
