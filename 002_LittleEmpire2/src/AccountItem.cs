@@ -1,5 +1,5 @@
 using com.zenmera.highlordserver.proto.view;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
@@ -20,7 +20,7 @@ public class AccountItem : MonoBehaviour
     {
         item = (PBViewUserAccount)data;
         email.text = item.email;
-        DataSysLocalAccount tmpDataSys1 = App.DataMgr.GetDataSys(13) as DataSysLocalAccount;
+        DataSysLocalAccount tmpDataSys1 = App.Instance.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
         // The last server may no longer be listed, so a placeholder is shown instead of a lookup
         // failure.
         if (tmpDataSys1.serverDic.ContainsKey(item.lastServerId))

@@ -1,8 +1,8 @@
 using UnityEngine;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.Global;
+using LittleEmpire2;
 
 public class AccountLoginFrameWapper : MonoBehaviour
 {
@@ -20,10 +20,10 @@ public class AccountLoginFrameWapper : MonoBehaviour
     {
         PasswordObject.SetActive(false);
         PasswordObject2.SetActive(false);
-        accountDesc.text = CoreHandler.LanguageManager.GetMutiText("CD_KEY");
+        accountDesc.text = App.Instance.TextMgr.GetMutiText("CD_KEY");
         UILabel accountText = Account.GetComponent<UILabel>();
-        accountText.text = CoreHandler.LanguageManager.GetMutiText("text_878");
-        DataSysLocalAccount datasys = g_App.DataSysManager.GetDataSys((int)DataSysType.LocalAccount) as DataSysLocalAccount;
+        accountText.text = App.Instance.TextMgr.GetMutiText("text_878");
+        DataSysLocalAccount datasys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.LocalAccount) as DataSysLocalAccount;
         // With no stored account on this device, the close button stays hidden and the panel can
         // only be left by logging in.
         if (!datasys.HaveAccountInfoOnThisDevice())
@@ -44,13 +44,13 @@ public class AccountLoginFrameWapper : MonoBehaviour
         // IsNullOrEmpty rejects both a null and an empty label text before any message is built.
         if (string.IsNullOrEmpty(accountText.text))
         {
-            UICommon.ShowToast(CoreHandler.LanguageManager.GetMutiText("Please_input_CD_KEY"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("Please_input_CD_KEY"));
             return;
         }
         AccountLoginMsg msg = new AccountLoginMsg("AccountLogin");
         msg.account = accountText.text;
         // The password label is still read and sent, even though its objects were hidden in Start.
         msg.password = passwordText.text;
-        g_App.UIManager.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using LittleEmpire2;
 
 public class AdventureChapterButton : MonoBehaviour
 {
@@ -98,13 +99,13 @@ public class AdventureChapterButton : MonoBehaviour
 	
 	private void RefreshUI()
 	{		
-		NameLabel.text = LittleEmpire2.App.MyGame.GameTable.Instances.GetInstanceName(this.instConfig.ID);
+		NameLabel.text = App.Instance.configMgr.InstanceConfigManager.GetInstanceName(this.instConfig.ID);
 		
 		LittleEmpire2.GameLogic.DataSystem.DataSysAdventure advData = 
-			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)LittleEmpire2.App.MyGame.DataSystemMgr.GetDataSys(301);
+			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
 		
 		LittleEmpire2.GameLogic.DataSystem.DataSysUser userData = 
-			(LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.MyGame.DataSystemMgr.GetDataSys(14);
+			(LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
 		
 		int earnedStarCount = advData.GetTotalLevelRank(this.instConfig.ID);		
 		
@@ -117,7 +118,7 @@ public class AdventureChapterButton : MonoBehaviour
 		// unclaimed.
 		IndicatorObj.SetActive(IsUnlocked && (advData.CurrentInstanceID < this.instConfig.NextInstanceID || (advData.CurrentInstanceID == this.instConfig.NextInstanceID && !advData.HasWithdrawnCurrInstRewards)));
 		
-		StarLabel.text = earnedStarCount.ToString() + "/" + LittleEmpire2.App.MyGame.GameTable.Instances.GetInstanceTotalStarCount(this.instConfig.ID);
+		StarLabel.text = earnedStarCount.ToString() + "/" + App.Instance.configMgr.InstanceConfigManager.GetInstanceTotalStarCount(this.instConfig.ID);
 	}
 	
 	public void SetConfig(LittleEmpire2.GameLogic.Conf.InstanceConfig config)

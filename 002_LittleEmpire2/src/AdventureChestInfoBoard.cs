@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.Conf;
+using LittleEmpire2;
 
 public class AdventureChestInfoBoard : MonoBehaviour
 {	
@@ -27,7 +28,7 @@ public class AdventureChestInfoBoard : MonoBehaviour
 	
 	void Start()
 	{
-		mUserData = (DataSysUser)LittleEmpire2.App.MyGame.DataSystemMgr.GetDataSys(14);
+		mUserData = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
 		// The handler is removed in OnDestroy; without that, the user data would keep a reference
 		// to this destroyed board.
 		mUserData.Change += OnDataChange;
@@ -59,25 +60,25 @@ public class AdventureChestInfoBoard : MonoBehaviour
 	void RefreshUI()
 	{		
 		LittleEmpire2.GameLogic.DataSystem.DataSysAdventure advData = 
-			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)LittleEmpire2.App.MyGame.DataSystemMgr.GetDataSys(301);
+			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
 		
 		// The number of stars player has gotten on this instance.
 		int earnedStarCount = (advData != null) ? advData.GetTotalLevelRank(adventureID) : 0;
 		
 		// The dictionary indexer throws if the chest table has no entry for this ID.
-		InstanceChestConfig chestConfig = LittleEmpire2.App.MyGame.GameTable.InstanceChests.ConfigMap[adventureID];
+		InstanceChestConfig chestConfig = App.Instance.configMgr.chestConfigManager.chestDict[adventureID];
 		ChestState chestState = ChestState.Empty;
 		
-		List<int> chestOpenCounts = LittleEmpire2.App.MyGame.GameTable.GlobalTable.globalConf.starChestOpenCounts;
+		List<int> chestOpenCounts = App.Instance.configMgr._gameConfig.globalConf.starChestOpenCounts;
 		
 		// Defaults to the last frame type that both the chest list and the frame table can index.
 		// Example: 5 chests and 3 frame types give index 2.
-		int rewardFrameTypeIndex = Mathf.Min(chestConfig.Chest.Count, AdventureRewardFrameWrapper.ChestFrameTypes.Length) - 1;
+		int rewardFrameTypeIndex = Mathf.Min(chestConfig.reward.Count, AdventureRewardFrameWrapper.ChestFrameTypes.Length) - 1;
 		
 		// Walks chests in order. The first reached but unclaimed chest makes the board Active and
 		// stops the loop. Unreached chests make it Inactive, and the lowest one picks the frame.
 		// If all reached chests are claimed, the state stays Empty.
-		for (int i = 0; i < Mathf.Min(chestOpenCounts.Count, chestConfig.Chest.Count); ++i)
+		for (int i = 0; i < Mathf.Min(chestOpenCounts.Count, chestConfig.reward.Count); ++i)
 		{
 			if (earnedStarCount >= chestOpenCounts[i])
 			{
@@ -101,15 +102,15 @@ public class AdventureChestInfoBoard : MonoBehaviour
 		
 		EarnedStarLabel.text = earnedStarCount.ToString();
 		
-		TotalStarLabel.text = "/" + LittleEmpire2.App.MyGame.GameTable.Instances.GetInstanceTotalStarCount(adventureID);
+		TotalStarLabel.text = "/" + App.Instance.configMgr.InstanceConfigManager.GetInstanceTotalStarCount(adventureID);
 	}
 	
 	void OnClick()
 	{
 		LittleEmpire2.GameLogic.UI.LogicFrame.AdventureRewardFrame frame = 
-			(LittleEmpire2.GameLogic.UI.LogicFrame.AdventureRewardFrame)LittleEmpire2.App.MyGame.UIMgr.GetFrame(55);
+			(LittleEmpire2.GameLogic.UI.LogicFrame.AdventureRewardFrame)App.Instance.GUIFrameMgr.GetFrame(55);
 		
 		frame.adventureID = adventureID;
-		LittleEmpire2.App.MyGame.UIMgr.Active(55);
+		App.Instance.GUIFrameMgr.Active(55);
 	}
 }

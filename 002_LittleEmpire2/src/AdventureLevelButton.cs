@@ -5,6 +5,7 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.Conf;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.rpc;
+using LittleEmpire2;
 
 public class AdventureLevelButton : MonoBehaviour
 {
@@ -98,11 +99,11 @@ public class AdventureLevelButton : MonoBehaviour
 	
 	void RefreshUI()
 	{
-		DataSysAdventure data = (DataSysAdventure)LittleEmpire2.App.MyGame.DataSystemMgr.GetDataSys(301);
+		DataSysAdventure data = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
 		
-		InstanceLevelConfig levelConf = LittleEmpire2.App.MyGame.GameTable.Instances.GetInstanceLevelConfig(mData);
+		InstanceLevelConfig levelConf = App.Instance.configMgr.InstanceConfigManager.GetInstanceLevelConfig(mData);
 		
-		LevelLabel.text = LittleEmpire2.App.LangMgr.GetMutiText(levelConf.LevelName);
+		LevelLabel.text = App.Instance.TextMgr.GetMutiText(levelConf.LevelName);
 		
 		AvatarSprite.spriteName = levelConf.IconAtlas;
 		
@@ -142,20 +143,20 @@ public class AdventureLevelButton : MonoBehaviour
 	
 	void OnClick()
 	{
-		DataSysAdventure data = (DataSysAdventure)LittleEmpire2.App.MyGame.DataSystemMgr.GetDataSys(301);
+		DataSysAdventure data = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
 		
 		// Locked levels, and a forced-close state of the info frame, only log the click.
 		if (!data.IsLevelLocked(mData) && !AdventureLevelInfoFrameWrapper.ForceClose)
 		{
 			LittleEmpire2.GameLogic.UI.LogicFrame.AdventureLevelInfoFrame frame = 
-				(LittleEmpire2.GameLogic.UI.LogicFrame.AdventureLevelInfoFrame)LittleEmpire2.App.MyGame.UIMgr.GetFrame(53);
+				(LittleEmpire2.GameLogic.UI.LogicFrame.AdventureLevelInfoFrame)App.Instance.GUIFrameMgr.GetFrame(53);
 
-			frame.levelConfig = LittleEmpire2.App.MyGame.GameTable.Instances.GetInstanceLevelConfig(mData);
+			frame.levelConfig = App.Instance.configMgr.InstanceConfigManager.GetInstanceLevelConfig(mData);
 
-			LittleEmpire2.App.MyGame.UIMgr.Active(53);
+			App.Instance.GUIFrameMgr.Active(53);
 			
 			// Advances the newbie guide only when the info frame actually opens.
-			LittleEmpire2.App.MyGame.NewbieGuide.NextStep();
+			App.Instance.NewbieGuideMgr.NextStep();
 		}
 		else
 		{

@@ -5,6 +5,7 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.Adventure;
 using LittleEmpire2.UnityEx;
+using LittleEmpire2;
 
 public class AdventureLevelCanvas : MonoBehaviour
 {
@@ -73,9 +74,9 @@ public class AdventureLevelCanvas : MonoBehaviour
 		// Removes the old level buttons before rebuilding them for the new chapter.
 		GameObjectExtension.RemoveChildrenWithComponent<AdventureLevelButton>(gameObject);
 		
-		int chapterIndex = LittleEmpire2.App.MyGame.GameTable.Instances.GetInstanceIndex(advID);
+		int chapterIndex = App.Instance.configMgr.InstanceConfigManager.GetInstanceIndex(advID);
 
-		InstanceConfig advConfig = LittleEmpire2.App.MyGame.GameTable.Instances.GetInstanceConfig(advID);
+		InstanceConfig advConfig = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfig(advID);
 		
 		List<InstanceLevelConfig> levelConfigList = new List<InstanceLevelConfig>();
 		
@@ -93,7 +94,7 @@ public class AdventureLevelCanvas : MonoBehaviour
 		});
 
 		LittleEmpire2.GameLogic.DataSystem.DataSysAdventure advData =
-			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)LittleEmpire2.App.MyGame.DataSystemMgr.GetDataSys(301);
+			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
 		
 		// 0 means no level was newly played, so no button matches.
 		int newlyOpenLevel = (advData.NewlyOpenLevel == null) ? 0 : advData.NewlyOpenLevel.Value;

@@ -59,7 +59,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     {
         // Subscribes in Start rather than OnEnable, so the handler stays attached while the panel
         // is hidden; OnDataChange filters on activeInHierarchy for that reason.
-        m_DataSysUser = (DataSysUser)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.USER);
+        m_DataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
         m_DataSysUser.Change += new Action<DataSysUser>(OnDataChange);
     }
 
@@ -126,7 +126,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
                 {
                     // When not cooling down, every sweep label shows the remaining sweep count for
                     // this level instead of a timer.
-                    SweepLabels[i].text = string.Format(App.GetLocalization().GetMutiText("text_454"), m_DataSys.GetLevelSweepCountLeft(m_InstanceConfig.levelId));
+                    SweepLabels[i].text = string.Format(App.Instance.TextMgr.GetMutiText("text_454"), m_DataSys.GetLevelSweepCountLeft(m_InstanceConfig.levelId));
                 }
             }
         }
@@ -161,18 +161,18 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     /// </summary>
     private void RefreshUI()
     {
-        LevelLabel.text = App.GetLocalization().GetMutiText(m_InstanceConfig.levelName);
+        LevelLabel.text = App.Instance.TextMgr.GetMutiText(m_InstanceConfig.levelName);
         // Caches the adventure data system for IsSweepCoolingDown and RefreshSweepLabels, which
         // return early while it is null.
-        m_DataSys = (DataSysAdventure)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.ADVENTURE);
+        m_DataSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
 
         // Remaining attempts over the total, e.g. cnt 5 with 2 used shows "3/5".
         ChallengeCountLabel.text = (m_InstanceConfig.cnt - m_DataSys.GetLevelCount(m_InstanceConfig.levelId)) + "/" + m_InstanceConfig.cnt;
 
         StaminaLabel.text = m_InstanceConfig.useStamina.ToString();
 
-        DataSysItem itemSys = (DataSysItem)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.ITEM);
-        SweepItemLabel.text = itemSys.GetItemCount(App.GetGameManager().m_GameConfig.m_GlobalConfProvider.globalConf.sweepItemId).ToString();
+        DataSysItem itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item);
+        SweepItemLabel.text = itemSys.GetItemCount(App.Instance.configMgr._gameConfig.globalConf.sweepItemId).ToString();
 
         int i;
 
@@ -265,7 +265,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             BackgroundFrames[i].SetActive(i == m_InstanceConfig.conditionType - 1);
         }
 
-        ChapterTitleLabel.text = App.GetGameManager().m_GameConfig.m_InstanceConfProvider.GetInstanceName(m_InstanceConfig.instanceId);
+        ChapterTitleLabel.text = App.Instance.configMgr.InstanceConfigManager.GetInstanceName(m_InstanceConfig.instanceId);
     }
 
     public void OnFightBtn0()
@@ -288,14 +288,14 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     /// </summary>
     private void OnInsufficientStanima()
     {
-        var itemSys = (DataSysItem)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.ITEM);
-        var userSys = (DataSysUser)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.USER);
-        var shopSys = (DataSysShop)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.SHOP);
-        int shopId = App.GetGameManager().m_GameConfig.m_GlobalConfProvider.globalConf.staminaItemShopGid;
-        int itemId = App.GetGameManager().m_GameConfig.m_GlobalConfProvider.globalConf.staminaItemId;
+        var itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item);
+        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
+        var shopSys = (DataSysShop)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop);
+        int shopId = App.Instance.configMgr._gameConfig.globalConf.staminaItemShopGid;
+        int itemId = App.Instance.configMgr._gameConfig.globalConf.staminaItemId;
 
-        var conf = App.GetGameManager().m_GameConfig.GetItemConf(itemId);
-        var storeConf = App.GetGameManager().m_GameConfig.GetStoreItemConf(shopId, 0);
+        var conf = App.Instance.configMgr.GetItemConf(itemId);
+        var storeConf = App.Instance.configMgr.GetStoreItemConf(shopId, 0);
         int mojo = shopSys.CalSingleShopItemMojo(shopId);
         int itemCount = itemSys.GetItemCount(itemId);
 
@@ -307,14 +307,14 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         Action showDialog = () =>
         {
             UICommon.ShowCommonDlg(
-                string.Format(App.GetLocalization().GetMutiText("text_517"), conf.sp), // "行动力不足".
+                string.Format(App.Instance.TextMgr.GetMutiText("text_517"), conf.sp), // "行动力不足".
                 false, // mojo warning.
                 "icon_mojo",
                 "icon_tili",
                 mojo.ToString(),
                 itemCount.ToString(),
-                App.GetLocalization().GetMutiText("text_452"),  // "购买".
-                App.GetLocalization().GetMutiText("text_453"), // "使用道具". 
+                App.Instance.TextMgr.GetMutiText("text_452"),  // "购买".
+                App.Instance.TextMgr.GetMutiText("text_453"), // "使用道具". 
                 string.Empty, // Msg3.
                 (bool clickOrKey) => { }, // Msg dlg.
                 OnBuyBtn,
@@ -329,7 +329,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             // Uses <=, so having exactly the price is treated as not enough.
             if (userSys.boss.mojo <= mojo)
             {
-                UICommon.ShowToast(App.GetLocalization().GetMutiText("text_515"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_515"));
                 return;
             }
 
@@ -339,7 +339,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             // exists; with no record, buying is allowed.
             if (storeConf.dailyQuantitySpecified && buyRecord != null && storeConf.dailyQuantity <= buyRecord.dailyCount)
             {
-                UICommon.ShowToast(App.GetLocalization().GetMutiText("text_518"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_518"));
                 return;
             }
 
@@ -356,16 +356,16 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             if (itemRecord != null)
             {
                 // Stored for the bag frame to show once the item-use response arrives.
-                BagFrame.m_MsgToDispatch = string.Format(App.GetLocalization().GetMutiText("text_527"), conf.sp);
+                BagFrame.m_MsgToDispatch = string.Format(App.Instance.TextMgr.GetMutiText("text_527"), conf.sp);
                 HttpItemSender.SendPBItemUseMessage(itemRecord.id, 1, 0);
 
                 // Closes the alert dialog right after sending, without waiting for the server
                 // reply.
-                App.GetGameManager().m_FrameMgr.DeActive((int)FrameState.ALERT, false);
+                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialog, false);
             }
             else
             {
-                UICommon.ShowToast(App.GetLocalization().GetMutiText("text_655"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_655"));
             }
         };
 
@@ -377,11 +377,11 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     /// </summary>
     private void OnSweepCoolingDown(int rank)
     {
-        var itemSys = (DataSysItem)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.ITEM);
-        var userSys = (DataSysUser)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.USER);
-        var shopSys = (DataSysShop)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.SHOP);
-        int itemId = App.GetGameManager().m_GameConfig.m_GlobalConfProvider.globalConf.sweepItemId;
-        int shopId = App.GetGameManager().m_GameConfig.m_GlobalConfProvider.globalConf.sweepItemShopGid;
+        var itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item);
+        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
+        var shopSys = (DataSysShop)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop);
+        int itemId = App.Instance.configMgr._gameConfig.globalConf.sweepItemId;
+        int shopId = App.Instance.configMgr._gameConfig.globalConf.sweepItemShopGid;
         int mojo = shopSys.CalSingleShopItemMojo(shopId);
         int itemCount = itemSys.GetItemCount(itemId);
 
@@ -392,7 +392,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
             if (userSys.boss.mojo <= mojo)
             {
-                UICommon.ShowToast(App.GetLocalization().GetMutiText("text_515"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_515"));
                 return;
             }
 
@@ -410,26 +410,26 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
             if (itemRecord != null)
             {
-                BagFrame.m_MsgToDispatch = App.GetLocalization().GetMutiText("item_020012");
+                BagFrame.m_MsgToDispatch = App.Instance.TextMgr.GetMutiText("item_020012");
                 HttpItemSender.SendPBItemUseMessage(itemRecord.id, 1, 0);
 
-                App.GetGameManager().m_FrameMgr.DeActive((int)FrameState.ALERT, false);
+                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialog, false);
             }
             else
             {
-                UICommon.ShowToast(App.GetLocalization().GetMutiText("text_655"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_655"));
             }
         };
 
         UICommon.ShowCommonDlg(
-            App.GetLocalization().GetMutiText("text_467"), 
+            App.Instance.TextMgr.GetMutiText("text_467"), 
             false,
             "icon_mojo",
             "icon_ticket",
             mojo.ToString(),
             itemCount.ToString(),
-            App.GetLocalization().GetMutiText("text_452"), // "购买".
-            App.GetLocalization().GetMutiText("text_453"), // "使用道具".
+            App.Instance.TextMgr.GetMutiText("text_452"), // "购买".
+            App.Instance.TextMgr.GetMutiText("text_453"), // "使用道具".
             string.Empty, // Msg3.
             (bool clickOrKey) => { }, OnBuyBtn, OnUseItemBtn);
     }
@@ -442,17 +442,17 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     {
         if (m_DataSys.GetLevelResetCount(m_InstanceConfig.levelId) >= m_InstanceConfig.cntResetLimit)
         {
-            UICommon.ShowToast(App.GetLocalization().GetMutiText("text_519"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_519"));
             return;
         }
 
-        var itemSys = (DataSysItem)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.ITEM);
-        int itemId = App.GetGameManager().m_GameConfig.m_GlobalConfProvider.globalConf.instanceResetItemId;
-        var userSys = (DataSysUser)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.USER);
-        var shopSys = (DataSysShop)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.SHOP);
+        var itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item);
+        int itemId = App.Instance.configMgr._gameConfig.globalConf.instanceResetItemId;
+        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
+        var shopSys = (DataSysShop)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop);
         // The reset item id is passed where the other dialogs pass a shop id, for both the store
         // config and the price.
-        var storeConf = App.GetGameManager().m_GameConfig.GetStoreItemConf(itemId, 0);
+        var storeConf = App.Instance.configMgr.GetStoreItemConf(itemId, 0);
         int mojo = shopSys.CalSingleShopItemMojo(itemId);
 
         DialogFeature1EventHandler OnBuyBtn = () =>
@@ -466,14 +466,14 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             if (storeConf.dailyQuantitySpecified && buyRecord != null 
                 && storeConf.dailyQuantity <= buyRecord.dailyCount && storeConf.dailyQuantity > 0)
             {
-                UICommon.ShowToast(App.GetLocalization().GetMutiText("text_520"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_520"));
                 return;
             }
 
             if (userSys.boss.mojo <= mojo)
             {
                 UICommon.ShowCommonDlg(
-                    App.GetLocalization().GetMutiText("text_431"), // "魔石不足."
+                    App.Instance.TextMgr.GetMutiText("text_431"), // "魔石不足."
                     true, // mojo warning.
                     string.Empty,
                     string.Empty,
@@ -481,7 +481,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
                     string.Empty,
                     string.Empty,
                     string.Empty,
-                    App.GetLocalization().GetMutiText("text_451"),
+                    App.Instance.TextMgr.GetMutiText("text_451"),
                     null,
                     null,
                     null);
@@ -506,11 +506,11 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
                 // The level id is sent as the third argument so the reset applies to this level.
                 HttpItemSender.SendPBItemUseMessage(itemRecord.id, 1, m_InstanceConfig.levelId);
 
-                App.GetGameManager().m_FrameMgr.DeActive((int)FrameState.ALERT, false);
+                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialog, false);
             }
             else
             {
-                UICommon.ShowToast(App.GetLocalization().GetMutiText("text_655"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_655"));
             }
         };
 
@@ -520,14 +520,14 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         };
 
         UICommon.ShowCommonDlg(              // "刷新次数消耗{0}，确认刷新？"
-            string.Format(App.GetLocalization().GetMutiText("text_466") + "                  ", mojo),
+            string.Format(App.Instance.TextMgr.GetMutiText("text_466") + "                  ", mojo),
             false, 
             "icon_mojo",
             "icon_bugle",
             mojo.ToString(),
             itemSys.GetUnUsedItemCount(itemId).ToString(), 
-            App.GetLocalization().GetMutiText("text_452"), 
-            App.GetLocalization().GetMutiText("text_453"), 
+            App.Instance.TextMgr.GetMutiText("text_452"), 
+            App.Instance.TextMgr.GetMutiText("text_453"), 
             string.Empty, OnBack, OnBuyBtn, OnUseItemBtn);
     }
 
@@ -538,7 +538,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     private void TestSweepResultPanel()
     {
-        App.GetGameManager().m_FrameMgr.Active((int)FrameState.ADVENTURE_SWEEP_RESULT);
+        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AdventureSweepResult);
     }
 
     public void OnSweepBtn1()
@@ -553,18 +553,18 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     public void OnSweepBtn(int difficultyLevel)
     {
-        var userSys = (DataSysUser)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.USER);
+        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
 
         // Level is compared with <, yet the toast shows sweepOpenLevel + 1, so the shown level is
         // the first one that passes.
-        if (userSys.boss.level < App.GetGameManager().m_GameConfig.m_GlobalConfProvider.globalConf.sweepOpenLevel)
+        if (userSys.boss.level < App.Instance.configMgr._gameConfig.globalConf.sweepOpenLevel)
         {
-            UICommon.ShowToast(string.Format(App.GetLocalization().GetMutiText("text_656"),
-                App.GetGameManager().m_GameConfig.m_GlobalConfProvider.globalConf.sweepOpenLevel + 1));
+            UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_656"),
+                App.Instance.configMgr._gameConfig.globalConf.sweepOpenLevel + 1));
             return;
         }
 
-        var adventureSys = (DataSysAdventure)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.ADVENTURE);
+        var adventureSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
 
         /// Difficulty check.
         int rankToSweep = adventureSys.GetLevelRank(m_InstanceConfig.levelId);
@@ -572,7 +572,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         // Only tiers already cleared can be swept: with rank 2, tiers 0 and 1 pass.
         if (difficultyLevel >= rankToSweep)
         {
-            UICommon.ShowToast(App.GetLocalization().GetMutiText("text_653"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_653"));
             return;
         }
 
@@ -612,9 +612,9 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
                 // The response is set on the result frame before it is activated, so the frame has
                 // data when it opens.
-                var resultFrame = (AdventureSweepResultFrame)App.GetGameManager().m_FrameMgr.GetFrame((int)FrameState.ADVENTURE_SWEEP_RESULT);
+                var resultFrame = (AdventureSweepResultFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AdventureSweepResult);
                 resultFrame.m_SweepResponse = sweepMsg.response;
-                App.GetGameManager().m_FrameMgr.Active((int)FrameState.ADVENTURE_SWEEP_RESULT);
+                App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AdventureSweepResult);
             }
             else
             {
@@ -628,9 +628,9 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         if (m_BattleFlag)
             return;
 
-        var userSys = (DataSysUser)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.USER);
+        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
 
-        var adventureSys = (DataSysAdventure)App.GetGameManager().m_GameDataManager.GetDataSys((int)GlobalType.ADVENTURE);
+        var adventureSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
 
         /// Challenge Count.
         if (adventureSys.GetLevelCount(m_InstanceConfig.levelId) >= m_InstanceConfig.cnt)
@@ -654,6 +654,6 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         m_BattleFlag = true;
 
         HttpBattleSender.InstancePrepareRequest(m_InstanceConfig.levelId);
-        App.GetGameManager().m_FrameMgr.DeActive((int)FrameState.ADVENTURE_CRUSADE, true);
+        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AdventureLevelInfo, true);
     }
 }

@@ -11,6 +11,7 @@ using LittleEmpire2.GameLogic.HttpMsgHandler;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2;
 
 /// <summary>
 /// Panel listing the star chests of one adventure instance: the star total, the stars each chest
@@ -39,7 +40,7 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
     {
         // Subscribed here so a change to user data redraws the panel; OnDestroy removes the
         // handler so the data system keeps no reference to a destroyed panel.
-        mDataSysUser = (DataSysUser)App.GetGameLogic().GetDataSysCollection().GetDataSys(DataSysID.SYS_USER);
+        mDataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
         mDataSysUser.Change += OnDataChange; 
     }
 
@@ -68,11 +69,11 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
 
     void RefreshUI()
     {
-        DataSysAdventure dataAdventure = (DataSysAdventure)App.GetGameLogic().GetDataSysCollection().GetDataSys(DataSysID.SYS_ADVENTURE);
+        DataSysAdventure dataAdventure = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
         // A missing adventure data system shows 0 stars here, but the chest loop below still calls
         // into it and needs it to be present.
         int totalRank = dataAdventure == null ? 0 : dataAdventure.GetTotalLevelRank(instanceID);
-        List<int> starCountList = App.GetGameLogic().GetConfManager().globalConf.starChestOpenCounts;
+        List<int> starCountList = App.Instance.configMgr._gameConfig.globalConf.starChestOpenCounts;
 
         StarCountLabel.text = totalRank.ToString();
 
@@ -83,13 +84,13 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
             StarCountLevelLabels[i].text = starCountList[i].ToString();
         }
 
-        InstanceChestConfig instanceChestConf = App.GetGameLogic().GetConfManager().instanceChestConf;
-        InstanceChestConfig instanceConfig = instanceChestConf.instanceConfigList[instanceID];
+        InstanceChestConfigManager instanceChestConf = App.Instance.configMgr.chestConfigManager;
+        InstanceChestConfig instanceConfig = instanceChestConf.chestDict[instanceID];
 
         // Chest index i selects ItemGroups, WithdrawButtons, GotLabelObjs, ChestIcons, Grid, and
         // the chestIcon and chestBgIcon arrays, so each of them needs at least as many entries as
         // rewardLists; with the three icon names, that is three chests at most.
-        for (int i = 0; i < instanceConfig.rewardLists.Count; i++)
+        for (int i = 0; i < instanceConfig.reward.Count; i++)
         {
             ItemGroups[i].SetActive(true);
             bool isRewarded = dataAdventure.IsStarChestWithdrawn(instanceID, i);
@@ -99,20 +100,20 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
             // Rewards are rebuilt from scratch on every refresh, so repeated data changes do not
             // stack duplicate items.
             Grid[i].gameObject.RemoveAllChildren();
-            for (int subIndex = 0; subIndex < instanceConfig.rewardLists[i].Count; subIndex++)
+            for (int subIndex = 0; subIndex < instanceConfig.reward[i].Count; subIndex++)
             {
                 GameObject item = (GameObject)Instantiate(RewardItem.gameObject);
                 item.SetActive(true);
                 item.transform.parent = Grid[i].transform;
                 item.transform.ResetLocalTRS();
                 ChestRewardItem rewardItem = item.GetComponent<ChestRewardItem>();
-                rewardItem.SetData(instanceConfig.rewardLists[i][subIndex]);
+                rewardItem.SetData(instanceConfig.reward[i][subIndex]);
             }
             Grid[i].repositionNow = true;
         }
         // Groups past the configured chest count are hidden; for example, 2 reward lists with 3
         // groups hides group 2.
-        for (int i = instanceConfig.rewardLists.Count; i < ItemGroups.Length; i++)
+        for (int i = instanceConfig.reward.Count; i < ItemGroups.Length; i++)
         {
             ItemGroups[i].SetActive(false);
         }
@@ -121,7 +122,7 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
         // that is BackgroundGroups[2], and with none, no background is shown.
         for (int i = 0; i < BackgroundGroups.Length; i++)
         {
-            BackgroundGroups[i].SetActive(i == instanceConfig.rewardLists.Count - 1);
+            BackgroundGroups[i].SetActive(i == instanceConfig.reward.Count - 1);
         }
     }
 
@@ -146,14 +147,14 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
     /// </summary>
     public void Withdraw(int type)
     {
-        App.GetGameLogic().GetMsgDispatcher().SendMsg(new GUISendUpwardsMsg(gameObject, "WithdrawImpl", type, SendMessageOptions.RequireReceiver));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "WithdrawImpl", type, SendMessageOptions.RequireReceiver));
     }
 
     public void WithdrawImpl(int type)
     {
-        DataSysAdventure dataAdventure = (DataSysAdventure)App.GetGameLogic().GetDataSysCollection().GetDataSys(DataSysID.SYS_ADVENTURE);
+        DataSysAdventure dataAdventure = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
         int totalRank = dataAdventure == null ? 0 : dataAdventure.GetTotalLevelRank(instanceID);
-        List<int> starCountList = App.GetGameLogic().GetConfManager().globalConf.starChestOpenCounts;
+        List<int> starCountList = App.Instance.configMgr._gameConfig.globalConf.starChestOpenCounts;
 
         // Claiming needs the instance's star total to reach the configured threshold for this
         // chest; otherwise only a toast is shown. The type indexes starChestOpenCounts directly,
@@ -170,15 +171,15 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
                 // DailyReward frame to show the rewards from the response.
                 if (msg != null)
                 {
-                    ReceiveRewardFrame rewardFrame = (ReceiveRewardFrame)App.GetGameLogic().GetFrameManager().GetFrame(FrameConst.DailyReward); 
+                    ReceiveRewardFrame rewardFrame = (ReceiveRewardFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ReceiveReward); 
                     rewardFrame.rewards = msg.response.reward;
-                    App.GetGameLogic().GetFrameManager().Active(FrameConst.DailyReward);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.ReceiveReward);
                     Logger.Log("Obtain chest rewards: " + string.Join(",", rewardFrame.rewards.Select(p=>"("+p.type + ", " + p.level + ", " + p.count).ToArray()));
-                    App.GetSoundPlayerCollection().Play(AudioResources.reward);
+                    App.Instance.SoundMgr.Play(AudioResources.reward);
                 }
                 else
                 {
-                    App.GetGameLogic().GetFrameManager().DeActive(FrameConst.Common_NetworkUnavailable);
+                    App.Instance.GUIFrameMgr.DeActive(GUIFrameID.NetWait);
                     Logger.Log("Network error on HttpInstanceChestSender.SendStarChestOpenRequest.");
                 }
             };
@@ -187,7 +188,7 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
         }
         else
         {
-            UICommon.ShowToast(App.GetLanguageManager().GetMutiText("text_654"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_654"));
         }
     }
 }

@@ -3,6 +3,7 @@ using UnityEngine;
 using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2.UnityEx;
+using LittleEmpire2;
 
 
 public class AdventureSweepRound : MonoBehaviour
@@ -56,7 +57,7 @@ public class AdventureSweepRound : MonoBehaviour
 	
 	private void RefreshUI()
 	{		
-		TitleLabel.text = string.Format(LittleEmpire2.App.LangMgr.GetMutiText("text_480"), dataIndex);
+		TitleLabel.text = string.Format(App.Instance.TextMgr.GetMutiText("text_480"), dataIndex);
 		
 		Grid.gameObject.RemoveAllChildren();
 		

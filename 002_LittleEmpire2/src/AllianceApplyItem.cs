@@ -56,7 +56,7 @@ public class AllianceApplyItem : MonoBehaviour
         // member.
         AllianceMemberInfoFrame.Member = m_joinUser;
         AllianceMemberInfoFrame.isAllinaceMemberInfo = false;
-        App.Instance.FrameMgr.Active(504);
+        App.Instance.GUIFrameMgr.Active(504);
 	}
 
     //拒绝申请

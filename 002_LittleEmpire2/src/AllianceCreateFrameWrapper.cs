@@ -1,5 +1,7 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.UI;
 
 public class AllianceCreateFrameWrapper : MonoBehaviour
 {
@@ -29,7 +31,7 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
         DataSysAlliance.allianceName = _name;
         DataSysAlliance.announcement = _announcement;
 
-        App.GetGameLogic().GetFrameManager().DeActive(FrameConst.AllianceInformationConfirm);
-        App.GetGameLogic().GetFrameManager().Active(FrameConst.AllianceSignNameFrame);
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceInformation);
+        App.Instance.GUIFrameMgr.Active(GUIFrameID.AllianceIconChoose);
     }
 }

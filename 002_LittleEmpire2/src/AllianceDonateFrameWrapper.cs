@@ -2,6 +2,7 @@ using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2;
 
 /// <summary>
 /// Donates gold or mojo to the alliance; the two constants are the resource type ids sent to the
@@ -44,14 +45,14 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
         // int.Parse throws on text that is empty or not a number, or on a value too large for an
         // int.
         int count = int.Parse(Number.GetComponent<UILabel>().text);
-        DataSysUser dataUser = App.GetGameLogic().GetDataSysCollection().GetDataSys(DataSysID.SYS_USER) as DataSysUser;
+        DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
         HttpAllianceSender.SendPBAllianceTransferResourceMessage(dataUser.userData.userInfo.id, currType, count);
     }
 
     public void MaxMyDonate()
     {
-        DataSysUser dataUser = App.GetGameLogic().GetDataSysCollection().GetDataSys(DataSysID.SYS_USER) as DataSysUser;
+        DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
         if (currType == DONATE_TYPE_MOJO)
         {
@@ -77,7 +78,7 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
 
     void InitUI()
     {
-        DataSysUser dataUser = App.GetGameLogic().GetDataSysCollection().GetDataSys(DataSysID.SYS_USER) as DataSysUser;
+        DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         SetContent(dataUser.userData.gold, dataUser.userData.mojo, dataUser.userData.userInfo.allianceContribution);
         ConfirmPanel.SetActive(false);
     }

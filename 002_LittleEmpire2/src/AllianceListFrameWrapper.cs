@@ -4,6 +4,7 @@ using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2;
 
 /// <summary>
 /// Alliance browser with two toggle tabs, random list and ranking; it rebuilds rows from static
@@ -58,7 +59,7 @@ public class AllianceListFrameWrapper : MonoBehaviour
     public void FindAllianceByName()
     {
         strName = Name.GetComponent<UILabel>().text;
-        App.GetGameLogic().GetMsgDispatcher().SendMsg(new GUIMsg("AllianceListFind"));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg("AllianceListFind"));
     }
 
     public void AddAllianceItem(PBViewAllianceSimple alliance)

@@ -89,7 +89,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
     //联盟主面板信息
     private void InitAllianceInformation()
     {
-        DataSysUser dataSysUser = App.GetInstance().dataSystemMgr.GetDataSys(DataSystemDefine.SYS_USER) as DataSysUser;
+        DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         List<int> aiList = dataSysUser.userSimpleInfo.allianceSimple.icons;
         // With fewer than four emblem parts the sprites keep whatever they showed before, rather
         // than indexing past the end.
@@ -297,7 +297,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
         if (this.ButtonAllianceMember.GetComponent<UIToggle>().value)
         {
             ClearMemberChildren();
-            DataSysUser dataSysUser = App.GetInstance().dataSystemMgr.GetDataSys(DataSystemDefine.SYS_USER) as DataSysUser;
+            DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             foreach (PBViewUserSimple userSimple in dataSysUser.userSimpleInfo.members)
             {
                 AddMemberItem(userSimple);
@@ -320,8 +320,8 @@ public class AllianceMainFrameWrapper : MonoBehaviour
             ClearScienceChildren();
             haveAllianceItem.Clear();
 
-            Dictionary<int, PBAllianceTechConf> dicAT = App.GetInstance().configSystemMgr.GetAllAllianceTech();
-            DataSysUser dataSysUser = App.GetInstance().dataSystemMgr.GetDataSys(DataSystemDefine.SYS_USER) as DataSysUser;
+            Dictionary<int, PBAllianceTechConf> dicAT = App.Instance.configMgr.GetAllAllianceTech();
+            DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
             foreach (PBAllianceTechConf conf in dicAT.Values)
             {
@@ -379,7 +379,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
     /////刷新科技信息
     public void RefreshTechInfomaiton()
     {
-        DataSysUser dataSysUser = App.GetInstance().dataSystemMgr.GetDataSys(DataSystemDefine.SYS_USER) as DataSysUser;
+        DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         foreach (PBViewUserTech.PBViewTechLevel tech in dataSysUser.userSimpleInfo.tech.techLevel)
         {
             if (haveAllianceItem.ContainsKey(tech.type))
@@ -408,7 +408,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
     {
         if (haveAllianceItem.ContainsKey(techid))
         {
-            PBAllianceTechConf techDeclear = App.GetInstance().configSystemMgr.GetAllianceTechConf(techid);
+            PBAllianceTechConf techDeclear = App.Instance.configMgr.GetAllianceTechConf(techid);
             if (null != techDeclear)
             {
                 this.upgradingScienceKey = techid;
@@ -466,7 +466,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
     void RefreshAllianceEvent()
     {
         this.ClearEventChildren();
-        DataSysAlliance dataSysAlliance = App.GetInstance().dataSystemMgr.GetDataSys(DataSystemDefine.SYS_ALLIANCE_MSG) as DataSysAlliance;
+        DataSysAlliance dataSysAlliance = App.Instance.DataSysMgr.GetDataSys(DataSysID.Alliance) as DataSysAlliance;
         foreach (PBViewMailTransferContent mail in dataSysAlliance.dicMails.Values)
         {
             AddEventItem(mail);

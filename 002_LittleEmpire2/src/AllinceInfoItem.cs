@@ -90,7 +90,7 @@ public class AllinceInfoItem : MonoBehaviour
 	{
         // Hands the alliance to frame 503 through a static field before opening it.
         AllianceInformationFrame.Alliance = m_allianceSimple;
-        App.Instance.FrameMgr.Active(503);
+        App.Instance.GUIFrameMgr.Active(503);
 	}
 
    

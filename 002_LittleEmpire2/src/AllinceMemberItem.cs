@@ -71,7 +71,7 @@ public class AllinceMemberItem : MonoBehaviour {
         AllianceMemberInfoFrame.Member = m_member;
         // true marks the user as a member, so frame 504 shows the member view.
         AllianceMemberInfoFrame.isAllinaceMemberInfo = true;
-        App.Instance.FrameMgr.Active(504);
+        App.Instance.GUIFrameMgr.Active(504);
     }
 
 

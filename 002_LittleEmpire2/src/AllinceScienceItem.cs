@@ -57,7 +57,7 @@ public class AllinceScienceItem : MonoBehaviour
 		//投放数据
         SetTechLevel(m_scienceItem.CurLevel);
         SetAllianceLimit(m_scienceItem.NeedLevel);
-        PBAllianceTechConf allianceTechConf = App.Instance.ConfigManager.GetAllianceTechConf(item.ItemID);
+        PBAllianceTechConf allianceTechConf = App.Instance.configMgr.GetAllianceTechConf(item.ItemID);
         if (null != allianceTechConf)
         {
             // A negative CurLevel shows the level-0 icon; otherwise CurLevel indexes levelConf and

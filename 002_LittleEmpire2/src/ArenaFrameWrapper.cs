@@ -35,7 +35,7 @@ public class ArenaFrameWrapper : MonoBehaviour
     /// </summary>
     private void UpdateArenaFrame()
     {
-        DataSysUser data = App.GetInstance().dataSystemMgr.GetDataSys(DataSystemDefine.SYS_USER) as DataSysUser;
+        DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         UILabel label = Name.GetComponent<UILabel>();
         label.text = data.userInfo.userInfo.name;
 

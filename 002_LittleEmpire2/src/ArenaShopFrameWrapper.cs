@@ -28,7 +28,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour
     {
         // Polled every frame so the score follows server updates; the label is left as is while
         // arena is null.
-        DataSysUser data = App.GetInstance().dataSystemMgr.GetDataSys(DataSystemDefine.SYS_USER) as DataSysUser;
+        DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         if (null != data.userInfo.arena)
         {
             Score.text = data.userInfo.arena.score.ToString();
@@ -60,7 +60,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour
     //购买后更新数量
     private void RefreshBuyBattleShopItem()
     {
-        DataSysUser data = App.GetInstance().dataSystemMgr.GetDataSys(DataSystemDefine.SYS_USER) as DataSysUser;
+        DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         // Unlike Update, this has no null check on arena.
         Score.text = data.userInfo.arena.score.ToString();
         foreach(KeyValuePair<int,GameObject> kvobj in this.shopObjs)
@@ -83,10 +83,10 @@ public class ArenaShopFrameWrapper : MonoBehaviour
         ClearShopList();
         //系统表
         Dictionary<int, com.zenmera.highlordserver.proto.config.PBArenaShopConf> dicConfs =
-            App.GetInstance().configSystemMgr.GetBattleShopDic();
+            App.Instance.configMgr.GetBattleShopDic();
         
         // 用户数据
-        DataSysUser mainUserData = App.GetInstance().dataSystemMgr.GetDataSys(DataSystemDefine.SYS_USER) as DataSysUser;
+        DataSysUser mainUserData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         // ToDictionary throws if the buy records repeat a gid.
         Dictionary<int, PBViewUserBuyRecord> tempBuyRecords = mainUserData.userInfo.buyRecord.ToDictionary(a => a.gid);//用户已经购买的记录
 

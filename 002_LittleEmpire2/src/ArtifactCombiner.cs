@@ -49,9 +49,9 @@ public class ArtifactCombiner : MonoBehaviour {
 			dict = allFragments.ToDictionary(frag => frag.gid);
 		}
 		
-		PBArtifactConf artifactConf = App.Instance._configMgr.GetArtifactConf(artifactGid);
+		PBArtifactConf artifactConf = App.Instance.configMgr.GetArtifactConf(artifactGid);
 		MainArtifact.spriteName = artifactConf.icon;
-		ArtifactName.text = App.LanguageMgr.GetMutiText(artifactConf.nameId);
+		ArtifactName.text = App.Instance.TextMgr.GetMutiText(artifactConf.nameId);
 		m_fragmentValidCount = artifactConf.synthesisFragments.Count;
 		m_fragmentCount = m_fragmentValidCount;
 		// The fragments are spaced evenly on a circle: 6 fragments give 60 degrees apart at a
@@ -133,7 +133,7 @@ public class ArtifactCombiner : MonoBehaviour {
 	
 	void OnClick()
 	{
-		if(App.Instance._mainframe.uiRoot == null)
+		if(!App.Instance.GUIFrameMgr.IsActive(GUIFrameID.ArtifactInfo))
 		{
 			ShowArtifactInfo();
 		}
@@ -148,8 +148,8 @@ public class ArtifactCombiner : MonoBehaviour {
 		artifact.level = 0;
 		artifact.userId = 0;
 		artifact.xp = 0;
-		App.Instance._gameLogic.Active(Frame.ID.ARTIFACT_INFO_FRAME);
-		ArtifactInfoFrame frame1 = (ArtifactInfoFrame)App.Instance._gameLogic.GetFrame(Frame.ID.ARTIFACT_INFO_FRAME);
+		App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactInfo);
+		ArtifactInfoFrame frame1 = (ArtifactInfoFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactInfo);
 		frame1.ArtifactData = artifact;
 		frame1.ArtifactID = 0;
 		frame1.IsEquip = false;

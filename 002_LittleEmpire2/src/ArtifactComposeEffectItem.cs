@@ -18,7 +18,7 @@ public class ArtifactComposeEffectItem: MonoBehaviour
     /// </summary>
     public void SetData(PBHeroArtifactConf conf)
     {
-        var pbWarriorConf = App.Instance.ConfigManager.GetHeroConf(conf.heroId,0);
+        var pbWarriorConf = App.Instance.configMgr.GetHeroConf(conf.heroId,0);
         if (pbWarriorConf != null)
         {
             this.AvatarSprite.spriteName = pbWarriorConf.icon;
@@ -29,8 +29,8 @@ public class ArtifactComposeEffectItem: MonoBehaviour
             Logger.LogWarning("[ArtifactComposeEffectItem] Failed to get artifact compose hero icon, heroID: " + conf.heroId);
         }
 
-        this.NameLabel.text = App.LocalizationManager.GetMutiText(conf.nameId);
-        this.EffectLabel.text = App.LocalizationManager.GetMutiText(conf.discriptionId);
+        this.NameLabel.text = App.Instance.TextMgr.GetMutiText(conf.nameId);
+        this.EffectLabel.text = App.Instance.TextMgr.GetMutiText(conf.discriptionId);
 
     }
 }

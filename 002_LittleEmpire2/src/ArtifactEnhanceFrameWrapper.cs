@@ -67,13 +67,13 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
     void Start()
     {
         RefreshSelected();
-        DataSysUser dataSys = (DataSysUser)App.Instance.User.GetDataSys(DataSystemView.User);
+        DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
         dataSys.Change += OnDataChange;
     }
 
     void OnDestroy()
     {
-        DataSysUser dataSys = (DataSysUser)App.Instance.User.GetDataSys(DataSystemView.User);
+        DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
         dataSys.Change -= OnDataChange;
     }
 
@@ -115,7 +115,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
         {
             long sourceId = selectedIDs[i];
             RichIconView iconView = SelectedIconViews[i];
-            DataSysUser userDataSys = (DataSysUser)App.Instance.User.GetDataSys(DataSystemView.User);
+            DataSysUser userDataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             var sourceArtifact = userDataSys.GetArtifactByID(sourceId);
             if (sourceArtifact != null)
             {
@@ -131,13 +131,13 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
                 iconView.SetQuality(sourceArtifact.GetConfQuality());
             } else
             {
-                DataSysItem itemDataSys = (DataSysItem)App.Instance.User.GetDataSys(DataSystemView.Item);
+                DataSysItem itemDataSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(DataSysID.Item);
                 PBViewEquip viewEquip = itemDataSys.GetEquip(sourceId);
                 if (viewEquip != null)
                 {
                     iconView.gameObject.SetActive(true);
                     iconView.IconSprite.atlas = EquipAtlas;
-                    PBEquipConf equipConf = App.Instance.ConfManager.GetEquipConf(viewEquip.gid);
+                    PBEquipConf equipConf = App.Instance.configMgr.GetEquipConf(viewEquip.gid);
                     totalAbsorbXP += (int)equipConf.absorbFactor;
                     iconView.IconSprite.spriteName = equipConf.icon;
                     if (iconView.ArtifactFrameObj != null)
@@ -146,7 +146,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
                     }
                     iconView.SetLevel(viewEquip.level);
                     iconView.SetQuality(viewEquip.GetConfQuality());
-                    PBEquipEnhanceConf equipEnhanceConf = App.Instance.ConfManager.GetEquipEnhanceConf(equipConf.type, viewEquip.GetConfQuality(), viewEquip.level);
+                    PBEquipEnhanceConf equipEnhanceConf = App.Instance.configMgr.GetEquipEnhanceConf(equipConf.type, viewEquip.GetConfQuality(), viewEquip.level);
                     if (equipEnhanceConf != null)
                     {
                         Logger.Log("return gold: " + equipEnhanceConf.returnGold + ", equip enhance factor: " + equipConf.enhanceFactor);
@@ -183,8 +183,8 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
             {
                 EXProgressBar.SetProgress(1.0f);
                 // 开始显示下一个级别的属性
-                var nextLevelConf = App.Instance.ConfManager.GetArtifactLevelConfByTotalXP(_viewArtifact.gid, totalXP);
-                var currLevelConf = App.Instance.ConfManager.GetArtifactLevelConf(_viewArtifact.gid, 0);
+                var nextLevelConf = App.Instance.configMgr.GetArtifactLevelConfByTotalXP(_viewArtifact.gid, totalXP);
+                var currLevelConf = App.Instance.configMgr.GetArtifactLevelConf(_viewArtifact.gid, 0);
                 if (nextLevelConf != null)
                 {
                     List<PBArtifactAttrConf> attrConfs = _viewArtifact.GetConfArtifactAttr();
@@ -196,8 +196,8 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
                         PBArtifactAttrConf attrConf = attrConfs[i];
                         PBArtifactAttrConf nextAttrConf = nextLevelConf.attrConfs[i];
                         int extraDiff = (int)(nextAttrConf.extra - attrConf.extra);
-                        var conf = App.Instance.ConfManager.GetAttributeConf(attrConf.attrType);
-                        EffectLabels[i].text = App.Instance.GetMutiText(conf.nameId) + ": " + attrConf.extra + 
+                        var conf = App.Instance.configMgr.GetAttributeConf(attrConf.attrType);
+                        EffectLabels[i].text = App.Instance.TextMgr.GetMutiText(conf.nameId) + ": " + attrConf.extra + 
                             (extraDiff != 0 ? " +" + extraDiff : string.Empty);
                         IconSprites[i].spriteName = conf.icon;
                     }
@@ -214,9 +214,9 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
                 // against that level's span.
                 EXProgressBar.SetProgress((float)(_viewArtifact.xp + totalAbsorbXP) / (float)_viewArtifact.GetConfLevelUpSectionXP());
             }
-            XPLabel.text = App.Instance.GetMutiText("text_335") + ": " + totalAbsorbXP;
+            XPLabel.text = App.Instance.TextMgr.GetMutiText("text_335") + ": " + totalAbsorbXP;
         }
-        CashbackLabel.text = App.Instance.GetMutiText("text_339") + ": " + totalSellGold;
+        CashbackLabel.text = App.Instance.TextMgr.GetMutiText("text_339") + ": " + totalSellGold;
     }
 
     /// <summary>
@@ -232,7 +232,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
             IconView.SetLevel(a.level);
             IconView.SetQuality(a.GetConfQuality());
 
-            TitleLabel.text = App.Instance.GetMutiText(a.GetConfNameID());
+            TitleLabel.text = App.Instance.TextMgr.GetMutiText(a.GetConfNameID());
             TitleLabel.color = a.GetConfQualityColor();
 
             if (a.heroId != 0)
@@ -244,14 +244,14 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
                 WearerLabel.gameObject.SetActive(false);
             }
             PassiveSkillLabel.text = a.GetConfPassiveSkillTitleString() + "\n" + a.GetConfPassiveSkillInfoString();
-            InfoLabel.text = App.Instance.GetMutiText(a.GetConfInfo());
+            InfoLabel.text = App.Instance.TextMgr.GetMutiText(a.GetConfInfo());
             List<PBArtifactAttrConf> confs = a.GetConfArtifactAttr();
             for (int i = 0; i < Mathf.Min(EffectLabels.Length, confs.Count); i++)
             {
                 PBArtifactAttrConf attrConf = confs[i];
-                var conf = App.Instance.ConfManager.GetAttributeConf(attrConf.attrType);
+                var conf = App.Instance.configMgr.GetAttributeConf(attrConf.attrType);
                 EffectLabels[i].gameObject.SetActive(true);
-                EffectLabels[i].text = App.Instance.GetMutiText(conf.nameId) + ": " + (int)attrConf.extra;
+                EffectLabels[i].text = App.Instance.TextMgr.GetMutiText(conf.nameId) + ": " + (int)attrConf.extra;
                 IconSprites[i].spriteName = conf.icon;
             }
             // Hides label slots past the attribute count so stats from a previously shown artifact
@@ -303,7 +303,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
     public void OnAutoSelect()
     {
         Logger.Log("On Auto Select triggered.");
-        DataSysUser userDataSys = (DataSysUser)App.Instance.User.GetDataSys(DataSystemView.User);
+        DataSysUser userDataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
         List<PBViewHeroArtifact> filteredArtifacts = new List<PBViewHeroArtifact>();
         filteredArtifacts.AddRange(userDataSys.Data.artifacts);
         // Excludes the artifact being enhanced and any worn artifact.
@@ -349,7 +349,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
 
         if (selectedIDs.Count == 0)
         {
-            UICommon.ShowToast(App.Instance.GetMutiText("text_625"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_625"));
         }
         RefreshSelected();
     }
@@ -360,27 +360,27 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
     /// </summary>
     public void OnEnhance()
     {
-        App.Instance.GUIManager.MsgDispatcher.SendMsg(new GUISendUpwardsMsg(gameObject, "OnEnhanceInternal"));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "OnEnhanceInternal"));
     }
 
     internal void OnEnhanceInternal()
     {
         if (_viewArtifact.IsHighestLevel())
         {
-            UICommon.ShowToast(App.Instance.GetMutiText("text_209"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_209"));
             return;
         }
 
         if (selectedIDs.Count == 0)
         {
-            UICommon.ShowToast(App.Instance.GetMutiText("text_327"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_327"));
             return;
         }
 
         // 分离出圣遗物和装备
         List<long> equipIDs = new List<long>();
         List<long> artifactIDs = new List<long>();
-        DataSysItem itemDataSys = (DataSysItem)App.Instance.User.GetDataSys(DataSystemView.Item);
+        DataSysItem itemDataSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(DataSysID.Item);
         bool hasGem = false;
         foreach (long id in selectedIDs)
         {
@@ -409,15 +409,15 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
             {
                 if (_viewArtifact != null && heroArtifactLevel != _viewArtifact.level)
                 {
-                    UICommon.ShowToast(string.Format(App.Instance.GetMutiText("text_329"), 
-                        App.Instance.GetMutiText(_viewArtifact.GetConfNameID()), _viewArtifact.level + 1));
+                    UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_329"), 
+                        App.Instance.TextMgr.GetMutiText(_viewArtifact.GetConfNameID()), _viewArtifact.level + 1));
                 }
                 else if (hasGem)
                 {
-                    UICommon.ShowToast(App.Instance.GetMutiText("text_526"));
+                    UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_526"));
                 } else
                 {
-                    UICommon.ShowToast(App.Instance.GetMutiText("text_876"));
+                    UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_876"));
                 }
                 enhanceParticle.Play();
                 selectedIDs.Clear();
@@ -432,26 +432,26 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
     {
         if (!_viewArtifact.IsHighestLevel())
         {
-            DataSysUser userDataSys = (DataSysUser)App.Instance.User.GetDataSys(DataSystemView.User);
+            DataSysUser userDataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             // Counts every unworn artifact and item, including the one being enhanced, which is
             // then hidden by AddBlockID.
             int availableCount = userDataSys.Data.artifacts.Where(a => a.heroId == 0).Count()
                 + userDataSys.Data.equips.Where(e => e.heroId == 0).Count();
             if (availableCount > 0)
             {
-                App.Instance.GUIManager.Active((int)ActiveFrameType.RelicSelectionFrame);
-                var frame = (ArtifactEnhanceSelectionFrame)App.Instance.GUIManager.GetFrame((int)ActiveFrameType.RelicSelectionFrame);
+                App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ArtifactEnhanceSelection);
+                var frame = (ArtifactEnhanceSelectionFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.ArtifactEnhanceSelection);
                 frame.MultiSelectItemCallback = OnItemSelect;
                 frame.SetSelectedIDs(selectedIDs);
                 frame.ClearBlockIDs();
                 frame.AddBlockID(_viewArtifact.id);
             } else
             {
-                UICommon.ShowToast(App.Instance.GetMutiText("text_626"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_626"));
             }
         } else
         {
-            UICommon.ShowToast(App.Instance.GetMutiText("text_209"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_209"));
         }
     }
 }

@@ -40,12 +40,12 @@ public class ArtifactFragmentInfoFrameWrapper : MonoBehaviour
         {
             LootListFrame.Instance.HandleFragmentClick(itemGId);
         }
-        App.Instance.GUIManager.DeActive((int)ActiveFrameType.ArtifactFragmentInfoFrame);
+        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.ArtifactFragmentInfo);
     }
 
     void CloseUI()
     {
-        App.Instance.GUIManager.DeActive((int)ActiveFrameType.ArtifactFragmentInfoFrame);
+        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.ArtifactFragmentInfo);
     }
 
     public void RefreshUI()
@@ -67,8 +67,8 @@ public class ArtifactFragmentInfoFrameWrapper : MonoBehaviour
         // itemGId must be set on both branches first, as the icon and both config lookups depend
         // on it.
         IconItem.GetComponent<LotteryItem>().RefreshItemByGid(this.itemGId);
-        var fragmentConf = App.Instance.ConfManager.GetArtifactFragmentConf(itemGId);
-        Name.text = App.Instance.GetMutiText(fragmentConf.nameId);
-        Desc.text = App.Instance.GetMutiText(fragmentConf.desc);
+        var fragmentConf = App.Instance.configMgr.GetArtifactFragmentConf(itemGId);
+        Name.text = App.Instance.TextMgr.GetMutiText(fragmentConf.nameId);
+        Desc.text = App.Instance.TextMgr.GetMutiText(fragmentConf.desc);
     }
 }

@@ -12,6 +12,7 @@ using LittleEmpire2.UnityEx;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
+using LittleEmpire2;
 
 /// <summary>
 /// Detail panel for one relic. SetData only stores the relic and raises a flag, so the actual
@@ -115,10 +116,10 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		RightButtonLabel.text = LittleEmpire2.App.localization.GetMutiText("text_325");
+		RightButtonLabel.text = App.Instance.TextMgr.GetMutiText("text_325");
 
 		// 数据更新
-		dataSysUser = (DataSysUser)LittleEmpire2.App.sshdwangwang.data.GetDataSys( DataSysConstant.User);
+		dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys( DataSysID.User);
 		// Subscribed in Start and removed in OnDestroy. The null check there covers an object
 		// destroyed before Start ever ran.
 		dataSysUser.ArtifactChange += OnDataChange;
@@ -152,7 +153,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 			if (richMode_ && targetHeroID != 0)
 			{
 				// Update the artifact info if it's rich mode
-				DataSysWarrior warriorDatasys = (DataSysWarrior)LittleEmpire2.App.sshdwangwang.data.GetDataSys( DataSysConstant.Warrior);
+				DataSysWarrior warriorDatasys = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys( DataSysID.Warrior);
 				PBViewHero targetHero = warriorDatasys.GetHero(targetHeroID);
 				if (targetHero != null && targetHero.artifactId != 0)
 				{
@@ -187,14 +188,14 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 			LeftRightButtonObjs.SetActive(true);
 
 			MiddleButton.gameObject.SetActive(true); 
-			MiddleButtonLabel.text = LittleEmpire2.App.localization.GetMutiText("text_216");
+			MiddleButtonLabel.text = App.Instance.TextMgr.GetMutiText("text_216");
 		}
 		else
 		{
 			LeftRightButtonObjs.SetActive(false);
 
 			MiddleButton.gameObject.SetActive(true);
-			MiddleButtonLabel.text = LittleEmpire2.App.localization.GetMutiText("text_325");
+			MiddleButtonLabel.text = App.Instance.TextMgr.GetMutiText("text_325");
 		}
 	}
 
@@ -227,7 +228,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 			IconView.SetLevel(this.data_.level);
 			IconView.SetQuality(this.data_.GetConfQuality());
 			
-			TitleLabel.text = LittleEmpire2.App.localization.GetMutiText(this.data_.GetConfNameID());
+			TitleLabel.text = App.Instance.TextMgr.GetMutiText(this.data_.GetConfNameID());
 			TitleLabel.color = this.data_.GetConfQualityColor();
 
 			if (data_.heroId != 0)
@@ -243,7 +244,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 			// 当前圣器属性
 			PassiveDescLabel.text = this.data_.GetConfPassiveSkillTitleString() + "\n" + this.data_.GetConfPassiveSkillInfoString();
 
-			InfoLabel.text = LittleEmpire2.App.localization.GetMutiText(this.data_.GetConfInfo());
+			InfoLabel.text = App.Instance.TextMgr.GetMutiText(this.data_.GetConfInfo());
 			
 			List<PBArtifactAttrConf> attrList = this.data_.GetConfArtifactAttr();
 			// Capped at the number of labels, so attributes beyond that are not shown. EffectIcons
@@ -252,9 +253,9 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 			{
 				PBArtifactAttrConf attr = attrList[i];
 
-				PBAttributeConf attrConf = LittleEmpire2.App.sshdwangwang.config.GetAttributeConf(attr.attrType);
+				PBAttributeConf attrConf = App.Instance.configMgr.GetAttributeConf(attr.attrType);
 
-				string nameString = LittleEmpire2.App.localization.GetMutiText(attrConf.nameId);
+				string nameString = App.Instance.TextMgr.GetMutiText(attrConf.nameId);
 
 				EffectLabels[i].text = nameString;
 				string tmp = nameString;
@@ -277,7 +278,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 			ComposeGrid.gameObject.RemoveAllChildren();
 			// Each matching set bonus gets one cloned row. An empty list switches to the "no
 			// bonus" label.
-			List<PBHeroArtifactConf> list = LittleEmpire2.App.sshdwangwang.config.QueryHeroArtifactConfByArtifact(data_.gid);
+			List<PBHeroArtifactConf> list = App.Instance.configMgr.QueryHeroArtifactConfByArtifact(data_.gid);
 			if (list.Count > 0)
 			{
 				foreach (PBHeroArtifactConf conf in list)
@@ -343,16 +344,16 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 		if (dataSysUser.artifactHouse.artifacts.Count > 1)
 		{
 			// 换圣器圣器框
-			ArtifactWearFrame frame = (ArtifactWearFrame)LittleEmpire2.App.sshdwangwang.frame.GetFrame(FrameCratalogDefine.ChangeArtifactFrame);
+			ArtifactWearFrame frame = (ArtifactWearFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactWear);
 			// heroId is set before activation so the picker opens for this hero.
 			frame.heroId = targetHeroID;
                 
 			// 当前圣器框
-			LittleEmpire2.App.sshdwangwang.frame.Active(FrameCratalogDefine.ChangeArtifactFrame);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactWear);
 		}
 		else 
 		{
-			UICommon.ShowToast(LittleEmpire2.App.localization.GetMutiText("text_428"));
+			UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_428"));
 		}
 	}
 
@@ -373,16 +374,16 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 		// A missing relic gets the same toast as one at the highest level.
 		if (data_ == null || data_.IsHighestLevel())
 		{
-			UICommon.ShowToast(LittleEmpire2.App.localization.GetMutiText("text_209"));
+			UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_209"));
 			return;
 		}
 
 		// The enhance frame is activated before it is fetched and given its data, and only then is
 		// this frame closed.
-		LittleEmpire2.App.sshdwangwang.frame.Active(FrameCratalogDefine.ArtifactEnhanceFrame);
-		ArtifactEnhanceFrame enhanceframe = (ArtifactEnhanceFrame)LittleEmpire2.App.sshdwangwang.frame.GetFrame(FrameCratalogDefine.ArtifactEnhanceFrame);
+		App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactEnhance);
+		ArtifactEnhanceFrame enhanceframe = (ArtifactEnhanceFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactEnhance);
 		enhanceframe.Data = data_;
-		LittleEmpire2.App.sshdwangwang.frame.DeActive(FrameCratalogDefine.ArtifactFrame, false);
+		App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Artifact, false);
 	}
 
 	private void OnUnloadButton()
@@ -394,7 +395,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 			// The unequip request is sent and the frame closes at once, without waiting for the
 			// reply.
 			Http_HeroManagemnet_Sender.SendPBUnEquipHeroMessage(HeroInstructionType.STRENGTHEN_AND_EVOLVE, targetHeroID);
-			LittleEmpire2.App.sshdwangwang.frame.DeActive(FrameCratalogDefine.ArtifactFrame, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Artifact, false);
 		}
 		else
 		{

@@ -113,26 +113,26 @@ public class ArtifactListEquipItem : MonoBehaviour
     public void SetData(PBViewEquip equip, bool earlierChecked, long heroID)
     {
         _equip = equip;
-        var equipConf = App.Instance._LocalConfig.GetEquipConf(equip.gid);
+        var equipConf = App.Instance.configMgr.GetEquipConf(equip.gid);
         IconView.IconSprite.SpriteName = equipConf.icon;
         IconView.SetLevel(equip.level);
         IconView.SetQuality(equip.GetConfQuality());
         
-        NameLabel.text = App.TextManager.GetMutiText(equipConf.nameId);
+        NameLabel.text = App.Instance.TextMgr.GetMutiText(equipConf.nameId);
         NameLabel.effectColor = equip.GetConfQualityColor();
 
         if (RightButtonLabel != null) {
-            var artifactFrame = (ArtifactFrame)App.Instance._LogicGUI.GetFrame(FrameAlias.ArtifactFrame);
+            var artifactFrame = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Artifact);
             if (artifactFrame != null) {
                 _isEnhanceBtn = artifactFrame._isEnhance;
                 if (_isEnhanceBtn) {
-                    RightButtonLabel.text = App.TextManager.GetMutiText("text_325");
+                    RightButtonLabel.text = App.Instance.TextMgr.GetMutiText("text_325");
                 }
                 else {
                     // Outside enhance mode, the blocked hero from the artifact frame replaces the
                     // passed hero ID.
                     heroID = artifactFrame._blockArtifactHeroID;
-                    RightButtonLabel.text = App.TextManager.GetMutiText("text_349");
+                    RightButtonLabel.text = App.Instance.TextMgr.GetMutiText("text_349");
                 }
             }
         }
@@ -144,7 +144,7 @@ public class ArtifactListEquipItem : MonoBehaviour
 
         if (EXPLabel != null)
         {
-            EXPLabel.text = App.TextManager.GetMutiText("extra_exp") + ": " + equipConf.absorbFactor;
+            EXPLabel.text = App.Instance.TextMgr.GetMutiText("extra_exp") + ": " + equipConf.absorbFactor;
         }
 
         if(WearerLabel != null)
@@ -214,16 +214,16 @@ public class ArtifactListEquipItem : MonoBehaviour
                         {
                             UICommon.ShowMessageBox(
                                 string.Format(
-                                    App.TextManager.GetMutiText("extra_error_artifact_absort_limit"), MaxAbsorbLimit));
+                                    App.Instance.TextMgr.GetMutiText("extra_error_artifact_absort_limit"), MaxAbsorbLimit));
                             DelaySetCheck(false);
 							
 						} else if (_equip.GetConfQuality() >= HighQualityThreshold && _isConfirmResponded) {
-							App.Instance._LogicGUI.Active(FrameAlias.CommonDialogFrame);
-							CommonDialogFrame.Instance.Content = App.TextManager.GetMutiText("extra_artifact_confirm_high_quality_absorb");
-							CommonDialogFrame.Instance.ShowCancelButton = true;
+							App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
+							CommonDialogFrame.instance.Content = App.Instance.TextMgr.GetMutiText("extra_artifact_confirm_high_quality_absorb");
+							CommonDialogFrame.instance.ShowCancelButton = true;
 							// Adds a handler on every confirm prompt; a confirm adds the ID and a
 							// cancel turns the toggle back off.
-							CommonDialogFrame.Instance.OnDialogConfirm += (bool confirmed) => {
+							CommonDialogFrame.instance.OnDialogConfirm += (bool confirmed) => {
                                 if (confirmed)
                                 {
                                     SelectionContainer.AddSelectedID(_equip.id);

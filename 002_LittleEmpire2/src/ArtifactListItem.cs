@@ -5,6 +5,7 @@ using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.ClientConf;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
+using LittleEmpire2.GameLogic.UI;
 
 public class ArtifactListItem : MonoBehaviour
 {
@@ -71,7 +72,7 @@ public class ArtifactListItem : MonoBehaviour
 		}
 		else
 		{
-			return App.LanguageMgr.GetMutiText ("text_349") + ": " + App.LanguageMgr.GetMutiText(App.Instance._configMgr.GetHeroConf(wearerid).nameId);
+			return App.Instance.TextMgr.GetMutiText ("text_349") + ": " + App.Instance.TextMgr.GetMutiText(App.Instance.configMgr.GetHeroConf(wearerid).nameId);
 		}
 	}
 	
@@ -95,20 +96,20 @@ public class ArtifactListItem : MonoBehaviour
 		IconView.IconSprite.SpriteKey = mArtifact.GetConfIconName();
 		IconView.SetLevel(artifact.level);
 		IconView.SetQuality(artifact.GetConfQuality());
-		NameLabel.text = App.LanguageMgr.GetMutiText (mArtifact.GetConfNameID());
+		NameLabel.text = App.Instance.TextMgr.GetMutiText (mArtifact.GetConfNameID());
 		NameLabel.effectColor = artifact.GetConfQualityColor();
 
 		if(RightButtonLabel != null){
-			GameLogic.UI.LogicFrame.ArtifactFrame frame = (GameLogic.UI.LogicFrame.ArtifactFrame)App.Instance._gameLogic.GetFrame(GameLogic.UI.Frame.ID.ARTIFACT_FRAME);
+			GameLogic.UI.LogicFrame.ArtifactFrame frame = (GameLogic.UI.LogicFrame.ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Artifact);
 			if(frame != null){
 				mIsEnhance = frame.IsEnhanceMode;
 				
 				if(mIsEnhance){
-					RightButtonLabel.text = App.LanguageMgr.GetMutiText("text_325");
+					RightButtonLabel.text = App.Instance.TextMgr.GetMutiText("text_325");
 				}
 				else{
 					mCurHeroID	= (long)frame.CurHeroID;
-					RightButtonLabel.text = App.LanguageMgr.GetMutiText("text_349");
+					RightButtonLabel.text = App.Instance.TextMgr.GetMutiText("text_349");
 				}
 			}
 		}
@@ -119,7 +120,7 @@ public class ArtifactListItem : MonoBehaviour
 		}
 		
 		if(EXPLabel != null){
-			EXPLabel.text = App.LanguageMgr.GetMutiText("extra_exp") + ": " + mArtifact.GetAbsorbTotalXP();
+			EXPLabel.text = App.Instance.TextMgr.GetMutiText("extra_exp") + ": " + mArtifact.GetAbsorbTotalXP();
 		}
 		
 		if(WearerLabel != null)
@@ -178,8 +179,8 @@ public class ArtifactListItem : MonoBehaviour
 	{
 		Logger.Log("Send PBEquipHeroMessage, ID: " + mArtifact.id + ", position: " + ArtifactEquipPosition + ", hero ID: " + mCurHeroID);
 		GameLogic.HttpMsgSender.Http_HeroManagemnet_Sender.SendPBEquipHeroMessage(mArtifact.id, ArtifactEquipPosition, mCurHeroID);
-		App.Instance._gameLogic.DeActive(GameLogic.UI.Frame.ID.ARTIFACT_FRAME, false);
-		App.Instance._gameLogic.DeActive(GameLogic.UI.Frame.ID.HERO_PROPERTIES_FRAME, false);
+		App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Artifact, false);
+		App.Instance.GUIFrameMgr.DeActive(GUIFrameID.HeroAttrDetail, false);
 	}
 	
 	private void OnEnhanceBtn()
@@ -187,12 +188,12 @@ public class ArtifactListItem : MonoBehaviour
 		Logger.Log("Artifact w/ ID: " + mArtifact.gid + " is clicked.");
 		// Artifacts at the highest level cannot be enhanced and show a toast instead.
 		if(mArtifact != null && !mArtifact.IsHighestLevel()){
-			App.Instance._gameLogic.Active(GameLogic.UI.Frame.ID.ARTIFACT_ENHANCE_FRAME);
-			var frame = (GameLogic.UI.LogicFrame.ArtifactEnhanceFrame)App.Instance._gameLogic.GetFrame(GameLogic.UI.Frame.ID.ARTIFACT_ENHANCE_FRAME);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactEnhance);
+			var frame = (GameLogic.UI.LogicFrame.ArtifactEnhanceFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactEnhance);
 			frame.ArtifactData = mArtifact;
 		}
 		else{
-			GameLogic.UI.UICommon.ShowToast(App.LanguageMgr.GetMutiText("text_209"));
+			GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_209"));
 		}
 	}
 	
@@ -209,16 +210,16 @@ public class ArtifactListItem : MonoBehaviour
 						if(SelectionContainer.IsFull())
 						{
 							GameLogic.UI.UICommon.ShowMessageBox(
-								string.Format(App.LanguageMgr.GetMutiText("extra_error_artifact_absort_limit"), EnhanceInputSelectionContainter.SelectionLimit));
+								string.Format(App.Instance.TextMgr.GetMutiText("extra_error_artifact_absort_limit"), EnhanceInputSelectionContainter.SelectionLimit));
 							
 							// A full container rejects the pick, and the toggle is unchecked on
 							// the next frame.
 							DelaySetCheck(false);
 						}
 						else if (mArtifact.GetConfQuality() >= HighQualityArtifact && mSizeMarked){
-							App.Instance._gameLogic.Active(GameLogic.UI.Frame.ID.COMMON_DIALOG_FRAME);
+							App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
 							var frame = GameLogic.UI.CommonDialogFrame.Instance;
-							frame.DialogText = App.LanguageMgr.GetMutiText("text_328");
+							frame.DialogText = App.Instance.TextMgr.GetMutiText("text_328");
 							frame.IsBackable = true;
 							// Declining the dialog unchecks the toggle; accepting adds the id
 							// without setting mData.InEquip.
@@ -253,8 +254,8 @@ public class ArtifactListItem : MonoBehaviour
 	}
 	
 	public void OnItemIconClick(){
-		App.Instance._gameLogic.Active(GameLogic.UI.Frame.ID.ARTIFACT_INFO_FRAME);
-		GameLogic.UI.LogicFrame.ArtifactInfoFrame frame = (GameLogic.UI.LogicFrame.ArtifactInfoFrame)App.Instance._gameLogic.GetFrame(GameLogic.UI.Frame.ID.ARTIFACT_INFO_FRAME);
+		App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactInfo);
+		GameLogic.UI.LogicFrame.ArtifactInfoFrame frame = (GameLogic.UI.LogicFrame.ArtifactInfoFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactInfo);
 		frame.ArtifactData = mArtifact;
 		frame.IsEquip = false;
 		frame.IsGetNew = false;

@@ -11,6 +11,7 @@ using LittleEmpire2.UnityEx;
 
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2;
 
 /// <summary>
 /// Picker list of relics that can be put on the target hero. Rows hold two relics each.
@@ -61,7 +62,7 @@ public class ArtifactWearFrameWrapper : MonoBehaviour {
 	/// </summary>
 	public void RefreshUI() 
 	{
-		DataSysUser dataManager = (DataSysUser)LittleEmpire2.App.sshdwangwang.data.GetDataSys(DataSysConstant.User);
+		DataSysUser dataManager = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 		// Leaves out the relic the target hero already wears. With a target ID of 0 this leaves
 		// out every unworn relic, whose heroId is 0.
 		List<PBViewHeroArtifact> allArtifacts = dataManager.artifactHouse.artifacts.Where(a => a.heroId != targetHeroID_)

@@ -5,6 +5,7 @@ using LittleEmpire2.GameLogic.UI;
 using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2.UnityEx;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
+using LittleEmpire2;
 
 public class BagFrameWrapper : MonoBehaviour 
 {
@@ -106,7 +107,7 @@ public class BagFrameWrapper : MonoBehaviour
 
 	public void CloseUI()
 	{
-		LittleEmpire2.App.sshdwangwang.frame.DeActive(FrameCratalogDefine.BagFrame, false);
+		App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Bag, false);
 	}
 
 	public void ResortBag()
@@ -114,6 +115,6 @@ public class BagFrameWrapper : MonoBehaviour
 		QuickParamMsg msg = new QuickParamMsg("SortBag");
 		// Sent as 1 for ascending and 0 otherwise.
 		msg.int1 = isAscendOrder ? 1 : 0;
-		LittleEmpire2.App.sshdwangwang.frame.msgCenter.SendMsg(msg);
+		App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
 	}
 }

@@ -24,8 +24,8 @@ public class BagItem : GameItem {
     public override void RefreshItem(UIGameItem entry)
     {
         base.RefreshItem(entry);
-        PBItemConf conf = App.Run.Config.GetItemConf(entry.gameItem.gid);
-        m_descLabel.text = App.RunningEnv.GetMutiText(conf.descId);
+        PBItemConf conf = App.Instance.configMgr.GetItemConf(entry.gameItem.gid);
+        m_descLabel.text = App.Instance.TextMgr.GetMutiText(conf.descId);
         // The use button is shown only for items whose configuration marks them as usable.
         m_buttonObj.SetActive(conf.canUse);
     }
@@ -33,7 +33,7 @@ public class BagItem : GameItem {
     public void ClickButton()
     {
         // RequireReceiver makes Unity log an error if no parent handles "UseItem".
-        App.Run.UIManager.MsgTrigger.SendMsg(new GUISendUpwardsMsg(gameObject, "UseItem", gameItem, SendMessageOptions.RequireReceiver));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "UseItem", gameItem, SendMessageOptions.RequireReceiver));
     }
 
     public void ShowDesc()

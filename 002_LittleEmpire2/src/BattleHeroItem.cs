@@ -33,7 +33,7 @@ public class BattleHeroItem : MonoBehaviour {
 		Info = info;
 		if(info.hero != null)
 		{
-			PBWarriorConf conf = App.Instance._configMgr.GetHeroConf(info.hero.gid, info.hero.star);
+			PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(info.hero.gid, info.hero.star);
 			HeadIcon.spriteName = conf.icon;
 			LevelIcon.spriteName = GameLogic.UI.Utils.UIUtils.GetSpriteNameByQuality(conf.hero.quality);
 			Back2Icon.spriteName = GameLogic.UI.Utils.UIUtils.GetBackgroundNameByQuality(conf.hero.quality);
@@ -85,7 +85,7 @@ public class BattleHeroItem : MonoBehaviour {
 		{
 			BattleHeroItemMsg msg = new BattleHeroItemMsg("BattleHeroItemMsg");
 			msg.Hero = Info.hero;
-			App.Instance._gameLogic._logicActive.SendMsg(msg);
+			App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
 		}
 		// Empty and locked slot actions are skipped while an item is being dragged.
 		if(!HeroToBattleFrame.Instance.IsDragItem)
@@ -94,11 +94,11 @@ public class BattleHeroItem : MonoBehaviour {
 			{
 				ActiveHeroMsg msg = new ActiveHeroMsg("ActiveHeroMsg");
 				msg.TableIndex = Info.TableIndex;
-				App.Instance._gameLogic._logicActive.SendMsg(msg);
+				App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
 			}
 			if(Info.IsLock)
 			{
-				string str = App.LanguageMgr.GetMutiText("text_424");
+				string str = App.Instance.TextMgr.GetMutiText("text_424");
 				// The lock index is shown 1-based, e.g. LockenIndex 2 prints 3.
 				str = str.Replace("{0}", (Info.LockenIndex+1).ToString());
 				UICommon.ShowToast(str);

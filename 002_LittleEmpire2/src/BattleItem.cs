@@ -66,7 +66,7 @@ public class BattleItem : MonoBehaviour {
         // battle-list cooldown, so all own-row instances show the same value.
         if (Info != null && Info.IsLoadNet)
         {
-            var sys = App.Instance.GameLogicManager.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
+            var sys = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
             TimeLabel.text = SysUtil.SecToStr(sys.Cd);
         }
 	}
@@ -81,7 +81,7 @@ public class BattleItem : MonoBehaviour {
         Info = i;
         if (i.IsLoadNet)
         {
-            var info = App.Instance.GameLogicManager.GetDataSys(DataSysID.User) as DataSysUser;
+            var info = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
             // Level, rank and the shop's level gate are stored zero-based and shown plus one, so
             // stored level 9 is shown as "Lv10".
@@ -116,7 +116,7 @@ public class BattleItem : MonoBehaviour {
             {
                 // GetHeroConf is assumed to return a conf for every gid. A null here would throw
                 // when its members are read.
-                var conf = App.Instance.ConfManager.GetHeroConf(hero.gid); 
+                var conf = App.Instance.configMgr.GetHeroConf(hero.gid); 
                 if (index == 0)
                 {
                     HeroIcon1.enabled = true;
@@ -185,7 +185,7 @@ public class BattleItem : MonoBehaviour {
             // The same five-slot fill as above, but using the rival's hero list.
             foreach (var hero in i.NetInfo.heros.heros)
             {
-                var conf = App.Instance.ConfManager.GetHeroConf(hero.gid); 
+                var conf = App.Instance.configMgr.GetHeroConf(hero.gid); 
                 if (index == 0)
                 {
                     HeroIcon1.enabled = true;

@@ -38,6 +38,6 @@ public class BattleItemClk : MonoBehaviour {
         }
         var req = new PvpWithOtherMsg("PvpWithOtherMsg");
         req.info = BattleItem.GetComponent<BattleItem>().Info;
-        App.Instance.GameLogicManager.MessageCenter.SendMsg(req);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(req);
     }
 }

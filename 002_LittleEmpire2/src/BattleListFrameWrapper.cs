@@ -15,6 +15,7 @@ using LittleEmpire2.UnityEx;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.HttpMsgSender.Soon;
+using LittleEmpire2;
 
 /// <summary>
 /// Arena panel with ranking, countdown, leaderboard and prize shop. Each list is tracked in a
@@ -44,12 +45,12 @@ public class BattleListFrameWrapper : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		DataSysBattleList dsBattleList = LittleEmpire2.App.sshdwangwang.data.GetDataSys(DataSysConstant.BattleList) as DataSysBattleList;
+		DataSysBattleList dsBattleList = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
 
 		// Polled every frame so the countdown ticks without events.
 		RewardTime.text = SysUtil.SecToStr(dsBattleList.rewardTime);
 
-		DataSysUser dataUser = LittleEmpire2.App.sshdwangwang.data.GetDataSys(DataSysConstant.User) as DataSysUser;
+		DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
 		// With no arena data the score and rank labels keep their previous text.
 		if(dataUser.userRole.arena != null)
@@ -121,8 +122,8 @@ public class BattleListFrameWrapper : MonoBehaviour
 	private void InitShopItemList()
 	{
 		ClearShopList();
-		Dictionary<int, PBArenaShopConf> dataBase = LittleEmpire2.App.sshdwangwang.config.GetBattleShopDic();
-		DataSysUser dataUser = LittleEmpire2.App.sshdwangwang.data.GetDataSys(DataSysConstant.User) as DataSysUser;
+		Dictionary<int, PBArenaShopConf> dataBase = App.Instance.configMgr.GetBattleShopDic();
+		DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 		List<PBViewUserBuyRecord> records = dataUser.userRole.buyRecord;
 		// ToDictionary throws if two buy records share a gid.
 		Dictionary<int, PBViewUserBuyRecord> kvRecord = records.ToDictionary(rcd => rcd.gid);
@@ -199,7 +200,7 @@ public class BattleListFrameWrapper : MonoBehaviour
 
 	private void SetCost()
 	{
-		string info = LittleEmpire2.App.localization.GetMutiText("text_688");
+		string info = App.Instance.TextMgr.GetMutiText("text_688");
 		// The placeholder is filled with a fixed 2.
 		info = info.Replace("{0}", "2");
 		Cost.text = info;

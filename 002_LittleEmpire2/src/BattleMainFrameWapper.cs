@@ -153,7 +153,7 @@ public class BattleMainFrameWapper : MonoBehaviour
         String txt = string.Empty;
         if(speedScale == 1)
         {
-            txt = App.Instance.GetMutiText("text_70"); 
+            txt = App.Instance.TextMgr.GetMutiText("text_70"); 
             SpeedUpLabel.text = txt;
             // The first child label is given the same text so both labels always match.
             SpeedUpLabel.gameObject.transform.GetChild(0).GetComponent<UILabel>().text = txt;   
@@ -161,7 +161,7 @@ public class BattleMainFrameWapper : MonoBehaviour
         {
             // Integer division halves the scale for the label: a scale of 4 shows "x2", and a
             // scale of 3 shows "x1". A scale of 1 shows the plain text with no multiplier.
-            txt = App.Instance.GetMutiText("text_70") + "x" + (speedScale/2).ToString();
+            txt = App.Instance.TextMgr.GetMutiText("text_70") + "x" + (speedScale/2).ToString();
             SpeedUpLabel.text = txt;
             SpeedUpLabel.gameObject.transform.GetChild(0).GetComponent<UILabel>().text = txt;   
         }
@@ -193,7 +193,7 @@ public class BattleMainFrameWapper : MonoBehaviour
         m_carriedHeroIDs.Clear();        
         m_carriedWarroirIDs.Clear();
         
-        DataSysWarrior warriorDataSys = App.Game.UserSystem.GetDataSys(DataSysModuleBase.EDataSysType.eWarrior) as DataSysWarrior;
+        DataSysWarrior warriorDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         
         
         Dictionary<long, com.zenmera.highlordserver.proto.view.PBViewHero> heroDic = warriorDataSys.GetHeroPosSortedDic();
@@ -237,7 +237,7 @@ public class BattleMainFrameWapper : MonoBehaviour
         {
             if (Battle3DState.BattleType == Battle3DState.EBattleType.eInstance)
             {
-                DataSysAdventure adventureDataSys = (DataSysAdventure)App.Game.UserSystem.GetDataSys(DataSysModuleBase.EDataSysType.eAdventure);
+                DataSysAdventure adventureDataSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
                 int levelRank = adventureDataSys.GetLevelRank(Battle3DState.m_mapInfo.exploreID);
                 if (Battle3DState.levelRank < levelRank || Battle3DState.m_mapInfo.m_state == 0)
                 {
@@ -256,7 +256,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 
     void ViewMyArmy()
     {
-        (App.Game.GameStateManager.CurrentGameState as Battle3DState).CameraMoveTo(Battle3DState.EBattleCameraMoveType.eViewMyArmy, true);
+        (App.Instance.GameStateMgr.CurrentState as Battle3DState).CameraMoveTo(Battle3DState.EBattleCameraMoveType.eViewMyArmy, true);
     }
 
     private void RefreshPage(int page)
@@ -452,7 +452,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 
     public void RefreshUserInfo()
     {
-        DataSysUser userDataSys = App.Game.UserSystem.GetDataSys(DataSysModuleBase.EDataSysType.eUser) as DataSysUser;  
+        DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;  
         string userIconPath = UIUtils.GetUserIcon(userDataSys.OwnerInfo.userInfo.icon);
         SetLeftIconAndName(userIconPath, userDataSys.OwnerInfo.userInfo.name, userDataSys.OwnerInfo.level+1);
         if (Battle3DState.BattleType == Battle3DState.EBattleType.eArena)
@@ -474,17 +474,17 @@ public class BattleMainFrameWapper : MonoBehaviour
         }
         else if (Battle3DState.BattleType == Battle3DState.EBattleType.eExpand)
         {
-            com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf enlargeInstanceData = App.Game.ConfigManager.GetEnlargeInstanceConf(userDataSys.OwnerInfo.cityLevel + 1, userDataSys.OwnerInfo.enlargeProgress);
-            com.zenmera.highlordserver.proto.config.PBWarriorConf enermy = App.Game.ConfigManager.GetWarriorConf(enlargeInstanceData.uiMasterId, 0);
-            SetRightIconAndName(enermy.icon, App.Instance.GetMutiText(enermy.nameId), -1);
+            com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf enlargeInstanceData = App.Instance.configMgr.GetEnlargeInstanceConf(userDataSys.OwnerInfo.cityLevel + 1, userDataSys.OwnerInfo.enlargeProgress);
+            com.zenmera.highlordserver.proto.config.PBWarriorConf enermy = App.Instance.configMgr.GetWarriorConf(enlargeInstanceData.uiMasterId, 0);
+            SetRightIconAndName(enermy.icon, App.Instance.TextMgr.GetMutiText(enermy.nameId), -1);
         }
         else if(Battle3DState.BattleType == Battle3DState.EBattleType.eInstance)
         {
-            SetRightIconAndName(Battle3DState.m_mapInfo.m_icon, App.Instance.GetMutiText(Battle3DState.m_mapInfo.m_nameId), -1);
+            SetRightIconAndName(Battle3DState.m_mapInfo.m_icon, App.Instance.TextMgr.GetMutiText(Battle3DState.m_mapInfo.m_nameId), -1);
         }
         else if(Battle3DState.BattleType == Battle3DState.EBattleType.eRaidInstance)
         {
-            SetRightIconAndName(Battle3DState.m_raidData.mapIcon, App.Instance.GetMutiText(Battle3DState.m_raidData.mapNameId), -1);
+            SetRightIconAndName(Battle3DState.m_raidData.mapIcon, App.Instance.TextMgr.GetMutiText(Battle3DState.m_raidData.mapNameId), -1);
         }
         else
         {
@@ -520,7 +520,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 
         SoldierPanel.SetActive(true);
 
-        DataSysUser userDataSys = App.Game.UserSystem.GetDataSys(DataSysModuleBase.EDataSysType.eUser) as DataSysUser;
+        DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         // Before the fight the wall shows full health as "hp/hp". Update replaces this once a wall
         // Warrior is registered.
         SetLeftWallHp(userDataSys.OwnerInfo.wallHp);
@@ -549,9 +549,9 @@ public class BattleMainFrameWapper : MonoBehaviour
             viewOther.SetActive(true);
             if (Battle3DState.BattleType == Battle3DState.EBattleType.eInstance)
             {
-                com.zenmera.highlordserver.proto.config.PBInstanceConf mapinfo = App.Game.ConfigManager.GetInstancePBConf(DataSysPlayBackData.mapId);
+                com.zenmera.highlordserver.proto.config.PBInstanceConf mapinfo = App.Instance.configMgr.GetInstancePBConf(DataSysPlayBackData.mapId);
                 SetRightWallHp(mapinfo.wallHp);
-                DataSysAdventure adventureDataSys = (DataSysAdventure)App.Game.UserSystem.GetDataSys(DataSysModuleBase.EDataSysType.eAdventure);
+                DataSysAdventure adventureDataSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
                 int levelRank = adventureDataSys.GetLevelRank(Battle3DState.m_mapInfo.exploreID);
                 // The main panel opens under the same condition that makes InitCarriedWarriors
                 // skip the camera move.
@@ -566,7 +566,7 @@ public class BattleMainFrameWapper : MonoBehaviour
             }
             else if (Battle3DState.BattleType == Battle3DState.EBattleType.eExpand)
             {
-                com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf enlargeInstanceData = App.Game.ConfigManager.GetEnlargeInstanceConf(userDataSys.OwnerInfo.cityLevel + 1, userDataSys.OwnerInfo.enlargeProgress);
+                com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf enlargeInstanceData = App.Instance.configMgr.GetEnlargeInstanceConf(userDataSys.OwnerInfo.cityLevel + 1, userDataSys.OwnerInfo.enlargeProgress);
                 SetRightWallHp(enlargeInstanceData.wallHp);
             }
         }
@@ -625,7 +625,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 
         if (Battle3DState.BattleType == Battle3DState.EBattleType.eInstance)
         {
-            DataSysAdventure adventureDataSys = (DataSysAdventure)App.Game.UserSystem.GetDataSys(DataSysModuleBase.EDataSysType.eAdventure);
+            DataSysAdventure adventureDataSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
             int levelRank = adventureDataSys.GetLevelRank(Battle3DState.m_mapInfo.exploreID);
             SkipBattleButton.SetActive(false);
         }
@@ -723,7 +723,7 @@ public class BattleMainFrameWapper : MonoBehaviour
         m_tapToLaunchSkill.Add(GetTapToLaunchSkill(hero));
 		HerosIcon[m_heros.Count - 1].gameObject.SetActive(true);
 		HerosIcon[m_heros.Count - 1].color = new Color(1.0f, 1.0f, 1.0f);
-		com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Game.ConfigManager.GetHeroConf(hero.Info.SpawnId, hero.Info.PromotedLevel); 
+		com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(hero.Info.SpawnId, hero.Info.PromotedLevel); 
         HerosIcon[m_heros.Count - 1].spriteName = conf.icon;
         HeroQualityIcon[m_heros.Count - 1].spriteName = UIUtils.GetSpriteNameByQuality(conf.hero.quality);
         // In battle reports, loot and arena fights, skills are shown locked and cannot be cast by
@@ -747,7 +747,7 @@ public class BattleMainFrameWapper : MonoBehaviour
             HerosIcon[i].gameObject.SetActive(true);
             
             HerosIcon[m_heros.Count - 1].color = new Color(1.0f, 1.0f, 1.0f);
-            com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Game.ConfigManager.GetHeroConf(m_heros[i].SpawnId, m_heros[i].Info.PromotedLevel); 
+            com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(m_heros[i].SpawnId, m_heros[i].Info.PromotedLevel); 
             HerosIcon[i].spriteName = conf.icon;
             HeroQualityIcon[i].spriteName = UIUtils.GetSpriteNameByQuality(conf.hero.quality);
             if (Battle3DState.BattleType == Battle3DState.EBattleType.eBattleReport

@@ -54,12 +54,12 @@ public class BattleReportFrameWrapper : MonoBehaviour
         string avatarIconName;
         if (((GlobalType) id).IsHero())
         {
-            var heroConf = App.My.ConfigManager.GetHeroConf(id);
+            var heroConf = App.Instance.configMgr.GetHeroConf(id);
             avatarIconName = heroConf.icon;
         }
         else
         {
-            avatarIconName = App.My.ConfigManager.GetAvatarIconName(id);
+            avatarIconName = App.Instance.configMgr.GetAvatarIconName(id);
         }
         return avatarIconName;
     }
@@ -86,8 +86,8 @@ public class BattleReportFrameWrapper : MonoBehaviour
         AvatarIconRight.spriteName = GetAvatarSpriteName(mReportItem.DefenserAvatarId);
         // Stored levels are zero-based, so a stored AttackerLevel of 4 is shown as "level 5" after
         // the localized prefix.
-        LevelLeft.text = App.My.LocalizationManager.GetMutiText("extra_level") + (mReportItem.AttackerLevel + 1).ToString();
-        LevelRight.text = App.My.LocalizationManager.GetMutiText("extra_level") + (mReportItem.DefenserLevel + 1).ToString();
+        LevelLeft.text = App.Instance.TextMgr.GetMutiText("extra_level") + (mReportItem.AttackerLevel + 1).ToString();
+        LevelRight.text = App.Instance.TextMgr.GetMutiText("extra_level") + (mReportItem.DefenserLevel + 1).ToString();
         PowerRankLeft.text = ((int)mReportItem.AttackerPower).ToString();
         PowerRankRight.text = ((int)mReportItem.DefenserPower).ToString();
         XPLabel.text = TryGetRewardCount(GlobalType.PlayerXP).ToString();
@@ -172,7 +172,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
     public void OnRemoveBtn()
     {
         UICommon.ShowCommonDlg(
-            App.My.LocalizationManager.GetMutiText("text_621"),
+            App.Instance.TextMgr.GetMutiText("text_621"),
             true,
             string.Empty,
             string.Empty,
@@ -180,7 +180,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
             string.Empty,
             string.Empty,
             string.Empty,
-            App.My.LocalizationManager.GetMutiText("text_13"),
+            App.Instance.TextMgr.GetMutiText("text_13"),
             delegate(bool isConfirm)
             {
                 if (isConfirm)
@@ -189,7 +189,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                     idList.Add(mReportItem.Id);
                     // Frame 54 is cast to BattleReportFrame; this cast throws if that frame is
                     // some other type.
-                    BattleReportFrame battleReportFrameInstance = (BattleReportFrame)App.My.FrameManager.GetFrame(54);
+                    BattleReportFrame battleReportFrameInstance = (BattleReportFrame)App.Instance.GUIFrameMgr.GetFrame(54);
                     // A favourite report, or any report opened from the favourites list, is only
                     // unfavourited rather than deleted.
                     if (mReportItem.Favorite || battleReportFrameInstance.IsShowFavoriteMail)
@@ -204,7 +204,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                                 {
                                     Logger.Log("Mail #" + mReportItem.Id + " unset favorite response callback invoked.");
                                     MailController.GetInstance().TriggerChangeEvent();
-                                    App.My.FrameManager.DeActive(FrameID.REPORT_FRMAE, false);
+                                    App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BattleReport, false);
                                 }
                             });
                     }
@@ -218,7 +218,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                                 {
                                     Logger.Log("Mail #" + mReportItem.Id + " removal response callback invoked.");
                                     MailController.GetInstance().TriggerChangeEvent();
-                                    App.My.FrameManager.DeActive(FrameID.REPORT_FRMAE, false);
+                                    App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BattleReport, false);
                                 }
                             }
                         );
@@ -247,7 +247,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                     if (msg != null)
                     {
                         Logger.Log("Mail #" + mReportItem.Id + " set favorite response callback invoked.");
-                        UICommon.ShowToast(App.My.LocalizationManager.GetMutiText("text_870"));
+                        UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_870"));
                         MailController.GetInstance().TriggerChangeEvent();
                         RefreshUI();
                     }
@@ -274,7 +274,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
         HeroToBattleFrame.ViewHeroArtifactList.AddRange(pbViewHeroArtifact);
         HeroToBattleFrame.BattleRect = mReportItem.DefenserHeroRectLv;
         HeroToBattleFrame.IsReplayGodBuff = true;
-        App.My.FrameManager.Active((int)FrameID.HERO_TO_BATTLE_FRAME);
+        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.HeroToBattle);
     }
 
     public void OnPlaybackBtn()
@@ -335,7 +335,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
         BattleMainFrame.DefLevel = mReportItem.DefenserLevel;
         // All static replay state above must be set before this message is dispatched, since the
         // playback starts from it.
-        App.My.FrameManager.DispatchMessage(new GUIMsg("BattleResultPlayPlayBack"));
-        App.My.FrameManager.PushStoreFrame();
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg("BattleResultPlayPlayBack"));
+        App.Instance.GUIFrameMgr.PushStoreFrame();
     }
 }

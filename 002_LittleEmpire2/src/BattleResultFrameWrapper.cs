@@ -166,13 +166,13 @@ public class BattleResultFrameWrapper : MonoBehaviour
     {
         m_bWin = win;
         // Also updates m_bWin, so this must agree with the value SetWinResult was given.
-        DataSysUser userData = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.User) as DataSysUser;
+        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
         // The right side always shows the opposite outcome of the left side, both in sprite and in
         // label colours.
         LeftWinOrLoseSprite.spriteName = win ? "icon_win1" : "icon_lost";
-        LeftWinOrLoseLabel.text = App.mutiLanguageMgr.GetMutiText(win ? "text_647" : "text_648");
+        LeftWinOrLoseLabel.text = App.Instance.TextMgr.GetMutiText(win ? "text_647" : "text_648");
         RightWinOrLoseSprite.spriteName = !win ? "icon_win1" : "icon_lost";
-        RightWinOrLoseLabel.text = App.mutiLanguageMgr.GetMutiText(!win ? "text_647" : "text_648");
+        RightWinOrLoseLabel.text = App.Instance.TextMgr.GetMutiText(!win ? "text_647" : "text_648");
 
         LeftUserName.text = userData.userInfo.userInfo.name;
         LeftUserIcon.spriteName = UIUtils.GetUserIcon(userData.userInfo.userInfo.icon);
@@ -296,18 +296,18 @@ public class BattleResultFrameWrapper : MonoBehaviour
         QuitUI.transform.localPosition = m_vQuitButtonPos + Vector3.right * m_fFightAgainOffset;
 
 
-        DataSysUser userData = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.User) as DataSysUser;
+        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
         // Players below the rookie protection level always see the no-losses hint. Everyone else
         // sees it only when their own side lost no warriors.
-        if (userData.userInfo.level < App.My.configDataMgr.GlobalLogicConf.globalConf.rookieProtectEndLevel)
+        if (userData.userInfo.level < App.Instance.configMgr._gameConfig.globalConf.rookieProtectEndLevel)
         {
-            NoBattleLostHint.gameObject.GetComponent<UILabel>().text = App.mutiLanguageMgr.GetMutiText("text_707");
+            NoBattleLostHint.gameObject.GetComponent<UILabel>().text = App.Instance.TextMgr.GetMutiText("text_707");
             NoBattleLostHint.SetActive(true);
         }
         else
         {
             NoBattleLostHint.SetActive(0 == BattleResultFrame.m_battleResult.leftWarriorDead.Count);
-            NoBattleLostHint.gameObject.GetComponent<UILabel>().text = App.mutiLanguageMgr.GetMutiText("text_708");
+            NoBattleLostHint.gameObject.GetComponent<UILabel>().text = App.Instance.TextMgr.GetMutiText("text_708");
         }
 
         // The no-reward hint is driven only by the reward list being empty, for every battle type.
@@ -316,11 +316,11 @@ public class BattleResultFrameWrapper : MonoBehaviour
         {
             // Hero experience is filled in only on a win. On a loss the hero row stays hidden.
             InitHeroPic();
-            App.sound.Play(AudioResources.win);
+            App.Instance.SoundMgr.Play(AudioResources.win);
         }
         else
         {
-            App.sound.Play(AudioResources.lose);
+            App.Instance.SoundMgr.Play(AudioResources.lose);
         }
 
         
@@ -660,11 +660,11 @@ public class BattleResultFrameWrapper : MonoBehaviour
         // There are only five hero slots, so any heroes after the fifth are not shown.
         for (int i = 0; i < BattleResultFrame.m_warrior.Count && i < 5; ++i)
         {
-            DataSysWarrior warriorData = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.Warrior) as DataSysWarrior;
+            DataSysWarrior warriorData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
             PBViewHero hero = warriorData.GetHero(BattleResultFrame.m_warrior[i]);
             // The config is looked up only for a hero that exists. The code below uses conf
             // without a null check, so every shown hero needs a warrior config.
-            PBWarriorConf conf = null != hero ? App.My.configDataMgr.GetWarriorConf(hero.gid,0) : null;
+            PBWarriorConf conf = null != hero ? App.Instance.configMgr.GetWarriorConf(hero.gid,0) : null;
             if (null != hero)
             {
                 HeroPic[i].SetActive(true);
@@ -702,8 +702,8 @@ public class BattleResultFrameWrapper : MonoBehaviour
                 // hero.level for the next threshold and at hero.level - 1 for the current one.
                 HeroLevelLabel[i].GetComponent<UILabel>().text = "Lv." + (hero.level + 1).ToString();
 
-                PBHeroLevelConf nextLevelConf = App.My.configDataMgr.GetHeroLevelConf(hero.level);
-                PBHeroLevelConf currentLevelConf = App.My.configDataMgr.GetHeroLevelConf(hero.level - 1);
+                PBHeroLevelConf nextLevelConf = App.Instance.configMgr.GetHeroLevelConf(hero.level);
+                PBHeroLevelConf currentLevelConf = App.Instance.configMgr.GetHeroLevelConf(hero.level - 1);
                 float totalLevelExp;
                 // With no config for the current level, the full threshold of the next level is
                 // used. Otherwise the gap between the two thresholds is used. For example,
@@ -744,18 +744,18 @@ public class BattleResultFrameWrapper : MonoBehaviour
                 }
                 else if (Battle3DState.battleType == Battle3DState.EBattleType.eExpand)
                 {
-                    DataSysUser userData = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.User) as DataSysUser;
+                    DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
                     // First tries the config for the next city level at the current enlarge
                     // progress. If none exists, it falls back to the current city level, which
                     // must then exist.
-                    PBEnlargeInstanceConf conf1 = App.My.configDataMgr.GetEnlargeInstanceConf(userData.userInfo.cityLevel+1, userData.userInfo.enlargeProgress);
+                    PBEnlargeInstanceConf conf1 = App.Instance.configMgr.GetEnlargeInstanceConf(userData.userInfo.cityLevel+1, userData.userInfo.enlargeProgress);
                     if (conf1 != null)
                     {
                         expaddValue = conf1.heroExp;
                     }
                     else
                     {
-                        conf1 = App.My.configDataMgr.GetEnlargeInstanceConf(userData.userInfo.cityLevel, userData.userInfo.enlargeProgress);
+                        conf1 = App.Instance.configMgr.GetEnlargeInstanceConf(userData.userInfo.cityLevel, userData.userInfo.enlargeProgress);
                         expaddValue = conf1.heroExp;
                     }
 
@@ -763,12 +763,12 @@ public class BattleResultFrameWrapper : MonoBehaviour
                 }
                 else if (Battle3DState.battleType == Battle3DState.EBattleType.eArena)
                 {
-                    expaddValue = App.My.configDataMgr.GlobalLogicConf.globalConf.arenaPVPHeroXp;
+                    expaddValue = App.Instance.configMgr._gameConfig.globalConf.arenaPVPHeroXp;
                     expValue.text = expaddValue.ToString();
                 }
                 else if (Battle3DState.battleType == Battle3DState.EBattleType.eLoot)
                 {
-                    expaddValue = App.My.configDataMgr.GlobalLogicConf.globalConf.arenaPVPHeroXp;
+                    expaddValue = App.Instance.configMgr._gameConfig.globalConf.arenaPVPHeroXp;
                     expValue.text = expaddValue.ToString();
                 }
 
@@ -795,7 +795,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
 
     private void PlayExpSound()
     {
-        App.sound.Play("exp");
+        App.Instance.SoundMgr.Play("exp");
     }
 
     public void ViewOtherHero()
@@ -845,32 +845,32 @@ public class BattleResultFrameWrapper : MonoBehaviour
         // another player.
         HeroToBattleFrame.instance.m_isViewOthersHero = true;
 
-        App.My.guiMgr.Active((int)DepthManager.Depth.HeroToBattleFrame);
+        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.HeroToBattle);
     }
 
 
     public void OpenEquip()
     {
         BuildingState.m_nWhichFrame = 216;
-        App.My.guiMgr.m_mainFrame.SendMsg(new GUIMsg("CloseBattleResultMsg"));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
     }
 
     public void OpenArtifact()
     {
-        DataSysUser dataSys = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.User) as DataSysUser;
+        DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
 
-        if (dataSys.userInfo.level < App.My.configDataMgr.GlobalLogicConf.globalConf.grabOpenLevel)
+        if (dataSys.userInfo.level < App.Instance.configMgr._gameConfig.globalConf.grabOpenLevel)
         {
             // The message template takes the required level as {0}.
-            UICommon.ShowToast(string.Format(App.mutiLanguageMgr.GetMutiText("text_424"), App.My.configDataMgr.GlobalLogicConf.globalConf.grabOpenLevel));
+            UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_424"), App.Instance.configMgr._gameConfig.globalConf.grabOpenLevel));
             return;
         }
 
-        ArtifactFrame pFrame = (ArtifactFrame)App.My.guiMgr.GetFrame((int)DepthManager.Depth.ArtifactFrame);
+        ArtifactFrame pFrame = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Artifact);
         pFrame.m_bFromBattleReport = true;
         pFrame.m_bFromHero = false;
         BuildingState.m_nWhichFrame = 45;
-        App.My.guiMgr.m_mainFrame.SendMsg(new GUIMsg("CloseBattleResultMsg"));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
     }
 
     public void OpenHeroEvolve()
@@ -882,7 +882,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
         {
             BuildingState.m_nWhichFrame = 201;
             BuildingState.m_frame201Tab = 0;
-            DataSysWarrior pWarrior = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.Warrior) as DataSysWarrior;
+            DataSysWarrior pWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
             PBViewHero pHero = pWarrior.GetHero(BattleResultFrame.m_warrior[0]);
             HeroInformationFrame.m_nID = BattleResultFrame.m_warrior[0];
             HeroInformationFrame.m_pHeroInfo = pHero;
@@ -897,7 +897,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
             BuildingState.m_frame201Tab = 0;
         }
 
-        App.My.guiMgr.m_mainFrame.SendMsg(new GUIMsg("CloseBattleResultMsg"));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
     }
 
     public void OpenHeroSkill()
@@ -906,7 +906,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
         {
             BuildingState.m_nWhichFrame = 201;
             BuildingState.m_frame201Tab = 1;
-            DataSysWarrior pWarrior = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.Warrior) as DataSysWarrior;
+            DataSysWarrior pWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
             PBViewHero pHero = pWarrior.GetHero(BattleResultFrame.m_warrior[0]);
             HeroInformationFrame.m_nID = BattleResultFrame.m_warrior[0];
             HeroInformationFrame.m_pHeroInfo = pHero;
@@ -920,31 +920,31 @@ public class BattleResultFrameWrapper : MonoBehaviour
             BuildingState.m_nWhichFrame = 212;// 进入阵型编辑页面
             BuildingState.m_frame201Tab = 0;
         }
-        App.My.guiMgr.m_mainFrame.SendMsg(new GUIMsg("CloseBattleResultMsg"));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
     }
 
     public void FightAgain()
     {
-        DataSysUser userData = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.User) as DataSysUser;
+        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
 
-        PBItemConf itemconf = App.My.configDataMgr.GetItemConf(50000004);
+        PBItemConf itemconf = App.Instance.configMgr.GetItemConf(50000004);
 
         // Stamina of 1 or less opens the buy or use dialog instead of restarting. BuyStamina and
         // UserItem are passed as the two button callbacks.
         if (userData.userInfo.power <= 1)
         {
-            PBStoreConf conf = App.My.configDataMgr.GetStoreItemConf(50000004, 0);
-            string Content = App.mutiLanguageMgr.GetMutiText("text_516");
+            PBStoreConf conf = App.Instance.configMgr.GetStoreItemConf(50000004, 0);
+            string Content = App.Instance.TextMgr.GetMutiText("text_516");
             // The placeholder is filled with the stamina value granted by the item config.
             Content = Content.Replace("{0}", itemconf.power.ToString());
 
-            DataSysItem pDataSysItem = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.Item) as DataSysItem;
-            DataSysUser pDataSysUser = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.User) as DataSysUser;
+            DataSysItem pDataSysItem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+            DataSysUser pDataSysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
 
-            DataSysShop dataSys = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.Shop) as DataSysShop;
+            DataSysShop dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop) as DataSysShop;
             int needMojo = dataSys.CalSingleShopItemMojo(50000004);
-            string muiBtn1 = App.mutiLanguageMgr.GetMutiText("text_452");
-            string muiBtn2 = App.mutiLanguageMgr.GetMutiText("text_453");
+            string muiBtn1 = App.Instance.TextMgr.GetMutiText("text_452");
+            string muiBtn2 = App.Instance.TextMgr.GetMutiText("text_453");
 
             UICommon.ShowCommonDlg(Content, false, "icon_mojo"
                 , itemconf.icon, needMojo.ToString(), pDataSysItem.GetItemCount(50000004).ToString(), muiBtn1, muiBtn2, string.Empty, null, BuyStamina, UserItem);
@@ -953,17 +953,17 @@ public class BattleResultFrameWrapper : MonoBehaviour
 
         if (Battle3DState.battleType == Battle3DState.EBattleType.eLoot)
         {
-            (App.My.gameFSM.curState as Battle3DState).PrepareRestartBattle();
-            App.My.guiMgr.DeActive((int)DepthManager.Depth.BattleFrame);
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).PrepareRestartBattle();
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BattleResult);
         }
     }
 
     public void BuyStamina()
     {
-        DataSysUser userData = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.User) as DataSysUser;
-        PBStoreConf staminaConf = App.My.configDataMgr.GetStoreItemConf(50000004, 0);
+        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+        PBStoreConf staminaConf = App.Instance.configMgr.GetStoreItemConf(50000004, 0);
 
-        DataSysShop dataSys = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.Shop) as DataSysShop;
+        DataSysShop dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop) as DataSysShop;
         int needMojo = dataSys.CalSingleShopItemMojo(50000004);
         if (userData.userInfo.mojo <= needMojo)
         {
@@ -983,18 +983,18 @@ public class BattleResultFrameWrapper : MonoBehaviour
 
     public void UserItem()
     {
-        DataSysUser userData = App.My.dataSystemMgr.GetDataSys((int)DataSystemIdType.User) as DataSysUser;
+        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
         PBViewItem staminaItem = userData.GetItem(50000004);
         // A missing item and a zero count both count as having none.
         if (null == staminaItem || staminaItem.count <= 0)
         {
-            UICommon.ShowToast(App.mutiLanguageMgr.GetMutiText("text_655"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_655"));
             return;
         }
 
         HttpItemSender.SendPBItemUseMessage(staminaItem.id, 1);
         // The item-use request is sent before the frame closes. The reply is handled elsewhere.
-        App.My.guiMgr.DeActive((int)DepthManager.Depth.EquipFrame);
+        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Equip);
     }
     #endregion
 }

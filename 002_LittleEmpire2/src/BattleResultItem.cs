@@ -55,7 +55,7 @@ public class BattleResultItem : MonoBehaviour {
         var name = string.Empty;
         if (DataSysUser.IsWarrior(b.Gid))
         {
-            var warriorConf = App.Instance.ConfManager.GetWarriorConf(b.Gid);
+            var warriorConf = App.Instance.configMgr.GetWarriorConf(b.Gid);
             if (warriorConf != null)
             {
                 Icon.spriteName = warriorConf.icon;
@@ -65,88 +65,88 @@ public class BattleResultItem : MonoBehaviour {
                 {
                     Icon.atlas = HeadAtlas;
                     quality = warriorConf.hero.quality;
-                    name = App.Instance.GetMutiText(warriorConf.nameId);
+                    name = App.Instance.TextMgr.GetMutiText(warriorConf.nameId);
                 }
             }
         }
         else if (DataSysUser.IsItem(b.Gid))
         {
-            var conf = App.Instance.ConfManager.GetItemConf(b.Gid);
+            var conf = App.Instance.configMgr.GetItemConf(b.Gid);
             if (conf != null)
             {
                 Icon.atlas = HighlordAtlas;
                 Icon.spriteName = conf.icon;
-                name = App.Instance.GetMutiText(conf.nameId);
+                name = App.Instance.TextMgr.GetMutiText(conf.nameId);
                 quality = conf.quality;
             }
         }
         else if (DataSysUser.IsGem(b.Gid))
         {
-            var gemConf = App.Instance.ConfManager.GetGemConf(b.Gid);
+            var gemConf = App.Instance.configMgr.GetGemConf(b.Gid);
             if (gemConf != null)
             {
                 Icon.atlas = IconAtlas;
                 // The gem level indexes straight into levels, so b.Level must be a valid index for
                 // that list.
                 Icon.spriteName = gemConf.levels[b.Level].icon;
-                name = App.Instance.GetMutiText(gemConf.levels[b.Level].nameId);
+                name = App.Instance.TextMgr.GetMutiText(gemConf.levels[b.Level].nameId);
             }
         }
         else if (DataSysUser.IsEquip(b.Gid))
         {
-            var conf = App.Instance.ConfManager.GetEquipConf(b.Gid);
+            var conf = App.Instance.configMgr.GetEquipConf(b.Gid);
             if (conf != null)
             {
                 Icon.atlas = IconAtlas;
                 Icon.spriteName = conf.icon;
                 quality = conf.quality;
-                name = App.Instance.GetMutiText(conf.nameId);
+                name = App.Instance.TextMgr.GetMutiText(conf.nameId);
             }
         }
         else if (DataSysUser.IsSoul(b.Gid))
         {
-            var conf = App.Instance.ConfManager.GetSoulConf(b.Gid);
+            var conf = App.Instance.configMgr.GetSoulConf(b.Gid);
             if (conf != null)
             {
                 Icon.atlas = HeadAtlas;
                 Icon.spriteName = conf.icon;
                 quality = conf.quality;
-                name = App.Instance.GetMutiText(conf.nameId);
+                name = App.Instance.TextMgr.GetMutiText(conf.nameId);
             }
         }
         else if (DataSysUser.IsArtifact(b.Gid))
         {
-            var conf = App.Instance.ConfManager.GetArtifactConf(b.Gid);
+            var conf = App.Instance.configMgr.GetArtifactConf(b.Gid);
             if (conf != null)
             {
                 Icon.atlas = ArtifactAtlas;
                 Icon.spriteName = conf.icon;
                 quality = conf.quality;
-                name = App.Instance.GetMutiText(conf.nameId); 
+                name = App.Instance.TextMgr.GetMutiText(conf.nameId); 
             }
         }
         else if (DataSysUser.IsArtifactFragment(b.Gid))
         {
-            var conf = App.Instance.ConfManager.GetArtifactFragmentConf(b.Gid);
+            var conf = App.Instance.configMgr.GetArtifactFragmentConf(b.Gid);
             // The fragment uses the icon and quality of the artifact it synthesizes into, but
             // keeps its own name. Its conf is not null-checked.
-            var ra = App.Instance.ConfManager.GetArtifactConf(conf.synthesisArtifactGid);
+            var ra = App.Instance.configMgr.GetArtifactConf(conf.synthesisArtifactGid);
             if (ra != null)
             {
                 Icon.atlas = ArtifactAtlas;
                 Icon.spriteName = ra.icon;
                 quality = ra.quality;
-                name = App.Instance.GetMutiText(conf.nameId);
+                name = App.Instance.TextMgr.GetMutiText(conf.nameId);
                 UIUtils.ChangeArtifactIconByIndex(ref Icon, 13);
             }
         }
         else if (((GlobalType)b.Gid).IsEquipFragment())
         {
-            var conf = App.Instance.ConfManager.GetEquipFragmentConf(b.Gid);
-            var ra = App.Instance.ConfManager.GetEquipConf(conf.equipGid);
+            var conf = App.Instance.configMgr.GetEquipFragmentConf(b.Gid);
+            var ra = App.Instance.configMgr.GetEquipConf(conf.equipGid);
             Icon.atlas = IconAtlas;
             Icon.spriteName = ra.icon;
-            name = App.Instance.GetMutiText(conf.nameId);
+            name = App.Instance.TextMgr.GetMutiText(conf.nameId);
             quality = ra.quality;
         }//金币98000001  魔晶98000002  体力98000005   研究值98000009
         else if (b.Gid == 98000001)//金币

@@ -52,7 +52,7 @@ public class BattleShopItem : MonoBehaviour {
 
     void OnFrameIconClick(GameObject obj)
     {
-        var conf = App.Instance.ConfManager.GetBattleShopItem(_gid);
+        var conf = App.Instance.configMgr.GetBattleShopItem(_gid);
 
         UIUtils.OnIconClickShowTips(conf.itemGid);
     }
@@ -64,8 +64,8 @@ public class BattleShopItem : MonoBehaviour {
     /// </summary>
     public void OnExchangeButtonClick(GameObject t)
     {
-        var roleInfo = App.Instance.GameLogicManager.GetDataSys(DataSysID.User) as DataSysUser;
-        var battleShopConf = App.Instance.ConfManager.GetBattleShopItem(_gid);
+        var roleInfo = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
+        var battleShopConf = App.Instance.configMgr.GetBattleShopItem(_gid);
         if (roleInfo.RealUser.arena.score >= battleShopConf.scoreCount)
         {
             var int32 = int.Parse(LabelHeroLevel.text);
@@ -74,19 +74,19 @@ public class BattleShopItem : MonoBehaviour {
                 // The pending gid is stored in a static field before the request goes up, so the
                 // reply handler can tell which item was bought.
                 BattleListFrame.ShopSendInfo.ItemGid = _gid;
-                App.Instance.GameLogicManager.MessageCenter.SendMsg(new GUISendUpwardsMsg(
+                App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(
                                                                           base.gameObject,
                                                                           "ArenaShopExchangeReq",
                                                                           _gid));
             }
             else
             {
-                UICommon.ShowMessageBox(string.Format(App.Instance.GetMutiText("text_192"), int32));
+                UICommon.ShowMessageBox(string.Format(App.Instance.TextMgr.GetMutiText("text_192"), int32));
             }
         }
         else
         {
-            UICommon.ShowMessageBox(App.Instance.GetMutiText("text_668"));
+            UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_668"));
         }
     }
 
@@ -96,7 +96,7 @@ public class BattleShopItem : MonoBehaviour {
     /// </summary>
     public void RefreshBuyItem()
     {
-        var battleSys = App.Instance.GameLogicManager.GetDataSys(DataSysID.User) as DataSysUser;
+        var battleSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         var dataList = battleSys.RealUser.buyRecord;
         for (int index = 0; index < dataList.Count; ++index)
         {
@@ -111,7 +111,7 @@ public class BattleShopItem : MonoBehaviour {
 
     private void SetAlreadyBuyCount(PBViewUserBuyRecord userBuyRecord, int arenaShopConfGid)
     {
-        this.SetAlreadyBuyCount(userBuyRecord, App.Instance.ConfManager.GetBattleShopItem(arenaShopConfGid));
+        this.SetAlreadyBuyCount(userBuyRecord, App.Instance.configMgr.GetBattleShopItem(arenaShopConfGid));
     }
 
     /// <summary>

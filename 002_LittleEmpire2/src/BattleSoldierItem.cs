@@ -40,7 +40,7 @@ public class BattleSoldierItem : MonoBehaviour {
     {
         isHeroOr1001 = false;
         _warriorID = iID;
-        var sign = App.Instance.ConfManager.GetWarriorConf(_warriorID);
+        var sign = App.Instance.configMgr.GetWarriorConf(_warriorID);
 
         UILabel tem = (nameLabel.GetComponent<UILabel>() as UILabel);
         tem.text = sign.name;
@@ -64,14 +64,14 @@ public class BattleSoldierItem : MonoBehaviour {
         isHeroOr1001 = true;
         _heroID = iID;
 
-        DataSysWarrior warriorsystem = App.Instance.GameLogicManager.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
+        DataSysWarrior warriorsystem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         var Hero =  warriorsystem.GetHero(_heroID);
         _warriorID = Hero.gid;
 
         // The hero conf is looked up by the hero instance id _heroID, not by its gid.
-        var iz = App.Instance.ConfManager.GetHeroConf(_heroID);
+        var iz = App.Instance.configMgr.GetHeroConf(_heroID);
         UILabel tem = (nameLabel.GetComponent<UILabel>()) as UILabel;
-        tem.text = App.Instance.GetMutiText(iz.name);
+        tem.text = App.Instance.TextMgr.GetMutiText(iz.name);
 
         UILabel tem1 = (Num.GetComponent<UILabel>()) as UILabel;
         tem1.text = "1";

@@ -33,9 +33,9 @@ public class BistroFrameWapper : MonoBehaviour
     private void RefreshUI()
     {
         FirstLottery.SetActive(DataSysHeroRecruit.guideStep == 0 && true);
-        PBTavernConf conf = App.ConfigManager.TavernConf.GetTavernConf(CharacterType.Hero0);
+        PBTavernConf conf = App.Instance.configMgr.GetTavernConf(CharacterType.Hero0);
         mojoSmall.text = conf.cost.count.ToString();
-        conf = App.ConfigManager.TavernConf.GetTavernConf(CharacterType.Hero1);
+        conf = App.Instance.configMgr.GetTavernConf(CharacterType.Hero1);
         mojoMiddle.text = conf.cost.count.ToString();
         mojoTen.text = conf.tenCost.count.ToString();
     }
@@ -62,11 +62,11 @@ public class BistroFrameWapper : MonoBehaviour
     private void StartCounting()
     {
         RefreshUI();
-        PBTavernConf conf = App.ConfigManager.TavernConf.GetTavernConf(CharacterType.Hero0);
+        PBTavernConf conf = App.Instance.configMgr.GetTavernConf(CharacterType.Hero0);
         if (DataSysHeroRecruit.smallLastCount >= conf.maxDailyCount)
         {
             StopCDSamllRecruit();
-            smallInfo.text = string.Format(App.Lang.GetMutiText("text_293"));
+            smallInfo.text = string.Format(App.Instance.TextMgr.GetMutiText("text_293"));
         }
         else
         {
@@ -75,11 +75,11 @@ public class BistroFrameWapper : MonoBehaviour
         leftTimeSmall.text = string.Empty;
         
         // The Hero1 config supplies both the single and the ten-draw prices shown by RefreshUI.
-        conf = App.ConfigManager.TavernConf.GetTavernConf(CharacterType.Hero1);
+        conf = App.Instance.configMgr.GetTavernConf(CharacterType.Hero1);
         if (DataSysHeroRecruit.middleLastCount > conf.maxDailyCount)
         {
             StopCDMiddleRecruit();
-            middleInfo.text = string.Format(App.Lang.GetMutiText("text_293"));
+            middleInfo.text = string.Format(App.Instance.TextMgr.GetMutiText("text_293"));
         }
         else
         {
@@ -128,18 +128,18 @@ public class BistroFrameWapper : MonoBehaviour
         {
             CancelInvoke("MinusOneSecond_SmallRecruit");
             
-            PBTavernConf conf = App.ConfigManager.TavernConf.GetTavernConf(CharacterType.Hero0);
+            PBTavernConf conf = App.Instance.configMgr.GetTavernConf(CharacterType.Hero0);
             if (DataSysHeroRecruit.smallLastCount >= conf.maxDailyCount)
             {
                 StopCDSamllRecruit();
-                smallInfo.text = string.Format(App.Lang.GetMutiText("text_293"));
+                smallInfo.text = string.Format(App.Instance.TextMgr.GetMutiText("text_293"));
             }
             else
             {
                 // Clamped to 0 so the label never shows a negative count.
                 int leftNumber = conf.maxDailyCount - DataSysHeroRecruit.smallLastCount;
-                smallInfo.text = string.Format(App.Lang.GetMutiText("text_294")) + (leftNumber>0?leftNumber:0) + "/" + conf.maxDailyCount;
-                mojoSmall.text = App.Lang.GetMutiText("Recruit_free");
+                smallInfo.text = string.Format(App.Instance.TextMgr.GetMutiText("text_294")) + (leftNumber>0?leftNumber:0) + "/" + conf.maxDailyCount;
+                mojoSmall.text = App.Instance.TextMgr.GetMutiText("Recruit_free");
             }
         }
         else
@@ -159,9 +159,9 @@ public class BistroFrameWapper : MonoBehaviour
         {
             CancelInvoke("MinusOneSecond_MiddleRecruit");
             
-            middleInfo.text = string.Format(App.Lang.GetMutiText("text_295"), 1);
+            middleInfo.text = string.Format(App.Instance.TextMgr.GetMutiText("text_295"), 1);
             
-            mojoMiddle.text = App.Lang.GetMutiText("Recruit_free");
+            mojoMiddle.text = App.Instance.TextMgr.GetMutiText("Recruit_free");
         }
         else
         {

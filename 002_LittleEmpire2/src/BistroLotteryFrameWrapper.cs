@@ -13,6 +13,7 @@ using LittleEmpire2.Base.ResMgr;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.UnityEx;
 using com.zenmera.highlordserver.proto;
+using LittleEmpire2;
 
 public class BistroLotteryFrameWrapper : MonoBehaviour
 {
@@ -133,7 +134,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         var type = BistroLotteryFrame.mRecruitItems[m_showHeroItemCount].type;
         if (DataSysUser.IsHero(type))
         {
-            var warriorconf = App.GetData().GetHeroConf(type, 0);
+            var warriorconf = App.Instance.configMgr.GetHeroConf(type, 0);
             // Only heroes of quality 4 or higher interrupt the sequence with a 3D model; lower
             // ones just stay in the grid.
             if (warriorconf.hero.quality >= 4)
@@ -154,18 +155,18 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             // recruits, and the text_297 line shows how many souls were given.
             if (BistroLotteryFrame.mRecruitItems[m_showHeroItemCount].fromHero)
             {
-                var soulconf = App.GetData().GetSoulConf(type);
-                var warriorconf = App.GetData().GetHeroConf(soulconf.recruitHeroId, 0);
+                var soulconf = App.Instance.configMgr.GetSoulConf(type);
+                var warriorconf = App.Instance.configMgr.GetHeroConf(soulconf.recruitHeroId, 0);
                 if (warriorconf.hero.quality >= 4)
                 {
                     m_State = TenRecruitState.eShowHero;
-                    ChangeToSoul.text = string.Format(App.GetLocalization().GetMutiText("text_297"), BistroLotteryFrame.mRecruitItems[m_showHeroItemCount].count);
+                    ChangeToSoul.text = string.Format(App.Instance.TextMgr.GetMutiText("text_297"), BistroLotteryFrame.mRecruitItems[m_showHeroItemCount].count);
                     ShowHeroInTen();
                 }
                 else
                 {
                     soulDes.gameObject.SetActive(false);
-                    ChangeToSoul.text = string.Format(App.GetLocalization().GetMutiText("text_297"), BistroLotteryFrame.mRecruitItems[m_showHeroItemCount].count);
+                    ChangeToSoul.text = string.Format(App.Instance.TextMgr.GetMutiText("text_297"), BistroLotteryFrame.mRecruitItems[m_showHeroItemCount].count);
                     CheckNextItemType();
                 }
 
@@ -215,23 +216,23 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         if (DataSysUser.IsHero(type))
         {
             SendGoHeroEvent(type);
-            warriorconf = App.GetData().GetHeroConf(type, 0);
+            warriorconf = App.Instance.configMgr.GetHeroConf(type, 0);
 
         }
         else
         {
             isHero = false;
-            soulconf = App.GetData().GetSoulConf(type);
-            warriorconf = App.GetData().GetHeroConf(soulconf.recruitHeroId, 0);
+            soulconf = App.Instance.configMgr.GetSoulConf(type);
+            warriorconf = App.Instance.configMgr.GetHeroConf(soulconf.recruitHeroId, 0);
         }
         // For a soul, the model, name and stars are those of the hero it recruits.
         m_ModelQuality = warriorconf.hero.quality;
-        RewardName.text = App.GetLocalization().GetMutiText(warriorconf.nameId);
-        RewardDesc.text = App.GetLocalization().GetMutiText(warriorconf.descId);
+        RewardName.text = App.Instance.TextMgr.GetMutiText(warriorconf.nameId);
+        RewardDesc.text = App.Instance.TextMgr.GetMutiText(warriorconf.descId);
         RewardName.color = GetQualityColor(warriorconf.hero.quality);
         m_ModelWarriorConf = warriorconf;
         SetHeroModel();
-        App.GetAudioManager().Play(AudioResources.hero, false, false, 1f);
+        App.Instance.SoundMgr.Play(AudioResources.hero, false, false, 1f);
         for (var i = 0; i < m_particles.Length; i++)
         {
             // Simulate(0) rewinds each effect so Play restarts it from the beginning instead of
@@ -269,11 +270,11 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         // ShowHeroAndUIs clears it.
         if (m_showinItem)
             return;
-        App.GetGuiManager().FinishHeroRecruit();
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BistroLottery, false);
         // Under the guide step "huawen", closing the frame also advances the guide.
-        if (App.GetGuiManager().BistroFrame.EmperorGuiding != null
-            && App.GetGuiManager().BistroFrame.EmperorGuiding.EmperorGuideConf.id == "huawen")
-            App.GetGuiManager().BistroFrame.NextStep();
+        if (App.Instance.NewbieGuideMgr.EmperorGuiding != null
+            && App.Instance.NewbieGuideMgr.EmperorGuiding.EmperorGuideConf.id == "huawen")
+            App.Instance.NewbieGuideMgr.NextStep();
     }
 
     private void InitUI()
@@ -317,7 +318,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             var leftTime = DataSysHeroRecruit.mFreeTimes - 1;
             leftTime = leftTime % 10;
             leftTime = 10 - leftTime;
-            GetHeroLeftTime.text = string.Format(App.GetLocalization().GetMutiText("text_296"), leftTime);
+            GetHeroLeftTime.text = string.Format(App.Instance.TextMgr.GetMutiText("text_296"), leftTime);
         }
         else
             GetHeroLeftTime.text = string.Empty;
@@ -325,13 +326,13 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         PBTavernConf tavernconf;
         if (BistroFrame.mState == 0)
         {
-            tavernconf = App.GetData().GetTavernConf((int)VipPrivilege.NormalDraw);
+            tavernconf = App.Instance.configMgr.GetTavernConf((int)VipPrivilege.NormalDraw);
             Mojo.GetComponent<UISprite>().spriteName = "icon_gold";
         }
         else
         {
             Mojo.GetComponent<UISprite>().spriteName = "icon_mojo";
-            tavernconf = App.GetData().GetTavernConf((int)VipPrivilege.CrystalDraw);
+            tavernconf = App.Instance.configMgr.GetTavernConf((int)VipPrivilege.CrystalDraw);
         }
         // The cost shown is for the next draw, so the ten-draw price applies when tenContinueDraw
         // is set.
@@ -346,7 +347,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         if (BistroLotteryFrame.mRecruitItems.Count > 1)
         {
             //ten
-            ContinueLabel.text = App.GetLocalization().GetMutiText("hero_lottery_ten_times");
+            ContinueLabel.text = App.Instance.TextMgr.GetMutiText("hero_lottery_ten_times");
             Mojo.SetActive(false);
             ContinueRecruitButton.SetActive(false);
             CheckMyHero.SetActive(false);
@@ -354,7 +355,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             m_showHeroItemCount = 0;
             m_showinItem = true;
 
-            App.GetAudioManager().Play(AudioResources.hero, false, false, 1f);
+            App.Instance.SoundMgr.Play(AudioResources.hero, false, false, 1f);
             TenRoot.SetActive(true);
             // Children are deactivated before being destroyed because Destroy only takes effect at
             // the end of the frame, and the old items must not show or be counted by the grid
@@ -382,69 +383,69 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         {
             //one
             var type = BistroLotteryFrame.mRecruitItems[0].type;
-            ContinueLabel.text = App.GetLocalization().GetMutiText("hero_lottery_continue");
+            ContinueLabel.text = App.Instance.TextMgr.GetMutiText("hero_lottery_continue");
             soulDes.gameObject.SetActive(DataSysUser.IsSoul(type));
             ArtifactBoarder.SetActive(false);
             if (DataSysUser.IsEquip(type))
             {
                 // In this single-draw path each reward type picks its own atlas and its quality
                 // source. Fragment types take quality from the item they build into.
-                var PBEquipConf = App.GetData().GetEquipConf(type);
+                var PBEquipConf = App.Instance.configMgr.GetEquipConf(type);
                 RefreshIcon(ItemAtlas, PBEquipConf.icon, PBEquipConf.quality, false, BistroLotteryFrame.mRecruitItems[0].count);
-                RewardName.text = App.GetLocalization().GetMutiText(PBEquipConf.nameId);
-                RewardDesc.text = App.GetLocalization().GetMutiText(PBEquipConf.information);
+                RewardName.text = App.Instance.TextMgr.GetMutiText(PBEquipConf.nameId);
+                RewardDesc.text = App.Instance.TextMgr.GetMutiText(PBEquipConf.information);
             }
             else if (DataSysUser.IsEquipFragment(type))
             {
-                var PBEquipConf = App.GetData().GetEquipFragmentConf(type);
-                var EquipConf = App.GetData().GetEquipConf(PBEquipConf.equipGid);
+                var PBEquipConf = App.Instance.configMgr.GetEquipFragmentConf(type);
+                var EquipConf = App.Instance.configMgr.GetEquipConf(PBEquipConf.equipGid);
                 RefreshIcon(ItemAtlas, EquipConf.icon, EquipConf.quality, false, BistroLotteryFrame.mRecruitItems[0].count);
-                RewardName.text = App.GetLocalization().GetMutiText(PBEquipConf.nameId);
-                RewardDesc.text = App.GetLocalization().GetMutiText(PBEquipConf.info);
+                RewardName.text = App.Instance.TextMgr.GetMutiText(PBEquipConf.nameId);
+                RewardDesc.text = App.Instance.TextMgr.GetMutiText(PBEquipConf.info);
                 ArtifactBoarder.SetActive(true);
             }
             else if (DataSysUser.IsArtifact(type))
             {
-                var PBArtifactConf = App.GetData().GetArtifactConf(type);
+                var PBArtifactConf = App.Instance.configMgr.GetArtifactConf(type);
                 RefreshIcon(ArtifactAtlas, PBArtifactConf.icon, PBArtifactConf.quality, false, BistroLotteryFrame.mRecruitItems[0].count);
-                RewardName.text = App.GetLocalization().GetMutiText(PBArtifactConf.nameId);
-                RewardDesc.text = App.GetLocalization().GetMutiText(PBArtifactConf.info);
+                RewardName.text = App.Instance.TextMgr.GetMutiText(PBArtifactConf.nameId);
+                RewardDesc.text = App.Instance.TextMgr.GetMutiText(PBArtifactConf.info);
                 ArtifactBoarder.SetActive(true);
             }
             else if (DataSysUser.IsArtifactFragment(type))
             {
-                var PBArtifactConf = App.GetData().GetArtifactFragmentConf(type);
-                var artifactConf = App.GetData().GetArtifactConf(PBArtifactConf.synthesisArtifactGid);
+                var PBArtifactConf = App.Instance.configMgr.GetArtifactFragmentConf(type);
+                var artifactConf = App.Instance.configMgr.GetArtifactConf(PBArtifactConf.synthesisArtifactGid);
                 RefreshIcon(ArtifactAtlas, PBArtifactConf.icon, artifactConf.quality, false, BistroLotteryFrame.mRecruitItems[0].count);
-                RewardName.text = App.GetLocalization().GetMutiText(PBArtifactConf.nameId);
-                RewardDesc.text = App.GetLocalization().GetMutiText(PBArtifactConf.desc);
+                RewardName.text = App.Instance.TextMgr.GetMutiText(PBArtifactConf.nameId);
+                RewardDesc.text = App.Instance.TextMgr.GetMutiText(PBArtifactConf.desc);
                 UIUtils.ChangeArtifactIconByIndex(ref Icon, PBArtifactConf.cutId);
                 ArtifactBoarder.SetActive(true);
             }
             else if (DataSysUser.IsGem(type))
             {
-                var PBEquipConf = App.GetData().GetGemConf(type);
+                var PBEquipConf = App.Instance.configMgr.GetGemConf(type);
                 // The recruit level is used as a direct index into the gem's levels, so it must be
                 // within that list.
                 var levelConf = PBEquipConf.levels[BistroLotteryFrame.mRecruitItems[0].level];
                 // Gems use a fixed quality of 3 for the frame colour and show no stars.
                 RefreshIcon(ItemAtlas, levelConf.icon, 3, false, BistroLotteryFrame.mRecruitItems[0].count, true);
-                RewardName.text = App.GetLocalization().GetMutiText(levelConf.nameId);
-                RewardDesc.text = App.GetLocalization().GetMutiText(levelConf.descId);
+                RewardName.text = App.Instance.TextMgr.GetMutiText(levelConf.nameId);
+                RewardDesc.text = App.Instance.TextMgr.GetMutiText(levelConf.descId);
             }
             else if (DataSysUser.IsItem(type))
             {
-                var PBitemConf = App.GetData().GetItemConf(type);
+                var PBitemConf = App.Instance.configMgr.GetItemConf(type);
                 RefreshIcon(HighlordAtlas, PBitemConf.icon, PBitemConf.quality, false, BistroLotteryFrame.mRecruitItems[0].count);
-                RewardName.text = App.GetLocalization().GetMutiText(PBitemConf.nameId);
-                RewardDesc.text = App.GetLocalization().GetMutiText(PBitemConf.descId);
+                RewardName.text = App.Instance.TextMgr.GetMutiText(PBitemConf.nameId);
+                RewardDesc.text = App.Instance.TextMgr.GetMutiText(PBitemConf.descId);
             }
             else if (DataSysUser.IsHero(type))
             {
                 SendGoHeroEvent(type);
 
                 CheckMyHero.SetActive(true);
-                var warriorconf = App.GetData().GetHeroConf(type, 0);
+                var warriorconf = App.Instance.configMgr.GetHeroConf(type, 0);
                 m_ModelWarriorConf = warriorconf;
                 // In this branch m_State was set to eNull just above, so a hero is always revealed
                 // as a model here.
@@ -461,21 +462,21 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
                         m_particles[i].Simulate(0f);
                         m_particles[i].Play();
                     }
-                    App.GetAudioManager().Play(AudioResources.hero, false, false, 1f);
+                    App.Instance.SoundMgr.Play(AudioResources.hero, false, false, 1f);
                 }
                 else
                 {
                     RefreshIcon(HeroAtlas, warriorconf.icon, warriorconf.hero.quality, false, 0);
                 }
-                RewardName.text = App.GetLocalization().GetMutiText(warriorconf.nameId);
-                RewardDesc.text = App.GetLocalization().GetMutiText(warriorconf.descId);
+                RewardName.text = App.Instance.TextMgr.GetMutiText(warriorconf.nameId);
+                RewardDesc.text = App.Instance.TextMgr.GetMutiText(warriorconf.descId);
                 RewardName.color = GetQualityColor(warriorconf.hero.quality);
                 soulNum.text = string.Empty;
             }
             else if (DataSysUser.IsSoul(type))
             {
-                var soulconf = App.GetData().GetSoulConf(type);
-                var warriorconf = App.GetData().GetHeroConf(soulconf.recruitHeroId, 0);
+                var soulconf = App.Instance.configMgr.GetSoulConf(type);
+                var warriorconf = App.Instance.configMgr.GetHeroConf(soulconf.recruitHeroId, 0);
                 m_ModelWarriorConf = warriorconf;
                 // A soul with fromHero set gets the full hero reveal with its model. A plain soul
                 // is shown as an icon with the soul marker and the count owned.
@@ -491,22 +492,22 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
                         m_particles[i].Simulate(0f);
                         m_particles[i].Play();
                     }
-                    App.GetAudioManager().Play(AudioResources.hero, false, false, 1f);
-                    RewardName.text = App.GetLocalization().GetMutiText(warriorconf.nameId);
-                    RewardDesc.text = App.GetLocalization().GetMutiText(warriorconf.descId);
+                    App.Instance.SoundMgr.Play(AudioResources.hero, false, false, 1f);
+                    RewardName.text = App.Instance.TextMgr.GetMutiText(warriorconf.nameId);
+                    RewardDesc.text = App.Instance.TextMgr.GetMutiText(warriorconf.descId);
                     RewardName.color = GetQualityColor(warriorconf.hero.quality);
 
-                    var manager = App.GetData().GetDataSys(DataSys.IDHero) as DataSysWarrior;
+                    var manager = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                     var soulfragment = manager.GetSoul(soulconf.gid);
                     soulNum.text = soulfragment.count.ToString();
-                    ChangeToSoul.text = string.Format(App.GetLocalization().GetMutiText("text_297"), BistroLotteryFrame.mRecruitItems[0].count);
+                    ChangeToSoul.text = string.Format(App.Instance.TextMgr.GetMutiText("text_297"), BistroLotteryFrame.mRecruitItems[0].count);
                 }
                 else
                 {
                     RefreshIcon(HeroAtlas, warriorconf.icon, warriorconf.hero.quality, true, BistroLotteryFrame.mRecruitItems[0].count);
-                    RewardName.text = App.GetLocalization().GetMutiText(warriorconf.nameId);
-                    RewardDesc.text = App.GetLocalization().GetMutiText(warriorconf.descId);
-                    var manager = App.GetData().GetDataSys(DataSys.IDHero) as DataSysWarrior;
+                    RewardName.text = App.Instance.TextMgr.GetMutiText(warriorconf.nameId);
+                    RewardDesc.text = App.Instance.TextMgr.GetMutiText(warriorconf.descId);
+                    var manager = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                     var soulfragment = manager.GetSoul(soulconf.gid);
                     soulNum.text = soulfragment.count.ToString();
                     ChangeToSoul.text = string.Empty;
@@ -521,10 +522,10 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
     /// </summary>
     private static void SendGoHeroEvent(int type)
     {
-        var building = App.GetGameData().GetFirstBuildingByType(ConfigDataLogicObjType.ClassHero);
+        var building = App.Instance.LogicSceneMgr.GetFirstBuildingByType(ConfigDataLogicObjType.ClassHero);
         var evt = new HarvestSoldierEvent(type, 1, building.Id);
         evt.isRecruit = true;
-        App.GetGameData().m_EventHandler.SendEvent(evt);
+        App.Instance.EventMgr.SendEvent(evt);
     }
 
     /// <summary>
@@ -595,15 +596,15 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
     private void SetHeroModel()
     {
-        App.GetResourceManager().GetAsset(m_ModelWarriorConf.model + ".prefab", m_ModelWarriorConf.model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
+        App.Instance.ResMgr.GetAsset(m_ModelWarriorConf.model + ".prefab", m_ModelWarriorConf.model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
         // Precondition: the configured texture path must be at least 13 characters long, or
         // Substring throws. Its first 13 characters name the asset bundle.
         var texpath = m_ModelWarriorConf.texture.Substring(0, 13);
-        App.GetResourceManager().GetAsset(m_ModelWarriorConf.texture + ".png", texpath + "_tex", new ResListener(OnLoadTexture, string.Empty));
+        App.Instance.ResMgr.GetAsset(m_ModelWarriorConf.texture + ".png", texpath + "_tex", new ResListener(OnLoadTexture, string.Empty));
         // Precondition: the model name must contain an underscore. The animation prefab is named
         // from the part before the last one, so "abc_01" loads "abc_ani.prefab".
         var anipath = m_ModelWarriorConf.model.Substring(0, m_ModelWarriorConf.model.LastIndexOf("_"));
-        App.GetResourceManager().GetAsset(anipath + "_ani.prefab", anipath + "_ani.prefab", new ResListener(OnLoadAniPrefab, string.Empty));
+        App.Instance.ResMgr.GetAsset(anipath + "_ani.prefab", anipath + "_ani.prefab", new ResListener(OnLoadAniPrefab, string.Empty));
     }
 
     private void DestroyModel()
@@ -698,7 +699,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
                 material.mainTexture = tex;
                 m_heroMeshMaterials.Add(material);
             }
-            var warriorconf2 = App.GetData().GetHeroConf(m_ModelWarriorConf.gid, 0);
+            var warriorconf2 = App.Instance.configMgr.GetHeroConf(m_ModelWarriorConf.gid, 0);
             var ls = m_UIModelRoot.transform.localScale;
             ls *= warriorconf2.uiSize;
             m_UIModelRoot.transform.localScale = ls;
@@ -734,7 +735,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
     public void RecruitAgain()
     {
-        var tavernconf = App.GetData().GetTavernConf(BistroFrame.mState);
+        var tavernconf = App.Instance.configMgr.GetTavernConf(BistroFrame.mState);
 
         if (BistroFrame.mState == (int)VipPrivilege.NormalDraw)
         {
@@ -770,7 +771,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         // Only the first recruit item is shown. A hero is looked up by its instance id, and a soul
         // by the hero it belongs to.
         var type = BistroLotteryFrame.mRecruitItems[0].type;
-        var manager = App.GetData().GetDataSys(DataSys.IDHero) as DataSysWarrior;
+        var manager = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         PBViewHero herobj;
         if (DataSysUser.IsHero(type))
         {
@@ -782,7 +783,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         }
         HeroInformationFrame.EnterFrame(herobj, 0);
 
-        App.GetGuiManager().FinishHeroRecruit();
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BistroLottery, false);
 
     }
 

@@ -36,7 +36,7 @@ public class BoxItem : MonoBehaviour {
         LObj = obj;
         // Only objects that carry building model data can be shown. Any other object logs an error
         // and is left unfilled, although LObj is still set.
-        var comp = LObj.GetComp(CompIDDefine.COMPID_ModelData) as SampleBuildingDataComp;
+        var comp = LObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
         if (comp == null)
         {
             Logger.LogError("InitBoxItemIDInitBoxItemID");
@@ -44,8 +44,8 @@ public class BoxItem : MonoBehaviour {
         }
         // The icon comes from the upgrade conf for the building's current level, and the name
         // comes from the building's base conf.
-        PBBuildingUpgradeConf Bconf = App.Instance.ConfManager.GetBuildingUpgradeConf(comp.Data.type, comp.Data.level);
-        PBBuildingConf config = App.Instance.ConfManager.GetBuildingConf(comp.Data.type);
+        PBBuildingUpgradeConf Bconf = App.Instance.configMgr.GetBuildingUpgradeConf(comp.Data.type, comp.Data.level);
+        PBBuildingConf config = App.Instance.configMgr.GetBuildingConf(comp.Data.type);
 
         UISprite tem2 = (textureUI.GetComponent<UISprite>()) as UISprite;
         tem2.spriteName = Bconf.icon;
@@ -59,6 +59,6 @@ public class BoxItem : MonoBehaviour {
         // The message carries LObj. If InitBoxItemID was never called, LObj is null.
         DeleteBoxItemMsg msg = new DeleteBoxItemMsg("DeleteBoxItemMsg");
         msg._Obj = LObj;
-        App.Instance.GameLogicManager.MessageCenter.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

@@ -34,7 +34,7 @@ public class BtnAnim : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-	    elapsed += App.Timer.FrameTime;
+	    elapsed += App.Instance.Clock.ElapsedTimeFloat;
 	    if (elapsed < delay)
 	        return;
 
@@ -46,7 +46,7 @@ public class BtnAnim : MonoBehaviour {
         }
 	    else
 	    {
-	        currentPos.y += App.Timer.FrameTime*200;
+	        currentPos.y += App.Instance.Clock.ElapsedTimeFloat*200;
             Btn.transform.localPosition = currentPos;
         }
 	}

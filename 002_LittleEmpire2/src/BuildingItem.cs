@@ -1,5 +1,5 @@
 using com.zenmera.highlordserver.proto.config;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
@@ -87,7 +87,7 @@ public class BuildingItem : MonoBehaviour
 
             LockLabel.SetActive(true);
 
-            string desc = App.My.LocalText.GetMutiText("text_192");
+            string desc = App.Instance.TextMgr.GetMutiText("text_192");
             // The text's "{0}" gets the next level in one-based terms, so a stored level of 2
             // shows as 3.
             desc = desc.Replace("{0}", (mInfo.level + 1).ToString());
@@ -208,7 +208,7 @@ public class BuildingItem : MonoBehaviour
         // never sends a create request; a gold shortage alone does not block it here.
         if (mInfo.isMaxLevel)
         {
-            string desc = App.My.LocalText.GetMutiText("text_192");
+            string desc = App.Instance.TextMgr.GetMutiText("text_192");
             desc = desc.Replace("{0}", (mInfo.level + 1).ToString());
             UICommon.ShowToast(desc);
 
@@ -217,7 +217,7 @@ public class BuildingItem : MonoBehaviour
 
         if (mInfo.isTypeNotEnough)
         {
-            string desc = App.My.LocalText.GetMutiText("text_523");
+            string desc = App.Instance.TextMgr.GetMutiText("text_523");
             UICommon.ShowToast(desc);
 
             return;
@@ -225,6 +225,6 @@ public class BuildingItem : MonoBehaviour
 
         CreateBuildingMsg msg = new CreateBuildingMsg("CreateBuildingMsg");
         msg.TargetInfo = mInfo;
-        App.My.GameEngine.CurrentGameState.Dispatcher.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

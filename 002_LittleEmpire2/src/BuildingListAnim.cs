@@ -37,7 +37,7 @@ public class BuildingListAnim : MonoBehaviour {
 	    }
 	    else
 	    {
-	        currentPos.y += App.Timer.FrameTime * 200;
+	        currentPos.y += App.Instance.Clock.ElapsedTimeFloat * 200;
 	        Frm.transform.localPosition = currentPos;
         }
 	}

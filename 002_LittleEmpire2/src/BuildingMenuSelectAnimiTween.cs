@@ -1,4 +1,5 @@
 using UnityEngine;
+using LittleEmpire2;
 
 /// <summary>
 /// Slides up to eight menu buttons into place one after another while the panel fades in, each time
@@ -264,7 +265,7 @@ public class BuildingMenuSelectAnimiTween : MonoBehaviour {
                 
 			// The shared clock advances once per unstarted button checked, so it runs faster than
 			// real time while several buttons are still waiting.
-			m_CurTime += LittleEmpire2.App.timer.elapseTime;
+			m_CurTime += App.Instance.Clock.ElapsedTimeFloat;
 			if (m_CurTime < m_Times [i]) {
 				continue;
 			}

@@ -137,22 +137,22 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
 
   currentBuildingInfo = currentData;
 
-  string titleText = App.Language.GetMutiText("text_290");
+  string titleText = App.Instance.TextMgr.GetMutiText("text_290");
   // The title shows buildingLevel + 2 while the config lookups use buildingLevel + 1. For
   // buildingLevel 3 the title shows 5 and the data comes from level 4.
   titleText = titleText.Replace("{0}", (currentData.buildingLevel + 2).ToString());
   Title.text = titleText;
 
-  PBBuildingUpgradeConf pbBuildingUpgradeConf = App.Game.m_gameConfigManager.GetBuildingUpgradeConf(currentData.buildingId, currentData.buildingLevel + 1);
-  PBBuildingConf pbBuildingConf = App.Game.m_gameConfigManager.GetBuildingConf(currentData.buildingId);
-  Name.text = App.Language.GetMutiText(pbBuildingConf.nameId);
+  PBBuildingUpgradeConf pbBuildingUpgradeConf = App.Instance.configMgr.GetBuildingUpgradeConf(currentData.buildingId, currentData.buildingLevel + 1);
+  PBBuildingConf pbBuildingConf = App.Instance.configMgr.GetBuildingConf(currentData.buildingId);
+  Name.text = App.Instance.TextMgr.GetMutiText(pbBuildingConf.nameId);
   ////CostGold
   UILabel costGold = CostGold.GetComponent<UILabel>();
-  costGold.text = App.Game.m_gameConfigManager.GetCostGold(pbBuildingUpgradeConf).ToString();
-  DataSysUser tmpUserData = App.Game.m_dataManager.GetDataSys((int)DataManager.DATASYS_ID.USER) as DataSysUser;
+  costGold.text = App.Instance.configMgr.GetCostGold(pbBuildingUpgradeConf).ToString();
+  DataSysUser tmpUserData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
   // Cost text turns orange-red (255, 64, 0) when the user's gold is below the upgrade cost, and
   // white otherwise.
-  if (tmpUserData.UserData.gold < App.Game.m_gameConfigManager.GetCostGold(pbBuildingUpgradeConf))
+  if (tmpUserData.UserData.gold < App.Instance.configMgr.GetCostGold(pbBuildingUpgradeConf))
   {
    costGold.color = new Color((float)255 / 255, (float)64 / 255, (float)0);
   }
@@ -167,7 +167,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
   if (IsNewIcon())
   {
    NewIcon.SetActive(true);
-   pbBuildingUpgradeConf = App.Game.m_gameConfigManager.GetBuildingUpgradeConf(currentData.buildingId, currentData.buildingLevel + 1);
+   pbBuildingUpgradeConf = App.Instance.configMgr.GetBuildingUpgradeConf(currentData.buildingId, currentData.buildingLevel + 1);
   }
   else
   {
@@ -196,13 +196,13 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
    InitHouseGroup();
   }
 
-  DataSysUser userdata = App.Game.m_dataManager.GetDataSys((int)DataManager.DATASYS_ID.USER) as DataSysUser;
-  PBBuildingUpgradeConf buildingLevelUpConfig = App.Game.m_gameConfigManager.GetBuildingUpgradeConf(currentData.buildingId, currentData.buildingLevel + 1);
+  DataSysUser userdata = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+  PBBuildingUpgradeConf buildingLevelUpConfig = App.Instance.configMgr.GetBuildingUpgradeConf(currentData.buildingId, currentData.buildingLevel + 1);
   // Upgrading is blocked while the user level is below the required level. The hint then shows
   // userLevel + 1, so a requirement of 9 shows as 10.
   if (userdata.UserData.level < buildingLevelUpConfig.userLevel)
   {
-   string resContents = App.Language.GetMutiText("text_192");
+   string resContents = App.Instance.TextMgr.GetMutiText("text_192");
    resContents = resContents.Replace("{0}", (buildingLevelUpConfig.userLevel + 1).ToString());
    UpgradeLabel.gameObject.SetActive(true);
    UpgradeLabel.text = resContents;
@@ -241,10 +241,10 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
  private bool IsNewIcon()
  {
   bool isSameIcon = false;
-  PBBuildingUpgradeConf tmpUpgradeComfig = App.Game.m_gameConfigManager.GetBuildingUpgradeConf(currentBuildingInfo.buildingId, currentBuildingInfo.buildingLevel);
+  PBBuildingUpgradeConf tmpUpgradeComfig = App.Instance.configMgr.GetBuildingUpgradeConf(currentBuildingInfo.buildingId, currentBuildingInfo.buildingLevel);
   string icon1 = tmpUpgradeComfig.icon;
 
-  tmpUpgradeComfig = App.Game.m_gameConfigManager.GetBuildingUpgradeConf(currentBuildingInfo.buildingId, currentBuildingInfo.buildingLevel + 1);
+  tmpUpgradeComfig = App.Instance.configMgr.GetBuildingUpgradeConf(currentBuildingInfo.buildingId, currentBuildingInfo.buildingLevel + 1);
   string icon2 = tmpUpgradeComfig.icon;
 
   isSameIcon = (string.Equals(icon1, icon2));
@@ -258,8 +258,8 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
   GoldmineGroup.SetActive(false);
   HouseGroup.SetActive(false);
 
-  PBBuildingUpgradeConf currentUpConfig = App.Game.m_gameConfigManager.GetBuildingUpgradeConf(currentBuildingInfo.buildingId, currentBuildingInfo.buildingLevel);
-  PBBuildingUpgradeConf nextUpConfig = App.Game.m_gameConfigManager.GetBuildingUpgradeConf(currentBuildingInfo.buildingId, currentBuildingInfo.buildingLevel + 1);
+  PBBuildingUpgradeConf currentUpConfig = App.Instance.configMgr.GetBuildingUpgradeConf(currentBuildingInfo.buildingId, currentBuildingInfo.buildingLevel);
+  PBBuildingUpgradeConf nextUpConfig = App.Instance.configMgr.GetBuildingUpgradeConf(currentBuildingInfo.buildingId, currentBuildingInfo.buildingLevel + 1);
   SoldierSpace.text = currentUpConfig.produceSoldierCount.ToString();
 
   SoldierSpace2.text = nextUpConfig.produceSoldierCount.ToString();
@@ -269,22 +269,22 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
   if (newSoldierProductionId != -1)
   {
    NewSoldier.SetActive(true);
-   PBWarriorConf pbCur = App.Game.m_gameConfigManager.GetWarriorConf(newSoldierProductionId,0);
+   PBWarriorConf pbCur = App.Instance.configMgr.GetWarriorConf(newSoldierProductionId,0);
    string texture = pbCur.texture;
    string tmpNewSoldierNameKey = "text_603";
-   string resContents = App.Language.GetMutiText(tmpNewSoldierNameKey);
-   resContents = resContents.Replace("{0}", App.Language.GetMutiText(pbCur.nameId));
+   string resContents = App.Instance.TextMgr.GetMutiText(tmpNewSoldierNameKey);
+   resContents = resContents.Replace("{0}", App.Instance.TextMgr.GetMutiText(pbCur.nameId));
    NewSoldierName.text = resContents;
 
-   App.ResMgr.GetAsset(pbCur.model + ".prefab", pbCur.model + ".prefab", new ResListener(this.OnLoadMeshPrefab, string.Empty));
+   App.Instance.ResMgr.GetAsset(pbCur.model + ".prefab", pbCur.model + ".prefab", new ResListener(this.OnLoadMeshPrefab, string.Empty));
 
    // Substring(0, 13) throws if the texture name has fewer than 13 characters.
    string updateTexName = texture.Substring(0, 13);
-   App.ResMgr.GetAsset(pbCur.texture + ".png", updateTexName + "_tex", new ResListener(this.OnLoadTexture, string.Empty));
+   App.Instance.ResMgr.GetAsset(pbCur.texture + ".png", updateTexName + "_tex", new ResListener(this.OnLoadTexture, string.Empty));
 
    // LastIndexOf returns -1 when there is no "_", and Substring then throws.
    string updateName = pbCur.model.Substring(0, pbCur.model.LastIndexOf("_"));
-   App.ResMgr.GetAsset(updateName + "_ani.prefab", updateName + "_ani.prefab", new ResListener(this.OnLoadAniPrefab, string.Empty));
+   App.Instance.ResMgr.GetAsset(updateName + "_ani.prefab", updateName + "_ani.prefab", new ResListener(this.OnLoadAniPrefab, string.Empty));
   }
   else
   {
@@ -311,8 +311,8 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
   // Returns the first production entry for the next level only; later entries for the same level
   // are ignored.
   int result = -1;
-  PBBuildingConf buildingConfig = App.Game.m_gameConfigManager.GetBuildingConf(currentBuildingInfo.buildingId);
-  DataSysWarrior dataWarrior = App.Game.m_dataManager.GetDataSys((int)DataManager.DATASYS_ID.WARRIOR) as DataSysWarrior;
+  PBBuildingConf buildingConfig = App.Instance.configMgr.GetBuildingConf(currentBuildingInfo.buildingId);
+  DataSysWarrior dataWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
   foreach (PBBuildingProductionConf productionConfig in buildingConfig.productionConf)
   {
    if (productionConfig.buildingLevel == (currentBuildingInfo.buildingLevel + 1))
@@ -327,8 +327,8 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
  void ShowUnLockSoldierGrade()
  {
   UnlockUpgradeListClear();
-  DataSysWarrior dataWarrior = App.Game.m_dataManager.GetDataSys((int)DataManager.DATASYS_ID.WARRIOR) as DataSysWarrior;
-  PBBuildingConf buildingConfig = App.Game.m_gameConfigManager.GetBuildingConf(currentBuildingInfo.buildingId);
+  DataSysWarrior dataWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+  PBBuildingConf buildingConfig = App.Instance.configMgr.GetBuildingConf(currentBuildingInfo.buildingId);
   foreach (PBBuildingProductionConf productionConfig in buildingConfig.productionConf)
   {
    if (productionConfig.buildingLevel == (currentBuildingInfo.buildingLevel + 1))
@@ -357,16 +357,16 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
   if (currentBuildingInfo.buildingId == 10000004)
   {
    GoldIcon.spriteName = "icon_gold";
-   GoldTitle.text = App.Language.GetMutiText("text_605");
-   PBBuildingConf buildingConfig = App.Game.m_gameConfigManager.GetBuildingConf(currentBuildingInfo.buildingId);
+   GoldTitle.text = App.Instance.TextMgr.GetMutiText("text_605");
+   PBBuildingConf buildingConfig = App.Instance.configMgr.GetBuildingConf(currentBuildingInfo.buildingId);
    GoldCurValue.text = "no config";
    GoldNextValue.text = "no config + 1";
   }
   else if (currentBuildingInfo.buildingId == 10000003)
   {
    GoldIcon.spriteName = "icon_population";
-   GoldTitle.text = App.Language.GetMutiText("text_604");
-   PBBuildingConf buildingConfig = App.Game.m_gameConfigManager.GetBuildingConf(currentBuildingInfo.buildingId);
+   GoldTitle.text = App.Instance.TextMgr.GetMutiText("text_604");
+   PBBuildingConf buildingConfig = App.Instance.configMgr.GetBuildingConf(currentBuildingInfo.buildingId);
    // The population and gold arrays are read with the level as index, so each list needs an entry
    // at buildingLevel + 1 or this throws.
    PopulationCurValue.text = buildingConfig.poplationConf[currentBuildingInfo.buildingLevel].popCount.ToString();
@@ -384,11 +384,11 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
   if (currentBuildingInfo.buildingId == 10000002)
   {
    GoldIcon.spriteName = "icon_gold";
-   GoldTitle.text = App.Language.GetMutiText("text_600");
-   GoldTitleStore.text = App.Language.GetMutiText("text_650");
-   PBBuildingConf buildingConfig = App.Game.m_gameConfigManager.GetBuildingConf(currentBuildingInfo.buildingId);
-   GoldCurValue.text = buildingConfig.goldenMineConf[currentBuildingInfo.buildingLevel].productionPerHour + "/"+App.Language.GetMutiText("text_265");
-   GoldNextValue.text = buildingConfig.goldenMineConf[currentBuildingInfo.buildingLevel + 1].productionPerHour + "/" + App.Language.GetMutiText("text_265");
+   GoldTitle.text = App.Instance.TextMgr.GetMutiText("text_600");
+   GoldTitleStore.text = App.Instance.TextMgr.GetMutiText("text_650");
+   PBBuildingConf buildingConfig = App.Instance.configMgr.GetBuildingConf(currentBuildingInfo.buildingId);
+   GoldCurValue.text = buildingConfig.goldenMineConf[currentBuildingInfo.buildingLevel].productionPerHour + "/"+App.Instance.TextMgr.GetMutiText("text_265");
+   GoldNextValue.text = buildingConfig.goldenMineConf[currentBuildingInfo.buildingLevel + 1].productionPerHour + "/" + App.Instance.TextMgr.GetMutiText("text_265");
    GoldCur.text = buildingConfig.goldenMineConf[currentBuildingInfo.buildingLevel].storage.ToString();
    GoldNext.text = buildingConfig.goldenMineConf[currentBuildingInfo.buildingLevel + 1].storage.ToString();
   }
@@ -473,7 +473,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
     _ModelMat.renderQueue = 4000;
    }
    m_model.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.layer = LayerMask.NameToLayer("GUI");
-   PBWarriorConf pbWarriorConf = App.Game.m_gameConfigManager.GetWarriorConf(newSoldierProductionId, 0);
+   PBWarriorConf pbWarriorConf = App.Instance.configMgr.GetWarriorConf(newSoldierProductionId, 0);
    // The base scale is 320 times the configured uiSize; a uiSize of 0.5 gives 160 on each axis.
    Vector3 size = new Vector3(320f, 320f, 320f);
 

@@ -59,7 +59,7 @@ public class BundleDownloadFrameWapper : MonoBehaviour
 
  public void SetNowNum(int num)
  {
-  Desc.text = App.Language.GetMutiText("Res_checking");
+  Desc.text = App.Instance.TextMgr.GetMutiText("Res_checking");
   nowNum = num;
   // The checked count goes into the Total label as "now / total"; the Now label is only set when
   // the download finishes.
@@ -85,6 +85,6 @@ public class BundleDownloadFrameWapper : MonoBehaviour
 
  void DownloadOver()
  {
-  (App.Game.m_stateManager.CurrentState as BundleDownLoadState).BundleLoadOver();
+  (App.Instance.GameStateMgr.CurrentState as BundleDownLoadState).BundleLoadOver();
  }
 }

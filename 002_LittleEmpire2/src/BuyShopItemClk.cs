@@ -3,7 +3,7 @@ using UnityEngine;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
 
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 
@@ -32,7 +32,7 @@ public class BuyShopItemClk : MonoBehaviour {
 	void OnClick()
 	{
         // Checks the remaining purchase allowance for this item before asking to buy it.
-        DataSysUser userData = (My.GameEngine.GetDataSys((int)GameDataSystem.USER) as DataSysUser);
+        DataSysUser userData = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser);
 
         int gid = ShopItem.GetComponent<ShopItem>().Info.itemCfg.itemGid;
         int total = ShopItem.GetComponent<ShopItem>().Info.itemCfg.dailyQuantity;
@@ -43,7 +43,7 @@ public class BuyShopItemClk : MonoBehaviour {
         //显示不可购买的提示信息
         if (count <= 0)
         {
-            UICommon.ShowMessageBox(App.My.LocalText.GetMutiText("text_577"));
+            UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_577"));
             return;
         }
 		
@@ -53,7 +53,7 @@ public class BuyShopItemClk : MonoBehaviour {
         // bought.
         msg.ItemCursor = ShopItem.GetComponent<ShopItem>().Info.currentPos;
          
-		App.My.GameEngine.CurrentGameState.Dispatcher.SendMsg(msg);
+		App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
 	}
 
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
 
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
 
@@ -35,9 +35,9 @@ public class CastleHero : MonoBehaviour {
 	/// </summary>
 	void InitCastleHero(PBViewHero view)
 	{
-		PBWarriorConf conf = My.GameEngine.GameConfig.GetHeroConf(view);
+		PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(view);
 
-		var name = App.My.LocalText.GetMutiText(conf.name);
+		var name = App.Instance.TextMgr.GetMutiText(conf.name);
 
 		UILabel label = NameLabel.GetComponent<UILabel>();
         label.text = name;
@@ -47,7 +47,7 @@ public class CastleHero : MonoBehaviour {
         label.text = "Lv" + (view.level + 1);
 
         UISprite sprite = Icon.GetComponent<UISprite>();
-        PBWarriorConf warriorConf = My.GameEngine.GameConfig.GetWarriorConf(view.gid, 0);
+        PBWarriorConf warriorConf = App.Instance.configMgr.GetWarriorConf(view.gid, 0);
         sprite.spriteName = warriorConf.icon;
     }
 }

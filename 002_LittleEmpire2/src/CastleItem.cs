@@ -3,9 +3,9 @@ using UnityEngine;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
 
-using LittleEmpire2.App;
 
 using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2;
 
 
 public class CastleItem : MonoBehaviour {
@@ -30,7 +30,7 @@ public class CastleItem : MonoBehaviour {
         // Refreshes the remaining time every frame; if the user no longer holds the item, the
         // label keeps its last value.
         UILabel label = TimeLabel.GetComponent<UILabel>();
-        DataSysUser GameState = (My.GameEngine.GetDataSys((int)GameDataSystem.USER) as DataSysUser);
+        DataSysUser GameState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser);
         PBViewItem viewItem = GameState.GetItem(ItemId);
         if (viewItem == null)
         {
@@ -48,7 +48,7 @@ public class CastleItem : MonoBehaviour {
 
         UILabel label = NameLabel.GetComponent<UILabel>();
 
-        PBItemConf itemConf = My.GameEngine.GameConfig.GetItemConf(ItemId);
+        PBItemConf itemConf = App.Instance.configMgr.GetItemConf(ItemId);
         label.text = itemConf.name;
     }
 }

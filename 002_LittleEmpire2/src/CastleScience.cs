@@ -3,8 +3,8 @@ using UnityEngine;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
 
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2;
 
 public class CastleScience : MonoBehaviour {
 
@@ -29,12 +29,12 @@ public class CastleScience : MonoBehaviour {
 	
 	void InitCastleScience(int scienceId)
 	{
-        PBTechConf tech = My.GameEngine.GameConfig.GetTechConf(scienceId);
+        PBTechConf tech = App.Instance.configMgr.GetTechConf(scienceId);
 
         UILabel label = NameLabel.GetComponent<UILabel>();
         label.text = tech.name;
 
-        DataSysUser GameState = (My.GameEngine.GetDataSys((int)GameDataSystem.USER) as DataSysUser);
+        DataSysUser GameState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser);
 
         label = LevelLabel.GetComponent<UILabel>();
         // The tech level is stored zero-based, so it shows with one added.

@@ -3,7 +3,7 @@ using UnityEngine;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
 
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
 
@@ -46,12 +46,12 @@ public class CastleSoldier : MonoBehaviour {
 			LvIcon.SetActive(true);
 			NumIcon.SetActive(true);
 			
-			PBWarriorConf warriorConf = My.GameEngine.GameConfig.GetWarriorConf(soldierId, 0);
+			PBWarriorConf warriorConf = App.Instance.configMgr.GetWarriorConf(soldierId, 0);
 
 			UILabel label = NameLabel.GetComponent<UILabel>();
-			label.text = App.My.LocalText.GetMutiText(warriorConf.nameId);
+			label.text = App.Instance.TextMgr.GetMutiText(warriorConf.nameId);
 			
-			DataSysWarrior WarriorState = (My.GameEngine.GetDataSys((int)GameDataSystem.WARRIOR) as DataSysWarrior);
+			DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior);
 			
 			label = NumLabel.GetComponent<UILabel>();
 			label.text = WarriorState.GetSoldierCount(soldierId).ToString();
@@ -61,7 +61,7 @@ public class CastleSoldier : MonoBehaviour {
 			label.text = "Lv" + (WarriorState.GetSoldierProductLevel(soldierId) + 1);
 			
 			UISprite sprite = Icon.GetComponent<UISprite>();
-			PBWarriorConf warriorConf2 = My.GameEngine.GameConfig.GetWarriorConf(soldierId, 0);
+			PBWarriorConf warriorConf2 = App.Instance.configMgr.GetWarriorConf(soldierId, 0);
 			sprite.spriteName = warriorConf2.icon;
 		}
 		else
@@ -72,7 +72,7 @@ public class CastleSoldier : MonoBehaviour {
 			UILabel label = NameLabel.GetComponent<UILabel>();
 			label.text = string.Empty;
 			
-			DataSysWarrior WarriorState = (My.GameEngine.GetDataSys((int)GameDataSystem.WARRIOR) as DataSysWarrior);
+			DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior);
 			
 			label = NumLabel.GetComponent<UILabel>();
 			label.text = string.Empty;
@@ -94,34 +94,34 @@ public class CastleSoldier : MonoBehaviour {
             SoldierRecruitmentInfo info = new SoldierRecruitmentInfo();
             info.soldierId = SoldierId;
 
-            PBWarriorConf warriorConf = My.GameEngine.GameConfig.GetWarriorConf(SoldierId, 0);
-            DataSysWarrior WarriorState = (My.GameEngine.GetDataSys((int)GameDataSystem.WARRIOR) as DataSysWarrior);
+            PBWarriorConf warriorConf = App.Instance.configMgr.GetWarriorConf(SoldierId, 0);
+            DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior);
             info.existNumber = WarriorState.GetSoldierCount(SoldierId);
             info.level = WarriorState.GetSoldierProductLevel(SoldierId);
             info.armyCount = warriorConf.population;
-            info.name = App.My.LocalText.GetMutiText(warriorConf.nameId);
+            info.name = App.Instance.TextMgr.GetMutiText(warriorConf.nameId);
 
             // The cost and time are looked up in the warrior camp first and in the mage tower only
             // if the camp has no entry; if neither has one, useGold and useTime keep their
             // defaults.
-            PBBuildingProductionConf conf = My.GameEngine.GameConfig.GetBuildingProductionConf((int)BuildingUIFrame.WARRIOR_CAMP, info.level, SoldierId);
+            PBBuildingProductionConf conf = App.Instance.configMgr.GetBuildingProductionConf((int)BuildingUIFrame.WARRIOR_CAMP, info.level, SoldierId);
             if (conf != null)
             {
-                info.useGold = My.GameEngine.GameConfig.GetCostGold(conf);
+                info.useGold = App.Instance.configMgr.GetCostGold(conf);
                 info.useTime = conf.useTime;
             }
             else
             {
-                conf = My.GameEngine.GameConfig.GetBuildingProductionConf((int)BuildingUIFrame.MAGE_TOWER, info.level, SoldierId);
+                conf = App.Instance.configMgr.GetBuildingProductionConf((int)BuildingUIFrame.MAGE_TOWER, info.level, SoldierId);
                 if (conf != null)
                 {
-                    info.useGold = My.GameEngine.GameConfig.GetCostGold(conf);
+                    info.useGold = App.Instance.configMgr.GetCostGold(conf);
                     info.useTime = conf.useTime;
                 }
             }
 
             msg.Info = info;
-            My.GameEngine.CurrentGameState.Dispatcher.SendMsg(msg);
+            App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
         }
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.App;
 
 public class CheckboxMessager : MonoBehaviour {
 

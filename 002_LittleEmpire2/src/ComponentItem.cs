@@ -3,7 +3,7 @@ using UnityEngine;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
 
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -84,10 +84,10 @@ public class ComponentItem : MonoBehaviour
         Level5.spriteName = string.Empty;
         Back5.spriteName = string.Empty;
 
-        DataSysWarrior WarriorState = (My.GameEngine.GetDataSys((int)GameDataSystem.WARRIOR) as DataSysWarrior);
+        DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior);
 
         //初始化装备信息
-        PBHeroArtifactConf conf = My.GameEngine.GameConfig.GetHeroArtifactConf(_compositeId);
+        PBHeroArtifactConf conf = App.Instance.configMgr.GetHeroArtifactConf(_compositeId);
         if(conf != null)
         {//能找到装备信息
             // Artifact bonuses are grayed when they are not active for the currently selected
@@ -106,10 +106,10 @@ public class ComponentItem : MonoBehaviour
                 Desc.color = Color.white;
             }
             //名称，右侧有详细的参数
-            Desc.text = App.My.LocalText.GetMutiText(conf.discriptionId);
+            Desc.text = App.Instance.TextMgr.GetMutiText(conf.discriptionId);
 
             //装备的信息
-            PBArtifactConf artifactcConf = My.GameEngine.GameConfig.GetArtifactConf(conf.itemId);
+            PBArtifactConf artifactcConf = App.Instance.configMgr.GetArtifactConf(conf.itemId);
             if(artifactcConf != null)
             {
                 EquipIcon.spriteName = artifactcConf.icon;
@@ -119,7 +119,7 @@ public class ComponentItem : MonoBehaviour
         }
 
         //初始化英雄信息
-        PBHeroTeamConf teamConf = My.GameEngine.GameConfig.GetHeroTeamConf(_compositeId);
+        PBHeroTeamConf teamConf = App.Instance.configMgr.GetHeroTeamConf(_compositeId);
         // A composite id can match a team config too; this block runs after the artifact block, so
         // its colors and description override those.
         if (teamConf != null)
@@ -138,14 +138,14 @@ public class ComponentItem : MonoBehaviour
                 Desc.color = Color.white;
             }
             //名称，右侧有详细的参数
-            Desc.text = App.My.LocalText.GetMutiText(teamConf.discriptionId);
+            Desc.text = App.Instance.TextMgr.GetMutiText(teamConf.discriptionId);
 
             //显示最多有包括自己在内的5个英雄信息
             int idx = 0;
             // Only the first five heroes fill slots; any extra ones are counted but not shown.
             foreach (int heroid in teamConf.heroId)
             {//根据配置中的英雄包含的个数，对每个英雄进行遍历
-                PBWarriorConf heroConf = My.GameEngine.GameConfig.GetHeroConf(heroid, 0);
+                PBWarriorConf heroConf = App.Instance.configMgr.GetHeroConf(heroid, 0);
                 if(heroConf == null)
                 {
                     // A missing hero config stops filling at once, so later slots stay empty.

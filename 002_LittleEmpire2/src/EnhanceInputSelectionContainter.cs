@@ -64,7 +64,7 @@ public class EnhanceInputSelectionContainter : MonoBehaviour {
 	private static int QueryItemAbsorbXP(long id)
 	{
 		int ret_xp = 0;
-		DataSysUser su = (DataSysUser)App.Instance._gameData.GetDataSys(CommonDataSource.CommonDataSysValues.DATA_USER);
+		DataSysUser su = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 		PBViewHeroArtifact artifact = su.GetArtifactByID(id);
 		if(artifact != null)
 		{
@@ -72,12 +72,12 @@ public class EnhanceInputSelectionContainter : MonoBehaviour {
 		}
 		else
 		{
-			DataSysItem ditem = (DataSysItem)App.Instance._gameData.GetDataSys(DataSource.DataStorage.ITEM_STORAGE);
+			DataSysItem ditem = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(DataSysID.Item);
 			PBViewEquip equip = ditem.GetEquip(id);
 			if(equip != null)
 			{
-				var conf = App.Instance._configMgr.GetEquipConf(equip.gid);
-				var level_conf = App.Instance._configMgr.GetEquipEnhanceConf(conf.type, equip.GetConfQuality(), equip.level);
+				var conf = App.Instance.configMgr.GetEquipConf(equip.gid);
+				var level_conf = App.Instance.configMgr.GetEquipEnhanceConf(conf.type, equip.GetConfQuality(), equip.level);
 				// Equipment adds its absorbFactor only when an enhance entry exists for its type,
 				// quality and level.
 				if(level_conf != null)
@@ -92,12 +92,12 @@ public class EnhanceInputSelectionContainter : MonoBehaviour {
 	
 	private void RefreshUI(){
 		if(SelectedCountLabel != null){
-			SelectedCountLabel.text = string.Format(App.LanguageMgr.GetMutiText("extra_artifact_selected_absorb"), mSelectedArtifactIDs.Count);
+			SelectedCountLabel.text = string.Format(App.Instance.TextMgr.GetMutiText("extra_artifact_selected_absorb"), mSelectedArtifactIDs.Count);
 		}
 		
 		if(GainExpLabel != null){
 			// The total is recomputed from every selected id on each change.
-			GainExpLabel.text = App.LanguageMgr.GetMutiText("text_335") + ": " + mSelectedArtifactIDs.Sum(a=>QueryItemAbsorbXP(a));
+			GainExpLabel.text = App.Instance.TextMgr.GetMutiText("text_335") + ": " + mSelectedArtifactIDs.Sum(a=>QueryItemAbsorbXP(a));
 		}
 	}
 

@@ -157,9 +157,9 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 		EquipInformationFrame.ghelmentEquip = item.equip;
 		EquipInformationFrame.lastInfo = EquipInformationFrame.heroinfo;
 		Http_HeroManagemnet_Sender.SendPBEquipHeroMessage (item.equip.id, HeroToBattleFrame.page, HeroToBattleFrame.mhero.id);
-		if (App.GameData.UIManager.IsActive (UIConfig.EquipChooseFrame))
+		if (App.Instance.GUIFrameMgr.IsActive (GUIFrameID.EquipChoose))
 		{
-			App.GameData.UIManager.DeActive (UIConfig.EquipChooseFrame);
+			App.Instance.GUIFrameMgr.DeActive (GUIFrameID.EquipChoose);
 		}
 	}
 	
@@ -172,6 +172,6 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 	public void CloseUI ()
 	{
 		
-		App.GameData.UIManager.DeActive (UIConfig.EquipChooseFrame);
+		App.Instance.GUIFrameMgr.DeActive (GUIFrameID.EquipChoose);
 	}
 }

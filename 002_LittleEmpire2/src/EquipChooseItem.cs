@@ -71,11 +71,11 @@ public class EquipChooseItem : GameItem
     private void RefreshEquipAtt(int equipGid, int level)
     {
         //装备信息
-        PBEquipConf conf = App.mGameClient.mPbConfSettings.GetEquipConf(equipGid);
+        PBEquipConf conf = App.Instance.configMgr.GetEquipConf(equipGid);
         if (null == conf)
             return;
 
-        Label_Equip_Race.text = string.Format(App.mUiText.GetMutiText("text_819"), conf.distinctionLevel);
+        Label_Equip_Race.text = string.Format(App.Instance.TextMgr.GetMutiText("text_819"), conf.distinctionLevel);
 
         int i = 0;
         foreach (PBEquipAttributeConf equipAttr in conf.attrList)
@@ -172,7 +172,7 @@ public class EquipChooseItem : GameItem
         else
         {
             SlotIcons[index].SetActive(true);
-            PBGemConf pbCG = App.mGameClient.mPbConfSettings.GetGemConf(gemGid);
+            PBGemConf pbCG = App.Instance.configMgr.GetGemConf(gemGid);
 
             if (null == pbCG)
                 return;
@@ -191,6 +191,6 @@ public class EquipChooseItem : GameItem
 
     public void ClickButton()
     {
-        App.mGameClient.mGuiManager.mGUIMsgMgr.SendMsg(new GUISendUpwardsMsg(this.gameObject, "ChooseEquip", gameItem, SendMessageOptions.RequireReceiver));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(this.gameObject, "ChooseEquip", gameItem, SendMessageOptions.RequireReceiver));
     }
 }

@@ -9,6 +9,7 @@ using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.UnityEx;
+using LittleEmpire2.GameLogic.DataSystem;
 
 /// <summary>
 /// Lists the user's gear fragments. When a fragment reaches its synthesis count, clicking it asks
@@ -54,7 +55,7 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
 	// 得到合成成功以后的碎片id
 	int GetSuccessFragGid()
 	{
-		DataSystem.DataSysUser d = (DataSystem.DataSysUser)App.GameData.DataSystemMgr.GetDataSys(DataSystem.GodDataSystem.DataDefine.User);
+		DataSystem.DataSysUser d = (DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 
 		List<PBViewEquipFragment> fragList = d.user.equipFragments;
 		foreach (var item in fragNumberDic)
@@ -89,9 +90,9 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
 		int gid = GetSuccessFragGid();
 		// A gid of -1 from above has no config here, so this relies on the server data having
 		// changed before the callback.
-		var fragConf = App.GameData.GlobalData.GetEquipFragmentConf(gid);
-		PBEquipConf equipConf = App.GameData.GlobalData.GetEquipConf(fragConf.equipGid);
-		UICommon.ShowToast(string.Format(App.C.GetMutiText("text_822"), equipConf.name));
+		var fragConf = App.Instance.configMgr.GetEquipFragmentConf(gid);
+		PBEquipConf equipConf = App.Instance.configMgr.GetEquipConf(fragConf.equipGid);
+		UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_822"), equipConf.name));
 		
 		// Rebuild last, so the snapshot is only replaced after the changed gid has been found.
 		ShowEquipFragmentFrame ();
@@ -102,7 +103,7 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
 	{
 		Clear();
 
-		DataSystem.DataSysUser d = (DataSystem.DataSysUser)App.GameData.DataSystemMgr.GetDataSys(DataSystem.GodDataSystem.DataDefine.User);
+		DataSystem.DataSysUser d = (DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 		
 		List<PBViewEquipFragment> fragList = d.user.equipFragments;
 		// This sorts the user's live fragment list in place, not a copy.
@@ -144,7 +145,7 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
 	void FragmentBarClick(PBViewEquipFragment item)
 	{
 		// 判断当前碎片数量是否够
-		PBEquipFragmentConf pbFragConf = App.GameData.GlobalData.GetEquipFragmentConf(item.gid);
+		PBEquipFragmentConf pbFragConf = App.Instance.configMgr.GetEquipFragmentConf(item.gid);
 		int fragmentCount = item.count;
 		int fragmentSynCount = pbFragConf.synthesisCount;
 		
@@ -162,11 +163,11 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
 	/// </summary>
 	int FragmentComparison(PBViewEquipFragment a, PBViewEquipFragment b)
 	{
-		PBEquipFragmentConf aFrag = App.GameData.GlobalData.GetEquipFragmentConf(a.gid);
-		PBEquipFragmentConf bFrag = App.GameData.GlobalData.GetEquipFragmentConf(b.gid);
+		PBEquipFragmentConf aFrag = App.Instance.configMgr.GetEquipFragmentConf(a.gid);
+		PBEquipFragmentConf bFrag = App.Instance.configMgr.GetEquipFragmentConf(b.gid);
 		
-		PBEquipConf aConf = App.GameData.GlobalData.GetEquipConf(aFrag.equipGid);
-		PBEquipConf bConf = App.GameData.GlobalData.GetEquipConf(bFrag.equipGid);
+		PBEquipConf aConf = App.Instance.configMgr.GetEquipConf(aFrag.equipGid);
+		PBEquipConf bConf = App.Instance.configMgr.GetEquipConf(bFrag.equipGid);
 		
 		// 判断哪个满足碎片数量
 		bool aEnough = (a.count >= aFrag.synthesisCount);

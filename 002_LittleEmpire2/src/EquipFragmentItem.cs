@@ -33,8 +33,8 @@ public class EquipFragmentItem : MonoBehaviour
     /// </summary>
     public void InitItem(PBViewEquipFragment viewEquipFragment)
     {
-        PBEquipFragmentConf pbef = App.mGameClient.mPbConfSettings.GetEquipFragmentConf(viewEquipFragment.gid);
-        PBEquipConf pbe = App.mGameClient.mPbConfSettings.GetEquipConf(pbef.equipGid);
+        PBEquipFragmentConf pbef = App.Instance.configMgr.GetEquipFragmentConf(viewEquipFragment.gid);
+        PBEquipConf pbe = App.Instance.configMgr.GetEquipConf(pbef.equipGid);
         PbEquipFragment = viewEquipFragment;
         UIUtils.SetIconFrame(new PBViewReward() { type = viewEquipFragment.gid }, SpriteIconFrame, SpriteIconFrameBg, SpriteIcon, LabelName, null, LabelDescription, null, null);
         RefreshStar(pbe.quality);
@@ -55,11 +55,11 @@ public class EquipFragmentItem : MonoBehaviour
 
     void OnPlusClick(GameObject obj)
     {
-        App.mGameClient.mGuiManager.mGUIMsgMgr.SendMsg(new GUISendUpwardsMsg(obj, "DropListClick", PbEquipFragment, SendMessageOptions.RequireReceiver));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(obj, "DropListClick", PbEquipFragment, SendMessageOptions.RequireReceiver));
     }
     void OnFragmentBarClick(GameObject obj)
     {
-        App.mGameClient.mGuiManager.mGUIMsgMgr.SendMsg(new GUISendUpwardsMsg(obj, "FragmentBarClick", PbEquipFragment, SendMessageOptions.RequireReceiver));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(obj, "FragmentBarClick", PbEquipFragment, SendMessageOptions.RequireReceiver));
     }
 
     /// <summary>
@@ -87,7 +87,7 @@ public class EquipFragmentItem : MonoBehaviour
         if (numberToBar >= maxNumberToBar)
         {
             // Once the count reaches the synthesis count, a text replaces the ratio.
-            LabelNumber.text = App.mUiText.GetMutiText("text_76");
+            LabelNumber.text = App.Instance.TextMgr.GetMutiText("text_76");
         }
         else
         {

@@ -9,6 +9,7 @@ using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.UnityEx;
 using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2.GameLogic.DataSystem;
 
 
 
@@ -67,7 +68,7 @@ public class EquipFrameWrapper : MonoBehaviour
 
 	public void UpdateItem (PBViewEquip item)
 	{
-		PBEquipConf ec = App.GameData.GlobalData.GetEquipConf (item.gid);
+		PBEquipConf ec = App.Instance.configMgr.GetEquipConf (item.gid);
 		// Config types map to tabs as 1 weapon, 3 helmet, 2 armour, 4 ornament. Any other type
 		// updates no grid.
 		if (ec.type == 1) {
@@ -145,7 +146,7 @@ public class EquipFrameWrapper : MonoBehaviour
 		
 		ClearAllTableContent ();
 		DataSystem.DataSysItem its;
-		its = (DataSystem.DataSysItem)App.GameData.DataSystemMgr.GetDataSys (DataSystem.GodDataSystem.DataDefine.Item);
+		its = (DataSystem.DataSysItem)App.Instance.DataSysMgr.GetDataSys (DataSysID.Item);
 		// The bag lists are rebuilt first, so the four lists below reflect current data.
 		its.ReBuildBagList ();
 		BuildTable (its.GetWeaponList (), WeaponGrid);
@@ -229,6 +230,6 @@ public class EquipFrameWrapper : MonoBehaviour
 	public void CloseUI ()
 	{
 		
-		App.GameData.UIManager.DeActive (UIConfig.EquipFrame);
+		App.Instance.GUIFrameMgr.DeActive (GUIFrameID.Equip);
 	}
 }

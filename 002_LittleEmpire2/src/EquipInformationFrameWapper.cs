@@ -78,7 +78,7 @@ public class EquipInformationFrameWapper : MonoBehaviour
 
             }
 
-            EquipName.text = App.GameStrings.GetMutiText(name);
+            EquipName.text = App.Instance.TextMgr.GetMutiText(name);
             EquipName.color = c;
         }
     }
@@ -105,10 +105,10 @@ public class EquipInformationFrameWapper : MonoBehaviour
             StrengthButton2.SetActive(false);
         }
 
-		PBEquipConf equipConf = App.My.GameDB.GetEquipConf (data.gid);
+		PBEquipConf equipConf = App.Instance.configMgr.GetEquipConf (data.gid);
 
         RefreshIcon(equipConf.icon, equipConf.nameId, equipConf.quality);
-        Desc.text = App.GameStrings.GetMutiText(equipConf.information);
+        Desc.text = App.Instance.TextMgr.GetMutiText(equipConf.information);
         // data.level is zero-based, so a stored level 0 is shown as Lv.1.
         Level.text = "Lv." + (data.level + 1);
         RefreshStar(equipConf.quality);
@@ -129,7 +129,7 @@ public class EquipInformationFrameWapper : MonoBehaviour
 			User.text = GetWearerString(data.heroId);
         }
 
-		superValue.text = string.Format (App.GameStrings.GetMutiText("text_819"),equipConf.distinctionLevel.ToString());
+		superValue.text = string.Format (App.Instance.TextMgr.GetMutiText("text_819"),equipConf.distinctionLevel.ToString());
 	}
 
 	public static string GetWearerString(long heroID)
@@ -138,14 +138,14 @@ public class EquipInformationFrameWapper : MonoBehaviour
 		if (0 == heroID)
 			return string.Empty;
 		
-		PBHeroConf heroConf = App.My.GameDB.GetHeroConf (heroID);
+		PBHeroConf heroConf = App.Instance.configMgr.GetHeroConf (heroID);
 		
-		return App.GameStrings.GetMutiText("text_349") + ": " + App.GameStrings.GetMutiText(heroConf.nameId);
+		return App.Instance.TextMgr.GetMutiText("text_349") + ": " + App.Instance.TextMgr.GetMutiText(heroConf.nameId);
 	}
 
     void RefreshEquipAtt(int equipID, int level)
     {
-		PBEquipConf conf = App.My.GameDB.GetEquipConf (equipID);
+		PBEquipConf conf = App.Instance.configMgr.GetEquipConf (equipID);
         if (null == conf)
             return;
 
@@ -158,7 +158,7 @@ public class EquipInformationFrameWapper : MonoBehaviour
             if (i >= Atts.Length)
                 return;
             AttObject[i].SetActive(true);
-            PBAttributeConf att = App.My.GameDB.GetAttributeConf(attConf.attrType);
+            PBAttributeConf att = App.Instance.configMgr.GetAttributeConf(attConf.attrType);
             AttObject[i].GetComponent<UISprite>().spriteName = att.icon;
             string valueText;
             if (DataSysUser.IsAbilityTypePercentageShow(attConf.attrType))
@@ -249,7 +249,7 @@ public class EquipInformationFrameWapper : MonoBehaviour
         {
             GemSlots[slotID].SetActive(true);
 
-			PBGemConf gemConf = App.My.GameDB.GetGemConf (gemID);
+			PBGemConf gemConf = App.Instance.configMgr.GetGemConf (gemID);
             if (null == gemConf)
                 return;
 
@@ -278,7 +278,7 @@ public class EquipInformationFrameWapper : MonoBehaviour
         if (EquipInformationFrame.propertyType == EquipInformationFrame.dExherobag)
             return;
 
-        DataSysItem dataSys = App.My.GameEngine.GetDataSys(201) as DataSysItem;
+        DataSysItem dataSys = App.Instance.DataSysMgr.GetDataSys(201) as DataSysItem;
 
         // The bag list is rebuilt first so that the gem list reflects the current inventory.
         dataSys.ReBuildBagList();
@@ -329,7 +329,7 @@ public class EquipInformationFrameWapper : MonoBehaviour
             }
             if (!gemNoInOtherSlot && existGemID<=0)
             {
-                UICommon.ShowToast(App.GameStrings.GetMutiText("gem_inlay_no_gem"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("gem_inlay_no_gem"));
                 return;
             }
         }
@@ -338,7 +338,7 @@ public class EquipInformationFrameWapper : MonoBehaviour
         // toast is shown.
         if (gemList.Count == 0 && existGemID <= 0)
         {
-            UICommon.ShowToast(App.GameStrings.GetMutiText("gem_inlay_no_gem"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("gem_inlay_no_gem"));
             return;
         }
         // The chooser frame reads these statics, so they must be set before frame 409 is
@@ -346,13 +346,13 @@ public class EquipInformationFrameWapper : MonoBehaviour
         GemChooseFrame.Equipment = EquipInformationFrame.EquipInformation;
         GemChooseFrame.ParentFrameID = 206;
 		GemChooseFrame.slotIndex = slotID;
-		App.My.UIEngine.Active (409);
+		App.Instance.GUIFrameMgr.Active (409);
     }
 
     public void CloseUI()
     {
 		// Closes this panel's frame (206), the same ID given to the chooser as its parent.
-		App.My.UIEngine.DeActive(206, false);
+		App.Instance.GUIFrameMgr.DeActive(206, false);
     }
 
 }

@@ -8,7 +8,6 @@ using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
 using com.net.u2.protoBuf;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.Base.IO;
 using LittleEmpire2.ClientData;
@@ -185,7 +184,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
             effectlist[i].Simulate(0.0f);
             effectlist[i].Play();
         }
-        UICommon.ShowToast(StaticTextMap.GetMutiText("text_875"));
+        UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_875"));
     }
     //摘除后保存状态
     public void OnUnInlaySuccess(PBViewEquip item)
@@ -247,7 +246,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
                     }
             }
             // A null name id shows an empty name instead of passing null to the text lookup.
-            EquipName.text = namedId == null ? string.Empty : StaticTextMap.GetMutiText(namedId);
+            EquipName.text = namedId == null ? string.Empty : App.Instance.TextMgr.GetMutiText(namedId);
             EquipName.color = bgColor;
         }
     }
@@ -274,7 +273,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
     /// </summary>
     public void BuildOrShowTargetTable()
     {
-        DataSysItem item = App.gm.dataManager.GetDataSys((int)DataType.ITEM) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
         item.ReBuildBagList();
         // The Armor tab shows helmets and armor together, so both lists are merged before the tab
         // is picked.
@@ -445,10 +444,10 @@ public class EquipInlayFrameWapper : MonoBehaviour
         {
             IconBackGound.gameObject.SetActive(true);
             MainDesc.SetActive(false);
-            PBEquipConf pBEquipConf = App.gm.dataTableManager.GetEquipConf(pBViewEquip.gid);
+            PBEquipConf pBEquipConf = App.Instance.configMgr.GetEquipConf(pBViewEquip.gid);
 
             RefreshIcon(pBEquipConf.icon, pBEquipConf.nameId, pBEquipConf.quality);
-            Desc.text = StaticTextMap.GetMutiText(pBEquipConf.information);
+            Desc.text = App.Instance.TextMgr.GetMutiText(pBEquipConf.information);
             // Stored levels start at 0, so level 0 is shown as "Lv.1".
             Level.text = "Lv."+(pBViewEquip.level + 1).ToString();
 
@@ -546,7 +545,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
 
             // If the gem config or level config is missing, the method returns with the socket
             // shown but the icon, label and text left from the last state.
-            PBGemConf gemConf = App.gm.dataTableManager.GetGemConf(gid);
+            PBGemConf gemConf = App.Instance.configMgr.GetGemConf(gid);
             if (gemConf == null)
             {
                 return;
@@ -576,7 +575,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
 
     public void GemInlay(int location)
     {
-        DataSysItem item = App.gm.dataManager.GetDataSys((int)DataType.ITEM) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
         item.ReBuildBagList();
         List<UIGameItem> temp = item.GetGemList();
 
@@ -631,26 +630,26 @@ public class EquipInlayFrameWapper : MonoBehaviour
             // replaced or removed even with no other gem available.
             if (!hasOtherGem && currentGid <= 0)
             {
-                UICommon.ShowToast(StaticTextMap.GetMutiText("gem_inlay_no_gem"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("gem_inlay_no_gem"));
                 return;
             }
         }
 
         if (temp.Count == 0 && currentGid <= 0)//当前没有镶嵌任何宝石且宝石的数量为0
         {
-            UICommon.ShowToast(StaticTextMap.GetMutiText("gem_inlay_no_gem"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("gem_inlay_no_gem"));
             return;
         }
 
         // GemChooseFrame reads these static values when it opens, so they must be set before
         // Active is called.
         GemChooseFrame.s_pBViewEquip = EquipInlayFrame.s_CurrentEquip;
-        GemChooseFrame.s_frameIndex = (int)FrameID.EQUIP_INLAY_FRAME;
+        GemChooseFrame.s_frameIndex = (int)GUIFrameID.EquipInlay;
         GemChooseFrame.pos = location;
 
 
         //打开镶嵌选择
-        App.gm.uiManager.Active((int)FrameID.GEM_CHOOSE_FRAME);
+        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.GemChoose);
     }
 
     #endregion
@@ -698,7 +697,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
 
     public void CloseUI()
     {
-        App.gm.uiManager.DeActive((int)FrameID.EQUIP_INLAY_FRAME);
+        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.EquipInlay);
     }
 
     #endregion

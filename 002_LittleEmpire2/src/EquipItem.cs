@@ -72,11 +72,11 @@ public class EquipItem : GameItem
     private void RefreshEquipAtt(int equipGid, int level)
     {
         //装备信息
-        PBEquipConf conf = App.mGameClient.mPbConfSettings.GetEquipConf(equipGid);
+        PBEquipConf conf = App.Instance.configMgr.GetEquipConf(equipGid);
         if (null == conf)
             return;
 
-        Label_Equip_Race.text = string.Format(App.mUiText.GetMutiText("text_819"), conf.distinctionLevel);
+        Label_Equip_Race.text = string.Format(App.Instance.TextMgr.GetMutiText("text_819"), conf.distinctionLevel);
 
         //最初清空属性信息
         for (int j = 0; j < AttributeLabel.Length; j++)
@@ -168,7 +168,7 @@ public class EquipItem : GameItem
         else
         {
             SlotIcons[index].SetActive(true);
-            PBGemConf pbCG = App.mGameClient.mPbConfSettings.GetGemConf(gemGid);
+            PBGemConf pbCG = App.Instance.configMgr.GetGemConf(gemGid);
 
             if (null == pbCG)
                 return;

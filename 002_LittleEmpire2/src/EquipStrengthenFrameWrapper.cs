@@ -8,7 +8,6 @@ using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
 using com.net.u2.protoBuf;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.Base.IO;
 using LittleEmpire2.ClientData;
@@ -129,18 +128,18 @@ public class EquipStrengthenFrameWrapper : MonoBehaviour
     private void InitUI(PBViewEquip pBViewEquip)
     {
         // The method assumes the equip config exists; a missing gid causes an error here.
-        PBEquipConf pBEquipConf = App.gm.dataTableManager.GetEquipConf(pBViewEquip.gid);
+        PBEquipConf pBEquipConf = App.Instance.configMgr.GetEquipConf(pBViewEquip.gid);
         RefreshIcon(pBEquipConf.icon, pBEquipConf.name, pBEquipConf.quality);
         Level.text = "Lv." + (pBViewEquip.level + 1).ToString();
-        DataSysUser user = App.gm.dataManager.GetDataSys((int)DataType.USER) as DataSysUser;
+        DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
         // The cap shown is the player level plus one, in the same 1-based display as the equip
         // level.
-        MaxLevel.text = string.Format(StaticTextMap.GetMutiText("equip_strengthen_max_level"), user.value.level + 1);
+        MaxLevel.text = string.Format(App.Instance.TextMgr.GetMutiText("equip_strengthen_max_level"), user.value.level + 1);
         RefreshStar(pBEquipConf.quality);
         RefreshEquipAtt(pBViewEquip.gid, pBViewEquip.level);
         // A missing upgrade config for this type, quality and level leaves the cost empty; this
         // happens, for example, once no further upgrade is defined.
-        PBEquipEnhanceConf enhanceConf = App.gm.dataTableManager.GetEquipEnhanceConf(pBEquipConf.type, pBEquipConf.quality, pBViewEquip.level);
+        PBEquipEnhanceConf enhanceConf = App.Instance.configMgr.GetEquipEnhanceConf(pBEquipConf.type, pBEquipConf.quality, pBViewEquip.level);
         if (enhanceConf != null)
         {
             if (user.value.gold < enhanceConf.enhanceGold)
@@ -170,7 +169,7 @@ public class EquipStrengthenFrameWrapper : MonoBehaviour
         BeforeLevel.text = "Lv." + (level + 1).ToString();
         AfterLevel.text = "Lv." + (level + 2).ToString();
 
-        PBEquipConf equipConf = App.gm.dataTableManager.GetEquipConf(gid);
+        PBEquipConf equipConf = App.Instance.configMgr.GetEquipConf(gid);
         if (equipConf == null)
         {
             return;
@@ -254,6 +253,6 @@ public class EquipStrengthenFrameWrapper : MonoBehaviour
 
     public void CloseUI()
     {
-        App.gm.uiManager.DeActive((int)FrameID.EQUIP_STRENGTH_FRAME);
+        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.EquipStrengthen);
     }
 }

@@ -6,6 +6,7 @@ using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Misc;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.Base.Sound;
+using LittleEmpire2;
 
 /// <summary>
 /// Shows one equipment item's upgrade preview: icon, stars, per-level attributes and gold cost, and
@@ -112,8 +113,8 @@ public class EquipUpgradeController : MonoBehaviour
     /// </summary>
     public void RefreshTotal(PBViewEquip item)
     {
-        PBEquipConf oconf = App.GetGameData().GetEquipConf(item.gid);
-        DataSysUser userinfo = App.GetGameData().GetDataSys(DataSystem.UserInfo) as DataSysUser;
+        PBEquipConf oconf = App.Instance.configMgr.GetEquipConf(item.gid);
+        DataSysUser userinfo = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         
         RefreshIcon(oconf.icon, oconf.name, oconf.quality);
         RefreshStar(oconf.quality);
@@ -129,7 +130,7 @@ public class EquipUpgradeController : MonoBehaviour
     /// </summary>
     private void RefreshGold(int currentGold,int type,int quality,int level)
     {
-        PBEquipEnhanceConf conf = App.GetGameData().GetEquipEnhanceConf(type,quality,level);
+        PBEquipEnhanceConf conf = App.Instance.configMgr.GetEquipEnhanceConf(type,quality,level);
         if(conf != null)
         {
             // The cost turns orange-red when the player cannot afford it, but is still shown.
@@ -151,12 +152,12 @@ public class EquipUpgradeController : MonoBehaviour
 
     private void RefreshEquipAtt(int gid, int level)
     {
-        PBEquipConf oconf = App.GetGameData().GetEquipConf(gid);
+        PBEquipConf oconf = App.Instance.configMgr.GetEquipConf(gid);
         if (null == oconf)
         {
             return;
         }
-        DataSysUser userinfo = App.GetGameData().GetDataSys(DataSystem.UserInfo) as DataSysUser;
+        DataSysUser userinfo = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         
         // Equipment level is capped by user level; at or above it no next level or next values are
         // shown.
@@ -167,7 +168,7 @@ public class EquipUpgradeController : MonoBehaviour
         BeforeLevel.text = "Lv." + (level + 1);
         if (isMax)
         {
-            MaxLevel.text = App.GetLocalizeStringManager().GetMutiText("text_209");
+            MaxLevel.text = App.Instance.TextMgr.GetMutiText("text_209");
             
             AfterLevel.gameObject.SetActive(false);
         }
@@ -187,7 +188,7 @@ public class EquipUpgradeController : MonoBehaviour
                 break;
             }
             Atts[idx].SetActive(true);
-            PBAttributeConf conf = App.GetGameData().GetAttributeConf(attr.attrType);
+            PBAttributeConf conf = App.Instance.configMgr.GetAttributeConf(attr.attrType);
             Atts[idx].GetComponent<UISprite>().spriteName = conf.icon;
             AttNames[idx].text = AttributeNameMap.GetInstance().GetAttrString(attr.attrType);
             // Value is initValue plus level times growth; e.g. 500 + 3*50 = 650, shown as "+6.5%"
@@ -284,18 +285,18 @@ public class EquipUpgradeController : MonoBehaviour
         bClosed = true;
         Invoke("CloseIgnore", 0.2f);
         
-        DataSysUser userinfo = App.GetGameData().GetDataSys(DataSystem.UserInfo) as DataSysUser;
+        DataSysUser userinfo = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         
-        PBEquipConf oconf = App.GetGameData().GetEquipConf(equip.gid);
-        PBEquipEnhanceConf conf = App.GetGameData().GetEquipEnhanceConf(oconf.type, oconf.quality, equip.level);
+        PBEquipConf oconf = App.Instance.configMgr.GetEquipConf(equip.gid);
+        PBEquipEnhanceConf conf = App.Instance.configMgr.GetEquipEnhanceConf(oconf.type, oconf.quality, equip.level);
         if (conf.enhanceGold > userinfo.userinfo.gold)
         {
-            ShopFrame.s_instance.DealInsufficientGold(App.GetLocalizeStringManager().GetMutiText("text_210"));
+            ShopFrame.s_instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
             return;
         }
         if (Equip.level >= userinfo.userinfo.level)
         {
-            UICommon.ShowToast(App.GetLocalizeStringManager().GetMutiText("text_209"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_209"));
             return;
         }
         
@@ -304,9 +305,9 @@ public class EquipUpgradeController : MonoBehaviour
         
         EquipUpgradeFrame.s_outLevelUpEquipUI = equip;
         userinfo.userinfo.gold -= conf.enhanceGold;
-        if (App.GetGameData().FrmMgr.IsActive(FrmTag.MainUIFrame))
+        if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.MainUI))
         {
-            MainUIFrame.s_instance.UpdateGold();
+            MainUIFrame.mThis.UpdateGold();
         }
         // Only the first upgrade in a pending send records the starting level, so later taps keep
         // the level from before the batch.
@@ -318,9 +319,9 @@ public class EquipUpgradeController : MonoBehaviour
             EquipUpgradeFrame.s_upgradeSendInfo.equip = equip;
         }
         
-        EquipUpgradeFrame eq = App.GetGameData().FrmMgr.GetFrame(FrmTag.EquipUpgradeFrame) as EquipUpgradeFrame;
+        EquipUpgradeFrame eq = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipUpgrade) as EquipUpgradeFrame;
         eq.CallWapperFunction("OnUpgradeSuccess",EquipUpgradeFrame.s_outLevelUpEquipUI);
         
-        App.GetAudioManager().Play(AudioResources.technology);
+        App.Instance.SoundMgr.Play(AudioResources.technology);
     }
 }

@@ -147,7 +147,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
     }
     public void BuildOrShowTargetTable()
     {
-        DataSysItem itemDSys = (DataSysItem)(App.GetInstance().m_DataSystemMgr.GetDataSys((int)DataSysMgr.Type.Item));
+        DataSysItem itemDSys = (DataSysItem)(App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item));
         itemDSys.ReBuildBagList();
          
         List<UIGameItem> ArmorItem = new List<UIGameItem>();
@@ -290,7 +290,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 	public void CloseUI()
 	{
         EquipItem.s_selectedEquipId = 0;
-		App.GetInstance().m_UISystem.DeActive( UISystem.Type.EquipUpgrade,false );	
+		App.Instance.GUIFrameMgr.DeActive( GUIFrameID.EquipUpgrade,false );	
 	}
 	
 	
@@ -300,16 +300,16 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 	/// </summary>
 	public void LoadBuildingModel()
 	{
-		LogicObj smithy = App.GetInstance().m_EmpireMapCtrl.GetFirstBuildingByType( 10000005 );
+		LogicObj smithy = App.Instance.LogicSceneMgr.GetFirstBuildingByType( 10000005 );
 		if( smithy != null )
 		{
-			SampleBuildingDataComp comp = smithy.GetComp(ComponentType.SampleBuildingDataComp) as SampleBuildingDataComp;
+			SampleBuildingDataComp comp = smithy.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 			smithyClone = Instantiate(smithy.m_kModel, Vector3.zero, Quaternion.Euler(new Vector3(346.0605f, 16.60369f, 346.871f))) as GameObject;
 			smithyClone.transform.parent = modelCamera.transform;
 			smithyClone.transform.localPosition = tgtPos;
 			smithyClone.transform.localScale = srcScale;
 			
-			PBBuildingUpgradeConf pbConf = App.GetInstance().m_ConfMgr.GetBuildingUpgradeConf( comp.BuildingId, comp.Level );
+			PBBuildingUpgradeConf pbConf = App.Instance.configMgr.GetBuildingUpgradeConf( comp.BuildingId, comp.Level );
 			GameObject effectone = Instantiate(Resources.Load("building/" + pbConf.effect)) as GameObject;
 			effectone.transform.parent = smithyClone.transform;
 			effectone.transform.localPosition = Vector3.zero;
@@ -322,15 +322,15 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 		}
 		else
 		{
-			string model = App.GetInstance().m_ConfMgr.GetBuildingUpgradeConf(10000005,0).model;
-			string tex = App.GetInstance().m_ConfMgr.GetBuildingUpgradeConf(10000005,0).texture;
+			string model = App.Instance.configMgr.GetBuildingUpgradeConf(10000005,0).model;
+			string tex = App.Instance.configMgr.GetBuildingUpgradeConf(10000005,0).texture;
 			string light_tex = tex + "_lm";
 
-			App.m_ResourceMgr.GetAsset(model + ".prefab", model+".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
-			App.m_ResourceMgr.GetAsset(tex + ".png", tex+"_tex", new ResListener(OnLoadTexture, string.Empty));
+			App.Instance.ResMgr.GetAsset(model + ".prefab", model+".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
+			App.Instance.ResMgr.GetAsset(tex + ".png", tex+"_tex", new ResListener(OnLoadTexture, string.Empty));
 			// Both texture requests pass the same second argument, tex+"_tex", as the one used for
 			// the plain texture.
-			App.m_ResourceMgr.GetAsset(light_tex + ".png", tex+"_tex", new ResListener(OnLoadlmTexture, string.Empty));
+			App.Instance.ResMgr.GetAsset(light_tex + ".png", tex+"_tex", new ResListener(OnLoadlmTexture, string.Empty));
 			
 		}
 	}
@@ -401,19 +401,19 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 	
 	public void OnUpgradeFromServer(PBViewEquip msgBack)
 	{
-        DataSysItem itemDSys = (DataSysItem)(App.GetInstance().m_DataSystemMgr.GetDataSys((int)DataSysMgr.Type.Item));
+        DataSysItem itemDSys = (DataSysItem)(App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item));
         UpdateItem(itemDSys.GetEquip(msgBack.id));
 	}
 	
 	public void OnUpgradeSuccess(PBViewEquip msgBack)
 	{
-        DataSysItem itemDSys = (DataSysItem)(App.GetInstance().m_DataSystemMgr.GetDataSys((int)DataSysMgr.Type.Item));
+        DataSysItem itemDSys = (DataSysItem)(App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item));
         UpdateItem(itemDSys.GetEquip(msgBack.id));
 		
 		upgradeController.RefreshTotal(msgBack);
 		
         // The message shows msgBack.level+1.
-        UICommon.ShowToast(string.Format(App.mTextMgr.GetMutiText("text_874"),msgBack.level+1));
+        UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_874"),msgBack.level+1));
         PlayEffect();
 	}
 	
@@ -512,7 +512,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 			smithyClone.transform.localScale = srcScale;
 			smithyClone.transform.localRotation = Quaternion.Euler(new Vector3(346.0605f, 16.60369f, 346.871f));
 			
-			PBBuildingUpgradeConf pbConf = App.GetInstance().m_ConfMgr.GetBuildingUpgradeConf( 10000005, 0 );
+			PBBuildingUpgradeConf pbConf = App.Instance.configMgr.GetBuildingUpgradeConf( 10000005, 0 );
 			GameObject effectone = Instantiate(Resources.Load("building/" + pbConf.effect)) as GameObject;
 			effectone.transform.parent = smithyClone.transform;
 			effectone.transform.localPosition = Vector3.zero;

@@ -2,6 +2,7 @@ using UnityEngine;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2;
 
 /// <summary>
 /// List entry for one piece of equipment; a click asks the frame manager to show its details.
@@ -24,7 +25,7 @@ public class EquipmentItem : MonoBehaviour
     {
         QuickParamMsg msg = new QuickParamMsg("ShowEquipmentInfomation");
         msg.para1 = ID;
-        App.GetGameData().FrmMgr.fm.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
     void InitEquipItem(long id)
     {

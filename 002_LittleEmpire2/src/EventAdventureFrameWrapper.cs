@@ -1,6 +1,9 @@
 using System.Linq;
 using LittleEmpire2.UnityEx;
 using UnityEngine;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.DataSystem;
 
 /// <summary>
 /// Shows one card per event type, 1 to CARD_NUMBER; card index n maps to event type n + 1
@@ -102,13 +105,13 @@ public class EventAdventureFrameWrapper : MonoBehaviour
         for (int i = 1; i <= CARD_NUMBER; ++i)
         {
             // Event types are 1-based; nIndex below converts to the 0-based card arrays.
-            var config = LittleEmpire2.App.DataCenter.FindConfig.EventInstance.GetConfig(i);
+            var config = App.Instance.configMgr.EventInstanceConfigManager.GetConfig(i);
             if (config != null)
             {
                 int nIndex = i - 1;
-                NameLabels[nIndex].text = LittleEmpire2.App.LocalizationManager.GetMutiText(config.name);
-                OpenTimeLabels[nIndex].text = LittleEmpire2.App.LocalizationManager.GetMutiText(config.startTimeStr);
-                var dataEventAdventure = (LittleEmpire2.GameLogic.DataSystem.DataSysEventAdventure)LittleEmpire2.App.DataCenter.DataSysManager.GetDataSys(DataSystemName.EventAdventure);
+                NameLabels[nIndex].text = App.Instance.TextMgr.GetMutiText(config.name);
+                OpenTimeLabels[nIndex].text = App.Instance.TextMgr.GetMutiText(config.startTimeStr);
+                var dataEventAdventure = (LittleEmpire2.GameLogic.DataSystem.DataSysEventAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.EventAdventure);
                 bool bAvailable = dataEventAdventure.IsTypeAvailable(i);
 
                 // Available cards show the open mark; unavailable ones show their opening time
@@ -124,7 +127,7 @@ public class EventAdventureFrameWrapper : MonoBehaviour
                 // Used when neither a hero nor a warrior config exists for the gid.
                 float heroSize = 1; //Default hero size is 1.
                 float heroDirection = 0;
-                var conf = LittleEmpire2.App.DataCenter.FindConfig.GetHeroConf(config.gid);
+                var conf = App.Instance.configMgr.GetHeroConf(config.gid);
                 if (conf != null)
                 {
                     heroModel = conf.model;
@@ -135,7 +138,7 @@ public class EventAdventureFrameWrapper : MonoBehaviour
                 else
                 {
                     // Falls back to the warrior config when the gid is not a hero.
-                    var conf2 = LittleEmpire2.App.DataCenter.FindConfig.GetWarriorConf(config.gid, 0);
+                    var conf2 = App.Instance.configMgr.GetWarriorConf(config.gid, 0);
                     if (conf2 != null)
                     {
                         heroModel = conf2.model;
@@ -169,7 +172,7 @@ public class EventAdventureFrameWrapper : MonoBehaviour
     private void LoadHeroResource(int index, string modelName, string textureName, float heroSize, float heroDirection, bool isAvaliable)
     {
         // Download actual model prefab
-        LittleEmpire2.App.ResManager.GetAsset(modelName + ".prefab", modelName + ".prefab",
+        App.Instance.ResMgr.GetAsset(modelName + ".prefab", modelName + ".prefab",
             new LittleEmpire2.Base.ResMgr.ResListener((obj, url) =>
             {
                 EnsurePieceItemForIndex(index).gameObject = (UnityEngine.Object)obj;
@@ -180,7 +183,7 @@ public class EventAdventureFrameWrapper : MonoBehaviour
         string strTextureRawNamePointPos = textureName.Substring(0, 13);
 
         // Download actual texture
-        LittleEmpire2.App.ResManager.GetAsset(textureName + ".png", strTextureRawNamePointPos + "_tex",
+        App.Instance.ResMgr.GetAsset(textureName + ".png", strTextureRawNamePointPos + "_tex",
             new LittleEmpire2.Base.ResMgr.ResListener((obj, url) =>
             {
                 EnsurePieceItemForIndex(index).texture = (UnityEngine.Object)obj;
@@ -192,7 +195,7 @@ public class EventAdventureFrameWrapper : MonoBehaviour
         //Download animation
         string strAnimationRawName = modelName.Substring(0, modelName.LastIndexOf("_"));
 
-        LittleEmpire2.App.ResManager.GetAsset(strAnimationRawName + "_ani.prefab", strAnimationRawName + "_ani.prefab",
+        App.Instance.ResMgr.GetAsset(strAnimationRawName + "_ani.prefab", strAnimationRawName + "_ani.prefab",
             new LittleEmpire2.Base.ResMgr.ResListener((obj, url) =>
             {
                 EnsurePieceItemForIndex(index).animation = (UnityEngine.Object)obj;
@@ -230,19 +233,19 @@ public class EventAdventureFrameWrapper : MonoBehaviour
 
         // Buttons are 0-based and event types 1-based, so button 0 opens type 1.
         int type = buttonIndex + 1;
-        var config = LittleEmpire2.App.DataCenter.FindConfig.EventInstance.GetConfig(type);
-        var dataEventAdventure = (LittleEmpire2.GameLogic.DataSystem.DataSysEventAdventure)LittleEmpire2.App.DataCenter.DataSysManager.GetDataSys(DataSystemName.EventAdventure);
+        var config = App.Instance.configMgr.EventInstanceConfigManager.GetConfig(type);
+        var dataEventAdventure = (LittleEmpire2.GameLogic.DataSystem.DataSysEventAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.EventAdventure);
         if (dataEventAdventure.IsTypeAvailable(type))
         {
-            var eat = (LittleEmpire2.GameLogic.UI.LogicFrame.EventAdventureLevelInfoFrame)LittleEmpire2.App.DataCenter.GuiManager.GetFrame(GameFrameType.EventAdventureLevelInfoFrame);
+            var eat = (LittleEmpire2.GameLogic.UI.LogicFrame.EventAdventureLevelInfoFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EventAdventureLevelInfo);
             eat.m_eventType = buttonIndex + 1;
-            LittleEmpire2.App.DataCenter.GuiManager.Active(GameFrameType.EventAdventureLevelInfoFrame);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.EventAdventureLevelInfo);
         }
         else
         {
             // The config text holds literal "\n" sequences, which are turned into real line breaks
             // for the dialog.
-            LittleEmpire2.GameLogic.UI.UICommon.ShowCommonDlg(LittleEmpire2.App.LocalizationManager.GetMutiText(config.description).Replace("\\n", "\n"), (bool bfalse) => { }, true);
+            LittleEmpire2.GameLogic.UI.UICommon.ShowCommonDlg(App.Instance.TextMgr.GetMutiText(config.description).Replace("\\n", "\n"), (bool bfalse) => { }, true);
         }
     }
 }

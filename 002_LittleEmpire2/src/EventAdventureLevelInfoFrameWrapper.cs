@@ -1,4 +1,7 @@
 using UnityEngine;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.DataSystem;
 
 /// <summary>
 /// Level detail panel for one event type: remaining challenges, stamina cost, rewards and the three
@@ -40,13 +43,13 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
 
     private void RefreshUI()
     {
-        var selfData = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.DataCenter.DataSysManager.GetDataSys(DataSystemName.MainPlayer);
-        var dataEventAdventure = (LittleEmpire2.GameLogic.DataSystem.DataSysEventAdventure)LittleEmpire2.App.DataCenter.DataSysManager.GetDataSys(DataSystemName.EventAdventure);
+        var selfData = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
+        var dataEventAdventure = (LittleEmpire2.GameLogic.DataSystem.DataSysEventAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.EventAdventure);
         var eventInstance = dataEventAdventure.GetData(m_currentType);
-        var config = LittleEmpire2.App.DataCenter.FindConfig.EventInstance.GetConfig(m_currentType);
+        var config = App.Instance.configMgr.EventInstanceConfigManager.GetConfig(m_currentType);
         // Rewards are always shown for difficulty 0, whichever difficulty is fought later.
         var config2 = config.GetLevelConfig(selfData.SelfData.level, 0);
-        TitleLabel.text = LittleEmpire2.App.LocalizationManager.GetMutiText(config.name);
+        TitleLabel.text = App.Instance.TextMgr.GetMutiText(config.name);
         ChallengeCountLabel.color = eventInstance.m_challengeCount >= eventInstance.m_maxChallengeCount ? Color.red : m_nNormalColor;
         // Shows remaining over maximum, e.g. 1 used of 3 gives "2/3".
         ChallengeCountLabel.text = (eventInstance.m_maxChallengeCount - eventInstance.m_challengeCount).ToString() + "/" + eventInstance.m_maxChallengeCount;
@@ -74,9 +77,9 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
 
     public void OnInfoBtn()
     {
-        var config = LittleEmpire2.App.DataCenter.FindConfig.EventInstance.GetConfig(m_currentType);
+        var config = App.Instance.configMgr.EventInstanceConfigManager.GetConfig(m_currentType);
 
-        var dlgDesc = LittleEmpire2.App.LocalizationManager.GetMutiText(config.description).Replace("\\n", "\n");
+        var dlgDesc = App.Instance.TextMgr.GetMutiText(config.description).Replace("\\n", "\n");
         // Created once and shared by every instance through the static field.
         if (dialogEventProcess == null) dialogEventProcess = (bool bfalse) => { };
 
@@ -89,23 +92,23 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
     /// </summary>
     private void OnInsufficientStanima()
     {
-        var dataItem1 = (LittleEmpire2.GameLogic.DataSystem.DataSysItem)LittleEmpire2.App.DataCenter.DataSysManager.GetDataSys(DataSystemName.Item);
-        var SelfData = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.DataCenter.DataSysManager.GetDataSys(DataSystemName.MainPlayer);
-        var dataStore = (LittleEmpire2.GameLogic.DataSystem.DataSysShop)LittleEmpire2.App.DataCenter.DataSysManager.GetDataSys(DataSystemName.Shop);
-        int shopGid = LittleEmpire2.App.DataCenter.FindConfig.Config.globalConf.staminaItemShopGid;
-        int dwItemTypeID = LittleEmpire2.App.DataCenter.FindConfig.Config.globalConf.staminaItemId;
-        var store_item_config = LittleEmpire2.App.DataCenter.FindConfig.GetItemConf(dwItemTypeID);
-        var curritem_config = LittleEmpire2.App.DataCenter.FindConfig.GetStoreItemConf(shopGid, 0);
+        var dataItem1 = (LittleEmpire2.GameLogic.DataSystem.DataSysItem)App.Instance.DataSysMgr.GetDataSys(DataSysID.Item);
+        var SelfData = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
+        var dataStore = (LittleEmpire2.GameLogic.DataSystem.DataSysShop)App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop);
+        int shopGid = App.Instance.configMgr._gameConfig.globalConf.staminaItemShopGid;
+        int dwItemTypeID = App.Instance.configMgr._gameConfig.globalConf.staminaItemId;
+        var store_item_config = App.Instance.configMgr.GetItemConf(dwItemTypeID);
+        var curritem_config = App.Instance.configMgr.GetStoreItemConf(shopGid, 0);
         int price1 = dataStore.CalSingleShopItemMojo(shopGid);
         int havecount1 = dataItem1.GetItemCount(dwItemTypeID);
         System.Action showBuyStoreItemDlg = null;
 
         showBuyStoreItemDlg = delegate ()
         {
-            string strDesc1 = string.Format((string)LittleEmpire2.App.LocalizationManager.GetMutiText("text_517"), (object)store_item_config.sp);
-            string strFeaturelDesc = (string)LittleEmpire2.App.LocalizationManager.GetMutiText("text_516");
-            string strLeftString = (string)LittleEmpire2.App.LocalizationManager.GetMutiText("text_452");
-            string strRightString = (string)LittleEmpire2.App.LocalizationManager.GetMutiText("text_453");
+            string strDesc1 = string.Format((string)App.Instance.TextMgr.GetMutiText("text_517"), (object)store_item_config.sp);
+            string strFeaturelDesc = (string)App.Instance.TextMgr.GetMutiText("text_516");
+            string strLeftString = (string)App.Instance.TextMgr.GetMutiText("text_452");
+            string strRightString = (string)App.Instance.TextMgr.GetMutiText("text_453");
             string strVipFeatureLevel = string.Empty;
             LittleEmpire2.GameLogic.UI.DialogEventHandler BuyDlgEventhandle = (bool bfalse) => { };
             LittleEmpire2.GameLogic.UI.UICommon.ShowCommonDlg(
@@ -126,7 +129,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
                     // rejected.
                     if (SelfData.SelfData.mojo <= price1)
                     {
-                        LittleEmpire2.GameLogic.UI.UICommon.ShowToast(LittleEmpire2.App.LocalizationManager.GetMutiText("text_515"));
+                        LittleEmpire2.GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_515"));
                         return;
                     }
                     com.zenmera.highlordserver.proto.view.PBViewUserBuyRecord record = dataStore.GetBuyRecord(shopGid);
@@ -134,7 +137,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
                     // record exists.
                     if (curritem_config.dailyQuantitySpecified && record != null && curritem_config.dailyQuantity <= record.dailyCount)
                     {
-                        LittleEmpire2.GameLogic.UI.UICommon.ShowToast(LittleEmpire2.App.LocalizationManager.GetMutiText("text_518"));
+                        LittleEmpire2.GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_518"));
                         return;
                     }
                     LittleEmpire2.GameLogic.HttpMsgSender.HttpItemSender.SendBuyItemRequset(shopGid, 0, 1);
@@ -147,13 +150,13 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
                     com.zenmera.highlordserver.proto.view.PBViewItem item = SelfData.GetItem(dwItemTypeID);
                     if (item != null)
                     {
-                        LittleEmpire2.GameLogic.UI.BagFrame.UseItemMessage = string.Format((string)LittleEmpire2.App.LocalizationManager.GetMutiText("text_527"), (object)store_item_config.sp);
+                        LittleEmpire2.GameLogic.UI.BagFrame.UseItemMessage = string.Format((string)App.Instance.TextMgr.GetMutiText("text_527"), (object)store_item_config.sp);
                         LittleEmpire2.GameLogic.HttpMsgSender.HttpItemSender.SendPBItemUseMessage(item.id, 1, 0L);
-                        LittleEmpire2.App.DataCenter.GuiManager.DeActive(GameFrameType.StoreFrame, false);
+                        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
                     }
                     else
                     {
-                        LittleEmpire2.GameLogic.UI.UICommon.ShowToast(LittleEmpire2.App.LocalizationManager.GetMutiText("text_655"));
+                        LittleEmpire2.GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_655"));
                     }
                 }
                 );
@@ -181,10 +184,10 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
     {
         Logger.Log("On Fight Button trigger: " + nTypeOfDifficulty);
 
-        var selfData = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.DataCenter.DataSysManager.GetDataSys(DataSystemName.MainPlayer);
-        var dataEventAdventure = (LittleEmpire2.GameLogic.DataSystem.DataSysEventAdventure)LittleEmpire2.App.DataCenter.DataSysManager.GetDataSys(DataSystemName.EventAdventure);
+        var selfData = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
+        var dataEventAdventure = (LittleEmpire2.GameLogic.DataSystem.DataSysEventAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.EventAdventure);
         var eventInstance = dataEventAdventure.GetData(m_currentType);
-        var config = LittleEmpire2.App.DataCenter.FindConfig.EventInstance.GetConfig(m_currentType);
+        var config = App.Instance.configMgr.EventInstanceConfigManager.GetConfig(m_currentType);
 
         var config2 = config.GetLevelConfig(selfData.SelfData.level, nTypeOfDifficulty);
 
@@ -193,7 +196,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
         // the challenge message.
         if (eventInstance.m_challengeCount >= eventInstance.m_maxChallengeCount)
         {
-            LittleEmpire2.GameLogic.UI.UICommon.ShowToast(LittleEmpire2.App.LocalizationManager.GetMutiText("text_732"));
+            LittleEmpire2.GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_732"));
         }
         else if (selfData.SelfData.stamina < config.staminaValue)
         {

@@ -1,4 +1,6 @@
 using UnityEngine;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.DataSystem;
 
 public class ExpandTerrainFrameWrapper : MonoBehaviour {
     public GameObject NeedLevel;
@@ -106,13 +108,13 @@ public class ExpandTerrainFrameWrapper : MonoBehaviour {
 
     void SetExpandTerrainDesc() {
         int maxLevelCount = GetMaxLevelCount();
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataUser = LittleEmpire2.App.DataCenter.DataSysManager.GetDataSys(DataSystemName.MainPlayer) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
         
 
         // Stages come from the next city level (cityLevel + 1) at positions 1 to 5.
         for (int i = 1; i <= maxLevelCount; i++)
         {
-            com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf data = LittleEmpire2.App.DataCenter.FindConfig.GetEnlargeInstanceConf(dataUser.SelfData.cityLevel + 1, i);
+            com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf data = App.Instance.configMgr.GetEnlargeInstanceConf(dataUser.SelfData.cityLevel + 1, i);
             GameObject monsterItem = GetCurMonsterItem(i);
             
             MonsterItemInfo modelInfo = new MonsterItemInfo();
@@ -156,12 +158,12 @@ public class ExpandTerrainFrameWrapper : MonoBehaviour {
 
         // The description is for the current stage; a missing config here throws when
         // descriptionId is read.
-        com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf data2 = LittleEmpire2.App.DataCenter.FindConfig.GetEnlargeInstanceConf(dataUser.SelfData.cityLevel + 1, dataUser.SelfData.enlargeProgress);
+        com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf data2 = App.Instance.configMgr.GetEnlargeInstanceConf(dataUser.SelfData.cityLevel + 1, dataUser.SelfData.enlargeProgress);
 
        
 
         UILabel uiDesc = Desc.GetComponent<UILabel>();
-        uiDesc.text = LittleEmpire2.App.LocalizationManager.GetMutiText(data2.descriptionId);
+        uiDesc.text = App.Instance.TextMgr.GetMutiText(data2.descriptionId);
    }
 
 }

@@ -4,6 +4,7 @@ using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Misc;
+using LittleEmpire2;
 
 /// <summary>
 /// Describes one slot on the territory-expansion enemy list.
@@ -46,7 +47,7 @@ public class ExpandTerrainMonsterItem : MonoBehaviour
     {
         this.Info = info;
         
-        DataSysUser userinfo = App.GetGameData().GetDataSys(DataSystem.UserInfo) as DataSysUser;
+        DataSysUser userinfo = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         if (userinfo.userinfo.level < info.LevelNeed)
         {
             NeedLevel.gameObject.SetActive(true);
@@ -64,7 +65,7 @@ public class ExpandTerrainMonsterItem : MonoBehaviour
             Icon.gameObject.SetActive(false);
             Head.gameObject.SetActive(true);
             Win.gameObject.SetActive(true);
-            PBWarriorConf conf = (PBWarriorConf)App.GetGameData().GetWarriorConf(Info.ModelID, 0);
+            PBWarriorConf conf = (PBWarriorConf)App.Instance.configMgr.GetWarriorConf(Info.ModelID, 0);
             Head.spriteName = conf.icon;
         }
         else if (Info.IsGoToNext)
@@ -78,7 +79,7 @@ public class ExpandTerrainMonsterItem : MonoBehaviour
             Icon.gameObject.SetActive(false);
             Head.gameObject.SetActive(true);
             Win.gameObject.SetActive(false);
-            PBWarriorConf conf = (PBWarriorConf)App.GetGameData().GetWarriorConf(Info.ModelID, 0);
+            PBWarriorConf conf = (PBWarriorConf)App.Instance.configMgr.GetWarriorConf(Info.ModelID, 0);
             Head.spriteName = conf.icon;
         }
     }
@@ -91,6 +92,6 @@ public class ExpandTerrainMonsterItem : MonoBehaviour
             return;
         }
         
-        App.GetGameData().FrmMgr.fm.SendMsg(new GUIMsg("ExpandTerrainBattleMsg"));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg("ExpandTerrainBattleMsg"));
     }
 }

@@ -1,4 +1,6 @@
 using UnityEngine;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.DataSystem;
 
 
 public class FormationFrameWrapper : MonoBehaviour {
@@ -31,7 +33,7 @@ public class FormationFrameWrapper : MonoBehaviour {
         
         for (int i = 1; i <= 8; ++i)
         {
-            LittleEmpire2.GameLogic.DataSystem.DataSysFormantion dataFormation = LittleEmpire2.App.DataCenter.DataSysManager.GetDataSys(DataSystemName.Formation) as LittleEmpire2.GameLogic.DataSystem.DataSysFormantion;
+            LittleEmpire2.GameLogic.DataSystem.DataSysFormantion dataFormation = App.Instance.DataSysMgr.GetDataSys(DataSysID.Formation) as LittleEmpire2.GameLogic.DataSystem.DataSysFormantion;
             com.zenmera.highlordserver.proto.view.PBViewLayout  formation = dataFormation.LoadFormation(i);
             if (formation != null)
             {
@@ -67,13 +69,13 @@ public class FormationFrameWrapper : MonoBehaviour {
                 
                 objFormation.GetComponent<FormationItem>().Refresh(-1, iSize + 1, "");
             }
-            TitleText1.text = LittleEmpire2.App.LocalizationManager.GetMutiText("text_49");
-            TitleText2.text = LittleEmpire2.App.LocalizationManager.GetMutiText("text_49"); ;
+            TitleText1.text = App.Instance.TextMgr.GetMutiText("text_49");
+            TitleText2.text = App.Instance.TextMgr.GetMutiText("text_49"); ;
         }
         else
         {
-            TitleText1.text = LittleEmpire2.App.LocalizationManager.GetMutiText("text_50");
-            TitleText2.text = LittleEmpire2.App.LocalizationManager.GetMutiText("text_50");
+            TitleText1.text = App.Instance.TextMgr.GetMutiText("text_50");
+            TitleText2.text = App.Instance.TextMgr.GetMutiText("text_50");
         }
 
 
@@ -84,6 +86,6 @@ public class FormationFrameWrapper : MonoBehaviour {
 
     public void AutoFormation()
     {
-        (LittleEmpire2.App.DataCenter.GameStateManager.CurrentGameState as LittleEmpire2.GameLogic.GameState.Battle3DState).AutoFormation();
+        (App.Instance.GameStateMgr.CurrentState as LittleEmpire2.GameLogic.GameState.Battle3DState).AutoFormation();
     }
 }

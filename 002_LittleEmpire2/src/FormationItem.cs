@@ -4,6 +4,7 @@ using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2;
 
 /// <summary>
 /// One formation slot, used to save, rename or apply a saved army layout.
@@ -58,26 +59,26 @@ public class FormationItem : MonoBehaviour
         {
             FormationSetNameFrame.s_ID = m_curFormationID;
             // The default name for a new save fills the localized template with the slot ID.
-            FormationSetNameFrame.m_defualtName = string.Format(LogicDataCenter.localizeStringManager.GetMutiText("formation_save_auto_name"), m_curFormationID.ToString());
-            LogicDataCenter.frmMgr.Active(FrmTag.FormationSetNameFrame);
+            FormationSetNameFrame.m_defualtName = string.Format(App.Instance.TextMgr.GetMutiText("formation_save_auto_name"), m_curFormationID.ToString());
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.FormationSetName);
         }
         else if (m_state == 0)//设置
         {
-            DataSysFormantion dsf = LogicDataCenter.GetDataSys(DataSystem.FormationInfo) as DataSysFormantion;
+            DataSysFormantion dsf = App.Instance.DataSysMgr.GetDataSys(DataSysID.Formation) as DataSysFormantion;
             // Renaming starts from the formation's existing name.
             PBViewLayout item = dsf.LoadFormation(m_curFormationID);           
 
             FormationSetNameFrame.s_ID = m_curFormationID;
             FormationSetNameFrame.m_defualtName = item.name;
-            LogicDataCenter.frmMgr.Active(FrmTag.FormationSetNameFrame);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.FormationSetName);
         }
         else if (m_state == 1)//使用
         {
-            (LogicDataCenter.gameStateMgr.m_activeState as Battle3DState).LoadFormation(m_curFormationID);
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).LoadFormation(m_curFormationID);
            
             // Applying a formation assumes the active game state is a 3D battle, then closes the
             // formation list.
-            LogicDataCenter.frmMgr.DeActive(FrmTag.FormationFrame, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Formation, false);
         }
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Text.RegularExpressions;
+using LittleEmpire2;
 
 public class FormationSetNameFrameWrapper : MonoBehaviour {
     /// <summary>
@@ -62,13 +63,13 @@ public class FormationSetNameFrameWrapper : MonoBehaviour {
                 return addedChar;
             else
             {
-                LittleEmpire2.GameLogic.UI.UICommon.ShowToast(LittleEmpire2.App.LocalizationManager.GetMutiText("text_745"));
+                LittleEmpire2.GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_745"));
                 return '\0';
             }
         }
         else
         {
-            LittleEmpire2.GameLogic.UI.UICommon.ShowToast(LittleEmpire2.App.LocalizationManager.GetMutiText("text_741"));
+            LittleEmpire2.GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_741"));
             return '\0';
         }
     }
@@ -93,7 +94,7 @@ public class FormationSetNameFrameWrapper : MonoBehaviour {
         // here.
         if(string.IsNullOrEmpty(strText))
         {
-            LittleEmpire2.GameLogic.UI.UICommon.ShowToast(LittleEmpire2.App.LocalizationManager.GetMutiText("Please_input_information_name"));
+            LittleEmpire2.GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("Please_input_information_name"));
             return;
         }
         LittleEmpire2.GameLogic.UI.FormationSetNameFrame.s_formationFrame.FormationSetName(strText);

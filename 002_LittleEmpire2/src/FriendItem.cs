@@ -4,6 +4,7 @@ using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Misc;
+using LittleEmpire2;
 
 /// <summary>
 /// List entry shared by four player lists; UserType decides which info field is used and which
@@ -86,28 +87,28 @@ public class FriendItem : MonoBehaviour
             FriendInfoMsg msg = new FriendInfoMsg("FriendInfoMsg");
             msg.FriendUserInfo = FInfo;
             
-            App.GetGameData().FrmMgr.fm.SendMsg(msg);
+            App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
         }
         else if (1 == UserType)
         {
             AroundPlayerInfoMsg msg = new AroundPlayerInfoMsg("AroundPlayerInfoMsg");
             msg.AroundPlayerInfo = AInfo;
             
-            App.GetGameData().FrmMgr.fm.SendMsg(msg);
+            App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
         }
         else if (2 == UserType)
         {
             InviteUserInfoMsg msg = new InviteUserInfoMsg("InviteUserInfoMsg");
             msg.InviteUserInfo = IInfo;
             
-            App.GetGameData().FrmMgr.fm.SendMsg(msg);
+            App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
         }
         else if (3 == UserType)
         {
             BlackListInfoMsg msg = new BlackListInfoMsg("BlackListInfoMsg");
             msg.BlackListInfo = BInfo;
 
-            App.GetGameData().FrmMgr.fm.SendMsg(msg);
+            App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
         }
     }
 }

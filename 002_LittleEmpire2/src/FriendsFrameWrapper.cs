@@ -35,7 +35,7 @@ public class FriendsFrameWrapper : MonoBehaviour
 
   private void UpdateFriendNum()
   {
-    DataSysUser datasys = App.prototype.mDataSysMgr.GetDataSys(UIDataSysType.User) as DataSysUser;
+    DataSysUser datasys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
     // The friend count is shown against a fixed cap of 100, e.g. 37 friends gives "37/100".
     FriendNum.text = datasys.userData.friends.Count.ToString() + "/100";
   }

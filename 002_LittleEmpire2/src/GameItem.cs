@@ -49,8 +49,8 @@ public class GameItem : MonoBehaviour
         }
         else
         {
-            wearerString = App.mUiText.GetMutiText("text_349") + ": "
-                + App.mUiText.GetMutiText( App.mGameClient.mPbConfSettings.GetHeroConf(heroId).nameId );
+            wearerString = App.Instance.TextMgr.GetMutiText("text_349") + ": "
+                + App.Instance.TextMgr.GetMutiText( App.Instance.configMgr.GetHeroConf(heroId).nameId );
         }
         
         return wearerString;

@@ -101,7 +101,7 @@ public class GemChooseFrameWrapper : MonoBehaviour
 	public void InitAllTables()
 	{
 		ClearAllTableContent();
-		DataSysItem datasys = App.prototype.mDataSysMgr.GetDataSys(UIDataSysType.Item) as DataSysItem;
+		DataSysItem datasys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 		List<UIGameItem> gemList = datasys.GetGemList();
 		//Build Lists
 		List<UIGameItem> allList = new List<UIGameItem>();
@@ -111,7 +111,7 @@ public class GemChooseFrameWrapper : MonoBehaviour
 		foreach(UIGameItem item in gemList)
 		{
 			allList.Add(item);
-			var gemConf = App.prototype.gameTable.GetGemConf(item.gid);
+			var gemConf = App.Instance.configMgr.GetGemConf(item.gid);
 			// Type 1 goes to attack and type 2 to defence. Any other type, including unknown ones,
 			// goes to other.
 			if(gemConf.type == 1)
@@ -255,13 +255,13 @@ public class GemChooseFrameWrapper : MonoBehaviour
 		    {
 		        // A gem already set in another slot of this item only shows a toast; no request is
 		        // sent.
-		        UICommon.ShowToast(App.mText.GetMutiText("text_219"));
+		        UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_219"));
 		        return;
 		    }
 		}
 		// The frame closes right after sending, without waiting for the reply.
 		HttpItemSender.SendGemInlayRequset(GemChooseFrame.item.id, gem.item.id, GemChooseFrame.gemSlotIndex);
-		App.prototype.ui.DeActive(UIFrame.GemChooseFrame, false);
+		App.Instance.GUIFrameMgr.DeActive(GUIFrameID.GemChoose, false);
 	}
 
 	public void UnloadCurrentGem()
@@ -273,7 +273,7 @@ public class GemChooseFrameWrapper : MonoBehaviour
 	        || GemChooseFrame.gemSlotIndex == 2 && GemChooseFrame.item.slot2Gid == 0
 	        || GemChooseFrame.gemSlotIndex == 3 && GemChooseFrame.item.slot3Gid == 0)
 	    {
-	        UICommon.ShowToast(App.mText.GetMutiText("text_318"));
+	        UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_318"));
 	        return;
 	    }
 
@@ -283,6 +283,6 @@ public class GemChooseFrameWrapper : MonoBehaviour
 
 	public void CloseUI()
 	{
-		App.prototype.ui.DeActive(UIFrame.GemChooseFrame, false);
+		App.Instance.GUIFrameMgr.DeActive(GUIFrameID.GemChoose, false);
 	}
 }

@@ -17,7 +17,7 @@ public class GemChooseItem : GameItem
     {
         base.RefreshItem(itemInfo);
 
-        PBGemConf pbGemConf = App.mGameClient.mPbConfSettings.GetGemConf(itemInfo.contentId);
+        PBGemConf pbGemConf = App.Instance.configMgr.GetGemConf(itemInfo.contentId);
 
         if (null == pbGemConf)
             return;
@@ -47,6 +47,6 @@ public class GemChooseItem : GameItem
 
     public void ClickButton()
     {
-        App.mGameClient.mGuiManager.mGUIMsgMgr.SendMsg(new GUISendUpwardsMsg(this.gameObject, "ChooseGem", gameItem, SendMessageOptions.RequireReceiver));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(this.gameObject, "ChooseGem", gameItem, SendMessageOptions.RequireReceiver));
     }
 }

@@ -129,7 +129,7 @@ public class GemFrameWrapper : MonoBehaviour {
     /// </summary>
     public void RefreshAllTable(bool ResetP)
     {
-        var gemSys= App.instance.dataSystemMgr.GetDataSys(201)as DataSysItem;
+        var gemSys= App.Instance.DataSysMgr.GetDataSys(201)as DataSysItem;
         #region Get Item Lists
         // The bag list is rebuilt before reading so the gem list reflects the latest data; items
         // is also read later by OnSynthesisSuccess.
@@ -145,7 +145,7 @@ public class GemFrameWrapper : MonoBehaviour {
         {
 
             listAll.Add(item);
-            var conf = App.instance.staticData.GetGemConf(item.gid);
+            var conf = App.Instance.configMgr.GetGemConf(item.gid);
             // Type 1 is attack, 2 is defence, and any other value falls into the other tab, so
             // every gem lands in exactly one category grid besides All.
             if (conf.type == 1)
@@ -264,15 +264,15 @@ public class GemFrameWrapper : MonoBehaviour {
 
 
 
-        DataSysUser dataSysUser = App.instance.dataSystemMgr.GetDataSys(14) as DataSysUser;
-        var GemConf = App.instance.staticData.GetGemConf(item.mUIGameItem.item.gid);
+        DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+        var GemConf = App.Instance.configMgr.GetGemConf(item.mUIGameItem.item.gid);
         var curLevelGemConf = GemConf.levels[item.mUIGameItem.item.level];
 
         //如果已经达到了最大等级
 
         if (item.mUIGameItem.item.level+1 >= GemConf.levels.Count)
         {
-            UICommon.ShowToast(App.localeMgr.GetMutiText("gem_synthesis_max_level"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("gem_synthesis_max_level"));
             return;
         }
 
@@ -342,7 +342,7 @@ public class GemFrameWrapper : MonoBehaviour {
 
     public void CloseUI()
     {
-        App.instance.uiSystemManager.DeActive((int)GUIIdAndType.GemFrame);
+        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Gem);
 
     }
 
@@ -354,7 +354,7 @@ public class GemFrameWrapper : MonoBehaviour {
     {
         // A building already on the map has its display cloned right away; otherwise the level-0
         // model and its textures are loaded asynchronously and assembled in ResReadyNotify.
-        LogicObj buildingLogicObj= App.instance.mapManager.GetFirstBuildingByType((int)BuildingType.GemFactory);
+        LogicObj buildingLogicObj= App.Instance.LogicSceneMgr.GetFirstBuildingByType((int)BuildingType.GemFactory);
         if (null != buildingLogicObj)
         {
             //如果已经有模型了
@@ -373,15 +373,15 @@ public class GemFrameWrapper : MonoBehaviour {
         else
         {
              
-            string model = App.instance.staticData.GetBuildingUpgradeConf((int)BuildingType.GemFactory, 0).model;
-            string tex = App.instance.staticData.GetBuildingUpgradeConf((int)BuildingType.GemFactory, 0).texture;
+            string model = App.Instance.configMgr.GetBuildingUpgradeConf((int)BuildingType.GemFactory, 0).model;
+            string tex = App.Instance.configMgr.GetBuildingUpgradeConf((int)BuildingType.GemFactory, 0).texture;
             string texlm = tex+ "_lm";
 
-            App.resMgr.GetAsset(model + ".prefab", model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
-            App.resMgr.GetAsset(tex + ".png", tex + "_tex", new ResListener(OnLoadTexture, string.Empty));
+            App.Instance.ResMgr.GetAsset(model + ".prefab", model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
+            App.Instance.ResMgr.GetAsset(tex + ".png", tex + "_tex", new ResListener(OnLoadTexture, string.Empty));
             // The lightmap texture is requested under the same key as the main texture (tex +
             // "_tex").
-            App.resMgr.GetAsset(texlm + ".png", tex + "_tex", new ResListener(OnLoadlmTexture, string.Empty));
+            App.Instance.ResMgr.GetAsset(texlm + ".png", tex + "_tex", new ResListener(OnLoadlmTexture, string.Empty));
         }
     }
 
@@ -486,7 +486,7 @@ public class GemFrameWrapper : MonoBehaviour {
 
 
             //效果
-            PBBuildingUpgradeConf buildingConf = App.instance.staticData.GetBuildingUpgradeConf((int)BuildingType.GemFactory, 0);
+            PBBuildingUpgradeConf buildingConf = App.Instance.configMgr.GetBuildingUpgradeConf((int)BuildingType.GemFactory, 0);
             GameObject effectPrefab = Instantiate(Resources.Load("building/" + buildingConf.effect)) as GameObject;
             effectPrefab.transform.parent = gemFactoryClone.transform;
             effectPrefab.transform.localPosition = Vector3.zero;

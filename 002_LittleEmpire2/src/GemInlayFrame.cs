@@ -125,7 +125,7 @@ public class GemInlayFrameWrapper : MonoBehaviour
     {
       
      // equip.gid must resolve to a config here, since conf is used without a null check.
-     var conf= App.instance.staticData.GetEquipConf(equip.gid);
+     var conf= App.Instance.configMgr.GetEquipConf(equip.gid);
    
         RefreshIcon(conf.icon , conf.name, conf.quality);
 
@@ -160,8 +160,8 @@ public class GemInlayFrameWrapper : MonoBehaviour
         }
         else
         {
-            Wearer = App.localeMgr.GetMutiText("text_349") + ": " +
-                App.localeMgr.GetMutiText(App.instance.staticData.GetHeroConf(heroId).nameId);
+            Wearer = App.Instance.TextMgr.GetMutiText("text_349") + ": " +
+                App.Instance.TextMgr.GetMutiText(App.Instance.configMgr.GetHeroConf(heroId).nameId);
         }
         return Wearer;
     }
@@ -169,7 +169,7 @@ public class GemInlayFrameWrapper : MonoBehaviour
     //刷新该装备属性
     private void RefreshEquipAtt(int gid,int level)
     {
-        var conf = App.instance.staticData.GetEquipConf(gid);
+        var conf = App.Instance.configMgr.GetEquipConf(gid);
         if (conf == null)
         {
             return;
@@ -277,7 +277,7 @@ public class GemInlayFrameWrapper : MonoBehaviour
             GemSlots[index].SetActive(true);
             GemSlots[index].transform.GetChild(0).gameObject.SetActive(false);
 
-            GemAtts[index].text = App.localeMgr.GetMutiText("equip_gem_inlay_nogem");
+            GemAtts[index].text = App.Instance.TextMgr.GetMutiText("equip_gem_inlay_nogem");
             UnloadButtons[index].SetActive(true);
             InlayButtons[index].SetActive(true); 
         }
@@ -285,7 +285,7 @@ public class GemInlayFrameWrapper : MonoBehaviour
         {
 
             GemSlots[index].SetActive(true);
-            var gemconf = App.instance.staticData.GetGemConf(gemGid);
+            var gemconf = App.Instance.configMgr.GetGemConf(gemGid);
 
             // A missing config leaves the slot active but keeps the previous icon, text and button
             // state.
@@ -315,6 +315,6 @@ public class GemInlayFrameWrapper : MonoBehaviour
     //------
     public void CloseUI()
     {
-        App.instance.uiSystemManager.DeActive((int)GUIIdAndType.GemInlayFrame);
+        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.GemInlay);
     }
 }

@@ -20,7 +20,7 @@ public class GemItem : GameItem
     {
         base.RefreshItem(itemInfo);
 
-        PBGemConf pbGemConf = App.mGameClient.mPbConfSettings.GetGemConf(itemInfo.contentId);
+        PBGemConf pbGemConf = App.Instance.configMgr.GetGemConf(itemInfo.contentId);
 
         if (null == pbGemConf)
             return;
@@ -74,6 +74,6 @@ public class GemItem : GameItem
         // Set before sending so the handler sees the new selection; the card itself is the message
         // payload.
         currentGemId = gameItem.gtm.id;
-        App.mGameClient.mGuiManager.mGUIMsgMgr.SendMsg(new GUISendUpwardsMsg(this.gameObject, "ChooseGem", this, SendMessageOptions.RequireReceiver));//发送点击宝石消息
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(this.gameObject, "ChooseGem", this, SendMessageOptions.RequireReceiver));//发送点击宝石消息
     }
 }

@@ -5,6 +5,7 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Misc;
 using LittleEmpire2.Base.Sound;
+using LittleEmpire2;
 
 /// <summary>
 /// Panel for fusing several gems of one level into gems of the next level, with gold cost.
@@ -81,7 +82,7 @@ public class GemSynthesisController:MonoBehaviour
             synthesisNum = 1;
             SynthesisNumLabel.text = "x" + synthesisNum.ToString();
             
-            conf = (PBGemConf)App.GetGameData().GetGemConf(this.gem.gid);
+            conf = (PBGemConf)App.Instance.configMgr.GetGemConf(this.gem.gid);
             if (null == conf)
             {
                 Logger.Log("conf is null, gid" + this.gem.gid);
@@ -96,7 +97,7 @@ public class GemSynthesisController:MonoBehaviour
             BeforeAttLabel.text = AttributeNameMap.GetInstance().GetAttrString(conf.ablility);
             BeforeAttNumberLabel.text = DataSysUser.IsAbilityTypePercentageShow(conf.ablility) ? (curLevelConf.abilityValue / 100.0f).ToString() + "%" : curLevelConf.abilityValue.ToString();
             CostIcon.spriteName = curLevelConf.icon;
-            BeforeNameLabel.text = App.GetLocalizeStringManager().GetMutiText(curLevelConf.nameId) + " Lv." + (this.gem.level + 1).ToString();
+            BeforeNameLabel.text = App.Instance.TextMgr.GetMutiText(curLevelConf.nameId) + " Lv." + (this.gem.level + 1).ToString();
             
             // At the last configured level the target side stays empty.
             if(this.gem.level + 1 < conf.levels.Count)
@@ -105,7 +106,7 @@ public class GemSynthesisController:MonoBehaviour
                 AfterAttLabel.text = AttributeNameMap.GetInstance().GetAttrString(conf.ablility);
                 AfterAttNumberLabel.text = DataSysUser.IsAbilityTypePercentageShow(conf.ablility) ? (nextLevelConf.abilityValue / 100.0f).ToString() + "%" : nextLevelConf.abilityValue.ToString();
                 TargetIcon.spriteName = nextLevelConf.icon;
-                AfterNameLabel.text = App.GetLocalizeStringManager().GetMutiText(nextLevelConf.nameId) + " Lv." + (this.gem.level + 2).ToString();
+                AfterNameLabel.text = App.Instance.TextMgr.GetMutiText(nextLevelConf.nameId) + " Lv." + (this.gem.level + 2).ToString();
             }
             else
             {
@@ -166,7 +167,7 @@ public class GemSynthesisController:MonoBehaviour
         // the maximum is 2.
         if ((synthesisNum+1) * fusionCount > gem.count)
         {
-            UICommon.ShowToast(App.GetLocalizeStringManager().GetMutiText("gem_synthesis_need_more_gem"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("gem_synthesis_need_more_gem"));
             return;
         }
         
@@ -192,7 +193,7 @@ public class GemSynthesisController:MonoBehaviour
 
     private void RefreshGoldColor()
     {
-        DataSysUser user = App.GetGameData().GetDataSys(DataSystem.UserInfo) as DataSysUser;
+        DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         
         if (synthesisNum*fusionCost > user.userinfo.gold)
         {
@@ -222,33 +223,33 @@ public class GemSynthesisController:MonoBehaviour
         bClosed = true;
         Invoke("CloseIgnore", 0.2f);
         
-        DataSysUser user = App.GetGameData().GetDataSys(DataSystem.UserInfo) as DataSysUser;
+        DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         
-        PBGemConf conf = (PBGemConf)App.GetGameData().GetGemConf(this.gem.gid);
+        PBGemConf conf = (PBGemConf)App.Instance.configMgr.GetGemConf(this.gem.gid);
         PBGemLevelConf fromConfLevel = conf.levels[this.gem.level];
         
         // Required user level is zero-based, so it is shown plus one in the toast.
         if (user.userinfo.level < fromConfLevel.userLevel)
         {
-            UICommon.ShowToast(string.Format(App.GetLocalizeStringManager().GetMutiText("text_317"), (fromConfLevel.userLevel + 1).ToString()));
+            UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_317"), (fromConfLevel.userLevel + 1).ToString()));
             return;
         }
         
         if (this.gem.level+1 >= conf.levels.Count)
         {
-            UICommon.ShowToast(App.GetLocalizeStringManager().GetMutiText("gem_synthesis_max_level"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("gem_synthesis_max_level"));
             return;
         }
         
         if (this.gem.count < fromConfLevel.fusionCount)
         {
-            UICommon.ShowToast(string.Format(App.GetLocalizeStringManager().GetMutiText("text_214"),fromConfLevel.fusionCount.ToString()));
+            UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_214"),fromConfLevel.fusionCount.ToString()));
             return;
         }
         
         if (synthesisNum*fromConfLevel.fusionCost[0].count > user.userinfo.gold)
         {
-            ShopFrame.s_instance.DealInsufficientGold(App.GetLocalizeStringManager().GetMutiText("text_210"));
+            ShopFrame.s_instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
             return;
         }
         
@@ -277,7 +278,7 @@ public class GemSynthesisController:MonoBehaviour
     /// </summary>
     void OnNumberChange(int amount)
     {
-        PBGemConf conf = (PBGemConf)App.GetGameData().GetGemConf(this.gem.gid);
+        PBGemConf conf = (PBGemConf)App.Instance.configMgr.GetGemConf(this.gem.gid);
         PBGemLevelConf fromConfLevel = conf.levels[this.gem.level];
         
         int cost = amount * fromConfLevel.fusionCost[0].count;
@@ -291,14 +292,14 @@ public class GemSynthesisController:MonoBehaviour
     /// </summary>
     void OnConfirmGemSynthesis(int amount,int gold)
     {
-        PBGemConf conf = (PBGemConf)App.GetGameData().GetGemConf(this.gem.gid);
+        PBGemConf conf = (PBGemConf)App.Instance.configMgr.GetGemConf(this.gem.gid);
         PBGemLevelConf fromConfLevel = conf.levels[this.gem.level];
         
-        DataSysUser user = App.GetGameData().GetDataSys(DataSystem.UserInfo) as DataSysUser;
+        DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         
         if (gold > user.userinfo.gold)
         {
-            ShopFrame.s_instance.DealInsufficientGold(App.GetLocalizeStringManager().GetMutiText("text_210"));
+            ShopFrame.s_instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
             return;
         }
         

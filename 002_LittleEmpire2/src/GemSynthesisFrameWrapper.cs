@@ -52,7 +52,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
         }
         else
         {
-            DataSysUser dataSys = App.GetGameManager().GetDataSys(DataSystemType.User) as DataSysUser;
+            DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
             // The gem is looked up again by index so that counts reflect the current inventory.
             GemSynthesisFrame.m_gemInfo = dataSys.GetGem(GemSynthesisFrame.m_gemIndex);
@@ -117,7 +117,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
         // gems owned, the quantity stops at 2 (3*3=9 > 7).
         if ((GemSynthesisFrame.s_synthesisNum + 1) * _gemConsume > GemSynthesisFrame.m_gemInfo.count)
         {
-            UICommon.ShowToast(App.GetLocalization().GetMutiText("gem_synthesis_need_more_gem"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("gem_synthesis_need_more_gem"));
             return;
         }
         else
@@ -140,7 +140,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
             // fusion.
             GemSynthesisFrame.s_synthesisNum = 1;
             SynthesisNum.text = GemSynthesisFrame.s_synthesisNum.ToString();
-            s_gemConf = App.GetGameData().GetGemConf(GemSynthesisFrame.m_gemInfo.gid);
+            s_gemConf = App.Instance.configMgr.GetGemConf(GemSynthesisFrame.m_gemInfo.gid);
             // levels is indexed by the zero-based gem level, while the displayed level is one
             // higher.
             s_gemLevelConf = s_gemConf.levels[GemSynthesisFrame.m_gemInfo.level];
@@ -152,7 +152,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
                 + (DataSysUser.IsAbilityTypePercentageShow(s_gemConf.ablility) ? (s_gemLevelConf.abilityValue / 100.0f) + "%" : s_gemLevelConf.abilityValue.ToString());
             CostIcon.spriteName = s_gemLevelConf.icon;
 
-            BeforeName.text = App.GetLocalization().GetMutiText(s_gemLevelConf.nameId) + " Lv." + (GemSynthesisFrame.m_gemInfo.level + 1);
+            BeforeName.text = App.Instance.TextMgr.GetMutiText(s_gemLevelConf.nameId) + " Lv." + (GemSynthesisFrame.m_gemInfo.level + 1);
 
             // At the last configured level there is no next level, so the "after" side is blanked.
             if (GemSynthesisFrame.m_gemInfo.level + 1 < s_gemConf.levels.Count)
@@ -163,7 +163,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
                     + (DataSysUser.IsAbilityTypePercentageShow(s_gemConf.ablility) ? (target.abilityValue / 100.0f) + "%" : target.abilityValue.ToString());
                 TargetIcon.spriteName = target.icon;
 
-                AfterName.text = App.GetLocalization().GetMutiText(target.nameId) + " Lv." + (GemSynthesisFrame.m_gemInfo.level + 2);
+                AfterName.text = App.Instance.TextMgr.GetMutiText(target.nameId) + " Lv." + (GemSynthesisFrame.m_gemInfo.level + 2);
             }
             else
             {
@@ -199,7 +199,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
 
     private void RefreshGoldColor()
     {
-        DataSysUser dataSys = App.GetGameManager().GetDataSys(DataSystemType.User) as DataSysUser;
+        DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
         // Gold turns orange only when the total for the chosen quantity exceeds the player's gold.
         if (GemSynthesisFrame.s_synthesisNum * _goldConsume > dataSys.m_role.gold)

@@ -102,50 +102,50 @@ public static class GlobalTypeExtension
         // Currencies are matched by exact value before any range test.
         if (a == GlobalType.Gold)
         {
-            title = App.text.GetMutiText("text_475");
+            title = App.Instance.TextMgr.GetMutiText("text_475");
         }
         else if (a == GlobalType.Mojo || a == GlobalType.BindMojo)
         {
-            title = App.text.GetMutiText("text_685");
+            title = App.Instance.TextMgr.GetMutiText("text_685");
         }
         else if (a == GlobalType.ArenaScore)
         {
-            title = App.text.GetMutiText("text_880");
+            title = App.Instance.TextMgr.GetMutiText("text_880");
         }
         else if (a.IsArtifact())
         {
-            var config = App.My.configMgr.GetArtifactConf((int)a);
-            title = App.text.GetMutiText(config.nameId);
+            var config = App.Instance.configMgr.GetArtifactConf((int)a);
+            title = App.Instance.TextMgr.GetMutiText(config.nameId);
         }
         else if (a.IsEquip())
         {
-            var config = App.My.configMgr.GetEquipConf((int)a);
-            title = App.text.GetMutiText(config.nameId);
+            var config = App.Instance.configMgr.GetEquipConf((int)a);
+            title = App.Instance.TextMgr.GetMutiText(config.nameId);
         }
         else if (a.IsEquipFragment())
         {
-            var config = App.My.configMgr.GetEquipFragmentConf((int)a);
-            title = App.text.GetMutiText(config.nameId);
+            var config = App.Instance.configMgr.GetEquipFragmentConf((int)a);
+            title = App.Instance.TextMgr.GetMutiText(config.nameId);
         }
         else if (a.IsItem())
         {
-            var config = App.My.configMgr.GetItemConf((int)a);
-            title = App.text.GetMutiText(config.nameId);
+            var config = App.Instance.configMgr.GetItemConf((int)a);
+            title = App.Instance.TextMgr.GetMutiText(config.nameId);
         }
         else if (a.IsGem())
         {
-            var config = App.My.configMgr.GetGemConf((int)a);
-            title = App.text.GetMutiText(config.levels[level].nameId);
+            var config = App.Instance.configMgr.GetGemConf((int)a);
+            title = App.Instance.TextMgr.GetMutiText(config.levels[level].nameId);
         }
         else if (a.IsArtifactFragment())
         {
-            var config = App.My.configMgr.GetArtifactFragmentConf((int)a);
-            title = App.text.GetMutiText(config.nameId);
+            var config = App.Instance.configMgr.GetArtifactFragmentConf((int)a);
+            title = App.Instance.TextMgr.GetMutiText(config.nameId);
         }
         else if (a.IsHeroSoul())
         {
-            var config = App.My.configMgr.GetSoulConf((int)a);
-            title = App.text.GetMutiText(config.nameId);
+            var config = App.Instance.configMgr.GetSoulConf((int)a);
+            title = App.Instance.TextMgr.GetMutiText(config.nameId);
         }
 
         return title;
@@ -162,7 +162,7 @@ public static class GlobalTypeExtension
         int tempId = (int)a;
         if (a.IsEquip())
         {
-            var config = App.My.configMgr.GetEquipConf(tempId);
+            var config = App.Instance.configMgr.GetEquipConf(tempId);
             if (config != null)
             {
                 ret = config.quality;
@@ -170,11 +170,11 @@ public static class GlobalTypeExtension
         }
         else if (a.IsEquipFragment())
         {
-            var eqpfgconfig = App.My.configMgr.GetEquipFragmentConf(tempId);
+            var eqpfgconfig = App.Instance.configMgr.GetEquipFragmentConf(tempId);
             if (eqpfgconfig != null)
             {
                 // An equip fragment's quality is that of the equip named by its equipGid.
-                var eqpconfig = App.My.configMgr.GetEquipConf(eqpfgconfig.equipGid);
+                var eqpconfig = App.Instance.configMgr.GetEquipConf(eqpfgconfig.equipGid);
                 if (eqpconfig != null)
                 {
                     ret = eqpconfig.quality;
@@ -183,7 +183,7 @@ public static class GlobalTypeExtension
         }
         else if (a.IsItem())
         {
-            var config = App.My.configMgr.GetItemConf(tempId);
+            var config = App.Instance.configMgr.GetItemConf(tempId);
             if (config != null)
             {
                 ret = config.quality;
@@ -191,28 +191,28 @@ public static class GlobalTypeExtension
         }
         else if (a.IsHero())
         {
-            var config = App.My.configMgr.GetHeroConf(tempId, 0);
+            var config = App.Instance.configMgr.GetHeroConf(tempId, 0);
 
             ret = config.hero.quality;
         }
         else if (a.IsHeroSoul())
         {
-            var soulconfig = App.My.configMgr.GetSoulConf(tempId);
+            var soulconfig = App.Instance.configMgr.GetSoulConf(tempId);
             // A hero soul's quality comes from the hero named by recruitHeroId.
-            var config = App.My.configMgr.GetHeroConf((int)soulconfig.recruitHeroId, 0);
+            var config = App.Instance.configMgr.GetHeroConf((int)soulconfig.recruitHeroId, 0);
 
             ret = config.hero.quality;
         }
         else if (a.IsArtifact())
         {
-            var config = App.My.configMgr.GetArtifactConf(tempId);
+            var config = App.Instance.configMgr.GetArtifactConf(tempId);
             ret = config.quality;
         }
         else if (a.IsArtifactFragment())
         {
-            var artifactFragConfig = App.My.configMgr.GetArtifactFragmentConf(tempId);
+            var artifactFragConfig = App.Instance.configMgr.GetArtifactFragmentConf(tempId);
             // An artifact fragment's quality is that of the artifact it synthesizes into.
-            var artifactConfig = App.My.configMgr.GetArtifactConf(artifactFragConfig.synthesisArtifactGid);
+            var artifactConfig = App.Instance.configMgr.GetArtifactConf(artifactFragConfig.synthesisArtifactGid);
             ret = artifactConfig.quality;
         }
 

@@ -45,7 +45,7 @@ public class GridItemAnim : MonoBehaviour
     {
         if (m_HoldBtn)
         {
-            m_HoldBtnTimeCount += LittleEmpire2.App.timer.elapseTime;
+            m_HoldBtnTimeCount += App.Instance.Clock.ElapsedTimeFloat;
             // The preview only starts for objects named exactly "Item(Clone)".
             if (m_HoldBtnTimeCount > 1 && Frm.name == "Item(Clone)")//长按1秒出售预览
             {
@@ -55,7 +55,7 @@ public class GridItemAnim : MonoBehaviour
         }
 
         // While frame 11 is active and has no empty space left, the preview stays off.
-        if (App.ctx.GUIMngr.IsActive(11) &&
+        if (App.Instance.GUIFrameMgr.IsActive(11) &&
             LittleEmpire2.GameLogic.UI.SoldierRecruitmentFrame.SelfInsatance.GetEmptySpace() <= 0)
         {
             m_IsSoldierSoldPreview = false;
@@ -63,7 +63,7 @@ public class GridItemAnim : MonoBehaviour
 
         if (m_IsSoldierSoldPreview)
         {
-            m_ScaleAnimTime += LittleEmpire2.App.timer.elapseTime;
+            m_ScaleAnimTime += App.Instance.Clock.ElapsedTimeFloat;
             // Between 0.125 and 0.25 s the item grows; past 0.25 s it shrinks again and the timer
             // restarts, giving a repeating pulse.
             if (m_ScaleAnimTime > m_fTriggerTimeMin/2 && m_ScaleAnimTime < m_fTriggerTimeMin)
@@ -79,7 +79,7 @@ public class GridItemAnim : MonoBehaviour
                 {
                     SoldierItemMsg soldierItemMsg = new SoldierItemMsg("SoldierItemMsg");
                     soldierItemMsg.SoldierInfo = Frm.GetComponent<SoldierItem>().Info;
-                    App.ctx.GUIMngr.msgCenter.SendMsg(soldierItemMsg);
+                    App.Instance.GUIFrameMgr.MsgMgr.SendMsg(soldierItemMsg);
                 }
             }
         }
@@ -90,7 +90,7 @@ public class GridItemAnim : MonoBehaviour
             // Scale falls at 2 units per second, so going from 1 to 0.9 takes about 0.05 s.
             if (m_curMiniScale >= m_miniScale)
             {
-                m_curMiniScale -= m_fScaleRate * LittleEmpire2.App.timer.elapseTime;
+                m_curMiniScale -= m_fScaleRate * App.Instance.Clock.ElapsedTimeFloat;
                 if (m_curMiniScale <= m_miniScale)
                 {
                     m_curMiniScale = m_miniScale;
@@ -104,7 +104,7 @@ public class GridItemAnim : MonoBehaviour
             // Grows to 1.05 and then hands over to SCALEBACK, which settles at 1.
             if (m_curMiniScale <= m_MaxScale)
             {
-                m_curMiniScale += m_fScaleRate * LittleEmpire2.App.timer.elapseTime;
+                m_curMiniScale += m_fScaleRate * App.Instance.Clock.ElapsedTimeFloat;
                 if (m_curMiniScale >= m_MaxScale)
                 {
                     m_curMiniScale = m_MaxScale;
@@ -117,7 +117,7 @@ public class GridItemAnim : MonoBehaviour
         {
             if (m_curMiniScale >= m_originScale)
             {
-                m_curMiniScale -= m_fScaleRate * LittleEmpire2.App.timer.elapseTime;
+                m_curMiniScale -= m_fScaleRate * App.Instance.Clock.ElapsedTimeFloat;
                 if (m_curMiniScale <= m_originScale)
                 {
                     m_curMiniScale = m_originScale;

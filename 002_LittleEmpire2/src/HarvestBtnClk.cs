@@ -4,6 +4,7 @@ using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI.Misc;
 using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2;
 
 /// <summary>
 /// Button that asks the frame manager to collect resources from its building.
@@ -25,6 +26,6 @@ public class HarvestBtnClk : MonoBehaviour
     {
         HarvestMsg msg = new HarvestMsg("HarvestMsg");
         msg.BuildingLo = Building;
-        LogicDataCenter.frmMgr.fm.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

@@ -24,7 +24,7 @@ public class HeadInfoWrapper : MonoBehaviour
     
     public void UpdateHeadInfo()
     {
-        DataSysUser dataSys = (App.GetGameManager().GetDataSys(DataSystemType.User) as DataSysUser);
+        DataSysUser dataSys = (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser);
 
         UILabel label = Level.GetComponent<UILabel>();
         // The stored level is zero-based; a stored 0 displays as 1.

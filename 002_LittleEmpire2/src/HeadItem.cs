@@ -2,10 +2,10 @@ using UnityEngine;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using ProtoConf;
 using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2;
 
 public class HeadItem : MonoBehaviour
 {
@@ -39,8 +39,8 @@ public class HeadItem : MonoBehaviour
     {
         // Closes UI 41 before changing the icon, so the picker is gone by the time the request
         // goes out.
-        LGameApp.Instance.UIManager.DeActive(41, false);
-        DataSysUser dataSysUser = LGameApp.Instance.Player.GetDataSys(eDataType.ePlayerUserInfo) as DataSysUser;
+        App.Instance.GUIFrameMgr.DeActive(41, false);
+        DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(eDataType.ePlayerUserInfo) as DataSysUser;
         // The local user record is changed first, so the request and the refresh below both read
         // the new icon id.
         dataSysUser.m_RawUser.userInfo.icon = ID;

@@ -88,8 +88,8 @@ public class HeroAltarChooseFrameWrapper : MonoBehaviour
     /// </summary>
     private int DefaultHeroComparison(proto.view.PBViewHero left, proto.view.PBViewHero right)
     {
-        proto.config.PBWarriorConf _leftWarriorConf = App.GetGameData().GetWarriorConf(left.gid, left.level);
-        proto.config.PBWarriorConf _rightWarriorConf = App.GetGameData().GetWarriorConf(right.gid, right.level);
+        proto.config.PBWarriorConf _leftWarriorConf = App.Instance.configMgr.GetWarriorConf(left.gid, left.level);
+        proto.config.PBWarriorConf _rightWarriorConf = App.Instance.configMgr.GetWarriorConf(right.gid, right.level);
 
         // Reference equality only; distinct instances with equal fields still get 1 or -1.
         if (left == right)
@@ -116,8 +116,8 @@ public class HeroAltarChooseFrameWrapper : MonoBehaviour
     /// </summary>
     private int DefaultSoulComparison(proto.view.PBViewSoulFragment left, proto.view.PBViewSoulFragment right)
     {
-        proto.config.PBSoulFragmentConf _leftSoulFragmentConf = App.GetGameData().GetSoulConf(left.gid);
-        proto.config.PBSoulFragmentConf _rightSoulFragmentConf = App.GetGameData().GetSoulConf(right.gid);
+        proto.config.PBSoulFragmentConf _leftSoulFragmentConf = App.Instance.configMgr.GetSoulConf(left.gid);
+        proto.config.PBSoulFragmentConf _rightSoulFragmentConf = App.Instance.configMgr.GetSoulConf(right.gid);
 
         if (left == right)
         {

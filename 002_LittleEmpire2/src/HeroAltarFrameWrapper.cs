@@ -76,11 +76,11 @@ public class HeroAltarFrameWrapper : MonoBehaviour
         if (HeroChooseFrame.dlgClass.HasSatisfyResetHero())
         {
             HeroChooseFrame.dlgClass.ChooseType = HeroChooseFrame.RESET_CHOOSE;
-            App.GetFrameManager().Active(FrameName.HeroChooseFrame);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroChoose);
         }
         else
         {
-            UICommon.ShowToast(App.GetLocalization().GetMutiText("text_749"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_749"));
         }
     }
 
@@ -92,7 +92,7 @@ public class HeroAltarFrameWrapper : MonoBehaviour
         // The chooser is not opened when there is nothing to sacrifice.
         if (heroList.Count == 0 && soulList.Count == 0)
         {
-            UICommon.ShowToast(App.GetLocalization().GetMutiText("text_750"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_750"));
             return;
         }
 
@@ -245,12 +245,12 @@ public class HeroAltarFrameWrapper : MonoBehaviour
     private List<ProtoBuf.IExtensible> GetAutoSelectedList()
     {
         List<ProtoBuf.IExtensible> DataList = new List<ProtoBuf.IExtensible>(); 
-        DataSysWarrior DataSys = App.GetGameManager().GetDataSys(DataSystemType.Warrior) as DataSysWarrior;
+        DataSysWarrior DataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         Dictionary<long, proto_view.PBViewHero> heroDic = DataSys.GetHeroDic();
         foreach (proto_view.PBViewHero hero in heroDic.Values)
         {
             // The config is looked up by star here, while the chooser sorts using level.
-            proto_config.PBWarriorConf config = App.GetGameData().GetWarriorConf(hero.gid, hero.star);
+            proto_config.PBWarriorConf config = App.Instance.configMgr.GetWarriorConf(hero.gid, hero.star);
             // Auto-pick takes only untouched heroes: blue quality or lower, zero star and level,
             // normal state.
             if(config.hero.quality <= (int)HeroQuality.HQ_Blue && hero.star == 0 && hero.level == 0 && hero.heroState == (int)HeroStatus.Normal)
@@ -262,7 +262,7 @@ public class HeroAltarFrameWrapper : MonoBehaviour
         Dictionary<int, proto_view.PBViewSoulFragment> soulDic = DataSys.GetSoulDic();
         foreach (proto_view.PBViewSoulFragment soul in soulDic.Values)
         {
-            proto_config.PBSoulFragmentConf config = App.GetGameData().GetSoulConf(soul.gid);
+            proto_config.PBSoulFragmentConf config = App.Instance.configMgr.GetSoulConf(soul.gid);
             // Fragments are filtered only by quality, so any count qualifies.
             if (config.quality <= (int)HeroQuality.HQ_Blue)
             {
@@ -284,13 +284,13 @@ public class HeroAltarFrameWrapper : MonoBehaviour
         if(ipack is proto_view.PBViewHero)
         {
             proto_view.PBViewHero hero = ipack as proto_view.PBViewHero;
-            proto_config.PBWarriorConf config = App.GetGameData().GetWarriorConf(hero.gid, hero.star);
+            proto_config.PBWarriorConf config = App.Instance.configMgr.GetWarriorConf(hero.gid, hero.star);
             quality = config.hero.quality;
         }
         else
         {
             proto_view.PBViewSoulFragment soul = ipack as proto_view.PBViewSoulFragment;
-            proto_config.PBSoulFragmentConf config = App.GetGameData().GetSoulConf(soul.gid);
+            proto_config.PBSoulFragmentConf config = App.Instance.configMgr.GetSoulConf(soul.gid);
             quality = config.quality;
         }
         return quality;
@@ -354,11 +354,11 @@ public class HeroAltarFrameWrapper : MonoBehaviour
         List<ProtoBuf.IExtensible> sortedList = GetAutoSelectedList();
         if (sortedList.Count == 0)
         {
-            UICommon.ShowToast(App.GetLocalization().GetMutiText("text_750"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_750"));
             return;
         }
 
-        DataSysUser dataSys = App.GetGameManager().GetDataSys(DataSystemType.User) as DataSysUser;
+        DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         // Fills at most six slots with the lowest-ranked candidates, e.g. 9 candidates give 6
         // slots.
         int count = Mathf.Min(sortedList.Count, BumpCount);

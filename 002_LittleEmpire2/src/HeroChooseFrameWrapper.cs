@@ -33,11 +33,11 @@ public class HeroChooseFrameWrapper : MonoBehaviour {
         // the second.
         if (Page.Instance.PanelType == Page.ChooseHeroHasCollect)
         {
-            LabelFrameTitle.text = App.TextMgr.GetMutiText("text_712");
+            LabelFrameTitle.text = App.Instance.TextMgr.GetMutiText("text_712");
         }
         else
         {
-            LabelFrameTitle.text = App.TextMgr.GetMutiText("text_392");
+            LabelFrameTitle.text = App.Instance.TextMgr.GetMutiText("text_392");
         }
     }
 
@@ -46,7 +46,7 @@ public class HeroChooseFrameWrapper : MonoBehaviour {
         int limit = 40;
             // The label shows how many heroes the user has. The limit value is not put into any
             // text.
-            var user = App.GameDataSource.DataSysManager.GetDataSys((int)DataSystemIdEnum.DataSystemUser) as DataSysUser;
+            var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             int num = user.Data.heroes.Count;
             HeroCount.text = num.ToString();
    }

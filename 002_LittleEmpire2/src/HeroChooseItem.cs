@@ -1,10 +1,10 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.UI;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2;
 
 
 
@@ -69,7 +69,7 @@ public class HeroChooseItem : MonoBehaviour
     public void InitHeroChooseItem(PBViewSoulFragment pb)
     {
         soulFragment = pb;
-        PBSoulFragmentConf pBSoulFragmentConf = LGameApp.Instance.GameConfig.GetSoulConf(pb.gid);
+        PBSoulFragmentConf pBSoulFragmentConf = App.Instance.configMgr.GetSoulConf(pb.gid);
         PBViewHero pBViewHero = new PBViewHero();
         pBViewHero.star = 0;
         pBViewHero.gid = pBSoulFragmentConf.recruitHeroId;
@@ -91,7 +91,7 @@ public class HeroChooseItem : MonoBehaviour
         Info = pb;
         // Config is looked up by gid and star, so the same hero can have a different icon or
         // quality at another star.
-        PBWarriorConf pBWarriorConf = LGameApp.Instance.GameConfig.GetHeroConf(pb.gid, pb.star);
+        PBWarriorConf pBWarriorConf = App.Instance.configMgr.GetHeroConf(pb.gid, pb.star);
 
         HeadIcon.spriteName = pBWarriorConf.icon;
         // Only these four qualities set sprites. Any other value keeps whatever sprites the card
@@ -121,7 +121,7 @@ public class HeroChooseItem : MonoBehaviour
         Level.text = "Lv"+(pb.level+1);
         Level.color = GetLvQualityColor(pBWarriorConf.hero.quality);
 
-        Name.text = LGameApp.Instance.LanguageManager.GetMutiText(pBWarriorConf.nameId);
+        Name.text = App.Instance.TextMgr.GetMutiText(pBWarriorConf.nameId);
         string s = string.Empty;
         if (pb.star != 0)
         {
@@ -204,7 +204,7 @@ public class HeroChooseItem : MonoBehaviour
         {
             HeroToFightMsg msg = new HeroToFightMsg("HeroToFightMsg");
             msg.Info = Info;
-            LGameApp.Instance.UIManager.MsgMgr.SendMsg(msg);
+            App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
         }
         else if(type == ImageTypeAltarCloud)//可选获得碎片的标签
         {
@@ -222,7 +222,7 @@ public class HeroChooseItem : MonoBehaviour
                 // always allowed.
                 if(count >= HeroAltarFrame.MAXCOUNT)
                 {
-                    UICommon.ShowToast(LGameApp.Instance.LanguageManager.GetMutiText("text_818"));
+                    UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_818"));
                 }
                 else
                 {
@@ -235,7 +235,7 @@ public class HeroChooseItem : MonoBehaviour
         }
         else if(type == ImageTypeAltarMaterial)//可祭坛铸造的标签
         {
-            DataSysUser dataSysUser = LGameApp.Instance.Player.GetDataSys(eDataType.ePlayerUserInfo) as DataSysUser;
+            DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(eDataType.ePlayerUserInfo) as DataSysUser;
 
             bool isContainsItem = HeroAltarFrame.Instance.ContainsItem(soulFragment);
 
@@ -263,7 +263,7 @@ public class HeroChooseItem : MonoBehaviour
                 int count = HeroAltarFrame.Instance.GetAlreadyCount();
                 if (count >= HeroAltarFrame.MAXCOUNT)
                 {
-                    UICommon.ShowToast(LGameApp.Instance.LanguageManager.GetMutiText("text_818"));
+                    UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_818"));
                     // Returns before the chooser count is refreshed, since nothing changed.
                     return;
                 }

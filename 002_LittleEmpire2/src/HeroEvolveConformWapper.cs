@@ -61,23 +61,23 @@ public class HeroEvolveConformWapper : MonoBehaviour
 
     void InitHeroInfoUI()
     {
-        var pbWarrior = (DataSysWarrior)App.GameDataSource.DataSysManager.GetDataSys((int)DataSystemIdEnum.DataSystemWarrior);
+        var pbWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
 		heroData = pbWarrior.GetHero (EvFrame.HeroID);
         // The old model is removed before new loads begin. Its ready flags are reset only when a
         // model existed.
         DestroyModel();
 
-        var heroconf = App.GameDataSource.ConfigData.GetHeroConf(heroData.gid, heroData.star);
-        Name.text = App.TextMgr.GetMutiText(heroconf.nameId);
+        var heroconf = App.Instance.configMgr.GetHeroConf(heroData.gid, heroData.star);
+        Name.text = App.Instance.TextMgr.GetMutiText(heroconf.nameId);
         Upgrade.text = "+" + heroData.star;
-        App.ResMgr.GetAsset(heroconf.model + ".prefab", heroconf.model + ".prefab", new ResListener(OnLoadMeshPrefab));
+        App.Instance.ResMgr.GetAsset(heroconf.model + ".prefab", heroconf.model + ".prefab", new ResListener(OnLoadMeshPrefab));
         //纹理
         string prefix = heroconf.texture.Substring(0, 13);
-        App.ResMgr.GetAsset(heroconf.texture + ".png", prefix + "_tex", new ResListener(OnLoadTexture));
+        App.Instance.ResMgr.GetAsset(heroconf.texture + ".png", prefix + "_tex", new ResListener(OnLoadTexture));
 
         //动画
         string path = heroconf.model.Substring(0, heroconf.model.LastIndexOf("_"));
-        App.ResMgr.GetAsset(path + "_ani.prefab", path + "_ani.prefab", new ResListener(OnLoadAniPrefab));
+        App.Instance.ResMgr.GetAsset(path + "_ani.prefab", path + "_ani.prefab", new ResListener(OnLoadAniPrefab));
 
         SetHeroAttr(heroData);
 
@@ -87,14 +87,14 @@ public class HeroEvolveConformWapper : MonoBehaviour
     {
         // The "before" column uses star - 1, so heroData.star must already be the evolved star and
         // must have a config one level down.
-        var prevHeroConf = App.GameDataSource.ConfigData.GetHeroConf(newHeroData.gid, newHeroData.star - 1);
+        var prevHeroConf = App.Instance.configMgr.GetHeroConf(newHeroData.gid, newHeroData.star - 1);
         Hp.text = prevHeroConf.hero.baseHp.ToString();
         Atk.text = prevHeroConf.hero.baseAttack.ToString();
         Def.text = prevHeroConf.hero.basePhysicalArmor.ToString();
         Fq.text = prevHeroConf.hero.baseAp.ToString();
         Mk.text = prevHeroConf.hero.baseMagicArmor.ToString();
 
-        var nextHeroConf = App.GameDataSource.ConfigData.GetHeroConf(newHeroData.gid, newHeroData.star);
+        var nextHeroConf = App.Instance.configMgr.GetHeroConf(newHeroData.gid, newHeroData.star);
         Hp2.text = nextHeroConf.hero.baseHp.ToString();
         Atk2.text = nextHeroConf.hero.baseAttack.ToString();
         Def2.text = nextHeroConf.hero.basePhysicalArmor.ToString();
@@ -110,16 +110,16 @@ public class HeroEvolveConformWapper : MonoBehaviour
             OpenSkillNames[i].text = string.Empty;
 
         }
-        var skilllink = App.GameDataSource.ConfigData.GetHeroSkillConf(newHeroData.gid);
+        var skilllink = App.Instance.configMgr.GetHeroSkillConf(newHeroData.gid);
         // skillinfo is read in triples: [i] is a skill id, [i+2] is the star at which it unlocks,
         // and [i+1] is skipped. Six entries fill rows 0 and 1. The count must be a multiple of 3
         // and fit the label arrays.
         for (int i = 0; i < skilllink.skillinfo.Count; i += 3)
         {
-            Names[i / 3].text = App.TextMgr.GetMutiText(nextHeroConf.nameId);
+            Names[i / 3].text = App.Instance.TextMgr.GetMutiText(nextHeroConf.nameId);
             OpenUpgrades[i / 3].text ="+" + skilllink.skillinfo[i + 2];
-            var skillinfo = App.GameDataSource.ConfigData.GetSkillConf(skilllink.skillinfo[i]);
-            OpenSkillNames[i / 3].text = string.Format(App.TextMgr.GetMutiText("hero_evolve_openskill"), App.TextMgr.GetMutiText(skillinfo.nameId));
+            var skillinfo = App.Instance.configMgr.GetSkillConf(skilllink.skillinfo[i]);
+            OpenSkillNames[i / 3].text = string.Format(App.Instance.TextMgr.GetMutiText("hero_evolve_openskill"), App.Instance.TextMgr.GetMutiText(skillinfo.nameId));
         }
      
 
@@ -226,7 +226,7 @@ public class HeroEvolveConformWapper : MonoBehaviour
             }
 
 
-            var heroconf = App.GameDataSource.ConfigData.GetHeroConf(heroData.gid, heroData.star);
+            var heroconf = App.Instance.configMgr.GetHeroConf(heroData.gid, heroData.star);
             var v = model.transform.localScale;
             v *=heroconf.uiSize;
             model.transform.localScale = v;

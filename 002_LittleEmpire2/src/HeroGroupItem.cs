@@ -1,10 +1,10 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.UI;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2;
 
 
 //选择英雄弹出的Frame
@@ -44,8 +44,8 @@ public class HeroGroupItem : MonoBehaviour
         // Every row is hidden and dimmed first, so rows left over from a hero shown earlier do not
         // remain.
         Color def = new Color(1f/255 * 178, 1f/255 * 178, 1f / 255 * 178);
-        PBWarriorConf conf = LGameApp.Instance.GameConfig.GetHeroConf(Info.gid, Info.star);
-        Name.text = LGameApp.Instance.LanguageManager.GetMutiText(conf.nameId);
+        PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(Info.gid, Info.star);
+        Name.text = App.Instance.TextMgr.GetMutiText(conf.nameId);
         Name1.gameObject.SetActive(false);
         Desc1.gameObject.SetActive(false);
         Name1.color = def;
@@ -63,7 +63,7 @@ public class HeroGroupItem : MonoBehaviour
         Name4.color = def;
         Desc4.color = def;
 
-        DataSysWarrior dataSysWarrior = LGameApp.Instance.Player.GetDataSys(eDataType.ePlayerActor) as DataSysWarrior;
+        DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(eDataType.ePlayerActor) as DataSysWarrior;
 
         int index = 0;
         Color colr = new Color(1f/255 * 255, 1f/255 * 183, 1f/255 * 93);
@@ -71,13 +71,13 @@ public class HeroGroupItem : MonoBehaviour
         // the index but are not drawn.
         foreach (int cid in conf.hero.compositeId)
         {
-            PBHeroArtifactConf heroArtifactConf = LGameApp.Instance.GameConfig.GetHeroArtifactConf(cid);
+            PBHeroArtifactConf heroArtifactConf = App.Instance.configMgr.GetHeroArtifactConf(cid);
             if (index == 0)
             {
                 Name1.gameObject.SetActive(true);
                 Desc1.gameObject.SetActive(true);
-                Name1.text = LGameApp.Instance.LanguageManager.GetMutiText(heroArtifactConf.nameId); ;
-                Desc1.text = LGameApp.Instance.LanguageManager.GetMutiText(heroArtifactConf.discriptionId);
+                Name1.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId); ;
+                Desc1.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.discriptionId);
                 // With nothing selected in the battle frame, a skill is lit if the player's owned
                 // heroes make it active. Once something is selected, the frame's current lineup
                 // decides instead.
@@ -103,8 +103,8 @@ public class HeroGroupItem : MonoBehaviour
             {
                 Name2.gameObject.SetActive(true);
                 Desc2.gameObject.SetActive(true);
-                Name2.text = LGameApp.Instance.LanguageManager.GetMutiText(heroArtifactConf.nameId); ;
-                Desc2.text = LGameApp.Instance.LanguageManager.GetMutiText(heroArtifactConf.discriptionId);
+                Name2.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId); ;
+                Desc2.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.discriptionId);
                 if (!HeroToBattleFrame.Instance.hasItemSelected)
                 {
                     if (dataSysWarrior.IsActiveCompositeId(Info, cid))
@@ -126,8 +126,8 @@ public class HeroGroupItem : MonoBehaviour
             {
                 Name3.gameObject.SetActive(true);
                 Desc3.gameObject.SetActive(true);
-                Name3.text = LGameApp.Instance.LanguageManager.GetMutiText(heroArtifactConf.nameId); ;
-                Desc3.text = LGameApp.Instance.LanguageManager.GetMutiText(heroArtifactConf.discriptionId);
+                Name3.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId); ;
+                Desc3.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.discriptionId);
                 if (!HeroToBattleFrame.Instance.hasItemSelected)
                 {
                     if (dataSysWarrior.IsActiveCompositeId(Info, cid))
@@ -149,8 +149,8 @@ public class HeroGroupItem : MonoBehaviour
             {
                 Name4.gameObject.SetActive(true);
                 Desc4.gameObject.SetActive(true);
-                Name4.text = LGameApp.Instance.LanguageManager.GetMutiText(heroArtifactConf.nameId); ;
-                Desc4.text = LGameApp.Instance.LanguageManager.GetMutiText(heroArtifactConf.discriptionId);
+                Name4.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId); ;
+                Desc4.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.discriptionId);
                 if (!HeroToBattleFrame.Instance.hasItemSelected)
                 {
                     if (dataSysWarrior.IsActiveCompositeId(Info, cid))
@@ -175,14 +175,14 @@ public class HeroGroupItem : MonoBehaviour
         // skills.
         foreach (int cid in conf.hero.teamid)
         {
-            PBHeroTeamConf heroTeamConf = LGameApp.Instance.GameConfig.GetHeroTeamConf(cid);
+            PBHeroTeamConf heroTeamConf = App.Instance.configMgr.GetHeroTeamConf(cid);
            
             if (index == 0)
             {
                 Name1.gameObject.SetActive(true);
                 Desc1.gameObject.SetActive(true);
-                Name1.text = LGameApp.Instance.LanguageManager.GetMutiText(heroTeamConf.nameId); ;
-                Desc1.text = LGameApp.Instance.LanguageManager.GetMutiText(heroTeamConf.discriptionId);
+                Name1.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId); ;
+                Desc1.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.discriptionId);
                 if (!HeroToBattleFrame.Instance.hasItemSelected)
                 {
                     if (dataSysWarrior.IsActiveTeamId(Info, cid))
@@ -205,8 +205,8 @@ public class HeroGroupItem : MonoBehaviour
             {
                 Name2.gameObject.SetActive(true);
                 Desc2.gameObject.SetActive(true);
-                Name2.text = LGameApp.Instance.LanguageManager.GetMutiText(heroTeamConf.nameId); ;
-                Desc2.text = LGameApp.Instance.LanguageManager.GetMutiText(heroTeamConf.discriptionId);
+                Name2.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId); ;
+                Desc2.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.discriptionId);
                 if (!HeroToBattleFrame.Instance.hasItemSelected)
                 {
                     if (dataSysWarrior.IsActiveTeamId(Info, cid))
@@ -228,8 +228,8 @@ public class HeroGroupItem : MonoBehaviour
             {
                 Name3.gameObject.SetActive(true);
                 Desc3.gameObject.SetActive(true);
-                Name3.text = LGameApp.Instance.LanguageManager.GetMutiText(heroTeamConf.nameId); ;
-                Desc3.text = LGameApp.Instance.LanguageManager.GetMutiText(heroTeamConf.discriptionId);
+                Name3.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId); ;
+                Desc3.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.discriptionId);
                 if (!HeroToBattleFrame.Instance.hasItemSelected)
                 {
                     if (dataSysWarrior.IsActiveTeamId(Info, cid))
@@ -251,8 +251,8 @@ public class HeroGroupItem : MonoBehaviour
             {
                 Name4.gameObject.SetActive(true);
                 Desc4.gameObject.SetActive(true);
-                Name4.text = LGameApp.Instance.LanguageManager.GetMutiText(heroTeamConf.nameId); ;
-                Desc4.text = LGameApp.Instance.LanguageManager.GetMutiText(heroTeamConf.discriptionId);
+                Name4.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId); ;
+                Desc4.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.discriptionId);
                 if (!HeroToBattleFrame.Instance.hasItemSelected)
                 {
                     if (dataSysWarrior.IsActiveTeamId(Info, cid))

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using com.zenmera.highlordserver.proto.view;
@@ -9,6 +8,7 @@ using com.zenmera.highlordserver.proto.com;
 using System.Collections.Generic;
 using ProtoConf;
 using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2;
 
 
 
@@ -73,7 +73,7 @@ public class HeroImprintItem : MonoBehaviour
 
     void InitUIbysoulID(int cmd)
     {
-        DataSysWarrior dataSysWarrior = LGameApp.Instance.Player.GetDataSys(eDataType.ePlayerActor) as DataSysWarrior;
+        DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(eDataType.ePlayerActor) as DataSysWarrior;
         Dictionary<long, PBViewHero> dic = dataSysWarrior.GetHeroDic();
         // Distinct gids of owned heroes, so two copies of one hero count once.
         List<int> haveHeroList = new List<int>();
@@ -86,9 +86,9 @@ public class HeroImprintItem : MonoBehaviour
         }
 
         PBViewSoulFragment soulInfo = dataSysWarrior.GetSoul(cmd);
-        PBSoulFragmentConf soulConf = LGameApp.Instance.GameConfig.GetSoulConf(soulInfo.gid);
+        PBSoulFragmentConf soulConf = App.Instance.configMgr.GetSoulConf(soulInfo.gid);
 
-        Name.GetComponent<UILabel>().text = LGameApp.Instance.LanguageManager.GetMutiText(soulConf.nameId);
+        Name.GetComponent<UILabel>().text = App.Instance.TextMgr.GetMutiText(soulConf.nameId);
         SetStars(soulConf.quality);
         if (null != ImprintNum)
         {
@@ -116,7 +116,7 @@ public class HeroImprintItem : MonoBehaviour
         {
             if (isAlreadyHave)//如果灵魂足够可合成
             {
-                numOnBar.GetComponent<UILabel>().text = LGameApp.Instance.LanguageManager.GetMutiText("text_521");
+                numOnBar.GetComponent<UILabel>().text = App.Instance.TextMgr.GetMutiText("text_521");
                 if (null != ProgressBar)
                 {
                     ProgressBar.gameObject.SetActive(true);
@@ -193,7 +193,7 @@ public class HeroImprintItem : MonoBehaviour
             {
                 QuickParamMsg msg = new QuickParamMsg(funcName);
                 msg.Index = ID;
-                LGameApp.Instance.UIManager.MsgMgr.SendMsg(msg);
+                App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
             }
             return;
         }
@@ -221,7 +221,7 @@ public class HeroImprintItem : MonoBehaviour
         msg2.Index = ID;
         // Sends how many are offered, not how many are still kept.
         msg2.Count = totalCount - selectedCount;
-        LGameApp.Instance.UIManager.MsgMgr.SendMsg(msg2);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg2);
     }
 
 

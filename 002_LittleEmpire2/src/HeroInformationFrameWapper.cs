@@ -379,19 +379,19 @@ public class HeroInformationFrameWapper : MonoBehaviour
         // calls do not stack models. _curHeroMsg is set first because the load callback reads it.
         DestroyModel();
 
-        PBWarriorConf conf = App.ConfigMgr.GetHeroConf(curHeroMsg.gid, curHeroMsg.star);
+        PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(curHeroMsg.gid, curHeroMsg.star);
 
         CharMaker charMaker = new CharMaker(conf, OnLoadHeroModel);
 
         charMaker.Make();
 
-        PBWarriorConf targetConf = App.ConfigMgr.GetWarriorConf(_targetHeroGId, 0);
+        PBWarriorConf targetConf = App.Instance.configMgr.GetWarriorConf(_targetHeroGId, 0);
 
         CharMaker targetCharMaker = new CharMaker(targetConf, OnLoadTargetModel);
 
         targetCharMaker.Make();
 
-        Name.text = App.Localization.GetMutiText(conf.nameId.ToString());
+        Name.text = App.Instance.TextMgr.GetMutiText(conf.nameId.ToString());
 
         // The stored level is zero-based. For example, level 4 is shown as "Lv5".
         Lv.text = "Lv" + (curHeroMsg.level + 1).ToString();
@@ -407,13 +407,13 @@ public class HeroInformationFrameWapper : MonoBehaviour
         IconView.GetComponent<RichIconView>().SetStarCount(conf.hero.quality + 1, false);
 
         // 武将描述
-        Desc.text = App.Localization.GetMutiText(conf.hero.descId);
+        Desc.text = App.Instance.TextMgr.GetMutiText(conf.hero.descId);
 
         // The config for the current level is used as the threshold for the next one. The XP
         // needed is the difference from the previous level's total, multiplied by the hero's
         // expFactor. For example, totals of 300 and 200 with a factor of 1.5 need 150 XP.
-        PBHeroLevelConf nextLevelConf = App.ConfigMgr.GetHeroLevelConf(curHeroMsg.level);
-        PBHeroLevelConf preLevelConf = App.ConfigMgr.GetHeroLevelConf(curHeroMsg.level - 1);
+        PBHeroLevelConf nextLevelConf = App.Instance.configMgr.GetHeroLevelConf(curHeroMsg.level);
+        PBHeroLevelConf preLevelConf = App.Instance.configMgr.GetHeroLevelConf(curHeroMsg.level - 1);
         float xpCost = 0;
         // With no previous-level config (level 0), the whole current threshold is the cost.
         if (preLevelConf == null)
@@ -454,9 +454,9 @@ public class HeroInformationFrameWapper : MonoBehaviour
     /// <param name="curHeroMsg">当前武将状态</param>
     private void ShowHeroInfoDetailAttr(PBViewHero curHeroMsg)
     {
-        var dataSysEquip = App.GameDataMgr.GetDataSys(GameLogicDef.DSN_EQUIP) as DataSysItem;
+        var dataSysEquip = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 
-        PBWarriorConf conf = App.ConfigMgr.GetHeroConf(curHeroMsg.gid, curHeroMsg.star);
+        PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(curHeroMsg.gid, curHeroMsg.star);
 
         CreateAllVALRORIOHeroInfos();
 
@@ -476,7 +476,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         HeroAttrDetailFrame.att.att = info.Attack;
         HeroAttrDetailFrame.att.armor = info.PhysicalArmor;
 
-        App.GameSceneMgr.Active(GameLogicDef.GS_HeroAttrDetailFrame);
+        App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroAttrDetail);
     }
 
     /// <summary>
@@ -486,7 +486,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
     {
         List<HeroInfo> forValrorioHeroInfoList = new List<HeroInfo>();
 
-        DataSysUser dataSysUser = App.GameDataMgr.GetDataSys(GameLogicDef.DSN_USER) as DataSysUser;
+        DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
         foreach (PBViewHero up in dataSysUser.pbUser.heroes)
         {
@@ -531,7 +531,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
     {
         HeroInfo heroInfo = new HeroInfo(curHeroMsg.gid, curHeroMsg.level, curHeroMsg.star);
 
-        var dataSysEquip = App.GameDataMgr.GetDataSys(GameLogicDef.DSN_EQUIP) as DataSysItem;
+        var dataSysEquip = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 
         List<int> equips = new List<int>();
         List<int> artifacts = new List<int>();
@@ -725,7 +725,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         {
             PBViewHeroArtifact up = null;
 
-            DataSysUser dataSysUser = App.GameDataMgr.GetDataSys(GameLogicDef.DSN_USER) as DataSysUser;
+            DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
             up = dataSysUser.GetArtifactByID(curHeroMsg.artifactId);
 
@@ -794,9 +794,9 @@ public class HeroInformationFrameWapper : MonoBehaviour
 
         ResetHeroState();
 
-        PBWarriorConf conf = App.ConfigMgr.GetHeroConf(curHeroMsg.gid, curHeroMsg.star);
+        PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(curHeroMsg.gid, curHeroMsg.star);
 
-        DataSysItem dataSysItem = App.GameDataMgr.GetDataSys(GameLogicDef.DSN_EQUIP) as DataSysItem;
+        DataSysItem dataSysItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 
         // 战斗属性
         if (curHeroMsg.heroState == 1)//是否已出战
@@ -814,7 +814,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
             // HeroToBattleFrame.instance existing.
             if (!HeroToBattleFrame.instance.isChange)
             {
-                ats = App.Service.heroInfoService.GetAddDecorateAbility(heroInfo.Abilities);
+                ats = App.Instance.LogicSceneMgr.GetAddDecorateAbility(heroInfo.Abilities);
             }
             else
             {
@@ -852,9 +852,9 @@ public class HeroInformationFrameWapper : MonoBehaviour
         }
 
         // 荣誉显示
-        PBWarriorConf pbConf = App.ConfigMgr.GetHeroConf(curHeroMsg);
+        PBWarriorConf pbConf = App.Instance.configMgr.GetHeroConf(curHeroMsg);
 
-        DataSysWarrior dataSysHero = App.GameDataMgr.GetDataSys(GameLogicDef.DSN_WARRIOR) as DataSysWarrior;
+        DataSysWarrior dataSysHero = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
 
         float maxHonorCount = dataSysItem.GetCurHonorCount();
 
@@ -922,17 +922,17 @@ public class HeroInformationFrameWapper : MonoBehaviour
     /// <param name="curHeroMsg">升级武将</param>
     private void HeroAdv(PBViewHero curHeroMsg)
     {
-        PBWarriorConf conf = App.ConfigMgr.GetHeroConf(curHeroMsg.gid, curHeroMsg.star);
+        PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(curHeroMsg.gid, curHeroMsg.star);
 
         // The evolve level is compared against the zero-based level, while the message shows it
         // one-based, hence the +1.
         if (curHeroMsg.level < conf.hero.evolveLevel)
         {
-            UICommon.ShowMessageBox(string.Format(App.Localization.GetMutiText("hero_evolve_need_hero_level"), conf.hero.evolveLevel + 1));
+            UICommon.ShowMessageBox(string.Format(App.Instance.TextMgr.GetMutiText("hero_evolve_need_hero_level"), conf.hero.evolveLevel + 1));
             return;
         }
 
-        DataSysItem dataSysItem = App.GameDataMgr.GetDataSys(GameLogicDef.DSN_EQUIP) as DataSysItem;
+        DataSysItem dataSysItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 
         int maxHonorCount = dataSysItem.GetCurHonorCount();
 
@@ -942,13 +942,13 @@ public class HeroInformationFrameWapper : MonoBehaviour
         // own message and returns before any request is sent.
         if (maxHonorCount < preHonoucCount)
         {
-            UICommon.ShowMessageBox(App.Localization.GetMutiText("text_415"));
+            UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_415"));
             return;
         }
 
-        PBWarriorConf pbConf = App.ConfigMgr.GetHeroConf(curHeroMsg);
+        PBWarriorConf pbConf = App.Instance.configMgr.GetHeroConf(curHeroMsg);
 
-        DataSysWarrior dataSysHero = App.GameDataMgr.GetDataSys(GameLogicDef.DSN_WARRIOR) as DataSysWarrior;
+        DataSysWarrior dataSysHero = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
 
         int soulIndex = pbConf.hero.sfId;
 
@@ -963,7 +963,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 
         if (maxSoulCount < preSoulCount)
         {
-            UICommon.ShowMessageBox(App.Localization.GetMutiText("text_416"));
+            UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_416"));
             return;
         }
 
@@ -983,7 +983,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
     {
         int grade = 0;
 
-        PBHeroSkillConf pBHeroSkillConf = App.ConfigMgr.GetHeroSkillConf(heroGid);
+        PBHeroSkillConf pBHeroSkillConf = App.Instance.configMgr.GetHeroSkillConf(heroGid);
 
         // skillinfo is read as flat triples whose first entry is the skill gid and whose third is
         // the unlock grade. For example, [501, x, 10, 502, y, 20] gives 20 for skill 502. An
@@ -1016,7 +1016,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
             ShowSkill1();
             Hit1.gameObject.SetActive(true);
 
-            PBSkillConf pBSkillConf = App.ConfigMgr.GetSkillConf(_curHeroMsg.skill1Gid);
+            PBSkillConf pBSkillConf = App.Instance.configMgr.GetSkillConf(_curHeroMsg.skill1Gid);
 
             Icon1.spriteName = pBSkillConf.icon;
 
@@ -1025,7 +1025,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
             LvSkill.text = "Lv" + (_curHeroMsg.skill1Level + 1).ToString();
             LvNextSkill.text = "Lv" + (_curHeroMsg.skill1Level + 2).ToString();
 
-            NameSkill.text = App.Localization.GetMutiText(pBSkillConf.nameId);
+            NameSkill.text = App.Instance.TextMgr.GetMutiText(pBSkillConf.nameId);
 
             DescSkill.text = pBSkillConf.GetDescription(_curHeroMsg.skill1Level);
             NextDescSkill.text = pBSkillConf.GetDescription(_curHeroMsg.skill1Level + 1);
@@ -1049,7 +1049,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
                 DescSkill.text = pBSkillConf.GetDescription(0);
                 NextDescSkill.text = pBSkillConf.GetDescription(1);
 
-                string text = App.Localization.GetMutiText("text_363");
+                string text = App.Instance.TextMgr.GetMutiText("text_363");
                 text = text.Replace("{0}", GetSkillUnlockGrade(_curHeroMsg.gid,_curHeroMsg.skill1Gid).ToString());
                 NeedLv.gameObject.SetActive(true);
                 NeedLv.text = text;
@@ -1060,14 +1060,14 @@ public class HeroInformationFrameWapper : MonoBehaviour
         {
             ShowSkill2();
             Hit2.gameObject.SetActive(true);
-            PBSkillConf pBSkillConf = App.ConfigMgr.GetSkillConf(_curHeroMsg.skill2Gid);
+            PBSkillConf pBSkillConf = App.Instance.configMgr.GetSkillConf(_curHeroMsg.skill2Gid);
 
             Icon2.spriteName = pBSkillConf.icon;
 
             LvSkill.text = "Lv" + (_curHeroMsg.skill2Level + 1).ToString();
             LvNextSkill.text = "Lv" + (_curHeroMsg.skill2Level + 2).ToString();
 
-            NameSkill.text = App.Localization.GetMutiText(pBSkillConf.nameId);
+            NameSkill.text = App.Instance.TextMgr.GetMutiText(pBSkillConf.nameId);
 
             DescSkill.text = pBSkillConf.GetDescription(_curHeroMsg.skill2Level);
             NextDescSkill.text = pBSkillConf.GetDescription(_curHeroMsg.skill2Level + 1);
@@ -1087,7 +1087,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
                 DescSkill.text = pBSkillConf.GetDescription(0);
                 NextDescSkill.text = pBSkillConf.GetDescription(1);
 
-                string text = App.Localization.GetMutiText("text_363");
+                string text = App.Instance.TextMgr.GetMutiText("text_363");
                 text = text.Replace("{0}", GetSkillUnlockGrade(_curHeroMsg.gid, _curHeroMsg.skill2Gid).ToString());
                 NeedLv.gameObject.SetActive(true);
                 NeedLv.text = text;
@@ -1098,14 +1098,14 @@ public class HeroInformationFrameWapper : MonoBehaviour
         {
             ShowSkill3();
             Hit3.gameObject.SetActive(true);
-            PBSkillConf pBSkillConf = App.ConfigMgr.GetSkillConf(_curHeroMsg.skill3Gid);
+            PBSkillConf pBSkillConf = App.Instance.configMgr.GetSkillConf(_curHeroMsg.skill3Gid);
 
             Icon3.spriteName = pBSkillConf.icon;
 
             LvSkill.text = "Lv" + (_curHeroMsg.skill3Level + 1).ToString();
             LvNextSkill.text = "Lv" + (_curHeroMsg.skill3Level + 2).ToString();
 
-            NameSkill.text = App.Localization.GetMutiText(pBSkillConf.nameId);
+            NameSkill.text = App.Instance.TextMgr.GetMutiText(pBSkillConf.nameId);
 
             DescSkill.text = pBSkillConf.GetDescription(_curHeroMsg.skill3Level);
             NextDescSkill.text = pBSkillConf.GetDescription(_curHeroMsg.skill3Level + 1);
@@ -1125,7 +1125,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
                 DescSkill.text = pBSkillConf.GetDescription(0);
                 NextDescSkill.text = pBSkillConf.GetDescription(1);
 
-                string text = App.Localization.GetMutiText("text_363");
+                string text = App.Instance.TextMgr.GetMutiText("text_363");
                 text = text.Replace("{0}", GetSkillUnlockGrade(_curHeroMsg.gid, _curHeroMsg.skill3Gid).ToString());
                 NeedLv.gameObject.SetActive(true);
                 NeedLv.text = text;
@@ -1136,14 +1136,14 @@ public class HeroInformationFrameWapper : MonoBehaviour
         {
             ShowSkill4();
             Hit4.gameObject.SetActive(true);
-            PBSkillConf pBSkillConf = App.ConfigMgr.GetSkillConf(_curHeroMsg.skill4Gid);
+            PBSkillConf pBSkillConf = App.Instance.configMgr.GetSkillConf(_curHeroMsg.skill4Gid);
 
             Icon4.spriteName = pBSkillConf.icon;
 
             LvSkill.text = "Lv" + (_curHeroMsg.skill4Level + 1).ToString();
             LvNextSkill.text = "Lv" + (_curHeroMsg.skill4Level + 2).ToString();
 
-            NameSkill.text = App.Localization.GetMutiText(pBSkillConf.nameId);
+            NameSkill.text = App.Instance.TextMgr.GetMutiText(pBSkillConf.nameId);
 
             DescSkill.text = pBSkillConf.GetDescription(_curHeroMsg.skill4Level);
             NextDescSkill.text = pBSkillConf.GetDescription(_curHeroMsg.skill4Level + 1);
@@ -1163,7 +1163,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
                 DescSkill.text = pBSkillConf.GetDescription(0);
                 NextDescSkill.text = pBSkillConf.GetDescription(1);
 
-                string text = App.Localization.GetMutiText("text_363");
+                string text = App.Instance.TextMgr.GetMutiText("text_363");
                 text = text.Replace("{0}", GetSkillUnlockGrade(_curHeroMsg.gid, _curHeroMsg.skill4Gid).ToString());
                 NeedLv.gameObject.SetActive(true);
                 NeedLv.text = text;
@@ -1194,7 +1194,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         if (curHeroMsg.skill1Gid > 0)
         {
             Skill1.SetActive(true);
-            PBSkillConf skillConf = App.ConfigMgr.GetSkillConf(curHeroMsg.skill1Gid);
+            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(curHeroMsg.skill1Gid);
 
             Icon1.spriteName = skillConf.icon;
 
@@ -1215,7 +1215,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         if (curHeroMsg.skill2Gid > 0)
         {
             Skill2.SetActive(true);
-            PBSkillConf skillConf = App.ConfigMgr.GetSkillConf(curHeroMsg.skill2Gid);
+            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(curHeroMsg.skill2Gid);
 
             Icon2.spriteName = skillConf.icon;
 
@@ -1236,7 +1236,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         if (curHeroMsg.skill3Gid > 0)
         {
             Skill3.SetActive(true);
-            PBSkillConf skillConf = App.ConfigMgr.GetSkillConf(curHeroMsg.skill3Gid);
+            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(curHeroMsg.skill3Gid);
 
             Icon3.spriteName = skillConf.icon;
 
@@ -1257,7 +1257,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         if (curHeroMsg.skill4Gid > 0)
         {
             Skill4.SetActive(true);
-            PBSkillConf skillConf = App.ConfigMgr.GetSkillConf(curHeroMsg.skill4Gid);
+            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(curHeroMsg.skill4Gid);
 
             Icon4.spriteName = skillConf.icon;
 
@@ -1300,7 +1300,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         // by hero gid, so a gid listed in both compositeId and teamid makes Add throw.
         ClearComponentItems();
 
-        PBWarriorConf conf = App.ConfigMgr.GetHeroConf(curHeroMsg.gid, curHeroMsg.star);
+        PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(curHeroMsg.gid, curHeroMsg.star);
 
         foreach (int itemInt in conf.hero.compositeId)
         {
@@ -1392,7 +1392,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 
         WarriorComp wc = go.AddComponent<WarriorComp>();
         wc.gid = _targetHeroGId;
-        wc.conf = App.ConfigMgr.GetWarriorConf(_targetHeroGId, 0);
+        wc.conf = App.Instance.configMgr.GetWarriorConf(_targetHeroGId, 0);
     }
 
     /// <summary>
@@ -1422,7 +1422,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         // The hero model's WarriorComp is given the target hero's gid and config, not the shown
         // hero's.
         wc.gid = _targetHeroGId;
-        wc.conf = App.ConfigMgr.GetWarriorConf(_targetHeroGId, 0);
+        wc.conf = App.Instance.configMgr.GetWarriorConf(_targetHeroGId, 0);
 
         foreach (SkinnedMeshRenderer smr in go.GetComponentsInChildren<SkinnedMeshRenderer>())
         {
@@ -1437,7 +1437,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
             }
         }
 
-        PBWarriorConf pBWarriorConf = App.ConfigMgr.GetHeroConf(_curHeroMsg.gid, _curHeroMsg.star);
+        PBWarriorConf pBWarriorConf = App.Instance.configMgr.GetHeroConf(_curHeroMsg.gid, _curHeroMsg.star);
              
         // The hero's scale is 1.5 times the loaded scale, times the config's uiSize. The shadow is
         // four times the config's shadow size on each axis.
@@ -1478,11 +1478,11 @@ public class HeroInformationFrameWapper : MonoBehaviour
 
             if (animationName.Equals("play"))
             {
-                var wconf = App.ConfigMgr.GetHeroConf(_curHeroMsg.gid, _curHeroMsg.star);
+                var wconf = App.Instance.configMgr.GetHeroConf(_curHeroMsg.gid, _curHeroMsg.star);
 
                 if (wconf != null)
                 {
-                    var wwconf = App.ConfigMgr.GetWarriorConf(wconf.gid, 0);
+                    var wwconf = App.Instance.configMgr.GetWarriorConf(wconf.gid, 0);
 
                     if (!string.IsNullOrEmpty(wwconf.playEffect))
                     {
@@ -1589,7 +1589,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         // dereferenced here without a null check.
         if (_curSkill != -1 && heroCameraController.isTransfering && _curHeroModel.GetComponents<StartEffectPlayer>().Length == 0)
         {
-            PBSkillConf skillConf = App.ConfigMgr.GetSkillConf(_curSkill);
+            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(_curSkill);
 
             // The config's trigger type is parsed by name, ignoring case, into the SpellConfig
             // enum. A name with no matching member throws here, so the two must stay aligned.

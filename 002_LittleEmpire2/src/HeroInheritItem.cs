@@ -1,10 +1,10 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.UI;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.com;
 using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2;
 
 
 /// <summary>
@@ -33,11 +33,11 @@ public class HeroInheritItem : MonoBehaviour
     void InitHeroItem(long cmd)
     {
         ID = cmd;
-        DataSysWarrior dataSysWarrior = LGameApp.Instance.Player.GetDataSys(eDataType.ePlayerActor) as DataSysWarrior;
+        DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(eDataType.ePlayerActor) as DataSysWarrior;
         PBViewHero hero = dataSysWarrior.GetHero(cmd);
         // Uses the star-0 config for name, icon and quality, whatever the hero's actual star.
-        PBWarriorConf warriorConf = LGameApp.Instance.GameConfig.GetWarriorConf(hero.gid, 0);
-        Name.GetComponent<UILabel>().text = LGameApp.Instance.LanguageManager.GetMutiText(warriorConf.nameId);
+        PBWarriorConf warriorConf = App.Instance.configMgr.GetWarriorConf(hero.gid, 0);
+        Name.GetComponent<UILabel>().text = App.Instance.TextMgr.GetMutiText(warriorConf.nameId);
 
         // Levels are stored from zero, so 0 shows as "Lv.1".
         Level.GetComponent<UILabel>().text = "Lv." + (hero.level + 1);
@@ -71,7 +71,7 @@ public class HeroInheritItem : MonoBehaviour
         // Sends the hero's unique id, not its gid, so duplicate heroes can be told apart.
         QuickParamMsg msg = new QuickParamMsg("SelectHeroInInherit");
         msg.ID = ID;
-        LGameApp.Instance.UIManager.MsgMgr.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 
     string IDtoQuality(int cmd)

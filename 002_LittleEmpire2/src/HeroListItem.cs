@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
@@ -106,18 +106,18 @@ public class HeroListItem : MonoBehaviour
 
     private void InitUIbyHeroID(long id)
     {
-        var heroDataSys = App.DataMgr.GetDataSys(200) as DataSysWarrior;
+        var heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
         PBViewHero hero = heroDataSys.GetHero(id);
         this.hero = hero;
         InitExpBarSetting(hero);
 
         // The config is looked up by both base ID and star count, so a starred hero can show a
         // different name and icon.
-        PBWarriorConf heroConf = App.ConfigMgr.GetHeroConf(hero.gid, hero.star);
+        PBWarriorConf heroConf = App.Instance.configMgr.GetHeroConf(hero.gid, hero.star);
 
         // A starred hero gets "+n" after its name, e.g. star 2 gives "Name+2"; star 0 adds
         // nothing.
-        Name.GetComponent<UILabel>().text = TextMgr.GetMutiText(heroConf.nameId) + (hero.star == 0 ? string.Empty : "+" + hero.star.ToString());
+        Name.GetComponent<UILabel>().text = App.Instance.TextMgr.GetMutiText(heroConf.nameId) + (hero.star == 0 ? string.Empty : "+" + hero.star.ToString());
         // Stored level is zero-based, so level 0 shows as "Lv.1".
         Level.GetComponent<UILabel>().text = "Lv." + (hero.level + 1).ToString();
       
@@ -178,18 +178,18 @@ public class HeroListItem : MonoBehaviour
             this.heroExp = 0;
             this.tf1 = 0.0f;
             this.IsFullHeroExp = false;
-            PBItemConf itemConf = App.ConfigMgr.GetItemConf(HeroListFrame.eventData.id);
+            PBItemConf itemConf = App.Instance.configMgr.GetItemConf(HeroListFrame.eventData.id);
             this.heroExp = itemConf.exp;
             LabelUsedNumber.text = string.Empty;
             SetHeroExp();
         }
      
-        var heroDataSys = App.DataMgr.GetDataSys(200) as DataSysWarrior;
+        var heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
     }
 
     private void SetHeroExp()
     {
-        var heroDataSys = App.DataMgr.GetDataSys(200) as DataSysWarrior;
+        var heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
         this.GOFullExpFlag.SetActive(heroDataSys.IsHeroFullExp(this.hero));
 
         int xp = this.hero.xp;
@@ -228,7 +228,7 @@ public class HeroListItem : MonoBehaviour
             // at full instead of showing a new empty level.
             if (Mathf.RoundToInt(this.ExpBarWidth) == 0 && this.IsFullHeroExp)
             {
-                var heroDataSys = App.DataMgr.GetDataSys(200) as DataSysWarrior;
+                var heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
                 this.ExpBarWidth = HeroListItem.FullHeroexpBarWidth;
                 this.GOFullExpFlag.SetActive(heroDataSys.IsHeroFullExp(this.hero));
                 break;
@@ -285,8 +285,8 @@ public class HeroListItem : MonoBehaviour
     private void UseItem(int count)// 1, or LongPressCount
     {
 
-        DataSysItem heroItemDataSys = App.DataMgr.GetDataSys(201) as DataSysItem;
-        DataSysWarrior heroDataSys = App.DataMgr.GetDataSys(200) as DataSysWarrior;
+        DataSysItem heroItemDataSys = App.Instance.DataSysMgr.GetDataSys(201) as DataSysItem;
+        DataSysWarrior heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
         // Items reserved elsewhere in the event are subtracted, so only the free ones can be spent
         // here.
         int retailCount = HeroListFrame.eventData.GetRetainCount();
@@ -294,7 +294,7 @@ public class HeroListItem : MonoBehaviour
         int itemCount = heroItemDataSys.GetItemCount(HeroListFrame.eventData.id) - retailCount;
         if (itemCount == 0)
         {
-            infoMsg = TextMgr.GetMutiText("text_700");
+            infoMsg = App.Instance.TextMgr.GetMutiText("text_700");
             return;
         }
         int usedHeroExpPC = Mathf.Min(itemCount, count);
@@ -324,7 +324,7 @@ public class HeroListItem : MonoBehaviour
             else
             {
                 this.IsFullHeroExp = true;
-                infoMsg = TextMgr.GetMutiText("text_701");
+                infoMsg = App.Instance.TextMgr.GetMutiText("text_701");
             }
 
         }
@@ -392,7 +392,7 @@ public class HeroListItem : MonoBehaviour
             }
         }
         // Toasts are shown at most once a second; a newer message replaces one still waiting.
-        this.fTotalTimeMsg += TimeMgr.deltaTime;
+        this.fTotalTimeMsg += App.Instance.Clock.ElapsedTimeFloat;
         if (!string.IsNullOrEmpty(this.infoMsg) && this.fTotalTimeMsg > 1.0f)
         {
             this.fTotalTimeMsg = 0f;
@@ -410,7 +410,7 @@ public class HeroListItem : MonoBehaviour
     void OnClick()
     {
         // Clicks are ignored while UI 43 is open.
-        if(App.UIMgr.IsActive(43))
+        if(App.Instance.GUIFrameMgr.IsActive(43))
         {
             return;
         }
@@ -429,7 +429,7 @@ public class HeroListItem : MonoBehaviour
             QuickParamMsg msg = new QuickParamMsg(OnClickEventName);
             msg.uniqueID = ID;
 
-            App.UIMgr.MsgCenter.SendMsg(msg);
+            App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
 
         }
 
@@ -533,7 +533,7 @@ public class HeroListItem : MonoBehaviour
 
     private void UpdateHeroState()
     {
-        var heroDataSys = App.DataMgr.GetDataSys(200) as DataSysWarrior;
+        var heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
         PBViewHero hero = heroDataSys.GetHero(ID);
         this.GoFightLabel.GetComponent<UILabel>().text = hero.heroState == 0 ? "Go Fight" : "Call Back";
     }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.Base.ResMgr;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -68,22 +68,22 @@ public class HeroModelItem : MonoBehaviour
 
         Hero = pbHero;
         this.DestroyModel();
-        PBWarriorConf heroConf = App.ConfigMgr.GetHeroConf(Hero.gid, Hero.star);
-        ResLoader.GetAsset(heroConf.model + ".prefab", heroConf.model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
+        PBWarriorConf heroConf = App.Instance.configMgr.GetHeroConf(Hero.gid, Hero.star);
+        App.Instance.ResMgr.GetAsset(heroConf.model + ".prefab", heroConf.model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
         // The texture key uses only the first 13 characters of the name, so names shorter than
         // that throw here.
         string texturename = heroConf.texture.Substring(0, 13);
-        ResLoader.GetAsset(heroConf.texture + ".png", texturename + "_tex", new ResListener(OnLoadTexture, string.Empty));
+        App.Instance.ResMgr.GetAsset(heroConf.texture + ".png", texturename + "_tex", new ResListener(OnLoadTexture, string.Empty));
 
         // The animation prefab name is the model name up to its last underscore plus "_ani".
         string aninameLeft = heroConf.model.Substring(0, heroConf.model.LastIndexOf("_"));
-        ResLoader.GetAsset(aninameLeft + "_ani.prefab", aninameLeft + "_ani.prefab", new ResListener(OnLoadAniPrefab, string.Empty));
+        App.Instance.ResMgr.GetAsset(aninameLeft + "_ani.prefab", aninameLeft + "_ani.prefab", new ResListener(OnLoadAniPrefab, string.Empty));
     }
 
     private void OnClick()
     {
         ClkHeroToBattleMsg msg = new ClkHeroToBattleMsg("ClkHeroToBattleMsg");
-        App.UIMgr.MsgCenter.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 
     private void OnLoadMeshPrefab(UnityEngine.Object obj, string strPath)
@@ -153,7 +153,7 @@ public class HeroModelItem : MonoBehaviour
             }
 
 
-            PBWarriorConf heroConf = App.ConfigMgr.GetHeroConf(Hero.gid, Hero.star);
+            PBWarriorConf heroConf = App.Instance.configMgr.GetHeroConf(Hero.gid, Hero.star);
             Vector3 newscale = heroModel.transform.localScale;
             newscale *= heroConf.uiSize;
             heroModel.transform.localScale = newscale;

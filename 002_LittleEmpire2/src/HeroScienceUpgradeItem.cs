@@ -1,6 +1,6 @@
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using com.zenmera.highlordserver.proto.config;
 
@@ -34,6 +34,6 @@ public class HeroScienceUpgradeItem : MonoBehaviour
     {
         ScienceUpgradeItemInfoMsg msg = new ScienceUpgradeItemInfoMsg("ScienceUpgradeItemInfoMsg");
         msg.info = Info;
-        App.UIMgr.MsgCenter.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

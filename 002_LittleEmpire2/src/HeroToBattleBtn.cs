@@ -1,4 +1,4 @@
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
 
@@ -23,6 +23,6 @@ public class HeroToBattleBtn : MonoBehaviour
         HeroToFightMsg msg = new HeroToFightMsg("HeroToFightMsg");
         HeroChooseItem script = Item.GetComponent<HeroChooseItem>();
         msg.bpChooseItem = script.Info;
-        App.UIMgr.MsgCenter.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

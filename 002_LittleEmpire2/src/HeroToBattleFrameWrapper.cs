@@ -265,7 +265,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         List<HeroInfo> heroInfoList = new List<HeroInfo>();
         if (!HeroToBattleFrame.Instance.IsGroup)
         {
-            DataSysUser dataSys = App.My.gameDataMgr.GetDataSys((int)SysType.User) as DataSysUser;
+            DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             foreach (PBViewHero hero in dataSys.PBViewInfo.heroes)
             {
                 if (hero.heroState == 1)
@@ -316,8 +316,8 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     {
         HeroInfo heroInfo = new HeroInfo(ehero.gid, ehero.level, ehero.star);
 
-        DataSysItem item = App.My.gameDataMgr.GetDataSys((int)SysType.Item) as DataSysItem;
-        PBWarriorConf warriorConf = App.My.ConfManager.GetHeroConf(ehero.gid, ehero.star);
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+        PBWarriorConf warriorConf = App.Instance.configMgr.GetHeroConf(ehero.gid, ehero.star);
         List<int> list = new List<int>();
         List<int> list2 = new List<int>();
         List<int> list3 = new List<int>();
@@ -531,7 +531,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             if (!HeroToBattleFrame.Instance.IsGroup)
             {
                 DataSysUser user = 
-                    (DataSysUser)App.My.gameDataMgr.GetDataSys((int)SysType.User);
+                    (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
                 artifact = 
                     user.GetArtifactByID(ehero.artifactId);
             }
@@ -571,9 +571,9 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
 
     private void ShowHeroDetailAttr(PBViewHero ehero)
     {
-        DataSysItem item = App.My.gameDataMgr.GetDataSys((int)SysType.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
         PBWarriorConf warriorConf = 
-            App.My.ConfManager.GetHeroConf(ehero.gid, ehero.star);
+            App.Instance.configMgr.GetHeroConf(ehero.gid, ehero.star);
 
         CreateAllVALRORIOHeroInfos();
         Warrior heroById = GetVALRORIOHero(ehero);
@@ -593,7 +593,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         HeroAttrDetailFrame.Instance.HeroBaseFinalProps = heroById.EquipedAbilities;
         HeroAttrDetailFrame.Instance.HeroAddProps = heroById.ArtifactAbilities;
         HeroAttrDetailFrame.Instance.HeroTempProps = heroById.TempAbilities;
-        App.My.uiManager.Active(0x33);
+        App.Instance.GUIFrameMgr.Active(0x33);
     }
 
     /// <summary>
@@ -623,7 +623,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             float num3 = PowerRankManager.Instance.Compute(warrior.FinalAbilities, this.GetFriends(warrior.Index));
             num += num3;
         }
-        DataSysUser user = App.My.gameDataMgr.GetDataSys((int)SysType.User) as DataSysUser;
+        DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
         // The team total is the sum of every warrior's power plus a bonus from the player's
         // account level, cut to int only at the end. For example, 1200.6 + 980.7 + 50 gives 2231.
         float num4 = PowerRankManager.Instance.ComputeUserLevel(user.PBViewInfo.level);
@@ -633,9 +633,9 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
 
     private void SetHeroData(PBViewHero ehero)
     {
-        DataSysItem item = App.My.gameDataMgr.GetDataSys((int)SysType.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
         PBWarriorConf warriorConf =
-            App.My.ConfManager.GetHeroConf(ehero.gid, ehero.star);
+            App.Instance.configMgr.GetHeroConf(ehero.gid, ehero.star);
 
         CreateAllVALRORIOHeroInfos();
         Warrior heroById = GetVALRORIOHero(ehero);
@@ -649,7 +649,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         // in group mode the equip abilities are shown as they are.
         if (!HeroToBattleFrame.Instance.IsGroup)
         {
-            abilityArray = App.My.heroAttrFormula.GetAddDecorateAbility(heroById.EquipAbilities);
+            abilityArray = App.Instance.LogicSceneMgr.GetAddDecorateAbility(heroById.EquipAbilities);
         }
         else
         {
@@ -666,7 +666,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         this.Fq.text =this.GetValue(AbilityType.ap, abilityArray).ToString();
         this.Mk.text = this.GetValue(AbilityType.magicArmor, abilityArray).ToString();
         this.AtkDistance.text = warriorConf.attackRange.ToString();
-        this.Desc.text = App.localeMng.GetMutiText(warriorConf.hero.descId);
+        this.Desc.text = App.Instance.TextMgr.GetMutiText(warriorConf.hero.descId);
        
 
         // The four bonus labels are cleared and greyed first, so that slots left over from the
@@ -682,7 +682,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         HeroCom3.color = NotActiveColor;
         HeroCom4.color = NotActiveColor;
 
-        DataSysWarrior dataSys = App.My.gameDataMgr.GetDataSys((int)SysType.Warrior) as DataSysWarrior;
+        DataSysWarrior dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
         int num3 = 0;
         Color activeColor = new Color(1f, 0.7176471f, 0.3647059f);
         // Composite bonuses fill the labels first, then team bonuses continue from the same
@@ -691,11 +691,11 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         foreach (int compId in warriorConf.hero.compositeId)
         {
             PBHeroArtifactConf heroArtifactConf = 
-                App.My.ConfManager.GetHeroArtifactConf(compId);
+                App.Instance.configMgr.GetHeroArtifactConf(compId);
             if (num3 == 0)
             {
                 this.HeroCom1.text = 
-                    App.localeMng.GetMutiText(heroArtifactConf.nameId);
+                    App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId);
                 // Whether a bonus is active comes from the player's warrior data normally and from
                 // HeroToBattleFrame in group mode; active bonuses use the orange activeColor and
                 // inactive ones stay grey.
@@ -714,7 +714,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             else if (num3 == 1)
             {
                 this.HeroCom2.text = 
-                    App.localeMng.GetMutiText(heroArtifactConf.nameId);
+                    App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId);
                 if (!HeroToBattleFrame.Instance.IsGroup)
                 {
                     if (dataSys.IsActiveCompositeId(ehero, compId))
@@ -730,7 +730,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             else if (num3 == 2)
             {
                 this.HeroCom3.text =
-                    App.localeMng.GetMutiText(heroArtifactConf.nameId);
+                    App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId);
                 if (!HeroToBattleFrame.Instance.IsGroup)
                 {
                     if (dataSys.IsActiveCompositeId(ehero, compId))
@@ -746,7 +746,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             else if (num3 == 3)
             {
                 this.HeroCom4.text =
-                    App.localeMng.GetMutiText(heroArtifactConf.nameId);
+                    App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId);
                 if (!HeroToBattleFrame.Instance.IsGroup)
                 {
                     if (dataSys.IsActiveCompositeId(ehero, compId))
@@ -764,11 +764,11 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         foreach (int teamId in warriorConf.hero.teamid)
         {
             PBHeroTeamConf heroTeamConf =
-                App.My.ConfManager.GetHeroTeamConf(teamId);
+                App.Instance.configMgr.GetHeroTeamConf(teamId);
             if (num3 == 0)
             {
                 this.HeroCom1.text =
-                    App.localeMng.GetMutiText(heroTeamConf.nameId);
+                    App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId);
                 if (!HeroToBattleFrame.Instance.IsGroup)
                 {
                     if (dataSys.IsActiveTeamId(ehero, teamId))
@@ -784,7 +784,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             else if (num3 == 1)
             {
                 this.HeroCom2.text = 
-                    App.localeMng.GetMutiText(heroTeamConf.nameId);
+                    App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId);
                 if (!HeroToBattleFrame.Instance.IsGroup)
                 {
                     if (dataSys.IsActiveTeamId(ehero, teamId))
@@ -800,7 +800,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             else if (num3 == 2)
             {
                 this.HeroCom3.text =
-                    App.localeMng.GetMutiText(heroTeamConf.nameId);
+                    App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId);
                 if (!HeroToBattleFrame.Instance.IsGroup)
                 {
                     if (dataSys.IsActiveTeamId(ehero, teamId))
@@ -816,7 +816,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             else if (num3 == 3)
             {
                 this.HeroCom4.text =
-                    App.localeMng.GetMutiText(heroTeamConf.nameId);
+                    App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId);
                 if (!HeroToBattleFrame.Instance.IsGroup)
                 {
                     if (dataSys.IsActiveTeamId(ehero, teamId))
@@ -938,11 +938,11 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         }
 
         PBWarriorConf warriorConf =
-            App.My.ConfManager.GetHeroConf(ehero.gid, ehero.star);
+            App.Instance.configMgr.GetHeroConf(ehero.gid, ehero.star);
 
         // Star count is quality + 1, so quality 0 shows one star.
         IconView.GetComponent<RichIconView>().SetStarCount(warriorConf.hero.quality + 1, false);
-        Name.text = App.localeMng.GetMutiText(warriorConf.nameId);
+        Name.text = App.Instance.TextMgr.GetMutiText(warriorConf.nameId);
         // Levels are stored from zero and shown from one: a stored level of 4 reads "Lv5".
         Lv.text = "Lv"+ (ehero.level+1);
        
@@ -1158,7 +1158,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         IconView.GetComponent<RichIconView>().SetStarCount(0, false);
 
        
-        DataSysUser dataSys = App.My.gameDataMgr.GetDataSys((int)SysType.User) as DataSysUser;
+        DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
         BattlePower.text = string.Empty;
         // With no hero selected the team power falls back to the account-level bonus alone, which
         // is the same base GetBattlePowerAll adds.
@@ -1177,7 +1177,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         ClothAdd.gameObject.SetActive(false);
         WeaponAdd.gameObject.SetActive(false);
 
-        DataSysItem item = App.My.gameDataMgr.GetDataSys((int)SysType.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
         PBEquipConf equipConf;
         PBViewEquip equip;
         if (ehero.weaponId != 0L)
@@ -1190,7 +1190,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             {
                 equip = GetEquip(ehero.weaponId);
             }
-            equipConf = App.My.ConfManager.GetEquipConf(equip.gid);
+            equipConf = App.Instance.configMgr.GetEquipConf(equip.gid);
             if (equipConf == null)
             {
                 UICommon.ShowMessageBox("error Equip conf");
@@ -1257,7 +1257,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             {
                 equip = GetEquip(ehero.clothId);
             }
-            equipConf = App.My.ConfManager.GetEquipConf(equip.gid);
+            equipConf = App.Instance.configMgr.GetEquipConf(equip.gid);
             this.Cloths.spriteName = equipConf.icon;
             this.ClothsLv.text = "Lv" + (equip.level + 1);
 
@@ -1316,7 +1316,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             {
                 equip = GetEquip(ehero.decorationLeftId);
             }
-            equipConf = App.My.ConfManager.GetEquipConf(equip.gid);
+            equipConf = App.Instance.configMgr.GetEquipConf(equip.gid);
             this.DecorationLeft.spriteName = equipConf.icon;
             this.DecorationLeftLv.text = "Lv" + (equip.level + 1);
 
@@ -1373,7 +1373,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             {
                 equip = GetEquip(ehero.decorationRightId);
             }
-            equipConf = App.My.ConfManager.GetEquipConf(equip.gid);
+            equipConf = App.Instance.configMgr.GetEquipConf(equip.gid);
             this.DecorationRight.spriteName = equipConf.icon;
             this.DecorationRightLv.text = "Lv" + (equip.level + 1);
 
@@ -1430,7 +1430,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             {
                 equip = GetEquip(ehero.armetId);
             }
-            equipConf = App.My.ConfManager.GetEquipConf(equip.gid);
+            equipConf = App.Instance.configMgr.GetEquipConf(equip.gid);
             this.Armet.spriteName = equipConf.icon;
             this.ArmetLv.text = "Lv" + (equip.level + 1);
             int value5 = equipConf.quality;
@@ -1482,7 +1482,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             if (!HeroToBattleFrame.Instance.IsGroup)
             {
                 DataSysUser user = 
-                    (DataSysUser)App.My.gameDataMgr.GetDataSys((int)SysType.User);
+                    (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
                 info =  user.GetArtifactByID(ehero.artifactId);
             }
             else
@@ -1548,7 +1548,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
 
     public bool HasEquip(int type)
     {
-        DataSysItem item = App.My.gameDataMgr.GetDataSys((int)SysType.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
         bool flag = false;
         if (type == 1)
         {
@@ -1581,7 +1581,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     {
         bool flag = false;
         DataSysUser user =
-            App.My.gameDataMgr.GetDataSys((int)SysType.User) as DataSysUser;
+            App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
         foreach (PBViewHeroArtifact artifact in user.PBViewInfo.artifacts)
         {
             if (artifact.heroId <= 0L)
@@ -1600,7 +1600,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     public bool GetCanUseEquip(List<UIGameItem> list)
     {
         bool flag = false;
-        DataSysItem item = App.My.gameDataMgr.GetDataSys((int)SysType.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
         item.ReBuildBagList();
         foreach (UIGameItem item2 in list)
         {

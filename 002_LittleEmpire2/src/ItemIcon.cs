@@ -42,7 +42,7 @@ public class ItemIcon : MonoBehaviour
 		// Set the icon, according to the type
 		if (type.IsArtifact())
 		{
-			PBArtifactConf artifactConf = App.Instance.ConfigManager.GetArtifactConf((int)type);
+			PBArtifactConf artifactConf = App.Instance.configMgr.GetArtifactConf((int)type);
 			if (artifactConf != null)
 			{
 				_uiSprite.atlas = ArtifactAtlas;
@@ -54,7 +54,7 @@ public class ItemIcon : MonoBehaviour
 		// Equipment
 		else if (type.IsEquip())
 		{
-			PBEquipConf equipConf = App.Instance.ConfigManager.GetEquipConf((int)type);
+			PBEquipConf equipConf = App.Instance.configMgr.GetEquipConf((int)type);
 			if (equipConf != null)
 			{
 				_uiSprite.atlas = EquipAtlas;
@@ -67,12 +67,12 @@ public class ItemIcon : MonoBehaviour
 		// Equipment fragment
 		else if (type.IsEquipFragment())
 		{
-			PBEquipFragmentConf equipFragmentConf = App.Instance.ConfigManager.GetEquipFragmentConf((int)type);
+			PBEquipFragmentConf equipFragmentConf = App.Instance.configMgr.GetEquipFragmentConf((int)type);
 			if (equipFragmentConf != null)
 			{
 				// A fragment shows the icon of the equipment it builds, looked up through
 				// equipGid.
-				PBEquipConf equipConf = App.Instance.ConfigManager.GetEquipConf(equipFragmentConf.equipGid);
+				PBEquipConf equipConf = App.Instance.configMgr.GetEquipConf(equipFragmentConf.equipGid);
 				_uiSprite.atlas = EquipAtlas;
 				_uiSprite.spriteName = equipConf.icon;
 			}
@@ -82,7 +82,7 @@ public class ItemIcon : MonoBehaviour
 		// Item
 		else if (type.IsItem())
 		{
-			PBItemConf itemConf = App.Instance.ConfigManager.GetItemConf((int)type);
+			PBItemConf itemConf = App.Instance.configMgr.GetItemConf((int)type);
 			if (itemConf != null)
 			{
 				_uiSprite.atlas = CommonAtlas;
@@ -94,7 +94,7 @@ public class ItemIcon : MonoBehaviour
 		// Gem
 		else if (type.IsGem())
 		{
-			PBGemConf gemConf = App.Instance.ConfigManager.GetGemConf((int)type);
+			PBGemConf gemConf = App.Instance.configMgr.GetGemConf((int)type);
 			if (gemConf != null)
 			{
 				// level is used directly as the list index, so it must lie within the gem's levels
@@ -114,7 +114,7 @@ public class ItemIcon : MonoBehaviour
 		// Artifact Fragment
 		else if (type.IsArtifactFragment())
 		{
-			PBArtifactFragmentConf artifactFragmentConf = App.Instance.ConfigManager.GetArtifactFragmentConf((int)type);
+			PBArtifactFragmentConf artifactFragmentConf = App.Instance.configMgr.GetArtifactFragmentConf((int)type);
 			if (artifactFragmentConf != null)
 			{
 				_uiSprite.atlas = ArtifactAtlas;
@@ -146,7 +146,7 @@ public class ItemIcon : MonoBehaviour
 		{
 			_uiSprite.atlas = HeadAtlas;
 			
-			PBWarriorConf heroConf = App.Instance.ConfigManager.GetWarriorConf((int)type, level);
+			PBWarriorConf heroConf = App.Instance.configMgr.GetWarriorConf((int)type, level);
 			if (heroConf != null)
 				_uiSprite.spriteName = heroConf.icon;
 			else
@@ -155,10 +155,10 @@ public class ItemIcon : MonoBehaviour
 		// Hero soul
 		else if (type.IsHeroSoul() && HeadAtlas != null)
 		{	
-			PBSoulFragmentConf soulConf = App.Instance.ConfigManager.GetSoulConf((int)type);
+			PBSoulFragmentConf soulConf = App.Instance.configMgr.GetSoulConf((int)type);
 			if (soulConf != null)
 			{
-				PBWarriorConf heroConf = App.Instance.ConfigManager.GetHeroConf(soulConf.recruitHeroId, 0);
+				PBWarriorConf heroConf = App.Instance.configMgr.GetHeroConf(soulConf.recruitHeroId, 0);
 				if (heroConf != null)
 				{
 					_uiSprite.atlas = HeadAtlas;

@@ -22,7 +22,7 @@ public class ItemInteractionUIWrapper : MonoBehaviour
     /// </summary>
     public void InitUI(int gid)
     {
-        DataSysItem dsItem = App.GetInstance().DataSysManager.GetDataSys(SysDataType.Item) as DataSysItem;
+        DataSysItem dsItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 
         UIUtils.SetIconFrame(new com.zenmera.highlordserver.proto.view.PBViewReward()
         {
@@ -34,7 +34,7 @@ public class ItemInteractionUIWrapper : MonoBehaviour
         // count label empty.
         if (((GlobalType)gid).IsItem())
         {
-            LabelNum.text = string.Format(App.TextManager.GetMutiText("text_191"), dsItem.GetItemCount(gid));
+            LabelNum.text = string.Format(App.Instance.TextMgr.GetMutiText("text_191"), dsItem.GetItemCount(gid));
         }
         else if (((GlobalType)gid).IsArtifactFragment())
         {

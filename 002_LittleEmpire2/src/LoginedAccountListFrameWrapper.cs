@@ -24,7 +24,7 @@ public class LoginedAccountListFrameWrapper : MonoBehaviour
 
     private void RealRefresh()
     {
-        DataSysLocalAccount ds = App.GetInstance().DataSysManager.GetDataSys(SysDataType.LocalAccount) as DataSysLocalAccount;
+        DataSysLocalAccount ds = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
 
         ArrayList al = new ArrayList();
         // The list order follows the dictionary's enumeration order, which is not a sorted order.

@@ -111,7 +111,7 @@ public class LootFragmentItem : LotteryItem
         // Set again here because this method may run before Awake on a newly activated instance.
         _isNumAlways = true;
 
-        DataSysUser userSys = (DataSysUser)App.My.dataMgr.GetDataSys(DataMgr.DataType.EUserData);
+        DataSysUser userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
         _fragment = userSys.GetArtifactFragment(myGid);
         if (null == _fragment)
         {
@@ -158,7 +158,7 @@ public class LootFragmentItem : LotteryItem
     {
         // During the newbie guide, clicks are ignored unless the current step is the fragment
         // step.
-        if (App.My.NewbieGuide.CurrentStep == null || (App.My.NewbieGuide.CurrentStep != null && App.My.NewbieGuide.CurrentStep.stepData.stepName == FRAGMENT_GUIDE_STEP))
+        if (App.Instance.NewbieGuideMgr.currentNewbieGuide == null || (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.stepData.stepName == FRAGMENT_GUIDE_STEP))
         {
             ShowArtifactFragmentInfo();
         }
@@ -166,23 +166,23 @@ public class LootFragmentItem : LotteryItem
 
     void ShowArtifactFragmentInfo()
     {
-        DataSysUser userSys = (DataSysUser)App.My.dataMgr.GetDataSys(DataMgr.DataType.EUserData);
+        DataSysUser userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
         // Opening fragment details needs more than 1 stamina. At 1 or less, a dialog offers to use
         // or buy the stamina item instead.
         if (userSys.userInfo.power <= 1)
         {
             //体力不足
-            PBItemConf config = App.My.configData.GetItemConf(POWER_ITEM_GID);
-            PBStoreConf storeConfig = App.My.configData.GetStoreItemConf(POWER_ITEM_GID, INVALID_ITEM_LEVEL);
-            string tips = App.My.language.GetMutiText("text_516");
+            PBItemConf config = App.Instance.configMgr.GetItemConf(POWER_ITEM_GID);
+            PBStoreConf storeConfig = App.Instance.configMgr.GetStoreItemConf(POWER_ITEM_GID, INVALID_ITEM_LEVEL);
+            string tips = App.Instance.TextMgr.GetMutiText("text_516");
             // The "{0}" placeholder in the tip text is replaced by the stamina the item restores.
             tips = tips.Replace("{0}", config.power.ToString());
-            DataSysItem itemSys = (DataSysItem)App.My.dataMgr.GetDataSys(DataMgr.DataType.ItemData);
-            DataSysUser user = (DataSysUser)App.My.dataMgr.GetDataSys(DataMgr.DataType.EUserData);
-            DataSysShop shop = (DataSysShop)App.My.dataMgr.GetDataSys(DataMgr.DataType.ShopData);
+            DataSysItem itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(DataSysID.Item);
+            DataSysUser user = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
+            DataSysShop shop = (DataSysShop)App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop);
 			int currentItemPrice = shop.CalSingleShopItemMojo(POWER_ITEM_GID);
-            string useItemTxt = App.My.language.GetMutiText("text_452");
-            string buyTxt = App.My.language.GetMutiText("text_453");
+            string useItemTxt = App.Instance.TextMgr.GetMutiText("text_452");
+            string buyTxt = App.Instance.TextMgr.GetMutiText("text_453");
             // The last two callbacks are BuyStamina and UserItem.
             UICommon.ShowCommonDlg(tips, false, "icon_mojo", config.icon, currentItemPrice.ToString(), itemSys.GetItemCount(POWER_ITEM_GID).ToString(), useItemTxt, buyTxt, string.Empty, null, this.BuyStamina, UserItem);
         }
@@ -200,21 +200,21 @@ public class LootFragmentItem : LotteryItem
                 ArtifactFragmentInfoFrame.Instance.fragment = _fragment;
                 ArtifactFragmentInfoFrame.Instance.gid = 0;
             }
-            App.My.uiManager.Active(FrameNameDefines.ArtifactFragmentInfoFrame);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactFragmentInfo);
             // The guide step advances only after the frame is active, so the next step can point
             // at the frame.
-            if (App.My.NewbieGuide.CurrentStep != null && App.My.NewbieGuide.CurrentStep.stepData.stepName == FRAGMENT_GUIDE_STEP)
+            if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.stepData.stepName == FRAGMENT_GUIDE_STEP)
             {
-                App.My.NewbieGuide.NextStep();
+                App.Instance.NewbieGuideMgr.NextStep();
             }
         }
     }
 
     public void BuyStamina()
     {
-        DataSysUser user = (DataSysUser)App.My.dataMgr.GetDataSys(DataMgr.DataType.EUserData);
-		PBStoreConf itemCfg = App.My.configData.GetStoreItemConf(POWER_ITEM_GID, INVALID_ITEM_LEVEL);
-        DataSysShop shop = (DataSysShop)App.My.dataMgr.GetDataSys(DataMgr.DataType.ShopData);
+        DataSysUser user = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
+		PBStoreConf itemCfg = App.Instance.configMgr.GetStoreItemConf(POWER_ITEM_GID, INVALID_ITEM_LEVEL);
+        DataSysShop shop = (DataSysShop)App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop);
         int currentItemPrice = shop.CalSingleShopItemMojo(POWER_ITEM_GID);
         // The mojo check comes before the daily limit check, so with too little mojo the user sees
         // the insufficient-mojo flow even when the limit is also reached.
@@ -235,16 +235,16 @@ public class LootFragmentItem : LotteryItem
     }
     public void UserItem()
     {
-        DataSysUser user = (DataSysUser)App.My.dataMgr.GetDataSys(DataMgr.DataType.EUserData);
+        DataSysUser user = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
         PBViewItem item = user.GetItem(POWER_ITEM_GID);
         // A missing entry and a zero count are both treated as no item.
         if (null == item || item.count <= 0)
         {
             //没有物品
-            UICommon.ShowToast(App.My.language.GetMutiText("text_655"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_655"));
             return;
         }
         HttpItemSender.SendPBItemUseMessage(item.id, 1);
-		App.My.uiManager.DeActive(FrameNameDefines.ShopFrame,false);
+		App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Shop,false);
     }
 }

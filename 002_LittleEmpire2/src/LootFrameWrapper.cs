@@ -74,17 +74,17 @@ public class LootFrameWrapper : MonoBehaviour
 
     void InitUI()
     {
-        DataSysUser ds = App.GetInstance().DataSysManager.GetDataSys(SysDataType.User) as DataSysUser;
-        LabelCost.text = App.GetInstance().DataManager.ConfigData.globalConf.grabCostPower.ToString();
+        DataSysUser ds = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
+        LabelCost.text = App.Instance.configMgr._gameConfig.globalConf.grabCostPower.ToString();
 
         // Protect times are seconds since midnight and are shown to the whole hour, e.g. 28800
         // becomes 8 and then "08:00"; minutes are dropped.
-        int startHour = App.GetInstance().DataManager.ConfigData.globalConf.grabProtectStartTime / 3600;
-        int endHour = App.GetInstance().DataManager.ConfigData.globalConf.grabProtectEndTime / 3600;
+        int startHour = App.Instance.configMgr._gameConfig.globalConf.grabProtectStartTime / 3600;
+        int endHour = App.Instance.configMgr._gameConfig.globalConf.grabProtectEndTime / 3600;
         string startTime = startHour < 10 ? "0" + startHour + ":00" : startHour + ":00";
         string endTime = endHour < 10 ? "0" + endHour + ":00" : endHour + ":00";
 
-        LabelGrabProtect.text = string.Format(App.TextManager.GetMutiText("text_633"), startTime, endTime);
+        LabelGrabProtect.text = string.Format(App.Instance.TextMgr.GetMutiText("text_633"), startTime, endTime);
 
         currentPower.text = ds.GetUserInfo().power.ToString();
 
@@ -103,7 +103,7 @@ public class LootFrameWrapper : MonoBehaviour
 
         // Artifacts lootable at the user's level come first in their config order, each with an
         // empty fragment list.
-        List<int> artList = App.GetInstance().DataManager.GetCanLootArtifactByLevel(ds.GetUserInfo().level);
+        List<int> artList = App.Instance.configMgr.GetCanLootArtifactByLevel(ds.GetUserInfo().level);
         foreach (int id in artList)
         {
             sortedList.Add(new KeyValuePair<int, List<PBViewArtifactFragment>>(id, new List<PBViewArtifactFragment>()));
@@ -117,7 +117,7 @@ public class LootFrameWrapper : MonoBehaviour
             {
                 continue;
             }
-            PBArtifactFragmentConf conf = App.GetInstance().DataManager.GetArtifactFragmentConf(pbArtFragment.gid);
+            PBArtifactFragmentConf conf = App.Instance.configMgr.GetArtifactFragmentConf(pbArtFragment.gid);
             int artifactID = conf.synthesisArtifactGid;
 
             // Fragments of the same artifact are grouped into one entry; a linear search keeps the
@@ -261,7 +261,7 @@ public class LootFrameWrapper : MonoBehaviour
 
     private void CloseLootUI()
     {
-        App.GetInstance().UIManager.DeActive(601, false);
+        App.Instance.GUIFrameMgr.DeActive(601, false);
     }
 
     private void UpdateSelectedMark(int index)
@@ -340,7 +340,7 @@ public class LootFrameWrapper : MonoBehaviour
             }
             else
             {
-                UICommon.ShowToast(App.TextManager.GetMutiText("text_638"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_638"));
             }
         }
     }
@@ -356,16 +356,16 @@ public class LootFrameWrapper : MonoBehaviour
 
     public void ShowNoWar()
     {
-        DataSysUser dsUser = App.GetInstance().DataSysManager.GetDataSys(SysDataType.User) as DataSysUser;
-        DataSysItem dsItem = App.GetInstance().DataSysManager.GetDataSys(SysDataType.Item) as DataSysItem;
-        PBItemConf itemConf = App.GetInstance().DataManager.GetItemConf(warAvoidItemGID);
-        string textOk = App.TextManager.GetMutiText("text_452");
-        string textCancel = App.TextManager.GetMutiText("text_453");
-        DataSysShop dsShop = App.GetInstance().DataSysManager.GetDataSys(SysDataType.Shop) as DataSysShop;
+        DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
+        DataSysItem dsItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
+        PBItemConf itemConf = App.Instance.configMgr.GetItemConf(warAvoidItemGID);
+        string textOk = App.Instance.TextMgr.GetMutiText("text_452");
+        string textCancel = App.Instance.TextMgr.GetMutiText("text_453");
+        DataSysShop dsShop = App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
 
-        PBStoreConf conf = App.GetInstance().DataManager.GetStoreItemConf(warAvoidItemGID, 0);
+        PBStoreConf conf = App.Instance.configMgr.GetStoreItemConf(warAvoidItemGID, 0);
         int need = dsShop.CalSingleShopItemMojo(warAvoidItemGID);
-        string title = App.TextManager.GetMutiText("text_627");
+        string title = App.Instance.TextMgr.GetMutiText("text_627");
         bool isCountdown = false;
         string icon1 = "icon_mojo";
         string icon2 = itemConf.icon;
@@ -378,9 +378,9 @@ public class LootFrameWrapper : MonoBehaviour
 
     public void BuyNoWarItem()
     {
-        DataSysUser dsUser = App.GetInstance().DataSysManager.GetDataSys(SysDataType.User) as DataSysUser;
+        DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
-        PBStoreConf conf = App.GetInstance().DataManager.GetStoreItemConf(warAvoidItemGID, 0);
+        PBStoreConf conf = App.Instance.configMgr.GetStoreItemConf(warAvoidItemGID, 0);
         // Checks enough mojo for the base price before the daily limit; each press buys only one
         // shield.
         if (!ShopFrame.Instance.HasEnoughMojo(conf.basicPrice, null))
@@ -402,18 +402,18 @@ public class LootFrameWrapper : MonoBehaviour
 
     public void UserNoWarItem()
     {
-        DataSysUser dsUser = App.GetInstance().DataSysManager.GetDataSys(SysDataType.User) as DataSysUser;
+        DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
         // The use button shows a toast instead of using anything when the user has no unused
         // shield.
         PBViewItem pvi = dsUser.GetUnUsedItem(warAvoidItemGID);
         if (pvi == null || pvi.count <= 0)
         {
-            UICommon.ShowToast(LittleEmpire2.App.TextManager.GetMutiText("text_655"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_655"));
             return;
         }
         BagFrame.BagUseItem(pvi);
-        App.GetInstance().UIManager.DeActive(499, false);
+        App.Instance.GUIFrameMgr.DeActive(499, false);
     }
 
     int GetCost(PBStoreConf conf)

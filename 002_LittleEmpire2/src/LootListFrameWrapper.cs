@@ -19,9 +19,9 @@ public class LootListFrameWrapper : MonoBehaviour
     /// </summary>
     private void TempTestCode(List<PBViewPVPOpponent> LootUserList)
     {
-        int aa = App.GetInstance().DataManager.ConfigData.globalConf.grabProtectStartTime;
+        int aa = App.Instance.configMgr._gameConfig.globalConf.grabProtectStartTime;
         Logger.Log("XXXXX aa = " + aa.ToString());
-        int bb = App.GetInstance().DataManager.ConfigData.globalConf.grabProtectEndTime;
+        int bb = App.Instance.configMgr._gameConfig.globalConf.grabProtectEndTime;
         Logger.Log("XXXXX bb = " + bb.ToString());
 
         if (LootUserList.Count > 0)
@@ -53,13 +53,13 @@ public class LootListFrameWrapper : MonoBehaviour
     {
         // Old rows are destroyed first so repeat refreshes don't stack rows.
         ClearSubItems();
-        LabelCost.text = App.GetInstance().DataManager.ConfigData.globalConf.grabCostPower.ToString();
-        int startHour = App.GetInstance().DataManager.ConfigData.globalConf.grabProtectStartTime / 3600;
-        int endHour = App.GetInstance().DataManager.ConfigData.globalConf.grabProtectEndTime / 3600;
+        LabelCost.text = App.Instance.configMgr._gameConfig.globalConf.grabCostPower.ToString();
+        int startHour = App.Instance.configMgr._gameConfig.globalConf.grabProtectStartTime / 3600;
+        int endHour = App.Instance.configMgr._gameConfig.globalConf.grabProtectEndTime / 3600;
         string startTime = startHour < 10 ? "0" + startHour + ":00" : startHour + ":00";
         string endTime = endHour < 10 ? "0" + endHour + ":00" : endHour + ":00";
 
-        LabelGrabProtect.text = string.Format(App.TextManager.GetMutiText("text_633"), startTime, endTime);        
+        LabelGrabProtect.text = string.Format(App.Instance.TextMgr.GetMutiText("text_633"), startTime, endTime);        
 
         foreach (PBViewPVPOpponent pbUser in LootUserList)
         {

@@ -2,6 +2,7 @@ using UnityEngine;
 using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2;
 
 /// <summary>
 /// One row of the loot opponent list: level, name, loot chance and up to five hero slots for a
@@ -56,7 +57,7 @@ public class LootListItem : MonoBehaviour {
 		for (int i = 0; i < opponent.heros.heros.Count; i++)
 		{
 			var hero = opponent.heros.heros[i];
-			var heroConf =  LittleEmpire2.App.GameManager.Config.GetHeroConf(hero.gid,0);
+			var heroConf =  App.Instance.configMgr.GetHeroConf(hero.gid,0);
 			if (i == 0)
 			{
 				this.SpriteIcon1.enabled = true;
@@ -93,13 +94,13 @@ public class LootListItem : MonoBehaviour {
 	string GetProbablityStr(PBViewPVPOpponent.PBGrabProb x)
 	{
 		if (x == PBViewPVPOpponent.PBGrabProb.PBGpA)
-			return LittleEmpire2.App.TextManager.GetMutiText("text_635");
+			return App.Instance.TextMgr.GetMutiText("text_635");
 		else if (x == PBViewPVPOpponent.PBGrabProb.PBGpB)
-			return LittleEmpire2.App.TextManager.GetMutiText("text_636");
+			return App.Instance.TextMgr.GetMutiText("text_636");
 		else if (x == PBViewPVPOpponent.PBGrabProb.PBGpC)
-			return LittleEmpire2.App.TextManager.GetMutiText("text_637");
+			return App.Instance.TextMgr.GetMutiText("text_637");
 		else if (x == PBViewPVPOpponent.PBGrabProb.PBGpD)
-			return LittleEmpire2.App.TextManager.GetMutiText("text_665");
+			return App.Instance.TextMgr.GetMutiText("text_665");
 		// Any grab probability outside the four known values shows this fixed text.
 		return "Unknown";
 	}
@@ -149,11 +150,11 @@ public class LootListItem : MonoBehaviour {
 	public void OnLootClick(GameObject go)
 	{
 	    // Advances the tutorial only when its current step targets this row's icon path.
-	    if (LittleEmpire2.App.GameManager.Tutorial.CurrentStep != null && LittleEmpire2.App.GameManager.Tutorial.CurrentStep.Target.Path == "Region/Grid/Item(Clone)/icon")
-            LittleEmpire2.App.GameManager.Tutorial.NextStep();
-      LittleEmpire2.App.GameManager.FrameManager.GetFrame(605).ShouldStore = true;
-      LittleEmpire2.App.GameManager.FrameManager.DeActive(605);
-      LittleEmpire2.App.GameManager.FrameManager.PushStoreFrame();
+	    if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.Target.Path == "Region/Grid/Item(Clone)/icon")
+            App.Instance.NewbieGuideMgr.NextStep();
+      App.Instance.GUIFrameMgr.GetFrame(605).ShouldStore = true;
+      App.Instance.GUIFrameMgr.DeActive(605);
+      App.Instance.GUIFrameMgr.PushStoreFrame();
 		// The clicked object is a child of the row, so the opponent is read from the parent's
 		// LootListItem.
 		GameObject parent =  go.transform.parent.gameObject;

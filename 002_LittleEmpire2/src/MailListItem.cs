@@ -89,7 +89,7 @@ public class MailListItem : MonoBehaviour
             TitleLabel.text = m_Data.Title;
             FromTextLabel.gameObject.SetActive(true);
             // A sender ID of -1 shows a localized fixed name instead of FromName.
-            FromLabel.text = (m_Data.FromID == -1) ? App.Lang.GetMutiText("text_499") : m_Data.FromName;
+            FromLabel.text = (m_Data.FromID == -1) ? App.Instance.TextMgr.GetMutiText("text_499") : m_Data.FromName;
             DateTimeLabel.text = m_Data.DateTime.ToStandardDateTimeString();
             VictoryLabel.gameObject.SetActive(false);
             LoseLabel.gameObject.SetActive(false);
@@ -139,17 +139,17 @@ public class MailListItem : MonoBehaviour
         if (m_Data.CategoryID == MailCategory.SystemMail)
         {
 			// The frame's data is set before Active so the frame can read it when it opens.
-			SysMailContentFrame frame = App.GetInstance().mFrame.GetFrame(22) as SysMailContentFrame;
+			SysMailContentFrame frame = App.Instance.GUIFrameMgr.GetFrame(22) as SysMailContentFrame;
             frame.dir = m_Data;
             frame.isFavorite = (itemType == ItemType.InFavoriteFolder);
-			App.GetInstance().mFrame.Active(22);
-            if (App.GetInstance().mGuider.m_CurGuider != null)
+			App.Instance.GUIFrameMgr.Active(22);
+            if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null)
             {
                 // Moves the tutorial forward only when the current guide step targets this exact
                 // row path.
-                if (App.GetInstance().mGuider.m_CurGuider.m_trigger.mTarget == "Tab0:SystemMail/Grid/MailItem(Clone)")
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide.m_trigger.mTarget == "Tab0:SystemMail/Grid/MailItem(Clone)")
                 {
-                    App.GetInstance().mGuider.NextStep();
+                    App.Instance.NewbieGuideMgr.NextStep();
                 }
             }
         }
@@ -168,9 +168,9 @@ public class MailListItem : MonoBehaviour
         }
 
         // Report data and favorite state are set before the report frame is activated.
-        BattleReportFrame reportFrame = App.GetInstance().mFrame.GetFrame(54) as BattleReportFrame;
+        BattleReportFrame reportFrame = App.Instance.GUIFrameMgr.GetFrame(54) as BattleReportFrame;
         reportFrame.ReportItemData = m_ReportData;
         reportFrame.isFavorite = (itemType == ItemType.InFavoriteFolder);
-        App.GetInstance().mFrame.Active(54);
+        App.Instance.GUIFrameMgr.Active(54);
     }
 }

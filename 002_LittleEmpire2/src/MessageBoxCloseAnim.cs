@@ -1,4 +1,5 @@
 using UnityEngine;
+using LittleEmpire2;
 
 public class MessageBoxCloseAnim : MonoBehaviour
 {
@@ -33,7 +34,7 @@ public class MessageBoxCloseAnim : MonoBehaviour
 	/// </summary>
 	private void OnFinished()
 	{
-		LittleEmpire2.App.ࠎ.ࡔ.DeActive(FrmId, false);
+		App.Instance.GUIFrameMgr.DeActive(FrmId, false);
 	}
 
 	private void Update()

@@ -52,7 +52,7 @@ public class MysteryShopItem : MonoBehaviour
 	/// </summary>
 	private PBMysteryShopConf GetMysteryItemConf(int machineId)
 	{
-		List< PBMysteryShopConf > mysteryShopConfs = App.GetInstance().dataManager.structConfig.mysteryShopConfs;
+		List< PBMysteryShopConf > mysteryShopConfs = App.Instance.configMgr._gameConfig.mysteryShopConfs;
 		
 		foreach (PBMysteryShopConf mysteryConf in mysteryShopConfs)
 		{
@@ -71,12 +71,12 @@ public class MysteryShopItem : MonoBehaviour
 	{
 		PBMysteryShopConf conf = GetMysteryItemConf( mMachineId );
 		
-		DataSysUser dataSysUser = App.GetInstance().mLocalPlayer.GetDataSys ( 14 ) as DataSysUser;
+		DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys ( 14 ) as DataSysUser;
 		// Checked on the client before sending; when points are short, only a message box is
 		// shown.
 		if ( dataSysUser.mInfoData.altar.sacrificePoint < conf.altarCount )
 		{
-			UICommon.ShowMessageBox( App.Lang.GetMutiText("text_658") );
+			UICommon.ShowMessageBox( App.Instance.TextMgr.GetMutiText("text_658") );
 			return;
 		}
 
@@ -85,7 +85,7 @@ public class MysteryShopItem : MonoBehaviour
 		
 		// The exchange request is sent upward through the frame message center rather than
 		// straight to the server.
-		App.GetInstance().mFrame.msgCenter.SendMsg( new GUISendUpwardsMsg(this.gameObject, "MysteryShopExchangeRequest", mMachineId) );
+		App.Instance.GUIFrameMgr.MsgMgr.SendMsg( new GUISendUpwardsMsg(this.gameObject, "MysteryShopExchangeRequest", mMachineId) );
 	}
 	
 	

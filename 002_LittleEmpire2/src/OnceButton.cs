@@ -15,7 +15,7 @@ public class OnceButton : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        mLastTime += App.GetInstance().deltaTime;
+        mLastTime += App.Instance.Clock.ElapsedTimeFloat;
         // The timer runs all the time, not from the click, so the collider comes back within 0 to
         // 5 seconds.
         if (mLastTime > 5.0f)

@@ -49,7 +49,7 @@ public class PathController : MonoBehaviour
 				// Only a camera named "CGCamera" ends the CG, and it assumes the current scene is
 				// a BuildingState; any other scene makes the cast null.
 				if(gameObject.name == "CGCamera")
-					(App.Instance.GameData.CurScene as LittleEmpire2.GameLogic.GameState.BuildingState).OnCgOver();
+					(App.Instance.GameStateMgr.CurrentState as LittleEmpire2.GameLogic.GameState.BuildingState).OnCgOver();
 			}
 		}
 	}

@@ -29,7 +29,7 @@ public class PathfindingManager : MonoBehaviour
         var data = AstarPath.active.astarData;
 
         //// 获得所有地块
-        mTerrainRects = App.My.sceneMgr.GetTerrainRects(terrainId);
+        mTerrainRects = App.Instance.LogicSceneMgr.GetTerrainRects(terrainId);
 
         //// 计算总区域
         bool hasTwoRects = mTerrainRects.Length == 2;

@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Collections;
 using System.Text;
 using System.Collections.Generic;
+using LittleEmpire2.GameLogic.DataSystem;
 
 public class PlayerInfoFrameWrapper : MonoBehaviour
 {
@@ -27,15 +28,15 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
     {
         // Runs every frame, so the labels track the user data and recovery timers without any
         // explicit refresh call.
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser user = App.GameState.DataSysManager.GetDataSys(GlobalType.DATA_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
         float levelupXp = 0;
 
         // Level 0 has no previous entry, so its cumulative xp is the whole span; later levels
         // subtract the previous threshold, e.g. 300 - 100 = 200 xp for that level.
         if (user._userData.level == 0)
-            levelupXp = App.GameState.InfoHolder.GetUserLevelConf(user._userData.level).xp;
+            levelupXp = App.Instance.configMgr.GetUserLevelConf(user._userData.level).xp;
         else            
-            levelupXp = App.GameState.InfoHolder.GetUserLevelConf(user._userData.level).xp - App.GameState.InfoHolder.GetUserLevelConf(user._userData.level - 1).xp;
+            levelupXp = App.Instance.configMgr.GetUserLevelConf(user._userData.level).xp - App.Instance.configMgr.GetUserLevelConf(user._userData.level - 1).xp;
         
         float xp = user._userData.xp;
 
@@ -46,8 +47,8 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
 
         // The Power labels take the stamina values; the energy values go to the Stamina labels
         // further down.
-        int staminaRecoverTime = App.GameState.InfoHolder.ConfigData.globalConf.staminaRecoverTime;
-        int stamina = App.GameState.InfoHolder.GetUserLevelConf(user._userData.level).stamina;
+        int staminaRecoverTime = App.Instance.configMgr._gameConfig.globalConf.staminaRecoverTime;
+        int stamina = App.Instance.configMgr.GetUserLevelConf(user._userData.level).stamina;
         int functionValueStamina = user._userData.stamina;
 
         Power.text = functionValueStamina.ToString() + "/" + stamina.ToString();
@@ -71,8 +72,8 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
 
         // The same variables are reused for energy, with power recover time and level energy as
         // the cap.
-        staminaRecoverTime = App.GameState.InfoHolder.ConfigData.globalConf.powerRecoverTime;
-        stamina = App.GameState.InfoHolder.GetUserLevelConf(user._userData.level).energy;
+        staminaRecoverTime = App.Instance.configMgr._gameConfig.globalConf.powerRecoverTime;
+        stamina = App.Instance.configMgr.GetUserLevelConf(user._userData.level).energy;
         functionValueStamina = user._userData.power;
 
         Stamina.text = functionValueStamina.ToString() + "/" + stamina.ToString();
@@ -92,7 +93,7 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
     }
     IEnumerator HttpRequestAddItem()
     {
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser user = App.GameState.DataSysManager.GetDataSys(GlobalType.DATA_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
         Dictionary<string, string> dic = new Dictionary<string, string>();
         dic.Add("fm", "json");
         dic.Add("uname", System.Uri.EscapeUriString(user._userData.userInfo.name));
@@ -131,18 +132,18 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
     // 进入客服页面
     IEnumerator HttpRequestAdvise()
     {
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser user = App.GameState.DataSysManager.GetDataSys(GlobalType.DATA_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
-        LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount localAccountDataSys = App.GameState.DataSysManager.GetDataSys(GlobalType.LOCAL_ACCOUNTS) as LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount;
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+        LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount localAccountDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount;
         Dictionary<string, string> dic = new Dictionary<string, string>();
         dic.Add("id", localAccountDataSys.GetLastLoginedAccountID().ToString());
-        dic.Add("v", App.GameState.InfoHolder.ConfigData.version.ToString());
+        dic.Add("v", App.Instance.configMgr._gameConfig.version.ToString());
         dic.Add("na", System.Uri.EscapeUriString(user._userData.userInfo.name));
         dic.Add("lan", 0.ToString());
         dic.Add("m", SystemInfo.deviceModel);
         dic.Add("server", localAccountDataSys.GetLastLoginServerID().ToString());
         dic.Add("r", SystemInfo.operatingSystem);
         
-        string url = AddFormParams(App.GameState.InfoHolder.ConfigData.globalConf.customerServiceUrl, dic);
+        string url = AddFormParams(App.Instance.configMgr._gameConfig.globalConf.customerServiceUrl, dic);
         Logger.Log(url);
         Application.OpenURL(url);
         yield return null;
@@ -159,17 +160,17 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
 
     private void SetPlayerInfo()
     {
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser user = App.GameState.DataSysManager.GetDataSys(GlobalType.DATA_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 
         //用头像Sprite方式
         if (((GlobalType)user._userData.userInfo.icon).IsHero())
         {
-            com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.GameState.InfoHolder.GetHeroConf(user._userData.userInfo.icon);
+            com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(user._userData.userInfo.icon);
             HeadIcon.spriteName = conf.icon;
         }
         else
         {
-            HeadIcon.spriteName = App.GameState.InfoHolder.GetAvatarIconName(user._userData.userInfo.icon);
+            HeadIcon.spriteName = App.Instance.configMgr.GetAvatarIconName(user._userData.userInfo.icon);
         }
 
         NickName.text = user._userData.userInfo.name;

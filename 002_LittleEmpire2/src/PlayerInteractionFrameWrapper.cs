@@ -26,7 +26,7 @@ public class PlayerInteractionFrameWrapper : MonoBehaviour
     private void InitPlayerInteractionFrame(int type)
     {
         //是否显示删除和访问好友
-        if (App.GameState.StateManager.CurrentState is LittleEmpire2.GameLogic.GameState.BuildingState)
+        if (App.Instance.GameStateMgr.CurrentState is LittleEmpire2.GameLogic.GameState.BuildingState)
         {
             BtnVisit.SetActive(true);
         }

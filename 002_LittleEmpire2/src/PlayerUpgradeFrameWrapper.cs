@@ -1,6 +1,7 @@
 using LittleEmpire2;
 using UnityEngine;
 using System.Collections.Generic;
+using LittleEmpire2.GameLogic.DataSystem;
 
 
 
@@ -51,13 +52,13 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
         // A functionId of "0" means no function unlock, the same as empty.
         if (!string.IsNullOrEmpty(confMin.functionId) && "0" != confMin.functionId)
         {
-            desList.Add(App.ConfigManager.GetMutiText("text_681"));
-            infoList.Add(App.ConfigManager.GetMutiText(confMin.functionId));
+            desList.Add(App.Instance.TextMgr.GetMutiText("text_681"));
+            infoList.Add(App.Instance.TextMgr.GetMutiText(confMin.functionId));
         }
 
         List<com.zenmera.highlordserver.proto.config.PBBuildingConf> list1 = new List<com.zenmera.highlordserver.proto.config.PBBuildingConf>();
         List<com.zenmera.highlordserver.proto.config.PBBuildingConf> list2 = new List<com.zenmera.highlordserver.proto.config.PBBuildingConf>();
-        Dictionary<int, com.zenmera.highlordserver.proto.config.PBBuildingConf> confList = App.GameState.InfoHolder.GetBuildingConfDic();
+        Dictionary<int, com.zenmera.highlordserver.proto.config.PBBuildingConf> confList = App.Instance.configMgr.GetBuildingConfDic();
         foreach (KeyValuePair<int, com.zenmera.highlordserver.proto.config.PBBuildingConf> confPair in confList)
         {
             com.zenmera.highlordserver.proto.config.PBBuildingConf conf = confPair.Value;
@@ -83,7 +84,7 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
 
         if (list1.Count > 0)
         {
-            desList.Add(App.ConfigManager.GetMutiText("text_682"));
+            desList.Add(App.Instance.TextMgr.GetMutiText("text_682"));
             string tempStr = list1[0].name;
             for (int i = 1; i < list1.Count; ++i )
                 tempStr += " , " + list1[i].name;
@@ -103,7 +104,7 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
                     tempString += list2[i].name;
                     if (i == 0)
                     {
-                        desList.Add(App.ConfigManager.GetMutiText("text_683"));
+                        desList.Add(App.Instance.TextMgr.GetMutiText("text_683"));
                     }
                     else
                     {
@@ -206,31 +207,31 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
         List<int> infoList = new List<int>();
         List<int> infoList2 = new List<int>();
 
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataUser = App.GameState.DataSysManager.GetDataSys(GlobalType.DATA_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 
         // Level is shown one-based, current level to next.
         if (confCur.userLevel >= 0)
         {
-            desList.Add(App.ConfigManager.GetMutiText("text_676"));
+            desList.Add(App.Instance.TextMgr.GetMutiText("text_676"));
             infoList.Add(confCur.userLevel + 1);
             infoList2.Add(confNext.userLevel + 1);
         }
 
         if (confCur.rewardStamina > 0)
         {
-            desList.Add(App.ConfigManager.GetMutiText("text_677"));
+            desList.Add(App.Instance.TextMgr.GetMutiText("text_677"));
             infoList.Add(dataUser._userData.stamina - confCur.rewardStamina);
             infoList2.Add(dataUser._userData.stamina);
         }
         if (confCur.rewardPower > 0)
         {
-            desList.Add(App.ConfigManager.GetMutiText("text_678"));
+            desList.Add(App.Instance.TextMgr.GetMutiText("text_678"));
             infoList.Add(dataUser._userData.power - confCur.rewardPower);
             infoList2.Add(dataUser._userData.power);
         }
         if (confNext.battleCount - confCur.battleCount > 0)
         {
-            desList.Add(App.ConfigManager.GetMutiText("text_679"));
+            desList.Add(App.Instance.TextMgr.GetMutiText("text_679"));
             infoList.Add(confCur.battleCount);
             infoList2.Add(confNext.battleCount);
         }
@@ -239,7 +240,7 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
 		int dt = confNext.wallHp - confCur.wallHp;
         if (dt > 0)
         {
-            desList.Add(App.ConfigManager.GetMutiText("text_684"));
+            desList.Add(App.Instance.TextMgr.GetMutiText("text_684"));
             infoList.Add(dataUser._userData.wallHp - dt);
             infoList2.Add(dataUser._userData.wallHp);
         }
@@ -306,9 +307,9 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
             Destroy(item);
         arrObjs.Clear();
 
-        com.zenmera.highlordserver.proto.config.PBUserLevelConf confMin = App.GameState.InfoHolder.GetUserLevelConf(newLevel - 2);
-        com.zenmera.highlordserver.proto.config.PBUserLevelConf confCur = App.GameState.InfoHolder.GetUserLevelConf(newLevel - 1);
-        com.zenmera.highlordserver.proto.config.PBUserLevelConf confNext = App.GameState.InfoHolder.GetUserLevelConf(newLevel);
+        com.zenmera.highlordserver.proto.config.PBUserLevelConf confMin = App.Instance.configMgr.GetUserLevelConf(newLevel - 2);
+        com.zenmera.highlordserver.proto.config.PBUserLevelConf confCur = App.Instance.configMgr.GetUserLevelConf(newLevel - 1);
+        com.zenmera.highlordserver.proto.config.PBUserLevelConf confNext = App.Instance.configMgr.GetUserLevelConf(newLevel);
 
         int showCount1 = FillRaiseList(confMin, confCur, confNext);
         FillRewardList(confCur);

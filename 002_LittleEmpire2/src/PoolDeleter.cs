@@ -1,4 +1,5 @@
 using UnityEngine;
+using LittleEmpire2;
 
 /// <summary>
 /// After the delay in unfrozen time, this component is removed and the battle logic is asked to
@@ -20,7 +21,7 @@ public class PoolDeleter : FreezableBehaviour
             mTimer = 0;
             // Only this component is destroyed; removing the GameObject is left to RemoveEffect.
             Destroy(this);
-            App.GetGameManager().GetBattleLogic().RemoveEffect(gameObject);
+            App.Instance.efctMgr.RemoveEffect(gameObject);
         }
 	}
 

@@ -1,5 +1,6 @@
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
+using LittleEmpire2;
 
 /// <summary>
 /// Forwards one chosen NGUI event as the message functionName. It goes through SendMsg either as a
@@ -95,12 +96,12 @@ public class QuickButton : MonoBehaviour
 		}
 		if (this.receiver == QuickButton.Receiver.FrameMgr)
 		{
-			LittleEmpire2.App.ࠎ.ࡔ.ࢯ.SendMsg(new GUIMsg(functionName));
+			App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg(functionName));
 		}
 		else if (this.receiver == QuickButton.Receiver.UIRoot)
 		{
 			// With DontRequireReceiver, no error is raised when no parent handles the message.
-			LittleEmpire2.App.ࠎ.ࡔ.ࢯ.SendMsg(new GUISendUpwardsMsg(base.gameObject, functionName, null, SendMessageOptions.DontRequireReceiver));
+			App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(base.gameObject, functionName, null, SendMessageOptions.DontRequireReceiver));
 		}
 	}
 }

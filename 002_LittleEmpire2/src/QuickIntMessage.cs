@@ -1,5 +1,6 @@
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
+using LittleEmpire2;
 
 /// <summary>
 /// Always sends upward, passing param as the single argument, so handlers must take one int.
@@ -87,7 +88,7 @@ public class QuickIntMessage : MonoBehaviour
 		// An empty name sends nothing.
 		if (!string.IsNullOrEmpty(functionName))
 		{
-			LittleEmpire2.App.ࠎ.ࡔ.ࢯ.SendMsg(new GUISendUpwardsMsg(base.gameObject, functionName, param, SendMessageOptions.DontRequireReceiver));
+			App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(base.gameObject, functionName, param, SendMessageOptions.DontRequireReceiver));
 		}
 	}
 }

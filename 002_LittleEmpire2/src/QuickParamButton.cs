@@ -1,5 +1,6 @@
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
+using LittleEmpire2;
 
 /// <summary>
 /// Sends all four inspector values in one QuickParamMsg, and each handler reads whichever it needs.
@@ -100,12 +101,12 @@ public class QuickParamButton : MonoBehaviour
 		}
 		if (this.receiver == QuickParamButton.Receiver.FrameMgr)
 		{
-			LittleEmpire2.App.ࠎ.ࡔ.ࢯ.SendMsg(new QuickParamMsg(functionName)
+			App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new QuickParamMsg(functionName)
 			{
-				ety = _int,
-				ࢺ = _long,
-				ࡠ = _float,
-				ࡎ = _string
+				IntParam = _int,
+				LongParam = _long,
+				FloatParam = _float,
+				StringParam = _string
 			});
 		}
 		else if (this.receiver == QuickParamButton.Receiver.UIRoot)
@@ -114,10 +115,10 @@ public class QuickParamButton : MonoBehaviour
 			// named functionName and accept a single QuickParamMsg.
 			base.SendMessageUpwards(functionName, new QuickParamMsg(functionName)
 			{
-				ety = _int,
-				ࢺ = _long,
-				ࡠ = _float,
-				ࡎ = _string
+				IntParam = _int,
+				LongParam = _long,
+				FloatParam = _float,
+				StringParam = _string
 			}, SendMessageOptions.DontRequireReceiver);
 		}
 	}

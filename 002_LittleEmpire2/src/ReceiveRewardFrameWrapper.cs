@@ -81,16 +81,16 @@ public class ReceiveRewardFrameWrapper : MonoBehaviour
     
     public void SetTitle () 
     {
-        ReceiveRewardFrame t_frame = App.GameState.UIHolder.GetFrame((int)GUIFrameEnum.ReceiveRewardFrame) as ReceiveRewardFrame;
+        ReceiveRewardFrame t_frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.ReceiveReward) as ReceiveRewardFrame;
 
         // receiveType 2 picks a different title.
         if (t_frame.receiveType == 2)
         {
-            LabelTitle.text = App.ConfigManager.GetMutiText("text_751");
+            LabelTitle.text = App.Instance.TextMgr.GetMutiText("text_751");
         }
         else
         {
-            LabelTitle.text = App.ConfigManager.GetMutiText("text_570");
+            LabelTitle.text = App.Instance.TextMgr.GetMutiText("text_570");
         }
 	}
 

@@ -40,7 +40,7 @@ public class RecruitmentItem : MonoBehaviour
 
        UISprite icon = Icon.GetComponent<UISprite>();
        // Looks up the icon with level 0; if no config is found, the previous sprite stays.
-       com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.GetInstance().dataManager.GetWarriorConf(Info.armyID, 0);
+       com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Instance.configMgr.GetWarriorConf(Info.armyID, 0);
        if(null != conf)
        {
            icon.spriteName = conf.icon;
@@ -52,6 +52,6 @@ public class RecruitmentItem : MonoBehaviour
    {
        RecruitmentItemMsg msg = new RecruitmentItemMsg("RecruitmentItemMsg");
        msg.mInfo = Info;
-       App.GetInstance().mFrame.msgCenter.SendMsg(msg);
+       App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
    }
 }

@@ -49,7 +49,7 @@ public class RichIconView : MonoBehaviour
     public void SetLevel(int level)
     {
         // level is zero-based, so level 0 shows as 1.
-        LevelLabel.text = App.LocalizationManager.GetMutiText("extra_level") + (level + 1);
+        LevelLabel.text = App.Instance.TextMgr.GetMutiText("extra_level") + (level + 1);
     }
     public void SetQuality(int quality)
     {

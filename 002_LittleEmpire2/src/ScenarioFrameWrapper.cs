@@ -14,6 +14,7 @@ using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.UI;
 
 /// <summary>
 /// Plays a scenario's lines in order. Each hero model, texture and animation loads asynchronously,
@@ -215,7 +216,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
     private void FinishScenario()
     {
-        ScenarioFrame frame = (ScenarioFrame)App.ME.mFrameMgr.GetFrame((int)FrameDefine.FrameId.ScenarioFrame);
+        ScenarioFrame frame = (ScenarioFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Scenario);
         frame.OnCloseBtn(null);
     }
 
@@ -235,14 +236,14 @@ public class ScenarioFrameWrapper : MonoBehaviour
             if (line.Interlocutor != PBScenarioConf.PBInterlocutorType.TYPE_PLAYER)
             {
                 mNPCsLoadingCount ++;
-                PBWarriorConf conf = App.ME.mConfigMgr.GetWarriorConf(line.Speaker, 0);
+                PBWarriorConf conf = App.Instance.configMgr.GetWarriorConf(line.Speaker, 0);
                 LoadHeroResource(i, line.Model, line.Texture, line, conf);
             }
             else
             {
                 PBWarriorConf conf = QueryFirstSuitableHero();
                 // QueryFirstSuitableHero can return null, and conf is read here without a check.
-                playerHeroName = App.MutiLanMgr.GetMutiText(conf.nameId);
+                playerHeroName = App.Instance.TextMgr.GetMutiText(conf.nameId);
 
                 Logger.Log("#" + i + "Loading player resource, model: " + conf.model + ", texture: " + conf.texture);
                 mNPCsLoadingCount++;
@@ -260,7 +261,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
     private PBWarriorConf QueryFirstSuitableHero()
     {
-        DataSysWarrior sysWarrior = (DataSysWarrior)App.ME.mDataSysMgr.GetDataSys((int)DataSysMgr.DataSysID.Warrior);
+        DataSysWarrior sysWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
         PBWarriorConf playerHeroConf = null;
         // Prefers the first hero, in position order, whose state is WS_ARMY. Otherwise it takes
         // the first hero in the dictionary.
@@ -268,7 +269,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
         {
             if (hero.heroState == (int)PBWarriorState.WS_ARMY)
             {
-                playerHeroConf = App.ME.mConfigMgr.GetHeroConf(hero.id);
+                playerHeroConf = App.Instance.configMgr.GetHeroConf(hero.id);
                 break;
             }
         }
@@ -278,7 +279,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
             // First() throws on an empty dictionary, so the null branch below is reached only when
             // the stored value itself is null.
             PBViewHero theHero = sysWarrior.GetHeroPosSortedDic().First().Value;
-            if (theHero != null) playerHeroConf = App.ME.mConfigMgr.GetHeroConf(theHero.id);
+            if (theHero != null) playerHeroConf = App.Instance.configMgr.GetHeroConf(theHero.id);
             else Logger.LogWarning("No hero found for current player.");
         }
 
@@ -289,19 +290,19 @@ public class ScenarioFrameWrapper : MonoBehaviour
     {
         // Three separate async loads: model, texture and animation. Each callback fills one piece,
         // and only the call that completes the set builds the hero.
-        App.ResourceMgr.GetAsset(model + ".prefab", model + ".prefab", 
+        App.Instance.ResMgr.GetAsset(model + ".prefab", model + ".prefab", 
             new ResListener((obj, url) => { EnsurePieceItemForIndex(which).NPCModel = obj; OnResourcePiecesReady(which, line, conf); }, string.Empty));
 
         // The texture bundle name is the first 13 characters, so texture names shorter than 13
         // characters throw here.
         string texName = texture.Substring(0, 13);
-        App.ResourceMgr.GetAsset(texture + ".png", texName + "_tex",
+        App.Instance.ResMgr.GetAsset(texture + ".png", texName + "_tex",
             new ResListener((obj, url) => { EnsurePieceItemForIndex(which).NPCTexture = obj; OnResourcePiecesReady(which, line, conf); }, string.Empty));
 
         // The animation prefab shares the model name up to its last underscore. For example,
         // "hero_a_01" loads "hero_a_ani.prefab". A model name without an underscore throws.
         string animationName = model.Substring(0, model.LastIndexOf('_'));
-        App.ResourceMgr.GetAsset(animationName + "_ani.prefab", animationName + "_ani.prefab",
+        App.Instance.ResMgr.GetAsset(animationName + "_ani.prefab", animationName + "_ani.prefab",
             new ResListener((asset, url) =>
             {
                 EnsurePieceItemForIndex(which).NPCAnimation = asset;
@@ -378,11 +379,11 @@ public class ScenarioFrameWrapper : MonoBehaviour
                 // The material is changed only in the battle and building states. In any other
                 // state the model keeps its prefab material. sharedMaterial is changed, so other
                 // users of that material are affected too.
-                if (App.ME.mGameStateMgr.mCurrentState is Battle3DState) {
+                if (App.Instance.GameStateMgr.CurrentState is Battle3DState) {
                     comp.sharedMaterial.shader = Shader.Find("Diffuse");
                     comp.sharedMaterial.mainTexture = converted;
                     comp.sharedMaterial.SetColor("_Color", new Color(1f, 1f, 1f));
-                } else if (App.ME.mGameStateMgr.mCurrentState is BuildingState) {
+                } else if (App.Instance.GameStateMgr.CurrentState is BuildingState) {
                     comp.sharedMaterial.shader = Shader.Find("Self-Illumin/Diffuse");
                     comp.sharedMaterial.mainTexture = converted;
                     comp.sharedMaterial.SetColor("_Color", new Color(0.6f, 0.6f, 0.6f));
@@ -457,7 +458,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
                 else 
                     NPCTitleLabels[mCurrentAnchorIndex].text = string.IsNullOrEmpty(line.SpeakerName) ?
                         string.Empty :
-                        App.MutiLanMgr.GetMutiText(line.SpeakerName) + ":";
+                        App.Instance.TextMgr.GetMutiText(line.SpeakerName) + ":";
 
                 yield return new WaitForSeconds(0.5f);
 
@@ -485,7 +486,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
                 mIsDialogDone = false;
                 NPCLabelEffects[mCurrentAnchorIndex].ShowText(
-                    App.MutiLanMgr.GetMutiText(line.Text),
+                    App.Instance.TextMgr.GetMutiText(line.Text),
                     () => 
                     { 
                         Logger.Log("Line done callback.");

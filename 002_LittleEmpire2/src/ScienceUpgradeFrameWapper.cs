@@ -52,8 +52,8 @@ public class ScienceUpgradeFrameWapper : MonoBehaviour {
 	private void UpdateScienceUpgradeDesc(ScienceUpgradeInfo itemInfo)
 	{
 		UILabel label = Desc.GetComponent<UILabel>();
-		label.text = App.MutiLanMgr.GetMutiText(itemInfo.currentLvlName);
-		string desc = App.MutiLanMgr.GetMutiText(itemInfo.currentLvlName);
+		label.text = App.Instance.TextMgr.GetMutiText(itemInfo.currentLvlName);
+		string desc = App.Instance.TextMgr.GetMutiText(itemInfo.currentLvlName);
 		label = SpendTime.GetComponent<UILabel>();
 		label.text = itemInfo.spendTime.ToString();
 	}

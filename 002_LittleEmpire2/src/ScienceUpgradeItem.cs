@@ -51,7 +51,7 @@ public class ScienceUpgradeItem : MonoBehaviour
             label.text = (Info.Level + 1).ToString();
 
         UISprite sprite = textureUI.GetComponent<UISprite>();
-        PBTechConf pbitem = App.Run.Config.GetTechConf(Info.ID);
+        PBTechConf pbitem = App.Instance.configMgr.GetTechConf(Info.ID);
         sprite.spriteName = "icon_technology1";
         if (!Info.locked)
             sprite.color = Color.white;
@@ -70,6 +70,6 @@ public class ScienceUpgradeItem : MonoBehaviour
 
         ScienceUpgradeItemInfoMsg msg = new ScienceUpgradeItemInfoMsg("ScienceUpgradeItemInfoMsg");
         msg.Info = Info;
-        App.Run.UIManager.MsgTrigger.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

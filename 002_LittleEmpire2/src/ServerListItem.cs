@@ -1,4 +1,4 @@
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
 
@@ -15,13 +15,13 @@ public class ServerListItem : MonoBehaviour
     {
         serverItem = item;
         serName.text = item.name;
-        state.text = TextMgr.GetMutiText("server_state_0");
+        state.text = App.Instance.TextMgr.GetMutiText("server_state_0");
     }
 
     void OnClick()
     {
         QuickParamMsg msg = new QuickParamMsg("SelectServer");
         msg.p1 = serverItem.id;
-        App.UIMgr.MsgCenter.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

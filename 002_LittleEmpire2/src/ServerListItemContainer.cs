@@ -1,6 +1,6 @@
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
+using LittleEmpire2;
 
 /// <summary>
 /// A combined server list row: type 0 holds server entries, types 1 and 2 are header rows with
@@ -40,8 +40,8 @@ public class ServerListItemContainer : MonoBehaviour
             Text1.gameObject.SetActive(true);
             Text2.gameObject.SetActive(true);
             Background.gameObject.SetActive(true);
-            Text1.text = TextMgr.GetMutiText("text_309");
-            Text2.text = TextMgr.GetMutiText("text_309");
+            Text1.text = App.Instance.TextMgr.GetMutiText("text_309");
+            Text2.text = App.Instance.TextMgr.GetMutiText("text_309");
             Background.width = 360;
             // Header rows show no server entries.
             for (int i = 0; i < Items.Length; i++)
@@ -54,8 +54,8 @@ public class ServerListItemContainer : MonoBehaviour
             Text1.gameObject.SetActive(true);
             Text2.gameObject.SetActive(true);
             Background.gameObject.SetActive(true);
-            Text1.text = TextMgr.GetMutiText("text_310");
-            Text2.text = TextMgr.GetMutiText("text_310");
+            Text1.text = App.Instance.TextMgr.GetMutiText("text_310");
+            Text2.text = App.Instance.TextMgr.GetMutiText("text_310");
             Background.width = 252;
             for (int i = 0; i < Items.Length; i++)
             {

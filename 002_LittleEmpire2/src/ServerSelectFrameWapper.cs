@@ -28,7 +28,7 @@ public class ServerSelectFrameWapper : MonoBehaviour {
     /// </summary>
     private void InitServerList()
     {
-        DataSysLocalAccount ds = App.ME.mDataSysMgr.GetDataSys((int)DataSysMgr.DataSysID.LocalAccount) as DataSysLocalAccount;
+        DataSysLocalAccount ds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.LocalAccount) as DataSysLocalAccount;
 		ArrayList dataList = new ArrayList();
         var map = ds.serverMap;
         List<ServerItem> itemList= new List<ServerItem>();

@@ -12,7 +12,7 @@ public class ShakeCamera : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Shakes the view only while the game camera is using the battle observe AI.
-		GameCamera camera = App.Instance.GameData.Camera;
+		GameCamera camera = App.Instance.LogicSceneMgr.GameCamera;
 		if (camera != null) {
 			BattleObserveCamAI ai = camera.AI as BattleObserveCamAI;
 			if (ai != null) {

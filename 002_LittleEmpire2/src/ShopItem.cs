@@ -74,34 +74,34 @@ public class ShopItem : MonoBehaviour
         // them leaves the icon, name and description unchanged.
         if (DataSysUser.IsItem(Info.data.itemGid))
         {
-            PBItemConf item = App.Run.Config.GetItemConf(Info.data.itemGid);
+            PBItemConf item = App.Instance.configMgr.GetItemConf(Info.data.itemGid);
             texImage.spriteName = item.icon;
-            Desc.text = App.RunningEnv.GetMutiText(item.descId);
+            Desc.text = App.Instance.TextMgr.GetMutiText(item.descId);
             labelGold = nameLabel.GetComponent<UILabel>();
-            labelGold.text = App.RunningEnv.GetMutiText(item.nameId);
+            labelGold.text = App.Instance.TextMgr.GetMutiText(item.nameId);
 
             BackIcon.spriteName = UIUtils.GetBackgroundNameByQuality(item.quality);
             FrmIcon.spriteName = UIUtils.GetSpriteNameByQuality(item.quality);
         }
         else if (DataSysUser.IsGem(Info.data.itemGid))
         {
-            PBGemConf gem = App.Run.Config.GetGemConf(Info.data.itemGid);
+            PBGemConf gem = App.Instance.configMgr.GetGemConf(Info.data.itemGid);
             // Gem icon, name and description are chosen per level, so goodsLevel must be a valid
             // index into gem.levels.
             texImage.spriteName = gem.levels[Info.data.goodsLevel].icon;
-            Desc.text = App.RunningEnv.GetMutiText(gem.levels[Info.data.goodsLevel].descId);
+            Desc.text = App.Instance.TextMgr.GetMutiText(gem.levels[Info.data.goodsLevel].descId);
             labelGold = nameLabel.GetComponent<UILabel>();
-            labelGold.text = App.RunningEnv.GetMutiText(gem.levels[Info.data.goodsLevel].nameId);
+            labelGold.text = App.Instance.TextMgr.GetMutiText(gem.levels[Info.data.goodsLevel].nameId);
         }
         else if (DataSysUser.IsEquip(Info.data.itemGid))
         {
-            PBEquipConf equip = App.Run.Config.GetEquipConf(Info.data.itemGid);
+            PBEquipConf equip = App.Instance.configMgr.GetEquipConf(Info.data.itemGid);
             if (equip != null)
             {
                 texImage.spriteName = equip.icon;
-                Desc.text = App.RunningEnv.GetMutiText(equip.information);
+                Desc.text = App.Instance.TextMgr.GetMutiText(equip.information);
                 labelGold = nameLabel.GetComponent<UILabel>();
-                labelGold.text = App.RunningEnv.GetMutiText(equip.nameId);
+                labelGold.text = App.Instance.TextMgr.GetMutiText(equip.nameId);
                 BackIcon.spriteName = UIUtils.GetBackgroundNameByQuality(equip.quality);
                 FrmIcon.spriteName = UIUtils.GetSpriteNameByQuality(equip.quality);
             }
@@ -121,7 +121,7 @@ public class ShopItem : MonoBehaviour
     /// </summary>
     int GetCost(int uid)
     {
-        DataSysShop dss = App.Run.DataSystemManager.GetDataSys(107) as DataSysShop;
+        DataSysShop dss = App.Instance.DataSysMgr.GetDataSys(107) as DataSysShop;
         return dss.CalSingleShopItemMojo(uid);
     }
 

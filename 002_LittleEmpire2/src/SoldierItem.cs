@@ -67,7 +67,7 @@ public class SoldierItem : MonoBehaviour
         // card is released.
         if (mPressDown)
         {
-            mPressTime += App.GameManager.DeltaSeconds;
+            mPressTime += App.Instance.Clock.ElapsedTimeFloat;
             if (mPressTime > 0.3f && !Info.locked)
             {
                 mPressTime = 0;
@@ -98,7 +98,7 @@ public class SoldierItem : MonoBehaviour
             LockedLabel.SetActive(true);
             LockedLabel.GetComponent<UILabel>().color = Color.gray; //For Labels
             LockedLabel.GetComponent<UILabel>().effectColor = new Color(0.5647059f, 0.5647059f, 0.5647059f);
-            string content = App.RunningEnv.GetMutiText("text_187");
+            string content = App.Instance.TextMgr.GetMutiText("text_187");
             // The unlocking building level is stored zero-based; for example, 2 is shown as "3" in
             // the text_187 message.
             content = content.Replace("{0}", (Info.unlockingBuildingLevel + 1).ToString());
@@ -122,7 +122,7 @@ public class SoldierItem : MonoBehaviour
             LockedLabel.SetActive(false);
 
             UILabel labelLevel = LevelLabel.GetComponent<UILabel>();
-            DataSysWarrior ds = App.Run.DataSystemManager.GetDataSys(200) as DataSysWarrior;
+            DataSysWarrior ds = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
             int level = ds.GetSoldierProductLevel(Info.warriorModelId);
             // The card's info is given the current production level, so the message sent on click
             // carries it.
@@ -131,7 +131,7 @@ public class SoldierItem : MonoBehaviour
 
             UILabel labelGold = GoldLabel.GetComponent<UILabel>();
             labelGold.text = Info.unlockCost.ToString();
-            DataSysUser dsu = App.Run.DataSystemManager.GetDataSys(14) as DataSysUser;
+            DataSysUser dsu = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
             // The cost is coloured red-orange when the user's gold is below it; for example, 80
             // gold against a cost of 100 turns it red.
             if (dsu.UserInfo.gold < Info.unlockCost)
@@ -146,7 +146,7 @@ public class SoldierItem : MonoBehaviour
             labelName = timeLabel.GetComponent<UILabel>();
             labelName.text = SysUtil.SecToStr(Info.productTime);
             labelName = NumLabel.GetComponent<UILabel>();
-            string content = App.RunningEnv.GetMutiText("text_524");
+            string content = App.Instance.TextMgr.GetMutiText("text_524");
             int SoldierCount = ds.GetSoldierCount(Info.warriorModelId);
             content = content.Replace("{0}", SoldierCount.ToString());
             labelName.text = content;
@@ -155,7 +155,7 @@ public class SoldierItem : MonoBehaviour
             labelGold.text = Info.regiment.ToString();
             
             UISprite texImage = Icon.GetComponent<UISprite>();
-            PBWarriorConf warrior = App.Run.Config.GetWarriorConf(Info.warriorModelId, 0);
+            PBWarriorConf warrior = App.Instance.configMgr.GetWarriorConf(Info.warriorModelId, 0);
             texImage.spriteName = warrior.icon;
             texImage.color = Color.white; //For Sprites
 
@@ -169,17 +169,17 @@ public class SoldierItem : MonoBehaviour
         // previous soldier's model.
         DestroyModel();
 
-        PBWarriorConf pbWarrior = App.Run.Config.GetWarriorConf(Info.warriorModelId, 0);
+        PBWarriorConf pbWarrior = App.Instance.configMgr.GetWarriorConf(Info.warriorModelId, 0);
 
-        App.AssetManager.GetAsset(pbWarrior.model + ".prefab", pbWarrior.model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
+        App.Instance.ResMgr.GetAsset(pbWarrior.model + ".prefab", pbWarrior.model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
         // Substring(0, 13) throws if the texture name is shorter than 13 characters.
         string iconName = pbWarrior.texture.Substring(0, 13);
-        App.AssetManager.GetAsset(pbWarrior.texture + ".png", iconName + "_tex", new ResListener(OnLoadTexture, string.Empty));
+        App.Instance.ResMgr.GetAsset(pbWarrior.texture + ".png", iconName + "_tex", new ResListener(OnLoadTexture, string.Empty));
         // The animation prefab name is the model name up to its last underscore plus "_ani"; for
         // example, "a_b_01" gives "a_b_ani.prefab". The model name must contain an underscore,
         // otherwise Substring receives -1 and throws.
         string tempName = pbWarrior.model.Substring(0, pbWarrior.model.LastIndexOf("_"));
-        App.AssetManager.GetAsset(tempName + "_ani.prefab", tempName + "_ani.prefab", new ResListener(OnLoadAniPrefab, string.Empty));
+        App.Instance.ResMgr.GetAsset(tempName + "_ani.prefab", tempName + "_ani.prefab", new ResListener(OnLoadAniPrefab, string.Empty));
     }
 
     /// <summary>
@@ -205,7 +205,7 @@ public class SoldierItem : MonoBehaviour
     {
         if (Info.locked)
         {
-            string str = App.RunningEnv.GetMutiText("text_187");
+            string str = App.Instance.TextMgr.GetMutiText("text_187");
             str = str.Replace("{0}", (Info.unlockingBuildingLevel + 1).ToString());
             UICommon.ShowToast(str);
             return;
@@ -213,7 +213,7 @@ public class SoldierItem : MonoBehaviour
 
         SoldierItemMsg msg = new SoldierItemMsg("SoldierItemMsg");
         msg.info = Info;
-        App.Run.UIManager.MsgTrigger.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 
     void OnPress(bool pressDown)
@@ -314,7 +314,7 @@ public class SoldierItem : MonoBehaviour
 
             // The model is moved to the GUI layer so the UI camera renders it.
             mHumanObj.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.layer = LayerMask.NameToLayer("GUI");
-            PBWarriorConf pbWarrior = App.Run.Config.GetWarriorConf(Info.warriorModelId, 0);
+            PBWarriorConf pbWarrior = App.Instance.configMgr.GetWarriorConf(Info.warriorModelId, 0);
 
             Vector3 scale = mHumanObj.transform.localScale;
             scale *= pbWarrior.uiSize;

@@ -36,6 +36,6 @@ public class SoldierItemClk : MonoBehaviour
         SoldierItemInfoMsg msg = new SoldierItemInfoMsg("SoldierItemInfoMsg");
         SoldierItem obj = this.SoldierItem.GetComponent<SoldierItem>();
         msg.info = obj.Info;
-        App.Run.UIManager.MsgTrigger.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

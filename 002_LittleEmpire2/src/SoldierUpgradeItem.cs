@@ -52,20 +52,20 @@ public class SoldierUpgradeItem : MonoBehaviour
     void InitSoldierUpgradeItem(SoldierUpgradeInfo info)
     {
         Info = info;
-        PBWarriorConf temp = App.Run.Config.GetWarriorConf(Info.warriorModelId, 0);
+        PBWarriorConf temp = App.Instance.configMgr.GetWarriorConf(Info.warriorModelId, 0);
         if (!Info.locked)
         {
             UILabel labelN = nameLabel.GetComponent<UILabel>();
-            labelN.text = App.RunningEnv.GetMutiText(temp.nameId);
+            labelN.text = App.Instance.TextMgr.GetMutiText(temp.nameId);
 
             labelN = LevelLabel.GetComponent<UILabel>();
-            DataSysWarrior ds = App.Run.DataSystemManager.GetDataSys(200) as DataSysWarrior;
+            DataSysWarrior ds = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
             int level = ds.GetSoldierProductLevel(Info.warriorModelId);
             labelN.text = "Lv " + (level + 1);
 
             labelN = GoldLabel.GetComponent<UILabel>();
             labelN.text = Info.consumption.ToString();
-            DataSysUser dsu = App.Run.DataSystemManager.GetDataSys(14) as DataSysUser;
+            DataSysUser dsu = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
             // When gold is below the consumption cost, the cost label is coloured red-orange.
             if (dsu.UserInfo.gold < Info.consumption)
             {
@@ -86,7 +86,7 @@ public class SoldierUpgradeItem : MonoBehaviour
         else
         {
             UILabel labelN = nameLabel.GetComponent<UILabel>();
-            labelN.text = App.RunningEnv.GetMutiText(temp.nameId);
+            labelN.text = App.Instance.TextMgr.GetMutiText(temp.nameId);
             nameLabel.GetComponent<UILabel>().color = Color.gray; //For Labels
             nameLabel.GetComponent<UILabel>().effectColor = new Color(0.5647059f, 0.5647059f, 0.5647059f);
             nameLabel.GetComponent<UILabel>().gradientTop = Color.gray;
@@ -95,7 +95,7 @@ public class SoldierUpgradeItem : MonoBehaviour
             LockedLabel.SetActive(true);
             LockedLabel.GetComponent<UILabel>().color = Color.gray; //For Labels
             LockedLabel.GetComponent<UILabel>().effectColor = new Color(0.5647059f, 0.5647059f, 0.5647059f);
-            string content = App.RunningEnv.GetMutiText("text_187");
+            string content = App.Instance.TextMgr.GetMutiText("text_187");
             content = content.Replace("{0}", (Info.unlockingBuildingLevel + 1).ToString());
             LockedLabel.GetComponent<UILabel>().text = content;
             LevelLabel.SetActive(false);
@@ -116,13 +116,13 @@ public class SoldierUpgradeItem : MonoBehaviour
         }
 
         
-        App.AssetManager.GetAsset(temp.model + ".prefab", temp.model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
+        App.Instance.ResMgr.GetAsset(temp.model + ".prefab", temp.model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
         // The texture name must be at least 13 characters long, and the model name must contain an
         // underscore, or these Substring calls throw.
         string iconName = temp.texture.Substring(0,13);
-        App.AssetManager.GetAsset(temp.texture + ".png", iconName + "_tex", new ResListener(OnLoadTexture, string.Empty));
+        App.Instance.ResMgr.GetAsset(temp.texture + ".png", iconName + "_tex", new ResListener(OnLoadTexture, string.Empty));
         string tempName = temp.model.Substring(0, temp.model.LastIndexOf("_"));
-        App.AssetManager.GetAsset(tempName + "_ani.prefab", tempName + "_ani.prefab", new ResListener(OnLoadAniPrefab, string.Empty));
+        App.Instance.ResMgr.GetAsset(tempName + "_ani.prefab", tempName + "_ani.prefab", new ResListener(OnLoadAniPrefab, string.Empty));
         
     }
     void OnClick()
@@ -131,14 +131,14 @@ public class SoldierUpgradeItem : MonoBehaviour
         // message.
         if (Info.locked)
         {
-            string str = App.RunningEnv.GetMutiText("text_187");
+            string str = App.Instance.TextMgr.GetMutiText("text_187");
             str = str.Replace("{0}", (Info.unlockingBuildingLevel + 1).ToString());
             UICommon.ShowToast(str);
             return;
         }
         SoldierUpgradeItemInfoMsg msg = new SoldierUpgradeItemInfoMsg("SoldierUpgradeItemInfoMsg");
         msg.info = Info;
-        App.Run.UIManager.MsgTrigger.SendMsg(msg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
 
     }
     #region LoadResource
@@ -231,7 +231,7 @@ public class SoldierUpgradeItem : MonoBehaviour
             // This line assumes the model has a SkinnedMeshRenderer, even though the check above
             // allows for it being null.
             mHumanObj.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.layer = LayerMask.NameToLayer("GUI");
-            PBWarriorConf pbWarrior = App.Run.Config.GetWarriorConf(Info.warriorModelId, 0);
+            PBWarriorConf pbWarrior = App.Instance.configMgr.GetWarriorConf(Info.warriorModelId, 0);
 
             Vector3 scale = mHumanObj.transform.localScale;
             scale *= pbWarrior.uiSize;

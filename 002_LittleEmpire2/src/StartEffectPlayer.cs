@@ -3,6 +3,7 @@ using UnityEngine;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2;
 
 /// <summary>
 /// Waits startDelay, spawns the start effect, waits survivalTime, then removes the effect and this
@@ -73,7 +74,7 @@ public class StartEffectPlayer : FreezableBehaviour
         // The config's X and Z are deliberately swapped into local Z and X of the origin target.
         Vector3 offset = new Vector3(mConfig.startPositionZ, mConfig.startPositionY, mConfig.startPositionX);
         Vector3 targetPosition = mOriginTarget.transform.TransformPoint(offset);
-        mStartEffect = App.GetGameManager().GetBattleLogic().SpawnBattlePrefab(mConfig.startEffectName, targetPosition);
+        mStartEffect = App.Instance.LogicSceneMgr.SpawnBattlePrefab(mConfig.startEffectName, targetPosition);
 
         if (mStartEffect.name.Contains("tongyong_baoqi_xiao"))
         {
@@ -99,7 +100,7 @@ public class StartEffectPlayer : FreezableBehaviour
         
         if (Battle3DState.CACHE_STATIC_BONE_TRANSFORMS)
         {
-            App.GetGameManager().GetBattleLogic().AddToFreezingLayer(mLogicObj.mBattleSide, mStartEffect, false);
+            App.Instance.LogicSceneMgr.AddToFreezingLayer(mLogicObj.mBattleSide, mStartEffect, false);
         }
         // Position is set again after spawning and after any freezing-layer change.
         mStartEffect.transform.position = targetPosition;
@@ -137,7 +138,7 @@ public class StartEffectPlayer : FreezableBehaviour
         {
             // Unparented first so the effect is not tied to the origin target while it is removed.
             mStartEffect.transform.parent = null;
-            App.GetGameManager().GetBattleLogic().RemoveEffect(mStartEffect);
+            App.Instance.efctMgr.RemoveEffect(mStartEffect);
         }
         // Removes only this component, never the GameObject it sits on.
         Destroy(this);

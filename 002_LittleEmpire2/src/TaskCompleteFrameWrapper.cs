@@ -1,4 +1,5 @@
 using UnityEngine;
+using LittleEmpire2;
 
 
 /// <summary>
@@ -64,9 +65,9 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
     {
         if (LittleEmpire2.GameLogic.UI.TaskListFrame.TaskListStamp.m_TaskType == 1)
         {
-            var taskInfo = LittleEmpire2.App.MAIN.StaticData.GetTaskConf(index);
+            var taskInfo = App.Instance.configMgr.GetTaskConf(index);
             UILabel label = Desc.GetComponent<UILabel>();
-            label.text = LittleEmpire2.App.LogicData.GetMutiText(taskInfo.nameId);
+            label.text = App.Instance.TextMgr.GetMutiText(taskInfo.nameId);
             // Every slot is hidden first so that rewards left over from a previously shown task do
             // not stay visible when this task has fewer rewards.
             RewardIcon1.gameObject.SetActive(false);
@@ -181,9 +182,9 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
         // change to one branch should be made to the other as well.
         if (LittleEmpire2.GameLogic.UI.TaskListFrame.TaskListStamp.m_TaskType == 2)
         {
-            var taskInfo = LittleEmpire2.App.MAIN.StaticData.GetDailyTaskConf(index);
+            var taskInfo = App.Instance.configMgr.GetDailyTaskConf(index);
             UILabel label = Desc.GetComponent<UILabel>();
-            label.text = LittleEmpire2.App.LogicData.GetMutiText(taskInfo.nameId);
+            label.text = App.Instance.TextMgr.GetMutiText(taskInfo.nameId);
             RewardIcon1.gameObject.SetActive(false);
             Reward1.gameObject.SetActive(false);
             RewardIcon2.gameObject.SetActive(false);
@@ -304,7 +305,7 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
         {
             // When a config is missing, the sprite keeps its previous atlas and name, and only a
             // warning is logged.
-            var conf = LittleEmpire2.App.MAIN.StaticData.GetArtifactConf((int)type);
+            var conf = App.Instance.configMgr.GetArtifactConf((int)type);
             if (conf != null)
             {
                 sprite.atlas = ArtifactAtlas;
@@ -317,7 +318,7 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
         }
         else if (type.IsEquip())
         {
-            var conf = LittleEmpire2.App.MAIN.StaticData.GetEquipConf((int)type);
+            var conf = App.Instance.configMgr.GetEquipConf((int)type);
             if (conf != null)
             {
                 sprite.atlas = EquipAtlas;
@@ -330,7 +331,7 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
         }
         else if (type.IsItem())
         {
-            var conf = LittleEmpire2.App.MAIN.StaticData.GetItemConf((int)type);
+            var conf = App.Instance.configMgr.GetItemConf((int)type);
             if (conf != null)
             {
                 sprite.atlas = CommonAtlas;
@@ -343,7 +344,7 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
         }
         else if (type.IsGem())
         {
-            var conf = LittleEmpire2.App.MAIN.StaticData.GetGemConf((int)type);
+            var conf = App.Instance.configMgr.GetGemConf((int)type);
             if (conf != null)
             {
                 // unitArgIndex indexes into the levels list directly. The null check only covers a
@@ -366,7 +367,7 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
         }
         else if (type.IsArtifactFragment())
         {
-            var conf = LittleEmpire2.App.MAIN.StaticData.GetArtifactFragmentConf((int)type);
+            var conf = App.Instance.configMgr.GetArtifactFragmentConf((int)type);
             if (conf != null)
             {
                 sprite.atlas = ArtifactAtlas;
@@ -382,7 +383,7 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
             // The head atlas is set before the config lookup, so a missing warrior config still
             // leaves the sprite on this atlas with its old sprite name.
             sprite.atlas = HeadAtlas;
-            var conf = LittleEmpire2.App.MAIN.StaticData.GetWarriorConf((int)type, unitArgIndex);
+            var conf = App.Instance.configMgr.GetWarriorConf((int)type, unitArgIndex);
             if (conf != null)
             {
                 sprite.spriteName = conf.icon;
@@ -394,12 +395,12 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
         }
         else if (type.IsHeroSoul())
         {
-            var conf = LittleEmpire2.App.MAIN.StaticData.GetSoulConf((int)type);
+            var conf = App.Instance.configMgr.GetSoulConf((int)type);
             if (conf != null)
             {
                 // A hero soul shows the face of the hero it recruits; that hero config is looked
                 // up at level 0.
-                var heroConf = LittleEmpire2.App.MAIN.StaticData.GetHeroConf(conf.recruitHeroId, 0);
+                var heroConf = App.Instance.configMgr.GetHeroConf(conf.recruitHeroId, 0);
                 if (heroConf != null)
                 {
                     sprite.atlas = HeadAtlas;
@@ -463,7 +464,7 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
     /// </summary>
     private int GetRewardGold(int taskId)
     {
-        var taskInfo = LittleEmpire2.App.MAIN.StaticData.GetTaskConf(taskId);
+        var taskInfo = App.Instance.configMgr.GetTaskConf(taskId);
         int count = 0;
         foreach (var item in taskInfo.rewards)
         {
@@ -478,7 +479,7 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
 
     private int GetRewardMojo(int taskId)
     {
-        var taskInfo = LittleEmpire2.App.MAIN.StaticData.GetTaskConf(taskId);
+        var taskInfo = App.Instance.configMgr.GetTaskConf(taskId);
         int count = 0;
         foreach (var item in taskInfo.rewards)
         {
@@ -493,7 +494,7 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
 
     private int GetRewardXp(int taskId)
     {
-        var taskInfo = LittleEmpire2.App.MAIN.StaticData.GetTaskConf(taskId);
+        var taskInfo = App.Instance.configMgr.GetTaskConf(taskId);
         int count = 0;
         foreach (var item in taskInfo.rewards)
         {

@@ -121,12 +121,12 @@ public class TaskItem : MonoBehaviour
         {
             // The config icon is a string that holds a GlobalType number; int.Parse throws if it
             // is empty or not numeric.
-            var taskInfo = (com.zenmera.highlordserver.proto.config.PBTaskConf)App.GetGameData().GetTaskConf(rInfo.TaskInfo.taskGid);
+            var taskInfo = (com.zenmera.highlordserver.proto.config.PBTaskConf)App.Instance.configMgr.GetTaskConf(rInfo.TaskInfo.taskGid);
 
             UILabel Label = nameLabel.GetComponent<UILabel>();
-            Label.text = App.GetLocalization().GetMutiText(taskInfo.nameId);
+            Label.text = App.Instance.TextMgr.GetMutiText(taskInfo.nameId);
 
-            Desc.text = App.GetLocalization().GetMutiText(taskInfo.targetDescId);
+            Desc.text = App.Instance.TextMgr.GetMutiText(taskInfo.targetDescId);
 
             int icon = int.Parse(taskInfo.icon);
 
@@ -187,12 +187,12 @@ public class TaskItem : MonoBehaviour
 
         if (Info.Type == TaskType.DailyTask)
         {
-            var taskInfo = (com.zenmera.highlordserver.proto.config.PBDailyTaskConf)App.GetGameData().GetDailyTaskConf(rInfo.DailyTaskInfo.taskGid);
+            var taskInfo = (com.zenmera.highlordserver.proto.config.PBDailyTaskConf)App.Instance.configMgr.GetDailyTaskConf(rInfo.DailyTaskInfo.taskGid);
 
             UILabel Label = nameLabel.GetComponent<UILabel>();
-            Label.text = App.GetLocalization().GetMutiText(taskInfo.nameId);
+            Label.text = App.Instance.TextMgr.GetMutiText(taskInfo.nameId);
 
-            Desc.text = App.GetLocalization().GetMutiText(taskInfo.targetDesc);
+            Desc.text = App.Instance.TextMgr.GetMutiText(taskInfo.targetDesc);
 
             // Daily configs keep the icon in taskIcon and not in icon, but it is parsed the same
             // way.
@@ -253,7 +253,7 @@ public class TaskItem : MonoBehaviour
     {
         TaskDetailMsg rMsg = new TaskDetailMsg("TaskDetailMsg");
         rMsg.Info = Info;
-        App.GetGameManager().ScenarioManager.MsgCenter.SendMsg(rMsg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(rMsg);
     }
 
     /// <summary>
@@ -286,7 +286,7 @@ public class TaskItem : MonoBehaviour
         // first fixed slot and which are the typed slots.
         if (rInfo.Type == TaskType.MainTask)
         {
-            var taskInfo = App.GetGameData().GetTaskConf(rInfo.TaskInfo.taskGid);
+            var taskInfo = App.Instance.configMgr.GetTaskConf(rInfo.TaskInfo.taskGid);
             int i = 1;
             // Each zero-count reward in slots 1 or 2 moves the typed slots 100 units left to close
             // the gap; for example, both zero gives −200.
@@ -429,7 +429,7 @@ public class TaskItem : MonoBehaviour
         // Same layout rules as the main-task branch, but read from the daily task config.
         if (rInfo.Type == TaskType.DailyTask)
         {
-            var taskInfo = App.GetGameData().GetDailyTaskConf(rInfo.DailyTaskInfo.taskGid);
+            var taskInfo = App.Instance.configMgr.GetDailyTaskConf(rInfo.DailyTaskInfo.taskGid);
             int i = 1;
             float changeX = 0;
             foreach (var item in taskInfo.rewards)
@@ -581,7 +581,7 @@ public class TaskItem : MonoBehaviour
 
         if(type.IsArtifact())
         {
-            var conf = App.GetGameData().GetArtifactConf((int)type);
+            var conf = App.Instance.configMgr.GetArtifactConf((int)type);
             if (conf != null)
             {
                 sprite.atlas = ArtifactAtlas;
@@ -594,7 +594,7 @@ public class TaskItem : MonoBehaviour
         }
         else if (type.IsEquip())
         {
-            var conf = App.GetGameData().GetEquipConf((int)type);
+            var conf = App.Instance.configMgr.GetEquipConf((int)type);
             if (conf != null)
             {
                 sprite.atlas = EquipAtlas;
@@ -607,7 +607,7 @@ public class TaskItem : MonoBehaviour
         }
         else if (type.IsItem())
         {
-            var conf = App.GetGameData().GetItemConf((int)type);
+            var conf = App.Instance.configMgr.GetItemConf((int)type);
             if (conf != null)
             {
                 sprite.atlas = CommonAtlas;
@@ -620,7 +620,7 @@ public class TaskItem : MonoBehaviour
         }
         else if (type.IsGem())
         {
-            var conf = App.GetGameData().GetGemConf((int)type);
+            var conf = App.Instance.configMgr.GetGemConf((int)type);
             if (conf != null)
             {
                 // The level is used as a direct index into levels; a level past the end throws
@@ -643,7 +643,7 @@ public class TaskItem : MonoBehaviour
         }
         else if (type.IsArtifactFragment())
         {
-            var conf = App.GetGameData().GetArtifactFragmentConf((int)type);
+            var conf = App.Instance.configMgr.GetArtifactFragmentConf((int)type);
             if (conf != null)
             {
                 sprite.atlas = ArtifactAtlas;
@@ -658,7 +658,7 @@ public class TaskItem : MonoBehaviour
         {
             sprite.atlas = HeadAtlas;
 
-            var conf = App.GetGameData().GetWarriorConf((int)type, level);
+            var conf = App.Instance.configMgr.GetWarriorConf((int)type, level);
             if (conf != null)
             {
                 sprite.spriteName = conf.icon;
@@ -670,12 +670,12 @@ public class TaskItem : MonoBehaviour
         }
         else if (type.IsHeroSoul())
         {
-            var soulConf = App.GetGameData().GetSoulConf((int)type);
+            var soulConf = App.Instance.configMgr.GetSoulConf((int)type);
             if (soulConf != null)
             {
                 // A soul shows the head of the hero it recruits, at level 0, with the soul badge
                 // on top.
-                var heroConf = App.GetGameData().GetHeroConf(soulConf.recruitHeroId, 0);
+                var heroConf = App.Instance.configMgr.GetHeroConf(soulConf.recruitHeroId, 0);
 
                 if (heroConf != null)
                 {

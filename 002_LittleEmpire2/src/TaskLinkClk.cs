@@ -28,7 +28,7 @@ public class TaskLinkClk : MonoBehaviour {
         // TaskItem must hold a TaskItem component; without one the call throws a
         // NullReferenceException.
         rMsg.Info = this.TaskItem.GetComponent<TaskItem>().Info;
-        App.GetGameManager().ScenarioManager.MsgCenter.SendMsg(rMsg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(rMsg);
     }
 
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using LittleEmpire2;
 
 /// <summary>
 /// Builds the quest list. Each row comes from a template object and is keyed by its TaskInfo in
@@ -35,11 +36,11 @@ public class TaskListFrameWrapper : MonoBehaviour
     {
         if (LittleEmpire2.GameLogic.UI.TaskListFrame.TaskListStamp.m_TaskType == 1)
         {
-            Title.text = LittleEmpire2.App.LogicData.GetMutiText("text_10");
+            Title.text = App.Instance.TextMgr.GetMutiText("text_10");
         }
         else if (LittleEmpire2.GameLogic.UI.TaskListFrame.TaskListStamp.m_TaskType == 2)
         {
-            Title.text = LittleEmpire2.App.LogicData.GetMutiText("text_511");
+            Title.text = App.Instance.TextMgr.GetMutiText("text_511");
         }
     }
 

@@ -25,7 +25,7 @@ public class TopItemClk : MonoBehaviour {
         ViewHerosMsg rMsg = new ViewHerosMsg("ViewHerosMsg");
         // TopItem must hold a TopItem component whose Info is set.
         rMsg.Info = this.TopItem.GetComponent<TopItem>().Info;
-        App.GetGameManager().ScenarioManager.MsgCenter.SendMsg(rMsg);
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(rMsg);
     }
 
 }

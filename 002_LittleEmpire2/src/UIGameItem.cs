@@ -34,10 +34,10 @@ public class UIGameItem : IComparable
 		Equip = equip;
 		Gem = null;
 		Item = null;
-		PBEquipConf equipConf = App.ࠎ.ࠨ.GetEquipConf(Equip.gid);
+		PBEquipConf equipConf = App.Instance.configMgr.GetEquipConf(Equip.gid);
 		Quality = equipConf.quality;
 		Icon = equipConf.icon;
-		Name = App.ࠌ.GetMutiText(equipConf.nameId);
+		Name = App.Instance.TextMgr.GetMutiText(equipConf.nameId);
 		Count = 1;
 		Gid = Equip.gid;
 		Id = Equip.id;
@@ -53,12 +53,12 @@ public class UIGameItem : IComparable
 		Equip = null;
 		Gem = gem;
 		Item = null;
-		PBGemConf gemConf = App.ࠎ.ࠨ.GetGemConf(Gem.gid);
+		PBGemConf gemConf = App.Instance.configMgr.GetGemConf(Gem.gid);
 		Quality = 1;
 		// Gem level is used directly as an index into the levels array, so it must be within its
 		// bounds.
 		Icon = gemConf.levels[Gem.level].icon;
-		Name = App.ࠌ.GetMutiText(gemConf.levels[Gem.level].nameId);
+		Name = App.Instance.TextMgr.GetMutiText(gemConf.levels[Gem.level].nameId);
 		Count = Gem.count;
 		Gid = Gem.gid;
 		Id = Gem.id;
@@ -73,11 +73,11 @@ public class UIGameItem : IComparable
 		Equip = null;
 		Gem = null;
 		Item = item;
-		PBItemConf itemConf = App.ࠎ.ࠨ.GetItemConf(item.gid);
+		PBItemConf itemConf = App.Instance.configMgr.GetItemConf(item.gid);
 		Order = Item.order;
 		Quality = itemConf.quality;
 		Icon = itemConf.icon;
-		Name = App.ࠌ.GetMutiText(itemConf.nameId);
+		Name = App.Instance.TextMgr.GetMutiText(itemConf.nameId);
 		Count = item.count;
 		Gid = Item.gid;
 		Id = Item.id;
@@ -95,10 +95,10 @@ public class UIGameItem : IComparable
 		Equip = null;
 		Gem = null;
 		Item = null;
-		PBGemConf gemConf = App.ࠎ.ࠨ.GetGemConf(gemId);
+		PBGemConf gemConf = App.Instance.configMgr.GetGemConf(gemId);
 		Quality = 1;
 		Icon = gemConf.levels[level].icon;
-		Name = App.ࠌ.GetMutiText(gemConf.levels[level].nameId);
+		Name = App.Instance.TextMgr.GetMutiText(gemConf.levels[level].nameId);
 		Count = count;
 		Gid = gemId;
 		Order = 0;

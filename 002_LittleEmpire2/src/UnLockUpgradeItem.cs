@@ -23,7 +23,7 @@ public class UnLockUpgradeItem : MonoBehaviour
     private void InitUnLockUpgradeItem(UpgardeInfo rInfo)
     {
         // A missing config gives null, and the next line then throws.
-        var config = App.GetGameData().GetWarriorConf(rInfo.Gid, 0);
+        var config = App.Instance.configMgr.GetWarriorConf(rInfo.Gid, 0);
 
         Icon.spriteName = config.icon;
 

@@ -25,8 +25,8 @@ public class VisitUserMainFrameWrapper : MonoBehaviour
     {
         // Both data systems are fetched once at start. If GetDataSys returns another type, the
         // 'as' casts give null and later member access throws.
-        m_userDataSystem = (App.MAIN.PlayerInfo.GetDataSys(DATASYS_TYPE.DATASYS_USER) as DataSysUser);
-        m_DataSysFriends = (App.MAIN.PlayerInfo.GetDataSys(DATASYS_TYPE.DATASYS_FRIENDS) as DataSysFriends);
+        m_userDataSystem = (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser);
+        m_DataSysFriends = (App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends);
 
         // All three known UserinfoTyep values turn on the same three buttons; any other value
         // leaves them in their scene state.

@@ -131,7 +131,7 @@ public class LotteryItem : MonoBehaviour
         }
         if (DataSysUser.IsEquip(data.type))
         {
-            PBEquipConf itemInfo = App.My.configData.GetEquipConf(data.type);
+            PBEquipConf itemInfo = App.Instance.configMgr.GetEquipConf(data.type);
             // A missing equip or gem config returns before the count and icon refresh, so the tile
             // keeps its previous display.
             if (null == itemInfo)
@@ -141,11 +141,11 @@ public class LotteryItem : MonoBehaviour
             _quality = itemInfo.quality;
             _isShowStar = true;
             Icon.atlas = IconAtlas;
-            _name = App.My.language.GetMutiText(itemInfo.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
         }
         else if (DataSysUser.IsGem(data.type))
         {
-            PBGemConf itemInfo = App.My.configData.GetGemConf(data.type);
+            PBGemConf itemInfo = App.Instance.configMgr.GetGemConf(data.type);
             if (null == itemInfo)
                 return;
 
@@ -156,7 +156,7 @@ public class LotteryItem : MonoBehaviour
                 return;
 
             _iconSpriteName = level.icon;
-            _name = App.My.language.GetMutiText(level.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(level.nameId);
             _quality = 1;
             _isShowStar = false;
             Icon.atlas = IconAtlas;
@@ -165,17 +165,17 @@ public class LotteryItem : MonoBehaviour
         {
             // The hero, soul, artifact, fragment, item and equip-fragment branches do not check
             // for a null config.
-            PBWarriorConf itemInfo = App.My.configData.GetHeroConf(data.type);
+            PBWarriorConf itemInfo = App.Instance.configMgr.GetHeroConf(data.type);
             _iconSpriteName = itemInfo.icon;
-            _name = App.My.language.GetMutiText(itemInfo.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
             _quality = itemInfo.hero.quality;
             _isShowStar = true;
             Icon.atlas = HeadAtlas;
         }
         else if (DataSysUser.IsSoul(data.type))
         {
-            PBSoulFragmentConf itemInfo = App.My.configData.GetSoulConf(data.type);
-            PBWarriorConf heroInfo = App.My.configData.GetHeroConf(itemInfo.recruitHeroId);
+            PBSoulFragmentConf itemInfo = App.Instance.configMgr.GetSoulConf(data.type);
+            PBWarriorConf heroInfo = App.Instance.configMgr.GetHeroConf(itemInfo.recruitHeroId);
             _iconSpriteName = heroInfo.icon;
             // Soul names come straight from the config here, while RefreshItem looks them up
             // through the language text.
@@ -186,9 +186,9 @@ public class LotteryItem : MonoBehaviour
         }
         else if (DataSysUser.IsArtifact(data.type))
         {
-            PBArtifactConf itemInfo = App.My.configData.GetArtifactConf(data.type);
+            PBArtifactConf itemInfo = App.Instance.configMgr.GetArtifactConf(data.type);
             _iconSpriteName = itemInfo.icon;
-            _name = App.My.language.GetMutiText(itemInfo.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
             _quality = itemInfo.quality;
             _isShowStar = true;
             Icon.atlas = ArtifactAtlas;
@@ -199,10 +199,10 @@ public class LotteryItem : MonoBehaviour
         }
         else if (DataSysUser.IsArtifactFragment(data.type))
         {
-            PBArtifactFragmentConf itemInfo = App.My.configData.GetArtifactFragmentConf(data.type);
-            PBArtifactConf artifactInfo = App.My.configData.GetArtifactConf(itemInfo.synthesisArtifactGid);
+            PBArtifactFragmentConf itemInfo = App.Instance.configMgr.GetArtifactFragmentConf(data.type);
+            PBArtifactConf artifactInfo = App.Instance.configMgr.GetArtifactConf(itemInfo.synthesisArtifactGid);
             _iconSpriteName = itemInfo.icon;
-            _name = App.My.language.GetMutiText(itemInfo.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
             // A fragment takes its frame and stars from the quality of the artifact it combines
             // into.
             _quality = artifactInfo.quality;
@@ -216,20 +216,20 @@ public class LotteryItem : MonoBehaviour
         }
         else if (DataSysUser.IsItem(data.type))
         {
-            PBItemConf itemInfo = App.My.configData.GetItemConf(data.type);
+            PBItemConf itemInfo = App.Instance.configMgr.GetItemConf(data.type);
             Icon.atlas = HighlordAtlas;
             _iconSpriteName = itemInfo.icon;
-            _name = App.My.language.GetMutiText(itemInfo.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
             _quality = itemInfo.quality;
             _isShowStar = false;
         }
         else if (((GlobalType)data.type).IsEquipFragment())
         {
-            var itemInfo = App.My.configData.GetEquipFragmentConf(data.type);
-            var equipInfo = App.My.configData.GetEquipConf(itemInfo.equipGid);
+            var itemInfo = App.Instance.configMgr.GetEquipFragmentConf(data.type);
+            var equipInfo = App.Instance.configMgr.GetEquipConf(itemInfo.equipGid);
             Icon.atlas = IconAtlas;
             _iconSpriteName = equipInfo.icon;
-            _name = App.My.language.GetMutiText(itemInfo.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
             _quality = equipInfo.quality;
             _isShowStar = true;
         }
@@ -262,12 +262,12 @@ public class LotteryItem : MonoBehaviour
         //装备
         if (DataSysUser.IsEquip(data.type))
         {
-            PBEquipConf itemInfo = App.My.configData.GetEquipConf(data.type);
+            PBEquipConf itemInfo = App.Instance.configMgr.GetEquipConf(data.type);
             if (null == itemInfo)
                 return;
 
             _iconSpriteName = itemInfo.icon;
-            _name = App.My.language.GetMutiText(itemInfo.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
             _quality = itemInfo.quality;
             _isShowStar = true;
             Icon.atlas = IconAtlas;
@@ -275,7 +275,7 @@ public class LotteryItem : MonoBehaviour
         //宝石
         else if (DataSysUser.IsGem(data.type))
         {
-            PBGemConf itemInfo = App.My.configData.GetGemConf(data.type);
+            PBGemConf itemInfo = App.Instance.configMgr.GetGemConf(data.type);
             if (null == itemInfo)
                 return;
 
@@ -284,7 +284,7 @@ public class LotteryItem : MonoBehaviour
                 return;
 
             _iconSpriteName = level.icon;
-            _name = App.My.language.GetMutiText(level.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(level.nameId);
             _quality = 1;
             _isShowStar = false;
             Icon.atlas = IconAtlas;
@@ -292,9 +292,9 @@ public class LotteryItem : MonoBehaviour
         //英雄
         else if (DataSysUser.IsHero(data.type))
         {
-            PBWarriorConf itemInfo = App.My.configData.GetHeroConf(data.type);
+            PBWarriorConf itemInfo = App.Instance.configMgr.GetHeroConf(data.type);
             _iconSpriteName = itemInfo.icon;
-            _name = App.My.language.GetMutiText(itemInfo.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
             _quality = itemInfo.hero.quality;
             _isShowStar = true;
             Icon.atlas = HeadAtlas;
@@ -302,10 +302,10 @@ public class LotteryItem : MonoBehaviour
         //魂
         else if (DataSysUser.IsSoul(data.type))
         {
-            PBSoulFragmentConf itemInfo = App.My.configData.GetSoulConf(data.type);
-            PBWarriorConf heroInfo = App.My.configData.GetHeroConf(itemInfo.recruitHeroId);
+            PBSoulFragmentConf itemInfo = App.Instance.configMgr.GetSoulConf(data.type);
+            PBWarriorConf heroInfo = App.Instance.configMgr.GetHeroConf(itemInfo.recruitHeroId);
             _iconSpriteName = heroInfo.icon;
-            _name = App.My.language.GetMutiText(itemInfo.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
             _quality = heroInfo.hero.quality;
             _isShowStar = true;
             Icon.atlas = HeadAtlas;
@@ -313,9 +313,9 @@ public class LotteryItem : MonoBehaviour
         //法宝
         else if (DataSysUser.IsArtifact(data.type))
         {
-            PBArtifactConf itemInfo = App.My.configData.GetArtifactConf(data.type);
+            PBArtifactConf itemInfo = App.Instance.configMgr.GetArtifactConf(data.type);
             _iconSpriteName = itemInfo.icon;
-            _name = App.My.language.GetMutiText(itemInfo.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
             _quality = itemInfo.quality;
             _isShowStar = true;
             Icon.atlas = ArtifactAtlas;
@@ -328,10 +328,10 @@ public class LotteryItem : MonoBehaviour
         //法宝碎片
         else if (DataSysUser.IsArtifactFragment(data.type))
         {
-            PBArtifactFragmentConf itemInfo = App.My.configData.GetArtifactFragmentConf(data.type);
-            PBArtifactConf artifactInfo = App.My.configData.GetArtifactConf(itemInfo.synthesisArtifactGid);
+            PBArtifactFragmentConf itemInfo = App.Instance.configMgr.GetArtifactFragmentConf(data.type);
+            PBArtifactConf artifactInfo = App.Instance.configMgr.GetArtifactConf(itemInfo.synthesisArtifactGid);
             _iconSpriteName = itemInfo.icon;
-            _name = App.My.language.GetMutiText(itemInfo.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
             _quality = artifactInfo.quality;
             _isShowStar = true;
             Icon.atlas = ArtifactAtlas;
@@ -344,21 +344,21 @@ public class LotteryItem : MonoBehaviour
         //物品
         else if (DataSysUser.IsItem(data.type))
         {
-            PBItemConf itemInfo = App.My.configData.GetItemConf(data.type);
+            PBItemConf itemInfo = App.Instance.configMgr.GetItemConf(data.type);
             Icon.atlas = HighlordAtlas;
             _iconSpriteName = itemInfo.icon;
-            _name = App.My.language.GetMutiText(itemInfo.nameId);
+            _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
             _quality = itemInfo.quality;
             _isShowStar = false;
         }
 		//装备碎片
 		else if(((GlobalType)data.type).IsEquipFragment())
 		{
-            var itemInfo = App.My.configData.GetEquipFragmentConf(data.type);
-			var equipInfo = App.My.configData.GetEquipConf(itemInfo.equipGid);
+            var itemInfo = App.Instance.configMgr.GetEquipFragmentConf(data.type);
+			var equipInfo = App.Instance.configMgr.GetEquipConf(itemInfo.equipGid);
 			Icon.atlas = IconAtlas;
 			_iconSpriteName = equipInfo.icon;
-		    _name = App.My.language.GetMutiText(itemInfo.nameId);
+		    _name = App.Instance.TextMgr.GetMutiText(itemInfo.nameId);
 			_quality = equipInfo.quality;
 			_isShowStar = true;
 		}

@@ -49,7 +49,7 @@ namespace LittleEmpire2
             }
             // The object goes back through LogicSceneMgr after its particles are cleared and
             // stopped.
-            App.My.LogicSceneMgr.DespawnBattlePrefab(m_Obj.transform);
+            App.Instance.LogicSceneMgr.DespawnBattlePrefab(m_Obj.transform);
         }
 
         public void EnableFreezing(bool enable)

@@ -30,7 +30,7 @@ namespace LittleEmpire2
 
         public override void InitiateInternal(bool isTick)
         {
-            PBSkillConf skillConf = App.GetInstance().dataTableManager.GetSkillConf(data.skillData.skillId);
+            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(data.skillData.skillId);
             
             if (skillConf != null)
             {
@@ -71,7 +71,7 @@ namespace LittleEmpire2
 
                     // The start position is only fetched for the first shot; ticks reuse the
                     // previous end point.
-                    Vector3 startPos = App.GetInstance().battleManager.GetBattleFieldManager().GetWeaponStartPosition(data, skillConf);
+                    Vector3 startPos = App.Instance.LogicSceneMgr.GetWeaponStartPosition(data, skillConf);
                     attackerStartPosX = startPos.x;
                     weaponStartY = startPos.y;
                     attackerStartPosZ = startPos.z;
@@ -83,18 +83,18 @@ namespace LittleEmpire2
                     // Heroes are looked up by level; other warriors always use level 0.
                     if (data.attacker.isHero)
                     {
-                        warrior = App.GetInstance().dataTableManager.GetHeroConf(data.attacker.baseInfo.protoId, data.attacker.baseInfo.level);
+                        warrior = App.Instance.configMgr.GetHeroConf(data.attacker.baseInfo.protoId, data.attacker.baseInfo.level);
                     }
                     else
                     {
-                        warrior = App.GetInstance().dataTableManager.GetWarriorConf(data.attacker.baseInfo.protoId, 0);
+                        warrior = App.Instance.configMgr.GetWarriorConf(data.attacker.baseInfo.protoId, 0);
                     }
                     if (warrior != null)
                     {
-                        LogicObj obj = App.GetInstance().battleManager.GetBattleFieldManager().GetLogicObjectByWarrior(data.attacker);
+                        LogicObj obj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(data.attacker);
                         if (obj != null)
                         {
-                            EffectComp boneComp = obj.GetComp(ComponentEnum.EFFECT) as EffectComp;
+                            EffectComp boneComp = obj.GetComp(LogicObjCompID.Effect) as EffectComp;
                             if (boneComp != null)
                             {
                                 // The attacker's bone height plus the configured offset sets the

@@ -33,9 +33,9 @@ namespace LittleEmpire2
             weaponTargetX = data.startPointX;
             weaponTargetZ = data.startPointZ;
 
-            PBSkillConf skillConf = App.GetInstance().dataTableManager.GetSkillConf(data.skillData.skillId);
+            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(data.skillData.skillId);
             // skillConf is passed on unchecked and may be null if the skill is missing.
-            Vector3 startPos = App.GetInstance().battleManager.GetBattleFieldManager().GetWeaponStartPosition(data, skillConf);
+            Vector3 startPos = App.Instance.LogicSceneMgr.GetWeaponStartPosition(data, skillConf);
             attackerStartPosX = startPos.x;
             attackerStartPosY = startPos.y;
             attackerStartPosZ = startPos.z;

@@ -205,10 +205,10 @@ namespace VALRORIO
 			}
 		}
 		public float BuffSpeedScale { get { return this.buffSpeedScale_; } }
-		public float HitValue { get { return ConfigsManager.inst.QueryShoot(this.GetAbility(AbilityType.shoot)) + this.GetEffect(AbilityType.shoot) * 0.0001f; } }
-		public float MissValue { get { return ConfigsManager.inst.QueryMiss(this.GetAbility(AbilityType.miss)) + this.GetEffect(AbilityType.miss) * 0.0001f; } }
-		public float CriticalValue { get { return ConfigsManager.inst.QueryCritical(this.GetAbility(AbilityType.critical)) + this.GetEffect(AbilityType.critical) * 0.0001f; } }
-		public float TenacityValue { get { return ConfigsManager.inst.QueryTenacity(this.GetAbility(AbilityType.tenacity)) + this.GetEffect(AbilityType.tenacity) * 0.0001f; } }
+		public float HitValue { get { return ConfigsManager.Instance.QueryShoot(this.GetAbility(AbilityType.shoot)) + this.GetEffect(AbilityType.shoot) * 0.0001f; } }
+		public float MissValue { get { return ConfigsManager.Instance.QueryMiss(this.GetAbility(AbilityType.miss)) + this.GetEffect(AbilityType.miss) * 0.0001f; } }
+		public float CriticalValue { get { return ConfigsManager.Instance.QueryCritical(this.GetAbility(AbilityType.critical)) + this.GetEffect(AbilityType.critical) * 0.0001f; } }
+		public float TenacityValue { get { return ConfigsManager.Instance.QueryTenacity(this.GetAbility(AbilityType.tenacity)) + this.GetEffect(AbilityType.tenacity) * 0.0001f; } }
 		public Ability[] AbilityValues
 		{
 			get
@@ -1359,7 +1359,7 @@ namespace VALRORIO
 		internal virtual void OnInitiated(ArmyInfo arr)
 		{
 			if (arr != null && (this.cfg_.totemTypes_ != null) && (this.cfg_.totemTypes_.Length > 0)) {
-				Team[] teams = ConfigsManager.inst.GetBuiltTeams(this.cfg_.totemTypes_, arr.team_);
+				Team[] teams = ConfigsManager.Instance.GetBuiltTeams(this.cfg_.totemTypes_, arr.team_);
 				foreach (Team team in teams) {
 					this.DeltaAbilities(team.abilities_);
 				}

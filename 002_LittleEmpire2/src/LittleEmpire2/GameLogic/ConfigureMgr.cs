@@ -86,7 +86,7 @@ namespace LittleEmpire2.GameLogic
         {
             // Reads the configuration cached in the local account data; a null result is handled
             // by InitGameConfig.
-            var account = App.GetGameManager().GetDataSysMgr().GetDataSys((int)SystemType.Account) as DataSysLocalAccount;
+            var account = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.LocalAccount) as DataSysLocalAccount;
             _gameConfig = account.LoadConfigure();
             InitGameConfig(_gameConfig);
         }
@@ -109,7 +109,7 @@ namespace LittleEmpire2.GameLogic
             //武将的hero表
             foreach (var conf in gameConfig.warriorConf)
             {
-                if (conf.category == PBWarriorCategory.Hero)
+                if (conf.category == PBWarriorCategory.hero)
                 {
                     // Heroes are keyed by gid together with hero.upgrade, so one gid can hold a
                     // row per upgrade step. Only the first row seen for a pair is kept; later
@@ -171,7 +171,7 @@ namespace LittleEmpire2.GameLogic
             // The shop data system is initialised in the middle of loading, after the tables above
             // are filled and before items, instances and the rest. Any config it reads has to be
             // among the tables filled before this line.
-            DataSysShop dataSysShop = App.GetGameManager().GetDataSysMgr().GetDataSys((int)SystemType.Shop) as DataSysShop;
+            DataSysShop dataSysShop = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop) as DataSysShop;
             dataSysShop.InitDataSysShopInfo();
             _itemConfDic = gameConfig.items.ToDictionary(v => v.gid);
             _allianceTechConfDic = gameConfig.allianceTechConfs.ToDictionary(v => v.gid);
@@ -229,7 +229,7 @@ namespace LittleEmpire2.GameLogic
             // having been set above.
             VALRORIO.Highlord.ConfigsLoader loader = new VALRORIO.Highlord.ConfigsLoader();
             loader.Load(_gameConfig);
-            App.GetGameManager().querySystem.Init();
+            App.Instance.NewbieGuideMgr.Init();
         }
 
         private static long ArtifactLevelConfKey(int id, int level)
@@ -480,7 +480,7 @@ namespace LittleEmpire2.GameLogic
         public PBWarriorConf GetHeroConf(long heroId)
         {
             DataSysWarrior dataSysWarrior =
-                App.GetGameManager().GetDataSysMgr().GetDataSys((int) SystemType.Warrior) as DataSysWarrior;
+                App.Instance.DataSysMgr.GetDataSys((int) DataSysID.Warrior) as DataSysWarrior;
             PBViewHero viewHero = dataSysWarrior.GetHero(heroId);
             // Returns null when the player does not own a hero with this id.
             if (viewHero == null)

@@ -21,21 +21,21 @@ namespace LittleEmpire2.SkillPlayer
 
         public void Make()
         {
-            App.Instance.AssetMgr.GetAsset(m_Conf.model + ".prefab", m_Conf.model + ".prefab",
+            App.Instance.ResMgr.GetAsset(m_Conf.model + ".prefab", m_Conf.model + ".prefab",
                                            new LittleEmpire2.Base.ResMgr.ResListener(
                                                OnLoadMeshPrefab, string.Empty));
             // Texture key is the first 13 characters of the texture name; a name shorter than 13
             // characters throws here.
             String texShortName = m_Conf.texture.Substring(0, 13);
 
-            App.Instance.AssetMgr.GetAsset(m_Conf.texture + ".png", texShortName + "_tex",
+            App.Instance.ResMgr.GetAsset(m_Conf.texture + ".png", texShortName + "_tex",
                                            new LittleEmpire2.Base.ResMgr.ResListener(
                                                OnLoadTexture, string.Empty));
             
             // Animation prefab name is the model name up to its last underscore plus "_ani"; a
             // model name with no underscore throws here.
             String aniShortName = m_Conf.model.Substring(0, m_Conf.model.LastIndexOf("_"));
-            App.Instance.AssetMgr.GetAsset(aniShortName + "_ani.prefab", aniShortName + "_ani.prefab",
+            App.Instance.ResMgr.GetAsset(aniShortName + "_ani.prefab", aniShortName + "_ani.prefab",
                                            new LittleEmpire2.Base.ResMgr.ResListener(OnLoadAniPrefab, string.Empty));
 
         }

@@ -128,13 +128,13 @@ namespace LittleEmpire2.SkillPlayer
 				{
 					foreach (var flag in effect.flags)
 					{
-						var flagEffectConfig = App.Game.flagEffectConfs.GetFlagEffectConf(flag);
+						var flagEffectConfig = App.Instance.configMgr.GetFlagEffectConf(flag);
 						if(flagEffectConfig != null)
 						{
             
 							// Friendly skills show the flag on the attacker unit; other skills
 							// show it on this unit and count that as the hurt reaction.
-							if (this.skill.targetGroupEnum == PBTargetGroup.FRIEND)
+							if (this.skill.targetGroupEnum == PBTargetGroup.self)
 							{
 								HitEffectPlayer hitEffectPlayer = attacker.GetComponent<HitEffectPlayer>();
 								hitEffectPlayer.Execute(flagEffectConfig.effectName, flagEffectConfig.mountType);

@@ -142,7 +142,7 @@ namespace LittleEmpire2.SkillPlayer
 
         public void FlagOn(int flag)
         {
-            var flagEffectConfig = App.Game.flagEffectConfs.GetFlagEffectConf(flag);
+            var flagEffectConfig = App.Instance.configMgr.GetFlagEffectConf(flag);
             if(flagEffectConfig == null)
             {
                 return;
@@ -211,7 +211,7 @@ namespace LittleEmpire2.SkillPlayer
 
         public void FlagOff()
         {
-			var flagEffectConfig = App.Game.flagEffectConfs.GetFlagEffectConf(lastFixedFlag);
+			var flagEffectConfig = App.Instance.configMgr.GetFlagEffectConf(lastFixedFlag);
 			if(flagEffectConfig == null)
 			{
 				return;

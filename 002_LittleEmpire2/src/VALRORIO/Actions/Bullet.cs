@@ -31,7 +31,7 @@ namespace VALRORIO.Actions
         /// </summary>
         public bool Execute(Warrior target, float scale)
 		{
-			if (target != null && target.eyd)
+			if (target != null && target.IsAlive)
 			{
 				defender = target;
 				damageType = DamageType.Normal;
@@ -47,19 +47,19 @@ namespace VALRORIO.Actions
 
                 // The base hit chance is 90%, and dodge takes away from it. For example, 0.9 + 0.1
                 // - 0.15 gives 0.85.
-                float hitChance = 0.9f + attacker.ࢿ + hitBonus + spell.ࡖ - (target.ࡆ + dodgeBonus);
+                float hitChance = 0.9f + attacker.HitValue + hitBonus + spell.ࡖ - (target.MissValue + dodgeBonus);
                 // When both sides have the same flag the hit always lands, whatever the dodge.
-                if (attacker.ࡕ == target.ࡕ)
+                if (attacker.team_ == target.team_)
                 {
                     hitChance = 1.0f;
                 }
                 // A chance of 1 or more skips the random roll, so no random number is used.
-                if (hitChance >= 1.0f || target.ࠀ.RandomBoolean(hitChance))
+                if (hitChance >= 1.0f || target.MgrRandom.RandomBoolean(hitChance))
 				{
 					attacker.FireOnHitBullet(this);
 					target.FireOnHitBullet(this);
 					
-                    foreach (var effect in spell.ࠓ)
+                    foreach (var effect in spell.Effects)
 					{
                         effect.ExecuteBullet(attacker, this, scale);
 					}
@@ -137,15 +137,15 @@ namespace VALRORIO.Actions
 		/// <param name="scale">Damage scale.</param>
         internal void Damage(EffectConfig effect, Warrior target, float scale)
         {
-            if (target != null && target.eyd)
+            if (target != null && target.IsAlive)
             {
-                SpellConfig spellConfig = effect.drm;
-                AttackType attackType = spellConfig.ࣈ;
-                int spellType = spellConfig.dro;
+                SpellConfig spellConfig = effect.spell;
+                AttackType attackType = spellConfig.damageType;
+                int spellType = spellConfig.configID;
 
                 // The base crit chance is 5%, reduced by the defender's anti-crit.
-                float critChance = 0.05f + this.attacker.exw + this.critBonus - (target.ࡎ + antiCritBonus);
-                damageType = target.ࠀ.RandomBoolean(critChance) ?
+                float critChance = 0.05f + this.attacker.CriticalValue + this.critBonus - (target.TenacityValue + antiCritBonus);
+                damageType = target.MgrRandom.RandomBoolean(critChance) ?
                     DamageType.Crit : DamageType.Normal;
                 float first;
                 float second;

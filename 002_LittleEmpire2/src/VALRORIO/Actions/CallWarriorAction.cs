@@ -24,7 +24,7 @@ namespace VALRORIO.Actions
 		{
 			// Execute adds the ghost warriors, and OnFinished then clears these fields for pooled
 			// reuse.
-			owner.dwa.AddGhostWarrior(owner, warriorId, warriorLevel, lifeTime, count);
+			owner.Army.AddGhostWarrior(owner, warriorId, warriorLevel, lifeTime, count);
 		}
 	}
 }

@@ -29,7 +29,7 @@ namespace VALRORIO.Actions
 
 		public int GetSpellType()
 		{
-			return spell.dro;
+			return spell.configID;
 		}
 		
 		protected override void OnFinished()
@@ -41,7 +41,7 @@ namespace VALRORIO.Actions
 		protected override void Execute()
 		{
 			owner.RemoveFlags(flags);
-			foreach (var effect in spell.ࠓ)
+			foreach (var effect in spell.Effects)
 			{
 				effect.RevertExecutePassive(owner);
 			}

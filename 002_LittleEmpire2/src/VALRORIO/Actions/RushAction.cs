@@ -24,7 +24,7 @@ namespace VALRORIO.Actions
 			// The duration comes from the distance and the speed, so the rush is timed to reach
 			// the target.
 			duration = distance / rushSpeed;
-			speedX = owner.ࡕ ? rushSpeed : -rushSpeed;
+			speedX = owner.team_ ? rushSpeed : -rushSpeed;
 			owner.SetState(Warrior.State.rushing);
 		}
 		
@@ -32,7 +32,7 @@ namespace VALRORIO.Actions
 		{
 			rushSpeed = 0;
 			// The next state is started only when the owner still has the eyd flag.
-			if (owner.eyd && owner.ࡤ)
+			if (owner.IsAlive && owner.IsRushing)
 			{
 				owner.StartNextState();
 			}
@@ -47,19 +47,19 @@ namespace VALRORIO.Actions
 		{
 			base.UpdateInternal(deltaTime);
 			
-			if (!owner.eyd)
+			if (!owner.IsAlive)
 			{
 				Finish();
 				return ;
 			}
 			
-			owner.ࣃ += speedX * deltaTime;
+			owner.currX_ += speedX * deltaTime;
 			
 			// Once the target is in front, this rush ends. If the target is rushing back at this
 			// owner, its rush ends too.
-			if (Army.IsInFrontArea(owner, target, spell.drs, 0f))
+			if (Army.IsInFrontArea(owner, target, spell.rushRange, 0f))
 			{
-				if (target.ࡤ)
+				if (target.IsRushing)
 				{
 					RushAction otherRush = target.GetAction<RushAction>();
 					if (otherRush != null && ReferenceEquals(otherRush.target, owner))
@@ -69,7 +69,7 @@ namespace VALRORIO.Actions
 				}
 				duration = 0;
 			}
-			else if (!target.eyd)
+			else if (!target.IsAlive)
 			{
 				Finish();
 			}

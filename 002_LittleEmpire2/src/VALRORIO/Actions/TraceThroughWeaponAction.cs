@@ -47,9 +47,9 @@ namespace VALRORIO.Actions
 			{
 				if (target != null)
 				{
-					return target.ࡣ;
+					return target.StartX;
 				}
-				return owner.ࡀ.EngineToScreenX(throughX);
+				return owner.BattleManager.EngineToScreenX(throughX);
 			}
 		}
 		
@@ -63,9 +63,9 @@ namespace VALRORIO.Actions
 			{
 				if (target != null)
 				{
-					return target.ࢰ;
+					return target.StartY;
 				}
-				return owner.ࡀ.EngineToScreenY(currentY);
+				return owner.BattleManager.EngineToScreenY(currentY);
 			}
 		}
 		
@@ -80,9 +80,9 @@ namespace VALRORIO.Actions
 		{
 			if (target != null)
 			{
-				targetArmy = target.dwa;
-				float ownX = owner.dwa.euv;
-				float enemyX = owner.dwa.ࢉ.euv;
+				targetArmy = target.Army;
+				float ownX = owner.Army.OriginX;
+				float enemyX = owner.Army.enemyArmy.OriginX;
 				// The projectile flies past the enemy position by 10% of the gap between the two
 				// armies.
 				throughX = enemyX + (enemyX - ownX) * 0.1f;

@@ -27,7 +27,7 @@ namespace VALRORIO.Actions
 		{
 			// A target with the exr flag is swapped for a freshly found one. If none is found, the
 			// action does not start.
-			if (target.exr)
+			if (target.IsDead)
 			{
 				// 需要重新捕获攻击目标
 				var found = spell.FindTraceTargets(owner);
@@ -39,16 +39,16 @@ namespace VALRORIO.Actions
 				}
 			}
 			
-			return !target.exr;
+			return !target.IsDead;
 		}
 		
 		private void CalculateSpeeds()
 		{
-			var distanceX = target.ࣃ - currentX;
+			var distanceX = target.currX_ - currentX;
 			var distanceY = 0f;
-			if (!target.ࡨ)
+			if (!target.IsXAttractive)
 			{
-				distanceY = target.ࢽ - currentY;
+				distanceY = target.currY_ - currentY;
 			}
 			// Only the horizontal gap sets the flight time, which is capped at 3 seconds. Both
 			// speeds are scaled so that both axes arrive together.

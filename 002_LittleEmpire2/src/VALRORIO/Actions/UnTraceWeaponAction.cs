@@ -27,7 +27,7 @@ namespace VALRORIO.Actions
 		{
 			get
 			{
-				return owner.ࡀ.EngineToScreenSize(aoeWidth);
+				return owner.BattleManager.EngineToScreenSize(aoeWidth);
 			}
 		}
 		
@@ -39,7 +39,7 @@ namespace VALRORIO.Actions
 		{
 			get
 			{
-				return owner.ࡀ.EngineToScreenSize(aoeDepth);
+				return owner.BattleManager.EngineToScreenSize(aoeDepth);
 			}
 		}
 		
@@ -47,7 +47,7 @@ namespace VALRORIO.Actions
 		{
 			get
 			{
-				return owner.ࡀ.EngineToScreenX(targetX);
+				return owner.BattleManager.EngineToScreenX(targetX);
 			}
 		}
 		
@@ -55,7 +55,7 @@ namespace VALRORIO.Actions
 		{
 			get
 			{
-				return owner.ࡀ.EngineToScreenY(targetY);
+				return owner.BattleManager.EngineToScreenY(targetY);
 			}
 		}
 		
@@ -63,7 +63,7 @@ namespace VALRORIO.Actions
 		{
 			get
 			{
-				return owner.ࡀ.EngineToWorldX(targetX);
+				return owner.BattleManager.EngineToWorldX(targetX);
 			}
 		}
 		
@@ -71,7 +71,7 @@ namespace VALRORIO.Actions
 		{
 			get
 			{
-				return owner.ࡀ.EngineToWorldZ(targetY);
+				return owner.BattleManager.EngineToWorldZ(targetY);
 			}
 		}
 

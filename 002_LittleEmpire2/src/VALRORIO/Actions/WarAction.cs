@@ -274,14 +274,14 @@ namespace VALRORIO.Actions
         {
             get
             {
-                return this.owner.ࡀ.EngineToScreenX(this.startX);
+                return this.owner.BattleManager.EngineToScreenX(this.startX);
             }
         }
         public float StartScreenY
         {
             get
             {
-                return this.owner.ࡀ.EngineToScreenY(this.startY);
+                return this.owner.BattleManager.EngineToScreenY(this.startY);
             }
         }
         public virtual float TargetScreenX
@@ -290,7 +290,7 @@ namespace VALRORIO.Actions
             {
                 if (this.target != null)
                 {
-                    return this.target.ࡣ;
+                    return this.target.StartX;
                 }
                 return 0f;
             }
@@ -301,7 +301,7 @@ namespace VALRORIO.Actions
             {
                 if (this.target != null)
                 {
-                    return this.target.ࢰ;
+                    return this.target.StartY;
                 }
                 return 0f;
             }
@@ -310,14 +310,14 @@ namespace VALRORIO.Actions
         {
             get
             {
-                return this.owner.ࡀ.EngineToWorldX(this.startX);
+                return this.owner.BattleManager.EngineToWorldX(this.startX);
             }
         }
         public virtual float StartWorldZ
         {
             get
             {
-                return this.owner.ࡀ.EngineToWorldZ(this.startY);
+                return this.owner.BattleManager.EngineToWorldZ(this.startY);
             }
         }
         public virtual float TargetWorldX
@@ -326,7 +326,7 @@ namespace VALRORIO.Actions
             {
                 if (this.target != null)
                 {
-                    return this.target.exn;
+                    return this.target.StartXWorld;
                 }
                 return 0f;
             }
@@ -337,7 +337,7 @@ namespace VALRORIO.Actions
             {
                 if (this.target != null)
                 {
-                    return this.target.ࡓ;
+                    return this.target.StartZWorld;
                 }
                 return 0f;
             }
@@ -369,16 +369,16 @@ namespace VALRORIO.Actions
         {
             // The action bounces until it has reached the limit set in the spell and a next
             // warrior is found. Returning false keeps it alive.
-            if (this.bounceCount < this.spell.ࡡ && this.target != null)
+            if (this.bounceCount < this.spell.traceCount && this.target != null)
             {
                 Warrior warrior = null;
-                switch (this.spell.dry)
+                switch (this.spell.bounceType)
                 {
                     case Configs.SpellConfig.BounceType.straight:
-                        warrior = this.target.GetBackwardNearestFriend(this.spell.ࡕ);
+                        warrior = this.target.GetBackwardNearestFriend(this.spell.range);
                         break;
                     case Configs.SpellConfig.BounceType.random:
-                        warrior = this.target.GetRandomFriend(this.spell.ࡕ, true);
+                        warrior = this.target.GetRandomFriend(this.spell.range, true);
                         break;
                 }
                 if (warrior != null)
@@ -401,12 +401,12 @@ namespace VALRORIO.Actions
         {
             this.bounceCount++;
             // The next flight starts from the position of the warrior just hit.
-            this.startX = this.target.ࣃ;
-            this.startY = this.target.ࢽ;
+            this.startX = this.target.currX_;
+            this.startY = this.target.currY_;
             this.targets.Set(0, next);
             // Each bounce multiplies the damage scale again, so after two bounces at 0.8 it is
             // 0.64.
-            this.damageScale *= this.spell.ࠏ;
+            this.damageScale *= this.spell.damageScale;
             this.Restart();
         }
 
@@ -426,16 +426,16 @@ namespace VALRORIO.Actions
         /// </summary>
         protected override void Execute()
         {
-            if (this.spell.ࠓ != null && !this.targets.ࡎ)
+            if (this.spell.Effects != null && !this.targets.IsEmpty)
             {
                 Utils.CompactArray<Warrior> splashTargets = null;
                 this.targets.Foreach(delegate (Warrior hitTarget)
                 {
                     // Splash happens only after a hit, and only when the radius is positive and
                     // the target has the exl flag.
-                    if (this.bullet.Execute(hitTarget, this.damageScale) && this.spell.ࢰ > 0f && hitTarget.exl)
+                    if (this.bullet.Execute(hitTarget, this.damageScale) && this.spell.radius > 0f && hitTarget.exl)
                     {
-                        Warrior[] roundFriends = hitTarget.GetRoundFriends(this.spell.ࢰ);
+                        Warrior[] roundFriends = hitTarget.GetRoundFriends(this.spell.radius);
                         if (roundFriends.Length > 0)
                         {
                             if (splashTargets == null)
@@ -446,7 +446,7 @@ namespace VALRORIO.Actions
                             {
                                 // Splash targets are kept free of duplicates, but a main target
                                 // can be added as well.
-                                if (!friend.ࡨ && !splashTargets.Contains(friend))
+                                if (!friend.IsXAttractive && !splashTargets.Contains(friend))
                                 {
                                     splashTargets.Add(friend);
                                 }

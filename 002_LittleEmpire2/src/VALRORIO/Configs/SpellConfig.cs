@@ -593,7 +593,7 @@ namespace VALRORIO.Configs
         /// </summary>
         internal static void AutoUseSpell( Warrior attacker, Warrior[] targets, int spellID, int spellLevel, float chance, bool direct )
         {
-            SpellConfig spellConfig = ConfigsManager.ConfigManager.GetSpellConfig( spellID, spellLevel );
+            SpellConfig spellConfig = ConfigsManager.Instance.GetSpellConfig( spellID, spellLevel );
             if( spellConfig == null )
             {
                 return;

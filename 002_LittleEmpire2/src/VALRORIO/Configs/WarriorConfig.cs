@@ -97,7 +97,7 @@ namespace VALRORIO.Configs
                 int length = this.spells.Length;
                 for (int i = 0; i < length; i += 2)
                 {
-                    SpellConfig spell = ConfigsManager.ConfigManager.GetSpellConfig(this.spells [i], this.spells [i + 1]);
+                    SpellConfig spell = ConfigsManager.Instance.GetSpellConfig(this.spells [i], this.spells [i + 1]);
                     if (spell != null)
                     {
                         configs.Add(spell);

@@ -36,10 +36,10 @@ namespace VALRORIO.Highlord
 			// Each list is cleared before it is filled, so a reused data object never keeps old
 			// elements.
 			PlaybackData data = new PlaybackData();
-			data.versionId = playback.ࠌ;
-			data.configVersionId = playback.ࡎ;
-			data.mode = (int) playback.ewg;
-			data.randomSeed = playback.ewh;
+			data.versionId = playback.mVersion;
+			data.configVersionId = playback.mConfigVersion;
+			data.mode = (int) playback.mMode;
+			data.randomSeed = playback.mSeed;
 			data.leftArmyData.Clear();
 			data.leftArmyData.AddRange(PlaybackElem.ToInts(playback.GetLeftArmyData()));
 			data.rightArmyData.Clear();

@@ -60,7 +60,7 @@ namespace VALRORIO.Highlord
 				int equipId = equips[i];
 				int equipLevel = equips[i + 1];
 				
-				int quality = ConfigsManager.ࢆ.GetEquipQuality(equipId);
+				int quality = ConfigsManager.Instance.GetEquipQuality(equipId);
 				// The level is counted from zero, so level 0 still scores one step. For example,
 				// with factor 2, quality 3 and quality factor 1, level 4 gives 2*3*1*5 = 30.
 				result += config.equipFactor * quality * config.equipQualityFactor * (equipLevel + 1);
@@ -75,7 +75,7 @@ namespace VALRORIO.Highlord
 		/// <param name="hero">Hero.</param>
 		private float ComputeSpell(HeroInfo hero)
 		{
-			int[] spells = hero.ࠇ;
+			int[] spells = hero.heroSkillInfo;
 			if (spells == null)
 				return 0;
 			float result = 0;
@@ -86,7 +86,7 @@ namespace VALRORIO.Highlord
 				int spellLevel = spells[i + 1];
 				// Only spells found in the hero's lookup add score. The index they map to must lie
 				// within spellFactors.
-				if (hero.dtx.dta.TryGetValue(spellId, out spellIndex))
+				if (hero.Config.dta.TryGetValue(spellId, out spellIndex))
 				{
 					result += config.spellFactors[spellIndex] * (spellLevel + 1);
 				}
@@ -120,7 +120,7 @@ namespace VALRORIO.Highlord
 		/// <param name="hero">Hero.</param>
 		private float ComputeArtifact(HeroInfo hero)
 		{
-			int[] artifacts = hero.ewc;
+			int[] artifacts = hero.artifactData;
 			if (artifacts == null)
 				return 0;
 			float result = 0;
@@ -129,18 +129,18 @@ namespace VALRORIO.Highlord
 				int artifactId = artifacts[i];
 				int artifactLevel = artifacts[i + 1];
 				
-				ArtifactConfig artifactConfig = ConfigsManager.ࢆ.GetArtifactConfig(artifactId, artifactLevel);
+				ArtifactConfig artifactConfig = ConfigsManager.Instance.GetArtifactConfig(artifactId, artifactLevel);
 
 				// The square root damps large values. For example, 100 contributes 10 times the
 				// factors times (level + 1).
 				result += (float)(config.artifactScoreFactor * Math.Sqrt(artifactConfig.ࢌ) * config.artifactLevelFactor * (artifactLevel + 1));
 
 				HeroArtifactConfig heroArtifact = null;
-				if (hero.dtx.dtb.TryGetValue(artifactId, out heroArtifact))
+				if (hero.Config.artifactConfig.TryGetValue(artifactId, out heroArtifact))
 				{
 					// An artifact only adds a combo bonus if it appears in the hero's own table.
 					// The mapped index must lie within comboBonuses.
-					int comboIndex = hero.dtx.ࣁ[heroArtifact.dtc];
+					int comboIndex = hero.Config.ࣁ[heroArtifact.dtc];
 					result += config.comboBonuses[comboIndex];
 				}
 			}
@@ -155,15 +155,15 @@ namespace VALRORIO.Highlord
 		/// <param name="memberIds">Army members.</param>
 		private float ComputeTeam(HeroInfo hero, int[] memberIds)
 		{
-			int[] teamIds = hero.dtx.ࢅ;
+			int[] teamIds = hero.Config.builtUsed;
 			float result = 0;
 			
 			// Each built team adds one combo bonus, looked up through the same index map as the
 			// artifacts.
-			Team[] teams = ConfigsManager.ࢆ.GetBuiltTeams(teamIds, memberIds);
+			Team[] teams = ConfigsManager.Instance.GetBuiltTeams(teamIds, memberIds);
 			foreach (Team team in teams)
 			{
-				int comboIndex = hero.dtx.ࣁ[team.ࡤ];
+				int comboIndex = hero.Config.ࣁ[team.ࡤ];
 				result += config.comboBonuses[comboIndex];
 			}
 			return result;
@@ -179,11 +179,11 @@ namespace VALRORIO.Highlord
 		{
 			float result = 0;
 			// Every other term adds onto this base, so the total is the sum of independent parts.
-			result += config.heroBaseScore + config.levelFactor * hero.ࠕ;
-			result += ComputeEquip(hero.ewb);
-			result += config.heroConfigFactor * hero.dtx.ࢍ;
+			result += config.heroBaseScore + config.levelFactor * hero.level;
+			result += ComputeEquip(hero.equipDatas);
+			result += config.heroConfigFactor * hero.Config.ࢍ;
 			result += ComputeSpell(hero);
-			result += ComputeGem(hero.ࢸ);
+			result += ComputeGem(hero.equipGemDatas);
 			result += ComputeArtifact(hero);
 			result += ComputeTeam(hero, memberIds);	
 			return result;
@@ -212,15 +212,15 @@ namespace VALRORIO.Highlord
 		{
 			// The flags are checked in order, so a warrior that has more than one set is scored by
 			// the first match only.
-			if (warrior.ewk)
+			if (warrior.isSoldier)
 			{ // 小兵
-				return config.GetSoldierPowerRank(warrior.ࢍ, warrior.ࠕ);
+				return config.GetSoldierPowerRank(warrior.libId, warrior.level);
 			}
-			else if (warrior.ewl)
+			else if (warrior.isMonster)
 			{ // 怪物
-				return config.GetMonsterPowerRank(warrior.ࢍ, warrior.ࠕ);
+				return config.GetMonsterPowerRank(warrior.libId, warrior.level);
 			}
-			else if (warrior.ࠍ)
+			else if (warrior.isHero)
 			{ // 英雄 
 				// This cast relies on a warrior with this flag always being a HeroInfo.
 				return ComputeHero((HeroInfo) warrior, memberIds);

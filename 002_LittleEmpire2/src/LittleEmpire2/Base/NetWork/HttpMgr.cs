@@ -175,7 +175,7 @@ namespace LittleEmpire2.Base.NetWork
                 return;
             }
 
-            DataSysNet dataSystem = App.Instance.DataSysMgr.GetDataSys((int)DataSys.Net) as DataSysNet;
+            DataSysNet dataSystem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Net) as DataSysNet;
             dataSystem.ResetIntervalTime();
             dataSystem.ReqMsg = reqMsg;
 
@@ -336,12 +336,12 @@ namespace LittleEmpire2.Base.NetWork
                 return;
             }
             UICommon.HideNetWait();
-            DataSysNet dataSystem = App.Instance.DataSysMgr.GetDataSys((int)DataSys.Net) as DataSysNet;
+            DataSysNet dataSystem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Net) as DataSysNet;
             // Heartbeat failures are silent, so the player sees no error for a background
             // heartbeat.
             if(dataSystem.ReqMsg.Msg.action != PBBaseMessage.Action.HEART_BEAT_REQ)
             {
-                string errTip = App.localization.GetMutiText("text_299");
+                string errTip = App.Instance.TextMgr.GetMutiText("text_299");
                 UICommon.ShowWWWError(errTip); 
                 Logger.Log("www err : " + errorStr);
             }            

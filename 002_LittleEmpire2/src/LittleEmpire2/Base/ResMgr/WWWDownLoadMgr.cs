@@ -122,7 +122,7 @@ namespace LittleEmpire2.Base.ResMgr
             if (m_www.error != null && m_www.error != string.Empty)
             {
                 Logger.LogError("www error when download: " + m_strWWWFileUrl + ":" + m_www.url + ":" + m_www.error);
-                UICommon.ShowMessageBox(App.localization.GetMutiText("www_error_download_res"));
+                UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("www_error_download_res"));
                 ReqWWW();
                 return;
             }
@@ -148,7 +148,7 @@ namespace LittleEmpire2.Base.ResMgr
                 ReqWWW();
                 m_nWWWCount = 0;
             }
-            m_nWWWCount += App.timeMgr.deltaTime;
+            m_nWWWCount += App.Instance.Clock.ElapsedTime;
         }
     }
 }

@@ -27,7 +27,7 @@ namespace LittleEmpire2.Base.Sound
                     continue;
                 }
 
-                App.Music.Register(name);
+                App.Instance.SoundMgr.Register(name);
 
             }
         }
@@ -41,7 +41,7 @@ namespace LittleEmpire2.Base.Sound
             foreach (string name in names)
             {
                 // Every sound enum name is registered, with no value skipped.
-                App.Sound.Register(name);
+                App.Instance.SoundMgr.Register(name);
             }
         }
     }

@@ -36,8 +36,8 @@ namespace LittleEmpire2.GameLogic.Adventure
 				
 				// Switches to the city state focused on building 4; any later click before
 				// re-enable is only logged.
-				App.MyGame.StateMgr.SwitchTo(12, param);
-				App.Sound.Play(LittleEmpire2.Base.Sound.AudioResources.build_placing, false, false, 1f);
+				App.Instance.GameStateMgr.SwitchTo(12, param);
+				App.Instance.SoundMgr.Play(LittleEmpire2.Base.Sound.AudioResources.build_placing, false, false, 1f);
 				
 				Logger.Log("On Adventure Chapter close button click.");
 				

@@ -16,7 +16,7 @@ namespace LittleEmpire2.GameLogic.Adventure
 		{
 			get
 			{
-				InstanceConfig config = App.MyGame.GameTable.Instances.GetInstanceConfig(AdventureID);
+				InstanceConfig config = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfig(AdventureID);
 				
 				if (config != null)
 				{

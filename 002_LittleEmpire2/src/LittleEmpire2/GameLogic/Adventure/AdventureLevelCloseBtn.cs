@@ -14,7 +14,7 @@ namespace LittleEmpire2.GameLogic.Adventure
 		{			
 			ChapterContainer containerScript = UnityEngine.Object.FindObjectOfType<ChapterContainer>();			
 
-			AdventureChapterCameraAI camAI = (AdventureChapterCameraAI)App.MyGame.Scene.CameraMgr.CurrCameraAI;
+			AdventureChapterCameraAI camAI = (AdventureChapterCameraAI)App.Instance.LogicSceneMgr.GameCamera.CurCameraAI;
 			 
 			// Everything inside this callback runs only after the camera has left the chapter. The
 			// lines after the call run immediately.
@@ -26,7 +26,7 @@ namespace LittleEmpire2.GameLogic.Adventure
 				
 				
                 LittleEmpire2.GameLogic.DataSystem.DataSysAdventure advData =
-                    (LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.MyGame.DataSystemMgr.GetDataSys(301);
+                    (LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
 				
 				if (advData.NewlyOpenInstanceID != null)
 				{
@@ -37,14 +37,14 @@ namespace LittleEmpire2.GameLogic.Adventure
 							// A sub-index above 0 plays the unlock animation in place. Otherwise
 							// the map first moves forward and the animation plays when the move
 							// ends.
-							if (App.MyGame.GameTable.Instances.GetIslandSubIndexByID(advData.NewlyOpenInstanceID.Value) > 0)
+							if (App.Instance.configMgr.InstanceConfigManager.GetIslandSubIndexByID(advData.NewlyOpenInstanceID.Value) > 0)
 							{
 								button.PlayUnlockAnimation();
 							}
 							else
 							{
 								LittleEmpire2.GameLogic.Operation.AdventureChapterOperationMgr opMgr =
-									(LittleEmpire2.GameLogic.Operation.AdventureChapterOperationMgr) App.MyGame.Scene.CurrOperationMgr;
+									(LittleEmpire2.GameLogic.Operation.AdventureChapterOperationMgr) App.Instance.LogicSceneMgr.OpMgr;
 								
 								opMgr.AutoMoveForward(delegate 
 								{

@@ -17,7 +17,7 @@ namespace LittleEmpire2.GameLogic.Adventure
 		
 		void Awake()
 		{
-			this.mAdventureData = (DataSysAdventure)App.MyGame.DataSystemMgr.GetDataSys(301);
+			this.mAdventureData = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
 			
 			this.blurCameraObj = GameObject.Find("MaskUI/Camera");
 		}
@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.Adventure
 		
 		public void SetData(int levelID)
 		{
-			PBInstanceConf instanceConf = App.MyGame.GameTable.GetInstancePBConf(levelID);
+			PBInstanceConf instanceConf = App.Instance.configMgr.GetInstancePBConf(levelID);
 			
 			if (instanceConf != null && this.mAdventureData != null)
 			{

@@ -152,7 +152,7 @@ namespace LittleEmpire2.GameLogic.Camera
         public override void LateUpdate()
         {
             if (State == CameraState.ZoomingIn) {
-                cam.camera.transform.position += cam.camera.transform.forward * DISTANCE_TO_MOVE_IN_OUT * App.GameTime.scaleTimeSpeed;
+                cam.camera.transform.position += cam.camera.transform.forward * DISTANCE_TO_MOVE_IN_OUT * App.Instance.Clock.ElapsedTimeFloat;
                 // Arrival is tested by distance from the world origin instead of along the path,
                 // which relies on the resting spot being nearer the origin than the backed-off
                 // start.
@@ -163,12 +163,12 @@ namespace LittleEmpire2.GameLogic.Camera
             }
             else if (State == CameraState.ZoomingOut) {
                 // ZoomingOut has no end condition and keeps moving until the state is changed.
-                cam.camera.transform.position -= cam.camera.transform.forward * DISTANCE_TO_MOVE_IN_OUT * App.GameTime.scaleTimeSpeed;
+                cam.camera.transform.position -= cam.camera.transform.forward * DISTANCE_TO_MOVE_IN_OUT * App.Instance.Clock.ElapsedTimeFloat;
             }
             else if (State == CameraState.Rolling) {
                 // The sign of rollingSpeedScale sets the direction: +1 rolls forward, -1 rolls
                 // back, 0 stops.
-                float delta = ROLLING_SPEED_OF_MECH_ISLAND * App.GameTime.scaleTimeSpeed * rollingSpeedScale;
+                float delta = ROLLING_SPEED_OF_MECH_ISLAND * App.Instance.Clock.ElapsedTimeFloat * rollingSpeedScale;
                 angleToMoveFromZero += delta;
 
                 if (IsCloseEnough(angleToMoveFromZero)) {

@@ -146,7 +146,7 @@ namespace LittleEmpire2.GameLogic.Camera
         {
             Vector3 camOriginalZero = cam.camera.transform.position;
             Ray toZeroPoint = new Ray(camOriginalZero, cam.camera.transform.forward);
-            desireMorePosi = App.Me.map.GetTerrainInsect(toZeroPoint);
+            desireMorePosi = App.Instance.LogicSceneMgr.GetTerrainInsect(toZeroPoint);
             // Ratio of horizontal ground distance to camera height, i.e. the tangent of the angle
             // from vertical. It is 0 when the camera sits at height 0.
             angleFromCameraToDesire = camOriginalZero.y == 0 ? 0 : Vector2.Distance(new Vector2(camOriginalZero.x, camOriginalZero.z), new Vector2(desireMorePosi.x, desireMorePosi.z)) / camOriginalZero.y;
@@ -177,7 +177,7 @@ namespace LittleEmpire2.GameLogic.Camera
                     // The speed grows with the distance out of range but never drops below
                     // COOL_DOWN_FACTOR, and the step is capped so it cannot pass the limit.
                     float moveBackScale =  Mathf.Max(COOL_DOWN_FACTOR, moveBackDelta * LOOK_SENSITIVE);
-                    float moveBackZDelta = Mathf.Min(App.GameTime.scaleTimeSpeed * moveBackScale, moveBackMaxZDelta);
+                    float moveBackZDelta = Mathf.Min(App.Instance.Clock.ElapsedTimeFloat * moveBackScale, moveBackMaxZDelta);
                     moveAtPosi = UpdateCamera(cam.desireCamOrientation.y + moveBackZDelta);
                     changed = true;
                 }
@@ -185,7 +185,7 @@ namespace LittleEmpire2.GameLogic.Camera
                     float delta = cam.desireCamOrientation.y - tweenMinHeight;
                     float deltaMaxZDelta = delta * scaleNow;
                     float deltaScale = Mathf.Max(COOL_DOWN_FACTOR, delta * DELTA_HEIGHT);
-                    float deltaZDelta = Mathf.Min(App.GameTime.scaleTimeSpeed * deltaScale, deltaMaxZDelta);
+                    float deltaZDelta = Mathf.Min(App.Instance.Clock.ElapsedTimeFloat * deltaScale, deltaMaxZDelta);
                     moveAtPosi = UpdateCamera(cam.desireCamOrientation.y - deltaZDelta);
                     changed = true;
                 }
@@ -202,7 +202,7 @@ namespace LittleEmpire2.GameLogic.Camera
                     speed = MIN_DELTA * Mathf.Sign(rotateDelta);
                 }
                 //每帧转多少角度
-                float angle = speed * App.GameTime.scaleTimeSpeed;
+                float angle = speed * App.Instance.Clock.ElapsedTimeFloat;
 
                 // The last step is clamped to what is left, which is the only way rotateDelta
                 // reaches 0 and the rotation ends.
@@ -213,7 +213,7 @@ namespace LittleEmpire2.GameLogic.Camera
                 lastRotateInY += angle;
 
                 Ray ray = new Ray(cam.camera.transform.position, cam.camera.transform.forward);
-                pivot = App.Me.map.GetTerrainInsect(ray);
+                pivot = App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
                 // Orbits around the ground point under the view centre so the framed spot stays in
                 // place.
                 cam.camera.transform.RotateAround(pivot, Vector3.up, angle);
@@ -231,7 +231,7 @@ namespace LittleEmpire2.GameLogic.Camera
 
                 // Closes the gap between the requested and the applied look scale at a rate of 20
                 // per unit of scaled time, with no overshoot.
-                float thisCamLookScale = accumDelta * 20 * App.GameTime.scaleTimeSpeed;
+                float thisCamLookScale = accumDelta * 20 * App.Instance.Clock.ElapsedTimeFloat;
 
                 if (Mathf.Abs(thisCamLookScale) > Mathf.Abs(accumDelta)) {
                     thisCamLookScale = accumDelta;

@@ -202,7 +202,7 @@ namespace LittleEmpire2.GameLogic.Camera
 		{
 			Vector3 cameraPos = this._gameCamera.UnityCamera.transform.position;
 			Ray ray = new Ray(cameraPos, this._gameCamera.UnityCamera.transform.forward);
-			Vector3 cameraLookAt = App.My.GameMap.GetTerrainInsect(ray);
+			Vector3 cameraLookAt = App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
 			this._tanLookDownAngle = cameraPos.y == 0f ? 0f : (Vector2.Distance(new Vector2(cameraPos.x, cameraPos.z), new Vector2(cameraLookAt.x, cameraLookAt.z)) / cameraPos.y);
 			this._linearizationFactor = Mathf.Sqrt(1f + this._tanLookDownAngle * this._tanLookDownAngle);
 		}
@@ -210,7 +210,7 @@ namespace LittleEmpire2.GameLogic.Camera
 		private Vector3 GetCameraLookAt()
 		{
 			Ray ray = new Ray(this._gameCamera.Position, this._gameCamera.UnityCamera.transform.forward);
-			return App.My.GameMap.GetTerrainInsect(ray);
+			return App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
 		}
 		
 		/// <summary>
@@ -249,7 +249,7 @@ namespace LittleEmpire2.GameLogic.Camera
 				{
 					// Frame-rate scaled at 80 degrees per second, capped at 3 degrees per frame so
 					// a long frame does not jump the tilt.
-					float deltaScale = App.My.DeltaTime * 80.0f;
+					float deltaScale = App.Instance.Clock.ElapsedTimeFloat * 80.0f;
 					if (deltaScale > 3.0f)
 						deltaScale = 3.0f;
 					_rotateAroundAngle += deltaScale;
@@ -295,7 +295,7 @@ namespace LittleEmpire2.GameLogic.Camera
 				    // distance is below the step, it snaps to the target.
 				    this._cameraMovingLerpTotalTime = Mathf.Max(curV * AutoMoveOffsetZ, Rotate180Angle);	
 					
-					float curDis = Mathf.Min(this._cameraMovingLerpTotalTime * App.My.DeltaTime, curV);
+					float curDis = Mathf.Min(this._cameraMovingLerpTotalTime * App.Instance.Clock.ElapsedTimeFloat, curV);
 					if (curDis == curV)
 					{
 						this._camToAutoMove = false;
@@ -332,7 +332,7 @@ namespace LittleEmpire2.GameLogic.Camera
 					
 					if (xOffset != 0 || zOffset != 0)
 					{
-						Vector3 moveToPos  = this._gameCamera.Position = this._gameCamera.Position + App.My.DeltaTime * new Vector3(xOffset ,0 ,zOffset);
+						Vector3 moveToPos  = this._gameCamera.Position = this._gameCamera.Position + App.Instance.Clock.ElapsedTimeFloat * new Vector3(xOffset ,0 ,zOffset);
 						this._movingTo = moveToPos;
 					}
 					
@@ -342,12 +342,12 @@ namespace LittleEmpire2.GameLogic.Camera
                         // The camera moves back along the view ray. The step is the overshoot × 6
                         // per second, at least 0.5, and never more than overshoot × linearization
                         // factor, so it cannot pass the 14.14 height limit.
-                        Vector3 moveToPos = this._gameCamera.Position = this._gameCamera.Position - this._gameCamera.UnityCamera.transform.forward * Mathf.Min(App.My.DeltaTime * Mathf.Max(MinLookScaleRecoverSpeed, (LookScaleMinY - this._gameCamera.Position.y) * LookScaleMinRecoverFactor), (LookScaleMinY - this._gameCamera.Position.y) * _linearizationFactor);
+                        Vector3 moveToPos = this._gameCamera.Position = this._gameCamera.Position - this._gameCamera.UnityCamera.transform.forward * Mathf.Min(App.Instance.Clock.ElapsedTimeFloat * Mathf.Max(MinLookScaleRecoverSpeed, (LookScaleMinY - this._gameCamera.Position.y) * LookScaleMinRecoverFactor), (LookScaleMinY - this._gameCamera.Position.y) * _linearizationFactor);
 						this._movingTo = moveToPos;
 					}
 					else if (curPos.y > LookScaleMaxY)
 					{
-                        Vector3 moveToPos = this._gameCamera.Position = this._gameCamera.Position + this._gameCamera.UnityCamera.transform.forward * Mathf.Min(App.My.DeltaTime * Mathf.Max(MinLookScaleRecoverSpeed, (this._gameCamera.Position.y - LookScaleMaxY) * LookScaleMaxRecoverFactor), (this._gameCamera.Position.y - LookScaleMaxY) * _linearizationFactor);
+                        Vector3 moveToPos = this._gameCamera.Position = this._gameCamera.Position + this._gameCamera.UnityCamera.transform.forward * Mathf.Min(App.Instance.Clock.ElapsedTimeFloat * Mathf.Max(MinLookScaleRecoverSpeed, (this._gameCamera.Position.y - LookScaleMaxY) * LookScaleMaxRecoverFactor), (this._gameCamera.Position.y - LookScaleMaxY) * _linearizationFactor);
 						this._movingTo = moveToPos;
 					}
 					
@@ -368,7 +368,7 @@ namespace LittleEmpire2.GameLogic.Camera
 						lerpAngle = CameraCosineHalfFragSize * Mathf.Sign(rotateAngle);
 					}
 					
-					float angle = lerpAngle * App.My.DeltaTime;					
+					float angle = lerpAngle * App.Instance.Clock.ElapsedTimeFloat;					
 					if (Mathf.Abs(angle) > Mathf.Abs(rotateAngle))
 					{
 						angle = rotateAngle;
@@ -380,7 +380,7 @@ namespace LittleEmpire2.GameLogic.Camera
 					Ray ray = new Ray(this._gameCamera.Position, this._gameCamera.UnityCamera.transform.forward);
 					// The pivot is recomputed every frame as the terrain point at screen centre,
 					// so the camera orbits whatever it is currently looking at.
-					_rotateCenter = App.My.GameMap.GetTerrainInsect(ray);
+					_rotateCenter = App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
 					this._gameCamera.UnityCamera.transform.RotateAround(this._rotateCenter, Vector3.up, angle);
 
 					if (rotateAngle == 0)
@@ -396,7 +396,7 @@ namespace LittleEmpire2.GameLogic.Camera
 					// The pinch value is approached at 20× per second. The step is scaled by the
 					// current height, so zoom feels proportional at any altitude.
 					float deltaDis = (_linearZoomSize - _forceMoveAcc);
-					float auxDis = deltaDis * 20.0f * App.My.DeltaTime;
+					float auxDis = deltaDis * 20.0f * App.Instance.Clock.ElapsedTimeFloat;
 					
 					if (Mathf.Abs(auxDis) > Mathf.Abs(deltaDis))
 					{
@@ -433,7 +433,7 @@ namespace LittleEmpire2.GameLogic.Camera
 		{
 			Transform trans = this._gameCamera.UnityCamera.transform;
 			Vector3 pos = trans.position;
-			Vector3 dis = trans.forward * AutoMoveSpeed * App.My.DeltaTime;
+			Vector3 dis = trans.forward * AutoMoveSpeed * App.Instance.Clock.ElapsedTimeFloat;
 
 			int factor;
         	if (isAutoMoveAway)
@@ -494,7 +494,7 @@ namespace LittleEmpire2.GameLogic.Camera
 		{
 			if (_rotateAround || _camToAutoMove || this._lerped) return;
 			Ray ray = new Ray(_gameCamera.Position, _gameCamera.UnityCamera.transform.forward);
-			_rotateCenter = App.My.GameMap.GetTerrainInsect(ray);
+			_rotateCenter = App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
 			this._rotateAround = true;
 		}
 		

@@ -88,7 +88,7 @@ namespace LittleEmpire2.GameLogic.ClientConf
             // Unknown names return null without touching the string table.
             if (nameMap.TryGetValue(abilityTypeStr, out id))
             {
-                str = App.StringTable.GetMutiText(id);
+                str = App.Instance.TextMgr.GetMutiText(id);
             }
 
             return str;

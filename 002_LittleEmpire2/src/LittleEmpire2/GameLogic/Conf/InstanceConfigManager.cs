@@ -184,7 +184,7 @@ namespace LittleEmpire2.GameLogic.Conf
         /// </summary>
         public string GetInstanceName(int instanceId)
         {
-            return App.Instance.GetMutiText("text_" + (instanceNameStringIdStart + GetInstanceIndex(instanceId)));
+            return App.Instance.TextMgr.GetMutiText("text_" + (instanceNameStringIdStart + GetInstanceIndex(instanceId)));
         }
     }
 }

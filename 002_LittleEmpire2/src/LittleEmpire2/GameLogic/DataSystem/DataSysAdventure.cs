@@ -110,8 +110,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public int GetLevelSweepCountLeft(int levelID)
         {
-            return Mathf.Min(App.GetGameData().globalConf.sweepDefaultCount, 
-                App.GetGameData().instanceConf.GetInstanceLevelConfig(levelID).maxNumber - GetLevelCount(levelID));
+            return Mathf.Min(App.Instance.configMgr._gameConfig.globalConf.sweepDefaultCount, 
+                App.Instance.configMgr.InstanceConfigManager.GetInstanceLevelConfig(levelID).maxNumber - GetLevelCount(levelID));
         }
 
         public int GetLevelResetCount(int levelID)
@@ -150,7 +150,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public bool IsStarChestWithdrawn(int instanceID, int chestIndex)
         {
             bool ret = false;
-            var user = (DataSysUser)App.GetGameData().GetDataSys((int)DataSysType.Type_User);
+            var user = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
             int status = 0;
             if (user.rankInfo.starChest != null)
             {
@@ -173,13 +173,13 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public int GetFirstLockedInstanceIndex()
         {
-            int ret = App.GetGameData().instanceConf.GetInstanceCount(); ;
-            var dataSysAdv = (DataSysAdventure)App.GetGameData().GetDataSys((int)DataSysType.Type_Adventure);
+            int ret = App.Instance.configMgr.InstanceConfigManager.GetInstanceCount(); ;
+            var dataSysAdv = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
             // the last one not finished is ID + 1
             int lastFinishedID = (int)dataSysAdv.lastFinishedLevelID + (dataSysAdv.lastFinished ? 1 : 0);
-            for (int i = 1; i < App.GetGameData().instanceConf.GetInstanceCount(); i++)
+            for (int i = 1; i < App.Instance.configMgr.InstanceConfigManager.GetInstanceCount(); i++)
             {
-                InstanceConfig conf = App.GetGameData().instanceConf.GetInstanceConfigByIndex(i);
+                InstanceConfig conf = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(i);
                 if(conf.key > lastFinishedID)
                 {
                     ret = i;
@@ -212,7 +212,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public int GetTotalLevelRank(int instanceID)
         {
-            var inst = App.GetGameData().instanceConf.GetInstanceConfig(instanceID);
+            var inst = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfig(instanceID);
             if(inst == null)
             {
                 Logger.LogWarning("Failed to get adventure config of ID: " + instanceID);
@@ -291,13 +291,13 @@ namespace LittleEmpire2.GameLogic.DataSystem
             // instance because it reads index i + 1.
             if(newlyRankLevelID.HasValue && rankNew == 1)
             {
-                for(int i = 0; i < App.GetGameData().instanceConf.GetInstanceCount() - 1; i++)
+                for(int i = 0; i < App.Instance.configMgr.InstanceConfigManager.GetInstanceCount() - 1; i++)
                 {
-                    InstanceConfig curInsConfig = App.GetGameData().instanceConf.GetInstanceConfigByIndex(i);
+                    InstanceConfig curInsConfig = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(i);
                     if(curInsConfig.lastInstance == newlyRankLevelID.Value)
                     {
-                        InstanceConfig nextInsConfig = App.GetGameData().instanceConf.GetInstanceConfigByIndex(i + 1);
-                        var user = (DataSysUser)App.GetGameData().GetDataSys((int)DataSysType.Type_User);
+                        InstanceConfig nextInsConfig = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(i + 1);
+                        var user = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
                         if(nextInsConfig.levelLimit <= user.rankInfo.level)
                         {
                             newlyOpenInstanceID = nextInsConfig.id;
@@ -339,7 +339,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             {
                 if (m_lastFinishedLevelID == 0)
                 {
-                    InstanceConfig conf = App.GetGameData().instanceConf.GetInstanceConfigByIndex(0);
+                    InstanceConfig conf = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(0);
                     m_lastFinishedLevelID = conf.key;
                 }
                 return m_lastFinishedLevelID;

@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         public void Init() 
         {
-            DataSysUser userdata = App.GetGameData().GetDataSys(DataSysID.User) as DataSysUser;
+            DataSysUser userdata = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             ArenaRewardLeftTime = userdata.userData.arena.rewardLeftTime;
         }
 
@@ -72,7 +72,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             base.Update();
 
             //竞技场挑战冷却
-            ArenaRewardLeftTime -= App.curTime.DeltaTime;
+            ArenaRewardLeftTime -= App.Instance.Clock.ElapsedTimeFloat;
             if (ArenaRewardLeftTime < 0)
             {
                 ArenaRewardLeftTime = 0;
@@ -137,7 +137,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     }                
                 }
                 outEquips.Add(equip);
-                PBEquipConf conf = App.GetGameData().gameConfData.GetEquipConf( equip.gid);
+                PBEquipConf conf = App.Instance.configMgr.GetEquipConf( equip.gid);
                 // Routes the equip id into the hero slot by config type: 1 weapon, 2 cloth, 3
                 // armet, 4 decoration. The first type-4 equip fills left and any later one
                 // overwrites right. The config is assumed non-null for every gid.
@@ -248,7 +248,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public static HeroInfo CreateHeroInfoByViewData(PBViewHero heroData,int alliedSide,int side)
         {
             HeroInfo heroInfo = new HeroInfo(heroData.gid, heroData.level, heroData.star, alliedSide, side);
-            DataSysItem itemData = App.GetGameData().GetDataSys(DataSysID.Item) as DataSysItem;
+            DataSysItem itemData = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
             PBViewEquip equipData;
             PBViewHeroArtifact artData = null;
             List<int> equipDatasIntList = new List<int>();
@@ -454,7 +454,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             // The artifact is looked up from DataSysUser by id and assumed non-null.
             if (heroData.artifactId > 0)
             {
-                DataSysUser userData = (DataSysUser)App.GetGameData().GetDataSys(DataSysID.User);
+                DataSysUser userData = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
                 artData = userData.GetArtifactByID(heroData.artifactId);
                 artDatasIntList.Add(artData.gid);
                 artDatasIntList.Add(artData.level);
@@ -474,7 +474,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         private static int GetSkillPriority(int heroGid, int skillGid)
         {
             int priority = 0;
-            var heroSkillConf = App.GetGameData().gameConfData.GetHeroSkillConf(heroGid);
+            var heroSkillConf = App.Instance.configMgr.GetHeroSkillConf(heroGid);
             for (int i = 0; i < heroSkillConf.skillinfo.Count; i += 3)
             {
                 if (skillGid == heroSkillConf.skillinfo[i])

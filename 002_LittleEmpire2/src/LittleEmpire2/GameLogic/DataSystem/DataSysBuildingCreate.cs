@@ -76,12 +76,12 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public void InitBuildingCreateInfo()
         {
             buildingCreateList.Clear();
-            DataSysBuildings dsBuildings = App.GetGameData().GetDataSys(DataSysID.Building) as DataSysBuildings;
-            DataSysUser dsUser = App.GetGameData().GetDataSys(DataSysID.User) as DataSysUser;
+            DataSysBuildings dsBuildings = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
+            DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             List<PBBuildingConf> buildingConfsTmp = new List<PBBuildingConf>();
             List<PBBuildingConf> buildingConfs = new List<PBBuildingConf>();
-            buildingConfs.AddRange(App.GetGameData().gameConfData.m_configData.buildingConf);
-            int totalBuildingCount = App.GetGameData().gameConfData.m_configData.buildingConf.Count;
+            buildingConfs.AddRange(App.Instance.configMgr._gameConfig.buildingConf);
+            int totalBuildingCount = App.Instance.configMgr._gameConfig.buildingConf.Count;
             // A selection sort by disOrder. Only configs with disOrder below 1000 are picked; once
             // none is left, an empty conf is added each pass until the counts match.
             while (buildingConfsTmp.Count < totalBuildingCount)
@@ -105,14 +105,14 @@ namespace LittleEmpire2.GameLogic.DataSystem
             {
                 // The count limit depends on the user level. Upgrade level 0 is the build cost of
                 // a new building.
-                PBBuildingCountConf countConf = App.GetGameData().gameConfData.GetBuildingCountConf(buildingConf.gId, dsUser.userData.level);
+                PBBuildingCountConf countConf = App.Instance.configMgr.GetBuildingCountConf(buildingConf.gId, dsUser.userData.level);
                 BuildingCreateInfo info = new BuildingCreateInfo();
-                PBBuildingUpgradeConf upgradeConf = App.GetGameData().gameConfData.GetBuildingUpgradeConf(buildingConf.gId, 0);
+                PBBuildingUpgradeConf upgradeConf = App.Instance.configMgr.GetBuildingUpgradeConf(buildingConf.gId, 0);
                 info.type = buildingConf.gId;
                 info.category = buildingConf.category;
-                info.buildingName = GameStringExtension.GetMutiText(buildingConf.nameId);
-                info.buildingDesc = GameStringExtension.GetMutiText(buildingConf.descId);
-                info.currentCount = App.GetGameData().buildingData.GetBuildingCount(info.type);
+                info.buildingName = App.Instance.TextMgr.GetMutiText(buildingConf.nameId);
+                info.buildingDesc = App.Instance.TextMgr.GetMutiText(buildingConf.descId);
+                info.currentCount = App.Instance.LogicSceneMgr.GetBuildingCount(info.type);
                 info.disOrder = buildingConf.disOrder;
                 info.maxCount = countConf.count;
                 // Without an upgrade config, the cost and all flags stay at their defaults, so the
@@ -120,8 +120,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 if (upgradeConf != null)
                 {
                     info.icon = upgradeConf.icon;
-                    info.goldCost = App.GetGameData().gameConfData.GetCostGold(upgradeConf);
-                    info.mojoCost = App.GetGameData().gameConfData.GetCostMojo(upgradeConf);
+                    info.goldCost = App.Instance.configMgr.GetCostGold(upgradeConf);
+                    info.mojoCost = App.Instance.configMgr.GetCostMojo(upgradeConf);
                     info.timeleft = upgradeConf.useTime;
                     info.unlockLevel = upgradeConf.userLevel;
                     if (dsUser.userData.level < upgradeConf.userLevel)
@@ -141,7 +141,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                         info.notEnough = false;
                     }
 
-                    DataSysUser vo = App.GetGameData().GetDataSys(DataSysID.User) as DataSysUser;
+                    DataSysUser vo = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                     if(vo.userData.gold < info.goldCost)
                     {
                         info.goldNotEnough = true;

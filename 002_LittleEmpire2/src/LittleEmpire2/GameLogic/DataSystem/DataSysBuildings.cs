@@ -146,7 +146,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public override void Update()
         {
             base.Update();
-            if (App.GetGameData().GetCurGameState() is BuildingState)
+            if (App.Instance.GameStateMgr.CurrentState is BuildingState)
             {
                 mLastTime = 0;
                 return;

@@ -13,7 +13,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public CharacterData(int id)
         {
             Id = id;
-            m_config = App.GetGameData().gameConfData.GetWarriorConf(Id, 0);
+            m_config = App.Instance.configMgr.GetWarriorConf(Id, 0);
         }
         public int Id;
         public PBWarriorConf m_config;
@@ -158,13 +158,13 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             else
             {
-                DataSysWarrior vo = App.GetGameData().GetDataSys(DataSysID.Warrior) as DataSysWarrior;
+                DataSysWarrior vo = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                 id = vo.GetHero(m_SelectedCharacterId.soldierId).gid;
             }
 
             // For a hero id, the config is fetched by soldierId, not by id.
-            PBWarriorConf wConfig = (DataSysUser.IsHero(id)) ? App.GetGameData().gameConfData.GetHeroConf(m_SelectedCharacterId.soldierId) :
-            App.GetGameData().gameConfData.GetWarriorConf(id, 0);
+            PBWarriorConf wConfig = (DataSysUser.IsHero(id)) ? App.Instance.configMgr.GetHeroConf(m_SelectedCharacterId.soldierId) :
+            App.Instance.configMgr.GetWarriorConf(id, 0);
             if (wConfig != null)
             {
                 BaseDefine.userInputScreenOffset = new Vector2(-35 * (wConfig.width - 1), BaseDefine.clickCharacterOffsetY);

@@ -41,8 +41,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		/// </summary>
 		public string GetLocalAccountFormationPath()
 		{
-			DataSysLocalAccount dataSysLocalAccount = App.ࠎ.eqy.GetDataSys(13) as DataSysLocalAccount;
-			string text = LittleEmpire2.Base.ResMgr.BundleMgr.axb + "record/" + dataSysLocalAccount.boy + "/";
+			DataSysLocalAccount dataSysLocalAccount = App.Instance.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
+			string text = LittleEmpire2.Base.ResMgr.BundleMgr.cacheDataPath + "record/" + dataSysLocalAccount.currentAccountIid + "/";
 			if (!System.IO.Directory.Exists(text))
 			{
 				System.IO.Directory.CreateDirectory(text);
@@ -147,25 +147,25 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		{
 			layoutData.heroLayoutData.Clear();
 			layoutData.warriorLayoutData.Clear();
-			System.Collections.Generic.List<LittleEmpire2.GameLogic.LogicObjs.LogicObj> logicObjsByType = App.ࠎ.ࢇ.GetLogicObjsByType(302);
+			System.Collections.Generic.List<LittleEmpire2.GameLogic.LogicObjs.LogicObj> logicObjsByType = App.Instance.LogicSceneMgr.GetLogicObjsByType(302);
 			foreach (LittleEmpire2.GameLogic.LogicObjs.LogicObj item in logicObjsByType)
 			{
 				LittleEmpire2.GameLogic.LogicObjs.CharacterDataComp characterDataComp = item.GetComp(200) as LittleEmpire2.GameLogic.LogicObjs.CharacterDataComp;
 				// Only actors with both data objects present and the flag set are recorded.
-				if (null != characterDataComp && characterDataComp.ࡉ != null && characterDataComp.ࢻ)
+				if (null != characterDataComp && characterDataComp.gridRect != null && characterDataComp.isInBattle)
 				{
-					if (characterDataComp.ࡏ.IsHeroData())
+					if (characterDataComp.characterIDs.IsHeroData())
 					{
-						layoutData.heroLayoutData.Add(characterDataComp.ࡏ.bmz);
-						layoutData.heroLayoutData.Add(characterDataComp.ࡏ.ࠔ);
-						layoutData.heroLayoutData.Add(characterDataComp.ࡉ.ࢋ);
-						layoutData.heroLayoutData.Add(characterDataComp.ࡉ.ࣁ);
+						layoutData.heroLayoutData.Add(characterDataComp.characterIDs.heroId);
+						layoutData.heroLayoutData.Add(characterDataComp.characterIDs.soldierId);
+						layoutData.heroLayoutData.Add(characterDataComp.gridRect.m_x);
+						layoutData.heroLayoutData.Add(characterDataComp.gridRect.m_y);
 					}
 					else
 					{
-						layoutData.warriorLayoutData.Add(characterDataComp.ࡏ.ࠔ);
-						layoutData.warriorLayoutData.Add(characterDataComp.ࡉ.ࢋ);
-						layoutData.warriorLayoutData.Add(characterDataComp.ࡉ.ࣁ);
+						layoutData.warriorLayoutData.Add(characterDataComp.characterIDs.soldierId);
+						layoutData.warriorLayoutData.Add(characterDataComp.gridRect.m_x);
+						layoutData.warriorLayoutData.Add(characterDataComp.gridRect.m_y);
 					}
 				}
 			}

@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			CustomSyncTime = DateTime.Now;
 			EliteSyncTime = DateTime.Now;
 			SyncTime = DateTime.Now;
-			App.ࠎ.eqz.SendEvent(new NorGameEvent("UpdateTimeDataFromServer"));
+			App.Instance.EventMgr.SendEvent(new NorGameEvent("UpdateTimeDataFromServer"));
 		}
 
 		/// <summary>

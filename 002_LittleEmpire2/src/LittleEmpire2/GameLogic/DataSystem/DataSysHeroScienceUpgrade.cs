@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			// the harvest request.
 			if (CurrentUpgrade != null && CurrentUpgrade.RemainingTime != 0)
 			{
-				CurrentUpgrade.RemainingTime -= App.emx.eny;
+				CurrentUpgrade.RemainingTime -= App.Instance.Clock.ElapsedTime;
 				// The request fires once, on the frame the time first drops below zero, after
 				// which the upgrade is cleared.
 				if (CurrentUpgrade.RemainingTime < 0)

@@ -75,7 +75,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             foreach (PBViewEquip equip in mEquips.Values)
             {
                 mEquipList.Add(new UIGameItem(equip));
-                PBEquipConf conf = App.Instance.DataSystemConf.GetEquipConf(equip.gid);
+                PBEquipConf conf = App.Instance.configMgr.GetEquipConf(equip.gid);
                 if (conf != null)
                 {
                     if (conf.type == 1)
@@ -102,7 +102,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 mGemList.Add(new UIGameItem(gem));
             }
 
-            DataSysUser userData = App.Instance.LocalUser.GetDataSys(UserDataSys.User) as DataSysUser;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
             foreach (PBViewItem item in userData.pbUser.items)
             {
@@ -119,9 +119,9 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             base.Update();
 
-            mUpdateTime += App.Timer.DeltaTime;
+            mUpdateTime += App.Instance.Clock.ElapsedTimeFloat;
 
-            DataSysUser user = App.Instance.LocalUser.GetDataSys(UserDataSys.User) as DataSysUser;
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
             foreach (PBViewItem item in user.pbUser.items)
             {
@@ -202,7 +202,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public int GetCurHonorCount()
         {
             int count = 0;
-            DataSysUser userData = App.Instance.LocalUser.GetDataSys(UserDataSys.User) as DataSysUser;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             foreach (PBViewItem item in userData.pbUser.items)
             {
                 if (item.gid == 50000001)
@@ -221,7 +221,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public int GetItemCount(int id)
         {
             int count = 0;
-            DataSysUser userData = App.Instance.LocalUser.GetDataSys(UserDataSys.User) as DataSysUser;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             foreach (PBViewItem item in userData.pbUser.items)
             {
                 if (item.gid == id)
@@ -234,7 +234,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         public long GetItemId(int id)
         {
-            DataSysUser userData = App.Instance.LocalUser.GetDataSys(UserDataSys.User) as DataSysUser;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             foreach (PBViewItem item in userData.pbUser.items)
             {
                 if (item.gid == id)
@@ -248,7 +248,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public int GetUnUsedItemCount(int ID)
         {
             int count = 0;
-            DataSysUser userData = App.Instance.LocalUser.GetDataSys(UserDataSys.User) as DataSysUser;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             foreach (PBViewItem item in userData.pbUser.items)
             {
                 if (item.gid == ID && item.active == 0)
@@ -261,7 +261,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         public PBViewItem GetCurSkillFragment()
         {
-            DataSysUser userData = App.Instance.LocalUser.GetDataSys(UserDataSys.User) as DataSysUser;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             foreach (PBViewItem item in userData.pbUser.items)
             {
                 if (item.gid == 50000002)
@@ -338,7 +338,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         public string GetEquipTips(PBViewEquip equip)
         {
-            PBEquipConf conf = App.Instance.DataSystemConf.GetEquipConf(equip.gid);
+            PBEquipConf conf = App.Instance.configMgr.GetEquipConf(equip.gid);
             string qualityStr = "FFFFFF";
             switch (conf.quality)
             {
@@ -379,7 +379,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (equip.slot0GidSpecified && equip.slot0Gid != 0)
             {
-                PBGemConf gemInfo = App.Instance.DataSystemConf.GetGemConf(equip.slot0Gid);
+                PBGemConf gemInfo = App.Instance.configMgr.GetGemConf(equip.slot0Gid);
                 if (gemInfo != null)
                 {
                     equipTips += "[8470FF]" + gemInfo.name + " [-][FF7F00]Lv." + (equip.slot0Level + 1) + "[-]\n";
@@ -387,7 +387,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (equip.slot1GidSpecified && equip.slot1Gid != 0)
             {
-                PBGemConf gemInfo1 = App.Instance.DataSystemConf.GetGemConf(equip.slot1Gid);
+                PBGemConf gemInfo1 = App.Instance.configMgr.GetGemConf(equip.slot1Gid);
                 if (gemInfo1 != null)
                 {
                     equipTips += "[8470FF]" + gemInfo1.name + " [-][FF7F00]Lv." + (equip.slot1Level + 1) + "[-]\n";
@@ -395,7 +395,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (equip.slot2GidSpecified && equip.slot2Gid != 0)
             {
-                PBGemConf gemInfo2 = App.Instance.DataSystemConf.GetGemConf(equip.slot2Gid);
+                PBGemConf gemInfo2 = App.Instance.configMgr.GetGemConf(equip.slot2Gid);
                 if (gemInfo2 != null)
                 {
                     equipTips += "[8470FF]" + gemInfo2.name + " [-][FF7F00]Lv." + (equip.slot2Level + 1) + "[-]\n";
@@ -403,7 +403,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (equip.slot3GidSpecified && equip.slot3Gid != 0)
             {
-                PBGemConf gemInfo3 = App.Instance.DataSystemConf.GetGemConf(equip.slot3Gid);
+                PBGemConf gemInfo3 = App.Instance.configMgr.GetGemConf(equip.slot3Gid);
                 if (gemInfo3 != null)
                 {
                     equipTips += "[8470FF]" + gemInfo3.name + " [-][FF7F00]Lv." + (equip.slot3Level + 1) + "[-]\n";
@@ -414,7 +414,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         public string GetGemTips(PBViewGem gem)
         {
-            PBGemConf gemConf = App.Instance.DataSystemConf.GetGemConf(gem.gid);
+            PBGemConf gemConf = App.Instance.configMgr.GetGemConf(gem.gid);
             string gemTips = "[FFFFFF]" + gemConf.name + "[-]\n";
             gemTips += "[FF7F00]Level  " + (gem.level + 1) + "[-]\n";
             gemTips += "[1C86EE]" + gemConf.description + "[-]";
@@ -423,7 +423,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         public string GetItemTips(PBViewItem item)
         {
-            PBItemConf conf = App.Instance.DataSystemConf.GetItemConf(item.gid);
+            PBItemConf conf = App.Instance.configMgr.GetItemConf(item.gid);
             string itemTips = "[FFFFFF]" + conf.name + "[-]\n";
             itemTips += "[FF7F00]UseLevel  " + conf.useLevel + "[-]\n";
             itemTips += "[4eff00]SellPrice [-] [FFFFFF]" + conf.sellPrice[0].count + "[-]\n";

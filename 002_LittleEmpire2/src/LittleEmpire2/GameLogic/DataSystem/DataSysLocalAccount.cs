@@ -89,7 +89,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
 
             string _url = localSeverlist[_serverid].url;
-            App.NetMgr.ChangeServerURL(_url);
+            App.Instance.HttpMgr.ChangeServerURL(_url);
 
             Logger.Log("ChangeServerURL to:" + _url);
 

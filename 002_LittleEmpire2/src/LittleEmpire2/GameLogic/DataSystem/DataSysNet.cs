@@ -36,13 +36,13 @@ namespace LittleEmpire2.GameLogic.DataSystem
             base.Update();
             // No sync requests are sent while the app is in the login state, and the timer does
             // not advance there either.
-            if (App.mApp.mState.mState is LoginState)
+            if (App.Instance.GameStateMgr.CurrentState is LoginState)
             {
                 return;
             }
 
 
-            _syncTime += App.mLocalTime.mDeltaTime;
+            _syncTime += App.Instance.Clock.ElapsedTimeFloat;
             // A sync request goes out each time more than 20 accumulated seconds of local delta
             // time have passed. ResetIntervalTime restarts the count.
             if (_syncTime > 20)

@@ -45,17 +45,17 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public void InitScienceUpgradeInfo(long pInServerId)
         {
             mList.Clear();
-            LogicObj tObj = App.mApp.mLogicMgr.GetObjByServerId(pInServerId);
+            LogicObj tObj = App.Instance.LogicSceneMgr.GetObjByServerId(pInServerId);
             var tDataComp = tObj.GetComp(1) as SampleBuildingDataComp;
-            PBBuildingConf tBuildInfo = App.mApp.mArchiveMgr.GetBuildingConf(tDataComp.mDataComponent.type);
-            DataSysWarrior tSys = App.mApp.mDataSysMgr.GetDataSys(200) as DataSysWarrior;
-            DataSysUser tUser = App.mApp.mDataSysMgr.GetDataSys(14) as DataSysUser;
+            PBBuildingConf tBuildInfo = App.Instance.configMgr.GetBuildingConf(tDataComp.mDataComponent.type);
+            DataSysWarrior tSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+            DataSysUser tUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
             foreach (PBBuildingProductionConf tTemp in tBuildInfo.productionConf)
             {
                 //玩家当前等级只能研究比当前等级低一级的
                 if (tUser.GetTechProductLevel(tTemp.productionId) == tTemp.productionLevel)
                 {
-                    PBTechConf tConf = App.mApp.mArchiveMgr.GetTechConf(tTemp.productionId);
+                    PBTechConf tConf = App.Instance.configMgr.GetTechConf(tTemp.productionId);
                     ScienceUpgradeInfo tInfo = new ScienceUpgradeInfo();
                     tInfo.mID = tTemp.productionId;
 

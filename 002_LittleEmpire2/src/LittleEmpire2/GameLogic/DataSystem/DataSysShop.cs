@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// <returns></returns>
         public PBViewUserBuyRecord GetBuyRecord(int pGoodsId)
         {
-            DataSysUser tSys = App.mApp.mDataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser tSys = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
             List<PBViewUserBuyRecord> tRecord = tSys.mUserInfo.buyRecord;
             foreach (PBViewUserBuyRecord tTemp in tRecord)
             {
@@ -63,23 +63,23 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             if ((((GlobalType)pItemId).IsItem()))
             {
-                PBItemConf tItemConf = App.mApp.mArchiveMgr.GetItemConf(pItemId);
+                PBItemConf tItemConf = App.Instance.configMgr.GetItemConf(pItemId);
                 return tItemConf.buyPrice;
             }
             else if ((((GlobalType)pItemId).IsEquip()))
             {
-                PBEquipConf tEquipConf = App.mApp.mArchiveMgr.GetEquipConf(pItemId);
+                PBEquipConf tEquipConf = App.Instance.configMgr.GetEquipConf(pItemId);
                 return tEquipConf.buyPrice;
             }
             else if ((((GlobalType)pItemId).IsArtifact()))
             {
-                PBArtifactConf tArtifactConf = App.mApp.mArchiveMgr.GetArtifactConf(pItemId);
+                PBArtifactConf tArtifactConf = App.Instance.configMgr.GetArtifactConf(pItemId);
 
                 return tArtifactConf.buyPrice;
             }
             else if ((((GlobalType)pItemId).IsGem()))
             {
-                PBGemConf tGemConf = App.mApp.mArchiveMgr.GetGemConf(pItemId);
+                PBGemConf tGemConf = App.Instance.configMgr.GetGemConf(pItemId);
                 // The gem level is used directly as the index into levels, so it must lie within
                 // the configured range.
                 PBGemLevelConf tGemLevelConf = tGemConf.levels[pLevel];
@@ -99,7 +99,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             int tCount = tRecord != null ? tRecord.dailyCount : 0;
             // The price configuration is looked up in the registered system with id 107, not
             // necessarily in this instance. A missing entry makes tConf null and throws.
-            DataSysShop tSys = App.mApp.mDataSysMgr.GetDataSys(107) as DataSysShop;
+            DataSysShop tSys = App.Instance.DataSysMgr.GetDataSys(107) as DataSysShop;
             PBStoreConf tConf = tSys.GetShopItemById(pItemId);
             int tPrice = GetItemPriceByGid(tConf.itemGid, tConf.goodsLevel);
             int tAddPrice = tConf.addPrice;
@@ -118,7 +118,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             PBViewUserBuyRecord tRecord = GetBuyRecord(pItemId);
             int tCount = tRecord != null ? tRecord.dailyCount : 0;
-            DataSysShop tSys = App.mApp.mDataSysMgr.GetDataSys(107) as DataSysShop;
+            DataSysShop tSys = App.Instance.DataSysMgr.GetDataSys(107) as DataSysShop;
             PBStoreConf tConf = tSys.GetShopItemById(pItemId);
             int tPrice = GetItemPriceByGid(tConf.itemGid, tConf.goodsLevel);
             int tAddPrice = tConf.addPrice;
@@ -151,7 +151,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public void InitDataSysShopInfo()
         {   
             mShopItemInfoList.Clear();
-            foreach(PBStoreConf conf in App.mApp.mArchiveMgr.storeMap.storeItems)
+            foreach(PBStoreConf conf in App.Instance.configMgr._gameConfig.storeItems)
             {
                 ShopItemInfo tInfo = new ShopItemInfo();
                 tInfo.mShopItemInfo = conf;
@@ -188,14 +188,14 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 if (mTime <= -1)
                 {
                     mIsInitialized = true;
-                    if (App.mApp.mFunctionMgr.IsActive(751))
+                    if (App.Instance.GUIFrameMgr.IsActive(751))
                     {
                         HttpShopSender.MysterShopAutoRefreshRequest();
                     }
                 }
                 else
                 {
-                    mTime -= App.mLocalTime.mDeltaTime;
+                    mTime -= App.Instance.Clock.ElapsedTimeFloat;
                 }
             }
         }

@@ -152,10 +152,10 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 return;
             }
             SoldierRecruitmentUnit tUnit = new SoldierRecruitmentUnit();
-            LogicObj tObj = App.mApp.mLogicMgr.GetObjByServerId(pInServerId);
+            LogicObj tObj = App.Instance.LogicSceneMgr.GetObjByServerId(pInServerId);
             var tDataComp = tObj.GetComp(1) as SampleBuildingDataComp;
-            PBBuildingConf tBuildInfo = App.mApp.mArchiveMgr.GetBuildingConf(tDataComp.mDataComponent.type);
-            DataSysWarrior tSys = App.mApp.mDataSysMgr.GetDataSys(200) as DataSysWarrior;
+            PBBuildingConf tBuildInfo = App.Instance.configMgr.GetBuildingConf(tDataComp.mDataComponent.type);
+            DataSysWarrior tSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
 
             //保存files.proto无序处理后按照等级排序后的List
             List<PBBuildingProductionConf> tmpProduConf = new List<PBBuildingProductionConf>();
@@ -194,13 +194,13 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     tInfo.mSoldierID = tTemp.productionId;
                     //征召士兵的级别
                     tInfo.mSoldierLevel = tTemp.productionLevel;
-                    tInfo.mGold = App.mApp.mArchiveMgr.GetCostGold(tTemp);
+                    tInfo.mGold = App.Instance.configMgr.GetCostGold(tTemp);
                     tInfo.mTime = tTemp.useTime;
 
-                    PBWarriorConf subConf = App.mApp.mArchiveMgr.GetWarriorConf(tInfo.mSoldierID, 0);
+                    PBWarriorConf subConf = App.Instance.configMgr.GetWarriorConf(tInfo.mSoldierID, 0);
                     tInfo.mDraftedCount = tSys.GetSoldierCount(tTemp.productionId);
                     tInfo.mWorkforce = subConf.population;
-                    tInfo.mDetail = App.mLocalization.GetMutiText(subConf.nameId);
+                    tInfo.mDetail = App.Instance.TextMgr.GetMutiText(subConf.nameId);
                     
                     // mCanDrafted is false when the building level is at or above the entry's
                     // buildingLevel. The lock level is recorded in both branches.
@@ -227,23 +227,23 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// <param name="pInBuildingType"></param>
         public void CacheSoldier(int pInBuildingType)
         {
-            PBBuildingConf tInfo = App.mApp.mArchiveMgr.GetBuildingConf(pInBuildingType);
-            DataSysWarrior tSys = App.mApp.mDataSysMgr.GetDataSys(200) as DataSysWarrior;
+            PBBuildingConf tInfo = App.Instance.configMgr.GetBuildingConf(pInBuildingType);
+            DataSysWarrior tSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
             foreach (PBBuildingProductionConf tTemp in tInfo.productionConf)
             {
                 //玩家当前等级只能生产比当前等级低一级的,应该提示未解锁信息
                 if (tSys.GetSoldierProductLevel(tTemp.productionId) == tTemp.productionLevel)
                 {
-                    PBWarriorConf tSubConf = App.mApp.mArchiveMgr.GetWarriorConf(tTemp.productionId, 0);
+                    PBWarriorConf tSubConf = App.Instance.configMgr.GetWarriorConf(tTemp.productionId, 0);
                     string pMeshPath = tSubConf.model;
                     string pTexturePath = tSubConf.texture;
-                    App.mResourceMgr.GetAsset(pMeshPath + ".prefab", pMeshPath + ".prefab", new LittleEmpire2.Base.ResMgr.ResListener(OnLoadMeshPrefab, string.Empty));
+                    App.Instance.ResMgr.GetAsset(pMeshPath + ".prefab", pMeshPath + ".prefab", new LittleEmpire2.Base.ResMgr.ResListener(OnLoadMeshPrefab, string.Empty));
                     // The fixed prefixes of 13 and 11 characters need texture and model paths at
                     // least that long, otherwise Substring throws.
                     string pPath = pTexturePath.Substring(0, 13);
-                    App.mResourceMgr.GetAsset(pTexturePath + ".png", pPath + "_tex", new LittleEmpire2.Base.ResMgr.ResListener(OnLoadTexture, string.Empty));
+                    App.Instance.ResMgr.GetAsset(pTexturePath + ".png", pPath + "_tex", new LittleEmpire2.Base.ResMgr.ResListener(OnLoadTexture, string.Empty));
                     string pAniPath = pMeshPath.Substring(0,11);
-                    App.mResourceMgr.GetAsset(pAniPath + "_ani.prefab", pAniPath + "_ani.prefab", new LittleEmpire2.Base.ResMgr.ResListener(OnLoadAniPrefab, string.Empty));
+                    App.Instance.ResMgr.GetAsset(pAniPath + "_ani.prefab", pAniPath + "_ani.prefab", new LittleEmpire2.Base.ResMgr.ResListener(OnLoadAniPrefab, string.Empty));
                 }
             }
         }
@@ -308,8 +308,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     // A harvest time of exactly 0 marks a finished entry, which is skipped.
                     if (tTemp.mHarvestTime == 0) continue;
                     //收获时间减少
-                    tTemp.mHarvestTime -= App.mLocalTime.mDeltaTime;
-                    tTemp.mCreaterInterTime -= App.mLocalTime.mDeltaTime;
+                    tTemp.mHarvestTime -= App.Instance.Clock.ElapsedTimeFloat;
+                    tTemp.mCreaterInterTime -= App.Instance.Clock.ElapsedTimeFloat;
                     // When the interval runs out, one soldier is harvested, the server is asked,
                     // an event is raised, and the interval restarts from mInterTime.
                     if (tTemp.mCreaterInterTime < 0)//生产兵的时间
@@ -318,7 +318,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                         tTemp.mCreaterInterTime = tTemp.mInterTime;
                         mSoldierProductBack = tTemp;
                         Http_Building_Sender.BuildingHarvestRequest(tTemp.mSoldierUUID);
-                        App.mApp.mGameEventMgr.SendEvent(new HarvestSoldierEvent(tTemp.mType, 1, tTemp.mSoldierUUID));
+                        App.Instance.EventMgr.SendEvent(new HarvestSoldierEvent(tTemp.mType, 1, tTemp.mSoldierUUID));
                     }
                     if (tTemp.mHarvestTime < 0)//生产完成
                     {

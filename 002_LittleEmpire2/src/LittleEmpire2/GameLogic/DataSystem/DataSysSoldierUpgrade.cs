@@ -64,10 +64,10 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public void InitSoldierUpgradeInfo(long serverId)
         {
             allUpgradeInfo.Clear();
-            var buildingObj = App.app.logic.GetObjByServerId(serverId);
-            var dataComp = buildingObj.GetComp(Comps.CompTypes.DataComp) as SampleBuildingDataComp;
-            var buildingConfig = App.app.config.GetBuildingConf(dataComp.buildingInfo.type);
-            var dataSysWarrior = App.app.dataSysRoot.GetDataSys(Consts.DataSysType.SoldierDataSys) as DataSysWarrior;
+            var buildingObj = App.Instance.LogicSceneMgr.GetObjByServerId(serverId);
+            var dataComp = buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            var buildingConfig = App.Instance.configMgr.GetBuildingConf(dataComp.buildingInfo.type);
+            var dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             List<PBBuildingProductionConf> sortList = new List<PBBuildingProductionConf>();
             List<PBBuildingProductionConf> originList = new List<PBBuildingProductionConf>();
             originList.AddRange(buildingConfig.productionConf);
@@ -102,8 +102,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     SoldierUpgradeInfo info = new SoldierUpgradeInfo();
                     info.productionID = config.productionId;
                     info.productionLevel = config.productionLevel;
-                    info.levelCost = App.app.config.GetCostGold(config);
-                    var soldierConfig = App.app.config.GetWarriorConf(info.productionID,0);
+                    info.levelCost = App.Instance.configMgr.GetCostGold(config);
+                    var soldierConfig = App.Instance.configMgr.GetWarriorConf(info.productionID,0);
                     info.currentCount = dataSysWarrior.GetSoldierCount(config.productionId);
                     info.currentPopulation = soldierConfig.population;
                     info.totalTime = config.useTime;

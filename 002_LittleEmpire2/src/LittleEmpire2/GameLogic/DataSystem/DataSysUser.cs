@@ -177,7 +177,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 if (item.active == 0)
                     continue;
 
-                PBItemConf conf = App.Instance.ConfigMgr.GetItemConf(item.gid);
+                PBItemConf conf = App.Instance.configMgr.GetItemConf(item.gid);
                 if (conf == null)
                 {
                     // An item with no conf is logged and skipped rather than stopping the scan.
@@ -246,7 +246,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         private void SetSound(bool on)
         {
-            App.SoundMgr.soundOn = on;
+            App.Instance.SoundMgr.Enable = on;
             if (on)
                 NGUITools.soundVolume = 1f;
             else
@@ -255,7 +255,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         private void SetMusic(bool on)
         {
-            App.MusicMgr.musicOn = on;
+            App.Instance.SoundMgr.Enable = on;
         }
 
         public override void Release()
@@ -303,7 +303,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
             // The building-create event is raised only in building state; elsewhere new buildings
             // just sit in the list.
-            if (create.buildings.Count != 0 && App.Instance.StateMgr.CurrentState is BuildingState)
+            if (create.buildings.Count != 0 && App.Instance.GameStateMgr.CurrentState is BuildingState)
             {
                 App.Instance.EventMgr.SendEvent(new NorGameEvent("UserBuildingCreate"));
                 Logger.Log("BuildingCreateBuildingCreateBuildingCreateBuildingCreateBuildingCreate");
@@ -551,7 +551,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             // the building system applies each changed building directly.
             if (update.buildings.Count != 0)
             {
-                if (App.Instance.StateMgr.CurrentState is BuildingState)
+                if (App.Instance.GameStateMgr.CurrentState is BuildingState)
                 {
                     App.Instance.EventMgr.SendEvent(new NorGameEvent("UserBuildingUpdate"));
                 }
@@ -691,7 +691,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 }
             }
 
-            if (delete.buildings.Count != 0 && App.Instance.StateMgr.CurrentState is BuildingState)
+            if (delete.buildings.Count != 0 && App.Instance.GameStateMgr.CurrentState is BuildingState)
             {
                 App.Instance.EventMgr.SendEvent(new NorGameEvent("UserBuildingDelete"));
                 Logger.Log("UserBuildingDeleteUserBuildingDeleteUserBuildingDeleteUserBuildingDelete");
@@ -736,10 +736,10 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     taskSys.completedTasks.Push(task);
                 }
                 // Reached only when tasks is non-empty, so the Pop has at least one entry.
-                TaskCompleteFrame frame = App.Instance.UIMgr.GetFrame(39) as TaskCompleteFrame;
+                TaskCompleteFrame frame = App.Instance.GUIFrameMgr.GetFrame(39) as TaskCompleteFrame;
                 PBViewUserTask completed = taskSys.completedTasks.Pop();
                 frame.taskGid = completed.taskGid;
-                App.Instance.UIMgr.Active(39);
+                App.Instance.GUIFrameMgr.Active(39);
                 if (PlayerUpgradeFrame.Instance.GetShowUpgradeFlag())
                     PlayerUpgradeFrame.Instance.InitUI();
             }
@@ -874,11 +874,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
             base.Update();
 
             //玩家属性的自然恢复
-            if (App.Instance.StateMgr.CurrentState is LoginState)
+            if (App.Instance.GameStateMgr.CurrentState is LoginState)
             {
                 return;
             }
-            if (App.Instance.ConfigMgr != null && App.Instance.ConfigMgr.Config == null)
+            if (App.Instance.configMgr != null && App.Instance.configMgr._gameConfig == null)
             {
                 return;
             }
@@ -886,7 +886,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             // Ticks only once more than one second has accumulated; the whole-second part is
             // subtracted and the fraction is then discarded when the timer resets. For example,
             // 1.7 s of deltas removes 1 from each countdown and the remaining 0.7 s is lost.
-            recoverTimer += App.TimeMgr.DeltaTime;
+            recoverTimer += App.Instance.Clock.ElapsedTimeFloat;
             if (recoverTimer > 1)
             {
                 // Both countdowns drop by the same whole seconds, so power and stamina regenerate
@@ -901,8 +901,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 if (user.leftPowerRecoverTime <= 0)
                 {
                     user.leftPowerRecoverTime = 0;
-                    int time = App.Instance.ConfigMgr.Config.globalConf.powerRecoverTime;
-                    int maxv = App.Instance.ConfigMgr.GetUserLevelConf(user.level).energy;
+                    int time = App.Instance.configMgr._gameConfig.globalConf.powerRecoverTime;
+                    int maxv = App.Instance.configMgr.GetUserLevelConf(user.level).energy;
                     int account = user.power;
 
                     if (account < maxv)
@@ -921,8 +921,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 if (user.leftStaminaRecoverTime <= 0)
                 {
                     user.leftStaminaRecoverTime = 0;
-                    int time = App.Instance.ConfigMgr.Config.globalConf.staminaRecoverTime;
-                    int maxv = App.Instance.ConfigMgr.GetUserLevelConf(user.level).stamina;
+                    int time = App.Instance.configMgr._gameConfig.globalConf.staminaRecoverTime;
+                    int maxv = App.Instance.configMgr.GetUserLevelConf(user.level).stamina;
                     int account = user.stamina;
 
                     if (account < maxv)

@@ -30,12 +30,12 @@ namespace LittleEmpire2.GameLogic.GameState
             // Requires a scene object named exactly "Main Camera" that has a Camera component.
             GameObject cameraObj = GameObject.Find("Main Camera");
             UnityEngine.Camera camera = cameraObj.GetComponent<UnityEngine.Camera>();
-            App.My.LogicSceneMgr.camera.mainCamera = camera;
+            App.Instance.LogicSceneMgr.GameCamera.UnityCamera = camera;
 
             AdventureChapterOperationMgr opMgr = new AdventureChapterOperationMgr();
-            App.My.LogicSceneMgr.SetOpMgr(opMgr);
+            App.Instance.LogicSceneMgr.SetOpMgr(opMgr);
 
-            App.bgMusic.Play(MusicResources.city, 0.6f, true, false);
+            App.Instance.SoundMgr.Play(MusicResources.city, 0.6f, true, false);
 
             // `as` yields null for a null or different parameter type. That is treated as no
             // requested level.
@@ -55,7 +55,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 // locked-instance fallback.
                 if (ActiveLevelID > 0)
                 {
-                    InstanceLevelConfig instanceCfg = App.My.configMgr.aConfigAdventure.GetInstanceLevelConfig(ActiveLevelID);
+                    InstanceLevelConfig instanceCfg = App.Instance.configMgr.InstanceConfigManager.GetInstanceLevelConfig(ActiveLevelID);
 
                     if (instanceCfg != null)
                     {
@@ -75,18 +75,18 @@ namespace LittleEmpire2.GameLogic.GameState
 
             if (!validInstance)
             {
-                DataSysAdventure advData = (DataSysAdventure)App.My.DataSysMgr.GetDataSys((int)EDataSysDef.Adventure);
+                DataSysAdventure advData = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
                 // Falls back to the island of the instance just before the first locked one. For
                 // example, a first locked index of 5 looks up index 4, and 0 passes -1.
-                lockedInstanceIdx = App.My.configMgr.aConfigAdventure.GetIslandIndex(advData.GetFirstLockedInstanceIndex() - 1);
+                lockedInstanceIdx = App.Instance.configMgr.InstanceConfigManager.GetIslandIndex(advData.GetFirstLockedInstanceIndex() - 1);
             }
 
             // needJump is always false on this path.
             AdventureChapterCameraParam p = new AdventureChapterCameraParam(needJump, validInstance, lockedInstanceIdx);
             // The same parameter is used to activate the camera AI and then to update it once
             // during Enter.
-            App.My.LogicSceneMgr.camera.ActiveCameraAI((int)ECameraAI.AdventureChapterAI, p);
-            App.My.LogicSceneMgr.camera.UpdateCameraAI((int)ECameraAI.AdventureChapterAI, p);
+            App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI((int)CamAID.AdventureChapterCamAID, p);
+            App.Instance.LogicSceneMgr.GameCamera.UpdateCameraAI((int)CamAID.AdventureChapterCamAID, p);
 
             if (validInstance)
             {
@@ -98,7 +98,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // The flag is cleared before the level info frame is activated.
             AdventureLevelInfoFrameWrapper.needNewInfoFrame = false;
             // Show the level info panel
-            App.My.GUIFrameMgr.Active((int)EUIType.AdventureLevelInfo);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AdventureLevelInfo);
         }
 
         public override void Exit()
@@ -107,8 +107,8 @@ namespace LittleEmpire2.GameLogic.GameState
             // still open.
             base.Exit();
 
-            App.My.GUIFrameMgr.DeActive((int)EUIType.AdventureLevelInfo, false);
-            App.My.GUIFrameMgr.CloseAllActiveFrm();
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AdventureLevelInfo, false);
+            App.Instance.GUIFrameMgr.CloseAllActiveFrm();
         }
     }
 }

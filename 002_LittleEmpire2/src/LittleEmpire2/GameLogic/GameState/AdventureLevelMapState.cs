@@ -16,8 +16,8 @@ namespace LittleEmpire2.GameLogic.GameState
 		public override void Enter(GameStateParam param)
 		{
 			// Clears the town operations and town map before the level map takes over.
-			App.Instance.LittleEmpire.SetOpMgr(null);
-			App.Instance.LittleEmpire.PlayerContext.TownMap = null;
+			App.Instance.LogicSceneMgr.SetOpMgr(null);
+			App.Instance.LogicSceneMgr.PlayerContext.TownMap = null;
 
 			// First() throws if no LevelNode in the scene is marked as the root, so the map scene
 			// must contain exactly one root to rely on.

@@ -127,7 +127,7 @@ namespace LittleEmpire2.GameLogic.GameState
         public Battle3DState(int id):base(id)
         {
             // The handler is registered once, when the state is built, and is not removed in Exit.
-            App.GetInstance().gameEventMgr.RegisterHandler("CachedOneAsset", CacheOneAsset);
+            App.Instance.EventMgr.RegisterHandler("CachedOneAsset", CacheOneAsset);
         }
 
 
@@ -140,17 +140,17 @@ namespace LittleEmpire2.GameLogic.GameState
             isFreezing = bIsNew;
             isPaused = bSkip;
 
-            App.GetInstance().eventMgr.mainCameraAI.currentCamAICtrl = null;
+            App.Instance.LogicSceneMgr.GameCamera.CurCameraAI = null;
 
             battleType = type;
             int index                           = GetCurrentSceneColorIndex();
             string sceneName                    = GetCurrentSceneName();
             SwitchingStateParam switchingParam  = new SwitchingStateParam();
             switchingParam.resName              = sceneName;
-            switchingParam.switchToStateId      = (int)StateId.Battle3D;
+            switchingParam.switchToStateId      = (int)GameStateID.Battle3D;
             switchingParam.switchToStateParam   = new Battle3DStateParam(index);
             switchingParam.switchingStyle       = SwitchingStateParam.SwitchingStyle.Normal;
-            App.GetInstance().stateMgr.SwitchTo((int)StateId.AsyncSwitching, switchingParam);
+            App.Instance.GameStateMgr.SwitchTo((int)GameStateID.SwitchRole, switchingParam);
             // This runs after the switch request, so a new battle starts as not replaying.
             isReplaying = false;
         }
@@ -164,10 +164,10 @@ namespace LittleEmpire2.GameLogic.GameState
             }
             else if (battleType == EBattleType.eExpand)
             {
-                DataSysUser datasysUser = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_User) as DataSysUser;
+                DataSysUser datasysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
                 // The expand config is looked up for the next city level and the current enlarge
                 // progress; GetCurrentSceneColorIndex uses the same key.
-                var enlargeConf = App.GetInstance().dataSeverConfigMgr.GetEnlargeInstanceConf((int)datasysUser.userData.cityLevel + 1, (int)datasysUser.userData.enlargeProgress);
+                var enlargeConf = App.Instance.configMgr.GetEnlargeInstanceConf((int)datasysUser.userData.cityLevel + 1, (int)datasysUser.userData.enlargeProgress);
                 sceneName = enlargeConf.scene;
             }
             else if (battleType == EBattleType.eInstance)
@@ -196,8 +196,8 @@ namespace LittleEmpire2.GameLogic.GameState
             }
             else if (battleType == EBattleType.eExpand)
             {
-                DataSysUser datasysUser = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_User) as DataSysUser;
-                var enlargeConf         = App.GetInstance().dataSeverConfigMgr.GetEnlargeInstanceConf((int)datasysUser.userData.cityLevel + 1, (int)datasysUser.userData.enlargeProgress);
+                DataSysUser datasysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                var enlargeConf         = App.Instance.configMgr.GetEnlargeInstanceConf((int)datasysUser.userData.cityLevel + 1, (int)datasysUser.userData.enlargeProgress);
                 index                   = enlargeConf.sceneColor;
             }
             else if (battleType == EBattleType.eInstance)
@@ -233,8 +233,8 @@ namespace LittleEmpire2.GameLogic.GameState
             //初始化武将阵型
             UI.BattleMainFrame.InitCarryedWarroirDic(false);
             
-            m_loadingScreen = App.GetInstance().frameMgr.GetFrame((int)FrameID.LOADING_SCREEN) as LoadingFrame;
-            App.GetInstance().frameMgr.SetMainAssetBarActive(true);
+            m_loadingScreen = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Loading) as LoadingFrame;
+            App.Instance.GUIFrameMgr.SetMainAssetBarActive(true);
 
             RenderSettings.ambientLight = new UnityEngine.Color(0.93333334f, 0.93333334f, 0.93333334f);
 
@@ -256,8 +256,8 @@ namespace LittleEmpire2.GameLogic.GameState
             ChangeColorIndex(battleParam.index);
 
             OperationMgr op = new EmbattleOperation();
-            App.GetInstance().eventMgr.SetOpMgr(op);
-            App.musicMgr.Play(MusicResources.fight, 0.6f, true, false);
+            App.Instance.LogicSceneMgr.SetOpMgr(op);
+            App.Instance.SoundMgr.Play(MusicResources.fight, 0.6f, true, false);
 
             InitBattleEngine();
 
@@ -268,24 +268,24 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void LaunchStartMovie()
         {
-            ScenarioFrame scenarioFrame     = App.GetInstance().frameMgr.GetFrame((int)FrameID.MOVIE_PLAY) as ScenarioFrame;
-            scenarioFrame.m_activeScenario  = App.GetInstance().dataSeverConfigMgr.dataMgr.QueryConfig(DataSysPlayBackData.PLAY_BACK_KEY, 1);
+            ScenarioFrame scenarioFrame     = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Scenario) as ScenarioFrame;
+            scenarioFrame.m_activeScenario  = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.PLAY_BACK_KEY, 1);
             m_nextMoveTime                  = 1.0f;
         }
 
         public void LaunchEndMovie()
         {
-            ScenarioFrame scenarioFrame     = App.GetInstance().frameMgr.GetFrame((int)FrameID.MOVIE_PLAY) as ScenarioFrame;
-            scenarioFrame.m_activeScenario  = App.GetInstance().dataSeverConfigMgr.dataMgr.QueryConfig(DataSysPlayBackData.PLAY_BACK_KEY, 2);
+            ScenarioFrame scenarioFrame     = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Scenario) as ScenarioFrame;
+            scenarioFrame.m_activeScenario  = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.PLAY_BACK_KEY, 2);
 
-            App.GetInstance().frameMgr.DeActive((int)FrameID.BATTLEMAIN_PANEL, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BattleMain, false);
 
             ActivateScenarioFrame();
         }
 
         void ActivateScenarioFrame()
         {
-            App.GetInstance().frameMgr.Active((int)FrameID.MOVIE_PLAY);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.Scenario);
         }
         
         public void EndSceneMovieOver()
@@ -293,7 +293,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // The upgrade frame is shown first if the player levelled up; otherwise the state goes
             // idle.
             battleState = PlayerUpgradeFrame.instance.GetShowUpgradeFlag() ? EBattleState.eShowUpgradeFrame : EBattleState.eIdle;
-            App.GetInstance().frameMgr.Active((int)FrameID.BATTLE_RESULT);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleResult);
         }
 
         public void StartSceneMovieOver()
@@ -302,7 +302,7 @@ namespace LittleEmpire2.GameLogic.GameState
             LoadFormation(0);
             isFreezing = false;
 
-            App.GetInstance().frameMgr.Active((int)FrameID.BATTLEMAIN_PANEL);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
 
 
         }
@@ -316,8 +316,8 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public void ReSetBattleAreaSize()
         {
-            DataSysUser datasysUser = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_User) as DataSysUser;
-            var userLevelConf = App.GetInstance().dataSeverConfigMgr.GetUserLevelConf((int)datasysUser.userData.level);
+            DataSysUser datasysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            var userLevelConf = App.Instance.configMgr.GetUserLevelConf((int)datasysUser.userData.level);
            
             DataSysBattleGrid.verticalRectBegin = userLevelConf.battleRightTopY;
             DataSysBattleGrid.horizontalRectBegin = userLevelConf.battleRightTopX;
@@ -414,11 +414,11 @@ namespace LittleEmpire2.GameLogic.GameState
                         else
                         {
                             battleState = PlayerUpgradeFrame.instance.GetShowUpgradeFlag() ? EBattleState.eShowUpgradeFrame : EBattleState.eIdle;
-                            App.GetInstance().frameMgr.Active((int)FrameID.BATTLE_RESULT);
+                            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleResult);
                         }
 
                     }
-                    else if (!App.GetInstance().frameMgr.IsActive((int)FrameID.NETWORK_WAIT) && !battleResultUIShow)
+                    else if (!App.Instance.GUIFrameMgr.IsActive((int)GUIFrameID.NetWait) && !battleResultUIShow)
                     {
                         battleResultUIShow = true;
                         UICommon.ShowNetWait();
@@ -444,20 +444,20 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public override void Exit()
         {
-            App.GetInstance().frameMgr.SetMainAssetBarActive(true);
+            App.Instance.GUIFrameMgr.SetMainAssetBarActive(true);
            
             battleSpeedUp = 1;
             RemoveEventListener();
-            App.GetInstance().frameMgr.DeActive((int)FrameID.BATTLEMAIN_PANEL,false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BattleMain,false);
             battleType = EBattleType.eNormal;
 
-            DataSysBattleGrid grid = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_Grid) as DataSysBattleGrid;
+            DataSysBattleGrid grid = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleGrid) as DataSysBattleGrid;
             // Grid data is cleared before the objects and pool are rebuilt, so the next Enter
             // starts empty.
             grid.ClearAllGridData();
             ClearAllTempWarriors();
             ClearAllWarriorsAndWeapon();
-            App.GetInstance().eventMgr.ReCreateBattlePool();
+            App.Instance.LogicSceneMgr.ReCreateBattlePool();
 
             isFreezing              = false;
             isPaused                = false;
@@ -465,7 +465,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
 
             //强制自动释放frame及其资源
-            App.GetInstance().frameMgr.CloseAllActiveFrm();
+            App.Instance.GUIFrameMgr.CloseAllActiveFrm();
         }
 
         void createWalls()
@@ -482,7 +482,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void InitSoliderData()
         {
-            DataSysCharacter characterDataSys = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_Character) as DataSysCharacter;
+            DataSysCharacter characterDataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Character) as DataSysCharacter;
             characterDataSys.ClearSoldierData();
 
             foreach (int character_id in BattleMainFrame.carriedDic.Keys)
@@ -563,7 +563,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
                     // Every piece is registered in the grid data, including hidden ones, so grid
                     // lookups by index stay valid for all 60 cells.
-                    DataSysBattleGrid grid = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_Grid) as DataSysBattleGrid;
+                    DataSysBattleGrid grid = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleGrid) as DataSysBattleGrid;
                     BattleGridData gridData = grid.GetGridData(i, j);
                     gridData.allyGridObj = clone;
                     clone.tag = "BattleGrid";
@@ -720,7 +720,7 @@ namespace LittleEmpire2.GameLogic.GameState
             artExaggerateCamera.transform.localRotation = Quaternion.identity;
             artExaggerateCamera.transform.localScale    = Vector3.one;
             
-            App.GetInstance().eventMgr.mainCameraAI.currentCamera     = mainCamera.GetComponent<UnityEngine.Camera>();
+            App.Instance.LogicSceneMgr.GameCamera.UnityCamera     = mainCamera.GetComponent<UnityEngine.Camera>();
 
             BattleCameraPath mainCameraPath = mainCamera.AddComponent<BattleCameraPath>();
             mainCameraPath.SetCamera(mainCamera);
@@ -730,7 +730,7 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 if (battleType == EBattleType.eInstance)
                 {
-                    DataSysAdventure sysAdventure = (DataSysAdventure)App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_InstanceProgress);
+                    DataSysAdventure sysAdventure = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
                     int firstChapterLevelOrder = sysAdventure.GetLevelRank(instanceConf.chapter);
 
                     // Early chapter levels, and instance levels with type 0, open on the player's
@@ -759,24 +759,24 @@ namespace LittleEmpire2.GameLogic.GameState
                 NormalCamAIParam normalParam    = new NormalCamAIParam();
                 normalParam.m_pos               = mainCamera.transform.position;
                 normalParam.m_rot               = mainCamera.transform.rotation;
-                normalParam.m_near              = App.GetInstance().eventMgr.mainCameraAI.currentCamera.nearClipPlane;
-                normalParam.m_far               = App.GetInstance().eventMgr.mainCameraAI.currentCamera.farClipPlane;
+                normalParam.m_near              = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
+                normalParam.m_far               = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
                 normalParam.m_zoomDuration = 0.1f;
-                App.GetInstance().eventMgr.mainCameraAI.ActiveCameraAI((int)OperationID.CAM_NORMAL, normalParam);
+                App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI((int)CamAID.NormalCamAID, normalParam);
             }
 
 
             // The origin pose is captured after CameraMoveTo has placed the camera without
             // animation, so it reflects the chosen starting view.
-            cameraOriginPos     = App.GetInstance().eventMgr.mainCameraAI.currentCamera.transform.position;
-            cameraOriginRot     = App.GetInstance().eventMgr.mainCameraAI.currentCamera.transform.rotation;
+            cameraOriginPos     = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.position;
+            cameraOriginRot     = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.rotation;
 
 
             // Battle reports keep the normal camera AI set above; all other battle types use the
             // battle observer.
             if (battleType != EBattleType.eBattleReport)
             {
-                App.GetInstance().eventMgr.mainCameraAI.ActiveCameraAI((int)OperationID.OP_BATTLEOBSERVER, null);
+                App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI((int)CamAID.BattleObserveCamAID, null);
 
             }
         }
@@ -787,16 +787,16 @@ namespace LittleEmpire2.GameLogic.GameState
             ClearAllWarriorsAndWeapon();
             backBattleGround.SetActive(true);
             backBattleGroundEnemy.SetActive(true);
-            DataSysBattleGrid grid = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_Grid) as DataSysBattleGrid;
+            DataSysBattleGrid grid = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleGrid) as DataSysBattleGrid;
             grid.ClearAllGridData();
 
             OperationMgr op = new EmbattleOperation();
-            App.GetInstance().eventMgr.SetOpMgr(op);
+            App.Instance.LogicSceneMgr.SetOpMgr(op);
 
-            BattleMainFrame mainPanel = App.GetInstance().frameMgr.GetFrame((int)FrameID.BATTLEMAIN_PANEL) as BattleMainFrame;
+            BattleMainFrame mainPanel = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
             mainPanel.CallWapperFunction("ResetBattle", null);
             LoadFormation(0);
-            App.GetInstance().eventMgr.mainCameraAI.ActiveCameraAI((int)OperationID.OP_BATTLEOBSERVER, null);
+            App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI((int)CamAID.BattleObserveCamAID, null);
             CameraMoveTo(EBattleCameraMoveType.eViewMyArmy, false);
         }
 
@@ -850,13 +850,13 @@ namespace LittleEmpire2.GameLogic.GameState
 
                 // Leaving the formation view discards the embattle operation's temporary data
                 // before the op manager is cleared.
-                if ((App.GetInstance().eventMgr.opMgr) is LittleEmpire2.GameLogic.Operation.EmbattleOperation)
+                if ((App.Instance.LogicSceneMgr.OpMgr) is LittleEmpire2.GameLogic.Operation.EmbattleOperation)
                 {
-                    (App.GetInstance().eventMgr.opMgr as LittleEmpire2.GameLogic.Operation.EmbattleOperation).ClearTempData();
+                    (App.Instance.LogicSceneMgr.OpMgr as LittleEmpire2.GameLogic.Operation.EmbattleOperation).ClearTempData();
                 }
 
 
-                App.GetInstance().eventMgr.SetOpMgr(null);
+                App.Instance.LogicSceneMgr.SetOpMgr(null);
 
             }
             else if (type == EBattleCameraMoveType.eViewMyArmy)
@@ -938,14 +938,14 @@ namespace LittleEmpire2.GameLogic.GameState
                 NormalCamAIParam normalParam    = new NormalCamAIParam();
                 normalParam.m_pos               = mainCamera.transform.position;
                 normalParam.m_rot               = mainCamera.transform.rotation;
-                normalParam.m_near              = App.GetInstance().eventMgr.mainCameraAI.currentCamera.nearClipPlane;
-                normalParam.m_far               = App.GetInstance().eventMgr.mainCameraAI.currentCamera.farClipPlane;
+                normalParam.m_near              = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
+                normalParam.m_far               = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
                 normalParam.m_zoomDuration      = 0.1f;
-                App.GetInstance().eventMgr.mainCameraAI.ActiveCameraAI((int)OperationID.CAM_NORMAL, normalParam);
+                App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI((int)CamAID.NormalCamAID, normalParam);
             }
             else if (type == EBattleCameraMoveType.eViewMyArmy)
             {
-                BattleMainFrame mainPanel = App.GetInstance().frameMgr.GetFrame((int)FrameID.BATTLEMAIN_PANEL) as BattleMainFrame;
+                BattleMainFrame mainPanel = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
                 mainPanel.CallWapperFunction("OpenMainPanel", null);
             }
         }
@@ -954,8 +954,8 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             ClearFormation();
 
-            DataSysFormantion dataSys = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_Formation) as DataSysFormantion;
-            DataSysWarrior warriorSys = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_Warrior) as DataSysWarrior;
+            DataSysFormantion dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Formation) as DataSysFormantion;
+            DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
 
             PBViewLayout layout = dataSys.LoadFormation(idx);
             if (null == layout)
@@ -968,11 +968,11 @@ namespace LittleEmpire2.GameLogic.GameState
                 PBWarriorConf warriorConf;
                 if (DataSysUser.IsHero(element.charID.itemID))
                 {
-                    warriorConf = App.GetInstance().dataSeverConfigMgr.GetHeroConf(element.charID.heroGID);
+                    warriorConf = App.Instance.configMgr.GetHeroConf(element.charID.heroGID);
                 }
                 else
                 {
-                    warriorConf = App.GetInstance().dataSeverConfigMgr.GetWarriorConf(element.charID.itemID, 0);
+                    warriorConf = App.Instance.configMgr.GetWarriorConf(element.charID.itemID, 0);
                 }
 
                 // HaveThisWarrior reads selectedCharacterIDs, so it is set for each element before
@@ -998,7 +998,7 @@ namespace LittleEmpire2.GameLogic.GameState
                         showRate = 1f;
                     }
                 }
-                (App.GetInstance().eventMgr.opMgr as LittleEmpire2.GameLogic.Operation.EmbattleOperation).PutWarriorOnGrid(element.pos_x, element.pos_y, warriorConf, null, showRate);
+                (App.Instance.LogicSceneMgr.OpMgr as LittleEmpire2.GameLogic.Operation.EmbattleOperation).PutWarriorOnGrid(element.pos_x, element.pos_y, warriorConf, null, showRate);
             }
 
             DataSysCharacter.selectedCharacterIDs.Clear();
@@ -1011,16 +1011,16 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public void ClearFormation()
         {
-            List<LogicObj> warriors = App.GetInstance().eventMgr.GetLogicObjsByType((int)LogicObjTypeId.TempWarrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.TempWarrior);
             foreach(LogicObj obj in warriors)
             {
-                CharacterDataComp charComp  = obj.GetComp((int)CompTypeId.CharacterData) as CharacterDataComp;
+                CharacterDataComp charComp  = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                 // Only the player's temp warriors are removed; enemy previews from a playback stay
                 // on the board.
                 if(charComp.isMyArmy)
                 {
                     charComp.SetGridsActive(false);
-                    App.GetInstance().eventMgr.DestroyLogicObj(obj.logicId);
+                    App.Instance.LogicSceneMgr.DestroyLogicObj(obj.logicId);
                 }
             }
             BattleMainFrame.InitCarryedWarroirDic(true);
@@ -1043,10 +1043,10 @@ namespace LittleEmpire2.GameLogic.GameState
                 battleSpeedUp = 1;
             }
 
-            List<LogicObj> warriors = App.GetInstance().eventMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
             foreach(LogicObj obj in warriors)
             {
-                AnimationComp animComp  = obj.GetComp((int)CompTypeId.AnimationComp) as AnimationComp;
+                AnimationComp animComp  = obj.GetComp((int)LogicObjCompID.Animation) as AnimationComp;
                 if(null != animComp)
                 {
                     animComp.ChangeAniSpeed(battleSpeedUp);
@@ -1065,33 +1065,33 @@ namespace LittleEmpire2.GameLogic.GameState
             // every other listed type, go back to the city.
             if (battleType == EBattleType.eInstance && BuildingState.buildingState == 0)
             {
-                App.GetInstance().stateMgr.PushWaitingState((int)StateId.AdventureChapter, new AdventureChapterStateParam(instanceConf.chapter));
+                App.Instance.GameStateMgr.PushWaitingState((int)GameStateID.AdventureChapter, new AdventureChapterStateParam(instanceConf.chapter));
                 LoadingStateParam para = new LoadingStateParam("InstanceChapterSelectScene", true);
-                App.GetInstance().stateMgr.SwitchTo((int)StateId.Loading, para);
+                App.Instance.GameStateMgr.SwitchTo((int)GameStateID.Loading, para);
             }
             else if (BuildingState.buildingState != 0 || battleType == EBattleType.eExpand || battleType == EBattleType.eBattleReport || battleType == EBattleType.eArena || battleType == EBattleType.eLoot||battleType == EBattleType.eRaidInstance)
             {
-                App.GetInstance().stateMgr.PushWaitingState((int)StateId.Building, new BuildingStateParam());
+                App.Instance.GameStateMgr.PushWaitingState((int)GameStateID.Building, new BuildingStateParam());
                 LoadingStateParam para = new LoadingStateParam("zhucheng", true);
-                App.GetInstance().stateMgr.SwitchTo((int)StateId.Loading, para);
+                App.Instance.GameStateMgr.SwitchTo((int)GameStateID.Loading, para);
             }
             else
             {
                 SwitchingStateParam switchingParam  = new SwitchingStateParam();
-                switchingParam.switchToStateId      = (int)StateId.Building;
+                switchingParam.switchToStateId      = (int)GameStateID.Building;
                 switchingParam.resName              = "zhucheng";
                 switchingParam.switchingStyle       = SwitchingStateParam.SwitchingStyle.Cloud;
 
                 // The cast assumes the current camera AI is the chapter camera whenever the
                 // adventure chapter state is current.
-                if(App.GetInstance().stateMgr.curState.id == (int)StateId.AdventureChapter)
+                if(App.Instance.GameStateMgr.CurrentState.ID == (int)GameStateID.AdventureChapter)
                 {
                     // MoveAway sends the chapter camera off before the cloud transition.
-                    AdventureChapterCameraAI advCamAi = (AdventureChapterCameraAI)App.GetInstance().eventMgr.mainCameraAI.currentCamAICtrl;
+                    AdventureChapterCameraAI advCamAi = (AdventureChapterCameraAI)App.Instance.LogicSceneMgr.GameCamera.CurCameraAI;
                     advCamAi.MoveAway();
                 }
 
-                App.GetInstance().stateMgr.SwitchTo((int)StateId.AsyncSwitching, switchingParam);
+                App.Instance.GameStateMgr.SwitchTo((int)GameStateID.SwitchRole, switchingParam);
             }
         }
 
@@ -1100,7 +1100,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // The boards are hidden so that only the replayed units show.
             backBattleGround.SetActive(false);
             backBattleGroundEnemy.SetActive(false);
-            DataSysPlayBackData dataSys = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_PlayBack) as DataSysPlayBackData;
+            DataSysPlayBackData dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.PlayBackData) as DataSysPlayBackData;
             PlaybackData playback = null;
             dataSys.LoadPlayBackData(out playback);
             if (null == playback)
@@ -1160,25 +1160,25 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void ClearAllTempWarriors()
         {
-            App.GetInstance().eventMgr.ClearLogicObjsByType((int)LogicObjTypeId.TempWarrior, true);
+            App.Instance.LogicSceneMgr.ClearLogicObjsByType((int)LogicObjTypeId.TempWarrior, true);
         }
 
         public void FreezingAllInvokeFunction(bool freezing)
         {
-            List<LogicObj> warriors = App.GetInstance().eventMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
             foreach(LogicObj obj in warriors)
             {
-                EffectComp effectComp   = obj.GetComp((int)CompTypeId.Effect) as EffectComp;
+                EffectComp effectComp   = obj.GetComp((int)LogicObjCompID.Effect) as EffectComp;
                 if (null != effectComp)
                 {
                     effectComp.FreezingInvoke(freezing);
                 }
             }
 
-            List<LogicObj> magics   = App.GetInstance().eventMgr.GetLogicObjsByType((int)LogicObjTypeId.Magic);
+            List<LogicObj> magics   = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.Magic);
             foreach (LogicObj obj in magics)
             {
-                EffectComp effectComp = obj.GetComp((int)CompTypeId.Effect) as EffectComp;
+                EffectComp effectComp = obj.GetComp((int)LogicObjCompID.Effect) as EffectComp;
                 if (null != effectComp)
                 {
                     effectComp.FreezingInvoke(freezing);
@@ -1188,7 +1188,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public void NotifyFreezing()
         {
-            App.GetInstance().uiMgr.FreezingAll(freezing);
+            App.Instance.efctMgr.FreezingAll(freezing);
             FreezingAllInvokeFunction(freezing);
         }
 
@@ -1215,7 +1215,7 @@ namespace LittleEmpire2.GameLogic.GameState
             NotifyFreezing();
             // Objects moved to the freezing layer are restored after the UI and effects are
             // notified.
-            App.GetInstance().eventMgr.ResetAllFreezingLayerObject();
+            App.Instance.LogicSceneMgr.ResetAllFreezingLayerObject();
 
         }
 
@@ -1226,7 +1226,7 @@ namespace LittleEmpire2.GameLogic.GameState
             ClearAllTempWarriors();
 
             OperationMgr batte = new BattleObserveOperationMgr();
-            App.GetInstance().eventMgr.SetOpMgr(batte);
+            App.Instance.LogicSceneMgr.SetOpMgr(batte);
             isFighting = true;
         }
 
@@ -1264,17 +1264,17 @@ namespace LittleEmpire2.GameLogic.GameState
             isLeft = false;
             cameraShake = false;
 
-            BattleMainFrame mainFrame       = App.GetInstance().frameMgr.GetFrame((int)FrameID.BATTLEMAIN_PANEL) as BattleMainFrame;
+            BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
             
 
             mainFrame.CallWapperFunction("FinishBattle", manager.result.win);
 
             // Animation speed is reset to 1 so the result screen is not played at the battle
             // speed-up.
-            List<LogicObj> warriors = App.GetInstance().eventMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
             foreach(LogicObj obj in warriors)
             {
-                AnimationComp animComp  = obj.GetComp((int)CompTypeId.AnimationComp) as AnimationComp;
+                AnimationComp animComp  = obj.GetComp((int)LogicObjCompID.Animation) as AnimationComp;
                 if(null != animComp)
                 {
                     animComp.ChangeAniSpeed(1f);
@@ -1390,7 +1390,7 @@ namespace LittleEmpire2.GameLogic.GameState
             prefabSetting.FadeOutSpeed      = 0.5f;
 
             // 爆炸声音
-            App.soundMgr.Play("boom", false, false, 1f);
+            App.Instance.SoundMgr.Play("boom", false, false, 1f);
         }
 
         /// <summary>
@@ -1425,15 +1425,15 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void ClearWeapons()
         {
-            App.GetInstance().eventMgr.ClearLogicObjsByType((int)LogicObjTypeId.Magic, true);
+            App.Instance.LogicSceneMgr.ClearLogicObjsByType((int)LogicObjTypeId.Magic, true);
         }
 
         bool TryToCreateWarriorByOldRes(VALRORIO.Warrior warrior)
         {
-            List<LogicObj> listObj = App.GetInstance().eventMgr.GetLogicObjsByType((int)LogicObjTypeId.TempWarrior);
+            List<LogicObj> listObj = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.TempWarrior);
             foreach (LogicObj obj in listObj)
             {
-                CharacterDataComp charComp = obj.GetComp((int)CompTypeId.CharacterData) as CharacterDataComp;
+                CharacterDataComp charComp = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                 if (null != charComp)
                 {
                     // A temp warrior on the same side and grid position is reused, so the model
@@ -1485,7 +1485,7 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 if (warrior.isVS)
                 {
-                    BattleMainFrame mainFrame   = App.GetInstance().frameMgr.GetFrame((int)FrameID.BATTLEMAIN_PANEL) as BattleMainFrame;
+                    BattleMainFrame mainFrame   = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
                     if (null == mainFrame.gameObjMainWappwer)
                     {
                         mainFrame.CallWapperFunction("AddHero", warrior);
@@ -1498,7 +1498,7 @@ namespace LittleEmpire2.GameLogic.GameState
             }
             else if (warrior.isWall)
             {
-                BattleMainFrame mainFrame   = App.GetInstance().frameMgr.GetFrame((int)FrameID.BATTLEMAIN_PANEL) as BattleMainFrame;
+                BattleMainFrame mainFrame   = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
                 if (warrior.isVS)
                 {
                     // leftHero and rightHero hold the wall warriors; IsOnWallDead reads their
@@ -1555,20 +1555,20 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void TryCancelLaunchedStartEffects()
         {
-            List<LogicObj> warriors = App.GetInstance().eventMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
             foreach(LogicObj obj in warriors)
             {
-                EffectComp effComp      = obj.GetComp((int)CompTypeId.Effect) as EffectComp;
+                EffectComp effComp      = obj.GetComp((int)LogicObjCompID.Effect) as EffectComp;
                 effComp.TryCancelLaunchedStartEffects();
             }
         }
 
         void ClearAllBuffEffects()
         {
-            List<LogicObj> warriors = App.GetInstance().eventMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
             foreach (LogicObj obj in warriors)
             {
-                EffectComp effComp      = obj.GetComp((int)CompTypeId.Effect) as EffectComp;
+                EffectComp effComp      = obj.GetComp((int)LogicObjCompID.Effect) as EffectComp;
                 effComp.DestoryAllEffectEffects();
             }
         }
@@ -1593,7 +1593,7 @@ namespace LittleEmpire2.GameLogic.GameState
             battleState = EBattleState.eRunToPosition;
 
             // PreWarm runs only if this state is still the current one.
-            Battle3DState curState = App.GetInstance().stateMgr.curState as Battle3DState;
+            Battle3DState curState = App.Instance.GameStateMgr.CurrentState as Battle3DState;
             if (null != curState)
             {
                 curState.PreWarm();
@@ -1604,7 +1604,7 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             manager.Fight();
             battleState = EBattleState.eFighting;
-            BattleMainFrame mainFrame       = App.GetInstance().frameMgr.GetFrame((int)FrameID.BATTLEMAIN_PANEL) as BattleMainFrame;
+            BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
             mainFrame.gameObjMainWappwer.GetComponent<BattleMainFrameWapper>().StartBattle();
 
             InitWallState();
@@ -1622,10 +1622,10 @@ namespace LittleEmpire2.GameLogic.GameState
 
             // Flag effects are warmed before army spells, so everything is spawned before the
             // fight starts.
-            ICollection<PBFlagEffectConf> flagEffConfList = App.GetInstance().dataSeverConfigMgr.GetFlagEffectConfs();
+            ICollection<PBFlagEffectConf> flagEffConfList = App.Instance.configMgr.GetFlagEffectConfs();
             foreach(var flagEffectConf in flagEffConfList)
             {
-                App.GetInstance().eventMgr.SpawnWarm(flagEffectConf.effectName);
+                App.Instance.LogicSceneMgr.SpawnWarm(flagEffectConf.effectName);
             }
 
             PreWarm(manager.leftArmy.armyInfo);
@@ -1659,23 +1659,23 @@ namespace LittleEmpire2.GameLogic.GameState
 
         private void PrewarmEffects(int effectId)
         {
-            PBSkillConf skillConf       = App.GetInstance().dataSeverConfigMgr.GetSkillConf(effectId);
+            PBSkillConf skillConf       = App.Instance.configMgr.GetSkillConf(effectId);
             foreach(PBSkillEffectDetailConf detailConfig in skillConf.effectDetailList)
             {
-                App.GetInstance().eventMgr.SpawnWarm(detailConfig.startEffectName);
+                App.Instance.LogicSceneMgr.SpawnWarm(detailConfig.startEffectName);
             }
-            App.GetInstance().eventMgr.SpawnWarm(skillConf.deadEffect);
-            App.GetInstance().eventMgr.SpawnWarm(skillConf.flyEffect);
-            App.GetInstance().eventMgr.SpawnWarm(skillConf.hitEffect);
-            App.GetInstance().eventMgr.SpawnWarm(skillConf.endEffect);
+            App.Instance.LogicSceneMgr.SpawnWarm(skillConf.deadEffect);
+            App.Instance.LogicSceneMgr.SpawnWarm(skillConf.flyEffect);
+            App.Instance.LogicSceneMgr.SpawnWarm(skillConf.hitEffect);
+            App.Instance.LogicSceneMgr.SpawnWarm(skillConf.endEffect);
             // Sounds are warmed only when named; the effect names above are passed on as they are.
             if (!string.IsNullOrEmpty(skillConf.hitSound))
             {
-                App.soundMgr.Warm(skillConf.hitSound);
+                App.Instance.SoundMgr.Register(skillConf.hitSound);
             }
             if (!string.IsNullOrEmpty(skillConf.starSound))
             {
-                App.soundMgr.Warm(skillConf.starSound);
+                App.Instance.SoundMgr.Register(skillConf.starSound);
             }
         }
 
@@ -1713,7 +1713,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public void ClearAllWarriorsAndWeapon()
         {
-            App.GetInstance().eventMgr.ClearLogicObjs(true);
+            App.Instance.LogicSceneMgr.ClearLogicObjs(true);
         }
 
         public TechSegment[] GetCurrInstanceEnemySegments()
@@ -1769,10 +1769,10 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             TechSegment tech = null;
             TechInfo techInfo = new TechInfo();
-            DataSysBuildings buildingSys = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_Building) as DataSysBuildings;
+            DataSysBuildings buildingSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
             foreach (PBViewBuilding pbViewBuilding in buildingSys.firePointBuilding)
             {
-                PBBuildingConf pbBuildingConfig = App.GetInstance().dataSeverConfigMgr.GetBuildingConf(pbViewBuilding.type);
+                PBBuildingConf pbBuildingConfig = App.Instance.configMgr.GetBuildingConf(pbViewBuilding.type);
                 if (pbBuildingConfig != null && pbBuildingConfig.decoBattleConf != null)
                 {
                     PBBuildingDecoBattleConf pbBuildingDecoBattleConf = pbBuildingConfig.decoBattleConf;
@@ -1794,8 +1794,8 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public void StartInstanceFight(PlaybackData playBackData, int wallHp)
         {
-            DataSysWarrior warriorSys = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_Warrior) as DataSysWarrior;
-            DataSysUser userSys = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_User) as DataSysUser;
+            DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+            DataSysUser userSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             rightArmy = new ArmyInfo();
             // The enemy army comes from the playback's right army data, and the wall HP passed in
             // overrides it.
@@ -1817,10 +1817,10 @@ namespace LittleEmpire2.GameLogic.GameState
             // The formation cache is a flat list of four ints per hero: heroGID, itemID, x, y.
             DataSysPlayBackData.CACHE_PlayBackGFormations.Clear();
             BattleResultFrame.heroId.Clear();
-            List<LogicObj> warriors = App.GetInstance().eventMgr.GetLogicObjsByType((int)LogicObjTypeId.TempWarrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.TempWarrior);
             foreach (LogicObj obj in warriors)
             {
-                CharacterDataComp charComp = obj.GetComp((int)CompTypeId.CharacterData) as CharacterDataComp;
+                CharacterDataComp charComp = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                 if (null != charComp && charComp.isMyArmy)
                 {
                     if (DataSysUser.IsHero(charComp.id.itemID))
@@ -1850,7 +1850,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     // The animated move to the normal view ends in CameraMoveComplete, which
                     // prepares the battle and starts the run-in.
                     CameraMoveTo(EBattleCameraMoveType.eNormal, true);
-                    BattleMainFrame mainFrame       = App.GetInstance().frameMgr.GetFrame((int)FrameID.BATTLEMAIN_PANEL) as BattleMainFrame;
+                    BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
                     mainFrame.CallWapperFunction("EnableAllUI", false);
                 }
             }
@@ -1870,7 +1870,7 @@ namespace LittleEmpire2.GameLogic.GameState
             playbackCacheAssetCount = armyInfo.warriors.Count * 3;
             foreach (var warrior in armyInfo.warriors)
             {
-                PBWarriorConf warriorConf           = App.GetInstance().dataSeverConfigMgr.GetWarriorConf(warrior.baseAttribute.libId, warrior.baseAttribute.level);
+                PBWarriorConf warriorConf           = App.Instance.configMgr.GetWarriorConf(warrior.baseAttribute.libId, warrior.baseAttribute.level);
                 CharacterCacher cacher              = new CharacterCacher(warriorConf.model, warriorConf.texture);
             }
         }
@@ -1881,7 +1881,7 @@ namespace LittleEmpire2.GameLogic.GameState
             cachePlaybackIndex              = 0;
             List<int> soldierList           = DataSysCharacter.GetAllCanBeUsedCharacters();
             Dictionary<int, int> heroList   = new Dictionary<int, int>();
-            DataSysWarrior warriorSys       = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_Warrior) as DataSysWarrior;
+            DataSysWarrior warriorSys       = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
             var hero_dic                    = warriorSys.GetHeroDic();
             foreach(var item in hero_dic.Values)
             {
@@ -1903,7 +1903,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 playbackCacheAssetCount     += armyInfo.warriors.Count * 3;
                 foreach (var warrior in armyInfo.warriors)
                 {
-                    PBWarriorConf warriorConf       = warrior.isHero ? App.GetInstance().dataSeverConfigMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.GetInstance().dataSeverConfigMgr.GetWarriorConf(warrior.libId, 0);
+                    PBWarriorConf warriorConf       = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
                     CharacterCacher cacher  = new CharacterCacher(warriorConf.model, warriorConf.texture);
                 }
             }
@@ -1915,7 +1915,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 playbackCacheAssetCount     += armyInfo.warriors.Count * 3;
                 foreach (var warrior in armyInfo.warriors)
                 {
-                    PBWarriorConf warriorConf   = warrior.isHero ? App.GetInstance().dataSeverConfigMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.GetInstance().dataSeverConfigMgr.GetWarriorConf(warrior.libId, 0);
+                    PBWarriorConf warriorConf   = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
                     CharacterCacher cacher      = new CharacterCacher(warriorConf.model, warriorConf.texture);
                 }
             }
@@ -1927,7 +1927,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 playbackCacheAssetCount += armyInfo.warriors.Count * 3;
                 foreach (var warrior in armyInfo.warriors)
                 {
-                    PBWarriorConf warriorConf = warrior.isHero ? App.GetInstance().dataSeverConfigMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.GetInstance().dataSeverConfigMgr.GetWarriorConf(warrior.libId, 0);
+                    PBWarriorConf warriorConf = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
                     CharacterCacher cacher      = new CharacterCacher(warriorConf.model, warriorConf.texture);
                 }
             }
@@ -1948,7 +1948,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     playbackCacheAssetCount         += rightArmyInfo.warriors.Count * 3;
                     foreach (var warrior in rightArmyInfo.warriors)
                     {
-                        PBWarriorConf warriorConf   = warrior.isHero ? App.GetInstance().dataSeverConfigMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.GetInstance().dataSeverConfigMgr.GetWarriorConf(warrior.libId, 0);
+                        PBWarriorConf warriorConf   = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
                         CharacterCacher cacher      = new CharacterCacher(warriorConf.model, warriorConf.texture);
                     }
                 }
@@ -1959,7 +1959,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     playbackCacheAssetCount += leftArmyInfo.warriors.Count * 3;
                     foreach (var warrior in leftArmyInfo.warriors)
                     {
-                        PBWarriorConf warriorConf = warrior.isHero ? App.GetInstance().dataSeverConfigMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.GetInstance().dataSeverConfigMgr.GetWarriorConf(warrior.libId, 0);
+                        PBWarriorConf warriorConf = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
                         CharacterCacher cacher  = new CharacterCacher(warriorConf.model, warriorConf.texture);
                     }
                 }
@@ -1970,10 +1970,10 @@ namespace LittleEmpire2.GameLogic.GameState
             // screen is closed here and the battle UI or start movie is shown directly.
             if (playbackCacheAssetCount == 0)
             {
-                App.GetInstance().frameMgr.DeActive((int)FrameID.LOADING_SCREEN, false);
+                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
                 if (!isFreezing)
                 {
-                    App.GetInstance().frameMgr.Active((int)FrameID.BATTLEMAIN_PANEL);
+                    App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
                 }
                 else
                 {
@@ -1986,12 +1986,12 @@ namespace LittleEmpire2.GameLogic.GameState
             // include them.
             foreach(var charId in soldierList)
             {
-                PBWarriorConf warriorConf       = App.GetInstance().dataSeverConfigMgr.GetWarriorConf(charId, 0);
+                PBWarriorConf warriorConf       = App.Instance.configMgr.GetWarriorConf(charId, 0);
                 CharacterCacher cacher          = new CharacterCacher(warriorConf.model, warriorConf.texture);
             }
             foreach(var charId in heroList.Keys)
             {
-                PBWarriorConf warriorConf       = App.GetInstance().dataSeverConfigMgr.GetHeroConf(charId, heroList[charId]);
+                PBWarriorConf warriorConf       = App.Instance.configMgr.GetHeroConf(charId, heroList[charId]);
                 CharacterCacher cacher          = new CharacterCacher(warriorConf.model, warriorConf.texture);
             }
 
@@ -2016,23 +2016,23 @@ namespace LittleEmpire2.GameLogic.GameState
                     {
                         PutOnInstancePlayBackWarriors(DataSysPlayBackData.CACHE_ArenaInstancePlayBackData);
                         CameraMoveTo(EBattleCameraMoveType.eNormal, true);
-                        BattleMainFrame mainFrame       = App.GetInstance().frameMgr.GetFrame((int)FrameID.BATTLEMAIN_PANEL) as BattleMainFrame;
+                        BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
                         mainFrame.CallWapperFunction("EnableAllUI", false);
                     }
                     else if(battleType == EBattleType.eLoot)
                     {
                         PutOnInstancePlayBackWarriors(DataSysPlayBackData.CACHE_LootInstancePlayBackData);
                         CameraMoveTo(EBattleCameraMoveType.eNormal, true);
-                        BattleMainFrame mainFrame       = App.GetInstance().frameMgr.GetFrame((int)FrameID.BATTLEMAIN_PANEL) as BattleMainFrame;
+                        BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
                         mainFrame.CallWapperFunction("EnableAllUI", false);
                     }
                     else if (battleType == EBattleType.eExpand)
                     {
-                        App.GetInstance().frameMgr.DeActive((int)FrameID.LOADING_SCREEN, false);
+                        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
                         PutOnInstancePlayBackWarriors(DataSysPlayBackData.ExpandInstancePlayBackData);
                         if (!isFreezing)
                         {
-                            App.GetInstance().frameMgr.Active((int)FrameID.BATTLEMAIN_PANEL);
+                            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
                             LoadFormation(0);
                         }
                         else
@@ -2042,11 +2042,11 @@ namespace LittleEmpire2.GameLogic.GameState
                     }
                     else if (battleType == EBattleType.eInstance)
                     {
-                        App.GetInstance().frameMgr.DeActive((int)FrameID.LOADING_SCREEN, false);
+                        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
                         PutOnInstancePlayBackWarriors(DataSysPlayBackData.AdventureInstancePlayBackData);
                         if (!isFreezing)
                         {
-                            App.GetInstance().frameMgr.Active((int)FrameID.BATTLEMAIN_PANEL);
+                            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
                             LoadFormation(0);
                         }
                         else
@@ -2056,9 +2056,9 @@ namespace LittleEmpire2.GameLogic.GameState
                     }
                     else if (battleType == EBattleType.eRaidInstance)
                     {
-                        App.GetInstance().frameMgr.DeActive((int)FrameID.LOADING_SCREEN, false);
+                        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
                         PutOnInstancePlayBackWarriors(DataSysPlayBackData.RaidInstancePlayBackData);
-                        App.GetInstance().frameMgr.Active((int)FrameID.BATTLEMAIN_PANEL);
+                        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
                         LoadFormation(0);
                     }
                     else if (battleType == EBattleType.eBattleReport)
@@ -2066,8 +2066,8 @@ namespace LittleEmpire2.GameLogic.GameState
                         backBattleGround.SetActive(false);
                         backBattleGroundEnemy.SetActive(false);
                         PlayPlayBack(BattleResultFrame.CACHE_Cmd_PVE_PlayBack, BattleResultFrame.isCanReplay);
-                        App.GetInstance().frameMgr.DeActive((int)FrameID.LOADING_SCREEN, false);
-                        App.GetInstance().frameMgr.Active((int)FrameID.BATTLEMAIN_PANEL);
+                        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
+                        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
                     }
                     realLoaded                  = true;
                 }
@@ -2077,10 +2077,10 @@ namespace LittleEmpire2.GameLogic.GameState
                 ++cachePlaybackIndex;
                 if (cachePlaybackIndex >= playbackCacheAssetCount)
                 {
-                    App.GetInstance().frameMgr.DeActive((int)FrameID.LOADING_SCREEN, false);
+                    App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
                     if (!isFreezing)
                     {
-                        App.GetInstance().frameMgr.Active((int)FrameID.BATTLEMAIN_PANEL);
+                        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
                     }
                     else
                     {
@@ -2120,17 +2120,17 @@ namespace LittleEmpire2.GameLogic.GameState
             PrepareReplay(playback, bCachePlayBack);
             isReplaying = true;
             StartFight();
-            App.musicMgr.Play(MusicResources.fight, 0.6f, true, false);
+            App.Instance.SoundMgr.Play(MusicResources.fight, 0.6f, true, false);
         }
 
         void ResetCamera()
         {
             GameObject mainCamera           = GameObject.Find("Main Camera");
-            App.GetInstance().eventMgr.mainCameraAI.currentCamera = mainCamera.GetComponent<UnityEngine.Camera>();
-            App.GetInstance().eventMgr.mainCameraAI.currentCamera.transform.position   = new Vector3(0f, 7.3f, -7.3f);
-            App.GetInstance().eventMgr.mainCameraAI.currentCamera.transform.LookAt(Vector3.zero);
+            App.Instance.LogicSceneMgr.GameCamera.UnityCamera = mainCamera.GetComponent<UnityEngine.Camera>();
+            App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.position   = new Vector3(0f, 7.3f, -7.3f);
+            App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.LookAt(Vector3.zero);
             OperationMgr op = new EmbattleOperation();
-            App.GetInstance().eventMgr.SetOpMgr(op);
+            App.Instance.LogicSceneMgr.SetOpMgr(op);
         }
 
         void SavePlayBack()
@@ -2141,7 +2141,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 return;
             }
 
-            DataSysPlayBackData dataSys = App.GetInstance().dataSysMgr.GetDataSys((int)DataSysModule.DataSys_PlayBack) as DataSysPlayBackData;
+            DataSysPlayBackData dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.PlayBackData) as DataSysPlayBackData;
             dataSys.SavePlayBackData(data, SysUtil.ToStandardDateTimeString((DateTime.Now)));
         }
 
@@ -2165,9 +2165,9 @@ namespace LittleEmpire2.GameLogic.GameState
                     }
                     else
                     {
-                        PBWarriorConf conf = App.GetInstance().dataSeverConfigMgr.GetWarriorConf(warriorInfo.baseAttribute.libId, warriorInfo.baseAttribute.level);
+                        PBWarriorConf conf = App.Instance.configMgr.GetWarriorConf(warriorInfo.baseAttribute.libId, warriorInfo.baseAttribute.level);
                         LogicObj obj = LogicObjFactory.CreateTempWarroir(SysUtil.CreateGUID(), conf.model, conf.texture, conf.shadowX, conf.shadowY);
-                        CharacterDataComp charComp = obj.GetComp((int)CompTypeId.CharacterData) as CharacterDataComp;
+                        CharacterDataComp charComp = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                         charComp.isMyArmy = false;
                         charComp.campType = warriorInfo.camp;
 
@@ -2195,7 +2195,7 @@ namespace LittleEmpire2.GameLogic.GameState
                         // A random idle phase keeps enemy units from animating in lockstep.
                         modelAnim["idle"].normalizedTime = UnityEngine.Random.Range(0, 1f);
                         modelAnim.Sample();
-                        App.GetInstance().eventMgr.AddLogicObj(obj);
+                        App.Instance.LogicSceneMgr.AddLogicObj(obj);
                     }
                 }
             }
@@ -2203,10 +2203,10 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public bool HaveMyWarriorInBattleField()
         {
-            List<LogicObj> warriors = App.GetInstance().eventMgr.GetLogicObjsByType((int)LogicObjTypeId.TempWarrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.TempWarrior);
             foreach(LogicObj obj in warriors)
             {
-                CharacterDataComp comp  = obj.GetComp((int)CompTypeId.CharacterData) as CharacterDataComp;
+                CharacterDataComp comp  = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                 if (comp.isMyArmy)
                 {
                     return true;
@@ -2217,7 +2217,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public void AutoFormation()
         {
-            EmbattleOperation eo = (App.GetInstance().eventMgr.opMgr as EmbattleOperation);
+            EmbattleOperation eo = (App.Instance.LogicSceneMgr.OpMgr as EmbattleOperation);
             if (null != eo)
             {
                 eo.AutoFormation();

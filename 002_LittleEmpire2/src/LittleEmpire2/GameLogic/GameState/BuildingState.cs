@@ -42,9 +42,9 @@ namespace LittleEmpire2.GameLogic.GameState
           public BuildingState(int id)
               : base(id)
           {
-              App.GetGameManager().GameEventMgr.RegisterHandler("UserBuildingCreate", BuildingCreate);
-              App.GetGameManager().GameEventMgr.RegisterHandler("UserBuildingDelete", BuildingDelete);
-              App.GetGameManager().GameEventMgr.RegisterHandler("UserBuildingUpdate", BuildingUpdate);
+              App.Instance.EventMgr.RegisterHandler("UserBuildingCreate", BuildingCreate);
+              App.Instance.EventMgr.RegisterHandler("UserBuildingDelete", BuildingDelete);
+              App.Instance.EventMgr.RegisterHandler("UserBuildingUpdate", BuildingUpdate);
           }
 
           private void OpenCachedFrame()
@@ -57,15 +57,15 @@ namespace LittleEmpire2.GameLogic.GameState
               }
               // The second id is only passed on for the hero information frame. Its value of -1
               // means it is unset.
-              if (s_secondID != -1 && s_fristID == (int)Const.FrameDefine.UI_HERO_INFORMATION)
+              if (s_secondID != -1 && s_fristID == (int)GUIFrameID.HeroInformation)
               {
                   HeroInformationFrame.curBigFrameID = s_secondID;
               }
 
-              App.GetGameManager().FrameMgr.Active(s_fristID);
+              App.Instance.GUIFrameMgr.Active(s_fristID);
               // The restore stack is cleared so the frame-restore step in InitGUI doesn't reopen
               // older frames over this one.
-              App.GetGameManager().FrameMgr.ClearFrameNeedRestoreStack();
+              App.Instance.GUIFrameMgr.ClearFrameNeedRestoreStack();
 
               s_fristID = 0;
               s_secondID = -1;
@@ -75,8 +75,8 @@ namespace LittleEmpire2.GameLogic.GameState
           private void BuildingCreate(GameEvent.Event e)
           {
               Logger.Log("BuildingCreate");
-              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
-              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
               if (user.viewUser.buildings.Count > 1)
               {
                   Logger.LogError("how can do that???");
@@ -93,17 +93,17 @@ namespace LittleEmpire2.GameLogic.GameState
                   builds.buildView.Add(v);
 
                   //get operation logicObj
-                  if (App.GetGameManager().CurLevel.opMgr==null) continue; //on test case
-                  logicObj = (App.GetGameManager().CurLevel.opMgr as Operation.CreateBuildingOperation).CurLogicObj;
+                  if (App.Instance.LogicSceneMgr.OpMgr==null) continue; //on test case
+                  logicObj = (App.Instance.LogicSceneMgr.OpMgr as Operation.CreateBuildingOperation).CurLogicObj;
                   if (logicObj == null) continue; //in teach guide
 
                   // The placeholder object from the create operation takes the server key. After
                   // that, later updates reach it through GetObjByServerId.
                   logicObj.Key = v.key; ;
-                  var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+                  var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   dataSys.curBuildingId = logicObj.Key;
 
-                  var dataComponent = logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp;
+                  var dataComponent = logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                   dataComponent.sampleBuilding = v;
                   logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingConstructingState);
 
@@ -115,11 +115,11 @@ namespace LittleEmpire2.GameLogic.GameState
                   //sound
                   if (v.timeLeft <= 0)
                   {
-                      App.AudioMgr.Play(AudioResources.build_fall, false, false, 1.0f);
+                      App.Instance.SoundMgr.Play(AudioResources.build_fall, false, false, 1.0f);
                   }
                   else
                   {
-                      App.AudioMgr.Play(AudioResources.build_up, false, false, 1.0f);
+                      App.Instance.SoundMgr.Play(AudioResources.build_up, false, false, 1.0f);
                   }
                               
               }
@@ -128,22 +128,22 @@ namespace LittleEmpire2.GameLogic.GameState
               // mode starts again with a new placeholder. Otherwise the view returns to normal.
               if (CanContinueBuild(pBViewBuilding.type))
               {
-                  ((App.GetGameManager().CurGameState) as BuildingState).ToCreateBuildingOperation(pBViewBuilding.type);
+                  ((App.Instance.GameStateMgr.CurrentState) as BuildingState).ToCreateBuildingOperation(pBViewBuilding.type);
               }
               else
               {
                   //on teach guide
-                  if (App.GetGameManager().guideMgr.CurRunGuideEntry != null )
+                  if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null )
                   {
-                      if (App.GetGameManager().guideMgr.CurRunGuideEntry.GuideConf.TargetName == "Camera/Anchor/Panel/MenuPos/ButtonCreateOk")
+                      if (App.Instance.NewbieGuideMgr.currentNewbieGuide.GuideConf.TargetName == "Camera/Anchor/Panel/MenuPos/ButtonCreateOk")
                       {
-                          App.GetGameManager().guideMgr.NextStep();
+                          App.Instance.NewbieGuideMgr.NextStep();
                       }
                   }
 
-                  var config = App.GetGameManager().GameConfigMgr.GetBuildingConf(pBViewBuilding.type);
+                  var config = App.Instance.configMgr.GetBuildingConf(pBViewBuilding.type);
 
-                  var ai = App.GetGameManager().CurLevel.CamMgr.camAI as NormalCamAI;
+                  var ai = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
                   // A focus id of -1 means no building is focused. The view changes, and the
                   // surround effect is only cached. Otherwise the effect plays at once. Both read
                   // logicObj, which is null when the loop skipped it.
@@ -165,31 +165,31 @@ namespace LittleEmpire2.GameLogic.GameState
                 }
                   }
 
-                  (App.GetGameManager().CurGameState as BuildingState).ToNormalOperation();
+                  (App.Instance.GameStateMgr.CurrentState as BuildingState).ToNormalOperation();
               }
 
               // Population capacity and forbidden areas are refreshed after each creation,
               // including when the loop added nothing to the scene.
-              user.SetMaxPopulation(App.GetGameManager().CurLevel.GetMaxPopulation());
-              App.GetGameManager().CurLevel.ResetForbiddenBuilding();
+              user.SetMaxPopulation(App.Instance.LogicSceneMgr.GetMaxPopulation());
+              App.Instance.LogicSceneMgr.ResetForbiddenBuilding();
           }
 
           private void BuildingDelete(GameEvent.Event e)
           {
               Logger.Log("BuildingDelete");
-              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
-              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
 
               //find destory building. higher and homeland may destory in one cmd
               foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.delBuilds.buildings)
               {
-                  LogicObj logicObj = App.GetGameManager().CurLevel.GetObjByServerId(v.key);
+                  LogicObj logicObj = App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
                   if (logicObj == null) continue;
 
                   //destory 必须最早入手， 后面有用到product
-                  App.GetGameManager().CurLevel.DestroyLogicObjImm(logicObj.ID);
+                  App.Instance.LogicSceneMgr.DestroyLogicObjImm(logicObj.ID);
 
-                  var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+                  var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   dataSys.DeleteUnit(logicObj.Key);
 
                   builds.DelBuilding(v);
@@ -197,7 +197,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 // check appears in HarvestConstructResponse.
                 if (v.type == 10000003 || (v.type >= 10100001 && v.type <= 10100014))
                 {
-                    user.SetMaxPopulation(App.GetGameManager().CurLevel.GetMaxPopulation());
+                    user.SetMaxPopulation(App.Instance.LogicSceneMgr.GetMaxPopulation());
                 }
               }
           }
@@ -210,10 +210,10 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               bool flag = true;
               //gold
-              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
-              var update = App.GetGameManager().GameConfigMgr.GetBuildingUpgradeConf(type, 0);
-              int gold = App.GetGameManager().GameConfigMgr.GetCostGold(update);
-              int mojo = App.GetGameManager().GameConfigMgr.GetCostMojo(update);
+              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              var update = App.Instance.configMgr.GetBuildingUpgradeConf(type, 0);
+              int gold = App.Instance.configMgr.GetCostGold(update);
+              int mojo = App.Instance.configMgr.GetCostMojo(update);
               if (user.userData.gold < gold)
               {
                   flag = false;
@@ -226,9 +226,9 @@ namespace LittleEmpire2.GameLogic.GameState
 
 
               //count
-              var count = App.GetGameManager().GameConfigMgr.GetBuildingCountConf(type, user.userData.level);
+              var count = App.Instance.configMgr.GetBuildingCountConf(type, user.userData.level);
               // Stops once the placed count reaches the cap allowed at the player's current level.
-              if (App.GetGameManager().CurLevel.GetBuildingCount(type) >= count.count)
+              if (App.Instance.LogicSceneMgr.GetBuildingCount(type) >= count.count)
               {
                   flag = false;
               }
@@ -240,7 +240,7 @@ namespace LittleEmpire2.GameLogic.GameState
               }
 
               //bad position
-              if (!App.GetGameManager().CurLevel.CanPlaceNewBuilding(type))
+              if (!App.Instance.LogicSceneMgr.CanPlaceNewBuilding(type))
               {
                   flag = false;
               }
@@ -250,8 +250,8 @@ namespace LittleEmpire2.GameLogic.GameState
 
           private void BuildingUpdate(GameEvent.Event evt)
           {
-              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
-              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
 
               foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.updateBuilds.buildings)
               {
@@ -277,12 +277,12 @@ namespace LittleEmpire2.GameLogic.GameState
               }
 
               // Forbidden areas are recalculated once after the whole batch, not per building.
-              App.GetGameManager().CurLevel.ResetForbiddenBuilding();
+              App.Instance.LogicSceneMgr.ResetForbiddenBuilding();
           }
           private void ProduceResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
           {
-              LogicObj logicObj =App.GetGameManager().CurLevel.GetObjByServerId(v.key);
-              var p= (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp);
+              LogicObj logicObj =App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
+              var p= (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
               p.sampleBuilding = v;
               logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingProducingState);
 
@@ -290,7 +290,7 @@ namespace LittleEmpire2.GameLogic.GameState
           // BuildingCreate for these types. If it doesn't, GetUnit's result is dereferenced here.
           if (v.type == 10000008 || v.type == 10000010)
               {
-                  var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+                  var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   SoldierRecruitmentUnit buildingInfo = dataSys.GetUnit(v.key);
                   buildingInfo.productionState = true;
               }
@@ -298,16 +298,16 @@ namespace LittleEmpire2.GameLogic.GameState
 
           private void UpgradeResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
           {
-              LogicObj logicObj =App.GetGameManager().CurLevel.GetObjByServerId(v.key);
-              var p= (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp);
+              LogicObj logicObj =App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
+              var p= (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
               p.sampleBuilding = v;
               logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingConstructingState);
           }
 
           private void HarvestResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
           {
-              LogicObj logicObj = App.GetGameManager().CurLevel.GetObjByServerId(v.key);
-              var p = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp);
+              LogicObj logicObj = App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
+              var p = (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
               // Branches on the status stored before this update, since the incoming building
               // always has status 0 here. Each branch replaces sampleBuilding with the new view
@@ -342,7 +342,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     position.y += 3;
                     fx.transform.position =position ;
                     fx.AddComponent<Deleter>();
-                    App.AudioMgr.Play(AudioResources.addresources, false, false, 1.0f);
+                    App.Instance.SoundMgr.Play(AudioResources.addresources, false, false, 1.0f);
                 }
                       break;
               }
@@ -356,7 +356,7 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               if (v.type == 10000008 || v.type == 10000010)
               {
-                  var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+                  var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   SoldierRecruitmentUnit buildingInfo = dataSys.GetUnit(v.key);
                   buildingInfo.productionState = false;
                   buildingInfo.productionInfos.Clear();
@@ -371,15 +371,15 @@ namespace LittleEmpire2.GameLogic.GameState
           {
                 if (v.type == 10000003 || (v.type >= 10100001 && v.type <= 10100014))
                 {
-                    var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
-                    user.SetMaxPopulation(App.GetGameManager().CurLevel.GetMaxPopulation());
+                    var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                    user.SetMaxPopulation(App.Instance.LogicSceneMgr.GetMaxPopulation());
                 }
           }
           private LogicObj HarvestUpgradeResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
           {
-              LogicObj logicObj = App.GetGameManager().CurLevel.GetObjByServerId(v.key);
+              LogicObj logicObj = App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
 
-              var operationMgr = App.GetGameManager().CurLevel.opMgr as BuildingOperationMgr;
+              var operationMgr = App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr;
               if (operationMgr != null)
               {
                   // Clears the selection when it points at the object about to be destroyed, so
@@ -390,13 +390,13 @@ namespace LittleEmpire2.GameLogic.GameState
                   }
               }
 
-              var p = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp);
+              var p = (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
               // The position is read from OriginalPos before the object is destroyed, because the
               // data component goes away with it. The new building is placed at the same spot.
               Vector3 pos = p.OriginalPos;
-              App.GetGameManager().CurLevel.DestroyLogicObjImm(logicObj.ID);
-              var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+              App.Instance.LogicSceneMgr.DestroyLogicObjImm(logicObj.ID);
+              var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   dataSys.DeleteUnit(logicObj.Key);
 
               // The server's center coordinates are overwritten with the stored position. The
@@ -408,11 +408,11 @@ namespace LittleEmpire2.GameLogic.GameState
               // position.
               logicObj = CreateBuilding(v);
 
-              var dataSys2 = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDCREAT) as DataSysBuildingCreate;
+              var dataSys2 = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BuildingCreate) as DataSysBuildingCreate;
               dataSys2.InitBuildingCreateInfo();
 
-              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
-              user.SetMaxPopulation(App.GetGameManager().CurLevel.GetMaxPopulation());
+              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              user.SetMaxPopulation(App.Instance.LogicSceneMgr.GetMaxPopulation());
               return logicObj;
           }
           #endregion
@@ -424,9 +424,9 @@ namespace LittleEmpire2.GameLogic.GameState
 
               //New Operation Mgr
               OperationMgr opMgr = new BuildingOperationMgr();
-              App.GetGameManager().CurLevel.SetOpMgr(opMgr);
+              App.Instance.LogicSceneMgr.SetOpMgr(opMgr);
 
-              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
               int beginTerrainId = user.userData.cityLevel;
 
               // Order matters. The camera is set first because InitGUI and later steps use
@@ -453,23 +453,23 @@ namespace LittleEmpire2.GameLogic.GameState
               bg = FindCgGo();
               // While the intro scene plays, the main camera stays off until OnCgOver turns it
               // back on and starts the city music.
-              if (App.GetGameManager().NeedPlayCg)
+              if (App.Instance.Game.NeedPlayCg)
               {
                   cam.SetActive(false);
                   bg.SetActive(true);
-                  App.GMusicAudioController.Play(MusicResources.beach, 0.6f, true, false);
+                  App.Instance.SoundMgr.Play(MusicResources.beach, 0.6f, true, false);
               }
               else
               {
                   bg.SetActive(false);
 
                   //on teach guide
-                  if (App.GetGameManager().guideMgr.CurMainGuideType == 1)
+                  if (App.Instance.NewbieGuideMgr.CurMainGuideType == 1)
                   {
-                      App.GetGameManager().guideMgr.NextStep();
+                      App.Instance.NewbieGuideMgr.NextStep();
                   }
 
-                  App.GMusicAudioController.Play(MusicResources.city, 0.6f, true, false);
+                  App.Instance.SoundMgr.Play(MusicResources.city, 0.6f, true, false);
               }
           }
 
@@ -488,7 +488,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
           void InitNameFrame()
           {
-                  App.GetGameManager().FrameMgr.Active((int)Const.FrameDefine.UI_CHOOSE_HERO);
+                  App.Instance.GUIFrameMgr.Active((int)GUIFrameID.HeroChoose);
           }
 
           void ChooseHero(bool isWaiting)
@@ -498,17 +498,17 @@ namespace LittleEmpire2.GameLogic.GameState
 
           void ShowTerrainExpand()
           {
-              var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
               bool needToDisplay = dataSys.isInitOk;
               if (needToDisplay)
               {
                   //to show congratulations 
-                  var conf = App.GetGameManager().GameConfigMgr.GetEnlargeInstanceConf(dataSys.lastShowConCityLevel + 1, 5);
+                  var conf = App.Instance.configMgr.GetEnlargeInstanceConf(dataSys.lastShowConCityLevel + 1, 5);
 
                   if (conf != null && !string.IsNullOrEmpty(conf.sucessHintID))
                   {
-                      ExpandTerrainWinFrame.s_Args.tips = App.GameConfigMgr.GetMutiText(conf.sucessHintID);
-                      App.GetGameManager().FrameMgr.Active((int)Const.FrameDefine.UI_WIN_EXPAND_TERRAIN);
+                      ExpandTerrainWinFrame.s_Args.tips = App.Instance.TextMgr.GetMutiText(conf.sucessHintID);
+                      App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ExpandTerrainWin);
 
                       dataSys.lastShowConCityLevel = dataSys.userData.cityLevel;
                   }
@@ -520,15 +520,15 @@ namespace LittleEmpire2.GameLogic.GameState
 
           public void InitMonster()
           {
-              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
               // The monster comes from the config for the next city level at the current progress.
               // If there is no config, nothing is spawned.
-              var conf = App.GetGameManager().GameConfigMgr.GetEnlargeInstanceConf(user.userData.cityLevel + 1, user.userData.enlargeProgress);
+              var conf = App.Instance.configMgr.GetEnlargeInstanceConf(user.userData.cityLevel + 1, user.userData.enlargeProgress);
               if (conf == null)
               {
                   return;
               }
-              var ICConf = App.GetGameManager().GameConfigMgr.GetWarriorConf(conf.mapMasterId, 0);
+              var ICConf = App.Instance.configMgr.GetWarriorConf(conf.mapMasterId, 0);
               if (ICConf == null)
               {
                   Logger.LogError(conf.mapMasterId);
@@ -552,10 +552,10 @@ namespace LittleEmpire2.GameLogic.GameState
               // be expanded.
               for (int i = 1; i < beginTerrainId + 1; i++)
               {
-                  App.GetGameManager().CurLevel.ExpandTerrain(i);
+                  App.Instance.LogicSceneMgr.ExpandTerrain(i);
               }
 
-              LogicObj logicObj = App.GetGameManager().CurLevel.GetTerrainObj(beginTerrainId + 1);
+              LogicObj logicObj = App.Instance.LogicSceneMgr.GetTerrainObj(beginTerrainId + 1);
               if (logicObj != null)
               {
                   logicObj.Fsm.ChangeToState((int)Const.TerrainState.TerrainWaitExpandState);
@@ -581,49 +581,49 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               GUIFrameFact.BuildBuildingUI();
 
-              if (!App.GetGameManager().NeedPlayCg)
+              if (!App.Instance.Game.NeedPlayCg)
               {
-                  App.GetGameManager().FrameMgr.Active((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST);
-                  MainUIFrame.instance.NormalState();
+                  App.Instance.GUIFrameMgr.Active((int)GUIFrameID.MainUI);
+                  MainUIFrame.mThis.NormalState();
               }
 
               OpenCachedFrame();
 
-              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
+              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
               bool needToShow = user.isInitOk;
 
               //save badk frames
               if (needToShow)
               {
-                  App.GetGameManager().FrameMgr.ClearFrameNeedRestoreStack();
+                  App.Instance.GUIFrameMgr.ClearFrameNeedRestoreStack();
               }
               else
               {
-                  App.GetGameManager().FrameMgr.PopStoreFrame();
+                  App.Instance.GUIFrameMgr.PopStoreFrame();
               }
 
           }
 
           private void DestoryGui()
           {
-              App.GetGameManager().FrameMgr.CloseAllActiveFrm();
+              App.Instance.GUIFrameMgr.CloseAllActiveFrm();
           }
 
           private void InitBuildings()
           {
-              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
               foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in builds.buildView)
               {
                   CreateBuilding(v);
               }
 
-              var buildcreate = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDCREAT) as DataSysBuildingCreate;
+              var buildcreate = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BuildingCreate) as DataSysBuildingCreate;
               buildcreate.InitBuildingCreateInfo();
 
-              var user = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_USER) as DataSysUser;
-              user.SetMaxPopulation(App.GetGameManager().CurLevel.GetMaxPopulation());
+              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              user.SetMaxPopulation(App.Instance.LogicSceneMgr.GetMaxPopulation());
 
-              var troopCntrInfos = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+              var troopCntrInfos = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
               troopCntrInfos.CacheSoldier(10000008);
               troopCntrInfos.CacheSoldier(10000010);
           }
@@ -636,13 +636,13 @@ namespace LittleEmpire2.GameLogic.GameState
               logicObj.Comps.transform.position = pos;
               logicObj.Key = showBuilding.key;
 
-              var p = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp);
+              var p = (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
               p.sampleBuilding = showBuilding;
               p.OriginalPos = pos;
 
               if (showBuilding.type == 10000008 || showBuilding.type == 10000010)
               {
-                  var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_SOLDIER_RECRUITMENT) as DataSysSoldierRecruitment;
+                  var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   dataSys.AddUnitSoldierInfo(showBuilding.key);
 
                   // Status 2 is the producing status, the same value that BuildingUpdate routes to
@@ -659,11 +659,11 @@ namespace LittleEmpire2.GameLogic.GameState
                       foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding.PBViewBuildingProduction pr in showBuilding.productions)
                       {
                           Logger.Log("highlordserver.proto.view.PBViewBuilding.PBViewBuildingProduction");
-                          var warrior = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_WARRIOR) as DataSysWarrior;
+                          var warrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
                           int level = warrior.GetSoldierProductLevel(pr.production);
 
                           SoldierProduceInfo spInfo = new SoldierProduceInfo();
-                          var buildingPC = App.GetGameManager().GameConfigMgr.GetBuildingProductionConf(showBuilding.type, level, pr.production);
+                          var buildingPC = App.Instance.configMgr.GetBuildingProductionConf(showBuilding.type, level, pr.production);
                           spInfo.productCount = pr.productionCount;
                           // Total time for this queue entry is the per-unit time times the count.
                           // For example, 4 units at 12s each come to 48s. The sum over all entries
@@ -676,7 +676,7 @@ namespace LittleEmpire2.GameLogic.GameState
                           spInfo.productid = pr.production;
                           spInfo.buildingId = showBuilding.key;
 
-                          var archer = App.GetGameManager().GameConfigMgr.GetWarriorConf(spInfo.productid, 0);
+                          var archer = App.Instance.configMgr.GetWarriorConf(spInfo.productid, 0);
                           spInfo.peopleCount = archer.population;
 
                           buildingInfo.productionInfos.Add(spInfo);
@@ -716,15 +716,15 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               var go = new GameObject("HighLightCamera");
               var camera = go.AddComponent<UnityEngine.Camera>();
-              camera.CopyFrom(App.GetGameManager().CurLevel.CamMgr.mainCam);
+              camera.CopyFrom(App.Instance.LogicSceneMgr.GameCamera.UnityCamera);
               camera.depth = 100;
               camera.clearFlags = CameraClearFlags.Depth;
               // Renders only the HighLight layer, on top of the main camera, and clears depth
               // only. It starts disabled, and as a child of the main camera it follows it.
               camera.cullingMask = 1 << LayerMask.NameToLayer("HighLight");
               camera.enabled = false;
-              camera.transform.parent = App.GetGameManager().CurLevel.CamMgr.mainCam.gameObject.transform;
-              App.GetGameManager().CurLevel.highLightCam = camera;
+              camera.transform.parent = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.gameObject.transform;
+              App.Instance.LogicSceneMgr.highLightCam = camera;
           }
 
           private void InitCam()
@@ -737,21 +737,21 @@ namespace LittleEmpire2.GameLogic.GameState
               int maskLayer = 1 << LayerMask.NameToLayer("BuildingMenu");
               uica.eventReceiverMask = (LayerMask)(maskLayer);
 
-              App.GetGameManager().CurLevel.CamMgr.mainCam = cam.GetComponent<UnityEngine.Camera>();
+              App.Instance.LogicSceneMgr.GameCamera.UnityCamera = cam.GetComponent<UnityEngine.Camera>();
 
               NormalCamAIParam param = new NormalCamAIParam();
               param.position = cam.transform.localPosition;
               param.rotation = cam.transform.localRotation;
-              param.nearClip = App.GetGameManager().CurLevel.CamMgr.mainCam.nearClipPlane;
-              param.farClip = App.GetGameManager().CurLevel.CamMgr.mainCam.farClipPlane;
+              param.nearClip = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
+              param.farClip = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
               param.focalDis = 30;
               param.focalRadius = 2.5f;
               param.IsShouldRotateAroundFocus = false;
 
-              App.GetGameManager().CurLevel.CamMgr.ActiveCameraAI((int)Const.CameraState.STATE_NORMAL, param);
-              App.GetGameManager().CurLevel.CamMgr.UpdateCameraAI((int)Const.CameraState.STATE_NORMAL, param);
+              App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI((int)CamAID.NormalCamAID, param);
+              App.Instance.LogicSceneMgr.GameCamera.UpdateCameraAI((int)CamAID.NormalCamAID, param);
 
-              var ai = App.GetGameManager().CurLevel.CamMgr.camAI as NormalCamAI; ;
+              var ai = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI; ;
               // A focus id of 1, not -1, makes the first BuildingCreate take the surround-effect
               // branch.
               ai.CurFocusBuildingId = 1;
@@ -773,22 +773,22 @@ namespace LittleEmpire2.GameLogic.GameState
               }
 
               cam.SetActive(true);
-              App.GetGameManager().NeedPlayCg = false;
+              App.Instance.Game.NeedPlayCg = false;
 
               bg.SetActive(false);
-              App.GetGameManager().FrameMgr.Active((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST);
-              MainUIFrame.instance.NormalState();
+              App.Instance.GUIFrameMgr.Active((int)GUIFrameID.MainUI);
+              MainUIFrame.mThis.NormalState();
 
               InitNameFrame();
 
-              App.GMusicAudioController.Play(MusicResources.city, 0.6f, true, false);
+              App.Instance.SoundMgr.Play(MusicResources.city, 0.6f, true, false);
           }
 
           public override void Update()
           {
               if (gcTime > 0)
               {
-                  gcTime -= App.TimerMgr.deltaTime;
+                  gcTime -= App.Instance.Clock.ElapsedTimeFloat;
               }
           }
 
@@ -800,19 +800,19 @@ namespace LittleEmpire2.GameLogic.GameState
               // Sends building position changes to the server when the state is left.
               Http_Building_Sender.SendBuildingTransformChangeRequest();
 
-              App.GetGameManager().FrameMgr.DeActive((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST, false);
+              App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.MainUI, false);
 
               DestoryGui();
           }
 
           public void ToCreateBuildingOperation(int type)
           {
-              OperationMgr curOpMgr = App.GetGameManager().CurLevel.opMgr;
+              OperationMgr curOpMgr = App.Instance.LogicSceneMgr.OpMgr;
               CreateBuildingOperation cOpMgr = null;
               if (!(curOpMgr is CreateBuildingOperation))
               {
                   cOpMgr = new CreateBuildingOperation();
-                  App.GetGameManager().CurLevel.SetOpMgr(cOpMgr);
+                  App.Instance.LogicSceneMgr.SetOpMgr(cOpMgr);
               }
               else
               {
@@ -824,7 +824,7 @@ namespace LittleEmpire2.GameLogic.GameState
               cOpMgr.CurLogicObj = LogicObjFactory.CreateSampleBuilding(SysUtil.CreateGUID(), type, 0);
               cOpMgr.CurBuildingObj = cOpMgr.CurLogicObj;
 
-              Vector3 pos = App.GetGameManager().CurLevel.FindFreeBuildingPos(cOpMgr.CurBuildingObj);
+              Vector3 pos = App.Instance.LogicSceneMgr.FindFreeBuildingPos(cOpMgr.CurBuildingObj);
 
               // A zero vector means no free spot was found. The building then goes where the
               // camera's forward ray meets the terrain, with x and z truncated to whole units.
@@ -832,13 +832,13 @@ namespace LittleEmpire2.GameLogic.GameState
               if (pos != Vector3.zero)
               {
                   cOpMgr.CurLogicObj.Comps.transform.position = pos;
-                  var dc = (cOpMgr.CurBuildingObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX) as SampleBuildingDataComp);
+                  var dc = (cOpMgr.CurBuildingObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
                   dc.OriginalPos = pos;
               }
               else
               {
-                  Ray ray = new Ray(App.GetGameManager().CurLevel.CamMgr.mainCam.transform.position, App.GetGameManager().CurLevel.CamMgr.mainCam.transform.forward);
-                  pos = App.GetGameManager().CurLevel.GetTerrainInsect(ray);
+                  Ray ray = new Ray(App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.position, App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.forward);
+                  pos = App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
                   cOpMgr.CurLogicObj.Comps.transform.position = new Vector3((int)pos.x, pos.y, (int)pos.z);
               }
 
@@ -846,7 +846,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
               // Building is allowed only when the position isn't forbidden, and only then is it
               // marked as a new building.
-              if (App.GetGameManager().CurLevel.IsForbidenBuild(pos, cOpMgr.CurBuildingObj))
+              if (App.Instance.LogicSceneMgr.IsForbidenBuild(pos, cOpMgr.CurBuildingObj))
               {
                   sb.canConstruct = false;
               }
@@ -858,7 +858,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
               this.mode = BuildingMode.create;
 
-              MainUIFrame frame = App.GetGameManager().FrameMgr.GetFrame((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST) as MainUIFrame;
+              MainUIFrame frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.MainUI) as MainUIFrame;
               frame.CreateState();
           }
 
@@ -873,38 +873,38 @@ namespace LittleEmpire2.GameLogic.GameState
               if (logicObj != null)
               {
                   TranslateBuildingOperation op = new TranslateBuildingOperation(logicObj);
-                  App.GetGameManager().CurLevel.SetOpMgr(op);
+                  App.Instance.LogicSceneMgr.SetOpMgr(op);
                   logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingTranslateState);
               }
 
 
               //to state
-              var frame = App.GetGameManager().FrameMgr.GetFrame((int)Const.FrameDefine.UI_MAIN_STORE_BUTTON_LIST) as CityMainUIFrame;
+              var frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.CityMainUI) as CityMainUIFrame;
               frame.TransformState();
-              App.GetGameManager().FrameMgr.DeActive((int)Const.FrameDefine.UI_MAIN_BACKPACK_LIST, false);
-              App.GetGameManager().FrameMgr.DeActive((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST, false);
+              App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Bag, false);
+              App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.MainUI, false);
 
 
-              App.GetGameManager().FrameMgr.Active((int)Const.FrameDefine.UI_MAIN_STORE_BUTTON_LIST);
+              App.Instance.GUIFrameMgr.Active((int)GUIFrameID.CityMainUI);
           }
 
           public void ToNormalOperation()
           {
               this.mode = BuildingMode.normal;
               OperationMgr op = new BuildingOperationMgr();
-              App.GetGameManager().CurLevel.SetOpMgr(op);
+              App.Instance.LogicSceneMgr.SetOpMgr(op);
 
               HideAllBuildingsGrounds();
 
-              MainUIFrame frame = App.GetGameManager().FrameMgr.GetFrame((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST) as MainUIFrame;
+              MainUIFrame frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.MainUI) as MainUIFrame;
               frame.NormalState();
-              App.GetGameManager().FrameMgr.Active((int)Const.FrameDefine.UI_MAIN_BUTTON_LIST);
-              App.GetGameManager().FrameMgr.DeActive((int)Const.FrameDefine.UI_MAIN_STORE_BUTTON_LIST, false);
+              App.Instance.GUIFrameMgr.Active((int)GUIFrameID.MainUI);
+              App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CityMainUI, false);
           }
 
           public void OutOfBag()
           {
-              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
               if (builds.bag.Count > 0)
               {
                   // Takes the oldest building from the bag, returns it to the created state and
@@ -926,9 +926,9 @@ namespace LittleEmpire2.GameLogic.GameState
 
           public void StoreAllBuildingPos()
           {
-              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
               builds.oldPos.Clear();
-              List<LogicObj> lst = App.GetGameManager().CurLevel.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+              List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
               foreach (LogicObj logicObj in lst)
               {
                   builds.oldPos.Add(logicObj.ID, logicObj.Comps.transform.position);
@@ -937,12 +937,12 @@ namespace LittleEmpire2.GameLogic.GameState
 
           public void RestoreAllBuildingPos()
           {
-              var builds = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
               // Ids that no longer match an object are skipped. The saved positions are cleared
               // afterwards.
               foreach (string id in builds.oldPos.Keys)
               {
-                  LogicObj logicObj = App.GetGameManager().CurLevel.GetObj(id);
+                  LogicObj logicObj = App.Instance.LogicSceneMgr.GetObj(id);
                   if (logicObj != null)
                   {
                       logicObj.Comps.transform.position = builds.oldPos[id];
@@ -954,20 +954,20 @@ namespace LittleEmpire2.GameLogic.GameState
 
           public void ShowAllBuildingsGrounds()
           {
-              List<LogicObj> lst = App.GetGameManager().CurLevel.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+              List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
               foreach (LogicObj logicObj in lst)
               {
-                  var dataC = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX)) as SampleBuildingDataComp;
+                  var dataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
                   dataC.ShowGround(0);
               }
           }
 
           public void HideAllBuildingsGrounds()
           {
-              List<LogicObj> lst = App.GetGameManager().CurLevel.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+              List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
               foreach (LogicObj logicObj in lst)
               {
-                  var dataC = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX)) as SampleBuildingDataComp;
+                  var dataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
                   dataC.HideGround();
               }
           }
@@ -975,9 +975,9 @@ namespace LittleEmpire2.GameLogic.GameState
 
           public void AllObjToTransformState()
           {
-              if (App.GetGameManager().CurLevel.opMgr is TranslateBuildingOperation)
+              if (App.Instance.LogicSceneMgr.OpMgr is TranslateBuildingOperation)
               {
-                  List<LogicObj> lst = App.GetGameManager().CurLevel.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+                  List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
                   foreach (LogicObj logicObj in lst)
                   {
                       // Buildings on their way to the bag keep their state. All others become
@@ -988,23 +988,23 @@ namespace LittleEmpire2.GameLogic.GameState
                       }
                   }
 
-                  CityMainUIFrame frame = App.GetGameManager().FrameMgr.GetFrame((int)Const.FrameDefine.UI_MAIN_STORE_BUTTON_LIST) as CityMainUIFrame;
+                  CityMainUIFrame frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.CityMainUI) as CityMainUIFrame;
                   frame.ToAllTransformState();
               }
           }
 
           public void ToSelectRowState()
           {
-              if (App.GetGameManager().CurLevel.opMgr is TranslateBuildingOperation)
+              if (App.Instance.LogicSceneMgr.OpMgr is TranslateBuildingOperation)
               {
-                  LogicObj baseObj = (App.GetGameManager().CurLevel.opMgr as TranslateBuildingOperation).CurLogicObj;
-                  var dataC = (baseObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX)) as SampleBuildingDataComp;
-                  List<LogicObj> lst = App.GetGameManager().CurLevel.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+                  LogicObj baseObj = (App.Instance.LogicSceneMgr.OpMgr as TranslateBuildingOperation).CurLogicObj;
+                  var dataC = (baseObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
+                  List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
                   foreach (LogicObj logicObj in lst)
                   {
                       if (!(logicObj.Fsm.CurState is SampleBuildingToBagState))
                       {
-                          var logicdataC = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX)) as SampleBuildingDataComp;
+                          var logicdataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
                           // Selects buildings of the same type that share an exact x or z
                           // coordinate with the base building. The float comparison depends on
                           // positions being snapped.
@@ -1019,7 +1019,7 @@ namespace LittleEmpire2.GameLogic.GameState
                       }
                   }
 
-                  CityMainUIFrame frame = App.GetGameManager().FrameMgr.GetFrame((int)Const.FrameDefine.UI_MAIN_STORE_BUTTON_LIST) as CityMainUIFrame;
+                  CityMainUIFrame frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.CityMainUI) as CityMainUIFrame;
                   frame.ToSelectRowState();
               }
               
@@ -1027,12 +1027,12 @@ namespace LittleEmpire2.GameLogic.GameState
 
           private void SaveLocalBuildingData()
           {
-              List<LogicObj> lst = App.GetGameManager().CurLevel.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
-              var dataSys = App.GetGameManager().DataSysMgr.GetDataSys((int)Const.DataSysDefine.DS_BUILDINGS) as DataSysBuildings;
+              List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+              var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
               dataSys.buildView.Clear();
               foreach (LogicObj logicObj in lst)
               {
-                  var dataC = (logicObj.GetComp((int)Const.Comp.CompConst.DATA_COMP_INDEX)) as SampleBuildingDataComp;
+                  var dataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
                   // The scene position is written back into the view data, with world Z stored as
                   // centerY, matching CreateBuilding.
                   dataC.sampleBuilding.centerX = logicObj.Comps.transform.position.x;

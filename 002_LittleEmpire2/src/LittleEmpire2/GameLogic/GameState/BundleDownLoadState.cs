@@ -29,14 +29,14 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             Debug.Log("BundleDownLoad State Begin...");
 
-            App.My.idleSys.SetOpMgr(null);
+            App.Instance.LogicSceneMgr.SetOpMgr(null);
             waitingForIdleFinish = false;
             idleTime = 0;
 
-            App.My.uiMgr.Active(GUIFrameFact.FrameIDBundleDownload);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.BundleDownload);
             mDownLoadList.Clear();
-            App.checkModules.GetChecksumData(BundleCheckModule.eBasic).LoadLocalChecksum();
-            App.wwwMgr.LoadWWWFile(BundleMgr.WWWURL + App.checkModules.GetChecksumData(BundleCheckModule.eBasic).GetChecksumBundleName(),
+            App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).LoadLocalChecksum();
+            App.Instance.WWWFileMgr.LoadWWWFile(BundleMgr.WWWURL + App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).GetChecksumBundleName(),
                 new WWWListener(OnChecksumDownloaded));
 
             mLoadAddition = 0;
@@ -44,10 +44,10 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public void ReStartDownloadTasks()
         {
-            App.wwwMgr.Shutdown();
+            App.Instance.WWWFileMgr.Shutdown();
             mDownLoadList.Clear();
-            App.checkModules.GetChecksumData(BundleCheckModule.eBasic).LoadLocalChecksum();
-            App.wwwMgr.LoadWWWFile(BundleMgr.WWWURL + App.checkModules.GetChecksumData(BundleCheckModule.eBasic).GetChecksumBundleName(),
+            App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).LoadLocalChecksum();
+            App.Instance.WWWFileMgr.LoadWWWFile(BundleMgr.WWWURL + App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).GetChecksumBundleName(),
                 new WWWListener(OnChecksumDownloaded));
             mLoadAddition = 0;
         }
@@ -67,30 +67,30 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public override void Exit()
         {
-            App.My.uiMgr.DeActive(GUIFrameFact.FrameIDBundleDownload, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BundleDownload, false);
         }
 
         public void BundleLoadOver()
         {
             LittleEmpire2.GameLogic.UI.GUIFrameFact.BuildGlobalUI();
-            App.My.uiMgr.InitAssetBarUI();
+            App.Instance.GUIFrameMgr.InitAssetBarUI();
             Screen.sleepTimeout = SleepTimeout.SystemSetting;
             SwitchToLoginFrame();
         }
 
         public void SwitchToLoginFrame()
         {
-            App.My.gameStateMgr.PushWaitingState(GameStateID.Login, new LoginStateParam());
+            App.Instance.GameStateMgr.PushWaitingState(GameStateID.Login, new LoginStateParam());
             LoadingStateParam param = new LoadingStateParam("Login");
-            App.My.gameStateMgr.SwitchTo(GameStateID.Loading, param);
+            App.Instance.GameStateMgr.SwitchTo(GameStateID.Loading, param);
         }
 
         private void OnChecksumDownloaded(WWW result)
         {
-            TextAsset asset = result.assetBundle.Load(App.checkModules.GetChecksumData(BundleCheckModule.eBasic).GetChecksumFileName()) as TextAsset;
+            TextAsset asset = result.assetBundle.Load(App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).GetChecksumFileName()) as TextAsset;
             result.assetBundle.Unload(false);
-            App.checkModules.GetChecksumData(BundleCheckModule.eBasic).SetServerChecksumDic(asset.text);
-            List<BundleElement> downloadList = App.checkModules.GetChecksumData(BundleCheckModule.eBasic).ComputeNeedDownLoadBundles();
+            App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).SetServerChecksumDic(asset.text);
+            List<BundleElement> downloadList = App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).ComputeNeedDownLoadBundles();
             mDownLoadList.AddRange(downloadList);
             mTotalBundleNumber = mDownLoadList.Count;
             if (mTotalBundleNumber == 0)
@@ -99,7 +99,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 return;
             }
 
-            BundleDownloadFrame frame = App.My.uiMgr.GetFrame(GUIFrameFact.FrameIDBundleDownload) as BundleDownloadFrame;
+            BundleDownloadFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BundleDownload) as BundleDownloadFrame;
             frame.CallWapperFunction("SetTotal", mTotalBundleNumber);
 
             Logger.Log("Start download new bundles, bunlde number: " + mTotalBundleNumber);
@@ -107,7 +107,7 @@ namespace LittleEmpire2.GameLogic.GameState
             foreach (BundleElement element in mDownLoadList)
             {
                 showLog = showLog + element.BundleName + "          ";
-                App.wwwMgr.LoadWWWFile(GetFileURL(element.BundleName), new WWWListener(OnSingleBundleDownloaded));
+                App.Instance.WWWFileMgr.LoadWWWFile(GetFileURL(element.BundleName), new WWWListener(OnSingleBundleDownloaded));
             }
 
             //show console log
@@ -141,7 +141,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 }
                 else
                 {
-                    if (App.wwwMgr.IsDownloading(GetFileURL(element.BundleName)))
+                    if (App.Instance.WWWFileMgr.IsDownloading(GetFileURL(element.BundleName)))
                     {
                         console = console + "[ffff00]" + element.BundleName + "[-]          ";
                     }
@@ -154,12 +154,12 @@ namespace LittleEmpire2.GameLogic.GameState
 
             //save ver info and crc code
   #if !UNITY_WEBPLAYER 
-            App.checkModules.GetChecksumData(BundleCheckModule.eBasic).SaveChecksumToDisk();
+            App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).SaveChecksumToDisk();
   #endif
 
             mLoadAddition = (float)downloaded / (float)mDownLoadList.Count;
 
-            BundleDownloadFrame frame = App.My.uiMgr.GetFrame(GUIFrameFact.FrameIDBundleDownload) as BundleDownloadFrame;
+            BundleDownloadFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BundleDownload) as BundleDownloadFrame;
             BundleDownloadFrameWapper wapper = frame.WorldObj.GetComponent<BundleDownloadFrameWapper>();         
             wapper.SetTotalInfo(console);
             if (mDownLoadList.Count == downloaded)

@@ -11,7 +11,7 @@ namespace LittleEmpire2.GameLogic.GameState
         /// </summary>
         public static void Build(GameStateMgr gameStates)
         {
-            gameStates.Register(new BootState(GameStateID.Bundle));
+            gameStates.Register(new BootState(GameStateID.Boot));
             gameStates.Register(new LoadingState(GameStateID.Loading));
             gameStates.Register(new LoginState(GameStateID.Login));
             gameStates.Register(new BuildingState(GameStateID.Building));

@@ -43,17 +43,17 @@ namespace LittleEmpire2.GameLogic.GameState
             // later entry clears and rebuilds them.
             if (DataSysFact.mFirstBuildDataSystem)
             {
-                DataSysFact.Clear(App.My.dataMgr);
-                DataSysFact.Build(App.My.dataMgr);
+                DataSysFact.Clear(App.Instance.DataSysMgr);
+                DataSysFact.Build(App.Instance.DataSysMgr);
             }
             DataSysFact.mFirstBuildDataSystem = true;
 
 
-            _localAccountData = App.My.dataMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
+            _localAccountData = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
             _localAccountData.InitRecordPath();
             _localAccountData.LoadLocalRecordData();
 
-            App.My.idleSys.SetOpMgr(null);
+            App.Instance.LogicSceneMgr.SetOpMgr(null);
 
             // A first entry checks the saved account, while a return to login skips straight to
             // showing the login frame.
@@ -90,7 +90,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 }
                 else
                 {
-                    App.My.uiMgr.Active(101);
+                    App.Instance.GUIFrameMgr.Active(101);
                 }
             }
             else if (mState == ELoginState.eWaitServerListResponse)
@@ -103,12 +103,12 @@ namespace LittleEmpire2.GameLogic.GameState
                 // the next login shows the normal frame.
                 if (bUse3366)
                 {
-                    App.My.uiMgr.PushAccountLoginFrame();
+                    App.Instance.GUIFrameMgr.PushAccountLoginFrame();
                     bUse3366 = false;
                 }
                 else
                 {
-                    App.My.uiMgr.Active(GUIFrameFact.FrameIDLogin);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.QuickLogin);
                 }
                 mState = ELoginState.eWaitLoginResponse;
             }
@@ -120,16 +120,16 @@ namespace LittleEmpire2.GameLogic.GameState
         
         public override void Exit()
         {
-            App.My.uiMgr.DeActive(GUIFrameFact.FrameIDLogin, false);
-            App.httpMgr.Stop();
-            App.cmsPlayer.ClearLoopsAndStoped();
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.QuickLogin, false);
+            App.Instance.HttpMgr.ResetWWW();
+            App.Instance.SoundMgr.Clear();
         }
         
         public void EnterBuildingState()
         {
-            App.My.gameStateMgr.PushWaitingState(GameStateID.Building, new BuildingStateParam());
+            App.Instance.GameStateMgr.PushWaitingState(GameStateID.Building, new BuildingStateParam());
             LoadingStateParam lParam = new LoadingStateParam("zhucheng");
-            App.My.gameStateMgr.SwitchTo(GameStateID.Loading, lParam);
+            App.Instance.GameStateMgr.SwitchTo(GameStateID.Loading, lParam);
         }
 
         public override void OnGUI()

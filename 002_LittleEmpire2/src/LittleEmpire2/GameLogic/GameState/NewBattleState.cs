@@ -21,9 +21,9 @@ namespace LittleEmpire2.GameLogic.GameState
             // The test battle operation manager replaces the idle system's current one before the
             // camera is set up.
             OperationMgr idle = new TestBattleOperation();
-            App.My.idleSys.SetOpMgr(idle);
+            App.Instance.LogicSceneMgr.SetOpMgr(idle);
             InitCam();
-            App.My.uiMgr.Active(GUIFrameFact.FrameIDNewBattle);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleMain);
         }
 
         /// <summary>
@@ -34,15 +34,15 @@ namespace LittleEmpire2.GameLogic.GameState
         void InitCam()
         {
             UnityEngine.GameObject cam = UnityEngine.GameObject.Find("Main Camera");
-            App.My.idleSys.camMgr.mainCam = cam.GetComponent<UnityEngine.Camera>();
+            App.Instance.LogicSceneMgr.GameCamera.UnityCamera = cam.GetComponent<UnityEngine.Camera>();
 
             LittleEmpire2.GameLogic.Camera.NormalCamAIParam camPRY = new LittleEmpire2.GameLogic.Camera.NormalCamAIParam();
             camPRY.localPosition = cam.transform.localPosition;
             camPRY.localRotation = cam.transform.localRotation;
-            camPRY.nearClipPlane = App.My.idleSys.camMgr.mainCam.nearClipPlane;
-            camPRY.farClipPlane = App.My.idleSys.camMgr.mainCam.farClipPlane;
-            App.My.idleSys.camMgr.ActiveCameraAI(LittleEmpire2.GameLogic.Camera.NormalCamAI.Type1, camPRY);
-            App.My.idleSys.camMgr.UpdateCameraAI(LittleEmpire2.GameLogic.Camera.NormalCamAI.Type1, camPRY);
+            camPRY.nearClipPlane = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
+            camPRY.farClipPlane = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
+            App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI(LittleEmpire2.GameLogic.Camera.CamAID.NormalCamAID, camPRY);
+            App.Instance.LogicSceneMgr.GameCamera.UpdateCameraAI(LittleEmpire2.GameLogic.Camera.CamAID.NormalCamAID, camPRY);
         }
 
 
@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public override void Exit()
         {
-            App.My.uiMgr.DeActive(GUIFrameFact.FrameIDNewBattle, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BattleMain, false);
         }
 
         public override void OnGUI()

@@ -19,9 +19,9 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             // Clears the operation manager and only points the camera manager at the main camera.
             // No UI frame is activated here.
-            App.My.idleSys.SetOpMgr(null);
+            App.Instance.LogicSceneMgr.SetOpMgr(null);
             UnityEngine.GameObject logo = UnityEngine.GameObject.Find("Main Camera");
-            App.My.idleSys.camMgr.mainCam = logo.GetComponent<UnityEngine.Camera>();    
+            App.Instance.LogicSceneMgr.GameCamera.UnityCamera = logo.GetComponent<UnityEngine.Camera>();    
         }
     }
 }

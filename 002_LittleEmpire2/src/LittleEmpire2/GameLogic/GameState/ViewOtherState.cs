@@ -20,10 +20,10 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             Logger.Log("ViewOthers State Begin...");
             OperationMgr idle = new OtherViewOperationMgr();
-            App.My.idleSys.SetOpMgr(idle);
+            App.Instance.LogicSceneMgr.SetOpMgr(idle);
             InitCam();
             InitBuilding();
-            App.My.uiMgr.Active(GUIFrameFact.FrameIDViewOther);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.VisitUserMain);
         }
 
         public override void Update()
@@ -36,9 +36,9 @@ namespace LittleEmpire2.GameLogic.GameState
         /// </summary>
         void InitBuilding()
         {
-            DataSysBuildings buildings = App.My.dataMgr.GetDataSys(DataSysID.Building) as DataSysBuildings;
-            DataSysFriends friends = App.My.dataMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
-            DataSysLocalAccount account = App.My.dataMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
+            DataSysBuildings buildings = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
+            DataSysFriends friends = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
+            DataSysLocalAccount account = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
             long accountId = account.GetLastLoginedAccountID();
 
             foreach (PBViewBuilding building in buildings.mThisBuildings)
@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 // centerY becomes the world z coordinate, and buildings sit at height 0.
                 remote1.worldObj.transform.position = new UnityEngine.Vector3(building.centerX, 0, building.centerY);
                 remote1.resID = building.key; 
-                RemoteBuildingDataComp comp1 = remote1.GetComp(LogicComponent.Type.DATA) as RemoteBuildingDataComp;
+                RemoteBuildingDataComp comp1 = remote1.GetComp(LogicObjCompID.RemoteBuildingData) as RemoteBuildingDataComp;
                 comp1.viewBuildingData = building;
 
                 // A building whose helper list already contains the logged-in account cannot be
@@ -99,22 +99,22 @@ namespace LittleEmpire2.GameLogic.GameState
 			UICamera uicam = cam.AddComponent<UICamera>();
 			int layer = UnityEngine.LayerMask.NameToLayer("BuildingMenu");
 			uicam.eventReceiverMask = (UnityEngine.LayerMask)(1 << layer);
-            App.My.idleSys.camMgr.mainCam = cam.GetComponent<UnityEngine.Camera>();
+            App.Instance.LogicSceneMgr.GameCamera.UnityCamera = cam.GetComponent<UnityEngine.Camera>();
 
             LittleEmpire2.GameLogic.Camera.NormalCamAIParam camPRY = new LittleEmpire2.GameLogic.Camera.NormalCamAIParam();
             camPRY.localPosition = cam.transform.localPosition;
             camPRY.localRotation = cam.transform.localRotation;
-            camPRY.nearClipPlane = App.My.idleSys.camMgr.mainCam.nearClipPlane;
-            camPRY.farClipPlane = App.My.idleSys.camMgr.mainCam.farClipPlane;
-            App.My.idleSys.camMgr.ActiveCameraAI(LittleEmpire2.GameLogic.Camera.NormalCamAI.Type1, camPRY);
-            App.My.idleSys.camMgr.UpdateCameraAI(LittleEmpire2.GameLogic.Camera.NormalCamAI.Type1, camPRY);
+            camPRY.nearClipPlane = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
+            camPRY.farClipPlane = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
+            App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI(LittleEmpire2.GameLogic.Camera.CamAID.NormalCamAID, camPRY);
+            App.Instance.LogicSceneMgr.GameCamera.UpdateCameraAI(LittleEmpire2.GameLogic.Camera.CamAID.NormalCamAID, camPRY);
         }
 
         public override void Exit()
         {
-            App.My.uiMgr.DeActive(GUIFrameFact.FrameIDViewOther, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.VisitUserMain, false);
             // Removes the remote buildings that InitBuilding created when the view is left.
-            App.My.idleSys.ClearLogicObjs(false);
+            App.Instance.LogicSceneMgr.ClearLogicObjs(false);
         }
     }
 }

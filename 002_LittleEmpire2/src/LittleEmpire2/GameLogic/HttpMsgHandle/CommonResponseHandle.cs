@@ -31,18 +31,18 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 // The config is applied to the running game before its version is recorded and it
                 // is written to disk.
-                App.Instance.gameConfig.InitGameConfig(commonResponse.conf);
+                App.Instance.configMgr.InitGameConfig(commonResponse.conf);
 
                 // The cast result is used without a null check, so the Account data system must be
                 // registered as DataSysLocalAccount.
-                DataSysLocalAccount dataSys = App.Instance.dataManager.GetDataSys(DataType.Account) as DataSysLocalAccount;
+                DataSysLocalAccount dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
                 dataSys.SetConfVersionID(commonResponse.conf.version);
                 dataSys.SaveConfigureToDisk(commonResponse.conf);
             }
 
             // Fetched once here and reused by every section below. It is dereferenced without a
             // null check, so the User data system must be present.
-            DataSysUser dataSysUser = App.Instance.dataManager.GetDataSys(DataType.User) as DataSysUser;
+            DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             if (commonResponse.create != null)
             {
                 dataSysUser.UpdateCreates(commonResponse.create);
@@ -56,7 +56,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 if (rCity.levelSpecified)
                 {
-                    var dsUser = App.Instance.dataManager.GetDataSys(DataType.User) as DataSysUser;
+                    var dsUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                     // The first level seen only marks the user as loaded. Any later level change
                     // sets the upgrade flag for the upgrade frame.
                     if (!dsUser.isLogic)
@@ -145,7 +145,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     city.arena = rCity.arena;
 
                     // update battle list countdown date
-                    var DSBL = App.Instance.dataManager.GetDataSys(DataType.BattleList) as DataSysBattleList;
+                    var DSBL = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
                     DSBL.LeftRefreshTime = rCity.arena.rewardLeftTime;
                 }
 
@@ -168,7 +168,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                         city.army.soldiers.AddRange(src.soldiers);
                     }
 
-                    var DSWarrior = App.Instance.dataManager.GetDataSys(DataType.Warrior) as DataSysWarrior;
+                    var DSWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                     // Called whenever an army block arrives, even when neither list was replaced,
                     // so the warrior system always gets the current army.
                     DSWarrior.SetArmy(city.army);
@@ -179,7 +179,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 //--
                 if (rCity.inviteUsers != null)
                 {
-                    var DSFriend = App.Instance.dataManager.GetDataSys(DataType.Friends) as DataSysFriends;
+                    var DSFriend = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
                     DSFriend.inviteList.Clear();
                     // Dictionary.Add throws on a duplicate user id, which would abort the rest of
                     // this sync. The same applies to the friend and black lists below.
@@ -193,7 +193,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 if (rCity.friends != null)
                 {
-                    var DSFriend = App.Instance.dataManager.GetDataSys(DataType.Friends) as DataSysFriends;
+                    var DSFriend = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
                     DSFriend.friendList.Clear();
                     foreach (var user in rCity.friends)
                     {
@@ -205,7 +205,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 if (rCity.blackList != null)
                 {
-                    var DSFriend = App.Instance.dataManager.GetDataSys(DataType.Friends) as DataSysFriends;
+                    var DSFriend = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
                     DSFriend.blackList.Clear();
                     foreach (var user in rCity.blackList)
                     {
@@ -222,26 +222,26 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     // as the next one. Unknown guide ids are ignored.
                     if (rCity.userGuide.status == PBViewUserGuide.PBGuideStatus.GUIDE_READY)
                     {
-                        if (App.Instance.guideManager.activeGuide == null)
+                        if (App.Instance.NewbieGuideMgr.currentGuides == null)
                         {
-                            if (App.Instance.guideManager.guideDict.ContainsKey(rCity.userGuide.guideGid))
+                            if (App.Instance.NewbieGuideMgr.guideDict.ContainsKey(rCity.userGuide.guideGid))
                             {
-                                App.Instance.guideManager.SetActiveGuide(rCity.userGuide.guideGid);
+                                App.Instance.NewbieGuideMgr.SetActiveGuide(rCity.userGuide.guideGid);
                                 // Guide 1 is started at its current step, and every other guide is
                                 // advanced one step right after it is set.
                                 if (rCity.userGuide.guideGid != 1)
                                 {
-                                    App.Instance.guideManager.NextStep();
+                                    App.Instance.NewbieGuideMgr.NextStep();
                                 }
                             }
                         }
                         else
                         {
-                            if (App.Instance.guideManager.activeNextGuide == null && App.Instance.guideManager.activeGuideID != rCity.userGuide.guideGid)
+                            if (App.Instance.NewbieGuideMgr.nextGuide == null && App.Instance.NewbieGuideMgr.currentNewbieStep != rCity.userGuide.guideGid)
                             {
-                                if (App.Instance.guideManager.guideDict.ContainsKey(rCity.userGuide.guideGid))
+                                if (App.Instance.NewbieGuideMgr.guideDict.ContainsKey(rCity.userGuide.guideGid))
                                 {
-                                    App.Instance.guideManager.SetActiveNextGuide(rCity.userGuide.guideGid);
+                                    App.Instance.NewbieGuideMgr.SetActiveNextGuide(rCity.userGuide.guideGid);
                                 }
                             }
                         }
@@ -253,7 +253,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // clear them through this path. Duplicate task ids keep the first entry.
                 if (rCity.tasks != null && rCity.tasks.Count > 0)
                 {
-                    var DSTaskManager = App.Instance.dataManager.GetDataSys(DataType.TaskList) as DataSysTaskList;
+                    var DSTaskManager = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
                     DSTaskManager.TaskInfos.Clear();
                     foreach (var user in rCity.tasks)
                     {
@@ -274,7 +274,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 if (rCity.dailytasks != null && rCity.dailytasks.Count > 0)
                 {
-                    var DSTaskManager = App.Instance.dataManager.GetDataSys(DataType.TaskList) as DataSysTaskList;
+                    var DSTaskManager = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
                     DSTaskManager.DailyTaskInfos.Clear();
                     foreach (var user in rCity.dailytasks)
                     {
@@ -303,7 +303,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     city.buildings.Clear();
                     city.buildings.AddRange(rCity.buildings);
 
-                    var DSBuilding = App.Instance.dataManager.GetDataSys(DataType.Building) as DataSysBuildings;
+                    var DSBuilding = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
                     DSBuilding.CacheList.Clear();
                     DSBuilding.CacheList.AddRange(city.buildings);
                 }
@@ -313,7 +313,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     city.heroes.Clear();
                     city.heroes.AddRange(rCity.heroes);
 
-                    var DSWarrior = App.Instance.dataManager.GetDataSys(DataType.Warrior) as DataSysWarrior;
+                    var DSWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                     DSWarrior.UpdateHeros(city.heroes);
                 }
 
@@ -328,7 +328,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     city.soulFragments.Clear();
                     city.soulFragments.AddRange(rCity.soulFragments);
 
-                    var DSWarrior = App.Instance.dataManager.GetDataSys(DataType.Warrior) as DataSysWarrior;
+                    var DSWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                     DSWarrior.UpdateSouls(city.soulFragments);
                 }
 
@@ -337,7 +337,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     city.equips.Clear();
                     city.equips.AddRange(rCity.equips);
 
-                    var DSItem = App.Instance.dataManager.GetDataSys(DataType.Item) as DataSysItem;
+                    var DSItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
                     DSItem.UpdateEquips(city.equips);
                 }
 
@@ -346,7 +346,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     city.gem.Clear();
                     city.gem.AddRange(rCity.gem);
 
-                    var DSItem = App.Instance.dataManager.GetDataSys(DataType.Item) as DataSysItem;
+                    var DSItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
                     DSItem.UpdateGems(city.gem);
                 }
 
@@ -364,7 +364,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     city.mysteryItem = rCity.mysteryItem;
                     if (city.mysteryItem.leftMysteryRefreshTimeSpecified)
                     {
-                        var DSShop = App.Instance.dataManager.GetDataSys(DataType.Shop) as DataSysShop;
+                        var DSShop = App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
                         DSShop.leftSecond = city.mysteryItem.leftMysteryRefreshTime;
                         // The shop countdown is reset to the new remaining time and has to be
                         // started again.
@@ -477,7 +477,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     {
                         // The name counts as generated while the server says the user has not set
                         // a name.
-                        App.Instance.generatedName = !rCity.userInfo.isSetName;
+                        App.Instance.Game.generatedName = !rCity.userInfo.isSetName;
                     }
 
                     if (rCity.userInfo.idSpecified)
@@ -542,13 +542,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 if (rCity.instance != null)
                 {
-                    var adventureDatasys = (DataSysAdventure)App.Instance.dataManager.GetDataSys(DataType.Adventure);
+                    var adventureDatasys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
                     adventureDatasys.UpdateData(rCity.instance);
                 }
 
                 if (rCity.raidInstance != null)
                 {
-                    var raidAdventureDatasys = (DataSysEventAdventure)App.Instance.dataManager.GetDataSys(DataType.EventAdventure);
+                    var raidAdventureDatasys = (DataSysEventAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.EventAdventure);
                     raidAdventureDatasys.UpdateData(rCity.raidInstance);
                 }
 
@@ -564,10 +564,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // battle list is the last one, because some of the operation depends of the value in dataSysUser
                 if (rCity.arenaOpps != null && rCity.arenaOpps.Count > 0)
                 {
-                    var DSBL = App.Instance.dataManager.GetDataSys(DataType.BattleList) as DataSysBattleList;
+                    var DSBL = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
                     DSBL.batleListItem.Clear();
 
-                    var DSUser = App.Instance.dataManager.GetDataSys(DataType.User) as DataSysUser;
+                    var DSUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                     foreach (var item in rCity.arenaOpps)
                     {
                         var info = new BattleItemInfo();
@@ -600,7 +600,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             // Later requests go to the server URL given here.
             if (commonResponse.serverSpecified)
             {
-                App.modelAdapter.ChangeServerURL(commonResponse.server);
+                App.Instance.HttpMgr.ChangeServerURL(commonResponse.server);
             }
 
             if (commonResponse.alliance != null)

@@ -25,8 +25,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(message.commonResponse);
                 // The create frame is closed before the main frame is opened. Reversing the order
                 // would leave both frames active for a moment.
-                App.GetGameManager().UiManager.DeActive((int)UIManager.UIType.AllianceCreateFrame,false);
-                App.GetGameManager().UiManager.Active((int)UIManager.UIType.AllianceMainFrame);
+                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceCreate,false);
+                App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AllianceMain);
                 LittleEmpire2.Logger.Log("Alliance create success");
             }
             else
@@ -50,7 +50,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     // The static result is set before the frame is activated, because the frame
                     // reads ViewAlliance when it is shown.
                     AllianceInformationFrame.ViewAlliance =  message.response.alliance;
-                    App.GetGameManager().UiManager.Active((int)UIManager.UIType.AllianceInformationFrame);
+                    App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AllianceInformation);
                 }
                 else
                 {
@@ -77,14 +77,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 DataSysAlliance.DataAllianceByRank.AddRange(message.response.allianceData);
                 // Only frames that are currently active are refreshed. Inactive frames read
                 // DataAllianceByRank when they are opened later.
-                if (App.GetGameManager().UiManager.IsActive((int)UIManager.UIType.AllianceListFrame))
+                if (App.Instance.GUIFrameMgr.IsActive((int)GUIFrameID.AllianceList))
                 {
-                    AllianceListFrame alliancelistframe = App.GetGameManager().UiManager.GetFrame((int)UIManager.UIType.AllianceListFrame) as AllianceListFrame;
+                    AllianceListFrame alliancelistframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceList) as AllianceListFrame;
                     alliancelistframe.CallWapperFunction("RefreshAllianceByRank", null);
                 }
-                if (App.GetGameManager().UiManager.IsActive((int)UIManager.UIType.AllianceMainFrame))
+                if (App.Instance.GUIFrameMgr.IsActive((int)GUIFrameID.AllianceMain))
                 {
-                    AllianceMainFrame alliancemainframe = App.GetGameManager().UiManager.GetFrame((int)UIManager.UIType.AllianceMainFrame) as AllianceMainFrame;
+                    AllianceMainFrame alliancemainframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceMain) as AllianceMainFrame;
                     alliancemainframe.CallWapperFunction("RefreshAllianceByRank", null);
                 }
             }
@@ -107,7 +107,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 DataSysAlliance.DataAllianceByRandom.AddRange(message.response.allianceData);
                 // Unlike the rank handler, this one does not check that the list frame is active.
                 // It expects GetFrame to return a frame that is live.
-                AllianceListFrame alliancelistframe = App.GetGameManager().UiManager.GetFrame((int)UIManager.UIType.AllianceListFrame) as AllianceListFrame;
+                AllianceListFrame alliancelistframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceList) as AllianceListFrame;
                 alliancelistframe.CallWapperFunction("RefreshAllianceByRandom", null);
 
             }
@@ -126,7 +126,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 // The join request is accepted, so the information frame the player sent it from
                 // is closed.
-                App.GetGameManager().UiManager.DeActive((int)UIManager.UIType.AllianceInformationFrame,false);
+                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceInformation,false);
 
             }
             else
@@ -148,14 +148,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 AllianceApplyListFrame.ApplyUserSimpleInfo.AddRange(message.response.members);
                 // If the list is already open, it is rebuilt in place. Otherwise it is opened and
                 // reads the cache that was just filled.
-                if (App.GetGameManager().UiManager.IsActive((int)UIManager.UIType.AllianceApplyListFrame))
+                if (App.Instance.GUIFrameMgr.IsActive((int)GUIFrameID.AllianceApplyList))
                 {
-                    AllianceApplyListFrame alliancelistframe = App.GetGameManager().UiManager.GetFrame((int)UIManager.UIType.AllianceApplyListFrame) as AllianceApplyListFrame;
+                    AllianceApplyListFrame alliancelistframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceApplyList) as AllianceApplyListFrame;
                     alliancelistframe.CallWapperFunction("InitApplyList", null);
                 }
                 else
                 {
-                    App.GetGameManager().UiManager.Active((int)UIManager.UIType.AllianceApplyListFrame);
+                    App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AllianceApplyList);
                 }
 
             }
@@ -191,7 +191,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBAllianceAllowRequestMessage message = ret.allianceAllowRequest;
             if (message.commonResponse.success == true)
             {
-                App.GetGameManager().UiManager.DeActive((int)UIManager.UIType.AllianceMemberInfoFrame, false);
+                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceMemberInfo, false);
 
             }
             else
@@ -215,14 +215,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (AllianceMainFrame.isAllianceDismiss == true)
                 {
                     AllianceMainFrame.isAllianceDismiss = false;
-                    DataSysUser datasysuser = App.GetGameManager().DataSysManager.GetDataSys((int)DataSysManager.DataSysType.User) as DataSysUser;
+                    DataSysUser datasysuser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
                     // Setting allianceSimple to null marks the local user as no longer in an
                     // alliance.
                     datasysuser.GetUserInfo().allianceSimple = null;
                 }
 
                 // The main frame closes after both kinds of dismissal, not only after a disband.
-                App.GetGameManager().UiManager.DeActive((int)UIManager.UIType.AllianceMainFrame,false);
+                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceMain,false);
             }
             else
             {
@@ -281,7 +281,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBAllianceContributeResourceMessage message = ret.allianceContributeResource;
             if (message.commonResponse.success == true)
             {
-                App.GetGameManager().UiManager.DeActive((int)UIManager.UIType.AllianceContributeFrame, false);
+                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceDonate, false);
             }
             else
             {
@@ -339,7 +339,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (message.commonResponse.success == true)
             {
                 // The main frame is assumed to exist, because tech upgrades are started from it.
-                AllianceMainFrame alliancemainframe = App.GetGameManager().UiManager.GetFrame((int)UIManager.UIType.AllianceMainFrame) as AllianceMainFrame;
+                AllianceMainFrame alliancemainframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceMain) as AllianceMainFrame;
                 alliancemainframe.CallWapperFunction("RefreshTechInfomaiton", null);
             }
             else
@@ -358,7 +358,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // When the response is null, the mail cache is left as it was.
                 if (message.response != null)
                 {
-                    DataSysAlliance datasysalliance = App.GetGameManager().DataSysManager.GetDataSys((int)DataSysManager.DataSysType.Alliance) as DataSysAlliance;
+                    DataSysAlliance datasysalliance = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Alliance) as DataSysAlliance;
                     datasysalliance.RefreshAllianceMail(message.response.mail);
                 }
             }
@@ -375,7 +375,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBAllianceMemberAchieveTechMessage message = ret.allianceMemberAchieveTech;
             if (message.commonResponse.success == true)
             {
-                AllianceMainFrame alliancemainframe = App.GetGameManager().UiManager.GetFrame((int)UIManager.UIType.AllianceMainFrame) as AllianceMainFrame;
+                AllianceMainFrame alliancemainframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceMain) as AllianceMainFrame;
                 alliancemainframe.CallWapperFunction("RefreshTechInfomaiton", null);
             }
             else

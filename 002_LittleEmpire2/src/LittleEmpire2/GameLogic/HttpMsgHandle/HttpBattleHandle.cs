@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 // The active game state must be Battle3DState when this reply arrives. If it is
                 // not, state is null and this line throws.
-                Battle3DState state = App.GetGameManager().GameStateManager.ActiveState as Battle3DState;
+                Battle3DState state = App.Instance.GameStateMgr.CurrentState as Battle3DState;
                 state.CachePlayBackAsset(message.response.playback);
 
                 BattleListFrame.battleResultCache.oppName = message.response.oppName;
@@ -87,9 +87,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // clearing it.
                 if(message.response.opps.Count>0)
                 {
-                    DataSysBattleList datasysbattlelist = App.GetGameManager().DataSysManager.GetDataSys((int)DataSysManager.DataSysType.BattleList) as DataSysBattleList;
+                    DataSysBattleList datasysbattlelist = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleList) as DataSysBattleList;
                     datasysbattlelist.DataBattleListInfo.Clear();
-                    DataSysUser datasysuser = App.GetGameManager().DataSysManager.GetDataSys((int)DataSysManager.DataSysType.User) as DataSysUser;
+                    DataSysUser datasysuser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
                     foreach (PBViewPVPOpponent viewpvpopponent in message.response.opps)
                     {
                         BattleItemInfo iteminfo = new BattleItemInfo();
@@ -164,7 +164,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 
                 ScenarioConfig scenarioMagicConfig = null;
                 ScenarioConfig scenarioSwordsmanConfig = null;
-                DataSysAdventure DataSysAdventure = (DataSysAdventure)App.GetGameManager().DataSysManager.GetDataSys((int)DataSysManager.DataSysType.Adventure);
+                DataSysAdventure DataSysAdventure = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
                 // Scenario configs are looked up only when GetLevelRank returns 0, which the code
                 // treats as a level not yet ranked. Otherwise both configs stay null and both
                 // scenario flags passed to EnterBattle are false.
@@ -172,17 +172,17 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 {
                     // The second argument selects which of the two scenario configs is looked up:
                     // 1 is used for the magic one and 2 for the swordsman one.
-                    scenarioMagicConfig = App.GetGameManager().CSVManager.ScenarioSheet.QueryConfig(DataSysPlayBackData.nuInstanceID, 1);
-                     scenarioSwordsmanConfig = App.GetGameManager().CSVManager.ScenarioSheet.QueryConfig(DataSysPlayBackData.nuInstanceID, 2);
+                    scenarioMagicConfig = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.nuInstanceID, 1);
+                     scenarioSwordsmanConfig = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.nuInstanceID, 2);
                 }
 
 
                 // The tutorial advances only while it is on this named step, so this reply does
                 // not skip other tutorial steps.
-                if (App.GetGameManager().TutorialManager.Current != null
-                                    && App.GetGameManager().TutorialManager.Current.StepConfig.strName == "Difficult0/FightButton0")
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null
+                                    && App.Instance.NewbieGuideMgr.currentNewbieGuide.StepConfig.strName == "Difficult0/FightButton0")
                 {
-                    App.GetGameManager().TutorialManager.NextStep();
+                    App.Instance.NewbieGuideMgr.NextStep();
                 }
 
                 Battle3DState.EnterBattle(Battle3DState.EBattleType.eInstance, scenarioMagicConfig!=null, scenarioSwordsmanConfig!=null);
@@ -255,7 +255,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 // The current frame stack is stored before the raid battle starts, so it can be
                 // restored afterward.
-                App.GetGameManager().UiManager.PushStoreFrame();
+                App.Instance.GUIFrameMgr.PushStoreFrame();
                 Battle3DState.EnterBattle(Battle3DState.EBattleType.eRaidInstance, false, false);
             }
             else

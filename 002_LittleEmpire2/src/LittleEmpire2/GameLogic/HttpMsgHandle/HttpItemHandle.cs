@@ -28,11 +28,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				// CommonResponseHandle.Handle runs before ReBuildBagList in every handler, so the
 				// rebuild reads data already updated from this reply.
 				CommonResponseHandle.Handle(resortBagMessage.commonResponse);
-				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				DataSysItem dsitem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 				dsitem.ReBuildBagList();
 				// The bag frame is fetched without an IsActive check, so this path expects
 				// GetFrame to return a BagFrame.
-				BagFrame frame =App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.BagFrame) as BagFrame;
+				BagFrame frame =App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Bag) as BagFrame;
 				frame.CallWapperFunction("RefreshBag",null);
 			}
 			else
@@ -53,9 +53,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 			if (resortBagMessage.commonResponse.success)
 			{
 				CommonResponseHandle.Handle(resortBagMessage.commonResponse);
-				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				DataSysItem dsitem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 				dsitem.ReBuildBagList();
-				BagFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.BagFrame) as BagFrame;
+				BagFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Bag) as BagFrame;
 				frame.CallWapperFunction("RefreshBag", null);
 
 			}
@@ -95,39 +95,39 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 			if (EquipEnhanceMsg.commonResponse.success)
 			{
 				CommonResponseHandle.Handle(EquipEnhanceMsg.commonResponse);
-				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				DataSysItem dsitem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 				dsitem.ReBuildBagList();
 
-				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.EquipUpgradeFrame))
+				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EquipUpgrade))
 				{
 					// The static selection is re-fetched after the rebuild so the frames get the
 					// enhanced copy and not the stale object.
 					EquipUpgradeFrame.s_SelectedItem = dsitem.GetEquip(EquipUpgradeFrame.s_SelectedItem.id);
-					EquipUpgradeFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipUpgradeFrame) as EquipUpgradeFrame;
+					EquipUpgradeFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipUpgrade) as EquipUpgradeFrame;
 					// This passes s_SelectedEquip.currUseCount, while s_SelectedItem is the field
 					// reassigned just above.
 					frame.CallWapperFunction("OnUpgradeFromServer", EquipUpgradeFrame.s_SelectedEquip.currUseCount);
-					if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.EquipChooseFrame))
+					if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EquipChoose))
 					{
-						EquipChooseFrame frameChoose = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipChooseFrame) as EquipChooseFrame;
+						EquipChooseFrame frameChoose = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipChoose) as EquipChooseFrame;
 						frameChoose.CallWapperFunction("UpdateItem", EquipUpgradeFrame.s_SelectedItem);
 					}
                     // The choose and equip lists are only updated while the upgrade frame is
                     // active, because they read the selection it holds.
-                    if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.EquipFrame))
+                    if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Equip))
                     {
-                        EquipFrame frameEquip = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipFrame) as EquipFrame;
+                        EquipFrame frameEquip = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Equip) as EquipFrame;
                         frameEquip.CallWapperFunction("UpdateItem", EquipUpgradeFrame.s_SelectedItem);
                     }
 				}
 
 				// Hero screens show stats that come from gear, so they refresh whenever they are
 				// open, whichever frame sent the request.
-				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.HeroInformationFrame))
+				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroInformation))
 				{
 					HeroInformationFrame.GetInstance().Refresh();
 				}
-				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.HeroToBattleFrame))
+				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroToBattle))
 				{
 					HeroToBattleFrame.GetInstance().Refresh();
 				}
@@ -151,10 +151,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 			if (resortBagMessage.commonResponse.success)
 			{
 				CommonResponseHandle.Handle(resortBagMessage.commonResponse);
-				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				DataSysItem dsitem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 				dsitem.ReBuildBagList();
 
-				EquipDecomposeFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipDecomposeFrame) as EquipDecomposeFrame;
+				EquipDecomposeFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipDecompose) as EquipDecomposeFrame;
 				frame.CallWapperFunction("ReInitUI",null);
 
 			}
@@ -176,9 +176,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 			if (gemSynthesisMsg.commonResponse.success)
 			{
 				CommonResponseHandle.Handle(gemSynthesisMsg.commonResponse);
-				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				DataSysItem dsitem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 				dsitem.ReBuildBagList();
-				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.GemFrame))
+				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Gem))
 				{
 					// SynthesisSuccess runs before the wrapper callback, in this order.
 					GemFrame.GetInstance().SynthesisSuccess();
@@ -209,40 +209,40 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 			{
 				CommonResponseHandle.Handle(gemInlayMsg.commonResponse);
 
-				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				DataSysItem dsitem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 				GemChooseFrame.s_SelectedEquip = dsitem.GetEquip(GemChooseFrame.s_SelectedEquip.id);
 
 				// s_PreFrameType records which screen opened gem choosing. Only that screen's
 				// selection and view are refreshed; any other value skips the switch.
 				switch (GemChooseFrame.s_PreFrameType)
 				{
-					case (byte)LogicFrame.FrameType.EquipInlayFrame:
+					case GUIFrameID.EquipInlay:
 						EquipInlayFrame.s_SelectedEquip = dsitem.GetEquip(EquipInlayFrame.s_SelectedEquip.id);
-						EquipInlayFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipInlayFrame) as EquipInlayFrame;
+						EquipInlayFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipInlay) as EquipInlayFrame;
 						frame.CallWapperFunction("OnInlaySuccess", GemChooseFrame.s_SelectedEquip);
 						break;
-					case (byte)LogicFrame.FrameType.EquipInformationFrame:
+					case GUIFrameID.EquipInformation:
 						EquipInformationFrame.s_SelectedEquip = dsitem.GetEquip(EquipInformationFrame.s_SelectedEquip.id);
-						EquipInformationFrame frame1 = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipInformationFrame) as EquipInformationFrame;
+						EquipInformationFrame frame1 = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipInformation) as EquipInformationFrame;
 						frame1.CallWapperFunction("InitUI", GemChooseFrame.s_SelectedEquip);
 						break;
 				}
 				// The rebuild comes after the switch here, unlike the other handlers; GetEquip is
 				// read before the bag list is rebuilt.
 				dsitem.ReBuildBagList();
-				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.EquipChooseFrame))
+				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EquipChoose))
 				{
-					EquipChooseFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipChooseFrame) as EquipChooseFrame;
+					EquipChooseFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipChoose) as EquipChooseFrame;
 					// These list updates pass GemInlayFrame.s_SelectedEquip, which this method
 					// never reassigns.
 					frame.CallWapperFunction("UpdateItem", GemInlayFrame.s_SelectedEquip);
 				}
-                if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.EquipFrame))
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Equip))
                 {
-                    EquipFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipFrame) as EquipFrame;
+                    EquipFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Equip) as EquipFrame;
                     frame.CallWapperFunction("UpdateItem", GemInlayFrame.s_SelectedEquip);
                 }
-				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.HeroToBattleFrame))
+				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroToBattle))
 				{
 					HeroToBattleFrame.GetInstance().Refresh();
 				}
@@ -266,30 +266,30 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 			{
 
 				CommonResponseHandle.Handle(gemUnInlayMsg.commonResponse);
-				App.GetInstance().mFrameManager.DeActive((byte)LogicFrame.FrameType.GemInformationFrame, false);
-				DataSysItem dsitem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+				App.Instance.GUIFrameMgr.DeActive(GUIFrameID.GemChoose, false);
+				DataSysItem dsitem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 				GemChooseFrame.s_SelectedEquip = dsitem.GetEquip(GemChooseFrame.s_SelectedEquip.id);
 
 				switch (GemChooseFrame.s_PreFrameType)
 				{
-					case (byte)LogicFrame.FrameType.EquipInlayFrame:
+					case GUIFrameID.EquipInlay:
 						EquipInlayFrame.s_SelectedEquip = dsitem.GetEquip(EquipInlayFrame.s_SelectedEquip.id);
-						EquipInlayFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipInlayFrame) as EquipInlayFrame;
+						EquipInlayFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipInlay) as EquipInlayFrame;
 						frame.CallWapperFunction("OnUnInlaySuccess", GemChooseFrame.s_SelectedEquip);
 						break;
-					case (byte)LogicFrame.FrameType.EquipInformationFrame:
+					case GUIFrameID.EquipInformation:
 						EquipInformationFrame.s_SelectedEquip = dsitem.GetEquip(EquipInformationFrame.s_SelectedEquip.id);
-						EquipInformationFrame frame1 = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipInformationFrame) as EquipInformationFrame;
+						EquipInformationFrame frame1 = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipInformation) as EquipInformationFrame;
 						frame1.CallWapperFunction("InitUI",GemChooseFrame.s_SelectedEquip);
 						break;
 				}
 				dsitem.ReBuildBagList();
-                if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.EquipFrame))
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Equip))
                 {
-                    EquipFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.EquipFrame) as EquipFrame;
+                    EquipFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Equip) as EquipFrame;
                     frame.CallWapperFunction("UpdateItem", GemInlayFrame.s_SelectedEquip);
                 }
-				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.HeroToBattleFrame))
+				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroToBattle))
 				{
 					HeroToBattleFrame.GetInstance().Refresh();
 				}
@@ -314,7 +314,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 			if (itemBuyMessageBask.commonResponse.success)
 			{
 				CommonResponseHandle.Handle(itemBuyMessageBask.commonResponse);
-				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.ShopFrame))
+				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Shop))
 				{
 					ShopFrame.GetInstance().Refresh(ShopFrame.GetInstance().m_currentGoodsType, ShopFrame.GetInstance().m_currentShopCategory);
 					ShopCountFrame.GetInstance().ShowBuyResultTips();
@@ -330,32 +330,32 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 					}
                     //双倍经验
                     UICommon.ShowMessageBox(Localization.GetInstance().GetMutiText("text_820"));
-					if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.CommonDialogFrame2))
+					if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CommonDialog))
 					{
-						DataSysItem itemsystem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
-						CommonDialogFrame.GetInstance().CallWapperFunction("SetValue2", itemsystem.GetUnUsedItemCount(HttpItemSender.ExpRead).ToString());
+						DataSysItem itemsystem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
+						CommonDialogFrame.instance.CallWapperFunction("SetValue2", itemsystem.GetUnUsedItemCount(HttpItemSender.ExpRead).ToString());
 					}
 					// Each open dialog gets the unused item count so its displayed stock matches
 					// after the purchase.
-					if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.CettainServerFrame))
+					if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CommonDialog))
 					{
-						DataSysItem itemsystem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
-						CommonDialogFrame.GetInstance().CallWapperFunction("SetValue2", itemsystem.GetUnUsedItemCount(HttpItemSender.ExpRead).ToString());
+						DataSysItem itemsystem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
+						CommonDialogFrame.instance.CallWapperFunction("SetValue2", itemsystem.GetUnUsedItemCount(HttpItemSender.ExpRead).ToString());
 					}
-					if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.GoldInformationFrame))
+					if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CommonDialog))
 					{
-						DataSysShop dsShop = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Shop) as DataSysShop;
+						DataSysShop dsShop = App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
 						// The item id is also used below for the unused count, so both values in
 						// the gold info dialog describe the same item.
 						int powerMojo = dsShop.CalSingleShopItemMojo(50000004);//50000004 体力
-						DataSysItem itemsystem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
-						CommonDialogFrame.GetInstance().CallWapperFunction("SetValue2",itemsystem.GetUnUsedItemCount(50000004).ToString());
-						CommonDialogFrame.GetInstance().CallWapperFunction("SetValue1", powerMojo.ToString());
+						DataSysItem itemsystem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
+						CommonDialogFrame.instance.CallWapperFunction("SetValue2",itemsystem.GetUnUsedItemCount(50000004).ToString());
+						CommonDialogFrame.instance.CallWapperFunction("SetValue1", powerMojo.ToString());
 					}
-					if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.FirstItemBuyConfirmFrame))
+					if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.ItemConfirm))
 					{
-						DataSysItem itemsystem = (DataSysItem)App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item);
-						CommonDialogFrame.GetInstance().CallWapperFunction("SetValue2", itemsystem.GetUnUsedItemCount(HttpItemSender.ExpRead).ToString());
+						DataSysItem itemsystem = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(DataSysID.Item);
+						CommonDialogFrame.instance.CallWapperFunction("SetValue2", itemsystem.GetUnUsedItemCount(HttpItemSender.ExpRead).ToString());
 					}
 						
 				}
@@ -377,7 +377,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 			if (itemPBItemUseMessageBask.commonResponse.success)
 			{
 				CommonResponseHandle.Handle(itemPBItemUseMessageBask.commonResponse);
-				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.BagFrame) || App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.FirstItemBuyConfirmFrame))
+				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Bag) || App.Instance.GUIFrameMgr.IsActive(GUIFrameID.ItemConfirm))
 				{
 					if (!string.IsNullOrEmpty(BagFrame.UseItemTipStr))
 					{
@@ -385,9 +385,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 						// toast.
 						if (itemPBItemUseMessageBask.response.generateRewards.Count > 0)
 						{
-							LogicFrame.ReceiveRewardFrame frame = (LogicFrame.ReceiveRewardFrame)App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.ReceiveRewardFrame);
+							LogicFrame.ReceiveRewardFrame frame = (LogicFrame.ReceiveRewardFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ReceiveReward);
 							frame.GetRewardList = itemPBItemUseMessageBask.response.generateRewards;
-							App.GetInstance().mFrameManager.Active((byte)LogicFrame.FrameType.ReceiveRewardFrame);
+							App.Instance.GUIFrameMgr.Active(GUIFrameID.ReceiveReward);
 						}
 						else
 						{
@@ -397,11 +397,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 					// The tip is cleared after one use so a later reply does not show it again.
 					// This runs only on the bag or confirm path, so the else branch leaves it set.
 					BagFrame.UseItemTipStr = string.Empty;
-					DataSysItem itemsystem = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.Item) as DataSysItem;
+					DataSysItem itemsystem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 					itemsystem.ReBuildBagList();
-					if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.BagFrame))
+					if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Bag))
 					{
-						BagFrame frame = App.GetInstance().mFrameManager.GetFrame((byte)LogicFrame.FrameType.BagFrame) as BagFrame;
+						BagFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Bag) as BagFrame;
 						frame.CallWapperFunction("UpdateBag", itemsystem.GetItemList());
 					}
 				}
@@ -414,9 +414,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				}
 				// This toast appears while the gold info frame is open. It is shown in addition to
 				// any bag tip shown above.
-				if (App.GetInstance().mFrameManager.IsActive((byte)LogicFrame.FrameType.GoldInformationFrame))
+				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CommonDialog))
 				{
-					PBItemConf itemConfig = App.GetInstance().mGameData.GetItemConf(50000004);//50000004 体力
+					PBItemConf itemConfig = App.Instance.configMgr.GetItemConf(50000004);//50000004 体力
 					UICommon.ShowToast(string.Format(Localization.GetInstance().GetMutiText("text_528"), itemConfig.power));
 				}
 			}

@@ -91,7 +91,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     BattleResultFrame.m_itemChgList.Add(reward.count);
                     BattleResultFrame.m_itemChgList.Add(reward.level);
                 }
-                (App.s_Instance.m_GameStateMgr.m_currentState as Battle3DState).CachePlayBackAsset(fightMsg.response.playback);
+                (App.Instance.GameStateMgr.CurrentState as Battle3DState).CachePlayBackAsset(fightMsg.response.playback);
                 #endregion
             }
             else

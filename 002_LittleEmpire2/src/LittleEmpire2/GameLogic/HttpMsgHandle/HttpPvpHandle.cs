@@ -26,7 +26,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (getPVPTopRankMessage.commonResponse.success)
             {
                 CommonResponseHandle.Handle(getPVPTopRankMessage.commonResponse);
-                DataSysBattleList dataPvpTop = App.s_Instance.m_dataSysMgr.GetDataSys(EDataSystemType.ePvpBattleList) as DataSysBattleList;
+                DataSysBattleList dataPvpTop = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
                 // The whole top list is replaced, so entries that are no longer ranked disappear.
                 dataPvpTop.m_topListDic.Clear();//clear first and than set
                 foreach (var item in getPVPTopRankMessage.response.topRankItems)
@@ -68,10 +68,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (getFindOppsMessage.commonResponse.success)
             {
                 CommonResponseHandle.Handle(getFindOppsMessage.commonResponse);
-                DataSysBattleList dataBattleList = App.s_Instance.m_dataSysMgr.GetDataSys(EDataSystemType.ePvpBattleList) as DataSysBattleList;
+                DataSysBattleList dataBattleList = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
                 // The previous opponents are dropped before the new reply is filled in.
                 dataBattleList.m_battleListDic.Clear();//clear first and than set
-                DataSysUser dataUser = App.s_Instance.m_dataSysMgr.GetDataSys(EDataSystemType.ePlayerSet) as DataSysUser;
+                DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
                 foreach (var item in getFindOppsMessage.response.opps)
                 {

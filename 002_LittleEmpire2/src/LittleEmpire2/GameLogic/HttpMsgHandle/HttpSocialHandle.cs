@@ -29,7 +29,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(getAroundUserMessage.commonResponse);
                 // The nearby player list lives in the friends data system and is rebuilt
                 // completely on each reply.
-                DataSysFriends dataFriends = App.s_Instance.m_dataSysMgr.GetDataSys(EDataSystemType.eFriends) as DataSysFriends;
+                DataSysFriends dataFriends = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
                 dataFriends.m_aroundPlayerListDic.Clear();//clear first and than set
                 foreach (var item in getAroundUserMessage.response.users)
                 {
@@ -38,7 +38,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     // Dictionary.Add throws if a user id repeats within one reply.
                     dataFriends.m_aroundPlayerListDic.Add(data.m_aroundPlayerViewData.id, data);
                 }
-                FriendsFrame friendFrame = App.s_Instance.m_activeManager.GetFrame(UIModuleManager.eFriendFrame) as FriendsFrame;
+                FriendsFrame friendFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Friends) as FriendsFrame;
                 // Page index 1 of the friends frame is refreshed; the frame has to be obtainable
                 // from the active manager or this throws.
                 friendFrame.Refresh(1);
@@ -126,44 +126,44 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(getVisitUserMessage.commonResponse);
                 // When the player is in the city, the friends frame is closed before the scene
                 // switch.
-                if (App.s_Instance.m_GameStateMgr.m_currentState is BuildingState)
+                if (App.Instance.GameStateMgr.CurrentState is BuildingState)
                 {
-                    App.s_Instance.m_activeManager.DeActive(UIModuleManager.eFriendFrame);
+                    App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Friends);
                 }
-                if (App.s_Instance.m_activeManager.IsActive(UIModuleManager.eInstanceOpenFrame))
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.AdventureLevelInfo))
                 {
-                    App.s_Instance.m_activeManager.DeActive(UIModuleManager.eInstanceOpenFrame);
+                    App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AdventureLevelInfo);
                 }
                 // The destination depends on the last battle type: a dungeon-type battle returns
                 // to chapter select, anything else goes to the city.
                 if (Battle3DState.s_battleType == Battle3DState.EBattleType.eInstance)
                 {
                     SwitchingStateParam param = new SwitchingStateParam();
-                    param.m_toSceneName = "InstanceChapterSelectScene";
-                    param.m_toStateId = (int)GameStateManager.EGameState.eInstanceChapterSelect;
+                    param.resName = "InstanceChapterSelectScene";
+                    param.switchToStateId = (int)GameStateID.AdventureChapter;
                     // Only this branch sets a state parameter; the city branch leaves it unset.
-                    param.m_param = new GameStateParam();
-                    param.m_switchingStyle = SwitchingStateParam.SwitchingStyle.Cloud;
+                    param.switchToStateParam = new GameStateParam();
+                    param.switchingStyle = SwitchingStateParam.SwitchingStyle.Cloud;
                     // Both branches first enter the eOutLandBegin state and then move on to the
                     // target given in the parameter.
-                    App.s_Instance.m_GameStateMgr.SwitchTo(GameStateManager.EGameState.eOutLandBegin, param);
+                    App.Instance.GameStateMgr.SwitchTo(GameStateID.SwitchRole, param);
                 }
                 else
                 {
                     SwitchingStateParam param = new SwitchingStateParam();
-                    param.m_toStateId = (int)GameStateManager.EGameState.eInBuilding;
-                    param.m_toSceneName = "zhucheng";
-                    param.m_switchingStyle = SwitchingStateParam.SwitchingStyle.Cloud;
+                    param.switchToStateId = (int)GameStateID.Building;
+                    param.resName = "zhucheng";
+                    param.switchingStyle = SwitchingStateParam.SwitchingStyle.Cloud;
 
                     //回到主界面,restore the city camera
-                    if(App.s_Instance.m_GameStateMgr.m_currentState.m_stateId == (int)GameStateManager.EGameState.eInstanceChapterSelect)
+                    if(App.Instance.GameStateMgr.CurrentState.ID == (int)GameStateID.AdventureChapter)
                     {
                         // The cast throws if the current camera mode is not the chapter camera.
-                        Camera.AdventureChapterCameraAI cameraMode = (Camera.AdventureChapterCameraAI)App.s_Instance.m_SceneMgr.pickController.m_cameraMode;
+                        Camera.AdventureChapterCameraAI cameraMode = (Camera.AdventureChapterCameraAI)App.Instance.LogicSceneMgr.GameCamera.CurCameraAI;
                         cameraMode.MoveAway();
                     }
                     
-                    App.s_Instance.m_GameStateMgr.SwitchTo(GameStateManager.EGameState.eOutLandBegin, param);
+                    App.Instance.GameStateMgr.SwitchTo(GameStateID.SwitchRole, param);
                 }
             }
             else
@@ -228,7 +228,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (getFindUserMessage.commonResponse.success)
             {
                 CommonResponseHandle.Handle(getFindUserMessage.commonResponse);
-                FindUserFrame userFrame = App.s_Instance.m_activeManager.GetFrame(UIModuleManager.eFindUserFrame) as FindUserFrame;
+                FindUserFrame userFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.FindUser) as FindUserFrame;
                 // A successful search with no user leaves the frame's previous result in place.
                 if (getFindUserMessage.response != null && getFindUserMessage.response.user != null)
                 {
@@ -267,7 +267,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 CommonResponseHandle.Handle(changeIconMsg.commonResponse);
                 // The main UI is refreshed after the common updates, so it shows the new icon.
-                MainUIFrame.s_mainUIFrame.UpdateMainUIValue();
+                MainUIFrame.mThis.UpdateMainUIValue();
             }
             else
             {

@@ -85,16 +85,16 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 Logger.Log("HandleSellBuildResponseHandleSellBuildResponse");
                 CommonResponseHandle.Handle(sellBuildMag.commonResponse);
-                App.soundManager.Play(AudioResources.sell, false, false, 1f);
+                App.Instance.SoundMgr.Play(AudioResources.sell, false, false, 1f);
 
                 // Frame id 5 is cast to MainUIFrame; if that frame is not a MainUIFrame, the cast
                 // yields null and the next line throws.
-                MainUIFrame mainUIFrame = App.GetInstance().uiManager.GetFrame(5) as MainUIFrame;
+                MainUIFrame mainUIFrame = App.Instance.GUIFrameMgr.GetFrame(5) as MainUIFrame;
                 // The sold building no longer exists, so the main UI goes back to its normal state
                 // and the selection is cleared. Otherwise the UI would keep pointing at a removed
                 // object.
                 mainUIFrame.NormalState();
-                BuildingOperationMgr buildOpt = App.GetInstance().operationMgr.buildingOperationMgr as BuildingOperationMgr;
+                BuildingOperationMgr buildOpt = App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr;
                 buildOpt.curSelectTarget = null;
             }
             else
@@ -170,7 +170,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 bool result = speedupMsg.commonResponse.success;
                 foreach (PBViewBuilding building in speedupMsg.commonResponse.update.buildings)
                 {
-                    App.GetInstance().gameEventHandler.SendEvent(new SoldierGoEvent(building.key, result));
+                    App.Instance.EventMgr.SendEvent(new SoldierGoEvent(building.key, result));
                 }
             }
         }
@@ -182,7 +182,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 CommonResponseHandle.Handle(transformBuildMag.commonResponse);
                 DataSysBuildings buildDs =
-                    App.GetInstance().dataSysMgr.GetDataSys(DataSystemType.Building) as DataSysBuildings;
+                    App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
                 // Pending move data is dropped only after the server accepts the move. On failure
                 // it stays in place.
                 buildDs.tempBuildData.Clear();
@@ -202,15 +202,15 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 Logger.LogWarning("HandleExpandTerrainResponseHandleExpandTerrainResponse");
                 CommonResponseHandle.Handle(pb.commonResponse);
                 DataSysUser userData =
-                    App.GetInstance().dataSysMgr.GetDataSys(DataSystemType.User) as DataSysUser;
+                    App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                 // cityLevel is read after CommonResponseHandle, so it should already hold the
                 // level reported by the server reply.
                 int lvLevel = userData.user.cityLevel;
-                App.GetInstance().worldMapManager.ExpandTerrain(lvLevel);
+                App.Instance.LogicSceneMgr.ExpandTerrain(lvLevel);
                 // The terrain object at cityLevel + 1 is the next expansion plot; for example, at
                 // level 3 the plot for level 4 is switched to the building state. There may be no
                 // such plot, so null is checked.
-                LogicObj logicObj = App.GetInstance().worldMapManager.GetTerrainObj(lvLevel + 1);
+                LogicObj logicObj = App.Instance.LogicSceneMgr.GetTerrainObj(lvLevel + 1);
                 if(logicObj!= null)
                     logicObj.logicComponent.ChangeToState((byte)logicObjState.eBuilding);
             }
@@ -301,7 +301,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(pb.commonResponse);
                 // The task list is refreshed only when its frame is active and isNotFrist is set;
                 // otherwise nothing is redrawn here.
-                if (App.GetInstance().uiManager.IsActive(UIID.taskListFrame)
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.TaskList)
                     && TaskListFrame.taskListFrame.isNotFrist)
                 {
                     // Refresh(1) is used for the normal task reward, and Refresh(2) in the daily
@@ -323,8 +323,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(pb.commonResponse);
                 // After a daily task reward, the daily login frame is opened before the task list
                 // is refreshed.
-                App.GetInstance().uiManager.Active(UIID.dailyLoginFrame);
-                if (App.GetInstance().uiManager.IsActive(UIID.taskListFrame)
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.ReceiveReward);
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.TaskList)
                     && TaskListFrame.taskListFrame.isNotFrist)
                 {
                     TaskListFrame.taskListFrame.Refresh(2);

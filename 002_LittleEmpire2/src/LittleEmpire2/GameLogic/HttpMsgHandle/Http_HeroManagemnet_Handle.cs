@@ -31,7 +31,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     HeroToBattleFrame.ArtifactList.AddRange(ArmyLayeroutMessage.response.artifacts);
                     HeroToBattleFrame.HeroMaxNum = ArmyLayeroutMessage.response.user.level;
                     HeroToBattleFrame.ReflashFlag = true;
-                    App.UIFrameMgr.Active(212);
+                    App.Instance.GUIFrameMgr.Active(212);
                 }
             }
             else
@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(recruitMessage.commonResponse);
                 // Heroes and soul fragments are only replaced when the reply carries a city and
                 // the matching has-flag is set, so an absent list leaves the local copy as it was.
-                DataSysWarrior dataSysWarrior = App.BeanProvider.GetBean<DataSystem.DataSystem>().GetDataSys(200) as DataSysWarrior;
+                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
                 if (recruitMessage.commonResponse.city != null)
                 {
                     if (recruitMessage.commonResponse.city.hasHeroes)
@@ -68,14 +68,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 BistroLotteryFrame.RecruitRewardList.AddRange(recruitMessage.response.rewards);
                 // Frame 200 is closed before frame 214 is shown, so the result screen is not
                 // stacked on the tavern page.
-                if (App.UIFrameMgr.IsActive(200))
-                    App.UIFrameMgr.DeActive(200, false);//关闭酒馆铰链页面
+                if (App.Instance.GUIFrameMgr.IsActive(200))
+                    App.Instance.GUIFrameMgr.DeActive(200, false);//关闭酒馆铰链页面
                 // If frame 214 is already open it is re-initialised in place rather than activated
                 // again.
-                if (App.UIFrameMgr.IsActive(214))
+                if (App.Instance.GUIFrameMgr.IsActive(214))
                     BistroLotteryFrame.m_item.CallWapperFunction("InitUI", null);
                 else
-                    App.UIFrameMgr.Active(214);
+                    App.Instance.GUIFrameMgr.Active(214);
                 // This runs after frame 214 is activated or re-initialised, so the wrapper sees
                 // the reward list filled above.
                 BistroLotteryFrame.m_item.m_objFrame.GetComponent<BistroLotteryFrameWrapper>().RecruitNetMessageBack();
@@ -95,19 +95,19 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(promoteMessage.commonResponse);
 
                 //更新英雄奖励信息
-                HeroInheritFrame item = App.UIFrameMgr.GetFrame(203)as HeroInheritFrame;
+                HeroInheritFrame item = App.Instance.GUIFrameMgr.GetFrame(203)as HeroInheritFrame;
                 // Frame 203 is refreshed without an IsActive check, unlike frames 202 and 201
                 // below.
                 item.CallWapperFunction("RefreshRewards", null);
 
                 //刷新英雄列表
-                if (App.UIFrameMgr.IsActive(202))
+                if (App.Instance.GUIFrameMgr.IsActive(202))
                 {
-                    HeroListFrame heroListFrame = App.UIFrameMgr.GetFrame(202)as HeroListFrame;
+                    HeroListFrame heroListFrame = App.Instance.GUIFrameMgr.GetFrame(202)as HeroListFrame;
                     heroListFrame.CallWapperFunction("RefreshCurrentList", null);
                 }
 
-                if (App.UIFrameMgr.IsActive(201))
+                if (App.Instance.GUIFrameMgr.IsActive(201))
                     HeroInformationFrame.HeroInformation.Refresh();
 
             }
@@ -150,7 +150,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 CommonResponseHandle.Handle(sacrificeHeroMessage.commonResponse);
 
-                DataSysWarrior dataSysWarrior = App.BeanProvider.GetBean<DataSystem.DataSystem>().GetDataSys(200) as DataSysWarrior;
+                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
                 if (sacrificeHeroMessage.commonResponse.city != null)
                 {
                     if (sacrificeHeroMessage.commonResponse.city.hasHeroes)
@@ -158,7 +158,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     if (sacrificeHeroMessage.commonResponse.city.hasSoulFragments)
                         dataSysWarrior.UpdateSouls(sacrificeHeroMessage.commonResponse.city.soulFragments);
 
-                    DataSysUser userDataSys = App.BeanProvider.GetBean<DataSystem.DataSystem>().GetDataSys(14) as DataSysUser;
+                    DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
                     // The sacrifice point is copied from the reply's city altar. This only happens
                     // when the reply carries a city.
                     userDataSys.CurUserInfo.altar.sacrificePoint = sacrificeHeroMessage.commonResponse.city.altar.sacrificePoint;
@@ -187,9 +187,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 // Frame 204 is activated before the info panel is pointed at the evolved hero and
                 // refreshed.
-                App.UIFrameMgr.Active(204);
+                App.Instance.GUIFrameMgr.Active(204);
 
-                DataSysWarrior dataSysWarrior = App.BeanProvider.GetBean<DataSystem.DataSystem>().GetDataSys(200) as DataSysWarrior;
+                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
 
                 //刷新英雄信息面板
                 HeroInformationFrame.HeroInformationFrameHeroID = HeroEvolveConformFrame.ChooseHeroId;
@@ -199,16 +199,16 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 HeroInformationFrame.HeroInformation.Refresh();
 
                 //刷新英雄列表
-                if (App.UIFrameMgr.IsActive(202))
+                if (App.Instance.GUIFrameMgr.IsActive(202))
                     HeroListFrame.m_item.CallWapperFunction("RefreshCurrentList", null);
 
                 //刷新英雄上阵信息
-                if (App.UIFrameMgr.IsActive(212))
+                if (App.Instance.GUIFrameMgr.IsActive(212))
                     HeroToBattleFrame.HeroToBattle.Refresh();
 
                 // 新手引导
-                if (App.Guide.mCurGuideData != null && App.Guide.mCurGuideData.ObjName == "Panel/bg/shuxing/Data/AdvButton")
-                    App.Guide.NextStep();
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.ObjName == "Panel/bg/shuxing/Data/AdvButton")
+                    App.Instance.NewbieGuideMgr.NextStep();
             }
             else
             {
@@ -234,8 +234,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // GUIDE {
                 // - 指引(序号-3) - 玩家点击"更换"弹出请选择英雄武将
                 // - 选中武将"铁牛"
-                if (App.Guide.mCurGuideData != null && App.Guide.mCurGuideData.ObjName == "Panel/Grid/ChooseHeroItem(Clone)")
-                    App.Guide.NextStep();
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.ObjName == "Panel/Grid/ChooseHeroItem(Clone)")
+                    App.Instance.NewbieGuideMgr.NextStep();
                 // } GUIDE
             }
             else
@@ -257,7 +257,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(convertSoulToHeroMessage.commonResponse);
                 BistroLotteryFrame.RecruitFlag = false;
                 PBViewUserReward item = new PBViewUserReward();
-                DataSysWarrior dataSysWarrior = App.BeanProvider.GetBean<DataSystem.DataSystem>().GetDataSys(200) as DataSysWarrior;
+                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
                 // The reward shown on the result screen is built locally from the converted config
                 // id, since this reply gives no reward list. It relies on the hero with that id
                 // already being in local data.
@@ -266,12 +266,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 item.type = BistroLotteryFrame.m_iConvertHeroConfigId;//英雄类型
                 BistroLotteryFrame.RecruitRewardList.Clear();
                 BistroLotteryFrame.RecruitRewardList.Add(item);
-                App.UIFrameMgr.Active(214);
+                App.Instance.GUIFrameMgr.Active(214);
                 HeroSoulListFrame.m_item.CallWapperFunction("RefreshCurrentList", null);
 
                 // 新手引导
-                if (App.Guide.mCurGuideData != null && App.Guide.mCurGuideData.ObjName == "Panel/GridImprint/SoulItem(Clone)")
-                    App.Guide.NextStep();
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.ObjName == "Panel/GridImprint/SoulItem(Clone)")
+                    App.Instance.NewbieGuideMgr.NextStep();
             }
             else
             {
@@ -296,12 +296,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 HeroToBattleFrame.HeroToBattle.Refresh();
 
                 // GUIDE END
-                if (App.Guide.mCurGuideData != null && App.Guide.mCurGuideData.ObjName == "Panel/Grid/EquipChooseItem(Clone)")
-                    App.Guide.NextStep();
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.ObjName == "Panel/Grid/EquipChooseItem(Clone)")
+                    App.Instance.NewbieGuideMgr.NextStep();
 
                 // Frame 46 is closed after a successful equip, and only if it is open.
-                if (App.UIFrameMgr.IsActive(46))
-                    App.UIFrameMgr.DeActive(46, false);
+                if (App.Instance.GUIFrameMgr.IsActive(46))
+                    App.Instance.GUIFrameMgr.DeActive(46, false);
             }
             else
             {
@@ -345,8 +345,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 // GUIDE {
                 // - 指引 中序5	-	提升技能
-                if (App.Guide.mCurGuideData != null && App.Guide.mCurGuideData.ObjName == "Panel/bg/jineng/cost/Add")
-                    App.Guide.NextStep();
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.ObjName == "Panel/bg/jineng/cost/Add")
+                    App.Instance.NewbieGuideMgr.NextStep();
                 // } GUIDE
             }
             else

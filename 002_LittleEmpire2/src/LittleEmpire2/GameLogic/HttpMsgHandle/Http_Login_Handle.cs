@@ -18,7 +18,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
     {
 		public static void HandleLoginResponse(PBBaseMessage messageBack)
 		{
-			DataSysLocalAccount datasys = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.LocalAccount) as DataSysLocalAccount;
+			DataSysLocalAccount datasys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
 			PBLoginMessage loginMsg = messageBack.login;
 			if(loginMsg.commonResponse.success)
 			{
@@ -26,7 +26,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // the game still has configuration.
                 if (loginMsg.commonResponse.conf == null)
                 {
-                    App.GetInstance().mGameData.InitGameConfigWithLocalData();
+                    App.Instance.configMgr.InitGameConfigWithLocalData();
                 }
                 CommonResponseHandle.Handle(loginMsg.commonResponse);
 				PBViewUser user = loginMsg.commonResponse.city;
@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				// The per-user storage path is created before entering the building state, which
 				// may read or write user files.
 				StorageConfig.CURINSWORAGE.CreateCurrentUserPathIfNone();
-				((LoginState)App.GetInstance().GameStateInLine.LoginState).EnterBuildingState();
+				((LoginState)App.Instance.GameStateMgr.CurrentState).EnterBuildingState();
 			}
 			else
 			{
@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 		/// </summary>
 		public static void HandleCompleteRegisterResponse(PBBaseMessage messageBack)
 		{
-			DataSysLocalAccount datasys = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.LocalAccount) as DataSysLocalAccount;
+			DataSysLocalAccount datasys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
 			PBRegisterMessage registerMsg = messageBack.register;
 			PBViewUser user;
 			if(registerMsg.commonResponse.success)
@@ -81,7 +81,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         /// </summary>
         public static void HandleGetServerListRequest(PBBaseMessage messageBack)
         {
-            DataSysLocalAccount datasys = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.LocalAccount) as DataSysLocalAccount;
+            DataSysLocalAccount datasys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
             PBGetServerListMessage fetchServerMsg = messageBack.getServerList;
             if (fetchServerMsg.commonResponse.success && fetchServerMsg.response.account != null)
             {
@@ -133,7 +133,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     if (fetchServerMsg.response.userServers.Count == 0)
                     {
                         DataSysLocalAccount.m_state = UserLoginState.eNewAccountHaveNoUsedServer;
-                        App.GetInstance().mFrameManager.Active((byte)LogicFrame.FrameType.ChooseServerFrame2);
+                        App.Instance.GUIFrameMgr.Active(GUIFrameID.ServerSelect);
                     }
                     else
                     {
@@ -143,7 +143,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                             {
                                 datasys.m_currentLoginedAccount = datasys.GetLocalAccountByID(fetchServerMsg.response.account.id);
                                 DataSysLocalAccount.m_state = UserLoginState.eHaveToSetNewAccountServerList;
-                                App.GetInstance().mFrameManager.Active((byte)LogicFrame.FrameType.ChooseServerFrame2);
+                                App.Instance.GUIFrameMgr.Active(GUIFrameID.ServerSelect);
                                 // This return skips ClearCachedAccountData, so the cached account
                                 // data stays set on this path.
                                 return;
@@ -151,19 +151,19 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                         }
                         Logger.LogError("server mistake, switched account have no used server,lastServerIdInt:" + lastLogedServerID);
                         DataSysLocalAccount.m_state = UserLoginState.eNewAccountHaveNoUsedServer;
-                        App.GetInstance().mFrameManager.Active((byte)LogicFrame.FrameType.ChooseServerFrame2);
+                        App.Instance.GUIFrameMgr.Active(GUIFrameID.ServerSelect);
                     }
                 }
                 else
                 {
-                    (App.GetInstance().GameStateInLine.LoginState as LoginState).GetServerListDone();
+                    (App.Instance.GameStateMgr.CurrentState as LoginState).GetServerListDone();
                 }
                 // Cached account data is cleared only after all the uses above.
                 datasys.ClearCachedAccountData();
             }
             else
             {
-                App.GetInstance().mFrameManager.PushAccountLoginFrame();
+                App.Instance.GUIFrameMgr.PushAccountLoginFrame();
                 UICommon.ShowToast(Localization.GetInstance().GetMutiText("cd_key_not_right"));
             }
         }
@@ -173,7 +173,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (fetchServerMsg.commonResponse.success)
             {
                 CommonResponseHandle.Handle(fetchServerMsg.commonResponse);
-                DataSysLocalAccount datasys = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.LocalAccount) as DataSysLocalAccount;
+                DataSysLocalAccount datasys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
                 // The password change is applied to the local account, keyed by the cached server
                 // id and email.
                 datasys.ChangeAccountPassword(datasys.cauchServerID, datasys.email);
@@ -190,7 +190,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (fetchServerMsg.commonResponse.success)
             {
                 CommonResponseHandle.Handle(fetchServerMsg.commonResponse);
-                DataSysLocalAccount datasys = App.GetInstance().mDataSystemPool.GetDataSys((byte)DataSystem.DataSystemType.LocalAccount) as DataSysLocalAccount;
+                DataSysLocalAccount datasys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
                 PBViewUserAccount localAccount = datasys.GetLastLoginUserAccount();
                 // If no last logged-in account exists, the error is logged but the save and
                 // success flow still run.
@@ -207,9 +207,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 Logger.Log("set user name success");
 
                 // Only guide step 1 is advanced here.
-                if (App.GetInstance().mGuide.CurGuideID == 1)
+                if (App.Instance.NewbieGuideMgr.currentNewbieStep == 1)
                 {
-                    App.GetInstance().mGuide.NextStep();
+                    App.Instance.NewbieGuideMgr.NextStep();
                 }
             }
             else

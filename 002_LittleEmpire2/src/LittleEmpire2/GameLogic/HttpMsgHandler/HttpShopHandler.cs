@@ -24,7 +24,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             if (responseMsg.commonResponse.success)
             {
                 //提示交易成功
-                UICommon.ShowMessageBox(App.s_stringIDTable.GetMutiText("text_669"));
+                UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_669"));
                 //更新兑换列表UI
                 CommonResponseHandle.Handle(responseMsg.commonResponse);
                 // Only the exchanged item is refreshed here, not the whole shop list.
@@ -76,7 +76,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             if (changeMessage.commonResponse.success)
             {
                 //提示交易成功
-                UICommon.ShowMessageBox(App.s_stringIDTable.GetMutiText("text_669"));
+                UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_669"));
                 CommonResponseHandle.Handle(changeMessage.commonResponse);
                 //刷新视图
                 ArenaShopFrame.s_instance.RefreshBattleShopExchange();

@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             // so a prepare for another level in between would report against the wrong level.
             fightMessage.request.levelId = DataSysPlayBackData.instanceId;
             fightMessage.request.playback = playback;
-            fightMessage.request.type = isVictory ? PBResultType.VICTORY : PBResultType.DEFEAT;
+            fightMessage.request.type = isVictory ? PBResultType.win : PBResultType.lose;
             // fightHeros is assumed to be filled by the time the fight ends; AddRange would throw
             // if it were null.
             fightMessage.request.heroLayoutData.AddRange(DataSysPlayBackData.fightHeros);

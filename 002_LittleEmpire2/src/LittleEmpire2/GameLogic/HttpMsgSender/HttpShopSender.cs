@@ -36,7 +36,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
 		public static void MysterShopAutoRefreshRequest(){
 			// Throws if the user data system is not registered or not a DataSysUser, since the
 			// cast result is used without a check.
-			DataSysUser user = App.GetInstance().gameDataMgr.GetDataSys(EDataType.User) as DataSysUser;
+			DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
 			PBMysteryAutoRefreshMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBMysteryAutoRefreshMessage>();
 			// The uid is read from the local user model at send time, so it must be loaded first.

@@ -214,7 +214,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         {
         	// Throws if the user data system is missing, because the cast result is used without a
         	// check.
-        	DataSysUser user = App.GetInstance().gameDataMgr.GetDataSys(EDataType.User) as DataSysUser;
+        	DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         	PBEnlargeFriendMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBEnlargeFriendMessage>();
         	
         	// Sends the addFriend value already stored in the local model, so the caller sets it
@@ -235,7 +235,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         */
         public static void SendChangeHeadIconRequset()
         {
-        	DataSysUser user = App.GetInstance().gameDataMgr.GetDataSys(EDataType.User) as DataSysUser;
+        	DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         	PBChangeIconMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBChangeIconMessage>();
         	
         	msg.request.gid = user.GetModelData().userInfo.icon;
@@ -253,7 +253,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         */
         public static void SendChangeSignRequset()
         {
-        	DataSysUser user = App.GetInstance().gameDataMgr.GetDataSys(EDataType.User) as DataSysUser;
+        	DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         	PBChangeSignMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBChangeSignMessage>();
         	
         	msg.request.sign = user.GetModelData().userInfo.sign;

@@ -17,7 +17,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 		/// </summary>
 		public static void SendLoginRequest(string email, string password, int serverID)
 		{
-			var localAccountDataSys = App.Instance.DataSysManager.GetDataSys(DataSysType.DS_LocalAccount) as DataSysLocalAccount;
+			var localAccountDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
 			PBViewUserAccount account = localAccountDataSys.GetLocalAccountByEmail(email);
 			if (account == null)
 			{
@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 		{
 			PBLoginMessage reqMessage = HttpMessageBuilder.Instance.BuildLoginMessage<PBLoginMessage>();
 
-			var localAccountDataSys = App.Instance.DataSysManager.GetDataSys(DataSysType.DS_LocalAccount) as DataSysLocalAccount;
+			var localAccountDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
 			if (localAccountDataSys.HaveAccountInfoOnThisDevice())
 			{
 				PBViewUserAccount localAccount = localAccountDataSys.GetLastLoginUserAccount();
@@ -101,7 +101,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 		{
 			PBLoginMessage reqMessage = HttpMessageBuilder.Instance.BuildLoginMessage<PBLoginMessage>();
 
-			var localAccountDataSys = App.Instance.DataSysManager.GetDataSys(DataSysType.DS_LocalAccount) as DataSysLocalAccount;
+			var localAccountDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
 			PBViewUserAccount localAccount = localAccountDataSys.GetLastLoginUserAccount();
 			if (localAccount == null)
 			{
@@ -163,7 +163,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 		/// </summary>
 		public static void SendGetServerListRequest(string email, string password)
 		{
-			var localAccountDataSys = App.Instance.DataSysManager.GetDataSys(DataSysType.DS_LocalAccount) as DataSysLocalAccount;
+			var localAccountDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
 
 			PBGetServerListMessage.PBRequest request = new PBGetServerListMessage.PBRequest();
 			if (!string.IsNullOrEmpty(email))
@@ -204,8 +204,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 		/// </summary>
 		public static void SendNewUserGetServerListRequest()
 		{
-			var localAccountDataSys = App.Instance.DataSysManager.GetDataSys(DataSysType.DS_LocalAccount) as DataSysLocalAccount;
-			App.LoginServerAddress.ChangeServerURL("http://203.0.113.10:9000/".Replace("http://", string.Empty));//临时添加的针对服务器地址
+			var localAccountDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
+			App.Instance.HttpMgr.ChangeServerURL("http://203.0.113.10:9000/".Replace("http://", string.Empty));//临时添加的针对服务器地址
 			PBGetServerListMessage.PBRequest request = new PBGetServerListMessage.PBRequest();
 			PBGetServerListMessage reqGetServerList = new PBGetServerListMessage();
 			localAccountDataSys.m_Password = "123456";
@@ -240,7 +240,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 		/// <param name="newPwd">The new password.</param>
 		public static void SendChangePasswordRequest(string email, string oldPwd, string newPwd)
 		{
-			var localAccountDataSys = App.Instance.DataSysManager.GetDataSys(DataSysType.DS_LocalAccount) as DataSysLocalAccount;
+			var localAccountDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
 			localAccountDataSys.m_LocalChangedEmail = email;
 			localAccountDataSys.m_LocalChangedPassword = newPwd;
 
@@ -269,7 +269,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 		/// <param name="name">The name.</param>
 		public static void SendSetNameRequest(string name)
 		{
-			var localAccountDataSys = App.Instance.DataSysManager.GetDataSys(DataSysType.DS_LocalAccount) as DataSysLocalAccount;
+			var localAccountDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
 			localAccountDataSys.m_LocalChangedName = name;
 
 			PBSetNameMessage reqMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBSetNameMessage>();

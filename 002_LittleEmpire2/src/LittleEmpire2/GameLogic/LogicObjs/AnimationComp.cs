@@ -1,4 +1,3 @@
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameData;
 using LittleEmpire2.GameLogic.GameState;
@@ -105,7 +104,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         void Update()
         {
             // Shaking runs only in battle, at normal attack speed, and while a clip is playing.
-            if (Battle3DState.bti && isPlay && attackSpeedRate == 1f && cameraShakeTimes > 0)
+            if (Battle3DState.isFighting && isPlay && attackSpeedRate == 1f && cameraShakeTimes > 0)
             {
                 float weight = shakeWeight;
                 // shakeWeight climbs from 0 to 2 and weight peaks at 1 when it reaches 1: at 0.5
@@ -158,7 +157,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public void LaunchSkill(int index, int skillID, int triggerMask, Vector3 atk_v_pos)
         {
-            PBSkillConf conf = App.ࠎ.ࠨ.GetSkillConf(skillID);
+            PBSkillConf conf = App.Instance.configMgr.GetSkillConf(skillID);
 
             if (!string.IsNullOrEmpty(conf.animation))
             {
@@ -197,7 +196,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             base.OnResLoaded(go);
 
-            this.animat = ࡢ.ࡣ.GetComponent<Animation>();
+            this.animat = Owner.DisplayObject.GetComponent<Animation>();
             // A random start phase keeps idle units from moving in lockstep.
             if (!animat.isPlaying)
             {
@@ -208,7 +207,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
 
             List<Transform> boneRootsList = new List<Transform>();
-            Transform[] transforms = ࡢ.ࡣ.GetComponentsInChildren<Transform>(true);
+            Transform[] transforms = Owner.DisplayObject.GetComponentsInChildren<Transform>(true);
             foreach (Transform t in transforms)
             {
                 // Only transforms whose names start with "Bip" count as bones.

@@ -17,7 +17,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             SingleObjectLoaderParam pa = param as SingleObjectLoaderParam;
 
-            Object pre = App.GetResourceLoader().LoadRes(pa.resName);
+            Object pre = App.Instance.ResMgr.LoadRes(pa.resName);
             GameObject clone = Object.Instantiate(pre) as GameObject;
             clone.transform.position = Vector3.zero;
 

@@ -51,12 +51,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             bClearEffectCreated = false;
             bLmTextureReady = false;
             isRemote = pa.remote;
-            App.GetResourceLoader().GetAsset(meshName + ".prefab", meshName + ".prefab",
+            App.Instance.ResMgr.GetAsset(meshName + ".prefab", meshName + ".prefab",
                 new ResListener(OnLoadMeshPrefab, string.Empty));
-            App.GetResourceLoader().GetAsset(clearEffectName + ".png", clearEffectName + "_tex",
+            App.Instance.ResMgr.GetAsset(clearEffectName + ".png", clearEffectName + "_tex",
                 new ResListener(OnLoadTexture, string.Empty));
             // Both textures are requested under the clearEffectName + "_tex" bundle key.
-            App.GetResourceLoader().GetAsset(textureName + ".png", clearEffectName + "_tex",
+            App.Instance.ResMgr.GetAsset(textureName + ".png", clearEffectName + "_tex",
                 new ResListener(OnLoadlmTexture, string.Empty));
         }
 
@@ -94,7 +94,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         id = comp.Type;
                     }
                     SetMaterial(id,mr,clearTexture,lmTexture);
-                    com.zenmera.highlordserver.proto.config.PBBuildingConf buildingCnf = App.GetGameData().GetBuildingConf(id);
+                    com.zenmera.highlordserver.proto.config.PBBuildingConf buildingCnf = App.Instance.configMgr.GetBuildingConf(id);
                     AddCollider(clone, buildingCnf);
                 }
 

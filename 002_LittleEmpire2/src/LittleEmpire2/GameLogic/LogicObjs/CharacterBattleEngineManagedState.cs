@@ -1,4 +1,3 @@
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
 using com.zenmera.highlordserver.proto.config;

@@ -1,4 +1,3 @@
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameData;
 using UnityEngine;
@@ -81,7 +80,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             if (gridRect == null)
                 return;
 
-            DataSysBattleGrid sys = App.ࠎ.eqy.GetDataSys(10) as DataSysBattleGrid;
+            DataSysBattleGrid sys = App.Instance.DataSysMgr.GetDataSys(10) as DataSysBattleGrid;
 
             for (int rg = gridRect.x; rg > gridRect.x - gridRect.z; rg--)
             {
@@ -94,7 +93,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     data.isActive = active;
                     // Releasing clears the holder, but comInfo is still overwritten with this
                     // character.
-                    data.holder = active ? ࡢ : null;
+                    data.holder = active ? Owner : null;
                 }
             }
         }
@@ -112,7 +111,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public void HideShadow()
         {
             // Looks for the direct child named with Unity's "(Clone)" suffix.
-            Transform shadow = ࡢ.ࡣ.transform.FindChild("shadow(Clone)");
+            Transform shadow = Owner.DisplayObject.transform.FindChild("shadow(Clone)");
             if (null != shadow)
                 shadow.gameObject.SetActive(false);
         }

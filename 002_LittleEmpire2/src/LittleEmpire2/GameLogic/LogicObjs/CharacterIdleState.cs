@@ -1,4 +1,3 @@
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.GameData;
@@ -15,13 +14,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             : base(state, logicObjStateMgr)
         {            
             // Registered in the constructor with no matching unregister in this class.
-            App.ࠎ.eqz.RegisterHandler("ImageBallArrive", ImageBallArrive);
+            App.Instance.EventMgr.RegisterHandler("ImageBallArrive", ImageBallArrive);
         }
 
         public override void Enter()
         {          
             // Every Animation under the object loops for as long as the idle state holds.
-            Animation[] anis = ers.ert.ࡣ.GetComponentsInChildren<Animation>();
+            Animation[] anis = stateMgr.logicObj.DisplayObject.GetComponentsInChildren<Animation>();
             foreach (var a in anis)
             {
                 a.animation.wrapMode = WrapMode.Loop;

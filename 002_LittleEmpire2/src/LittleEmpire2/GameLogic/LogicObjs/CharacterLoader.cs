@@ -42,17 +42,17 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             shadowX = pa.sizeX;
             shadowZ = pa.sizeZ;
             position = pa.initPos;
-            App.GetResourceLoader().GetAsset(pa.meshPath + ".prefab", pa.meshPath + ".prefab",
+            App.Instance.ResMgr.GetAsset(pa.meshPath + ".prefab", pa.meshPath + ".prefab",
                 new ResListener(OnLoadMeshPrefab, string.Empty));
             // texturePath must be at least 13 characters or Substring throws; the first 13
             // characters name the texture bundle.
             string texturePrefix = textureName.Substring(0, 13);//贴图名称：基础名+n000     例如monster_1019
 
-            App.GetResourceLoader().GetAsset(textureName + ".png", texturePrefix + "_tex", new ResListener(OnLoadTexture, string.Empty));
+            App.Instance.ResMgr.GetAsset(textureName + ".png", texturePrefix + "_tex", new ResListener(OnLoadTexture, string.Empty));
             // The animation prefab is named by the mesh path up to its last '_', e.g. "a_b_c"
             // gives "a_b_ani.prefab"; a path with no '_' makes Substring throw.
             string aniName = pa.meshPath.Substring(0, pa.meshPath.LastIndexOf("_"));
-            App.GetResourceLoader().GetAsset(aniName + "_ani.prefab", aniName + "_ani.prefab",
+            App.Instance.ResMgr.GetAsset(aniName + "_ani.prefab", aniName + "_ani.prefab",
                 new ResListener(OnLoadAniPrefab, string.Empty));
         }
 

@@ -146,7 +146,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             CharacterDataComp characterDataComp = LogicObj.GetComp(200) as CharacterDataComp;
             if (null != characterDataComp && characterDataComp.warriorItem != null)
             {
-                mWarriorConf = App.Instance.ConfigMgr.GetWarriorConf(characterDataComp.warriorItem.data.gid, characterDataComp.warriorItem.data.quality);
+                mWarriorConf = App.Instance.configMgr.GetWarriorConf(characterDataComp.warriorItem.data.gid, characterDataComp.warriorItem.data.quality);
                 if (mWarriorConf != null)
                 {
                     Transform[] bones = go.GetComponentsInChildren<Transform>(true);
@@ -195,7 +195,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 foreach (GameObject go in mEffectRefGameObjects[key])
                 {
-                    App.Instance.EffectMgr.RemoveEffect(go);
+                    App.Instance.efctMgr.RemoveEffect(go);
                 }
             }
             mEffectRefGameObjects.Clear();
@@ -221,7 +221,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 return;
             }
-            PBFlagEffectConf conf = App.Instance.ConfigMgr.GetFlagEffectConf(pFlagGroupID);
+            PBFlagEffectConf conf = App.Instance.configMgr.GetFlagEffectConf(pFlagGroupID);
             if (null == conf)
             {
                 Logger.Log("no target flag config: " + pFlagGroupID);
@@ -346,7 +346,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             foreach (GameObject go in mEffectRefGameObjects[pFlagGroupID])
             {
-                App.Instance.EffectMgr.RemoveEffect(go);
+                App.Instance.efctMgr.RemoveEffect(go);
             }
             mEffectRefGameObjects.Remove(pFlagGroupID);
         }
@@ -363,10 +363,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
 
             // The skill config is used without a null check, unlike the other lookups.
-            PBSkillConf skillConfig = App.Instance.ConfigMgr.GetSkillConf(pSkillGid);
+            PBSkillConf skillConfig = App.Instance.configMgr.GetSkillConf(pSkillGid);
             if (!string.IsNullOrEmpty(skillConfig.hitSound))
             {
-                App.Audio.Play(skillConfig.hitSound, false, false, 1f);
+                App.Instance.SoundMgr.Play(skillConfig.hitSound, false, false, 1f);
             }
         }
 
@@ -385,7 +385,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 return;
             }
 
-            PBSkillConf skillConfig = App.Instance.ConfigMgr.GetSkillConf(pSkillGid);
+            PBSkillConf skillConfig = App.Instance.configMgr.GetSkillConf(pSkillGid);
             if (null != skillConfig)
             {
                 // Damage uses the hit effect and healing the heal effect; a critical hit with no
@@ -424,7 +424,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 return;
             }
 
-            PBSkillConf skillConfig = App.Instance.ConfigMgr.GetSkillConf(pSkillGid);
+            PBSkillConf skillConfig = App.Instance.configMgr.GetSkillConf(pSkillGid);
             if (null != skillConfig)
             {
                 foreach (PBSkillEffectDetailConf detailConfig in skillConfig.effectDetailList)
@@ -524,7 +524,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public static void CreateSkillEndEffect(VALRORIO.Actions.WeaponAction pAction, int pSkillGid, Vector3 pPosition)
         {
-            PBSkillConf skillConfig = App.Instance.ConfigMgr.GetSkillConf(pSkillGid);
+            PBSkillConf skillConfig = App.Instance.configMgr.GetSkillConf(pSkillGid);
             if (null != skillConfig)
             {
                 if (!string.IsNullOrEmpty(skillConfig.endEffect))
@@ -547,7 +547,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     {
                         time = 5f;
                     }
-                    App.Instance.GameScene.SpawnBattlePrefab(skillConfig.endEffect, generatePos, time);
+                    App.Instance.LogicSceneMgr.SpawnBattlePrefab(skillConfig.endEffect, generatePos, time);
                 }
             }
         }
@@ -557,7 +557,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public void CreateAttackDoTimeEndEffect(Vector3 pPosition, int pSkillGid, int pSkillLv)
         {
-            PBSkillConf skillConfig = App.Instance.ConfigMgr.GetSkillConf(pSkillGid);
+            PBSkillConf skillConfig = App.Instance.configMgr.GetSkillConf(pSkillGid);
             // levelConfs is indexed directly by skill level, so pSkillLv must be a valid index.
             PBSkillLevelConf levelConfig = skillConfig.levelConfs[pSkillLv];
 
@@ -574,7 +574,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public void CreateDeadEffect(int pWarriorGid)
         {
-            PBWarriorConf config = App.Instance.ConfigMgr.GetWarriorConf(pWarriorGid, 0);
+            PBWarriorConf config = App.Instance.configMgr.GetWarriorConf(pWarriorGid, 0);
             // Delays pair with dead effects by index; missing delay entries default to 0.
             for (int i = 0; i < config.deadEffect.Count; i++)
             {
@@ -598,7 +598,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public void LaunchCameraShake(int pSkillGid)
         {
-            PBSkillConf skillConfig = App.Instance.ConfigMgr.GetSkillConf(pSkillGid);
+            PBSkillConf skillConfig = App.Instance.configMgr.GetSkillConf(pSkillGid);
 
             DelayCameraShakePlayer player = LogicObj.GameObj.AddComponent<DelayCameraShakePlayer>();
             player.Execute(skillConfig.attackDoTime, skillConfig.shakeDuration, skillConfig.shakeDelay, SysUtil.ParseStringToVector3(skillConfig.shakePower));
@@ -627,7 +627,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 pos = pBone.TransformPoint(pOffSet);
             }
 
-            GameObject effectObj = App.Instance.GameScene.SpawnBattlePrefab(pEffectName, pos);
+            GameObject effectObj = App.Instance.LogicSceneMgr.SpawnBattlePrefab(pEffectName, pos);
             if (null == effectObj)
             {
                 return;
@@ -687,7 +687,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 pos = LogicObj.GameObj.transform.TransformPoint(new Vector3(0,0, pOffsetZ));
             }
 
-            GameObject go = App.Instance.GameScene.SpawnBattlePrefab(pEffectName, pos, 2f);
+            GameObject go = App.Instance.LogicSceneMgr.SpawnBattlePrefab(pEffectName, pos, 2f);
             if (null == go)
             {
                 return;
@@ -729,7 +729,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 // Uses warrior item gid at quality 0, unlike OnResLoaded which reads gid and
                 // quality from the item data.
-                PBWarriorConf config = App.Instance.ConfigMgr.GetWarriorConf(characterDataComp.warriorItem.gid, 0);
+                PBWarriorConf config = App.Instance.configMgr.GetWarriorConf(characterDataComp.warriorItem.gid, 0);
                 if (!string.IsNullOrEmpty(config.playEffect))
                 {
                     characterDataComp.HideShadow();//隐藏阴影

@@ -146,11 +146,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             if (null == hpCollegtor)
             {
-                hpCollegtor = UnityEngine.Object.Instantiate(App.ResLoader.LoadRes("HPTextContainer")) as GameObject;
+                hpCollegtor = UnityEngine.Object.Instantiate(App.Instance.ResMgr.LoadRes("HPTextContainer")) as GameObject;
             }
             if (null == hpProgressBarContainer)
             {
-                hpProgressBarContainer = UnityEngine.Object.Instantiate(App.ResLoader.LoadRes("HPProgressBarContainer")) as GameObject;
+                hpProgressBarContainer = UnityEngine.Object.Instantiate(App.Instance.ResMgr.LoadRes("HPProgressBarContainer")) as GameObject;
             }
 
             mHpTextContainer = hpCollegtor.GetComponent<HPTextContainerWrapper>();
@@ -193,7 +193,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 // 对2阶英雄加血技能, 显示在2阶英雄的被加血表现中, 不显示在2阶英雄身上
                 // 队友身上的2阶英雄加血也不显示
-                VALRORIO.Configs.SpellConfig spellconfig = VALRORIO.Configs.ConfigsManager.instance.GetSpellConfig(skillGid, 0);
+                VALRORIO.Configs.SpellConfig spellconfig = VALRORIO.Configs.ConfigsManager.Instance.GetSpellConfig(skillGid, 0);
                 // Hero-cast spells with target team 0 still show text when SHOW_HP_TEXT is off;
                 // the empty branch only skips the return.
                 if (caster.isHero && spellconfig != null && spellconfig.m_eModifier_T0_TargetTeam == 0)

@@ -24,7 +24,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             LogicObjLoader loader = new LevelNodeObjLoader(SysUtil.CreateGUID(), 500);
             loader.Load(new LevelNodeObjLoaderParam(go));
-            App.GameManager.LogicObjMgr.AddLogicObj(loader.LogicObj);
+            App.Instance.LogicSceneMgr.AddLogicObj(loader.LogicObj);
             return loader.LogicObj;
         }
 
@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             avatar.StateMgr.AddState(idleState);
 
             loader.Load(new SingleObjectLoaderParam(prefabName));
-            App.GameManager.LogicObjMgr.AddLogicObj(avatar);
+            App.Instance.LogicSceneMgr.AddLogicObj(avatar);
             return avatar;
         }
 
@@ -66,13 +66,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // The config scene size is scaled by three for these loaded characters, e.g. a size of
             // 0.5 is passed as 1.5.
             loader.Load(new CharacterLoaderParam(meshName, textureName, sceneSize * 3, shadowX, shadowY));
-            App.GameManager.LogicObjMgr.AddLogicObj(avatar);
+            App.Instance.LogicSceneMgr.AddLogicObj(avatar);
             return avatar;
         }
 
         public static LogicObj CreateHarvestSoldier(string id, int configId, long buildingUnitId, long startFadeInTime)
         {
-            var conf = App.GameManager.GameConfMgr.GetWarriorConf(configId, 0);
+            var conf = App.Instance.configMgr.GetWarriorConf(configId, 0);
             // Unknown warrior configs are logged and yield null, so callers must check the result.
             if (conf == null)
             {
@@ -92,7 +92,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             avatar.StateMgr.AddState(new AvatarFadeOutState(avatar.StateMgr));
 
             loader.Load(new CharacterLoaderParam(conf.model, conf.texture, conf.sceneSize * 3, conf.shadowX, conf.shadowY));
-            App.GameManager.LogicObjMgr.AddLogicObj(avatar);
+            App.Instance.LogicSceneMgr.AddLogicObj(avatar);
             return avatar;
         }
 
@@ -119,7 +119,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // Registered immediately, unlike avatars, so the object is in the manager before its
             // start state begins.
             loader.Load(new TerrainLoaderParam(gameObject));
-            App.GameManager.LogicObjMgr.AddLogicObjImm(terrain);
+            App.Instance.LogicSceneMgr.AddLogicObjImm(terrain);
 
             // Started after loading and registration, so the normal state sees a loaded,
             // registered object.
@@ -138,7 +138,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             arena.StateMgr.AddState(state);
 
             loader.Load(new TerrainLoaderParam(gameObject));
-            App.GameManager.LogicObjMgr.AddLogicObjImm(arena);
+            App.Instance.LogicSceneMgr.AddLogicObjImm(arena);
 
             arena.StateMgr.StartState(normalState);
             return arena;
@@ -146,7 +146,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public static string GetBuildingMeshName(int buildingId, int level)
         {
-            var conf = App.GameManager.GameConfMgr.GetBuildingUpgradeConf(buildingId, level);
+            var conf = App.Instance.configMgr.GetBuildingUpgradeConf(buildingId, level);
             return conf.model;
         }
 
@@ -154,7 +154,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             // Always reads the level 0 config, so the texture does not change with level while the
             // mesh does.
-            var conf = App.GameManager.GameConfMgr.GetBuildingUpgradeConf(buildingId, 0);
+            var conf = App.Instance.configMgr.GetBuildingUpgradeConf(buildingId, 0);
             return conf.texture;
         }
 
@@ -230,7 +230,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             // The lightmap texture name is the texture name plus "_lm".
             loader.Load(new BuildingLoaderParam(mesh, tex, tex + "_lm", false));
-            App.GameManager.LogicObjMgr.AddLogicObjImm(building);
+            App.Instance.LogicSceneMgr.AddLogicObjImm(building);
 
             building.StateMgr.StartState(normalState);
 
@@ -259,7 +259,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             // Same loading as sample buildings except the final flag is true for remote buildings.
             loader.Load(new BuildingLoaderParam(mesh, tex, tex + "_lm", true));
-            App.GameManager.LogicObjMgr.AddLogicObjImm(building);
+            App.Instance.LogicSceneMgr.AddLogicObjImm(building);
 
             building.StateMgr.StartState(normalState);
 
@@ -272,7 +272,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             var logicObj = loader.LogicObj;
             logicObj.AddComp<CharacterDataComp>(LogicObjCompID.CharacterData, null, true);
             loader.Load(new SingleObjectFakeLoaderParam(prefab));
-            App.GameManager.LogicObjMgr.AddLogicObj(logicObj);
+            App.Instance.LogicSceneMgr.AddLogicObj(logicObj);
             return logicObj;
         }
 
@@ -282,7 +282,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             var logicObj = loader.LogicObj;
             logicObj.AddComp<CharacterDataComp>(LogicObjCompID.CharacterData, null, true);
             loader.Load(new CharacterLoaderParam(meshName, textureName, 1, shadowX, shadowY));
-            App.GameManager.LogicObjMgr.AddLogicObj(logicObj);
+            App.Instance.LogicSceneMgr.AddLogicObj(logicObj);
             return logicObj;
         }
 
@@ -310,11 +310,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // config.
             if (tmpWarrior.IsHero)
             {
-                conf = App.GameManager.GameConfMgr.GetHeroConf(tmpWarrior.Info.ConfigID, tmpWarrior.Info.Level);
+                conf = App.Instance.configMgr.GetHeroConf(tmpWarrior.Info.ConfigID, tmpWarrior.Info.Level);
             }
             else
             {
-                conf = App.GameManager.GameConfMgr.GetWarriorConf(tmpWarrior.Info.ConfigID, 0);
+                conf = App.Instance.configMgr.GetWarriorConf(tmpWarrior.Info.ConfigID, 0);
             }
             if (conf == null)
             {
@@ -333,7 +333,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             // The battle position maps warrior X and Y onto the world X and Z axes, with height 0.
             loader.Load(new CharacterLoaderParam(conf.model, conf.texture, 1, conf.shadowX, conf.shadowY, new UnityEngine.Vector3(tmpWarrior.X, 0, tmpWarrior.Y)));
-            App.GameManager.LogicObjMgr.AddLogicObj(logicObj);
+            App.Instance.LogicSceneMgr.AddLogicObj(logicObj);
             return logicObj;
         }
 
@@ -375,7 +375,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             var tmpWarrior = warrior;
 
-            PBWarriorConf conf = App.GameManager.GameConfMgr.GetWarriorConf(tmpWarrior.Info.ConfigID, 0);
+            PBWarriorConf conf = App.Instance.configMgr.GetWarriorConf(tmpWarrior.Info.ConfigID, 0);
             if (conf == null)
             {
                 Logger.LogError("can't find Warrior config, gid: " + (tmpWarrior.Info.ConfigID));
@@ -397,14 +397,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // Position is set after Load because DisplayObject exists only once the loader has
             // run.
             logicObj.DisplayObject.transform.position = pos;
-            App.GameManager.LogicObjMgr.AddLogicObj(logicObj);
+            App.Instance.LogicSceneMgr.AddLogicObj(logicObj);
             return logicObj;
         }
 
         public static LogicObj CreateWonderHero(string unitId, int configId, long startFadeInTime)
         {
             var tmpConfigId = configId;
-            var conf = App.GameManager.GameConfMgr.GetWarriorConf(tmpConfigId, 0);
+            var conf = App.Instance.configMgr.GetWarriorConf(tmpConfigId, 0);
             if (conf == null)
             {
                 Logger.LogError("CreateWonderHero no such type: " + tmpConfigId);
@@ -441,7 +441,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             avatar.StateMgr.AddState(new AvatarFadeOutState(avatar.StateMgr));
 
             loader.Load(new CharacterLoaderParam(conf.model, conf.texture, conf.sceneSize * 3, conf.shadowX, conf.shadowY));
-            App.GameManager.LogicObjMgr.AddLogicObj(avatar);
+            App.Instance.LogicSceneMgr.AddLogicObj(avatar);
             return avatar;
         }
 
@@ -451,7 +451,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // Falls back to this default image when there is no skill or the skill has no fly
             // effect.
             var imageName = "imageBall";
-            var skillConfig = App.GameManager.GameConfMgr.GetSkillConf(tmpAction.Attack.SkillID);
+            var skillConfig = App.Instance.configMgr.GetSkillConf(tmpAction.Attack.SkillID);
             // A skill ID of 0 means a plain attack: the error is logged but the weapon is still
             // created with the default image.
             if (tmpAction.Attack.SkillID != 0)
@@ -473,8 +473,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             var loader = new LogicObjSpawnLoader(unitId, 301);
             var logicObj = loader.LogicObj;
             logicObj.AddComp<EffectComp>(LogicObjCompID.Effect, null, true);
-            loader.Load(new SingleObjectFakeLoaderParam(App.GameManager.LogicObjMgr.SpawnBattleWeaponPrefab(imageName)));
-            App.GameManager.LogicObjMgr.AddLogicObj(logicObj);
+            loader.Load(new SingleObjectFakeLoaderParam(App.Instance.LogicSceneMgr.SpawnBattleWeaponPrefab(imageName)));
+            App.Instance.LogicSceneMgr.AddLogicObj(logicObj);
             // The weapon component is added after loading and registration, so it is notified at
             // once if resources are ready, and can position the display object right away.
             var comp = logicObj.AddComp<WeaponComp>(LogicObjCompID.Weapon, (obj) =>

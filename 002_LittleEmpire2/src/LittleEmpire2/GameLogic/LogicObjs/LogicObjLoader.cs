@@ -49,7 +49,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             SingleObjectLoaderParam pa = param as SingleObjectLoaderParam;
 
-            Object obj = App.GetResourceLoader().LoadRes(pa.resName);
+            Object obj = App.Instance.ResMgr.LoadRes(pa.resName);
             logicObj.mainHolder = Object.Instantiate(obj) as GameObject;
             logicObj.mainHolder.transform.position = Vector3.zero;
             logicObj.isReady = true;

@@ -199,7 +199,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public LogicObj SelectMonster(Vector2 screenPos)
         {
-            Ray ray = App.GetGameManager().LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
+            Ray ray = App.Instance.LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
             List<LogicObj> objs = GetLogicObjsByType((int)GlobalType.GT_AVATAR);
             if (objs.Count > 0)
             {
@@ -224,7 +224,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public LogicObj SelectBuilding(Vector2 screenPos)
         {
             LogicObj result = null;
-            Ray ray = App.GetGameManager().LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
+            Ray ray = App.Instance.LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
             List<LogicObj> objs = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
             if (objs.Count > 0)
             {
@@ -255,7 +255,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             if (expected == null)
                 return false;
-            Ray ray = App.GetGameManager().LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
+            Ray ray = App.Instance.LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
             // Only the given object's collider is tested, so other objects in front of it do not
             // block the hit. expected.MainObject must not be null.
             BoxCollider boxCollider = expected.MainObject.GetComponent<BoxCollider>();
@@ -269,7 +269,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public LogicObj SelectObj(Vector2 screenPos, int type)
         {
-            Ray ray = App.GetGameManager().LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
+            Ray ray = App.Instance.LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
             LogicObj selecteObj = null;
             List<LogicObj> objs = GetLogicObjsByType(type);
             if (objs.Count > 0)
@@ -292,7 +292,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public bool HitObj(Vector2 normalizedPos, LogicObj obj)
         {
-            Ray ray = App.GetGameManager().LogicSceneMgr.GameCamera.ScreenPointToRay(normalizedPos);
+            Ray ray = App.Instance.LogicSceneMgr.GameCamera.ScreenPointToRay(normalizedPos);
             // obj and obj.MainObject must not be null.
             BoxCollider boxCollider = obj.MainObject.GetComponent<BoxCollider>();
             float hitDistance = 1000f;
@@ -306,7 +306,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public Vector3 GetTerrainInsect(Vector2 screenPos)
         {
-            Ray ray = App.GetGameManager().LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
+            Ray ray = App.Instance.LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
             float enter;
             m_terrainPlane.Raycast(ray, out enter);
             return ray.GetPoint(enter);
@@ -525,7 +525,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             int count = 0;
             foreach (LogicObj obj in m_logicObjs.Values)
             {
-                SampleBuildingDataComp comp = obj.GetComp(LogicComponentType.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 if (comp != null && comp.BuildingView.type == buildingType)
                 {
                     count += 1;
@@ -538,7 +538,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             foreach (LogicObj obj in m_logicObjs.Values)
             {
-                SampleBuildingDataComp comp = obj.GetComp(LogicComponentType.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 if (comp != null && comp.BuildingView.type == type)
                 {
                     return obj;
@@ -554,7 +554,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             foreach (LogicObj obj in m_logicObjs.Values)
             {
-                SampleBuildingDataComp comp = obj.GetComp(LogicComponentType.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 if (comp != null && comp.BuildingView != null)
                 {
                     // Only the listed population building types count, and only when their status
@@ -562,7 +562,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     // initial population from the init config.
                     if (comp.BuildingView.type == 10000003 || (comp.BuildingView.type >= 10100001 && comp.BuildingView.type <= 10100014))
                     {
-                        PBBuildingPopulationConf configDataObject = App.GetGameManager().GameData.GetBuildingPopulationConf(comp.BuildingView.type, comp.BuildingView.level);
+                        PBBuildingPopulationConf configDataObject = App.Instance.configMgr.GetBuildingPopulationConf(comp.BuildingView.type, comp.BuildingView.level);
 
                         if (configDataObject != null && comp.BuildingView.status != 1)
                         {
@@ -571,7 +571,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     }
                 }
             }
-            int initPop = App.GetGameManager().GameData.GetInitConfig().population;
+            int initPop = App.Instance.configMgr.GetInitConfig().population;
             return num + initPop;
         }
 
@@ -579,7 +579,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             foreach (LogicObj obj in m_logicObjs.Values)
             {
-                TerrainDataComp comp = obj.GetComp(LogicComponentType.TerrainData) as TerrainDataComp;
+                TerrainDataComp comp = obj.GetComp(LogicObjCompID.TerrainData) as TerrainDataComp;
                 // Every terrain piece at the given level is queued for destruction and disappears
                 // on the next Update.
                 if (comp != null && comp.CityLevel == level)
@@ -597,7 +597,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             List<LogicObj> objs = GetLogicObjsByType((int)GlobalType.GT_BIRTHPLACE);
             foreach (LogicObj obj in objs)
             {
-                TerrainDataComp comp = obj.GetComp(LogicComponentType.TerrainData) as TerrainDataComp;
+                TerrainDataComp comp = obj.GetComp(LogicObjCompID.TerrainData) as TerrainDataComp;
                 if (comp != null && comp.CityLevel == level)
                 {
                     terrain = obj;
@@ -631,26 +631,26 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public void ResetForbiddenBuilding()
         {
             LogicObj obj = null;
-            if (App.GetGameManager().LogicSceneMgr.OpMgr is BuildingOperationMgr)
+            if (App.Instance.LogicSceneMgr.OpMgr is BuildingOperationMgr)
             {
-                obj = (App.GetGameManager().LogicSceneMgr.OpMgr as BuildingOperationMgr).CurBuilding;
+                obj = (App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).CurBuilding;
             }
-            if(App.GetGameManager().LogicSceneMgr.OpMgr is CreateBuildingOperation)
+            if(App.Instance.LogicSceneMgr.OpMgr is CreateBuildingOperation)
             {
-                obj = (App.GetGameManager().LogicSceneMgr.OpMgr as CreateBuildingOperation).NewObj;
+                obj = (App.Instance.LogicSceneMgr.OpMgr as CreateBuildingOperation).NewObj;
             }
 
             // An existing building being moved takes priority. A CreateBuildingOperation supplies
             // the new building.
-            if (obj != null && App.GetGameManager().LogicSceneMgr.IsForbidenBuild(obj.MainObject.transform.position, obj))
+            if (obj != null && App.Instance.LogicSceneMgr.IsForbidenBuild(obj.MainObject.transform.position, obj))
             {
-                SampleBuildingDataComp comp = obj.GetComp(LogicComponentType.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 // FromPos of zero is taken to mean there is no earlier position. In that case the
                 // building stays where it is, but it still changes state.
                 if (comp.FromPos != Vector3.zero)
                 {
                     obj.MainObject.transform.position = comp.FromPos;
-                    DataSysBuildings buildingsDS = App.GetGameManager().DataCenter.GetDataSys((int)DataType.DataSys_buildings) as DataSysBuildings;
+                    DataSysBuildings buildingsDS = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
                     buildingsDS.TransformBuilding(obj);
                 }
                 obj.StateMachine.ChangeToState(1);
@@ -661,10 +661,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             if (m_groundBuilded)
                 return;
-            DataSysUser dsUser = App.GetGameManager().DataCenter.GetDataSys((int)DataType.DataSys_user) as DataSysUser;
+            DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
 
             int cityLevel = dsUser.UserData.cityLevel;
-            UnityEngine.Object prefab = App.GetResourceCenter().LoadRes("GroundPrefab");
+            UnityEngine.Object prefab = App.Instance.ResMgr.LoadRes("GroundPrefab");
             m_ground = UnityEngine.Object.Instantiate(prefab) as GameObject;
             // This is the centre of the base 24x24 square that spans x -24..0 and z 0..24.
             m_ground.transform.position = new Vector3(-12.0f, 0.1f, 12.0f);
@@ -672,7 +672,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // One half-ground tile is placed per opened level, at the centre of that level's cell.
             for(int i = 1; i <= cityLevel;i++)
             {
-                prefab = App.GetResourceCenter().LoadRes("HalfGroundPrefab");
+                prefab = App.Instance.ResMgr.LoadRes("HalfGroundPrefab");
                 GameObject ground = UnityEngine.Object.Instantiate(prefab) as GameObject;
                 ground.transform.position = GetOpenningRectCenter(i);
                 m_terrains.Add(ground);
@@ -760,12 +760,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public bool IsForbidenCreateBuild(Vector3 target, int type)
         {
-            DataSysUser dsUser = App.GetGameManager().DataCenter.GetDataSys((int)DataType.DataSys_user) as DataSysUser;
+            DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             int cityLevel = dsUser.UserData.cityLevel;
             bool result = false;
             List<LogicObj> buildings = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
-            int width = App.GetGameManager().GameData.GetBuildingConf(type).width;
-            int height = App.GetGameManager().GameData.GetBuildingConf(type).height;
+            int width = App.Instance.configMgr.GetBuildingConf(type).width;
+            int height = App.Instance.configMgr.GetBuildingConf(type).height;
             if (!InCityTerrain(target, cityLevel, width / 2.0f, height / 2.0f))
             {
                 // A footprint that leaves the city area is forbidden before any overlap test runs.
@@ -773,7 +773,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
             foreach (LogicObj building in buildings)
             {
-                SampleBuildingDataComp comp = building.GetComp(LogicComponentType.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 int width_L = comp.Width;
                 int height_L = comp.Height;
                 float width_X = width_L / 2.0f + width / 2.0f;
@@ -793,7 +793,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public bool CanPlaceNewBuilding(int type)
         {
-            PBBuildingConf conf = App.GetGameManager().GameData.GetBuildingConf(type);
+            PBBuildingConf conf = App.Instance.configMgr.GetBuildingConf(type);
             int width = conf.width;
             Vector3 point = Vector3.zero;
             bool succ = false;
@@ -843,7 +843,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public Vector3 FindFreeBuildingPos(LogicObj building)
         {
-            SampleBuildingDataComp comp = building.GetComp(LogicComponentType.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             int width = comp.Width;
 
             Vector3 pos = Vector3.zero;
@@ -899,11 +899,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public bool IsForbidenBuild(Vector3 target, LogicObj building)
         {
-            DataSysUser dsUser = App.GetGameManager().DataCenter.GetDataSys((int)DataType.DataSys_user) as DataSysUser;
+            DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             int cityLevel = dsUser.UserData.cityLevel;
             bool result = false;
             List<LogicObj> logicObjects = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
-            SampleBuildingDataComp buildingData = building.GetComp(LogicComponentType.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp buildingData = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             float width1 = buildingData.Width;
             float height1 = buildingData.Height;
             
@@ -918,7 +918,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 // current position while being moved.
                 if (newbuilding != building)
                 {
-                    buildingData = newbuilding.GetComp(LogicComponentType.BuildingData) as SampleBuildingDataComp;
+                    buildingData = newbuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                     int width2 = buildingData.Width;
                     int height2 = buildingData.Height;
                     float width = (width2 / 2.0f) + (width1 / 2.0f);
@@ -964,7 +964,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             List<LogicObj> objs = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
             foreach (LogicObj obj in objs)
             {
-                SampleBuildingDataComp comp = obj.GetComp(LogicComponentType.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 if(comp.BuildingView.timeLeft > 0 && comp.BuildingView.timeLeft < minTime)
                 {
                     minTime = comp.BuildingView.timeLeft;
@@ -1019,7 +1019,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 }
 
                 //根据人物的旋转计算偏移
-                LogicObj obj = App.GetGameManager().LogicSceneMgr.GetLogicObjectByWarrior(action.Owner);
+                LogicObj obj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(action.Owner);
                 if(null != obj &&null != obj.MainObject)
                 {
                     // The Z-list value goes on the local x axis and the X-list value on the local
@@ -1072,7 +1072,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             
             GameObject go = m_battlePrefabPool.Spawn(refstr).gameObject;
 
-            App.GetGameManager().LogicCameraUI.AddEffect(go);
+            App.Instance.LogicSceneMgr.LogicCameraUI.AddEffect(go);
             // The instance is handed back inactive. The caller activates it when the weapon is
             // fired.
             go.SetActive(false);
@@ -1118,7 +1118,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             
             GameObject go = m_battlePrefabPool.Spawn(refstr).gameObject;
             go.transform.position = position;
-            App.GetGameManager().LogicCameraUI.AddEffect(go);
+            App.Instance.LogicSceneMgr.LogicCameraUI.AddEffect(go);
             return go;
         }
 
@@ -1298,7 +1298,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             List<LogicObj> buildings = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
             foreach (LogicObj building in buildings)
             {
-                SampleBuildingDataComp comp = building.GetComp(LogicComponentType.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 // Returns the last matching building with status 0, or null if there is none.
                 if (comp.BuildingView.type == 10000008 && comp.BuildingView.status == 0)
                 {
@@ -1317,7 +1317,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             List<LogicObj> buildings = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
             foreach (LogicObj building in buildings)
             {
-                SampleBuildingDataComp comp = building.GetComp(LogicComponentType.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 // Returns the last matching building with status 0, or null if there is none.
                 if (comp.BuildingView.type == 10000010 && comp.BuildingView.status == 0)
                 {
@@ -1334,7 +1334,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             List<LogicObj> buildings = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
             foreach (LogicObj building in buildings)
             {
-                SampleBuildingDataComp comp = building.GetComp(LogicComponentType.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 // If several buildings match, the last one is used.
                 if (comp.BuildingView.type == 10000006)
                 {
@@ -1345,7 +1345,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             if (herotavern != null)
             {
                 // The current camera AI is expected to be a NormalCamAI.
-                NormalCamAI ai = App.GetGameManager().LogicSceneMgr.GameCamera.CurAI as NormalCamAI;
+                NormalCamAI ai = App.Instance.LogicSceneMgr.GameCamera.CurAI as NormalCamAI;
                 if (ai.SState == NormalCamAI.SurroundState.Pause)
                 {
                     ai.PlaySurroundingEffect(herotavern.MainObject.transform.position);
@@ -1374,7 +1374,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 if (null != obj)
                 {
-                    CharacterDataComp cdc = obj.GetComp(LogicComponentType.CharacterData) as CharacterDataComp;
+                    CharacterDataComp cdc = obj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                     if (null != cdc && cdc.Warrior != null)
                     {
                         // Warriors are matched by mId rather than by reference, so a different
@@ -1412,14 +1412,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             Ability[] result = CloneAbility(abiities);
 
-            DataSysBuildings dsBuilding = App.GetGameManager().DataCenter.GetDataSys((int)DataType.DataSys_buildings) as DataSysBuildings;
+            DataSysBuildings dsBuilding = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
             foreach (var buildingView in dsBuilding.buildingsView)
             {
                 // Each decoration building adds its bonus once per instance. abilityValues must
                 // run in parallel with abilities.
                 if (GlobalTypeExtension.IsDecoBuilding((GlobalType)buildingView.type))
                 {
-                    PBBuildingConf buildingConf = App.GetGameManager().GameData.GetBuildingConf(buildingView.type);
+                    PBBuildingConf buildingConf = App.Instance.configMgr.GetBuildingConf(buildingView.type);
                     PBBuildingDecoBattleConf decoBattleConf = buildingConf.decoBattleConf;
                     if (decoBattleConf == null || decoBattleConf.abilities == null)
                         continue;

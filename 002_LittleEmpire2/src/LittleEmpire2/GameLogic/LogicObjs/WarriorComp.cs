@@ -96,9 +96,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             WarriorConfig config = VALRORIO.Configs.ConfigsManager.Instance.GetWarriorConfig(id,starLevel);
             PBWarriorConf pb;
             if (config.isHero)
-                pb = App.DataLayer.CachedData.GetHeroConf(config.heroHeroConfID, config.heroSubID);
+                pb = App.Instance.configMgr.GetHeroConf(config.heroHeroConfID, config.heroSubID);
             else
-                pb = App.DataLayer.CachedData.GetWarriorConf(config.heroHeroConfID);
+                pb = App.Instance.configMgr.GetWarriorConf(config.heroHeroConfID);
             if (pb != null)
                 return pb.moveActRate;
             return 1f;
@@ -174,7 +174,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         void DestoryWarrior()
         {
-            App.DataLayer.Manager.DestroyLogicObj(gameLogicObj.guid);
+            App.Instance.LogicSceneMgr.DestroyLogicObj(gameLogicObj.guid);
         }
 
         // Use this for initialization
@@ -182,9 +182,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             base.OnResLoaded(go);
 
-            m_anim = gameLogicObj.GetComp(LogicObjCompType.Animation) as AnimationComp;
-            m_effectComp = gameLogicObj.GetComp(LogicObjCompType.Effect) as EffectComp;
-            m_hpComp = gameLogicObj.GetComp(LogicObjCompType.HP) as HPComp;
+            m_anim = gameLogicObj.GetComp(LogicObjCompID.Animation) as AnimationComp;
+            m_effectComp = gameLogicObj.GetComp(LogicObjCompID.Effect) as EffectComp;
+            m_hpComp = gameLogicObj.GetComp(LogicObjCompID.HP) as HPComp;
 
             AddListener();
 
@@ -208,10 +208,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             PBWarriorConf setting;
             if (m_warrior.isHero)
-                setting = App.DataLayer.CachedData.GetHeroConf(m_warrior.warriorAttributes.config.heroHeroConfID,
+                setting = App.Instance.configMgr.GetHeroConf(m_warrior.warriorAttributes.config.heroHeroConfID,
                     m_warrior.warriorAttributes.config.heroSubID);
             else
-                setting = App.DataLayer.CachedData.GetWarriorConf(m_warrior.warriorAttributes.config.heroHeroConfID);
+                setting = App.Instance.configMgr.GetWarriorConf(m_warrior.warriorAttributes.config.heroHeroConfID);
 
             // Attackers face +X and defenders face -X. For a defender whose mirror flag is 1,
             // negative X scale flips the model.
@@ -465,7 +465,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 // before facing forward.
                 if (action.m_attacker != null && !action.m_attacker.isMonsterWhichNotLikeAHuman && !action.m_weapon.hasHitObjectBulletId)
                 {
-                    LogicObj obj = App.DataLayer.Manager.GetLogicObjectByWarrior(action.m_attacker);
+                    LogicObj obj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(action.m_attacker);
                     if (null != obj && null != obj.gameObject)
                     {
                         m_attackerWarrior = action.m_attacker;
@@ -488,13 +488,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord) return;
 
-            var config = App.DataLayer.CachedData.GetFlagEffectConf(effectEnum);
+            var config = App.Instance.configMgr.GetFlagEffectConf(effectEnum);
             if (config == null) return;
 
             // set sp
             if (!string.IsNullOrEmpty(config.showStringID) && m_warrior.isHero)
             {
-                m_hpComp.ShowBuff(App.CachedTexts.GetMutiText(config.showStringID));
+                m_hpComp.ShowBuff(App.Instance.TextMgr.GetMutiText(config.showStringID));
             }
 
             switch (config.effectSpecialShow)
@@ -540,7 +540,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord) return;
 
 
-            var config = App.DataLayer.CachedData.GetFlagEffectConf(effectEnum);
+            var config = App.Instance.configMgr.GetFlagEffectConf(effectEnum);
             if (config == null) return;
 
             switch (config.effectSpecialShow)
@@ -595,14 +595,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // prefab is removed after one second, and no numbers are shown.
             if (m_warrior != null && m_warrior.isMonsterWhichNotLikeAHuman)
             {
-                var barrierFire = App.DataLayer.Manager.SpawnBattlePrefab("shoujiceshi_melee",
+                var barrierFire = App.Instance.LogicSceneMgr.SpawnBattlePrefab("shoujiceshi_melee",
                     new Vector3(gameLogicObj.gameObject.transform.position.x, 0.5f, warrior.PositionZ));
 
                 // add pool despawn later
                 PoolDeleter poolDeleter = barrierFire.AddComponent<PoolDeleter>();
                 poolDeleter.SetDeleteDelay(1);
 
-                App.soundEffectManager.Play("atkdoor", false, false, 1);
+                App.Instance.SoundMgr.Play("atkdoor", false, false, 1);
                 return;
             }
 
@@ -724,7 +724,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     }
                     else
                     {
-                        PBSkillConf skill = App.DataLayer.CachedData.GetSkillConf(m_warrior.skillConfigId);
+                        PBSkillConf skill = App.Instance.configMgr.GetSkillConf(m_warrior.skillConfigId);
                         if (skill.animations.Count > 0)
                         {
                             m_anim.CrossFadeAnimation(
@@ -751,7 +751,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
                     if (m_warrior.isAttacker && LittleEmpire2.GameLogic.GameState.Battle3DState.playRecordWithBigAttack)
                     {
-                        App.DataLayer.Manager.AddToFreezingLayer(gameLogicObj.gameObject, gameLogicObj.gameObject, false);
+                        App.Instance.LogicSceneMgr.AddToFreezingLayer(gameLogicObj.gameObject, gameLogicObj.gameObject, false);
                     }
 
                     if (old == Warrior.State.attacking)
@@ -790,7 +790,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
 
                     //取消阴影显示
-                    CharacterDataComp charcterDataCp = this.gameLogicObj.GetComp(LogicObjCompType.CharacterData) as CharacterDataComp;
+                    CharacterDataComp charcterDataCp = this.gameLogicObj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                     if(charcterDataCp != null)
                         charcterDataCp.HideShadow();
                     
@@ -893,7 +893,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         void StartSpellTween(bool is_my_side)
         {
-            BattleObserveCamAI ai = App.DataLayer.Manager.CamController.CurAI as BattleObserveCamAI;
+            BattleObserveCamAI ai = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as BattleObserveCamAI;
             if (ai != null)
             {
                 ai.TweenSpell(started_by, m_warrior.m_action.m_attackingTimeStamp, is_my_side);
@@ -907,7 +907,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             int skillConfigId = m_warrior.skillConfigId;
             int direction = m_warrior.m_action.m_deltaIndex;
 
-            PBSkillConf skillConf = App.DataLayer.CachedData.GetSkillConf(skillConfigId);
+            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(skillConfigId);
 
             if (skillConf.actTurning != 0)
             {
@@ -929,12 +929,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             if (m_warrior.isHero)
             {
-                m_hpComp.ShowSkill(App.CachedTexts.GetMutiText(skillConf.nameId));
+                m_hpComp.ShowSkill(App.Instance.TextMgr.GetMutiText(skillConf.nameId));
             }
 
             //播放技能释放音效
             if (!string.IsNullOrEmpty(skillConf.starSound))
-                App.soundEffectManager.Play(skillConf.starSound, false, false, 1);
+                App.Instance.SoundMgr.Play(skillConf.starSound, false, false, 1);
         }
 
         private void FaceTarget()

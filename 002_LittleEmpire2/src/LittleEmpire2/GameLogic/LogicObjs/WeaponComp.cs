@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             skillId = action.weaponInfo.skillId;    
             if(skillId!=0)
             {
-                skillConf = App.GetGameData().GetSkillConf(skillId);
+                skillConf = App.Instance.configMgr.GetSkillConf(skillId);
                 if(skillConf!=null)
                 {
                     try
@@ -109,12 +109,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 action.OnRestart += OnRestart;
             }
 
-            skillConf = App.GetGameData().GetSkillConf(skillId);
+            skillConf = App.Instance.configMgr.GetSkillConf(skillId);
             // Only attacks after the first (actIdx above 0) turn the attacker toward the target,
             // and only when the skill config enables turning.
             if(skillConf != null && skillConf.actTurning !=0 && action.actIdx > 0)
             {
-                LogicObj atkerLogicObj = App.GetGameManager().LogicObjectMgr.GetLogicObjectByWarrior(action.atker);
+                LogicObj atkerLogicObj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(action.atker);
                 if(null!=atkerLogicObj)
                 {
                     // 205 is the component key used here to fetch the attacker's WarriorComp.
@@ -202,7 +202,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 // Electric restarts spawn a fresh arc prefab at the current start position rather
                 // than reusing the holder.
-                GameObject obj=App.GetGameManager().PrefabMgr.SpawnBattlePrefab(skillConf.flyEffect, weaponUpdator.UpdatePosition(),2);
+                GameObject obj=App.Instance.LogicSceneMgr.SpawnBattlePrefab(skillConf.flyEffect, weaponUpdator.UpdatePosition(),2);
                 ElectricArcPlayer arcPlayer = obj.GetComponent<ElectricArcPlayer>();
                 if(null!=arcPlayer)
                 {
@@ -246,13 +246,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 }
                 else
                 {
-                    App.GetGameManager().EffectMgr.RemoveEffect(logicObject.mainHolder);
+                    App.Instance.efctMgr.RemoveEffect(logicObject.mainHolder);
                 }
             }
 
             // The logic object is removed from the manager at once, even while the holder is still
             // fading.
-            App.GetGameManager().LogicObjectMgr.RemoveLogicObj(logicObject.setNo);
+            App.Instance.LogicSceneMgr.RemoveLogicObj(logicObject.setNo);
         }
 
         /// <summary>
@@ -273,8 +273,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 }
             }
 
-            App.GetGameManager().EffectMgr.RemoveEffect(logicObject.mainHolder);
-            App.GetGameManager().LogicObjectMgr.RemoveLogicObj(logicObject.setNo);
+            App.Instance.efctMgr.RemoveEffect(logicObject.mainHolder);
+            App.Instance.LogicSceneMgr.RemoveLogicObj(logicObject.setNo);
         }
 
         private void WeaponFinish()

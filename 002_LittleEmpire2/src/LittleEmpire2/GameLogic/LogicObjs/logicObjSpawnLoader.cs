@@ -40,7 +40,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             protected override void DestoryGameObject(bool forceDestory)
             {
                 if (forceDestory)
-                    App.GetGameManager().PrefabMgr.DespawnBattlePrefab(mainHolder.transform);
+                    App.Instance.LogicSceneMgr.DespawnBattlePrefab(mainHolder.transform);
             }
         }
     }

@@ -108,8 +108,8 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
 
         public void Start()
         {
-            mArrowTex = App.ResourceIFc.LoadRes("icon_shou") as Texture2D;
-            mArrowOtherTex = App.ResourceIFc.LoadRes("panel_hitpg") as Texture2D;
+            mArrowTex = App.Instance.ResMgr.LoadRes("icon_shou") as Texture2D;
+            mArrowOtherTex = App.Instance.ResMgr.LoadRes("panel_hitpg") as Texture2D;
             if (mArrowTex == null || mArrowOtherTex==null)
             {
                 Debug.LogError("mArrowTex == null");
@@ -129,9 +129,9 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         /// </summary>
         void SetMainUIBtnEnable(bool enable)
         {
-            if (!App.Instance.GuideManager.needSensitiveJump)
+            if (!App.Instance.NewbieGuideMgr.needSensitiveJump)
                 return;
-            GUIFrame type = App.Instance.GameCoreIFc.GetFrame(MainFrameType);
+            GUIFrame type = App.Instance.GUIFrameMgr.GetFrame(MainFrameType);
             if (type == null) return;
             GameObject PForm = type.gui;
             if (PForm == null || !PForm.activeSelf) return;
@@ -152,9 +152,9 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         /// </summary>
         void SetBtnEnable(int canvasType, GameObject instanceObject, bool enable)
         {
-            if (!App.Instance.GuideManager.needSensitiveJump)
+            if (!App.Instance.NewbieGuideMgr.needSensitiveJump)
                 return;
-            GUIFrame forms = App.Instance.GameCoreIFc.GetFrame(mArrowDesc.CanvasType);
+            GUIFrame forms = App.Instance.GUIFrameMgr.GetFrame(mArrowDesc.CanvasType);
             if (forms == null) return;
             GameObject PForm = forms.gui;
             if (PForm == null || !PForm.activeSelf) return;
@@ -188,7 +188,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         /// </summary>
         void SetInstanceSceneEnable(GameObject instanceObject, bool enable)
         {
-            if (!App.Instance.GuideManager.needSensitiveJump)
+            if (!App.Instance.NewbieGuideMgr.needSensitiveJump)
                 return;
             GameObject root = GameObject.Find("UI Root");
             BoxCollider[] collider = root.GetAllComponentsInChildren<BoxCollider>();
@@ -207,13 +207,13 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         public void OnGUI()
         {
             // Nothing draws unless the current game state is the one this guide belongs to.
-            if (mScenarioIndex != App.Instance.GameStateMgr.mCurrentGameState.StateId)
+            if (mScenarioIndex != App.Instance.GameStateMgr.CurrentState.ID)
                 return;
             // Swing ping-pongs between 0 and mArrowPointerSwingTimes seconds. For WarriorItem1 it
             // instead climbs to 7 and snaps back to 0, a sawtooth with no descent.
             if (mOrder)
             {
-                if (App.Instance.GuideManager.CurrentGuide.mArrowDesc.ObjPath == "MainUIS/SoldierBoard/AnchorBottom/WarriorItem1")
+                if (App.Instance.NewbieGuideMgr.CurrentGuide.mArrowDesc.ObjPath == "MainUIS/SoldierBoard/AnchorBottom/WarriorItem1")
                 {
                     mArrowPointerSwingTimes = 7;
                 }
@@ -226,7 +226,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 else
                 {
                     mOrder = false;
-                    if (App.Instance.GuideManager.CurrentGuide.mArrowDesc.ObjPath == "MainUIS/SoldierBoard/AnchorBottom/WarriorItem1")
+                    if (App.Instance.NewbieGuideMgr.CurrentGuide.mArrowDesc.ObjPath == "MainUIS/SoldierBoard/AnchorBottom/WarriorItem1")
                     {
                         mArrowPointerSwing = 0;
                         mOrder = true;
@@ -243,7 +243,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             switch (mArrowType)
             {
                 case 1:
-                    GUIFrame forms = App.Instance.GameCoreIFc.GetFrame(mArrowDesc.CanvasType);
+                    GUIFrame forms = App.Instance.GUIFrameMgr.GetFrame(mArrowDesc.CanvasType);
                     if (forms == null) return;
                     GameObject PForm = forms.gui;
                     if (PForm == null || !PForm.activeSelf) return;
@@ -270,7 +270,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                         SetInstanceSceneEnable(tfMP.gameObject, false);
                     }
 
-                    if (mArrowTex != null && !App.Instance.GameCoreIFc.IsActive(NewbieCoverFrameType) && mTextStayTimes <= 0)
+                    if (mArrowTex != null && !App.Instance.GUIFrameMgr.IsActive(NewbieCoverFrameType) && mTextStayTimes <= 0)
                     {
                         if (tfMP.gameObject.activeInHierarchy)
                         {
@@ -319,14 +319,14 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                         SetMainUIBtnEnable(false);
                         mArrowGuideEnd = false;
                     }
-                    if (mArrowTex != null && !App.Instance.GameCoreIFc.IsActive(NewbieCoverFrameType) && mTextStayTimes <= 0)
+                    if (mArrowTex != null && !App.Instance.GUIFrameMgr.IsActive(NewbieCoverFrameType) && mTextStayTimes <= 0)
                     {
                         if (buf > 0)
                         {
                             buf -= Time.deltaTime;
                             return;
                         }
-                        Vector3 GUIPosition = App.Instance.SceneMgr.CurrentScene.PerspectiveCamera.WorldToScreenPoint(tfHP.position);
+                        Vector3 GUIPosition = App.Instance.LogicSceneMgr.GameCamera.WorldToScreenPoint(tfHP.position);
                         float temp_ = mArrowPointerSwing;
                         float radius_ = 1.5f * (1.0f - (0.8f + temp_ / 5) / mArrowPointerSwingTimes);
                         float radiusOther_ = (0.8f + temp_ / 5) / mArrowPointerSwingTimes;
@@ -344,7 +344,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 // Type 3 slides the hand diagonally instead of pulsing, and only when littleDog is
                 // 1; otherwise the last rectangle set is drawn again.
                 case 3:
-                    GUIFrame form = App.Instance.GameCoreIFc.GetFrame(mArrowDesc.CanvasType);
+                    GUIFrame form = App.Instance.GUIFrameMgr.GetFrame(mArrowDesc.CanvasType);
                     if (form == null) return;
                     isClickStart = true;
                     GameObject PForm_ = form.gui;
@@ -365,7 +365,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                     }
                     if (mArrowTex != null)
                     {
-                        if (App.Instance.GuideManager.littleDog == 1)
+                        if (App.Instance.NewbieGuideMgr.littleDog == 1)
                         {
                             if (buf > 0)
                             {
@@ -395,7 +395,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                             mArrowRectIndex.x = mArrowRectIndex.x + mArrowDesc.DisPositionX + i * mArrowStayTimes * 8 * Screen.width / 960;
                             mArrowRectIndex.y = mArrowRectIndex.y + mArrowDesc.DisPositionY - i * mArrowStayTimes * 4 * Screen.height / 640;
                         }
-                        if (!App.Instance.GameCoreIFc.IsActive(NewbieCoverFrameType) && mTextStayTimes <= 0 && tf_.gameObject.activeInHierarchy)
+                        if (!App.Instance.GUIFrameMgr.IsActive(NewbieCoverFrameType) && mTextStayTimes <= 0 && tf_.gameObject.activeInHierarchy)
                         {
                             Graphics.DrawTexture(mArrowRectIndex, mArrowTex);
                         }
@@ -418,7 +418,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                         Debug.LogError("ArrowsOnGui UICamera == null");
                         return;
                     }
-                    if (mArrowTex != null && !App.Instance.GameCoreIFc.IsActive(NewbieCoverFrameType) && mTextStayTimes <= 0)
+                    if (mArrowTex != null && !App.Instance.GUIFrameMgr.IsActive(NewbieCoverFrameType) && mTextStayTimes <= 0)
                     {
                         if (buf > 0)
                         {
@@ -453,12 +453,12 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             // Runs only while this guide's game state is current and a story id is pending. A
             // BuildingState whose buf has reached zero opens the panel at once, without waiting
             // for the text timer.
-            if (this.mScenarioIndex == App.Instance.GameStateMgr.mCurrentGameState.StateId
+            if (this.mScenarioIndex == App.Instance.GameStateMgr.CurrentState.ID
                 && this.mGuideId != 0)
             {
                 var isUpPush = false;
-                if (App.Instance.GameStateMgr.mCurrentGameState is BuildingState
-                    && (App.Instance.GameStateMgr.mCurrentGameState as BuildingState).buf <= 0)
+                if (App.Instance.GameStateMgr.CurrentState is BuildingState
+                    && (App.Instance.GameStateMgr.CurrentState as BuildingState).buf <= 0)
                 {
                     isUpPush = true;
                 }
@@ -468,12 +468,12 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 {
                     // Opens the story cover frame and hides the main frame. Clearing mGuideId
                     // means this runs once per guide even when no config matches the id.
-                    ScenarioFrame form = (ScenarioFrame) App.Instance.GameCoreIFc.GetFrame(NewbieCoverFrameType);
-                    form.CurConfig = App.Instance.ConfigManager.ScenarioConfigs.QueryConfig(this.mGuideId);
+                    ScenarioFrame form = (ScenarioFrame) App.Instance.GUIFrameMgr.GetFrame(NewbieCoverFrameType);
+                    form.CurConfig = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(this.mGuideId);
                     if (form.CurConfig != null)
                     {
-                        App.Instance.GameCoreIFc.Active(NewbieCoverFrameType);
-                        App.Instance.GameCoreIFc.DeActive(MainFrameType, false);
+                        App.Instance.GUIFrameMgr.Active(NewbieCoverFrameType);
+                        App.Instance.GUIFrameMgr.DeActive(MainFrameType, false);
                         mTextStayTimes = 0;
                     }
                     else
@@ -496,7 +496,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         {
             if (mArrowType == 1 || mArrowType == 3)
             {
-                GUIFrame forms = App.Instance.GameCoreIFc.GetFrame(mArrowDesc.CanvasType);
+                GUIFrame forms = App.Instance.GUIFrameMgr.GetFrame(mArrowDesc.CanvasType);
                 if (forms == null) return;
                 GameObject PForm = forms.gui;
                 if (PForm == null || !PForm.activeSelf) return;

@@ -115,7 +115,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             {
                 return;
             }
-            info.guideData.speak = App.instance.GetMutiText(actorModel.text);
+            info.guideData.speak = App.Instance.TextMgr.GetMutiText(actorModel.text);
             info.scenarioId = actorModel.scenarioId;
             // A step with a scenario gets a 2-second interval. NextStep refuses to advance while
             // the current step's timeInterval is above zero, so such a step holds the guide until
@@ -151,7 +151,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.guideData.uiPath = "NoTarget";
             info.guideData.eventName = "Pass";
 
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
 
             ngList.Add(info);
@@ -178,7 +178,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonMail";
             info.guideData.eventName = "MailFrmMsg";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -191,7 +191,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Tab0:SystemMail/Grid/MailItem(Clone)";
             info.guideData.eventName = "Pass";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -204,7 +204,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "AttachmentBtn";
             info.guideData.eventName = "OnSMUIGetAttachmentBtn";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -219,7 +219,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             // the same delay used by the third task step.
             info.guideData.uiPath = "";
             info.guideData.eventName = "OnReceiveRewardCloseBtn";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -232,7 +232,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "CloseBtn";
             info.guideData.eventName = "CloseMailUIFrame";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 5);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
             guideDict.Add(guideId, ngList);
@@ -259,7 +259,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "b_014_heroesaltar_1(Clone)"; //打开界面
             info.guideData.eventName = "";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
 
             ngList.Add(info);
@@ -273,7 +273,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Anchor/Panel/MenuPos/ButtonFeature4"; //点击祭坛按钮
             info.guideData.eventName = "BuildingFeature4Msg";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -286,7 +286,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Panel/GridImprint/SoulItem(Clone)";
             info.guideData.eventName = "Pass";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -299,7 +299,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "huawen";
             info.guideData.eventName = "Pass";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -312,7 +312,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Close";
             info.guideData.eventName = "CloseSoulHeroList";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 5);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -339,7 +339,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "b_020_herobar_1(Clone)"; //打开招募面板
             info.guideData.eventName = "";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -352,7 +352,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Anchor/Panel/MenuPos/ButtonFeature"; //点击招募按钮
             info.guideData.eventName = "BuildingFeatureMsg";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -365,7 +365,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "1";
             info.guideData.eventName = "SamllRecruit";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -379,7 +379,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "huawen";
             info.guideData.eventName = "Pass";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -406,7 +406,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonHero";
             info.guideData.eventName = "ButtonHeroMsg";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -420,7 +420,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.guideData.uiPath = "HeroListPanel/Grid/HeroItemNewbieGuide";
             info.guideData.eventName = "ActiveHeroMsg";
 
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -434,7 +434,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.guideData.uiPath = "Panel/Grid/ChooseHeroItem(Clone)";
             info.guideData.eventName = "HeroToFightMsg";
 
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -447,7 +447,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "ButtonClose";
             info.guideData.eventName = "HeroToBattleClose";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
             guideDict.Add(guideId, ngList);
@@ -474,7 +474,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonInstance";
             info.guideData.eventName = "OpenInstanceMsg";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -502,7 +502,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonInstance";
             info.guideData.eventName = "OpenInstanceMsg";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -518,7 +518,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 11;
             info.guideData.uiPath = "UI Root/ChapterButtonSet/ChapterButton81000001";
             info.guideData.eventName = "";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -531,7 +531,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 11;
             info.guideData.uiPath = "UI Root/LevelCanvas/LevelBtn89000001";
             info.guideData.eventName = "";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -544,7 +544,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 11;
             info.guideData.uiPath = "Difficult0/FightButton0";
             info.guideData.eventName = "";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -560,7 +560,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 8;
             info.guideData.uiPath = "MainUIS/SoldierBoard/AnchorBottom/WarriorItem1";
             info.guideData.eventName = "";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 5);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -573,7 +573,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 8;
             info.guideData.uiPath = "MainUIS/MainPanel/AnchorBottomRight/Confirm";
             info.guideData.eventName = "BattleConfirmButton";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 6);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -602,7 +602,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonHero";
             info.guideData.eventName = "ButtonHeroMsg";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -616,7 +616,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.guideData.uiPath = "HeroEquip/Weapon";
             info.guideData.eventName = "ChangeWeaponMsg";
 
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -630,7 +630,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.guideData.uiPath = "Panel/Grid/EquipChooseItem(Clone)";
             info.guideData.eventName = "Pass";
 
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -643,7 +643,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "HeroEquip/Weapon";
             info.guideData.eventName = "ChangeWeaponMsg";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -656,7 +656,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Anchor/Panel/ButtonRoot/ButtonStrength";
             info.guideData.eventName = "EquipInfo_Strength";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 5);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -669,7 +669,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "EquipInfo/Button";
             info.guideData.eventName = "UpgradeEquip";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 6);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -682,7 +682,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Close";
             info.guideData.eventName = "CloseUI";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 7);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 7);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -695,7 +695,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "ButtonClose";
             info.guideData.eventName = "HeroToBattleClose";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 8);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 8);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -721,7 +721,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonInstance";
             info.guideData.eventName = "OpenInstanceMsg";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -735,7 +735,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 11;
             info.guideData.uiPath = "UI Root/ChapterButtonSet/ChapterButton81000001";
             info.guideData.eventName = "";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -748,7 +748,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 11;
             info.guideData.uiPath = "UI Root/LevelCanvas/LevelBtn89000002";
             info.guideData.eventName = "";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -761,7 +761,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 11;
             info.guideData.uiPath = "Difficult0/FightButton0";
             info.guideData.eventName = "";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -774,7 +774,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 8;
             info.guideData.uiPath = "MainUIS/MainPanel/AnchorRight/Root/SmallBoard/AutoLoad";
             info.guideData.eventName = "AutoFormation";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 5);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -787,7 +787,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 8;
             info.guideData.uiPath = "MainUIS/MainPanel/AnchorBottomRight/Confirm";
             info.guideData.eventName = "BattleConfirmButton";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 6);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -813,7 +813,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonInstance";
             info.guideData.eventName = "OpenInstanceMsg";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -827,7 +827,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 11;
             info.guideData.uiPath = "UI Root/ChapterButtonSet/ChapterButton81000001";
             info.guideData.eventName = "";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -840,7 +840,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 11;
             info.guideData.uiPath = "UI Root/LevelCanvas/LevelBtn89000003";
             info.guideData.eventName = "";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -853,7 +853,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 11;
             info.guideData.uiPath = "Difficult0/FightButton0";
             info.guideData.eventName = "";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -866,7 +866,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 8;
             info.guideData.uiPath = "MainUIS/MainPanel/AnchorRight/Root/SmallBoard/Clear";
             info.guideData.eventName = "ClearFormation";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 5);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -879,7 +879,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 8;
             info.guideData.uiPath = "MainUIS/MainPanel/AnchorRight/Root/SmallBoard/AutoLoad";
             info.guideData.eventName = "AutoFormation";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 6);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -892,7 +892,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 8;
             info.guideData.uiPath = "MainUIS/MainPanel/AnchorBottomRight/Confirm";
             info.guideData.eventName = "BattleConfirmButton";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 7);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 7);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
             guideDict.Add(guideId, ngList);
@@ -918,7 +918,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonHero";
             info.guideData.eventName = "ButtonHeroMsg";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -932,7 +932,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.guideData.uiPath = "HeroListPanel/Grid/HeroItemNewbieGuide";
             info.guideData.eventName = "ActiveHeroMsg";
 
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -946,7 +946,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.guideData.uiPath = "Panel/Grid/ChooseHeroItem(Clone)";
             info.guideData.eventName = "Pass";
 
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -959,7 +959,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "ButtonClose";
             info.guideData.eventName = "HeroToBattleClose";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
             guideDict.Add(guideId, ngList);
@@ -986,7 +986,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonHero";
             info.guideData.eventName = "ButtonHeroMsg";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -999,7 +999,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "HeroModelPanel/Grid/HeroModelItem(Clone)";
             info.guideData.eventName = "ClkHeroToBattleMsg";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1012,7 +1012,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Panel/bg/shuxing/Data/AdvButton";
             info.guideData.eventName = "Pass";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1025,7 +1025,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Panel/Close";
             info.guideData.eventName = "ClosePromoteHeroConform";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1038,7 +1038,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Panel/Close";
             info.guideData.eventName = "CloseHeroInformation";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 5);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1051,7 +1051,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "ButtonClose";
             info.guideData.eventName = "HeroToBattleClose";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 6);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1080,7 +1080,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonTask";
             info.guideData.eventName = "OpenTaskListMsg"; //任务
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1093,7 +1093,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Panel/Grid/item0";
             info.guideData.eventName = "Pass";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1106,7 +1106,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Anchor/Panel/waikuang";
             info.guideData.eventName = "TaskCompleteOkMsg"; //查看新手引导ok气泡
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1120,7 +1120,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Panel/TaskListClose";
             info.guideData.eventName = "TaskListCloseMsg";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1148,7 +1148,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonHero";
             info.guideData.eventName = "ButtonHeroMsg";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1161,7 +1161,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "HeroModelPanel/Grid/HeroModelItem(Clone)";
             info.guideData.eventName = "ClkHeroToBattleMsg";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1174,7 +1174,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Panel/bg/tabSkill";
             info.guideData.eventName = "TabSkillMsg";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1187,7 +1187,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Panel/bg/jineng/cost/Add";
             info.guideData.eventName = "Pass";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1200,7 +1200,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Panel/Close";
             info.guideData.eventName = "CloseHeroInformation";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 5);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1213,7 +1213,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "ButtonClose";
             info.guideData.eventName = "HeroToBattleClose";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 6);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1241,7 +1241,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonCreate";
             info.guideData.eventName = "CreateBuildingFrameMsg";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1255,7 +1255,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Panel/BuildingBoard/panel_bgup/Panel/Grid/NewGuideBuilding";
             info.guideData.eventName = "CreateBuildingMsg";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1268,7 +1268,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Anchor/Panel/MenuPos/ButtonCreateOk";
             info.guideData.eventName = "Pass";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
             guideDict.Add(guideId, ngList);
@@ -1295,7 +1295,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "b_017_treasurebox_1(Clone)";
             info.guideData.eventName = "";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1308,7 +1308,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Anchor/Panel/MenuPos/ButtonFeature";
             info.guideData.eventName = "BuildingFeatureMsg";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1321,7 +1321,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "middle/PanelCombine/CombineGrid/ArtifactCombineItem(Clone)/NewguideFragmentPiece2";
             info.guideData.eventName = "";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 3);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1334,7 +1334,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Button";
             info.guideData.eventName = "Pass";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 4);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info); 
 
@@ -1347,7 +1347,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Region/Grid/Item(Clone)/icon";
             info.guideData.eventName = "";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 5);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1360,7 +1360,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 8;
             info.guideData.uiPath = "MainUIS/MainPanel/AnchorRight/Root/SmallBoard/AutoLoad";
             info.guideData.eventName = "AutoFormation";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 6);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1373,7 +1373,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 8;
             info.guideData.uiPath = "MainUIS/MainPanel/AnchorBottomRight/Confirm";
             info.guideData.eventName = "BattleConfirmButton";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 7);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 7);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1386,7 +1386,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "ConfirmButton";
             info.guideData.eventName = "Pass";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 8);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 8);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1399,7 +1399,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Panel/Close";
             info.guideData.eventName = "OnArtifactInfoCloseBtn";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 9);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 9);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1412,7 +1412,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Close";
             info.guideData.eventName = "CloseLootUI";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 10);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 10);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1441,7 +1441,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "b_019_warbase_1(Clone)";
             info.guideData.eventName = "";
-            var actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 1);
+            var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1454,7 +1454,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             info.opType = 4;
             info.guideData.uiPath = "Camera/Anchor/Panel/MenuPos/ButtonFeature2";
             info.guideData.eventName = "BuildingFeature2Msg";
-            actorModelText = App.NewbieGuideManager.pbNewbieGuide.GetGuideDetailConf(guideId, 2);
+            actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
@@ -1482,7 +1482,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 currentNewbieGuideIndex = -1;
                 // The result of GetGuideConf is dereferenced directly, so every id in guideDict
                 // needs a control config row.
-                isForce = App.NewbieGuideManager.pbNewbieGuide.GetGuideConf(guideId).isForce;
+                isForce = App.Instance.configMgr.GetGuideConf(guideId).isForce;
             }
         }
 
@@ -1514,7 +1514,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 return;
             }
             // While force guide 59 is active, this guide does not advance.
-            if(App.NewbieGuideManager.forceGuideMgr.IsActive(59))
+            if(App.Instance.GUIFrameMgr.IsActive(59))
             {
                 return;
             }
@@ -1538,7 +1538,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 {
                     // Finishing a step requires the screen to be in the step's opType. Otherwise
                     // the call is dropped and the same step stays active.
-                    if (currentNewbieGuide.opType != App.NewbieGuideManager.viewState.current.opType)
+                    if (currentNewbieGuide.opType != App.Instance.GameStateMgr.CurrentState.ID)
                     {
                         return;
                     }
@@ -1565,7 +1565,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 {
                     // The opType gate works the same way as on the last step. A mismatched view
                     // leaves the index unchanged.
-                    if (currentNewbieGuide.opType != App.NewbieGuideManager.viewState.current.opType)
+                    if (currentNewbieGuide.opType != App.Instance.GameStateMgr.CurrentState.ID)
                     {
                         return;
                     }

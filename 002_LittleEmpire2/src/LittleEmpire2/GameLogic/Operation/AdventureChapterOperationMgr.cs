@@ -29,22 +29,22 @@ namespace LittleEmpire2.GameLogic.Operation
         public AdventureChapterOperationMgr()
         {
             m_inputListener = new InputActionListener();
-            m_inputListener.m_isRealTimeCallBack = true;
-            m_inputListener.m_callBack = CaptureInputAction;
-            m_inputListener.m_priority = 2;
+            m_inputListener.isValid = true;
+            m_inputListener.inputActionCallBack = CaptureInputAction;
+            m_inputListener.priority = 2;
 
-            App.Instance.m_inputMgr.RegisterListener(m_inputListener);
+            App.Instance.InputMgr.RegisterListener(m_inputListener);
             m_isDragging = false;
         }
 
         public override void Release()
         {
-            App.Instance.m_inputMgr.UnRegisterListener(m_inputListener);
+            App.Instance.InputMgr.UnRegisterListener(m_inputListener);
         }
 
         public void AutoMoveForward(Action cb)
         {
-            var camAI = (AdventureChapterCameraAI)App.Instance.m_logicWorld.m_worldCamProp.m_camAI;
+            var camAI = (AdventureChapterCameraAI)App.Instance.LogicSceneMgr.GameCamera.CurCameraAI;
 
             // The flag is cleared after the caller's callback, so input stays blocked while that
             // callback runs.
@@ -67,11 +67,11 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             // Casts directly, so an InvalidCastException is thrown if the world camera is not
             // running the chapter camera AI.
-            var camAI = (AdventureChapterCameraAI)App.Instance.m_logicWorld.m_worldCamProp.m_camAI;
+            var camAI = (AdventureChapterCameraAI)App.Instance.LogicSceneMgr.GameCamera.CurCameraAI;
 
             switch (action.m_type)
             {
-                case (int)InputAction.Type.OnePointClick:
+                case (int)InputActionID.ActionInputOnePointClick:
                     // Taps are ignored while the camera is pushing into a chapter or
                     // auto-scrolling.
                     if (!camAI.m_pushing && !m_isScrolling)
@@ -86,7 +86,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         }
                     }
                     break;
-                case (int)InputAction.Type.OnePointDrag:
+                case (int)InputActionID.ActionInputOnePointDrag:
                     if (!camAI.m_pushing && !m_isScrolling)
                     {
                         IA_OnePointDrag tap = (IA_OnePointDrag)action;
@@ -106,7 +106,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
                     }
                     break;
-                case (int)InputAction.Type.OnePointDragExit:
+                case (int)InputActionID.ActionInputOnePointDragExit:
                     if (!camAI.m_pushing && !m_isScrolling)
                     {
                         IA_OnePointDragExit tap = (IA_OnePointDragExit)action;
@@ -145,23 +145,23 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             ChapterContainer container = ChapterContainer.Instance;
 
-            InstanceConfig instanceConfig = App.Instance.m_configMgr.m_adventureConfig.GetInstanceConfigByIndex(instanceIndex);
+            InstanceConfig instanceConfig = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(instanceIndex);
 
             if (null != instanceConfig)
             {
                 if (container.LevelMapCloseObj != null)
                 {
-                    DataSysAdventure dataSysAdventure = ((DataSysAdventure)App.Instance.m_dataMgr.GetDataSys((int)SysDataType.TYPE_ADVENTURE));
+                    DataSysAdventure dataSysAdventure = ((DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure));
                     // When bNewNormalChapterOpened is set, the chapter with id maxChapterOpened +
                     // 1 is also allowed; e.g. max 3 with the flag lets id 4 open, without it only
                     // ids up to 3.
                     if (dataSysAdventure.maxChapterOpened >= instanceConfig.id - (dataSysAdventure.bNewNormalChapterOpened ? 1 : 0))
                     {
-                        DataSysUser dataSysUser = ((DataSysUser)App.Instance.m_dataMgr.GetDataSys((int)SysDataType.TYPE_USER));
+                        DataSysUser dataSysUser = ((DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User));
                         if (dataSysUser.userData.level >= instanceConfig.nNeedUserLevel)
                         {
                             //active cam AI.
-                            var camAI = (AdventureChapterCameraAI)App.Instance.m_logicWorld.m_worldCamProp.m_camAI;
+                            var camAI = (AdventureChapterCameraAI)App.Instance.LogicSceneMgr.GameCamera.CurCameraAI;
                             var buttons = GameObject.Find("ChapterButtonModels").GetComponent<ChapterModelButtons>();
                             camAI.PushToChapter(buttons.CameraAnchors[instanceIndex].position,
                                 buttons.CameraAnchors[instanceIndex].rotation,
@@ -186,21 +186,21 @@ namespace LittleEmpire2.GameLogic.Operation
 
                             // Advances the tutorial only when its current step points at this
                             // exact button path.
-                            if (App.Instance.mNoviceMgr.NoviceOngoing != null && App.Instance.mNoviceMgr.NoviceOngoing.m_stepConfig.targetPath == "UI Root/ChapterButtonSet/ChapterButton81000001")
+                            if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.m_stepConfig.targetPath == "UI Root/ChapterButtonSet/ChapterButton81000001")
                             {
-                                App.Instance.mNoviceMgr.NextStep();
+                                App.Instance.NewbieGuideMgr.NextStep();
                             }
                         }
                         else
                         {
                             // The shown level is nNeedUserLevel + 1 while the check above passes
                             // at nNeedUserLevel itself.
-                            UICommon.ShowToast(string.Format(App.Instance.mI18NMgr.GetMutiText("text_667"),instanceConfig.nNeedUserLevel + 1));
+                            UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_667"),instanceConfig.nNeedUserLevel + 1));
                         }
                     }
                     else
                     {
-                        UICommon.ShowToast(App.Instance.mI18NMgr.GetMutiText("text_666"));
+                        UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_666"));
                     }
                 }
                 else 
@@ -225,7 +225,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
         private void ActiveChapterByIDNow(int chapterID)
         {
-            var index = App.Instance.m_configMgr.m_adventureConfig.GetInstanceIndex(chapterID);
+            var index = App.Instance.configMgr.InstanceConfigManager.GetInstanceIndex(chapterID);
 
             ActivateChapter(index, false);
         }

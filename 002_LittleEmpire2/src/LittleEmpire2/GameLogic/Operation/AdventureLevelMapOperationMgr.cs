@@ -19,16 +19,16 @@ namespace LittleEmpire2.GameLogic.Operation
 		public AdventureLevelMapOperationMgr()
 		{
             m_inputListener = new InputActionListener();
-            m_inputListener.m_isRealTimeCallBack = true;
-            m_inputListener.m_callBack = CaptureInputAction;
-            m_inputListener.m_priority = 2;
+            m_inputListener.isValid = true;
+            m_inputListener.inputActionCallBack = CaptureInputAction;
+            m_inputListener.priority = 2;
 
-            App.Instance.m_inputMgr.RegisterListener(m_inputListener);
+            App.Instance.InputMgr.RegisterListener(m_inputListener);
 		}
 
         public override void Release()
         {
-            App.Instance.m_inputMgr.UnRegisterListener(m_inputListener);
+            App.Instance.InputMgr.UnRegisterListener(m_inputListener);
         }
 
         protected override void CaptureInputAction(InputAction action)
@@ -36,22 +36,22 @@ namespace LittleEmpire2.GameLogic.Operation
             Logger.Log("Capture Input Action.");
             switch (action.m_type)
             {
-                case (int)InputAction.Type.OnePointPress:
+                case (int)InputActionID.ActionInputOnePointPress:
                     // On devices, selection happens on press; in the editor, on click. Other
                     // platforms never select.
                     if (RuntimePlatform.Android == Application.platform || RuntimePlatform.IPhonePlayer == Application.platform)
                     {
                         IA_OnePointPress tap = action as IA_OnePointPress;
                         // 500 is passed to SelectObj as a parameter of the pick.
-                        m_selectedObj = App.Instance.m_logicWorld.SelectObj(tap.m_pointBeganPos, 500);
+                        m_selectedObj = App.Instance.LogicSceneMgr.SelectObj(tap.m_pointBeganPos, 500);
                         ExecuteSelection();
                     }
                     break;
-                case (int)InputAction.Type.OnePointClick:
+                case (int)InputActionID.ActionInputOnePointClick:
                     if (RuntimePlatform.OSXEditor == Application.platform || RuntimePlatform.WindowsEditor == Application.platform)
                     {
                         IA_OnePointClick tap = action as IA_OnePointClick;
-                        m_selectedObj = App.Instance.m_logicWorld.SelectObj(tap.m_screenPos, 500);
+                        m_selectedObj = App.Instance.LogicSceneMgr.SelectObj(tap.m_screenPos, 500);
                         ExecuteSelection();
                     }
                     break;                

@@ -22,25 +22,25 @@ namespace LittleEmpire2.GameLogic.Operation
 		public BattleObserveOperationMgr()
 		{
             m_inputListener = new InputActionListener();
-            m_inputListener.m_isRealTimeCallBack = true;
-            m_inputListener.m_callBack = CaptureInputAction;
-            m_inputListener.m_priority = 2;
+            m_inputListener.isValid = true;
+            m_inputListener.inputActionCallBack = CaptureInputAction;
+            m_inputListener.priority = 2;
 
-            App.Instance.m_inputMgr.RegisterListener(m_inputListener);
+            App.Instance.InputMgr.RegisterListener(m_inputListener);
 		}
 		
 		public override void Release()
 		{
-			App.Instance.m_inputMgr.UnRegisterListener(m_inputListener);
+			App.Instance.InputMgr.UnRegisterListener(m_inputListener);
 		}
 		
 		protected override void CaptureInputAction(InputAction action)
 		{
-			var camAI = App.Instance.m_logicWorld.m_worldCamProp.m_camAI as BattleObserveCamAI;
+			var camAI = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as BattleObserveCamAI;
 			
 			switch (action.m_type)
 			{
-				case (int)InputAction.Type.OnePointDrag:
+				case (int)InputActionID.ActionInputOnePointDrag:
 				{
                     camAI.PrepareLookScale();
                     IA_OnePointDrag tap = (IA_OnePointDrag)action;
@@ -57,27 +57,27 @@ namespace LittleEmpire2.GameLogic.Operation
 					}
 				}
 					break;
-				case (int)InputAction.Type.OnePointDragExit:
+				case (int)InputActionID.ActionInputOnePointDragExit:
 					// Every gesture end or new touch clears the angles, so the next drag starts
 					// fresh instead of jumping.
 					m_fCurrentAngle = m_fLastAngle = 0f;
 					camAI.PrepareLookScale();
 					break;
-				case (int)InputAction.Type.OnePointPress:
+				case (int)InputActionID.ActionInputOnePointPress:
 					m_fCurrentAngle = m_fLastAngle = 0f;
 					camAI.PrepareLookScale();
 					break;
-				case (int)InputAction.Type.OnePointClick:
+				case (int)InputActionID.ActionInputOnePointClick:
 					m_fCurrentAngle = m_fLastAngle = 0f;
 					camAI.PrepareLookScale();
 					break;
-				case (int)InputAction.Type.TwoPointDragExit:
+				case (int)InputActionID.ActionInputTwoPointDragExit:
 					m_fCurrentAngle = m_fLastAngle = 0f;
 					camAI.PrepareLookScale();
 					break;
 				case (int)InputAction.Type.TwoPointPress:
 					break;
-				case (int)InputAction.Type.TwoPointDrag:
+				case (int)InputActionID.ActionInputTwoPointDrag:
 				{
 					var p  = action as IA_TwoPointDrag;
 					// The distance between the old and current positions is passed to CamLookScale

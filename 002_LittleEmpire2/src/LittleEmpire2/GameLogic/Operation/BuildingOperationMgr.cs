@@ -37,31 +37,31 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             // The constructor must run while the current game state is a BuildingState, or this
             // cast throws.
-            BuildingState buildingState = (BuildingState)App.ࠎ.ࠚ.ࡖ;
-            soundMgr = buildingState.bub;
-            chs = new InputActionListener();
-            chs.ࣈ = true;
+            BuildingState buildingState = (BuildingState)App.Instance.GameStateMgr.CurrentState;
+            soundMgr = buildingState.soundEffect;
+            m_inputListener = new InputActionListener();
+            m_inputListener.isValid = true;
             // Input actions reach this manager only through this listener, so Release must
             // unregister it or callbacks keep arriving after disposal.
-            chs.avf = new InputActionListener.InputActionCallBack(this.CaptureInputAction);
-            chs.ࡕ = 2;
-            App.ࡑ.ࠔ.RegisterListener(chs);
+            m_inputListener.inputActionCallBack = new InputActionListener.InputActionCallBack(this.CaptureInputAction);
+            m_inputListener.priority = 2;
+            App.Instance.InputMgr.RegisterListener(m_inputListener);
         }
 
         public override void Release()
         {
             // The state reset below is guarded by a type check because Release can run after the
             // game has already switched to another state.
-            App.ࡑ.ࠔ.UnRegisterListener(chs);
-            if (App.ࠎ.ࠚ.ࡖ is BuildingState)
+            App.Instance.InputMgr.UnRegisterListener(m_inputListener);
+            if (App.Instance.GameStateMgr.CurrentState is BuildingState)
             {
                 if (selectedBuilding != null)
                 {
-                    selectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingNormal);
+                    selectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
                 }
                 if (lastSelectedBuilding != null)
                 {
-                    lastSelectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingNormal);
+                    lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
                 }
             }
 
@@ -71,12 +71,12 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             // Both drag points are projected onto the terrain, so panning follows world distance
             // rather than screen pixels.
-            Vector3 lastPoint = App.ࠎ.ࢇ.GetTerrainInsect(lastDragPos);
-            Vector3 currentPoint = App.ࠎ.ࢇ.GetTerrainInsect(currentDragPos);
+            Vector3 lastPoint = App.Instance.LogicSceneMgr.GetTerrainInsect(lastDragPos);
+            Vector3 currentPoint = App.Instance.LogicSceneMgr.GetTerrainInsect(currentDragPos);
             // The offset is last minus current, so the camera moves against the finger and the
             // ground appears to stay under it.
             Vector2 v = new Vector2(lastPoint.x - currentPoint.x, lastPoint.z - currentPoint.z);
-            (App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI).CamMove(v);
+            (App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI).CamMove(v);
         }
 
         /// <summary>
@@ -85,10 +85,10 @@ namespace LittleEmpire2.GameLogic.Operation
         /// </summary>
         private bool ClickMonster(Vector2 screenPos)
         {
-            LogicObj monster = App.ࠎ.ࢇ.SelectMonster(screenPos);
+            LogicObj monster = App.Instance.LogicSceneMgr.SelectMonster(screenPos);
             if (monster != null)
             {
-                WanderWarriorComp comp = monster.GetComp(CompType.WanderWarriorComp) as WanderWarriorComp;
+                WanderWarriorComp comp = monster.GetComp(LogicObjCompID.WanderWarrior) as WanderWarriorComp;
                 if (comp != null)
                 {
                     comp.RandomActing();
@@ -108,9 +108,9 @@ namespace LittleEmpire2.GameLogic.Operation
             if (selectedBuilding == lastSelectedBuilding && selectedBuilding != null)
             {
                 //如果这个建筑正处于被改变场景状态，就转换成正常状态
-                if (lastSelectedBuilding.ࡦ.ces is SampleBuildingSelectedState)
+                if (lastSelectedBuilding.StateMgr._State is SampleBuildingSelectedState)
                 {
-                    lastSelectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingNormal);
+                    lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
                     selectedBuilding = null;
                 }
                 else
@@ -123,11 +123,11 @@ namespace LittleEmpire2.GameLogic.Operation
                         return true;
                     }
 
-                    SampleBuildingDataComp dataComp = lastSelectedBuilding.GetComp(CompType.BuildingDataComp) as SampleBuildingDataComp;
-                    dataComp.ࣉ = true;
-                    dataComp.ࠂ = false;
+                    SampleBuildingDataComp dataComp = lastSelectedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                    dataComp.mSelectable = true;
+                    dataComp.mMovable = false;
                     soundMgr.PlaySelectionSound((GlobalType)dataComp.erl.type);
-                    lastSelectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingSelected);
+                    lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingSelected);
                 }
                 
                 pressedBuilding = null;
@@ -138,17 +138,17 @@ namespace LittleEmpire2.GameLogic.Operation
             if (lastSelectedBuilding != null)
             {
                 //切回正常状态上次选择的建筑
-                lastSelectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingNormal);
+                lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
                 // Leaving a building on a forbidden cell restores the first valid position
                 // recorded while dragging; a zero vector means no valid position was ever
                 // recorded, so it stays where it is.
-                if (App.ࠎ.ࢇ.IsForbidenBuild(lastSelectedBuilding.ࡣ.transform.position, lastSelectedBuilding))
+                if (App.Instance.LogicSceneMgr.IsForbidenBuild(lastSelectedBuilding.DisplayObject.transform.position, lastSelectedBuilding))
                 {
-                    SampleBuildingDataComp dataComp = lastSelectedBuilding.GetComp(CompType.BuildingDataComp) as SampleBuildingDataComp;
-                    if (dataComp.ࢵ != Vector3.zero)
+                    SampleBuildingDataComp dataComp = lastSelectedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                    if (dataComp.originalPos != Vector3.zero)
                     {
-                        lastSelectedBuilding.ࡣ.transform.position = dataComp.ࢵ;
-                        DataSysBuildings dataSysBuildings = App.ࠎ.eqy.GetDataSys(GlobalType.BUILDING) as DataSysBuildings;
+                        lastSelectedBuilding.DisplayObject.transform.position = dataComp.originalPos;
+                        DataSysBuildings dataSysBuildings = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
                         dataSysBuildings.TransformBuilding(lastSelectedBuilding);
                     }
                 }
@@ -156,22 +156,22 @@ namespace LittleEmpire2.GameLogic.Operation
 
             if (selectedBuilding != null)
             {
-                SampleBuildingDataComp dataComp = selectedBuilding.GetComp(CompType.BuildingDataComp) as SampleBuildingDataComp;
-                dataComp.ࣉ = true;
-                dataComp.ࠂ = false;
+                SampleBuildingDataComp dataComp = selectedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                dataComp.mSelectable = true;
+                dataComp.mMovable = false;
 
                 // A material collector with finished production is harvested by message instead of
                 // entering the selected state, so no selection sound plays.
                 if (dataComp.erl.type == (int)GlobalType.BUILDING_MATERIALCOLLETE
-                && dataComp.ࡢ.ࡦ.ces is SampleBuildingProduceCompleteState)
+                && dataComp.Owner.StateMgr._State is SampleBuildingProduceCompleteState)
                 {
                     HarvestSelectMsg msg = new HarvestSelectMsg("HarvestSelectMsg");
-                    msg.ࡐ = selectedBuilding;
-                    App.ࠎ.ࡔ.ࢯ.SendMsg(msg);
+                    msg.mParam = selectedBuilding;
+                    App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
                 }
                 else
                 {
-                    selectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingSelected);
+                    selectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingSelected);
                     soundMgr.PlaySelectionSound((GlobalType)dataComp.erl.type);
                 }
 
@@ -187,14 +187,14 @@ namespace LittleEmpire2.GameLogic.Operation
         private bool SelectBuilding(Vector2 screenPos)
         {
             lastSelectedBuilding = selectedBuilding;
-            selectedBuilding = App.ࠎ.ࢇ.SelectBuilding(screenPos);
+            selectedBuilding = App.Instance.LogicSceneMgr.SelectBuilding(screenPos);
             //如果是同一个建筑
             if (selectedBuilding == lastSelectedBuilding && selectedBuilding != null)
             {
                 //如果这个建筑正处于被改变场景状态，就转换成正常状态
-                if (lastSelectedBuilding.ࡦ.ces is SampleBuildingSelectedState)
+                if (lastSelectedBuilding.StateMgr._State is SampleBuildingSelectedState)
                 {
-                    lastSelectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingNormal);
+                    lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
                     selectedBuilding = null;
                 }
                 else
@@ -204,11 +204,11 @@ namespace LittleEmpire2.GameLogic.Operation
                         return true;
                     }
 
-                    SampleBuildingDataComp dataComp = lastSelectedBuilding.GetComp(CompType.BuildingDataComp) as SampleBuildingDataComp;
-                    dataComp.ࣉ = true;
-                    dataComp.ࠂ = false;
+                    SampleBuildingDataComp dataComp = lastSelectedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                    dataComp.mSelectable = true;
+                    dataComp.mMovable = false;
                     soundMgr.PlaySelectionSound((GlobalType)dataComp.erl.type);
-                    lastSelectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingSelected);
+                    lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingSelected);
                 }
                 
                 pressedBuilding = null;
@@ -219,14 +219,14 @@ namespace LittleEmpire2.GameLogic.Operation
             if (lastSelectedBuilding != null)
             {
                 //切回正常状态上次选择的建筑
-                lastSelectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingNormal);
-                if (App.ࠎ.ࢇ.IsForbidenBuild(lastSelectedBuilding.ࡣ.transform.position, lastSelectedBuilding))
+                lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
+                if (App.Instance.LogicSceneMgr.IsForbidenBuild(lastSelectedBuilding.DisplayObject.transform.position, lastSelectedBuilding))
                 {
-                    SampleBuildingDataComp dataComp = lastSelectedBuilding.GetComp(CompType.BuildingDataComp) as SampleBuildingDataComp;
-                    if (dataComp.ࢵ != Vector3.zero)
+                    SampleBuildingDataComp dataComp = lastSelectedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                    if (dataComp.originalPos != Vector3.zero)
                     {
-                        lastSelectedBuilding.ࡣ.transform.position = dataComp.ࢵ;
-                        DataSysBuildings dataSysBuildings = App.ࠎ.eqy.GetDataSys(GlobalType.BUILDING) as DataSysBuildings;
+                        lastSelectedBuilding.DisplayObject.transform.position = dataComp.originalPos;
+                        DataSysBuildings dataSysBuildings = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
                         dataSysBuildings.TransformBuilding(lastSelectedBuilding);
                     }
                 }
@@ -234,20 +234,20 @@ namespace LittleEmpire2.GameLogic.Operation
 
             if (selectedBuilding != null)
             {
-                SampleBuildingDataComp dataComp = selectedBuilding.GetComp(CompType.BuildingDataComp) as SampleBuildingDataComp;
-                dataComp.ࣉ = true;
-                dataComp.ࠂ = false;
+                SampleBuildingDataComp dataComp = selectedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                dataComp.mSelectable = true;
+                dataComp.mMovable = false;
 
                 if (dataComp.erl.type == (int)GlobalType.BUILDING_MATERIALCOLLETE
-                && dataComp.ࡢ.ࡦ.ces is SampleBuildingProduceCompleteState)
+                && dataComp.Owner.StateMgr._State is SampleBuildingProduceCompleteState)
                 {
                     HarvestSelectMsg msg = new HarvestSelectMsg("HarvestSelectMsg");
-                    msg.ࡐ = selectedBuilding;
-                    App.ࠎ.ࡔ.ࢯ.SendMsg(msg);
+                    msg.mParam = selectedBuilding;
+                    App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
                 }
                 else
                 {
-                    selectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingSelected);
+                    selectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingSelected);
                     soundMgr.PlaySelectionSound((GlobalType)dataComp.erl.type);
                 }
 
@@ -261,40 +261,40 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             // True only while the building is being dragged and its placement flag is false; any
             // other state counts as valid.
-            SampleBuildingTransformingState transformingState = building.ࡦ.ces as SampleBuildingTransformingState;
+            SampleBuildingTransformingState transformingState = building.StateMgr._State as SampleBuildingTransformingState;
             if (transformingState != null)
             {
-                return transformingState.erm == false;
+                return transformingState.CanSetBuilding == false;
             }
             return false;
         }
 
         private bool SelectArena(Vector2 screenPos)
         {
-            NormalCamAI camAI = (App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI);
-            if (!camAI.bdn)
+            NormalCamAI camAI = (App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI);
+            if (!camAI._autoMoveCam)
             {
-                LogicObj arena = App.ࠎ.ࢇ.SelectObj(screenPos, (int)GlobalType.Arena);
+                LogicObj arena = App.Instance.LogicSceneMgr.SelectObj(screenPos, (int)GlobalType.Arena);
                 if (arena != null)
                 {
-                    if (App.ࠎ.erb.ࡀ != null)
+                    if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null)
                     {
                         // These tutorial step numbers are advanced only by opening the arena;
                         // other steps are left alone.
-                        if (App.ࠎ.erb.cgs == 10 || App.ࠎ.erb.cgs == 12 || App.ࠎ.erb.cgs == 16)
+                        if (App.Instance.NewbieGuideMgr.currentNewbieStep == 10 || App.Instance.NewbieGuideMgr.currentNewbieStep == 12 || App.Instance.NewbieGuideMgr.currentNewbieStep == 16)
                         {
-                            App.ࠎ.erb.NextStep();
+                            App.Instance.NewbieGuideMgr.NextStep();
                         }
                         
                     }
-                    App.emy.Play(AudioResources.build_placing, false, false);
+                    App.Instance.SoundMgr.Play(AudioResources.build_placing, false, false);
                     SwitchingStateParam switchParam = new SwitchingStateParam();
-                    switchParam.ࢧ = "InstanceChapterSelectScene";
-                    switchParam.but = (int)StateType.AdventureInstanceSelect;
-                    switchParam.buu = new AdventureChapterStateParam(0);
-                    switchParam.bus = SwitchingStateParam.SwitchingStyle.Normal;
+                    switchParam.resName = "InstanceChapterSelectScene";
+                    switchParam.switchToStateId = (int)StateType.AdventureInstanceSelect;
+                    switchParam.switchToStateParam = new AdventureChapterStateParam(0);
+                    switchParam.switchingStyle = SwitchingStateParam.SwitchingStyle.Normal;
 
-                    App.ࠎ.ࠚ.SwitchTo(StateType.AdventureMain, switchParam);
+                    App.Instance.GameStateMgr.SwitchTo(StateType.AdventureMain, switchParam);
                     return true;
                 }
             }
@@ -303,24 +303,24 @@ namespace LittleEmpire2.GameLogic.Operation
         private bool SelectTerrain(Vector2 screenPos)
         {
             // Terrain taps are ignored while the reconnect or network-wait dialogs are shown.
-            if (CommonDialogFrame.dei.eto || NetWaitUIFrame.ࢃ.eto)
+            if (CommonDialogFrame.instance.IsActived || NetWaitUIFrame.mThis.IsActived)
             {
                 return false;
             }
 
             bool hit = false;
-            NormalCamAI camAI = App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI;
-            if (!camAI.bdn)
+            NormalCamAI camAI = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
+            if (!camAI._autoMoveCam)
             {
-                List<LogicObj> terrains = App.ࠎ.ࢇ.GetLogicObjsByType((int)GlobalType.TERRAIN);
+                List<LogicObj> terrains = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)GlobalType.TERRAIN);
                 if (terrains.Count > 0)
                 {
                     // Only the first terrain object is hit-tested; with no terrain the tap misses.
-                    hit = App.ࠎ.ࢇ.HitObj(screenPos, terrains[0]);
+                    hit = App.Instance.LogicSceneMgr.HitObj(screenPos, terrains[0]);
                 }
                 if (hit)
                 {
-                    App.ࠎ.ࡔ.Active(UIID.FRAME_ALTAR);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroAltar);
                 }
             }
             return hit;
@@ -330,12 +330,12 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             if (selectedBuilding != null)
             {
-                ((BuildingState)(App.ࠎ.ࠚ.ࡖ)).ShowAllBuildingsGrounds();
-                App.ࠎ.ࢇ.BuildGround();
-                Vector3 v2 = App.ࠎ.ࢇ.GetTerrainInsect(currentDragPos);
-                SampleBuildingDataComp dataComp = selectedBuilding.GetComp(CompType.BuildingDataComp) as SampleBuildingDataComp;
-                int gridWidth = dataComp.ࡿ;
-                int gridHeight = dataComp.ࢱ;
+                ((BuildingState)(App.Instance.GameStateMgr.CurrentState)).ShowAllBuildingsGrounds();
+                App.Instance.LogicSceneMgr.BuildGround();
+                Vector3 v2 = App.Instance.LogicSceneMgr.GetTerrainInsect(currentDragPos);
+                SampleBuildingDataComp dataComp = selectedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                int gridWidth = dataComp.bWidth;
+                int gridHeight = dataComp.bHeight;
 
                 float disX;
                 float disZ;
@@ -374,31 +374,31 @@ namespace LittleEmpire2.GameLogic.Operation
                     v4 = true;
                 }
 
-                selectedBuilding.ࡣ.transform.position = v3;
+                selectedBuilding.DisplayObject.transform.position = v3;
                
                 // The building is switched into the transforming state on every drag step, whether
                 // or not the spot is valid.
-                SampleBuildingTransformingState transformingState = selectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingTransforming) as SampleBuildingTransformingState;
-                if (App.ࠎ.ࢇ.IsForbidenBuild(v3, selectedBuilding))
+                SampleBuildingTransformingState transformingState = selectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingTransforming) as SampleBuildingTransformingState;
+                if (App.Instance.LogicSceneMgr.IsForbidenBuild(v3, selectedBuilding))
                 {
-                    transformingState.erm = false;
+                    transformingState.CanSetBuilding = false;
                     if (v4 && Time.time - lastMoveSoundTime >= MoveSoundInterval)
                     {
-                        App.emy.Play(AudioResources.bad_move, false, true);
+                        App.Instance.SoundMgr.Play(AudioResources.bad_move, false, true);
                         lastMoveSoundTime = Time.time;
                     }
                 }
                 else
                 {
-                    transformingState.erm = true;
-                    DataSysBuildings dataSysBuildings = App.ࠎ.eqy.GetDataSys(GlobalType.BUILDING) as DataSysBuildings;
+                    transformingState.CanSetBuilding = true;
+                    DataSysBuildings dataSysBuildings = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
                     // Only valid positions are written to the building data; invalid ones move the
                     // visual alone.
                     dataSysBuildings.TransformBuilding(selectedBuilding);
 
                     if (v4 && Time.time - lastMoveSoundTime >= MoveSoundInterval)
                     {
-                        App.emy.Play(AudioResources.good_move, false, true);
+                        App.Instance.SoundMgr.Play(AudioResources.good_move, false, true);
                         lastMoveSoundTime = Time.time;
                     }
 
@@ -406,7 +406,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     // SelectBuilding restores; the flag is reset on release.
                     if (isFirstValidMove)
                     {
-                        dataComp.ࢵ = v3;
+                        dataComp.originalPos = v3;
                         isFirstValidMove = false;
                     }
                 }
@@ -416,31 +416,31 @@ namespace LittleEmpire2.GameLogic.Operation
         protected override void CaptureInputAction(InputAction inputAction)
         {
             //如果正处于断线重连弹窗显示状态，就不能操作，（这个时候除了显示当前的UI无法对其他的UI进行操作）
-            if (CommonDialogFrame.dei.eto || NetWaitUIFrame.ࢃ.eto)
+            if (CommonDialogFrame.instance.IsActived || NetWaitUIFrame.mThis.IsActived)
             {
                 return;
             }
 
-            NormalCamAI camAI = App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI;
+            NormalCamAI camAI = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
             //镜头目标到达中， 不能操作
-            if (camAI.bdn)
+            if (camAI._autoMoveCam)
             {
                 return;
             }
 
             // While the camera is orbiting, all input is ignored; while the orbit is paused, only
             // taps (type 1) get through.
-            if (camAI.ࣂ != NormalCamAI.SurroundState.None && camAI.ࣂ != NormalCamAI.SurroundState.Pause)
+            if (camAI.CurrentSurroundingState != NormalCamAI.SurroundState.None && camAI.CurrentSurroundingState != NormalCamAI.SurroundState.Pause)
             {
                 return;
             }
 
-            if (camAI.ࣂ == NormalCamAI.SurroundState.Pause && inputAction.ave != 1)
+            if (camAI.CurrentSurroundingState == NormalCamAI.SurroundState.Pause && inputAction.ActionID != 1)
             {
                 return;
             }
 
-            switch (inputAction.ave)
+            switch (inputAction.ActionID)
             {
                 case 3:
                     {
@@ -451,12 +451,12 @@ namespace LittleEmpire2.GameLogic.Operation
                         // points so the first pan delta is zero.
                         if (lastDragPos == Vector2.zero)
                         {
-                            lastDragPos = currentDragPos = drag.ࡷ;
+                            lastDragPos = currentDragPos = drag.position;
                         }
                         else
                         {
                             lastDragPos = currentDragPos;
-                            currentDragPos = drag.ࡷ;
+                            currentDragPos = drag.position;
                         }
                         // The building moves only if the drag began on it while it was already
                         // selected; otherwise the drag pans the camera.
@@ -479,13 +479,13 @@ namespace LittleEmpire2.GameLogic.Operation
 
                         IA_OnePointPress press = inputAction as IA_OnePointPress;
 
-                        if (App.ࠎ.ࢇ.IsSelectBuilding(press.ࠕ, selectedBuilding))
+                        if (App.Instance.LogicSceneMgr.IsSelectBuilding(press.startPosition, selectedBuilding))
                         {
                             this.pressedBuilding = selectedBuilding;
                         }
                         else
                         {
-                            this.pressedBuilding = App.ࠎ.ࢇ.SelectBuilding(press.ࠕ);
+                            this.pressedBuilding = App.Instance.LogicSceneMgr.SelectBuilding(press.startPosition);
                         }
                     }
                     break;
@@ -495,15 +495,15 @@ namespace LittleEmpire2.GameLogic.Operation
                         this.lastDragPos = currentDragPos = Vector2.zero;
                         camAI.PrepareLookScale();
 
-                        if (BuildingListFrame.ddy.eto)
+                        if (BuildingListFrame.instance.IsActived)
                         {
-                            App.ࠎ.ࡔ.DeActive(UIID.FRAME_BUILDING, false);
-                            MainUIFrame.ࡼ.NormalState();
+                            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BuildingList, false);
+                            MainUIFrame.mThis.NormalState();
                         }
 
                         IA_OnePointClick click = inputAction as IA_OnePointClick;
                       
-                        Vector2 clickPos = click.aus;
+                        Vector2 clickPos = click.position;
                         // Handlers short-circuit in priority order: unit, building, terrain, and
                         // the arena only when none of them take the tap.
                         if (ClickMonster(clickPos) || SelectBuilding(clickPos) || SelectTerrain(clickPos))
@@ -525,34 +525,34 @@ namespace LittleEmpire2.GameLogic.Operation
                         // Release ends the drag, so the next drag records a new fallback position.
                         isFirstValidMove = true;
 
-                        if (selectedBuilding != null && selectedBuilding.ࡣ != null)
+                        if (selectedBuilding != null && selectedBuilding.DisplayObject != null)
                         {
-                            ((BuildingState)App.ࠎ.ࠚ.ࡖ).HideAllBuildingsGrounds();
-                            App.ࠎ.ࢇ.DestroyGround();
+                            ((BuildingState)App.Instance.GameStateMgr.CurrentState).HideAllBuildingsGrounds();
+                            App.Instance.LogicSceneMgr.DestroyGround();
 
                             // A drop on a forbidden cell keeps the building in the transforming
                             // state with an invalid flag, so a later tap leaves it in place.
-                            if (App.ࠎ.ࢇ.IsForbidenBuild(selectedBuilding.ࡣ.transform.position, selectedBuilding))
+                            if (App.Instance.LogicSceneMgr.IsForbidenBuild(selectedBuilding.DisplayObject.transform.position, selectedBuilding))
                             {
-                                SampleBuildingTransformingState transformingState = selectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingTransforming) as SampleBuildingTransformingState;
-                                transformingState.erm = false;
-                                App.emy.Play(AudioResources.bad_move, false, true);
+                                SampleBuildingTransformingState transformingState = selectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingTransforming) as SampleBuildingTransformingState;
+                                transformingState.CanSetBuilding = false;
+                                App.Instance.SoundMgr.Play(AudioResources.bad_move, false, true);
                             }
                             else
                             {
-                                SampleBuildingDataComp dataComp = selectedBuilding.GetComp(CompType.BuildingDataComp) as SampleBuildingDataComp;
-                                dataComp.ࣉ = false;
+                                SampleBuildingDataComp dataComp = selectedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                                dataComp.mSelectable = false;
                                 // This flag is set only when the drag actually moved this building
                                 // and not the camera.
                                 if (pressedBuilding == selectedBuilding)
                                 {
-                                    dataComp.ࠂ = true;
+                                    dataComp.mMovable = true;
                                 }
                                 else
                                 {
-                                    dataComp.ࠂ = false;
+                                    dataComp.mMovable = false;
                                 }
-                                selectedBuilding.ࡦ.ChangeToState((int)StateType.BuildingSelected);
+                                selectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingSelected);
                             }
                         }
 
@@ -568,19 +568,19 @@ namespace LittleEmpire2.GameLogic.Operation
                     {
                         this.lastDragPos = currentDragPos = Vector2.zero;
                         IA_TwoPointDrag twoPointDrag = inputAction as IA_TwoPointDrag;
-                        float zooming = Vector2.Distance(twoPointDrag.auy, twoPointDrag.ࡎ);
+                        float zooming = Vector2.Distance(twoPointDrag.position0, twoPointDrag.position1);
                         camAI.CamLookScale(zooming);
 
                         // Both angles being zero marks the first two-finger frame; it only records
                         // a baseline, so there is no jump in rotation.
                         if (currentTwoPointAngle == 0 && lastTwoPointAngle == 0)
                         {
-                            Vector2 v = twoPointDrag.ࡎ - twoPointDrag.auy;
+                            Vector2 v = twoPointDrag.position1 - twoPointDrag.position0;
                             currentTwoPointAngle = Mathf.Atan2(v.y, v.x);
                         }
                         else
                         {
-                            Vector2 v = twoPointDrag.ࡎ - twoPointDrag.auy;
+                            Vector2 v = twoPointDrag.position1 - twoPointDrag.position0;
                             lastTwoPointAngle = currentTwoPointAngle;
                             currentTwoPointAngle = Mathf.Atan2(v.y, v.x);
 
@@ -646,7 +646,7 @@ namespace LittleEmpire2.GameLogic.Operation
             {
                 sound = AudioResources.adorning;
             }
-            App.emy.Play(sound, false, false);
+            App.Instance.SoundMgr.Play(sound, false, false);
         }
         public void OnValidMove()
         {
@@ -658,7 +658,7 @@ namespace LittleEmpire2.GameLogic.Operation
             // Repeated valid moves stay silent until an invalid move clears the flag.
             if (!isValidMoveSoundPlayed)
             {
-                App.emy.Play(AudioResources.good_move, false, true);
+                App.Instance.SoundMgr.Play(AudioResources.good_move, false, true);
                 isValidMoveSoundPlayed = true;
             }
         }
@@ -672,7 +672,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
             if (!isInvalidMoveSoundPlayed)
             {
-                App.emy.Play(AudioResources.bad_move, false, true);
+                App.Instance.SoundMgr.Play(AudioResources.bad_move, false, true);
                 isInvalidMoveSoundPlayed = true;
             }
         }

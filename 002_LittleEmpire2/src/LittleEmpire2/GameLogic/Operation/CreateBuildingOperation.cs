@@ -28,26 +28,26 @@ namespace LittleEmpire2.GameLogic.Operation
         private Vector2 lastTwoPointDir = Vector2.zero;
         public CreateBuildingOperation()
         {
-            chs = new InputActionListener();
-            chs.ࣈ = true;
-            chs.avf = CaptureInputAction;
-            chs.ࡕ = 2;
-            App.ࡑ.ࠔ.RegisterListener(chs);
+            m_inputListener = new InputActionListener();
+            m_inputListener.isValid = true;
+            m_inputListener.inputActionCallBack = CaptureInputAction;
+            m_inputListener.priority = 2;
+            App.Instance.InputMgr.RegisterListener(m_inputListener);
             // The placement grid is shown for the whole lifetime of this operation, and Release
             // destroys it.
-            App.ࠎ.ࢇ.BuildGround();
+            App.Instance.LogicSceneMgr.BuildGround();
         }
         public override void Release()
         {
-            App.ࡑ.ࠔ.UnRegisterListener(chs);
-            if (App.ࠎ.ࠚ.ࡖ is BuildingState)
+            App.Instance.InputMgr.UnRegisterListener(m_inputListener);
+            if (App.Instance.GameStateMgr.CurrentState is BuildingState)
             {
                 if (createdBuilding != null)
                 {
-                    createdBuilding.ࡦ.ChangeToState((int)StateType.BuildingNormal);
+                    createdBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
                 }
             }
-            App.ࠎ.ࢇ.DestroyGround();
+            App.Instance.LogicSceneMgr.DestroyGround();
         }
 
         void ExecuteMoveBuilding()
@@ -55,10 +55,10 @@ namespace LittleEmpire2.GameLogic.Operation
             // Only drags that began on the created building move it.
             if (pressedBuilding == createdBuilding)
             {
-                Vector3 v2 = App.ࠎ.ࢇ.GetTerrainInsect(currentDragPos);
-                SampleBuildingDataComp dataComp = pressedBuilding.GetComp(CompType.BuildingDataComp) as SampleBuildingDataComp;
-                int gridWidth = dataComp.ࡿ;
-                int gridHeight = dataComp.ࢱ;
+                Vector3 v2 = App.Instance.LogicSceneMgr.GetTerrainInsect(currentDragPos);
+                SampleBuildingDataComp dataComp = pressedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                int gridWidth = dataComp.bWidth;
+                int gridHeight = dataComp.bHeight;
 
                 float disX = 0.0f;
                 float disZ = 0.0f;
@@ -82,23 +82,23 @@ namespace LittleEmpire2.GameLogic.Operation
                 }
 
                 Vector3 v3 = new Vector3((int)v2.x - disX, v2.y, (int)v2.z - disZ);
-                createdBuilding.ࡣ.transform.position = v3;
+                createdBuilding.DisplayObject.transform.position = v3;
 
                 // The cast assumes the BuildingUpgrading state is a SampleBuildingCreatingState;
                 // if not, the result is null and the next access throws.
-                SampleBuildingCreatingState creatingState = pressedBuilding.ࡦ.ChangeToState((int)StateType.BuildingUpgrading) as SampleBuildingCreatingState;
-                if (App.ࠎ.ࢇ.IsForbidenBuild(v3, createdBuilding))
+                SampleBuildingCreatingState creatingState = pressedBuilding.StateMgr.ChangeToState((int)StateType.BuildingUpgrading) as SampleBuildingCreatingState;
+                if (App.Instance.LogicSceneMgr.IsForbidenBuild(v3, createdBuilding))
                 {
-                    creatingState.ࡓ = false;
+                    creatingState.BtnFlag = false;
                 }
                 else
                 {
-                    creatingState.ࡓ = true;
+                    creatingState.BtnFlag = true;
                     // The first valid position is recorded once per drag; the flag is reset when
                     // the touch is released.
                     if (isFirstValidMove)
                     {
-                        dataComp.ࢵ = v3;
+                        dataComp.originalPos = v3;
                         isFirstValidMove = false;
                     }
                 }
@@ -107,36 +107,36 @@ namespace LittleEmpire2.GameLogic.Operation
 
         void ExecuteMoveCamByBuilding()
         {
-            Vector3 lastPoint = App.ࠎ.ࢇ.GetTerrainInsect(lastDragPos);
-            Vector3 currentPoint = App.ࠎ.ࢇ.GetTerrainInsect(currentDragPos);
+            Vector3 lastPoint = App.Instance.LogicSceneMgr.GetTerrainInsect(lastDragPos);
+            Vector3 currentPoint = App.Instance.LogicSceneMgr.GetTerrainInsect(currentDragPos);
             // Unlike ExecuteMoveCam, this moves with the finger and at three times the speed.
             Vector2 v = new Vector2(-lastPoint.x + currentPoint.x, -lastPoint.z + currentPoint.z);
-            (App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI).CamMove(v * 3);
+            (App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI).CamMove(v * 3);
         }
         void ExecuteMoveCam()
         {
-            Vector3 lastPoint = App.ࠎ.ࢇ.GetTerrainInsect(lastDragPos);
-            Vector3 currentPoint = App.ࠎ.ࢇ.GetTerrainInsect(currentDragPos);
+            Vector3 lastPoint = App.Instance.LogicSceneMgr.GetTerrainInsect(lastDragPos);
+            Vector3 currentPoint = App.Instance.LogicSceneMgr.GetTerrainInsect(currentDragPos);
             Vector2 v = new Vector2(lastPoint.x - currentPoint.x, lastPoint.z - currentPoint.z);
-            (App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI).CamMove(v);
+            (App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI).CamMove(v);
         }
 
 
         protected override void CaptureInputAction(InputAction inputAction)
         {
-            switch (inputAction.ave)
+            switch (inputAction.ActionID)
             {
                 case 3:
                     {
                         IA_OnePointDrag drag = inputAction as IA_OnePointDrag;
                         if (lastDragPos == Vector2.zero)
                         {
-                            lastDragPos = currentDragPos = drag.ࡷ;
+                            lastDragPos = currentDragPos = drag.position;
                         }
                         else
                         {
                             lastDragPos = currentDragPos;
-                            currentDragPos = drag.ࡷ;
+                            currentDragPos = drag.position;
                         }
 
                         // Whether the drag moves the building is decided once, from where the drag
@@ -144,7 +144,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         if (isFirstDrag)
                         {
                             isFirstDrag = false;
-                            isDraggingBuilding = App.ࠎ.ࢇ.IsSelectBuilding(drag.ࡷ, createdBuilding);
+                            isDraggingBuilding = App.Instance.LogicSceneMgr.IsSelectBuilding(drag.position, createdBuilding);
                         }
 
                         if (pressedBuilding != null && isDraggingBuilding)
@@ -161,14 +161,14 @@ namespace LittleEmpire2.GameLogic.Operation
                     {
                         IA_OnePointPress press = inputAction as IA_OnePointPress;
 
-                        pressedBuilding = App.ࠎ.ࢇ.SelectBuilding(press.ࠕ);
+                        pressedBuilding = App.Instance.LogicSceneMgr.SelectBuilding(press.startPosition);
                         // Unlike BuildingOperationMgr, the press seeds the drag points, so the
                         // first drag delta is measured from the press position.
-                        lastDragPos = currentDragPos = press.ࠕ;
+                        lastDragPos = currentDragPos = press.startPosition;
 
                         // The pick on the line above is always overwritten: only the created
                         // building can be the pressed one.
-                        if (App.ࠎ.ࢇ.IsSelectBuilding(press.ࠕ ,createdBuilding))
+                        if (App.Instance.LogicSceneMgr.IsSelectBuilding(press.startPosition ,createdBuilding))
                         {
                             pressedBuilding = createdBuilding;
                         }
@@ -180,7 +180,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     break;
                 case 4:
                     {
-                        NormalCamAI camAI = App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI;
+                        NormalCamAI camAI = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
                         camAI.PrepareLookScale();
                         this.lastDragPos = currentDragPos = Vector2.zero;
                         this.lastTwoPointDir = currentTwoPointDir = Vector2.zero;
@@ -191,7 +191,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     break;
                 case 1:
                     {
-                        NormalCamAI camAI = App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI;
+                        NormalCamAI camAI = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
                         camAI.PrepareLookScale();
                         this.lastDragPos = currentDragPos = Vector2.zero;
                         this.lastTwoPointDir = currentTwoPointDir = Vector2.zero;
@@ -203,21 +203,21 @@ namespace LittleEmpire2.GameLogic.Operation
                     }
                 case 12:
                     {
-                        NormalCamAI camAI = App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI;
+                        NormalCamAI camAI = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
                         IA_TwoPointDrag twoPointDrag = inputAction as IA_TwoPointDrag;
-                        float distance = Vector2.Distance(twoPointDrag.auy, twoPointDrag.ࡎ);
+                        float distance = Vector2.Distance(twoPointDrag.position0, twoPointDrag.position1);
                         camAI.CamLookScale(distance);
 
                         // A zero direction marks the first two-finger frame and only sets the
                         // baseline.
                         if (currentTwoPointDir == Vector2.zero)
                         {
-                            currentTwoPointDir = twoPointDrag.ࡎ - twoPointDrag.auy;
+                            currentTwoPointDir = twoPointDrag.position1 - twoPointDrag.position0;
                         }
                         else
                         {
                             lastTwoPointDir = currentTwoPointDir;
-                            currentTwoPointDir = twoPointDrag.ࡎ - twoPointDrag.auy;
+                            currentTwoPointDir = twoPointDrag.position1 - twoPointDrag.position0;
                             // Vector2.Angle has no sign, so the z sign of the cross product gives
                             // the turn direction: positive means counter-clockwise on screen.
                             float angle = Vector2.Angle(lastTwoPointDir, currentTwoPointDir);
@@ -236,7 +236,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     break;
                 case 13://缩放结束
                     {
-                        NormalCamAI camAI = App.ࠎ.ࢇ.ࢁ.ࢎ as NormalCamAI;
+                        NormalCamAI camAI = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
                         camAI.PrepareLookScale();
                         this.lastDragPos = currentDragPos = Vector2.zero;
                         this.lastTwoPointDir = currentTwoPointDir = Vector2.zero;

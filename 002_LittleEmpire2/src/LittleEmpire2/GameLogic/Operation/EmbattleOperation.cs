@@ -49,20 +49,20 @@ namespace LittleEmpire2.GameLogic.Operation
                                                                         | IA_Flag.ONE_POINT_DRAG_EXIT
                                                                         | IA_Flag.ONE_POINT_PRESS;
 
-            App.MainLogicHandler.inputMgr.RegisterListener(inputListeners);
+            App.Instance.InputMgr.RegisterListener(inputListeners);
 
             InitBattleGridGameObjectReference();
         }
 
         public void InitBattleGridGameObjectReference()
         {
-            dataBattleGrid = App.Instance.gameDataSysMgr.GetDataSys((int)DataSysDef.BATTLE_GRID) as DataSysBattleGrid;
-            dataWarrior = App.Instance.gameDataSysMgr.GetDataSys((int)DataSysDef.WARRIOR) as DataSysWarrior;
+            dataBattleGrid = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleGrid) as DataSysBattleGrid;
+            dataWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
         }
 
         public override void Release()
         {
-            App.MainLogicHandler.inputMgr.UnRegisterListener(inputListeners);
+            App.Instance.InputMgr.UnRegisterListener(inputListeners);
         }
 
         public override void Update()
@@ -75,7 +75,7 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             switch (curInputAction.actionType)
             {
-                case ACTION_TYPE.ONE_POINT_DRAG:
+                case InputActionID.ActionInputOnePointDrag:
                     {
                         IA_OnePointDrag curAction = curInputAction as IA_OnePointDrag;
                         // Once a drag has started on empty ground, the rest of the gesture only
@@ -96,16 +96,16 @@ namespace LittleEmpire2.GameLogic.Operation
                                 if (null != actor)
                                 {
                                     //拖拽出战位引发其他位置变化
-                                    CharacterDataComp curCharacterDataComp = actor.GetComp((int)ComponentType.CHARACTER_BATTLE_INFO) as CharacterDataComp;
+                                    CharacterDataComp curCharacterDataComp = actor.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                                     cachedDragRect = curCharacterDataComp.placeRect;
                                     curCharacterDataComp.SetGridsActive(false);
 
                                     DataSysCharacter.Instance = curCharacterDataComp.characterInfo;
-                                    App.Instance.logicObjMgr.DestroyLogicObj(actor.id);
+                                    App.Instance.LogicSceneMgr.DestroyLogicObj(actor.id);
 
                                     //通过动态临时数据构建移动模型
                                     bExchange = true;
-                                    UpdateCurrentInputAction(curAction.position, ACTION_TYPE.ONE_POINT_DRAG);
+                                    UpdateCurrentInputAction(curAction.position, InputActionID.ActionInputOnePointDrag);
                                     InputMgr.bCanDragScene = true;
                                     this.dragOnScreen = false;
                                 }
@@ -121,14 +121,14 @@ namespace LittleEmpire2.GameLogic.Operation
                                 // its placement from the start.
                                 dataBattleGrid.ClearGridMark();
                                 //拖拽出战之外的位置
-                                UpdateCurrentInputAction(curAction.position, ACTION_TYPE.ONE_POINT_DRAG);
+                                UpdateCurrentInputAction(curAction.position, InputActionID.ActionInputOnePointDrag);
                                 InputMgr.bCanDragScene = true;
                                 StopWarriorSelectedByClick();
                             }
                         }
                         break;
                     }
-                case ACTION_TYPE.ONE_POINT_PRESS:
+                case InputActionID.ActionInputOnePointPress:
                     {
                         IA_OnePointPress curAction = curInputAction as IA_OnePointPress;
 
@@ -145,17 +145,17 @@ namespace LittleEmpire2.GameLogic.Operation
                             if (null != actor)
                             {
                                 //拖拽出战位引发其他位置变化
-                                CharacterDataComp curCharacterDataComp = actor.GetComp((int)ComponentType.CHARACTER_BATTLE_INFO) as CharacterDataComp;
+                                CharacterDataComp curCharacterDataComp = actor.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                                 cachedDragRect = curCharacterDataComp.placeRect;
                                 curCharacterDataComp.SetGridsActive(false);
 
                                 DataSysCharacter.Instance = curCharacterDataComp.characterInfo;
-                                App.Instance.logicObjMgr.DestroyLogicObj(actor.id);
+                                App.Instance.LogicSceneMgr.DestroyLogicObj(actor.id);
 
                                 dataBattleGrid.ClearGridMark();//清空网格上的占位标记
 
                                 //通过动态临时数据构建移动模型
-                                UpdateCurrentInputAction(curAction.position, ACTION_TYPE.ONE_POINT_DRAG);
+                                UpdateCurrentInputAction(curAction.position, InputActionID.ActionInputOnePointDrag);
                                 bExchange = true;
                                 InputMgr.bCanDragScene = true;
                                 this.dragOnScreen = false;
@@ -165,13 +165,13 @@ namespace LittleEmpire2.GameLogic.Operation
                         {
                             dataBattleGrid.ClearGridMark();
                             //拖拽出战之外的位置
-                            UpdateCurrentInputAction(curAction.position, ACTION_TYPE.ONE_POINT_DRAG);
+                            UpdateCurrentInputAction(curAction.position, InputActionID.ActionInputOnePointDrag);
                             InputMgr.bCanDragScene = true;
                             StopWarriorSelectedByClick();
                         }
                         break;
                     }
-                case ACTION_TYPE.ONE_POINT_DRAG_EXIT:
+                case InputActionID.ActionInputOnePointDragExit:
                     {
                         this.dragOnScreen = false;
                         // A release with nothing selected does nothing. Otherwise the drop is
@@ -184,7 +184,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         }
 
                         IA_OnePointDragExit curAction = curInputAction as IA_OnePointDragExit;
-                        UpdateCurrentInputAction(curAction.position, ACTION_TYPE.ONE_POINT_DRAG_EXIT);
+                        UpdateCurrentInputAction(curAction.position, InputActionID.ActionInputOnePointDragExit);
                         this.RefreshBattleGrids();
                         DataSysCharacter.Instance.Clear();
                         this.bExchange = false;
@@ -192,7 +192,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         ClearModelRes();//清除锚点模型等
                         break;
                     }
-                case ACTION_TYPE.ONE_POINT_CLICK:
+                case InputActionID.ActionInputOnePointClick:
                     {
                         IA_OnePointClick curAction = curInputAction as IA_OnePointClick;
                         // While bShowInfo is set, taps only inspect enemy units and never place
@@ -219,7 +219,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         }
                         PBWarriorConf warriorConf = DataSysUser.IsHero(gid) ?
                             App.Instance.configMgr.GetHeroConf(DataSysCharacter.Instance.heroUserGid) : App.Instance.configMgr.GetWarriorConf(gid);
-                        UpdateDataByWorldPosition(GetWarriorWorldPos(curAction.position, Vector2.zero), warriorConf, ACTION_TYPE.ONE_POINT_DRAG_EXIT);
+                        UpdateDataByWorldPosition(GetWarriorWorldPos(curAction.position, Vector2.zero), warriorConf, InputActionID.ActionInputOnePointDragExit);
 
                         // A tap-drop of a moved unit keeps the selection. For a new unit, the
                         // selection is cleared once no copies of it remain.
@@ -244,7 +244,7 @@ namespace LittleEmpire2.GameLogic.Operation
         /// </summary>
         private void StopWarriorSelectedByClick()
         {
-            BattleMainFrame aFrame = App.Instance.uiMgr.GetFrame((int)UI_TYPE.BATTLEMAIN) as BattleMainFrame;
+            BattleMainFrame aFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
             aFrame.CallWapperFunction("StopAllAlphaTween", null);
         }
         /// <summary>
@@ -276,7 +276,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 App.Instance.configMgr.GetHeroConf(DataSysCharacter.Instance.heroUserGid) : App.Instance.configMgr.GetWarriorConf(gid); ;
 
 
-            if (type == ACTION_TYPE.ONE_POINT_DRAG)
+            if (type == InputActionID.ActionInputOnePointDrag)
             {
                 //强制性准备
                 float scale = 1.0f;
@@ -385,10 +385,10 @@ namespace LittleEmpire2.GameLogic.Operation
         /// </summary>
         private bool TryToExchangeWarriorInRectSuccess(GridRect rect)
         {
-            List<LogicObj> curWarriors = App.Instance.logicObjMgr.GetLogicObjsByType((int)LogicObjType.CHARACTER);
+            List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjType.CHARACTER);
             foreach (LogicObj logicObj in curWarriors)
             {
-                CharacterDataComp characterDataComp = logicObj.GetComp((int)ComponentType.CHARACTER_BATTLE_INFO) as CharacterDataComp;
+                CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                 if (characterDataComp.bAlreadyPutOnScene && characterDataComp.placeRect.IsPerfectMatch(rect))
                 {
                     characterDataComp.InitRect(this.cachedDragRect);
@@ -422,10 +422,10 @@ namespace LittleEmpire2.GameLogic.Operation
         /// <param name="rect"></param>
         private void RemoveAllWarriorOverLappedThisRectArea(GridRect rect)
         {
-            List<LogicObj> curWarriors = App.Instance.logicObjMgr.GetLogicObjsByType((int)LogicObjType.CHARACTER);
+            List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjType.CHARACTER);
             foreach (LogicObj logicObj in curWarriors)
             {
-                CharacterDataComp characterDataComp = logicObj.GetComp((int)ComponentType.CHARACTER_BATTLE_INFO) as CharacterDataComp;
+                CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                 // Every placed unit whose rectangle meets this area goes back to the selection
                 // frame before its object is destroyed, so counts in BattleMainFrame stay
                 // consistent with the grid.
@@ -433,7 +433,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 {
                     BattleMainFrame.BackOneWarrior(characterDataComp.characterInfo);
                     characterDataComp.SetGridsActive(false);
-                    App.Instance.logicObjMgr.DestroyLogicObj(logicObj.id);
+                    App.Instance.LogicSceneMgr.DestroyLogicObj(logicObj.id);
                 }
             }
         }
@@ -468,8 +468,8 @@ namespace LittleEmpire2.GameLogic.Operation
             // never counts against it.
             if (!this.bExchange && warriorConf.hero != null && BattleMainFrame.EnoughHerosInBattle())
             {
-                DataSysUser sysUser = App.Instance.gameDataSysMgr.GetDataSys((int)DataSysDef.USER) as DataSysUser;
-                UICommon.ShowMessageBox(string.Format(App.Localization.GetMutiText("hero_mebattle_max_hero_num"),
+                DataSysUser sysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                UICommon.ShowMessageBox(string.Format(App.Instance.TextMgr.GetMutiText("hero_mebattle_max_hero_num"),
                     App.Instance.configMgr.GetUserLevelConf(sysUser.user.level).battleCount));
 
                 if (null != cachedDragModel)
@@ -502,8 +502,8 @@ namespace LittleEmpire2.GameLogic.Operation
                 charactersOnScene.srcGo.GetComponent<Animation>().Play("idle");
             }
             charactersOnScene.srcGo.transform.position = GetWarriorCenterPosition(curCol, curRow, warriorConf.width, warriorConf.height);
-            App.Instance.logicObjMgr.AddLogicObj(charactersOnScene);
-            CharacterDataComp characterDataComp = charactersOnScene.GetComp((int)ComponentType.CHARACTER_BATTLE_INFO) as CharacterDataComp;
+            App.Instance.LogicSceneMgr.AddLogicObj(charactersOnScene);
+            CharacterDataComp characterDataComp = charactersOnScene.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
             characterDataComp.SetCharacterInfo(DataSysCharacter.Instance, true);
             characterDataComp.InitRect(rect);
 
@@ -520,12 +520,12 @@ namespace LittleEmpire2.GameLogic.Operation
             }
 
             // This advances the tutorial step once the first hero is on the field.
-            if (App.Instance.guideMgr.currentGuideTable != null &&
-                App.Instance.guideMgr.currentGuideTable.id == 3 &&
+            if (App.Instance.NewbieGuideMgr.currentGuideTable != null &&
+                App.Instance.NewbieGuideMgr.currentGuideTable.id == 3 &&
                 BattleMainFrame.CurrentHeroInBattleCount() == 1 &&
-                App.Instance.guideMgr.currentStep == 1)
+                App.Instance.NewbieGuideMgr.currentStep == 1)
             {
-                App.Instance.guideMgr.NextStep();
+                App.Instance.NewbieGuideMgr.NextStep();
             }
         }
 
@@ -552,8 +552,8 @@ namespace LittleEmpire2.GameLogic.Operation
             charactersOnScene.srcGo.GetComponent<Animation>().Play("idle");
 
             charactersOnScene.srcGo.transform.position = GetWarriorCenterPosition(startCol, startRow, warriorConf.width, warriorConf.height);
-            App.Instance.logicObjMgr.AddLogicObj(charactersOnScene);
-            CharacterDataComp characterDataComp = charactersOnScene.GetComp((int)ComponentType.CHARACTER_BATTLE_INFO) as CharacterDataComp;
+            App.Instance.LogicSceneMgr.AddLogicObj(charactersOnScene);
+            CharacterDataComp characterDataComp = charactersOnScene.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
             characterDataComp.SetCharacterInfo(info, true);
             characterDataComp.InitRect(rect);
 
@@ -576,14 +576,14 @@ namespace LittleEmpire2.GameLogic.Operation
 
         private GameObject LoadWarroirFromCachedAsset(string modelType, string texType)
         {
-            GameObject objModel = GameObject.Instantiate(App.Instance.warriorLoader.GetCachedMeshAsset(modelType)) as GameObject;
+            GameObject objModel = GameObject.Instantiate(App.Instance.cacheMgr.GetCachedMeshAsset(modelType)) as GameObject;
             objModel.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
             // The animation asset name is the model name up to its last underscore plus "_ani".
             // The model name must therefore contain an underscore, or Substring throws.
             string animationType = modelType.Substring(0, modelType.LastIndexOf("_")) + "_ani";
-            CharacterLoader.CopyAnimation(objModel, App.Instance.warriorLoader.GetCachedAnimationAsset(animationType), null);
+            CharacterLoader.CopyAnimation(objModel, App.Instance.cacheMgr.GetCachedAnimationAsset(animationType), null);
 
-            Texture tex = App.Instance.warriorLoader.GetCachedTextureAsset(texType) as Texture;
+            Texture tex = App.Instance.cacheMgr.GetCachedTextureAsset(texType) as Texture;
             SkinnedMeshRenderer curSkinnedMeshRenderer = objModel.GetComponentInChildren(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
             if (null != curSkinnedMeshRenderer)
             {
@@ -707,7 +707,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
         private Vector3 GetWarriorWorldPos(Vector2 position, Vector2 s)
         {
-            return App.Instance.logicObjMgr.GetTerrainInsect(position + s);
+            return App.Instance.LogicSceneMgr.GetTerrainInsect(position + s);
         }
 
         private void MakeSureResPrepared(PBWarriorConf warriorConf, float scale)
@@ -761,7 +761,7 @@ namespace LittleEmpire2.GameLogic.Operation
             //only check these cached grids
             if (curCol >= 0 && curRow >= 0 && curCol < DataSysBattleGrid.MAX_COL && curRow < DataSysBattleGrid.MAX_ROW)
             {
-                DataSysBattleGrid sysBattleGrid = App.Instance.gameDataSysMgr.GetDataSys((int)DataSysDef.BATTLE_GRID) as DataSysBattleGrid;
+                DataSysBattleGrid sysBattleGrid = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleGrid) as DataSysBattleGrid;
                 BattleGridData bgData = sysBattleGrid.GetGridData(curCol, curRow);
                 return bgData.actor;
             }
@@ -798,7 +798,7 @@ namespace LittleEmpire2.GameLogic.Operation
                       warriorConf.hero == null           //不是英雄
                       )
                 {
-                    if (actionType == ACTION_TYPE.ONE_POINT_DRAG)
+                    if (actionType == InputActionID.ActionInputOnePointDrag)
                     {
                         this.cachedDragModel.transform.position = worldPosition;
                     }
@@ -827,13 +827,13 @@ namespace LittleEmpire2.GameLogic.Operation
                             //超出边界
                             break;
                         }
-                        else if (actionType == ACTION_TYPE.ONE_POINT_DRAG)
+                        else if (actionType == InputActionID.ActionInputOnePointDrag)
                         {
                             ChangeGridCachedData(curCol, gridRow, warriorConf);
                             ShowGroupModel(showedCount, GetWarriorCenterPosition(curCol, gridRow, warriorConf.width, warriorConf.height));
                             showedCount++;
                         }
-                        else if (actionType == ACTION_TYPE.ONE_POINT_DRAG_EXIT)
+                        else if (actionType == InputActionID.ActionInputOnePointDragExit)
                         {
                             // The preview models are looked up by the same index as in the drag
                             // pass. If the grid changed in between, GetGroupModel returns null,
@@ -864,7 +864,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     warriorConf.hero == null           //不是英雄
                     )
                 {
-                    if (actionType == ACTION_TYPE.ONE_POINT_DRAG)
+                    if (actionType == InputActionID.ActionInputOnePointDrag)
                     {
                         this.cachedDragModel.transform.position = worldPosition;
                     }
@@ -885,13 +885,13 @@ namespace LittleEmpire2.GameLogic.Operation
                             //超出边界
                             break;
                         }
-                        else if (actionType == ACTION_TYPE.ONE_POINT_DRAG)
+                        else if (actionType == InputActionID.ActionInputOnePointDrag)
                         {
                             ChangeGridCachedData(gridCol, curRow, warriorConf);
                             ShowGroupModel(showedCount, GetWarriorCenterPosition(gridCol, curRow, warriorConf.width, warriorConf.height));
                             showedCount++;
                         }
-                        else if (actionType == ACTION_TYPE.ONE_POINT_DRAG_EXIT)
+                        else if (actionType == InputActionID.ActionInputOnePointDragExit)
                         {
                             PutWarriorOnGrid(gridCol, curRow, warriorConf, GetGroupModel(showedCount));
                             showedCount++;
@@ -919,7 +919,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 {
                     //放置的区域是否合法
                     //只做显示效果
-                    if (actionType == ACTION_TYPE.ONE_POINT_DRAG)
+                    if (actionType == InputActionID.ActionInputOnePointDrag)
                     {
                         Vector3 adjustPosition = GetWarriorCenterPosition(gridCol, gridRow, warriorConf.width, warriorConf.height);
                         float dis = Vector3.Distance(adjustPosition, worldPosition);
@@ -938,7 +938,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         UpdateDargModalAndClearTempData(pos);
                         ChangeGridCachedData(gridCol, gridRow, warriorConf);
                     }
-                    else if (actionType == ACTION_TYPE.ONE_POINT_DRAG_EXIT)
+                    else if (actionType == InputActionID.ActionInputOnePointDragExit)
                     {
                         PutWarriorOnGrid(gridCol, gridRow, warriorConf, cachedDragModel);
                     }
@@ -953,12 +953,12 @@ namespace LittleEmpire2.GameLogic.Operation
             {
                 //已处理
             }
-            else if (actionType == ACTION_TYPE.ONE_POINT_DRAG)
+            else if (actionType == InputActionID.ActionInputOnePointDrag)
             {
                 //模型跟随
                 UpdateDargModalAndClearTempData(worldPosition);
             }
-            else if (actionType == ACTION_TYPE.ONE_POINT_DRAG_EXIT)
+            else if (actionType == InputActionID.ActionInputOnePointDragExit)
             {
                 //移除原有的战士
                 if (this.bExchange)
@@ -981,10 +981,10 @@ namespace LittleEmpire2.GameLogic.Operation
             Vector3 worldPosition = GetWarriorWorldPos(position, Vector2.zero);
             Vector2 pos = new Vector2(worldPosition.x, worldPosition.z);
 
-            List<LogicObj> curWarriors = App.Instance.logicObjMgr.GetLogicObjsByType((int)LogicObjType.CHARACTER);
+            List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjType.CHARACTER);
             foreach (LogicObj logicObj in curWarriors)
             {
-                CharacterDataComp characterDataComp = logicObj.GetComp((int)ComponentType.CHARACTER_BATTLE_INFO) as CharacterDataComp;
+                CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                 // Only units not placed by the player, meaning enemies, are checked for a hit
                 // under the tap.
                 if (null != characterDataComp && !characterDataComp.bAlreadyPutOnScene)
@@ -1004,13 +1004,13 @@ namespace LittleEmpire2.GameLogic.Operation
             EnemyWarriorTipsFrame.selectID = info;
             // When the popup is already open, its content is refreshed in place, because
             // activating it again would have no effect.
-            if (App.Instance.uiMgr.IsActive((int)UI_TYPE.POPWINDOW))
+            if (App.Instance.GUIFrameMgr.IsActive((int)GUIFrameID.EnemyWarriorTips))
             {
                 EnemyWarriorTipsFrame.Instance.ShowInfo();
             }
             else
             {
-                App.Instance.uiMgr.Active((int)UI_TYPE.POPWINDOW);
+                App.Instance.GUIFrameMgr.Active((int)GUIFrameID.EnemyWarriorTips);
             }
         }
 
@@ -1022,17 +1022,17 @@ namespace LittleEmpire2.GameLogic.Operation
             this.bExchange = false;
             //读取用户等级
             //计算编制数量
-            DataSysUser user = App.Instance.gameDataSysMgr.GetDataSys((int)DataSysDef.USER) as DataSysUser;
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             this.allowedHeroCount = App.Instance.configMgr.GetUserLevelConf(user.user.level).battleCount;
             this.curHeroCount = BattleMainFrame.CurrentHeroInBattleCount();
             shortDistanceHero.Clear();
             longDistanceHero.Clear();
 
-            List<LogicObj> curWarriors = App.Instance.logicObjMgr.GetLogicObjsByType((int)LogicObjType.CHARACTER);
+            List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjType.CHARACTER);
             List<CharacterDataComp> list = new List<CharacterDataComp>();
             foreach (LogicObj logicObj in curWarriors)
             {
-                CharacterDataComp characterDataComp = logicObj.GetComp((int)ComponentType.CHARACTER_BATTLE_INFO) as CharacterDataComp;
+                CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                 if (characterDataComp.bAlreadyPutOnScene)
                 {
                     cachedWarriorPosRects.Add(characterDataComp.placeRect);

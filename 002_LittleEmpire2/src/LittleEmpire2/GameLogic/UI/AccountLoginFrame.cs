@@ -68,7 +68,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The credentials are stored before the request so the server-list reply can be
             // matched to this switched account through userState.
-            DataSysLocalAccount dataAccount = App.GetInstance().context.GetDataSys(DATASYSTEM_KIND.LocalAccount) as DataSysLocalAccount;
+            DataSysLocalAccount dataAccount = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
             dataAccount.username = loginMsg.name ; 
             dataAccount.password = loginMsg.pwd ;
             DataSysLocalAccount.userState = UserLoginState.eAskingServerListForSwitchedAccount;
@@ -76,7 +76,7 @@ namespace LittleEmpire2.GameLogic.UI
             Http_Login_Sender.SendGetServerListRequest(loginMsg.name, loginMsg.pwd); 
 
             // The frame closes right after sending, without waiting for the reply.
-            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAccountLoginFrame); 
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AccountLogin); 
         }
         
         /// <summary>
@@ -85,26 +85,26 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleCloseAccountLogin(GUIMsg msg)
         {
-            DataSysLocalAccount dataAccount = App.GetInstance().context.GetDataSys(DATASYSTEM_KIND.LocalAccount) as DataSysLocalAccount;
+            DataSysLocalAccount dataAccount = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
             dataAccount.selectedServerId = dataAccount.GetLastLoginServerID() ;
 
 			// show server list frame  
-			App.GetInstance().uIMgr.Active((int)GUI_FRAME_ID.eAccountLoginChangeServerListFrame); 
-            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAccountLoginFrame);
+			App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ServerSelect); 
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AccountLogin);
         }
 
 		private void HandleOpenChangePassword(GUIMsg msg)
 		{
-            App.GetInstance().uIMgr.Active((int)GUI_FRAME_ID.eAccountLoginChangePasswordFrame); 
-			App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAccountLoginFrame);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AccountChangePassword); 
+			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AccountLogin);
 		}
 		/// <summary>
 		/// Opens the other-accounts frame in place of this one.
 		/// </summary>
 		private void HandleMoreAccounts(GUIMsg msg)
 		{
-			App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAccountLoginFrame);
-			App.GetInstance().uIMgr.Active((int)GUI_FRAME_ID.eAccountLoginOtherAccountsFrame);
+			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AccountLogin);
+			App.Instance.GUIFrameMgr.Active((int)GUIFrameID.LoginedAccountList);
 		}
     }
 }

@@ -56,7 +56,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysLocalAccount dataAccount = App.GetInstance().context.GetDataSys(DATASYSTEM_KIND.LocalAccount) as DataSysLocalAccount;
+            DataSysLocalAccount dataAccount = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
             // selectedUser is dereferenced below, so a last-login account must exist when this
             // runs.
             com.zenmera.highlordserver.proto.view.PBViewUserAccount selectedUser = dataAccount.GetLastLoginUserAccount() ; 
@@ -69,7 +69,7 @@ namespace LittleEmpire2.GameLogic.UI
 
 		void HandleCloseRegisterAccount(GUIMsg msg)
 		{
-			App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eCompleteRegisterAccountFrame);
+			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AccountRegister);
         }
     }
 }

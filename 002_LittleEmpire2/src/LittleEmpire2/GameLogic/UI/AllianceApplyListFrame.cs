@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleClose(GUIMsg msg)
         {
-            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAllianceApplyListFrame);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceApplyList);
         }
 
         /// <summary>

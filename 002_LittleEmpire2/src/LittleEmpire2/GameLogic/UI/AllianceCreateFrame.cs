@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleCloseAllianceCreate(GUIMsg msg)
         {
             // Closes only this frame without reopening the alliance list.
-            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAllianceCreateFrame);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceCreate);
         }
 
         void HandleCreateAlliance(GUIMsg msg)

@@ -65,7 +65,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleAllianceDonateClose(GUIMsg msg)
         {
-            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAllianceDonateFrame);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceDonate);
         }
 
         private void HandleAllianceDonate(GUIMsg msg)

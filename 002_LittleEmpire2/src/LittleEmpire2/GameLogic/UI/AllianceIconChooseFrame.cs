@@ -50,7 +50,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleChooseMessage(GUIMsg msg)
         {
-            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAllianceIconChoose,false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceIconChoose,false);
         }
 
         /// <summary>

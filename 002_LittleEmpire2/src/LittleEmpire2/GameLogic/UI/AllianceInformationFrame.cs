@@ -74,7 +74,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Closes without the default handling by passing false, matching the other mini
             // popups.
-            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAllianceInforFrame,false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceInformation,false);
         }
     }
 }

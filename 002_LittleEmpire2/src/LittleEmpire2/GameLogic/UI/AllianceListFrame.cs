@@ -60,7 +60,7 @@ namespace LittleEmpire2.GameLogic.UI
         { 
           
 
-            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAllianceListFrame);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceList);
         }
 
         /// <summary>
@@ -69,8 +69,8 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleCreateMessage(GUIMsg msg)
         {
 
-            App.GetInstance().uIMgr.Active((int)GUI_FRAME_ID.eAllianceCreateFrame);
-            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAllianceListFrame);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AllianceCreate);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceList);
         }
 
         private void HandleRefreshMessage(GUIMsg msg)

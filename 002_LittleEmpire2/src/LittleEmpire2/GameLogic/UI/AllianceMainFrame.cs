@@ -86,14 +86,14 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseMessage(GUIMsg msg)
         {
-            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eAllianceMainFrame);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceMain);
         }
 
         private void HandleAllianceLevelUpMessage(GUIMsg msg)
         {         
             // The dialog is activated before its fields are set, so CommonDialogFrame.instance
             // must already exist by then.
-            App.GetInstance().uIMgr.Active((int)GUI_FRAME_ID.eCommonDialogFrame);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.CommonDialog);
          
             CommonDialogFrame.instance.mContent = "Are you sure to cost 9999999 $ ?";
             CommonDialogFrame.instance.mIsShowCancelButton = true;
@@ -120,12 +120,12 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleAllianceDonateMessage(GUIMsg msg)
         {
-            App.GetInstance().uIMgr.Active((int)GUI_FRAME_ID.eAllianceDonateFrame);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AllianceDonate);
         }
 
         private void HandleAllianceQuitMessage(GUIMsg msg)
         {
-            App.GetInstance().uIMgr.Active((int)GUI_FRAME_ID.eCommonDialogFrame);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.CommonDialog);
 
             // Same dialog pattern as the level-up one; the quit request is sent only from the
             // confirm callback.
@@ -136,7 +136,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleAllianceScienceUpgradeMessage(GUIMsg msg)
         {  
-            App.GetInstance().uIMgr.Active((int)GUI_FRAME_ID.eCommonDialogFrame);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.CommonDialog);
             // The cancel button flag is not set here, so the dialog keeps whatever value the
             // previous use left.
             CommonDialogFrame.instance.mContent = "Are you sure to cost 9999999 $ ?";            
@@ -155,10 +155,10 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         void ScienceUpgradeDialogConfirm(bool ok)
         {
-            DataSysUser data = App.GetInstance().context.GetDataSys(DATASYSTEM_KIND.User) as DataSysUser;
+            DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
           
             HttpAllianceSender.SendPBAllianceLevelUpMessage(data.user.allianceSimple.level);
-            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eCommonDialogFrame);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialog);
         }
 
         /// <summary>
@@ -168,10 +168,10 @@ namespace LittleEmpire2.GameLogic.UI
         void AllianceQuitDialogConfirm(bool ok)
         {
             mQuit = true;
-            DataSysUser data = App.GetInstance().context.GetDataSys(DATASYSTEM_KIND.User) as DataSysUser;
+            DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
             HttpAllianceSender.SendPBAllianceDismissMemberMessage(data.userView.userInfo.id);
-            App.GetInstance().uIMgr.DeActive((int)GUI_FRAME_ID.eCommonDialogFrame);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialog);
         }
     }
 }

@@ -99,7 +99,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			// 504 is the id this frame is closed by; it has to match the id the frame was
 			// registered under.
-			App.ࠎ.ࡔ.DeActive(504, false);
+			App.Instance.GUIFrameMgr.DeActive(504, false);
 		}
 
 		private void HandleAllianceMemberApplyFriend(GUIMsg msg)

@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleCloseArenaMsg(GUIMsg msg)
 		{
 			// 19 is the id used to close this frame; the handlers below close it by the same id.
-			App.ࠎ.ࡔ.DeActive(19, false);
+			App.Instance.GUIFrameMgr.DeActive(19, false);
 		}
 
 		private void HandleTopListMsg(GUIMsg msg)
@@ -63,9 +63,9 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			// The cast result is not used; only the Active call and the rank request have an
 			// effect.
-			GUIFrame frame = App.ࠎ.ࡔ.GetFrame(33);
+			GUIFrame frame = App.Instance.GUIFrameMgr.GetFrame(33);
 			BattleListFrame battleListFrame = frame as BattleListFrame;
-			App.ࠎ.ࡔ.Active(33);
+			App.Instance.GUIFrameMgr.Active(33);
 			// The rank request is sent after the list frame is opened, so that frame shows before
 			// the data arrives.
 			HttpPvpSender.SendGetPVPRegionRankRequset();
@@ -74,13 +74,13 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleToBattleMsg(GUIMsg msg)
 		{
 			// This frame is closed before frame 34 opens, so the two are not shown together.
-			App.ࠎ.ࡔ.DeActive(19, false);
-			App.ࠎ.ࡔ.Active(34);
+			App.Instance.GUIFrameMgr.DeActive(19, false);
+			App.Instance.GUIFrameMgr.Active(34);
 		}
 
 		private void HandleBuildingArmyMsg(GUIMsg msg)
 		{
-			App.ࠎ.ࡔ.DeActive(19, false);
+			App.Instance.GUIFrameMgr.DeActive(19, false);
 			// The arena frame is closed before entering the battle state.
 			Battle3DState.EnterBattle(Battle3DState.EBattleType.eEmbattle, false, false);
 		}

@@ -24,7 +24,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public ArenaShopFrame(int frameId) : base(frameId)
 		{
 			ArenaShopFrame.Instance = this;
-			this.cpe = true;
+			this.isLogicFrame = true;
 		}
 
 		static ArenaShopFrame()
@@ -46,8 +46,8 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleCloseArenaShopMsg(GUIMsg msg)
 		{
 			// The close sound is played after the frame is closed.
-			App.ࠎ.ࡔ.DeActive(752, false);
-			App.emy.Play(AudioResources.bubble, false, false, 1f);
+			App.Instance.GUIFrameMgr.DeActive(752, false);
+			App.Instance.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
 		}
 
 		public override void Active()

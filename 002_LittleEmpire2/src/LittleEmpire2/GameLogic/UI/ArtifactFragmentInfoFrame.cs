@@ -22,7 +22,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public ArtifactFragmentInfoFrame(int frameId) : base(frameId)
 		{
 			ArtifactFragmentInfoFrame.Instance = this;
-			this.cpe = true;
+			this.isLogicFrame = true;
 		}
 
 		static ArtifactFragmentInfoFrame()

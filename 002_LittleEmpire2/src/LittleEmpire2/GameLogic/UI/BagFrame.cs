@@ -27,8 +27,8 @@ namespace LittleEmpire2.GameLogic.UI
 		public BagFrame(int frameId) : base(frameId)
 		{
 			BagFrame.Instance = this;
-			this.cpe = true;
-			this.cpj = GUIFrame.ENeedResBarType.eNeed;
+			this.isLogicFrame = true;
+			this.needResBarType = GUIFrame.ENeedResBarType.eNeed;
 		}
 
 		internal override void RegisterHandlers(GUIMsgMgr msgMgr)
@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			// The bag list is rebuilt before base.Active so that RefreshBag receives current
 			// items.
-			DataSysItem dataSysItem = App.ࠎ.eqy.GetDataSys(201) as DataSysItem;
+			DataSysItem dataSysItem = App.Instance.DataSysMgr.GetDataSys(201) as DataSysItem;
 			dataSysItem.ReBuildBagList();
 			base.Active();
 			this.CallWapperFunction("RefreshBag", dataSysItem.GetItemList());
@@ -62,13 +62,13 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleCloseBag(GUIMsg msg)
 		{
 			// The tooltip is cleared on close so that it does not stay on screen.
-			App.ࠎ.ࡔ.DeActive(400, false);
+			App.Instance.GUIFrameMgr.DeActive(400, false);
 			UITooltip.ShowText(null);
 		}
 
 		private void HandleSellBagItem(GUIMsg msg)
 		{
-			App.ࠎ.ࡔ.Active(401);
+			App.Instance.GUIFrameMgr.Active(401);
 			UITooltip.ShowText(null);
 		}
 
@@ -76,7 +76,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			QuickParamMsg quickParamMsg = msg as QuickParamMsg;
 			// Assumes the message is a QuickParamMsg; any other type gives a null reference here.
-			HttpItemSender.SendBagResortRequset(quickParamMsg.ety);
+			HttpItemSender.SendBagResortRequset(quickParamMsg.IntParam);
 		}
 
 		/// <summary>
@@ -86,59 +86,59 @@ namespace LittleEmpire2.GameLogic.UI
 		public static void BagUseItem(PBViewItem item)
 		{
 			BagFrame.UsingItem = item;
-			PBItemConf itemConf = App.ࠎ.ࠨ.GetItemConf(BagFrame.UsingItem.gid);
+			PBItemConf itemConf = App.Instance.configMgr.GetItemConf(BagFrame.UsingItem.gid);
 			if (itemConf.type == 14)
 			{
-				HeroListFrame.ࢅ.ShowExpForHeros(itemConf.gid);
+				HeroListFrame.instance.ShowExpForHeros(itemConf.gid);
 				return;
 			}
 			if (itemConf.type == 1)
 			{
-				BagFrame.UseItemTip = string.Format(App.ࠌ.GetMutiText("text_527"), itemConf.sp);
+				BagFrame.UseItemTip = string.Format(App.Instance.TextMgr.GetMutiText("text_527"), itemConf.sp);
 			}
 			else if (itemConf.type == 2)
 			{
-				BagFrame.UseItemTip = string.Format(App.ࠌ.GetMutiText("text_528"), itemConf.power);
+				BagFrame.UseItemTip = string.Format(App.Instance.TextMgr.GetMutiText("text_528"), itemConf.power);
 			}
 			else if (itemConf.type == 3)
 			{
-				BagFrame.UseItemTip = string.Format(App.ࠌ.GetMutiText("text_529"), itemConf.gold);
+				BagFrame.UseItemTip = string.Format(App.Instance.TextMgr.GetMutiText("text_529"), itemConf.gold);
 			}
 			else if (itemConf.type == 4)
 			{
-				BagFrame.UseItemTip = string.Format(App.ࠌ.GetMutiText("text_530"), itemConf.mojo);
+				BagFrame.UseItemTip = string.Format(App.Instance.TextMgr.GetMutiText("text_530"), itemConf.mojo);
 			}
 			else if (itemConf.type == 5)
 			{
-				DataSysUser dataSysUser = (DataSysUser)App.ࠎ.eqy.GetDataSys(14);
+				DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
 				// Type 5 needs the item named by boxGid, and type 6 needs the one named by boxKey;
 				// when it is missing a toast is shown and no request is sent.
 				if (dataSysUser.GetItem(itemConf.boxGid) == null)
 				{
-					PBItemConf itemConf2 = App.ࠎ.ࠨ.GetItemConf(itemConf.boxGid);
-					UICommon.ShowToast(string.Format(App.ࠌ.GetMutiText("text_531"), App.ࠌ.GetMutiText(itemConf2.nameId)));
+					PBItemConf itemConf2 = App.Instance.configMgr.GetItemConf(itemConf.boxGid);
+					UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_531"), App.Instance.TextMgr.GetMutiText(itemConf2.nameId)));
 					return;
 				}
-				BagFrame.UseItemTip = App.ࠌ.GetMutiText("use_item_get_new_item");
+				BagFrame.UseItemTip = App.Instance.TextMgr.GetMutiText("use_item_get_new_item");
 			}
 			else if (itemConf.type == 6)
 			{
-				DataSysUser dataSysUser2 = (DataSysUser)App.ࠎ.eqy.GetDataSys(14);
+				DataSysUser dataSysUser2 = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
 				if (dataSysUser2.GetItem(itemConf.boxKey) == null)
 				{
-					PBItemConf itemConf3 = App.ࠎ.ࠨ.GetItemConf(itemConf.boxKey);
-					UICommon.ShowToast(string.Format(App.ࠌ.GetMutiText("text_532"), App.ࠌ.GetMutiText(itemConf3.nameId)));
+					PBItemConf itemConf3 = App.Instance.configMgr.GetItemConf(itemConf.boxKey);
+					UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_532"), App.Instance.TextMgr.GetMutiText(itemConf3.nameId)));
 					return;
 				}
-				BagFrame.UseItemTip = App.ࠌ.GetMutiText("use_item_get_new_item");
+				BagFrame.UseItemTip = App.Instance.TextMgr.GetMutiText("use_item_get_new_item");
 			}
 			else if (itemConf.type == 8)
 			{
-				BagFrame.UseItemTip = App.ࠌ.GetMutiText("text_674");
+				BagFrame.UseItemTip = App.Instance.TextMgr.GetMutiText("text_674");
 			}
 			else
 			{
-				BagFrame.UseItemTip = App.ࠌ.GetMutiText("item_use_success");
+				BagFrame.UseItemTip = App.Instance.TextMgr.GetMutiText("item_use_success");
 			}
 			// The tip is set before sending, so the reply handler can show it.
 			HttpItemSender.SendPBItemUseMessage(BagFrame.UsingItem.id, 1, 0L);
@@ -147,7 +147,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleBagToShop(GUIMsg msg)
 		{
 			UITooltip.ShowText(null);
-			App.ࠎ.ࡔ.Active(38);
+			App.Instance.GUIFrameMgr.Active(38);
 		}
 
 		private static void ItemUseDialogConfirm(bool confirmed)
@@ -157,7 +157,7 @@ namespace LittleEmpire2.GameLogic.UI
 				HttpItemSender.SendPBItemUseMessage(BagFrame.UsingItem.id, 1, 0L);
 			}
 			// Closes the shared dialog frame 499 whether or not the player confirmed.
-			App.ࠎ.ࡔ.DeActive(499, false);
+			App.Instance.GUIFrameMgr.DeActive(499, false);
 		}
 	}
 }

@@ -75,29 +75,29 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The text stores line breaks as the literal two characters backslash and n, so they
             // are turned into real newlines before display.
-            string desc = App.Texts.GetMutiText("text_756").Replace("\\n", "\n");
+            string desc = App.Instance.TextMgr.GetMutiText("text_756").Replace("\\n", "\n");
             DescriptionDialogFrame.Instance.ShowDescriptionDialog(desc, string.Empty);
         }
         void HandlePvpWithOtherMsg(GUIMsg msg)
         {
-            DataSysUser user = App.Game.DataSystems.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             // Challenges are treated as used up at power 1 or below, not only at 0. The dialog
             // then offers to buy or use the stamina item instead of starting a battle.
             if ((user.UserInfo.power <= 1)) 
             {
                 // 没有挑战次数，提示购买或使用道具获得次数
-                PBItemConf itemconf = App.Game.Configs.GetItemConf(PowerItemId);
-                PBStoreConf storeconf = App.Game.Configs.GetStoreItemConf(PowerItemId, 0);
-                string desc = App.Texts.GetMutiText("text_516");
+                PBItemConf itemconf = App.Instance.configMgr.GetItemConf(PowerItemId);
+                PBStoreConf storeconf = App.Instance.configMgr.GetStoreItemConf(PowerItemId, 0);
+                string desc = App.Instance.TextMgr.GetMutiText("text_516");
 
                 desc = desc.Replace("{0}", itemconf.power.ToString());
 
-                DataSysItem ds = App.Game.DataSystems.GetDataSys((int)DataSysID.Item) as DataSysItem;
-                DataSysUser du = App.Game.DataSystems.GetDataSys((int)DataSysID.User) as DataSysUser;
-                DataSysShop dsh = App.Game.DataSystems.GetDataSys((int)DataSysID.Shop) as DataSysShop;
+                DataSysItem ds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+                DataSysUser du = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                DataSysShop dsh = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop) as DataSysShop;
                 int priceToBuy = dsh.CalSingleShopItemMojo(PowerItemId);
-                string butDesc = App.Texts.GetMutiText("text_452");
-                string useDesc = App.Texts.GetMutiText("text_453");
+                string butDesc = App.Instance.TextMgr.GetMutiText("text_452");
+                string useDesc = App.Instance.TextMgr.GetMutiText("text_453");
                 UICommon.ShowCommonDlg(desc, false, "icon_mojo", itemconf.icon, priceToBuy.ToString(), ds.GetItemCount(PowerItemId).ToString(), butDesc, useDesc, string.Empty, null, BuyStamina, UserItem);
             }
             else 
@@ -105,8 +105,8 @@ namespace LittleEmpire2.GameLogic.UI
                 // Push the store frame and deactivate this frame before entering battle. The
                 // opponent must be stored in DataSysBattleList.CurrentOpponent before EnterBattle
                 // runs.
-                App.Game.Frames.PushStoreFrame();
-                App.Game.Frames.DeActive(BattleListFrameId, true);
+                App.Instance.GUIFrameMgr.PushStoreFrame();
+                App.Instance.GUIFrameMgr.DeActive(BattleListFrameId, true);
                 DataSysBattleList.CurrentOpponent = (msg as PvpWithOtherMsg).Battle.Opponent;
                 Battle3DState.EnterBattle(Battle3DState.EBattleType.eArena, false, false);
             }
@@ -114,9 +114,9 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void BuyStamina()
         {
-            DataSysUser user = App.Game.DataSystems.GetDataSys((int)DataSysID.User) as DataSysUser;
-            PBStoreConf storeconf = App.Game.Configs.GetStoreItemConf(PowerItemId, 0);
-            DataSysShop dsh = App.Game.DataSystems.GetDataSys((int)DataSysID.Shop) as DataSysShop;
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            PBStoreConf storeconf = App.Instance.configMgr.GetStoreItemConf(PowerItemId, 0);
+            DataSysShop dsh = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop) as DataSysShop;
             int priceToBuy = dsh.CalSingleShopItemMojo(PowerItemId);
             // The purchase goes ahead only when mojo is strictly greater than the price. Mojo
             // exactly equal to the price still takes the insufficient-mojo path.
@@ -139,18 +139,18 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void UserItem()
         {
-            DataSysUser user = App.Game.DataSystems.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             // 获得体力道具
             PBViewItem viewitem = user.GetItem(PowerItemId);
             if (viewitem == null || viewitem.count <= 0) 
             {
-                UICommon.ShowToast(App.Texts.GetMutiText("text_655"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_655"));
             }
             else 
             {
                 HttpMsgSender.HttpItemSender.SendPBItemUseMessage(viewitem.id, 1, 0L);
                 // After sending the item-use request, frame 499 is deactivated.
-                App.Game.Frames.DeActive(499, false);
+                App.Instance.GUIFrameMgr.DeActive(499, false);
             }
 
         }
@@ -204,8 +204,8 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleCloseBattleListMsg(GUIMsg GUIMsg)
         {
             Logger.Log("HandleCloseBattleListMsg");
-            App.Game.Frames.DeActive(BattleListFrameId, false);
-            App.Audio.Play(LittleEmpire2.Base.Sound.AudioResources.bubble, false, false, 1f);
+            App.Instance.GUIFrameMgr.DeActive(BattleListFrameId, false);
+            App.Instance.SoundMgr.Play(LittleEmpire2.Base.Sound.AudioResources.bubble, false, false, 1f);
         }
 
         /// <summary>
@@ -227,10 +227,10 @@ namespace LittleEmpire2.GameLogic.UI
         {
             CallWapperFunction("SetCost", null);
 
-            DataSysBattleList dsbl = App.Game.DataSystems.GetDataSys((int)DataSysID.BattleList) as DataSysBattleList;
+            DataSysBattleList dsbl = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleList) as DataSysBattleList;
             if (CurrentTab == 0)
             {
-                DataSysUser du = App.Game.DataSystems.GetDataSys((int)DataSysID.User) as DataSysUser;
+                DataSysUser du = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
                 // rank stays 0 when the user has no arena record. Lines 256 and 268 read
                 // arena.score without this null check.
                 int rank = 0;
@@ -287,7 +287,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // 1250 show a gain of 50.
                 if(rank < LastRank) 
                 {
-                    string text = App.Texts.GetMutiText("text_443");
+                    string text = App.Instance.TextMgr.GetMutiText("text_443");
                     text = text.Replace("{0}", rank.ToString());
                     text = text.Replace("{1}", (du.UserInfo.arena.score - LastScore).ToString());
                     UICommon.ShowToast(text);
@@ -300,14 +300,14 @@ namespace LittleEmpire2.GameLogic.UI
                 {
                     if (LastBattleWon)
                     {
-                        string text = App.Texts.GetMutiText("text_611");
+                        string text = App.Instance.TextMgr.GetMutiText("text_611");
                         text = text.Replace("{0}", (du.UserInfo.arena.score - LastScore).ToString());
                         UICommon.ShowToast(text);
                         LastScore = du.UserInfo.arena.score;
                     }
                     else
                     {
-                        string text = App.Texts.GetMutiText("text_438");
+                        string text = App.Instance.TextMgr.GetMutiText("text_438");
                         UICommon.ShowToast(text);
                     }
                     LastRank = rank;

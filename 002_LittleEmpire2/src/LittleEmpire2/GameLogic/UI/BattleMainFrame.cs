@@ -65,8 +65,8 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static bool EnoughHerosInBattle()
         {
-            DataSysUser userData = App.MyApp.DataRoot.GetDataSys((uint)eDataSystemType.eUser) as DataSysUser;
-            int warriorMaxInBattle = App.MyApp.GameDB.GetUserLevelConf(userData.ViewUser.level).battleCount;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eUser) as DataSysUser;
+            int warriorMaxInBattle = App.Instance.configMgr.GetUserLevelConf(userData.ViewUser.level).battleCount;
 
             int heroNotInBattled = 0;
             foreach (var x in CarriedHero.Values)
@@ -180,8 +180,8 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static void InitCarryedWarroirDic(bool bRefresh)
         {
-            DataSysWarrior warriorData = App.MyApp.DataRoot.GetDataSys((uint)eDataSystemType.eWarrior) as DataSysWarrior;
-            DataSysUser userData = App.MyApp.DataRoot.GetDataSys((uint)eDataSystemType.eUser) as DataSysUser;
+            DataSysWarrior warriorData = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eWarrior) as DataSysWarrior;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eUser) as DataSysUser;
             CarriedHero.Clear();
             CarriedWarrior.Clear();
             Dictionary<long, PBViewHero> heroDic = warriorData.GetHeroDic();
@@ -268,27 +268,27 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         void HandleAutoFormation(GUIMsg msg)
         {
-            (App.MyApp.GameStateMgr.CurrentState as Battle3DState).AutoFormation();
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).AutoFormation();
         }
 
         void HandleMyOtherFormation(GUIMsg msg)
         {
-            (App.MyApp.GameStateMgr.CurrentState as Battle3DState).SwithViewBattle(Battle3DState.EBattleCameraMoveType.eViewMyArmy);
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).SwithViewBattle(Battle3DState.EBattleCameraMoveType.eViewMyArmy);
         }
 
         void HandleViewOtherFormation(GUIMsg msg)
         {
-            (App.MyApp.GameStateMgr.CurrentState as Battle3DState).SwithViewBattle(Battle3DState.EBattleCameraMoveType.eViewEnemy);
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).SwithViewBattle(Battle3DState.EBattleCameraMoveType.eViewEnemy);
         }
 
         void HandleChallenge(GUIMsg msg)
         {
-            (App.MyApp.GameStateMgr.CurrentState as Battle3DState).CameraMoveTo(Battle3DState.EBattleCameraMoveType.eViewMyArmy, true);
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).CameraMoveTo(Battle3DState.EBattleCameraMoveType.eViewMyArmy, true);
         }
         
         void HandleClearFormation(GUIMsg msg)
         {
-            (App.MyApp.GameStateMgr.CurrentState as Battle3DState).ClearFormation();
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).ClearFormation();
         }
 
         /// <summary>
@@ -297,46 +297,46 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         void HandleSaveFormation(GUIMsg msg)
         {
-            List<LogicObj> logicObjs = App.MyApp.World.GetLogicObjsByType(logicCategory.LO_WARRIOR_ALLY);
+            List<LogicObj> logicObjs = App.Instance.LogicSceneMgr.GetLogicObjsByType(logicCategory.LO_WARRIOR_ALLY);
             foreach (var i in logicObjs)
             {
-                CharacterDataComp characterDataComp = i.GetComp((int)eLogicObjCompType.LOCT_CHARACTERDATA) as CharacterDataComp;
+                CharacterDataComp characterDataComp = i.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                 if (null != characterDataComp && characterDataComp.cdataSelectID != null && characterDataComp.inFormation)
                 {
                     FormationFrame.flag = 0;
-                    App.MyApp.GUIMgr.Active ((int)GameFrameID.Formation);
+                    App.Instance.GUIFrameMgr.Active ((int)GUIFrameID.Formation);
                     return;
                 }
             }
-            UICommon.ShowToast(App.LanguageMgr.GetMutiText("text_821"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_821"));
         }
 
         void HandleLoadFormation(GUIMsg msg)
         {
             // Loading opens the same frame in read-only mode.
             FormationFrame.flag = FormationFrame.eFormationFrameFlag.OnlyRead;
-            App.MyApp.GUIMgr.Active((int)GameFrameID.Formation);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.Formation);
         }
 
         void HandleBattleSkip(GUIMsg msg)
         {
-            (App.MyApp.GameStateMgr.CurrentState as Battle3DState).BattleSkip();
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).BattleSkip();
         }
 
         void HandleBattleSpeedUp(GUIMsg msg)
         {
-            (App.MyApp.GameStateMgr.CurrentState as Battle3DState).BattleSpeedUp();
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).BattleSpeedUp();
             CallWapperFunction("ChangeSpeedUpText", Battle3DState.m_battleSpeed);
         }
 
         void HandleBattleQuit(GUIMsg msg)
         {
-            (App.MyApp.GameStateMgr.CurrentState as Battle3DState).BattleQuit();
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).BattleQuit();
         }
 
         void HandleBattlePlayPlayBack(GUIMsg msg)
         {
-            (App.MyApp.GameStateMgr.CurrentState as Battle3DState).BattlePlayPlayBack();
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).BattlePlayPlayBack();
             // Playback resets the shown speed to 1, not to the current speed value.
             CallWapperFunction("ChangeSpeedUpText", 1);
         }
@@ -344,7 +344,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleAutoSkillManaged(GUIMsg msg)
         {
             GUIAutoSpellMsg autoSpellMsg = (GUIAutoSpellMsg)msg;
-            (App.MyApp.GameStateMgr.CurrentState as Battle3DState).AutoSpellLeftSide(autoSpellMsg.active);
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).AutoSpellLeftSide(autoSpellMsg.active);
         }
 
         /// <summary>
@@ -353,15 +353,15 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         void HandleBattleConfirmButton(GUIMsg msg)
         {
-            bool bHaveMyWarriorInBattleField = (App.MyApp.GameStateMgr.CurrentState as Battle3DState).HaveMyWarriorInBattleField();
+            bool bHaveMyWarriorInBattleField = (App.Instance.GameStateMgr.CurrentState as Battle3DState).HaveMyWarriorInBattleField();
             if (!bHaveMyWarriorInBattleField)
             {
-                UICommon.ShowMessageBox(App.LanguageMgr.GetMutiText("hero_mebattle_nowarrior_in_battle"));
+                UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("hero_mebattle_nowarrior_in_battle"));
                 return;
             }
 
-            DataSysFormantion dataSysFormation = App.MyApp.DataRoot.GetDataSys((uint)eDataSystemType.eFormation) as DataSysFormantion;
-            (App.MyApp.GameStateMgr.CurrentState as Battle3DState).StartFightScenePrepare();
+            DataSysFormantion dataSysFormation = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eFormation) as DataSysFormantion;
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).StartFightScenePrepare();
 
             // Embattle saves the layout locally and sends it to the server. No fight is started
             // here.
@@ -374,7 +374,7 @@ namespace LittleEmpire2.GameLogic.UI
             else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eArena)
             {
                 BattleResultFrame.viewAlly.Clear();
-                DataSysFormantion dataSysFormantion = App.MyApp.DataRoot.GetDataSys((uint)eDataSystemType.eFormation) as DataSysFormantion;
+                DataSysFormantion dataSysFormantion = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eFormation) as DataSysFormantion;
                 PBViewLayout viewLayout = dataSysFormantion.GenerateFormantionByActorList();
                 // Takes every fourth entry of heroLayoutData starting at index 0, so an 8-entry
                 // list adds entries 0 and 4 to viewAlly.
@@ -386,14 +386,14 @@ namespace LittleEmpire2.GameLogic.UI
                 // is then disabled so no second request can go out before the reply.
                 dataSysFormation.SaveFormationToDisk(0, viewLayout, string.Empty);
                 HttpBattleSender.SendArenaPVPFightMessageRequset(DataSysBattleList.ChallengeOppentData.userSimple.id, viewLayout);
-                BattleMainFrame battleMainFrame = App.MyApp.GUIMgr.GetFrame((int)GameFrameID.Battle) as BattleMainFrame;
+                BattleMainFrame battleMainFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
                 // Same as the arena branch, but sends a loot request against the stored loot
                 // target, together with its playback GUID.
                 battleMainFrame.CallWapperFunction("EnableAllUI", false);
             } else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eLoot)
             {
                 BattleResultFrame.viewAlly.Clear();
-                DataSysFormantion dataSysFormantion = App.MyApp.DataRoot.GetDataSys((uint)eDataSystemType.eFormation) as DataSysFormantion;
+                DataSysFormantion dataSysFormantion = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eFormation) as DataSysFormantion;
                 PBViewLayout viewLayout = dataSysFormantion.GenerateFormantionByActorList();
                 for (int i = 0; i < viewLayout.heroLayoutData.Count; i += 4)
                 {
@@ -401,27 +401,27 @@ namespace LittleEmpire2.GameLogic.UI
                 }
                 dataSysFormation.SaveFormationToDisk(0, viewLayout, string.Empty);
                 HttpLootListSender.SendLootRequest(DataSysPlayBackData.viewLootList.userSimple.id, viewLayout, DataSysPlayBackData.LootPlayBackGUID);
-                BattleMainFrame battleMainFrame = App.MyApp.GUIMgr.GetFrame((int)GameFrameID.Battle) as BattleMainFrame;
+                BattleMainFrame battleMainFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
                 battleMainFrame.CallWapperFunction("EnableAllUI", false);
             }
             else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eInstance)
             {
                 // Instance types fight locally. The save passes a null layout, and the wall HP
                 // comes from the instance config.
-                PBInstanceConf instanceConf = App.MyApp.GameDB.GetInstancePBConf(DataSysPlayBackData.instanceIndex);
+                PBInstanceConf instanceConf = App.Instance.configMgr.GetInstancePBConf(DataSysPlayBackData.instanceIndex);
                 dataSysFormation.SaveFormationToDisk(0, null, string.Empty);
-                (App.MyApp.GameStateMgr.CurrentState as Battle3DState).StartInstanceFight(DataSysPlayBackData.toFight, instanceConf.wallHp);
+                (App.Instance.GameStateMgr.CurrentState as Battle3DState).StartInstanceFight(DataSysPlayBackData.toFight, instanceConf.wallHp);
 			} else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eRaidInstance)
 			{
 				// Raid passes the raid boss monster count in the same argument slot that other
 				// types use for wall HP.
 				dataSysFormation.SaveFormationToDisk(0, null, string.Empty);
-				(App.MyApp.GameStateMgr.CurrentState as Battle3DState).StartInstanceFight(DataSysPlayBackData.raitToFight, Battle3DState.InstanceMonsterCauldron.RaidBossMonsterCount);
+				(App.Instance.GameStateMgr.CurrentState as Battle3DState).StartInstanceFight(DataSysPlayBackData.raitToFight, Battle3DState.InstanceMonsterCauldron.RaidBossMonsterCount);
             }
             else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eExpand)
             {
-                DataSysUser userData = App.MyApp.DataRoot.GetDataSys((uint)eDataSystemType.eUser) as DataSysUser;
-                PBEnlargeInstanceConf enlargeExpandConf = App.MyApp.GameDB.GetEnlargeInstanceConf(userData.ViewUser.cityLevel + 1, userData.ViewUser.enlargeProgress);
+                DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eUser) as DataSysUser;
+                PBEnlargeInstanceConf enlargeExpandConf = App.Instance.configMgr.GetEnlargeInstanceConf(userData.ViewUser.cityLevel + 1, userData.ViewUser.enlargeProgress);
                 // A missing expand config is only logged. The wallHp read below then throws on
                 // null.
                 if (null == enlargeExpandConf)
@@ -431,7 +431,7 @@ namespace LittleEmpire2.GameLogic.UI
 
                 dataSysFormation.SaveFormationToDisk(0, null, string.Empty);
 
-                (App.MyApp.GameStateMgr.CurrentState as Battle3DState).StartInstanceFight(DataSysPlayBackData.toExpand, enlargeExpandConf.wallHp);
+                (App.Instance.GameStateMgr.CurrentState as Battle3DState).StartInstanceFight(DataSysPlayBackData.toExpand, enlargeExpandConf.wallHp);
             }
         }
     }

@@ -78,13 +78,13 @@ namespace LittleEmpire2.GameLogic.UI
                 CallWapperFunction("ClearAll", null);
                 CallWapperFunction("SetWinResult", battleReport.leftWin);
 
-                DataSysUser userData = App.instance.dataCenter.GetDataSys((int)DataSysConstants.USER_DATA) as DataSysUser;
+                DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
 
                 // Own losses are never listed for arena or loot battles. For other types they are
                 // listed only once the player has reached the rookie protection end level.
                 if (Battle3DState.battleType != Battle3DState.EBattleType.eArena && Battle3DState.battleType != Battle3DState.EBattleType.eLoot)
                 {
-                    if (userData.userInfo.level >= App.instance.configCenter.configData.globalConf.rookieProtectEndLevel)
+                    if (userData.userInfo.level >= App.Instance.configMgr._gameConfig.globalConf.rookieProtectEndLevel)
                     {
                         // Entries come in (id, level) pairs, so an odd count throws on the last
                         // pair.
@@ -139,22 +139,22 @@ namespace LittleEmpire2.GameLogic.UI
                     }
                     else if (DataSysUser.IsSoul(resultInfo.uId))
                     {
-                        resultInfo.quality = App.instance.configCenter.GetSoulConf(resultInfo.uId).quality;
+                        resultInfo.quality = App.Instance.configMgr.GetSoulConf(resultInfo.uId).quality;
                         soulReward.Add(resultInfo);
                     }
                     else if (DataSysUser.IsArtifact(resultInfo.uId))
                     {
-                        resultInfo.quality = App.instance.configCenter.GetArtifactConf(resultInfo.uId).quality;
+                        resultInfo.quality = App.Instance.configMgr.GetArtifactConf(resultInfo.uId).quality;
                         artifactReward.Add(resultInfo);
                     }
                     else if (DataSysUser.IsArtifactFragment(resultInfo.uId))
                     {
-                        resultInfo.quality = App.instance.configCenter.GetArtifactConf(App.instance.configCenter.GetArtifactFragmentConf(resultInfo.uId).synthesisArtifactGid).quality;
+                        resultInfo.quality = App.Instance.configMgr.GetArtifactConf(App.Instance.configMgr.GetArtifactFragmentConf(resultInfo.uId).synthesisArtifactGid).quality;
                         fragmentReward.Add(resultInfo);
                     }
                     else if (DataSysUser.IsEquip(resultInfo.uId))
                     {
-                        resultInfo.quality = App.instance.configCenter.GetEquipConf(resultInfo.uId).quality;
+                        resultInfo.quality = App.Instance.configMgr.GetEquipConf(resultInfo.uId).quality;
                         equipReward.Add(resultInfo);
                     }
                     else if (DataSysUser.IsGem(resultInfo.uId))
@@ -166,7 +166,7 @@ namespace LittleEmpire2.GameLogic.UI
                     else if (DataSysUser.IsItem(resultInfo.uId))
                     {
                         // Items sort on the config showId rather than on a quality value.
-                        resultInfo.quality = App.instance.configCenter.GetItemConf(resultInfo.uId).showId;
+                        resultInfo.quality = App.Instance.configMgr.GetItemConf(resultInfo.uId).showId;
                         itemReward.Add(resultInfo);
                     }
                     else
@@ -224,7 +224,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             }
             // Audio is stopped even when no report was set.
-            App.audioCenter.Stop();
+            App.Instance.SoundMgr.Stop();
         }
 
         /// <summary>
@@ -249,13 +249,13 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         void HandleCloseMessage(GUIMsg msg)
         {
-            App.instance.guiSystem.DeActive((int)ENUM_FrameID.FRAMEID_BATTLE_RESULT, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BattleResult, false);
 
             if (uploadReplay)
             {
-                if (App.instance.gameStateCenter.currentState is GameState.Battle3DState)
+                if (App.Instance.GameStateMgr.CurrentState is GameState.Battle3DState)
                 {
-                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).BattleQuit();
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).BattleQuit();
                 }
 
                 // 重置上传功能
@@ -267,23 +267,23 @@ namespace LittleEmpire2.GameLogic.UI
                 // that is not Battle3DState throws.
                 if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eExpand)
                 {
-                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).BattleQuit();
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).BattleQuit();
                 }
                 else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eArena)
                 {
-                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).BattleQuit();
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).BattleQuit();
                 }
                 else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eLoot)
                 {
-                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).BattleQuit();
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).BattleQuit();
                 }
                 else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eInstance)
                 {
-                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).BattleQuit();
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).BattleQuit();
                 }
                 else if (Battle3DState.battleType == Battle3DState.EBattleType.eRaidInstance)
                 {
-                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).BattleQuit();
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).BattleQuit();
                 }
             }
 
@@ -297,13 +297,13 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         void HandlePlayPlayBackMessage(GUIMsg msg)
         {
-            App.instance.guiSystem.DeActive((int)ENUM_FrameID.FRAMEID_BATTLE_RESULT, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BattleResult, false);
 
             if (uploadReplay && playBackInfo != null)
             {
-                if (App.instance.gameStateCenter.currentState is GameState.Battle3DState)
+                if (App.Instance.GameStateMgr.CurrentState is GameState.Battle3DState)
                 {
-                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).PlayPlayBack(playBackInfo, isAttackSuccess);
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(playBackInfo, isAttackSuccess);
                 }
                 else
                 {
@@ -314,23 +314,23 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eExpand)
                 {
-                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.expandBackupData, false);
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.expandBackupData, false);
                 }
                 else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eArena)
                 {
-                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.arenaBackupData, false);
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.arenaBackupData, false);
                 }
                 else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eInstance)
                 {
-                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.instanceBackupData, false);
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.instanceBackupData, false);
                 }
                 else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eRaidInstance)
                 {
-                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.riaidInstanceBackupData, false);
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.riaidInstanceBackupData, false);
                 }
                 else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eLoot)
                 {
-                    (App.instance.gameStateCenter.currentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.lootBackupData, false);
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.lootBackupData, false);
                 }
             }
         }

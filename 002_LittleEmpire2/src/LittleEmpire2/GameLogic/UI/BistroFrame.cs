@@ -54,7 +54,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The server time event is registered alongside the GUI messages and removed in
             // UnRegisterHandlers, so the handler never outlives the frame's registration.
-            App.instance.eventMgr.RegisterHandler("UpdateTimeDataFromServer", HandleUpdateTimeDataFromServer);
+            App.Instance.EventMgr.RegisterHandler("UpdateTimeDataFromServer", HandleUpdateTimeDataFromServer);
         }
 
         internal override void UnRegisterHandlers(GUIMsgMgr msgMgr)
@@ -69,7 +69,7 @@ namespace LittleEmpire2.GameLogic.UI
             msgMgr.UnRegisterHandler(SysUtil.StringToHash("HeroRecharge"), HandleHeroRecharge);
             msgMgr.UnRegisterHandler(SysUtil.StringToHash("PreviewRecruit"), HandlePreviewRecruit);
 
-            App.instance.eventMgr.UnRegisterHandler("UpdateTimeDataFromServer", HandleUpdateTimeDataFromServer);
+            App.Instance.EventMgr.UnRegisterHandler("UpdateTimeDataFromServer", HandleUpdateTimeDataFromServer);
         }
 
 
@@ -88,10 +88,10 @@ namespace LittleEmpire2.GameLogic.UI
 
             // Assumes a building of this type exists; if there is none, building.gId throws. The
             // event signals that the building's soldier can go again when the frame closes.
-            LogicObj building = App.instance.playerCity.GetFirstBuildingByType(10000006);
+            LogicObj building = App.Instance.LogicSceneMgr.GetFirstBuildingByType(10000006);
 
             SoldierGoEvent evt = new SoldierGoEvent(building.gId, true);
-            App.instance.eventMgr.SendEvent(evt);
+            App.Instance.EventMgr.SendEvent(evt);
 
             heroRecruitType = -1;
         }
@@ -122,7 +122,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             heroRecruitType = -1;
             CallWapperFunction("StopCounting", null);
-            App.instance.guiSystem.DeActive((int)ENUM_FrameID.FRAMEID_BISTRO_LOTTERY, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BistroLottery, false);
         }
 
         void HandleHeroRecharge(GUIMsg msg)
@@ -150,7 +150,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandlePreviewRecruit(GUIMsg msg)
         {
-            App.instance.guiSystem.Active((int)ENUM_FrameID.FRAMEID_BISTRO_LOTTERY_PREVIEW);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.RecruitPreview);
         }
 
         public void HandleUpdateTimeDataFromServer(GameEvent.Event evt)
@@ -173,7 +173,7 @@ namespace LittleEmpire2.GameLogic.UI
             // 0:小人， 1：中人, 2: 大人
             recruitType = 0;
             // 获得抽卡配置表
-            PBTavernConf currentTable = App.instance.configCenter.GetTavernConf(0);
+            PBTavernConf currentTable = App.Instance.configMgr.GetTavernConf(0);
             // 在英雄免费次数未用完和游卡币不足时，作为使用英雄点
             useHeroPointOrCrystal = (DataSysHeroRecruit.smallRecruitFreeCountUsed > 0 || DataSysHeroRecruit.smallRecruitDailyUsedCount >= currentTable.maxDailyCount) ? true : false;
             // 作为使用英雄点和夜明珠是的共公参数
@@ -186,7 +186,7 @@ namespace LittleEmpire2.GameLogic.UI
             // 0:小人， 1：中人, 2: 大人
             recruitType = 1;
             // 获得抽卡配置表
-            PBTavernConf currentTable = App.instance.configCenter.GetTavernConf(1);
+            PBTavernConf currentTable = App.Instance.configMgr.GetTavernConf(1);
             // 在英雄免费次数未用完和游卡币不足时，作为使用英雄点
             useHeroPointOrCrystal = (DataSysHeroRecruit.middelRecruitFreeCountUsed > 0 || DataSysHeroRecruit.middelRecruitDailyUsedCount >= currentTable.maxDailyCount) ? true : false;
             // 作为使用英雄点和夜明珠是的共公参数

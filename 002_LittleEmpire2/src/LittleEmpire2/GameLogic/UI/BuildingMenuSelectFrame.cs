@@ -109,17 +109,17 @@ namespace LittleEmpire2.GameLogic.UI
                 SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
 
                         
-                PBBuildingConf clickBuildingConf = App.Instance.ConfigMgr.GetBuildingConf(data.viewData.type);
+                PBBuildingConf clickBuildingConf = App.Instance.configMgr.GetBuildingConf(data.viewData.type);
 
                 // Only these kinds show a level after the name. Level is stored zero-based and
                 // shown one-based, so a stored level of 0 reads "Lv1".
                 if (data.viewData.type == 10000002 || data.viewData.type == 10000003 || data.viewData.type == 10000004 || data.viewData.type == 10000011 || data.viewData.type == 10000013 || data.viewData.type == 10000008 || data.viewData.type == 10000010)
                 {
-                    label.text = App.TextMgr.GetMutiText(clickBuildingConf.nameId) + "   Lv" + (data.viewData.level + 1).ToString();
+                    label.text = App.Instance.TextMgr.GetMutiText(clickBuildingConf.nameId) + "   Lv" + (data.viewData.level + 1).ToString();
                 }
                 else
                 {
-                    label.text = App.TextMgr.GetMutiText(clickBuildingConf.nameId);
+                    label.text = App.Instance.TextMgr.GetMutiText(clickBuildingConf.nameId);
                 }
 
             }
@@ -413,7 +413,7 @@ namespace LittleEmpire2.GameLogic.UI
             bool isMax = false;
             // Upgrade is offered only if a config exists for level + 1. A missing next-level
             // config is taken to mean the building is at max level.
-            PBBuildingUpgradeConf nextLevelConf = App.Instance.ConfigMgr.GetBuildingUpgradeConf(data.viewData.type, data.viewData.level + 1);
+            PBBuildingUpgradeConf nextLevelConf = App.Instance.configMgr.GetBuildingUpgradeConf(data.viewData.type, data.viewData.level + 1);
             if (nextLevelConf == null)
             {
                 isMax = true;
@@ -424,7 +424,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 ShowBuildingFeature(1, 1);
                 SetFeatureIcon("icon_allsoldier");
-                SetFeatureText(App.TextMgr.GetMutiText("text_564"));
+                SetFeatureText(App.Instance.TextMgr.GetMutiText("text_564"));
             }
             //兵营
             else if (data.viewData.type == 10000002)
@@ -437,14 +437,14 @@ namespace LittleEmpire2.GameLogic.UI
                     ShowSell(2, 3);
                     ShowBuildingFeature(3, 3);
                     SetFeatureIcon("icon_info");
-                    SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                    SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
                 }
                 else
                 {
                     ShowSell(1, 2);
                     ShowBuildingFeature(2, 2);
                     SetFeatureIcon("icon_info");
-                    SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                    SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
                 }
             }
             //马厩
@@ -456,14 +456,14 @@ namespace LittleEmpire2.GameLogic.UI
                     ShowSell(2, 3);
                     ShowBuildingFeature(3, 3);
                     SetFeatureIcon("icon_info");
-                    SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                    SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
                 }
                 else
                 {
                     ShowSell(1, 2);
                     ShowBuildingFeature(2, 2);
                     SetFeatureIcon("icon_info");
-                    SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                    SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
                 }
             }
             //军械库
@@ -488,15 +488,15 @@ namespace LittleEmpire2.GameLogic.UI
                 // this kind open the screen that matches each slot.
                 ShowBuildingFeature(1, 3);
                 SetFeatureIcon("icon_equipup");
-                SetFeatureText(App.TextMgr.GetMutiText("text_535"));
+                SetFeatureText(App.Instance.TextMgr.GetMutiText("text_535"));
 
                 ShowBuildingFeature2(2, 3);
                 SetFeature2Icon("icon_equipinlay");
-                SetFeature2Text(App.TextMgr.GetMutiText("text_536"));
+                SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_536"));
 
                 ShowBuildingFeature3(3, 3);
                 SetFeature3Icon("icon_equipfragment");
-                SetFeature3Text(App.TextMgr.GetMutiText("text_836"));
+                SetFeature3Text(App.Instance.TextMgr.GetMutiText("text_836"));
             }
             //采集资源
             else if (data.viewData.type == 10000006)
@@ -504,7 +504,7 @@ namespace LittleEmpire2.GameLogic.UI
 
                 ShowBuildingFeature(1, 1);
                 SetFeatureIcon("icon_item_26");
-                SetFeatureText(App.TextMgr.GetMutiText("text_565"));
+                SetFeatureText(App.Instance.TextMgr.GetMutiText("text_565"));
             }
             //攻城器械
             else if (data.viewData.type == 10000011)
@@ -515,20 +515,20 @@ namespace LittleEmpire2.GameLogic.UI
                     ShowSell(2, 4);
                     ShowBuildingFeature(3, 4);
                     SetFeatureIcon("icon_info");
-                    SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                    SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
                     ShowBuildingFeature2(4, 4);
                     SetFeature2Icon("icon_soldierup");
-                    SetFeature2Text(App.TextMgr.GetMutiText("text_568"));
+                    SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_568"));
                 }
                 else
                 {
                     ShowSell(1, 3);
                     ShowBuildingFeature(2, 3);
                     SetFeatureIcon("icon_info");
-                    SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                    SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
                     ShowBuildingFeature2(3, 3);
                     SetFeature2Icon("icon_soldierup");
-                    SetFeature2Text(App.TextMgr.GetMutiText("text_568"));
+                    SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_568"));
                 }
             }
             //箭塔
@@ -540,20 +540,20 @@ namespace LittleEmpire2.GameLogic.UI
                     ShowSell(2, 4);
                     ShowBuildingFeature(3, 4);
                     SetFeatureIcon("icon_info");
-                    SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                    SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
                     ShowBuildingFeature2(4, 4);
                     SetFeature2Icon("icon_soldierup");
-                    SetFeature2Text(App.TextMgr.GetMutiText("text_568"));
+                    SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_568"));
                 }
                 else
                 {
                     ShowSell(1, 3);
                     ShowBuildingFeature(2, 3);
                     SetFeatureIcon("icon_info");
-                    SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                    SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
                     ShowBuildingFeature2(3, 3);
                     SetFeature2Icon("icon_soldierup");
-                    SetFeature2Text(App.TextMgr.GetMutiText("text_568"));
+                    SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_568"));
                 }
             }
             //神殿
@@ -563,23 +563,23 @@ namespace LittleEmpire2.GameLogic.UI
                 // HandleBuildingFeature4Msg has an action for this kind.
                 ShowBuildingFeature(1, 4);
                 SetFeatureIcon("icon_herosacrifice");
-                SetFeatureText(App.TextMgr.GetMutiText("text_563"));
+                SetFeatureText(App.Instance.TextMgr.GetMutiText("text_563"));
                 ShowBuildingFeature2(2, 4);
                 SetFeature2Icon("icon_mysteriousshop");
-                SetFeature2Text(App.TextMgr.GetMutiText("text_400"));
+                SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_400"));
                 ShowBuildingFeature3(3, 4);
                 SetFeature3Icon("icon_allhero");
-                SetFeature3Text(App.TextMgr.GetMutiText("text_562"));
+                SetFeature3Text(App.Instance.TextMgr.GetMutiText("text_562"));
                 ShowBuildingFeature4(4, 4);
                 SetFeature4Icon("icon_soul");
-                SetFeature4Text(App.TextMgr.GetMutiText("text_135"));
+                SetFeature4Text(App.Instance.TextMgr.GetMutiText("text_135"));
             }
             //符文祭台
             else if (data.viewData.type == 10000015)
             {
                 ShowBuildingFeature(1, 1);
                 SetFeatureIcon("icon_item_14");
-                SetFeatureText(App.TextMgr.GetMutiText("text_153"));
+                SetFeatureText(App.Instance.TextMgr.GetMutiText("text_153"));
             }
             else if (data.viewData.type == 10000016)
             {
@@ -593,10 +593,10 @@ namespace LittleEmpire2.GameLogic.UI
                     ShowSell(2, 4);
                     ShowBuildingFeature(3, 4);
                     SetFeatureIcon("icon_info");
-                    SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                    SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
                     ShowBuildingFeature2(4, 4);
                     SetFeature2Icon("icon_population");
-                    SetFeature2Text(App.TextMgr.GetMutiText("text_566"));
+                    SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_566"));
 
                 }
                 else
@@ -604,10 +604,10 @@ namespace LittleEmpire2.GameLogic.UI
                     ShowSell(1, 3);
                     ShowBuildingFeature(2, 3);
                     SetFeatureIcon("icon_info");
-                    SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                    SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
                     ShowBuildingFeature2(3, 3);
                     SetFeature2Icon("icon_population");
-                    SetFeature2Text(App.TextMgr.GetMutiText("text_566"));
+                    SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_566"));
                 }
             }
             //高级马厩
@@ -619,20 +619,20 @@ namespace LittleEmpire2.GameLogic.UI
                     ShowSell(2, 4);
                     ShowBuildingFeature(3, 4);
                     SetFeatureIcon("icon_info");
-                    SetFeatureText(App.TextMgr.GetMutiText("text_755"));                    
+                    SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));                    
                     ShowBuildingFeature2(4, 4);
                     SetFeature2Icon("icon_population");
-                    SetFeature2Text(App.TextMgr.GetMutiText("text_566"));
+                    SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_566"));
                 }
                 else
                 {
                     ShowSell(1, 3);
                     ShowBuildingFeature(2, 3);
                     SetFeatureIcon("icon_info");
-                    SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                    SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
                     ShowBuildingFeature2(3, 3);
                     SetFeature2Icon("icon_population");
-                    SetFeature2Text(App.TextMgr.GetMutiText("text_566"));
+                    SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_566"));
                 }
             }
             //遗迹
@@ -640,29 +640,29 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 ShowBuildingFeature(1, 2);
                 SetFeatureIcon("icon_loot");
-                SetFeatureText(App.TextMgr.GetMutiText("text_618"));
+                SetFeatureText(App.Instance.TextMgr.GetMutiText("text_618"));
 
                 ShowBuildingFeature2(2, 2);
                 SetFeature2Icon("icon_item_29");
-                SetFeature2Text(App.TextMgr.GetMutiText("text_341"));
+                SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_341"));
             }
             //Ashland
             else if (data.viewData.type == 10000018)
             {
                 ShowBuildingFeature(1, 1);
                 SetFeatureIcon("icon_item_22");
-                SetFeatureText(App.TextMgr.GetMutiText("text_739"));
+                SetFeatureText(App.Instance.TextMgr.GetMutiText("text_739"));
             }
             //Honor Arena
             else if (data.viewData.type == 10000019)
             {
                 ShowBuildingFeature(1, 2);
                 SetFeatureIcon("icon_honorshop");
-                SetFeatureText(App.TextMgr.GetMutiText("text_449"));
+                SetFeatureText(App.Instance.TextMgr.GetMutiText("text_449"));
 
                 ShowBuildingFeature2(2, 2);
                 SetFeature2Icon("icon_tobattle");
-                SetFeature2Text(App.TextMgr.GetMutiText("text_447"));
+                SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_447"));
             }
             //内政建筑
             else if (GlobalTypeExtension.IsDecoBuilding((GlobalType)data.viewData.type))
@@ -671,7 +671,7 @@ namespace LittleEmpire2.GameLogic.UI
 
                 ShowBuildingFeature(2, 2);
                 SetFeatureIcon("icon_info");
-                SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
             }            
         }
 
@@ -701,7 +701,7 @@ namespace LittleEmpire2.GameLogic.UI
                 ShowSpeedUp(1, 2);
                 ShowBuildingFeature(2, 2);
                 SetFeatureIcon("icon_info");
-                SetFeatureText(App.TextMgr.GetMutiText("text_755"));
+                SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
             }
             else
             {
@@ -733,7 +733,7 @@ namespace LittleEmpire2.GameLogic.UI
 		
             // Assumes the current operation manager is a BuildingOperationMgr. If it is not, mgr
             // is null and this line throws.
-            BuildingOperationMgr mgr = ((App.Instance.WorldMgr.OperationMgr as BuildingOperationMgr));
+            BuildingOperationMgr mgr = ((App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr));
             mgr.selectedBuilding = null;
 		}
 
@@ -749,14 +749,14 @@ namespace LittleEmpire2.GameLogic.UI
 
             SetUnSelected();
 
-            BuildingSellInfoFrame frame = (App.Instance.FrameMgr.GetFrame(21) as BuildingSellInfoFrame);
+            BuildingSellInfoFrame frame = (App.Instance.GUIFrameMgr.GetFrame(21) as BuildingSellInfoFrame);
 
-            string info = App.TextMgr.GetMutiText("text_522");
+            string info = App.Instance.TextMgr.GetMutiText("text_522");
             SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
             // Reads buildingType here, while the other code reads viewData.type. Both must name
             // the same building kind, or the name and price come from another config.
-            PBBuildingConf clickBuildingConf = App.Instance.ConfigMgr.GetBuildingConf(data.buildingType);
-            string s = App.TextMgr.GetMutiText(clickBuildingConf.nameId);
+            PBBuildingConf clickBuildingConf = App.Instance.configMgr.GetBuildingConf(data.buildingType);
+            string s = App.Instance.TextMgr.GetMutiText(clickBuildingConf.nameId);
 
             info = info.Replace("{0}", s);
             // upgradeConf is indexed by the zero-based level, so level n reads entry n. A level
@@ -770,8 +770,8 @@ namespace LittleEmpire2.GameLogic.UI
             CommonDialogFrame.instance.content = info;
             CommonDialogFrame.instance.hasCancel = true;
 
-            App.Instance.FrameMgr.Active(499);
-            App.SoundMgr.Play(AudioResources.clickbutton);
+            App.Instance.GUIFrameMgr.Active(499);
+            App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 
         }
 
@@ -800,8 +800,8 @@ namespace LittleEmpire2.GameLogic.UI
 
             SetUnSelected();
             
-            (App.Instance.StateMgr.CurrentState as BuildingState).ToTranslateOperation(buildingObj);
-			NormalCamAI nrmCam = App.Instance.WorldMgr.CameraCtrl.CurrentAI as NormalCamAI;
+            (App.Instance.GameStateMgr.CurrentState as BuildingState).ToTranslateOperation(buildingObj);
+			NormalCamAI nrmCam = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
 			nrmCam.ChangeView();
         }
 
@@ -822,8 +822,8 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
            
             // conf and userDataSys are looked up but not used in this handler.
-            PBBuildingUpgradeConf conf = App.Instance.ConfigMgr.GetBuildingUpgradeConf(data.viewData.type, data.viewData.level + 1);
-            BuildingUpgradeInfoFrame frame = (App.Instance.FrameMgr.GetFrame(20) as BuildingUpgradeInfoFrame);
+            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(data.viewData.type, data.viewData.level + 1);
+            BuildingUpgradeInfoFrame frame = (App.Instance.GUIFrameMgr.GetFrame(20) as BuildingUpgradeInfoFrame);
 
             BuildingUpgradeInfoData cpt = new BuildingUpgradeInfoData();
             cpt.buildingType = data.viewData.type;
@@ -831,8 +831,8 @@ namespace LittleEmpire2.GameLogic.UI
             frame.buildingObj = buildingObj;
             frame.infoData = cpt;
            
-            App.Instance.FrameMgr.Active(20);
-            App.SoundMgr.Play(AudioResources.clickbutton);
+            App.Instance.GUIFrameMgr.Active(20);
+            App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 
         }
 
@@ -897,14 +897,14 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             // Placeholder {0} in the text receives the price.
-            string info = App.TextMgr.GetMutiText("text_613");
+            string info = App.Instance.TextMgr.GetMutiText("text_613");
             info = info.Replace("{0}", costInt.ToString());
 
             CommonDialogFrame.instance.OnDialogConfirm += SpeedUp;
             CommonDialogFrame.instance.hasCancel = true;
             CommonDialogFrame.instance.content = info;
-            App.Instance.FrameMgr.Active(499);
-            App.SoundMgr.Play(AudioResources.clickbutton);
+            App.Instance.GUIFrameMgr.Active(499);
+            App.Instance.SoundMgr.Play(AudioResources.clickbutton);
         }
 
         /// <summary>
@@ -916,7 +916,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (confirm)
             {
-                App.SoundMgr.Play(AudioResources.training_finished);
+                App.Instance.SoundMgr.Play(AudioResources.training_finished);
 
                 Http_Building_Sender.SpeedUpBuildingRequest(buildingObj);                
 
@@ -956,7 +956,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (data.viewData.type == 10000001)
             {
                 // This branch opens frame 37 directly, without passing the building.
-                App.Instance.FrameMgr.Active(37);
+                App.Instance.GUIFrameMgr.Active(37);
             }
             //兵营
             else if (data.viewData.type == 10000002)
@@ -971,7 +971,7 @@ namespace LittleEmpire2.GameLogic.UI
             //训练场
             else if (data.viewData.type == 10000016)
             {
-                App.Instance.FrameMgr.Active(19);
+                App.Instance.GUIFrameMgr.Active(19);
             }
             //军械库
             else if (data.viewData.type == 10000004)
@@ -981,21 +981,21 @@ namespace LittleEmpire2.GameLogic.UI
             //装备
             else if (data.viewData.type == 10000005)
             {
-                App.Instance.FrameMgr.Active(216);
+                App.Instance.GUIFrameMgr.Active(216);
             }
             else if (data.viewData.type == 10000006)
             {
-                App.Instance.FrameMgr.Active(200);
+                App.Instance.GUIFrameMgr.Active(200);
             }
             //神殿
             else if (data.viewData.type == 10000014)
             {
-                App.Instance.FrameMgr.Active(720);
+                App.Instance.GUIFrameMgr.Active(720);
             }
             //符文祭台
             else if (data.viewData.type == 10000015)
             {
-                App.Instance.FrameMgr.Active(407);
+                App.Instance.GUIFrameMgr.Active(407);
             }
             //高级军营
             else if (data.viewData.type == 10000008 || data.viewData.type == 10000010)
@@ -1010,17 +1010,17 @@ namespace LittleEmpire2.GameLogic.UI
             //Ashland
             else if (data.viewData.type == 10000018)
             {
-                App.Instance.FrameMgr.Active(60);
+                App.Instance.GUIFrameMgr.Active(60);
             }
             //Honor Arena
             else if (data.viewData.type == 10000019)
             {
-                App.Instance.FrameMgr.Active(752);
+                App.Instance.GUIFrameMgr.Active(752);
             }
             //遗迹
             else if (data.viewData.type == 10000017)
             {
-                App.Instance.FrameMgr.Active(601);
+                App.Instance.GUIFrameMgr.Active(601);
             }
             //内政建筑
             else if (GlobalTypeExtension.IsDecoBuilding((GlobalType)data.viewData.type))
@@ -1029,7 +1029,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             // The click sound plays even when the branch for this kind does nothing.
-            App.SoundMgr.Play(AudioResources.clickbutton);
+            App.Instance.SoundMgr.Play(AudioResources.clickbutton);
         }
         /// <summary>
         /// Passes the building to frame 58 before activating it, so the screen shows data for this
@@ -1037,9 +1037,9 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void ShowInfo()
         {
-            DecoBuildingInfoFrame frame = (DecoBuildingInfoFrame)App.Instance.FrameMgr.GetFrame(58);
+            DecoBuildingInfoFrame frame = (DecoBuildingInfoFrame)App.Instance.GUIFrameMgr.GetFrame(58);
             frame.buildingObj = buildingObj;
-            App.Instance.FrameMgr.Active(58);
+            App.Instance.GUIFrameMgr.Active(58);
         }
 
         /// <summary>
@@ -1081,7 +1081,7 @@ namespace LittleEmpire2.GameLogic.UI
             //装备
             else if (data.viewData.type == 10000005)
             {
-                App.Instance.FrameMgr.Active(217);                
+                App.Instance.GUIFrameMgr.Active(217);                
             }
             else if (data.viewData.type == 10000006)
             {
@@ -1095,7 +1095,7 @@ namespace LittleEmpire2.GameLogic.UI
             //符文祭台
             else if (data.viewData.type == 10000015)
             {
-                App.Instance.FrameMgr.Active(216);
+                App.Instance.GUIFrameMgr.Active(216);
             }
             //高级军营
             else if (data.viewData.type == 10000008 || data.viewData.type == 10000010)
@@ -1103,34 +1103,34 @@ namespace LittleEmpire2.GameLogic.UI
 
                 // The recruitment screen and its data system both need the building: the frame
                 // takes the object and the data system takes the id.
-                SoldierRecruitmentFrame frame = (App.Instance.FrameMgr.GetFrame(11) as SoldierRecruitmentFrame);
+                SoldierRecruitmentFrame frame = (App.Instance.GUIFrameMgr.GetFrame(11) as SoldierRecruitmentFrame);
                 frame.buildingObj = buildingObj;
                 DataSysSoldierRecruitment dataSys = App.Instance.DataSysMgr.GetDataSys(102) as DataSysSoldierRecruitment;
                 dataSys.buildingId = buildingObj.id;
-                App.Instance.FrameMgr.Active(11);
+                App.Instance.GUIFrameMgr.Active(11);
             }
             //攻城器械
             else if (data.viewData.type == 10000011 || data.viewData.type == 10000013)
             {
-                SoldierUpgradeFrame frame = (App.Instance.FrameMgr.GetFrame(13) as SoldierUpgradeFrame);
+                SoldierUpgradeFrame frame = (App.Instance.GUIFrameMgr.GetFrame(13) as SoldierUpgradeFrame);
                 frame.buildingObj = buildingObj;
-                App.Instance.FrameMgr.Active(13);
+                App.Instance.GUIFrameMgr.Active(13);
             }
             //Honor Arena
             else if (data.viewData.type == 10000019)
             {
-                App.Instance.FrameMgr.Active(33);
+                App.Instance.GUIFrameMgr.Active(33);
             }
             //遗迹
             else if (data.viewData.type == 10000017)
             {
                 // Marks the frame as opened from this menu before activating it.
-                ArtifactFrame artFrame = (ArtifactFrame)App.Instance.FrameMgr.GetFrame(45);
+                ArtifactFrame artFrame = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(45);
                 artFrame.fromBuildingMenu = true;
-                App.Instance.FrameMgr.Active(45);
+                App.Instance.GUIFrameMgr.Active(45);
             }
 
-            App.SoundMgr.Play(AudioResources.clickbutton);
+            App.Instance.SoundMgr.Play(AudioResources.clickbutton);
         }
 
         /// <summary>
@@ -1181,7 +1181,7 @@ namespace LittleEmpire2.GameLogic.UI
             //神殿
             else if (data.viewData.type == 10000014)
             {
-                App.Instance.FrameMgr.Active(202);
+                App.Instance.GUIFrameMgr.Active(202);
             }
             //符文祭台
             else if (data.viewData.type == 10000015)
@@ -1205,7 +1205,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             }
 
-            App.SoundMgr.Play(AudioResources.clickbutton);
+            App.Instance.SoundMgr.Play(AudioResources.clickbutton);
         }
 
         /// <summary>
@@ -1256,7 +1256,7 @@ namespace LittleEmpire2.GameLogic.UI
             //神殿
             else if (data.viewData.type == 10000014)
             {
-                App.Instance.FrameMgr.Active(218);
+                App.Instance.GUIFrameMgr.Active(218);
             }
             //符文祭台
             else if (data.viewData.type == 10000015)
@@ -1277,7 +1277,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
             }
 
-            App.SoundMgr.Play(AudioResources.clickbutton);
+            App.Instance.SoundMgr.Play(AudioResources.clickbutton);
         }
 
 

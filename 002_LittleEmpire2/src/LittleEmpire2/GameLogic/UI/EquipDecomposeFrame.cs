@@ -49,7 +49,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The bag list is rebuilt first so the wrapper's re-init below reads items as they are
             // now, not as they were when the screen last opened.
-            DataSysItem dataItem = Res.dataSys.GetDataSys((int)EUITable.table_item) as DataSysItem;
+            DataSysItem dataItem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
             dataItem.ReBuildBagList();
 
             base.Active();
@@ -61,7 +61,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Closing goes through the UI manager by id, so any open path ends in the same
             // teardown.
-            Res.uiMgr.DeActive((int)eUIID.equipDecompose);
+            App.Instance.GUIFrameMgr.DeActive((int)eUIID.equipDecompose);
         }
 
         /// <summary>

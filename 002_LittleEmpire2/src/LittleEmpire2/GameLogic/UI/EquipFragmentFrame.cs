@@ -49,16 +49,16 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void ShowEquipFragmentFrame()
         {
-            Res.uiMgr.Active((int)eUIID.equipFragment);
+            App.Instance.GUIFrameMgr.Active((int)eUIID.equipFragment);
         }
 
         void HandleCloseEquipFragment(GUIMsg pMsg)
         {
             // The second argument is false here, unlike the one-argument close used by other
             // screens.
-            Res.uiMgr.DeActive((int)eUIID.equipFragment, false);
+            App.Instance.GUIFrameMgr.DeActive((int)eUIID.equipFragment, false);
             
-            Res.audioSys.Play(AudioResources.bubble);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 
         public override void Active()

@@ -106,7 +106,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private bool HaveEquip( int type) {
 
-            DataSysItem dataItem = Res.dataSys.GetDataSys((int)(EUITable.table_item)) as DataSysItem;
+            DataSysItem dataItem = App.Instance.DataSysMgr.GetDataSys((int)(DataSysID.Item)) as DataSysItem;
 
             if (type == 1 && dataItem.GetEquip(HeroToBattleFrame.pbHero.weaponId) != null)
             {
@@ -141,7 +141,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleEquipInfo_Change(GUIMsg pMsg)
         {
-            DataSysItem dataItem = Res.dataSys.GetDataSys((int)(EUITable.table_item)) as DataSysItem;
+            DataSysItem dataItem = App.Instance.DataSysMgr.GetDataSys((int)(DataSysID.Item)) as DataSysItem;
             PBEquipConf equipConf = Config.GetEquipConf(viewEquip.gid);
 
             // The bag list is rebuilt before counting so the count reflects the latest items.
@@ -180,17 +180,17 @@ namespace LittleEmpire2.GameLogic.UI
             // twice.
             if (num > 0)
             {
-                Res.uiMgr.Active((int)eUIID.EquipChoose);
+                App.Instance.GUIFrameMgr.Active((int)eUIID.EquipChoose);
             }
             else
             {
-                UICommon.ShowToast(Res.str.GetMutiText("text_426"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_426"));
                 return;
             }
 
             EquipChooseFrame.viewEquip_id = viewEquip.id;
-            Res.uiMgr.Active((int)eUIID.EquipChoose);
-            Res.uiMgr.DeActive((int)eUIID.EquipInfo, false);
+            App.Instance.GUIFrameMgr.Active((int)eUIID.EquipChoose);
+            App.Instance.GUIFrameMgr.DeActive((int)eUIID.EquipInfo, false);
         }
 
         //计算该道具可用道具个数
@@ -218,7 +218,7 @@ namespace LittleEmpire2.GameLogic.UI
             // Uses the slot from HeroToBattleFrame.equipIndex, not this frame's Index.
             if (!HaveEquip(HeroToBattleFrame.equipIndex))
             {
-                UICommon.ShowMessageBox(Res.str.GetMutiText("equip_wear_no_equip_to_unload"));
+                UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("equip_wear_no_equip_to_unload"));
             }
             else
             {
@@ -226,10 +226,10 @@ namespace LittleEmpire2.GameLogic.UI
                 // server reply.
                 Http_HeroManagemnet_Sender.SendPBUnEquipHeroMessage(HeroToBattleFrame.equipIndex, HeroToBattleFrame.pbHero.id);
 
-                Res.uiMgr.DeActive((int)eUIID.EquipInfo, false);
-                if (Res.uiMgr.IsActive((int)eUIID.EquipChoose))
+                App.Instance.GUIFrameMgr.DeActive((int)eUIID.EquipInfo, false);
+                if (App.Instance.GUIFrameMgr.IsActive((int)eUIID.EquipChoose))
                 {
-                    Res.uiMgr.DeActive((int)eUIID.EquipChoose, false);
+                    App.Instance.GUIFrameMgr.DeActive((int)eUIID.EquipChoose, false);
                 }
             }
         }
@@ -239,16 +239,16 @@ namespace LittleEmpire2.GameLogic.UI
             EquipUpgradeFrame.viewEquip = viewEquip;
             // The upgrade frame's instance must already exist, or this line throws.
             EquipUpgradeFrame.instance.equipId = viewEquip.id;
-            Res.uiMgr.Active((int)eUIID.EquipmentUpgrade);
+            App.Instance.GUIFrameMgr.Active((int)eUIID.EquipmentUpgrade);
             
-            Res.uiMgr.DeActive((int)eUIID.EquipInfo, false);
+            App.Instance.GUIFrameMgr.DeActive((int)eUIID.EquipInfo, false);
         }
 
         void HandleEquipInfo_GemInlay(GUIMsg pMsg)
         {
             GemInlayFrame.pbViewEquip = viewEquip;
-            Res.uiMgr.Active((int)eUIID.GemInlay);
-            Res.uiMgr.DeActive((int)eUIID.EquipInfo, false);            
+            App.Instance.GUIFrameMgr.Active((int)eUIID.GemInlay);
+            App.Instance.GUIFrameMgr.DeActive((int)eUIID.EquipInfo, false);            
         }
     }
 }

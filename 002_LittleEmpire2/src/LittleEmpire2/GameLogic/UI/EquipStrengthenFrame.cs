@@ -54,7 +54,7 @@ namespace LittleEmpire2.GameLogic.UI {
         }
 
         void HandleEquipStrengtheng(GUIMsg pMsg) {
-            DataSysUser userData = Res.dataSys.GetDataSys((int)EUITable.table_user) as DataSysUser;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             PBEquipConf equipConf = Config.GetEquipConf(viewEquip.gid);
             // The cost is looked up for the equip's current level, so it is the price of the next
             // step.
@@ -63,11 +63,11 @@ namespace LittleEmpire2.GameLogic.UI {
             // Gold is checked first, so a player short on gold who is also level-capped is sent to
             // the shop prompt.
             if (equipEnhanceConf.enhanceGold > userData.userData.gold) {
-                ShopFrame.instance.DealInsufficientGold(Res.str.GetMutiText("text_210"));
+                ShopFrame.instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
                 return;
             }
             else if (viewEquip.level >= userData.userData.level) {
-                UICommon.ShowToast(Res.str.GetMutiText("text_209"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_209"));
                 return;
             } else {
                 Logger.Log(" viewEquip.level " + viewEquip.level + "   userdata.ViewUser.level" + userData.userData.level);
@@ -77,7 +77,7 @@ namespace LittleEmpire2.GameLogic.UI {
         }
 
         void HandleOneKeyEquipStrengtheng(GUIMsg pMsg) {
-            DataSysUser userData = Res.dataSys.GetDataSys((int)EUITable.table_user) as DataSysUser;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             PBEquipConf equipConf = Config.GetEquipConf(viewEquip.gid);
             PBEquipEnhanceConf equipEnhanceConf = Config.GetEquipEnhanceConf(equipConf.type, equipConf.quality, viewEquip.level);
 
@@ -85,11 +85,11 @@ namespace LittleEmpire2.GameLogic.UI {
             // Only one step's cost is checked here, even though the request may cover several
             // levels.
             if (equipEnhanceConf.enhanceGold > userData.userData.gold) {
-                ShopFrame.instance.DealInsufficientGold(Res.str.GetMutiText("text_210"));
+                ShopFrame.instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
                 return;
             }
             else if (viewEquip.level >= userData.userData.level) {
-                UICommon.ShowToast(Res.str.GetMutiText("text_209"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_209"));
                 return;
             } else {
                 Logger.Log(" viewEquip.level " + viewEquip.level + "   userdata.ViewUser.level" + userData.userData.level);

@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // Only the detail screen is opened; its static fields must already be set by whoever
             // raised the message.
-            Res.uiMgr.Active((int)eUIID.EquipInfo);
+            App.Instance.GUIFrameMgr.Active((int)eUIID.EquipInfo);
             Logger.Log("ShowEquipmentInfomation - index: " + quickMsg.param);
         }
         

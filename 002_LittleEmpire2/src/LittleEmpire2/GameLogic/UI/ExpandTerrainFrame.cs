@@ -72,7 +72,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleExpandTerrainBattleMsg(GUIMsg pMsg)
         {
-            DataSysUser dataUser = Res.dataSys.GetDataSys((int)EUITable.table_user) as DataSysUser;
+            DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             // The configuration is keyed on the next city level and the current expansion
             // progress.
             PBEnlargeInstanceConf enlarageInstanceConf = Config.GetEnlargeInstanceConf(dataUser.userData.cityLevel + 1, dataUser.userData.enlargeProgress);
@@ -89,22 +89,22 @@ namespace LittleEmpire2.GameLogic.UI
             // player at level 11.
             if (dataUser.userData.level < enlarageInstanceConf.minUserLevel)
             {
-                string str = Res.str.GetMutiText("text_430");
+                string str = App.Instance.TextMgr.GetMutiText("text_430");
                 UICommon.ShowToast(str);
                 return;
             }
 
             // The store frame is pushed before this screen closes, and the request goes out last.
-            Res.uiMgr.PushStoreFrame();
-            Res.uiMgr.DeActive((int)eUIID.ExpandTerrain, true);
+            App.Instance.GUIFrameMgr.PushStoreFrame();
+            App.Instance.GUIFrameMgr.DeActive((int)eUIID.ExpandTerrain, true);
 
             Http_Building_Sender.ExpandTerrainPrepareRequest();
         }
 
         void HandleCloseExpandTerrainMsg(GUIMsg pMsg)
         {
-            Res.uiMgr.DeActive((int)(eUIID.ExpandTerrain), false);
-            Res.audioSys.Play(AudioResources.bubble);
+            App.Instance.GUIFrameMgr.DeActive((int)(eUIID.ExpandTerrain), false);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
         }        
     }
 }

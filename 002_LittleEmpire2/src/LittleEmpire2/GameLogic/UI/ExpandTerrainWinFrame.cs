@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleExpandTerrainCloseMsg(GUIMsg pMsg)
         {
-            Res.uiMgr.DeActive((int)eUIID.ExpandTerrainWin, false);
+            App.Instance.GUIFrameMgr.DeActive((int)eUIID.ExpandTerrainWin, false);
         }
     }
 }

@@ -53,12 +53,12 @@ namespace LittleEmpire2.GameLogic.UI
             // The request is sent, then the window closes without waiting for the reply.
             HttpSocialSender.SendExtendFriendRequset();
 
-            Res.uiMgr.DeActive((int)eUIID.extendFriend);
+            App.Instance.GUIFrameMgr.DeActive((int)eUIID.extendFriend);
         }
 
         void HandleExtendFriendCancelMsg(GUIMsg pMsg)
         {
-            Res.uiMgr.DeActive((int)eUIID.extendFriend);
+            App.Instance.GUIFrameMgr.DeActive((int)eUIID.extendFriend);
         }
     }	
 }

@@ -40,7 +40,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleCloseFightHeroMsg(GUIMsg pMsg)
         {
             // The one-argument close, unlike the false-flag close used by the fragment screen.
-            Res.uiMgr.DeActive((int)eUIID.fightHero);
+            App.Instance.GUIFrameMgr.DeActive((int)eUIID.fightHero);
         }
         
     }

@@ -61,7 +61,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseFindUserMsg(GUIMsg pMsg)
         {
-            Res.uiMgr.DeActive((int)eUIID.findUser);
+            App.Instance.GUIFrameMgr.DeActive((int)eUIID.findUser);
         }
 
         /// <summary>

@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         private void HandleCloseMessage(GUIMsg ingmsg)
         {
-			App.ins.uiMgr.DeActive((int)FrameID.FORMATION_UI, false);
+			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Formation, false);
         }
 
         public override void Active()

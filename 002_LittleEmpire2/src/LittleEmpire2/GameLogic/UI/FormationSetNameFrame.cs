@@ -55,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         private void HandleCloseMessage(GUIMsg ingmsg)
         {
-			App.ins.uiMgr.DeActive((int)FrameID.SET_FORMATION_NAME_UI, false);
+			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.FormationSetName, false);
         }
 
         public override void Active()
@@ -73,11 +73,11 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void FormationSetName(string name)
         {
-            var df = App.ins.gameMain.GetDataSys((int)DataDefine.DATA_FORMATION) as DataSysFormantion;
+            var df = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Formation) as DataSysFormantion;
             // Null is passed for the second argument and only the name is given here.
             df.SaveFormationToDisk(FormationSetNameFrame.formationIndex,null,name);
-            App.ins.uiMgr.DeActive((int)FrameID.FORMATION_UI, false);
-            App.ins.uiMgr.DeActive((int)FrameID.SET_FORMATION_NAME_UI, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Formation, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.FormationSetName, false);
         }
     }
 }

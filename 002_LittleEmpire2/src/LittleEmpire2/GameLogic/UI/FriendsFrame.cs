@@ -86,7 +86,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleExtendFrmMsg(GUIMsg ingmsg)
         {
             Logger.Log("HandleExtendFriendMsg");
-            App.ins.uiMgr.Active((int)FrameID.EXTEND_FRIENDSLIST);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ExtendFriend);
         }
 
         private void HandleFindUserFrameMsg(GUIMsg ingmsg)
@@ -94,8 +94,8 @@ namespace LittleEmpire2.GameLogic.UI
             Logger.Log("HandleFindUserFrameMsg");
             // The friends screen is closed before the find-user screen opens, so the two are never
             // shown together.
-            App.ins.uiMgr.DeActive((int)FrameID.FRIENDS_UI, false);
-            App.ins.uiMgr.Active((int)FrameID.FIND_USER_UI);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Friends, false);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.FindUser);
         }
 
         public override void Active()
@@ -114,7 +114,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The friend data system is assumed to be present; a failed cast would throw on the
             // first loop.
-            var pDataSys = App.ins.gameMain.GetDataSys((int)DataSysType.DataFriends) as DataSysFriends;
+            var pDataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Friends) as DataSysFriends;
 			CallWapperFunction ("ClearFriends");
 			CallWapperFunction ("ClearAroundPlayers");
 			CallWapperFunction ("ClearInviteUsers");
@@ -177,36 +177,36 @@ namespace LittleEmpire2.GameLogic.UI
             var renmsg = ingmsg as FriendInfoMsg;
             // The interaction frame is filled in before it is activated so its Active sees the
             // chosen player.
-            PlayerInteractionFrame PlayerInteractionframe = App.ins.uiMgr.GetFrame((int)FrameID.Player_Interaction_UI) as PlayerInteractionFrame;
+            PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
             PlayerInteractionframe.mPlayerId = renmsg.mInfo.mView.id;
             PlayerInteractionframe.mPlayerType = PlayerInteractionType.FRIEND;
             PlayerInteractionframe.mPlayerName = renmsg.mInfo.mView.name;
-            App.ins.uiMgr.Active((int)FrameID.Player_Interaction_UI);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
         }
 
         //显示好友信息界面
         private void HandleAroundPlayerInfoMsg(GUIMsg ingmsg)
         {
             var renmsg = ingmsg as AroundPlayerInfoMsg;
-            PlayerInteractionFrame PlayerInteractionframe = App.ins.uiMgr.GetFrame((int)FrameID.Player_Interaction_UI) as PlayerInteractionFrame;
+            PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
             PlayerInteractionframe.mPlayerId = renmsg.mInfo.mView.id;
             PlayerInteractionframe.mPlayerType = PlayerInteractionType.AROUND;
             PlayerInteractionframe.mPlayerName = renmsg.mInfo.mView.name;
-            App.ins.uiMgr.Active((int)FrameID.Player_Interaction_UI);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
         }
 
         //申请好友信息界面
         private void HandleInviteUserInfoMsg(GUIMsg ingmsg)
         {
             var renmsg = ingmsg as InviteUserInfoMsg;
-            PlayerInteractionFrame PlayerInteractionframe = App.ins.uiMgr.GetFrame((int)FrameID.Player_Interaction_UI) as PlayerInteractionFrame;
+            PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
             PlayerInteractionframe.mPlayerId = renmsg.mInfo.snsUserPublicInfoView.id;
             PlayerInteractionframe.mPlayerType = PlayerInteractionType.INVITE_USER;
             PlayerInteractionframe.mPlayerName = renmsg.mInfo.snsUserPublicInfoView.name;
-            App.ins.uiMgr.Active((int)FrameID.Player_Interaction_UI);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
         }
 
         //黑名单列表显示玩家信息
@@ -215,17 +215,17 @@ namespace LittleEmpire2.GameLogic.UI
             // Casts to InviteUserInfoMsg, so blocked-list messages must use that type or renmsg is
             // null.
             var renmsg = ingmsg as InviteUserInfoMsg;
-            PlayerInteractionFrame PlayerInteractionframe = App.ins.uiMgr.GetFrame((int)FrameID.Player_Interaction_UI) as PlayerInteractionFrame;
+            PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
             PlayerInteractionframe.mPlayerId = renmsg.mInfo.snsUserPublicInfoView.id;
             PlayerInteractionframe.mPlayerType = PlayerInteractionType.BLACK_USER;
             PlayerInteractionframe.mPlayerName = renmsg.mInfo.snsUserPublicInfoView.name;
-            App.ins.uiMgr.Active((int)FrameID.Player_Interaction_UI);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
         }
 
         private void HandleCloseFriendsMsg(GUIMsg ingmsg)
         {
-            App.ins.uiMgr.DeActive((int)FrameID.FRIENDS_UI, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Friends, false);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static void BuildFrame<T>(int eID) where T : GUIFrame
         {
-            App.Instance.FrameMgr.FrameBuilder.BuildGuiFrame<T>(eID);
+            App.Instance.GUIFrameMgr.FrameBuilder.BuildGuiFrame<T>(eID);
         }
 
         /// <summary>
@@ -24,7 +24,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static void DestroyFrame(int eID)
         {
-            GUIFrameMgr frameMgr = App.Instance.FrameMgr;
+            GUIFrameMgr frameMgr = App.Instance.GUIFrameMgr;
             
             GUIFrame guiFrame = frameMgr.GetFrame(eID);
             if (null != guiFrame)

@@ -424,8 +424,8 @@ namespace LittleEmpire2.GameLogic.UI
 
             if (eID == GUIFrameID.PlayerUpgrade || eID == GUIFrameID.Loot || eID == GUIFrameID.BattleList || eID == GUIFrameID.ExpandTerrain)
             {
-                if (App.Instance.NewbieGuide.CurrentStep != null && App.Instance.NewbieGuide.CurrentStep.Config.FrameID != eID && App.Instance.NewbieGuide.IsGuiding &&
-                    App.Instance.NewbieGuide.CurrentStep.SceneType == App.Instance.SceneMgr.CurrentScene.SceneType)
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.Config.FrameID != eID && App.Instance.NewbieGuideMgr.IsGuiding &&
+                    App.Instance.NewbieGuideMgr.currentNewbieGuide.SceneType == App.Instance.GameStateMgr.CurrentState.ID)
                 {
                     isForbiden = true;
                 }
@@ -562,15 +562,15 @@ namespace LittleEmpire2.GameLogic.UI
             
             if (needResbar)
             {
-                if (MainUIFrame.Instance != null && MainUIFrame.Instance.IsActived)
+                if (MainUIFrame.mThis != null && MainUIFrame.mThis.IsActived)
                 {
-                    MainUIFrame.Instance.SetResBarTop();
+                    MainUIFrame.mThis.SetResBarTop();
                     assetBarCamera.enabled = true;
                 }
             }
-            else if (MainUIFrame.Instance != null && MainUIFrame.Instance.IsActived)
+            else if (MainUIFrame.mThis != null && MainUIFrame.mThis.IsActived)
             {
-                MainUIFrame.Instance.SetResBarNormal();
+                MainUIFrame.mThis.SetResBarNormal();
                 assetBarCamera.enabled = false;
             }
         }

@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleSettingMsg(GUIMsg msg)
         {
-            App.Instance.uiMgr.Active(50);
+            App.Instance.GUIFrameMgr.Active(50);
         }
 
         private void HandleAdviseMsg(GUIMsg msg)
@@ -69,7 +69,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleChangeHeadMsg(GUIMsg msg)
         {
-            App.Instance.uiMgr.Active(41);
+            App.Instance.GUIFrameMgr.Active(41);
         }
 
         private void HandleChangePasswordMsg(GUIMsg msg)
@@ -81,17 +81,17 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Closes frame 37 before the login state is queued, so it is not left showing over the
             // loading screen.
-            App.Instance.uiMgr.DeActive(37);
+            App.Instance.GUIFrameMgr.DeActive(37);
 
             // The flag is set before the login state is pushed, so that state can read it when it
             // runs.
             GameLogic.GameState.LoginState.ShowLogin = true;
             // Login is queued as the waiting state and the Loading state runs first. The "Login"
             // parameter names the scene to load before login resumes.
-            App.Instance.gameSM.PushWaitingState(3, new GameLogic.GameState.LoginStateParam());
+            App.Instance.GameStateMgr.PushWaitingState(3, new GameLogic.GameState.LoginStateParam());
 
             GameLogic.GameState.LoadingStateParam param = new GameLogic.GameState.LoadingStateParam("Login", true);
-            App.Instance.gameSM.SwitchTo((int)GameLogic.GameState.GameStateType.Loading, param);
+            App.Instance.GameStateMgr.SwitchTo((int)GameLogic.GameState.GameStateType.Loading, param);
         }
         public override void Active()
         {
@@ -101,7 +101,7 @@ namespace LittleEmpire2.GameLogic.UI
             Refresh();
             // Whatever this holds is treated as unchanged. Edits made before this point would
             // never be sent.
-            canceledSign = this.ets.GetComponent<PlayerInfoFrameWrapper>().Sign.CurrentText;
+            canceledSign = this.FrameObject.GetComponent<PlayerInfoFrameWrapper>().Sign.CurrentText;
         }
         public void Refresh()
         {
@@ -110,14 +110,14 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleClosePlayerInfoMsg(GUIMsg msg)
         {
-            App.Instance.uiMgr.DeActive(49);
+            App.Instance.GUIFrameMgr.DeActive(49);
 
-            string newSign = this.ets.GetComponent<PlayerInfoFrameWrapper>().Sign.CurrentText;
+            string newSign = this.FrameObject.GetComponent<PlayerInfoFrameWrapper>().Sign.CurrentText;
             // Ordinal comparison, so any change counts, including case or whitespace. A null on
             // both sides compares equal and sends nothing.
             if (String.Compare(newSign,canceledSign)!= 0)
             {
-                DataSysUser dUser = (DataSysUser)App.Instance.dataSystemMgr.GetDataSys(EnumDataSystem.User);
+                DataSysUser dUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
                 // The local user data is updated before the request, which suggests the sender
                 // reads the sign from this field rather than taking an argument.
                 dUser.UserInfo.userInfo.sign = newSign;
@@ -126,7 +126,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
 
-            App.soundMgr.Play(AudioResources.bubble);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
     }
 
@@ -174,10 +174,10 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleSendMailMsg(GUIMsg msg)
         {
-            App.Instance.uiMgr.Active(24);
+            App.Instance.GUIFrameMgr.Active(24);
             // The frame is activated first so that GetFrame returns it. A new item is made so the
             // compose frame addresses this player as if replying.
-            var frame = App.Instance.uiMgr.GetFrame(24) as LogicFrame.MailComposeFrame;
+            var frame = App.Instance.GUIFrameMgr.GetFrame(24) as LogicFrame.MailComposeFrame;
 
             frame.replyItem = new GameLogic.Storage.Data.Mail.v0.MailItem();
             frame.replyItem.SenderId = userId;
@@ -186,7 +186,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleClosePlayerInteractionMsg(GUIMsg msg)
         {
-            App.Instance.uiMgr.DeActive(29);
+            App.Instance.GUIFrameMgr.DeActive(29);
         }
         private void HandleDeleteFriendMsg(GUIMsg msg)
         {
@@ -226,15 +226,15 @@ namespace LittleEmpire2.GameLogic.UI
         {
             Logger.Log("HandleVisitFriendMsgHandleVisitFriendMsg");
 
-            App.Instance.uiMgr.DeActive(29);
+            App.Instance.GUIFrameMgr.DeActive(29);
 
-            DataSysFriends dataSysFriends = (DataSysFriends)App.Instance.dataSystemMgr.GetDataSys(EnumDataSystem.Friend);
+            DataSysFriends dataSysFriends = (DataSysFriends)App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends);
             // The relation type is stored before the visit request so the visited view knows how
             // it was reached.
             dataSysFriends.currentReqType = type;
 
             HttpSocialSender.SendVisitUserRequset(userId);
-            App.Instance.uiMgr.PushStoreFrame();
+            App.Instance.GUIFrameMgr.PushStoreFrame();
         }
 
 

@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			// Type is shifted by one when naming the gem, so type 0 is looked up as 1.
 			string lvl_str = GlobalTypeExtension.GetName((GlobalType)mLastLevel, (int)mLastType+1);
-			UICommon.ShowToast(string.Format(App.textMgr.GetMutiText("text_693"), mLastNum.ToString(), lvl_str));
+			UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_693"), mLastNum.ToString(), lvl_str));
 		}
 
 		/// <summary>
@@ -79,7 +79,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public override void Active()
 		{
 			base.Active();
-			var data_sys_item = App.ins.gameMain.GetDataSys((int)DataDefine.DATA_ITEM) as DataSysItem;
+			var data_sys_item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
 			data_sys_item.ReBuildBagList();
 			CallWapperFunction("Init");
 

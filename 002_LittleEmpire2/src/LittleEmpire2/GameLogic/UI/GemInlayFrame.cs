@@ -57,37 +57,37 @@ namespace LittleEmpire2.GameLogic.UI
 		public static int curSlot;
 		private void HandleCloseGemInlay(GUIMsg ingmsg)
 		{
-			App.ins.uiMgr.DeActive((int)FrameID.GEM_INLAY_UI, false);
+			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.GemInlay, false);
 		}
 
 		private void HandleGemInlay(GUIMsg msg)
 		{
 			var renmsg = msg as QuickParamMsg;
 			// The slot index arrives in the ety field of the message.
-			curSlot = renmsg.ety;
-			App.ins.uiMgr.Active((int)FrameID.GEM_CHOOSE_UI);
+			curSlot = renmsg.IntParam;
+			App.Instance.GUIFrameMgr.Active((int)GUIFrameID.GemChoose);
 		}
 
 		public void InlayGemWithSlot(int slot)
 		{
 			curSlot = slot;
-			App.ins.uiMgr.Active((int)FrameID.GEM_CHOOSE_UI);
+			App.Instance.GUIFrameMgr.Active((int)GUIFrameID.GemChoose);
 		}
 
 		private void HandleUnloadGem(GUIMsg msg)
 		{
 			var renmsg = msg as QuickParamMsg;
-			Logger.Log(renmsg.ety+"  "+curEquip.slot2Gid);
+			Logger.Log(renmsg.IntParam+"  "+curEquip.slot2Gid);
 			// Slots 0 to 3 holding gem id 0 are empty; unloading an empty slot shows a toast and
 			// sends nothing. Other slot numbers are always sent.
-			if (renmsg.ety == 0 && 0 == curEquip.slot0Gid || renmsg.ety == 1 && 0 == curEquip.slot1Gid ||
-				renmsg.ety == 2 && 0 == curEquip.slot2Gid || renmsg.ety == 3 && 0 == curEquip.slot3Gid)
+			if (renmsg.IntParam == 0 && 0 == curEquip.slot0Gid || renmsg.IntParam == 1 && 0 == curEquip.slot1Gid ||
+				renmsg.IntParam == 2 && 0 == curEquip.slot2Gid || renmsg.IntParam == 3 && 0 == curEquip.slot3Gid)
 			{
-				UICommon.ShowToast(App.textMgr.GetMutiText("text_318"));
+				UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_318"));
 				return;
 			}
 
-			HttpItemSender.SendGemUnInlayRequset(curEquip.id, renmsg.ety);
+			HttpItemSender.SendGemUnInlayRequset(curEquip.id, renmsg.IntParam);
 		}
 	}
 }

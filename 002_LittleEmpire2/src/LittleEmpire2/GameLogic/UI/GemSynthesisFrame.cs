@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public override void Active()
 		{
 			base.Active();
-			var data_sys_item = App.ins.gameMain.GetDataSys((int)DataDefine.DATA_ITEM) as DataSysItem;
+			var data_sys_item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
 			data_sys_item.ReBuildBagList();
 			// Cleared on each opening so an earlier choice is not carried into a new session.
 			GemSynthesisFrame.selectedGemId = 0;
@@ -53,9 +53,9 @@ namespace LittleEmpire2.GameLogic.UI
 
 		private void HandleCloseGemSynthesis(GUIMsg msg)
 		{
-			App.ins.uiMgr.DeActive((int)FrameID.GEM_SYN_UI, false);
+			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.GemSynthesis, false);
 			// Closing reopens the bag screen rather than just hiding this one.
-			App.ins.uiMgr.Active((int)FrameID.BAG_UI);
+			App.Instance.GUIFrameMgr.Active((int)GUIFrameID.Bag);
 		}
 		
 		public static com.zenmera.highlordserver.proto.view.PBViewGem curGem;

@@ -15,168 +15,168 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static void RegisterGuiFrameCommonAssetes()
         {
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_MESSAGE_BOX, "MessageBoxUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_LOADINGGO, "loadingGo");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ACCOUNT_QUICKLOGIN, "AccountQuickLoginUI");
+            RegisterCommonFrame(GUIFrameID.MessageBox, "MessageBoxUI");
+            RegisterCommonFrame(GUIFrameID.Loading, "loadingGo");
+            RegisterCommonFrame(GUIFrameID.QuickLogin, "AccountQuickLoginUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_CITY, "CityMainUI");
+            RegisterCommonFrame(GUIFrameID.CityMainUI, "CityMainUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_MAIN, "MainUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BUILDING_MENU_CREATE, "BuildingMenuCreate");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BUILDING_MENU_SELECT, "BuildingMenuSelect");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HARVEST_MENU, "HarvestMenu");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BOX, "Box");
+            RegisterCommonFrame(GUIFrameID.MainUI, "MainUI");
+            RegisterCommonFrame(GUIFrameID.BuildingMenuCreate, "BuildingMenuCreate");
+            RegisterCommonFrame(GUIFrameID.BuildingMenuSelect, "BuildingMenuSelect");
+            RegisterCommonFrame(GUIFrameID.HarvestMenu, "HarvestMenu");
+            RegisterCommonFrame(GUIFrameID.Box, "Box");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BUILDING_LIST, "BuildingList");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_SOLDIER_RECRUITMENT, "SoldierRecruitment");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_SOLDIER_INFO, "SoldierInfomation");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_SOLDIER_LVUP, "SoldierUpgradeInfo");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_SOLDIER_UPDATE, "SoldierUpgrade");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_SCIENCE_UPGRADE, "ScienceUpgrade");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_SCIENCE_UPGRADE, "HeroScienceUpgrade");
+            RegisterCommonFrame(GUIFrameID.BuildingList, "BuildingList");
+            RegisterCommonFrame(GUIFrameID.SoldierRecruitment, "SoldierRecruitment");
+            RegisterCommonFrame(GUIFrameID.SoldierInformation, "SoldierInfomation");
+            RegisterCommonFrame(GUIFrameID.SoldierUpgradeInformation, "SoldierUpgradeInfo");
+            RegisterCommonFrame(GUIFrameID.SoldierUpgrade, "SoldierUpgrade");
+            RegisterCommonFrame(GUIFrameID.ScienceUpgrade, "ScienceUpgrade");
+            RegisterCommonFrame(GUIFrameID.HeroScienceUpgrade, "HeroScienceUpgrade");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ARENA, "ArenaUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BUILDING_UPGRADE_INFO, "BuildingUpgradeInfoUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BUILDING_SELL_INFO, "BuildingSellInfoUI");
+            RegisterCommonFrame(GUIFrameID.Arena, "ArenaUI");
+            RegisterCommonFrame(GUIFrameID.BuildingUpgradeInfo, "BuildingUpgradeInfoUI");
+            RegisterCommonFrame(GUIFrameID.BuildingSellInfo, "BuildingSellInfoUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_FRIENDS, "FriendsUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_MAIL, "Mail2UI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_MAIL_CONTENT_ATTACH, "MailContentAttachUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_PLAYER_MAIL_CONTENT, "PlayerMailContentUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_MAIL_COMPOSE, "MailComposeUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_SOCIALDIALOG, "SocialDialogUI");
+            RegisterCommonFrame(GUIFrameID.Friends, "FriendsUI");
+            RegisterCommonFrame(GUIFrameID.MailUI, "Mail2UI");
+            RegisterCommonFrame(GUIFrameID.SysMailContent, "MailContentAttachUI");
+            RegisterCommonFrame(GUIFrameID.PlayerMailContent, "PlayerMailContentUI");
+            RegisterCommonFrame(GUIFrameID.MailCompose, "MailComposeUI");
+            RegisterCommonFrame(GUIFrameID.SocialDialog, "SocialDialogUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ALT_ACCOUNTLOGIN, "AccountLoginUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ALT_ACCOUNTREGISTER, "AccountRegisterUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ALT_ACCOUNT_CHANGE_PASSWORD, "AccountChangePasswordUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BATTLE_MAIN, "BattleMainUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ALT_SERVER_SELECT, "ServerSelectUI");
+            RegisterCommonFrame(GUIFrameID.AccountLogin, "AccountLoginUI");
+            RegisterCommonFrame(GUIFrameID.AccountRegister, "AccountRegisterUI");
+            RegisterCommonFrame(GUIFrameID.AccountChangePassword, "AccountChangePasswordUI");
+            RegisterCommonFrame(GUIFrameID.BattleMain, "BattleMainUI");
+            RegisterCommonFrame(GUIFrameID.ServerSelect, "ServerSelectUI");
            
      
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_BISTRO, "BistroUI");
+            RegisterCommonFrame(GUIFrameID.Bistro, "BistroUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_INFORMATION, "HeroInformationUI");
+            RegisterCommonFrame(GUIFrameID.HeroInformation, "HeroInformationUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_LIST, "HeroListUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_SOUL_LIST, "HeroSoulList");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_INHERIT, "HeroInheritUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_EVOLVE_CONFORM, "HeroEvolveConformUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_TO_BATTLE, "HeroToBattleUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_CHOOSE, "HeroChooseUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_SKILLLVUP, "SkillLevelUpUI");
+            RegisterCommonFrame(GUIFrameID.HeroList, "HeroListUI");
+            RegisterCommonFrame(GUIFrameID.HeroSoulList, "HeroSoulList");
+            RegisterCommonFrame(GUIFrameID.HeroInherit, "HeroInheritUI");
+            RegisterCommonFrame(GUIFrameID.HeroEvolveConform, "HeroEvolveConformUI");
+            RegisterCommonFrame(GUIFrameID.HeroToBattle, "HeroToBattleUI");
+            RegisterCommonFrame(GUIFrameID.HeroChoose, "HeroChooseUI");
+            RegisterCommonFrame(GUIFrameID.SkillLevelUp, "SkillLevelUpUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_EQUIP_INFO, "EquipInfomationUI");
+            RegisterCommonFrame(GUIFrameID.EquipInfo, "EquipInfomationUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_ALTAR, "HeroAltarUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_ALTAR_CHOOSE, "HeroAltarChooseUI");           
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_FOR_DESCRIPTION_DIALOG, "DescriptionDialogUI");
+            RegisterCommonFrame(GUIFrameID.HeroAltar, "HeroAltarUI");
+            RegisterCommonFrame(GUIFrameID.HeroAltarChoose, "HeroAltarChooseUI");           
+            RegisterCommonFrame(GUIFrameID.DescriptionDialog, "DescriptionDialogUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_FRAGMENT, "EquipFragmentUI");
+            RegisterCommonFrame(GUIFrameID.EquipFragment, "EquipFragmentUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_EQUIP_STRENGTHEN, "EquipStrengthenUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_EQUIP_DECOMPOSE, "EquipDecomposeUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_GEM_SYNEESIS, "GemSynthesisUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_GEM_INLAY, "GemInlayUI");
+            RegisterCommonFrame(GUIFrameID.EquipStrengthen, "EquipStrengthenUI");
+            RegisterCommonFrame(GUIFrameID.EquipDecompose, "EquipDecomposeUI");
+            RegisterCommonFrame(GUIFrameID.GemSynthesis, "GemSynthesisUI");
+            RegisterCommonFrame(GUIFrameID.GemInlay, "GemInlayUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BAG, "BagUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BAGacquire, "ItemConfirmUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_VISIT_USER_MAIN, "VisitUserMainUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HELP_SPEED_UOP_USE, "HelpSpeedUpUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HELP_PLAYER_INTERACTION, "PlayerInteractionUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HELP_FIND_USER, "FindUserUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HELP_EXTEND_FRIEND, "ExtendFriendUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_FIGHT_HERO, "FightHeroUI");            
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BATTLE_LIST, "BattleListUI");
+            RegisterCommonFrame(GUIFrameID.Bag, "BagUI");
+            RegisterCommonFrame(GUIFrameID.ItemConfirm, "ItemConfirmUI");
+            RegisterCommonFrame(GUIFrameID.VisitUserMain, "VisitUserMainUI");
+            RegisterCommonFrame(GUIFrameID.HelpSpeedUp, "HelpSpeedUpUI");
+            RegisterCommonFrame(GUIFrameID.PlayerInteraction, "PlayerInteractionUI");
+            RegisterCommonFrame(GUIFrameID.FindUser, "FindUserUI");
+            RegisterCommonFrame(GUIFrameID.ExtendFriend, "ExtendFriendUI");
+            RegisterCommonFrame(GUIFrameID.FightHero, "FightHeroUI");            
+            RegisterCommonFrame(GUIFrameID.BattleList, "BattleListUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_CHALLENGE, "ChallengeUI");
+            RegisterCommonFrame(GUIFrameID.Challenge, "ChallengeUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ARTIFACT, "ArtifactUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ARTIFACT_INFO_UI, "ArtifactInfoUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ARTIFACT_ENHANCE, "ArtifactEnhanceUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ARTIFACT_ENHANCE_SELECTION, "ArtifactEnhanceSelectionUI");
+            RegisterCommonFrame(GUIFrameID.Artifact, "ArtifactUI");
+            RegisterCommonFrame(GUIFrameID.ArtifactInfo, "ArtifactInfoUI");
+            RegisterCommonFrame(GUIFrameID.ArtifactEnhance, "ArtifactEnhanceUI");
+            RegisterCommonFrame(GUIFrameID.ArtifactEnhanceSelection, "ArtifactEnhanceSelectionUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ADVENTURE_LEVEL_INFO, "AdventureLevelInfo");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BATTLE_BATTLEREPORTUI, "BattleReportUI");          
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ADVENTURE_REWARD, "AdventureReward");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_RECEIVE_REWARD, "ReceiveRewardPanel");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ADVENTURE_SWEEP_RESULT, "AdventureSweepResult");
+            RegisterCommonFrame(GUIFrameID.AdventureLevelInfo, "AdventureLevelInfo");
+            RegisterCommonFrame(GUIFrameID.BattleReport, "BattleReportUI");          
+            RegisterCommonFrame(GUIFrameID.AdventureReward, "AdventureReward");
+            RegisterCommonFrame(GUIFrameID.ReceiveReward, "ReceiveRewardPanel");
+            RegisterCommonFrame(GUIFrameID.AdventureSweepResult, "AdventureSweepResult");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_DEFORATE_BUILDING_INFO, "DecoBuildingInfoUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_SCENARIO, "ScenarioUI");
+            RegisterCommonFrame(GUIFrameID.DecoBuildingInfo, "DecoBuildingInfoUI");
+            RegisterCommonFrame(GUIFrameID.Scenario, "ScenarioUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_EVENT_ADVENTURE, "EventAdventureUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_EVENT_ADVENTURE_LEVEL_INFO, "EventAdventureLevelInfo");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ARTIFACT_WEAR_UI, "ArtifactWearUI");
+            RegisterCommonFrame(GUIFrameID.EventAdventure, "EventAdventureUI");
+            RegisterCommonFrame(GUIFrameID.EventAdventureLevelInfo, "EventAdventureLevelInfo");
+            RegisterCommonFrame(GUIFrameID.ArtifactWear, "ArtifactWearUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BUNDLE_DOWNLOAD, "BundleDownloadUI");
+            RegisterCommonFrame(GUIFrameID.BundleDownload, "BundleDownloadUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_TASKLIST_UI, "TaskListUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_SCIENCE_SPEEDUP_INFO, "SpeedUpBuildingUI");
+            RegisterCommonFrame(GUIFrameID.TaskList, "TaskListUI");
+            RegisterCommonFrame(GUIFrameID.SpeedUpBuilding, "SpeedUpBuildingUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ALLIANCE_MAIN, "AllianceMainUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ALLIANCE_LIST, "AllianceListUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ALLIANCE_ICON_CHOOSE, "AllianceIconChooseUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ALLIANCE_INFO_SHOW, "AllianceInformationUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ALLIANCE_MEMBER_INFO, "AllianceMemberInfoUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ALLIANCE_CREATE, "AllianceCreateUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ALLIANCE_APPLY_LIST, "AllianceApplyListUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_DONATE_ITEM, "AllianceDonateUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_COMMON_DIALOG, "CommonDialogUI");
+            RegisterCommonFrame(GUIFrameID.AllianceMain, "AllianceMainUI");
+            RegisterCommonFrame(GUIFrameID.AllianceList, "AllianceListUI");
+            RegisterCommonFrame(GUIFrameID.AllianceIconChoose, "AllianceIconChooseUI");
+            RegisterCommonFrame(GUIFrameID.AllianceInformation, "AllianceInformationUI");
+            RegisterCommonFrame(GUIFrameID.AllianceMemberInfo, "AllianceMemberInfoUI");
+            RegisterCommonFrame(GUIFrameID.AllianceCreate, "AllianceCreateUI");
+            RegisterCommonFrame(GUIFrameID.AllianceApplyList, "AllianceApplyListUI");
+            RegisterCommonFrame(GUIFrameID.AllianceDonate, "AllianceDonateUI");
+            RegisterCommonFrame(GUIFrameID.CommonDialog, "CommonDialogUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_SHOP, "ShopUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_CASTLE, "CastleUI");
+            RegisterCommonFrame(GUIFrameID.Shop, "ShopUI");
+            RegisterCommonFrame(GUIFrameID.Castle, "CastleUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_TASK_COMPLETE, "TaskCompleteUI");
+            RegisterCommonFrame(GUIFrameID.TaskComplete, "TaskCompleteUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BATTLE_RESULT, "BattleResultUI");
+            RegisterCommonFrame(GUIFrameID.BattleResult, "BattleResultUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_EXPANDTERRAIN, "ExpandTerrainUI");
+            RegisterCommonFrame(GUIFrameID.ExpandTerrain, "ExpandTerrainUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_CHANGEHEADIMAGE, "ChangeHeadUI");
+            RegisterCommonFrame(GUIFrameID.ChangeHead, "ChangeHeadUI");
 
             RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_COUNTDOWN, "CountDownUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_NETWAIT, "NetWaitUI");
+            RegisterCommonFrame(GUIFrameID.NetWait, "NetWaitUI");
             RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_COMMON_BUILDING_INFO, "BuildingInfoUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_RECRUIT_HERO, "RecruitHero");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_RECRUIT_SOUL, "RecruitSoul");
+            RegisterCommonFrame(GUIFrameID.RecruitHero, "RecruitHero");
+            RegisterCommonFrame(GUIFrameID.RecruitSoul, "RecruitSoul");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ENEMY_WARRIOR_TIPS, "EmenyWarriorTipsUI");
+            RegisterCommonFrame(GUIFrameID.EnemyWarriorTips, "EmenyWarriorTipsUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_WAREHOUSE_CHOOSE_EQUIP, "EquipChooseUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_WAREHOUSE_CHOOSE_GEM, "GemChooseUI");
+            RegisterCommonFrame(GUIFrameID.EquipChoose, "EquipChooseUI");
+            RegisterCommonFrame(GUIFrameID.GemChoose, "GemChooseUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_WAREHOUSE_EQUIP, "EquipUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_WAREHOUSE_GEM, "GemUI");
+            RegisterCommonFrame(GUIFrameID.Equip, "EquipUI");
+            RegisterCommonFrame(GUIFrameID.Gem, "GemUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_BISTRO_LOTTERY, "BistroLotteryUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_REFRESH_PREVIEW, "RecuritPreviewUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_PLAYER_INFO, "PlayerInfoUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_SETTING, "SettingUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_HERO_DETIAILATTR, "HeroDetailAttrUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_EXPAND_TERRAIN_WIN, "ExpandTerrainWinUI");
+            RegisterCommonFrame(GUIFrameID.BistroLottery, "BistroLotteryUI");
+            RegisterCommonFrame(GUIFrameID.RecruitPreview, "RecuritPreviewUI");
+            RegisterCommonFrame(GUIFrameID.PlayerInfo, "PlayerInfoUI");
+            RegisterCommonFrame(GUIFrameID.Setting, "SettingUI");
+            RegisterCommonFrame(GUIFrameID.HeroAttrDetail, "HeroDetailAttrUI");
+            RegisterCommonFrame(GUIFrameID.ExpandTerrainWin, "ExpandTerrainWinUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_LOOT_LIST, "LootListUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_LOOT, "LootUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ARTIFACT_FRAGMENT_INFO_UI, "ArtifactFragmentInfoUI");
+            RegisterCommonFrame(GUIFrameID.LootList, "LootListUI");
+            RegisterCommonFrame(GUIFrameID.Loot, "LootUI");
+            RegisterCommonFrame(GUIFrameID.ArtifactFragmentInfo, "ArtifactFragmentInfoUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_BUY_ITEM, "ShopCountUI");
+            RegisterCommonFrame(GUIFrameID.ShopCount, "ShopCountUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_PLAYER_UPGRADE, "PlayerUpgradeUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_EQUIP_UPGRADE, "EquipUpgradeUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_EQUIP_INLAY, "EquipInlayUI");
+            RegisterCommonFrame(GUIFrameID.PlayerUpgrade, "PlayerUpgradeUI");
+            RegisterCommonFrame(GUIFrameID.EquipUpgrade, "EquipUpgradeUI");
+            RegisterCommonFrame(GUIFrameID.EquipInlay, "EquipInlayUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_USE_ITEM, "ItemInteractionUI");
+            RegisterCommonFrame(GUIFrameID.ItemInteractionUI, "ItemInteractionUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_WISH_LOTTERY, "MysteryShopUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ARENA_SHOP, "ArenaShopUI");
+            RegisterCommonFrame(GUIFrameID.MysteryShop, "MysteryShopUI");
+            RegisterCommonFrame(GUIFrameID.ArenaShop, "ArenaShopUI");
 
        
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_ALT_ACCOUNTLIST, "LoginedAccountListUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_CreateName_DIALOG, "CreateNameDialogUI");
+            RegisterCommonFrame(GUIFrameID.LoginedAccountList, "LoginedAccountListUI");
+            RegisterCommonFrame(GUIFrameID.CreateName, "CreateNameDialogUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_FORMATION, "FormationUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_FORMATION_SETNAME, "FormationSetNameUI");
+            RegisterCommonFrame(GUIFrameID.Formation, "FormationUI");
+            RegisterCommonFrame(GUIFrameID.FormationSetName, "FormationSetNameUI");
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private static void RegisterCommonFrame(int guiID, String assetName)
         {
-            GUIFrameBuilder builder = App.MAIN.UIFrameBuilder;
+            GUIFrameBuilder builder = App.Instance.GUIFrameMgr.FrameBuilder;
             builder.RegisterGuiAsset(guiID, assetName);
         }
     }
@@ -241,10 +241,10 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The frame is deactivated before the login frame is pushed, so both are not active at
             // once.
-            App.MAIN.UIFrameBuilder.DeActive(GUIFrameTypeID.GUI_FRAME_TYPE_ALT_ACCOUNT_CHANGE_PASSWORD);
-            if (App.MAIN.GameState is LoginState)
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AccountChangePassword);
+            if (App.Instance.GameStateMgr.CurrentState is LoginState)
             {
-                App.MAIN.UIFrameBuilder.PushAccountLoginFrame();
+                App.Instance.GUIFrameMgr.PushAccountLoginFrame();
             }
         }
     }

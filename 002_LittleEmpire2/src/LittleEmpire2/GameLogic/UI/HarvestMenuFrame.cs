@@ -49,17 +49,17 @@ namespace LittleEmpire2.GameLogic.UI
             var renmsg = ingmsg as HarvestMsg;
             // Only the building operation manager holds a selection; with any other manager
             // nothing is harvested.
-            if (!(App.ins.bldOpMgr.opMgr is BuildingOperationMgr)) return;
+            if (!(App.Instance.LogicSceneMgr.OpMgr is BuildingOperationMgr)) return;
 
-            (App.ins.bldOpMgr.opMgr as BuildingOperationMgr).selectedObj = (App.ins.bldOpMgr.opMgr as BuildingOperationMgr).lastSelectedObj;
+            (App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).selectedObj = (App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).lastSelectedObj;
             // The last selected building is restored as the current selection before harvesting.
-            LogicObj obj = (App.ins.bldOpMgr.opMgr as BuildingOperationMgr).selectedObj;
+            LogicObj obj = (App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).selectedObj;
             if (obj != null)
             {
                 // Switching to state 1 first, then any building standing on a blocked spot is
                 // moved back to its last saved position.
                 obj.condition.ChangeToState(1);
-                if (App.ins.bldOpMgr.IsForbidenBuild(obj.gameObj.transform.position, obj))
+                if (App.Instance.LogicSceneMgr.IsForbidenBuild(obj.gameObj.transform.position, obj))
                 {
                     var data_comp = obj.GetComp(1) as SampleBuildingDataComp;
                     // A zero last position means none was saved, so the building is left where it
@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.UI
                     if (data_comp.lastPosition != Vector3.zero)
                     {
                         obj.gameObj.transform.position = data_comp.lastPosition;
-                        var data_buildings = App.ins.gameMain.GetDataSys((int)DataDefine.DATA_BUILDINGS) as DataSysBuildings;
+                        var data_buildings = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
                         // The moved building is reported to the building data so its stored
                         // position follows the transform.
                         data_buildings.TransformBuilding(obj);

@@ -55,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // the reply.
                 obj.condition.ChangeToState(15);
 
-                var data_user = App.ins.gameMain.GetDataSys((int)DataDefine.DATA_USER) as DataSysUser;
+                var data_user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
                 HttpSocialSender.SendHelpSpeedUpRequset(data_user.user.userInfo.id, obj.id);
             }
         }

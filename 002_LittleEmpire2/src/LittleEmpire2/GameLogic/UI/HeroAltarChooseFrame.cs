@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void ShowFrame()
         {
-            App.ins.uiMgr.Active((int)FrameID.HERO_ALTAR_ADD);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.HeroAltarChoose);
         }
 
         /// <summary>
@@ -76,15 +76,15 @@ namespace LittleEmpire2.GameLogic.UI
         public void CloseHeroAltarFrame(GUIMsg msg)
         {
             HeroAltarFrame.instance.RefreshSacrificeChanged(false, mSelectedHeros, mSelectedCounts);
-            App.ins.uiMgr.DeActive((int)FrameID.HERO_ALTAR_ADD, false);
-            App.audioMgr.Play(AudioResources.bubble, false, false, 1f);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.HeroAltarChoose, false);
+            App.Instance.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
         }
 
         public void ConfirmHeroAltarFrame(GUIMsg msg)
         {
             // Confirm passes false snapshots, so the altar keeps its current selection.
             HeroAltarFrame.instance.RefreshSacrificeChanged(true, null, null);
-            App.ins.uiMgr.DeActive((int)FrameID.HERO_ALTAR_ADD, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.HeroAltarChoose, false);
         }
 
         public void SetSelectedNumber()

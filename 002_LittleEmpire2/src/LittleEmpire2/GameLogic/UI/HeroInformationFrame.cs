@@ -170,23 +170,23 @@ namespace LittleEmpire2.GameLogic.UI
             // read.
             if (curSelectSkillIndex == 1)
             {
-                skillConf = App.GetGameManager().gameConfigManager.GetSkillConf(curSelectHero.skill1Gid);
+                skillConf = App.Instance.configMgr.GetSkillConf(curSelectHero.skill1Gid);
                 skillLevel = curSelectHero.skill1Level;
 
             }
             else if (curSelectSkillIndex == 2)
             {
-                skillConf = App.GetGameManager().gameConfigManager.GetSkillConf(curSelectHero.skill2Gid);
+                skillConf = App.Instance.configMgr.GetSkillConf(curSelectHero.skill2Gid);
                 skillLevel = curSelectHero.skill2Level;
             }
             else if(curSelectSkillIndex == 3)
             {
-                skillConf = App.GetGameManager().gameConfigManager.GetSkillConf(curSelectHero.skill3Gid);
+                skillConf = App.Instance.configMgr.GetSkillConf(curSelectHero.skill3Gid);
                 skillLevel = curSelectHero.skill3Level;
             }
             else if (curSelectSkillIndex == 4)
             {
-                skillConf = App.GetGameManager().gameConfigManager.GetSkillConf(curSelectHero.skill4Gid);
+                skillConf = App.Instance.configMgr.GetSkillConf(curSelectHero.skill4Gid);
                 skillLevel = curSelectHero.skill4Level;
             }
 
@@ -208,7 +208,7 @@ namespace LittleEmpire2.GameLogic.UI
 
                     // The message shows heroLevel + 1. With a required heroLevel of 10, the text
                     // says 11.
-                    UICommon.ShowMessageBox(String.Format(App.GetGameManager().GetMutiText("text_420"), (skillConf.levelConfs[skillLevel].heroLevel +1).ToString()));
+                    UICommon.ShowMessageBox(String.Format(App.Instance.TextMgr.GetMutiText("text_420"), (skillConf.levelConfs[skillLevel].heroLevel +1).ToString()));
                     return;
                 }
             }
@@ -217,11 +217,11 @@ namespace LittleEmpire2.GameLogic.UI
                 // 技能到达了最高级
                 skillLevelUpIfReady = 2;
 
-                UICommon.ShowMessageBox(App.GetGameManager().GetMutiText("text_418"));
+                UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_418"));
                 return;
             }
 
-            DataSysItem dataSysItem = App.GetGameManager().gameDataManager.GetDataSys((int)UserDataType.eItem) as DataSysItem;
+            DataSysItem dataSysItem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
             // The fragment count comes from GetCurSkillFragment, not from a lookup by this skill's
             // gid.
             PBViewItem curSkillFragment = dataSysItem.GetCurSkillFragment();
@@ -240,13 +240,13 @@ namespace LittleEmpire2.GameLogic.UI
                 // 拥有技能的[技能碎片]不足
                 skillLevelUpIfReady = 3;
 
-                UICommon.ShowMessageBox(App.GetGameManager().GetMutiText("text_419"));
+                UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_419"));
                 return;
             }
             else
             {
                 float costGold = skillConf.levelConfs[skillLevel].costGold;//所需要的银币数量
-                var dataSysUser = App.GetGameManager().gameDataManager.GetDataSys((int)UserDataType.eUser) as DataSysUser;
+                var dataSysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
                 if (dataSysUser.userInfo.gold < costGold)
                 {
                     //消耗金币不足
@@ -254,7 +254,7 @@ namespace LittleEmpire2.GameLogic.UI
 
                     // Low gold goes through the shop frame's handler instead of a plain message
                     // box.
-                    ShopFrame.instance.DealInsufficientGold(App.GetGameManager().GetMutiText("text_210"));
+                    ShopFrame.instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
                     return;
                 }
             }
@@ -263,13 +263,13 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 Http_HeroManagemnet_Sender.SendPBEnhanceHeroSkillMessage(curSelectHero.id, curSelectSkillIndex);
 
-                string szTmp = App.GetGameManager().GetMutiText("text_874");
+                string szTmp = App.Instance.TextMgr.GetMutiText("text_874");
                 // The announced level is skillLevel + 2, the stored level plus one for the upgrade
                 // plus one for display. Stored level 2 is shown as 4. The message appears when the
                 // request is sent, before any server reply.
                 szTmp = szTmp.Replace("{0}", (skillLevel +2).ToString());
                 UICommon.ShowMessageBox(szTmp);
-                App.soundManager.Play(AudioResources.clickbutton);
+                App.Instance.SoundMgr.Play(AudioResources.clickbutton);
             }
         }
 
@@ -288,7 +288,7 @@ namespace LittleEmpire2.GameLogic.UI
             SkillLevelUpFrame.m_level = curSelectHero.skill2Level;
             SkillLevelUpFrame.m_index = 2;
 
-            App.GetGameManager().frameMgr.Active(215);
+            App.Instance.GUIFrameMgr.Active(215);
         }
 
         void HandleUpgradeLevel3Msg(GUIMsg msg)
@@ -300,7 +300,7 @@ namespace LittleEmpire2.GameLogic.UI
             SkillLevelUpFrame.m_level = curSelectHero.skill3Level;
             SkillLevelUpFrame.m_index = 3;
 
-            App.GetGameManager().frameMgr.Active(215);
+            App.Instance.GUIFrameMgr.Active(215);
         }
 
         void HandleUpgradeLevel4Msg(GUIMsg msg)
@@ -312,18 +312,18 @@ namespace LittleEmpire2.GameLogic.UI
             SkillLevelUpFrame.m_level = curSelectHero.skill4Level;
             SkillLevelUpFrame.m_index = 4;
 
-            App.GetGameManager().frameMgr.Active(215);
+            App.Instance.GUIFrameMgr.Active(215);
         }
         void HandleHeroAdvMsg(GUIMsg msg)
         {
             // curHeroConf is looked up but unused. Only the existence of a config for the next
             // star decides the outcome.
-            PBWarriorConf curHeroConf = App.GetGameManager().gameConfigManager.GetHeroConf(curSelectHero.gid, curSelectHero.star);
-            PBWarriorConf nextHeroConf = App.GetGameManager().gameConfigManager.GetHeroConf(curSelectHero.gid, curSelectHero.star + 1);
+            PBWarriorConf curHeroConf = App.Instance.configMgr.GetHeroConf(curSelectHero.gid, curSelectHero.star);
+            PBWarriorConf nextHeroConf = App.Instance.configMgr.GetHeroConf(curSelectHero.gid, curSelectHero.star + 1);
            
            if(nextHeroConf == null)
            {
-               UICommon.ShowMessageBox(App.GetGameManager().GetMutiText("text_417"));
+               UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_417"));
                return; // 当前英雄已到达最高星级，无需再进阶
            }
 
@@ -331,19 +331,19 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandleHeroInheritMsg(GUIMsg msg)
         {
-            PBWarriorConf curHeroConf = App.GetGameManager().gameConfigManager.GetHeroConf(curSelectHero.gid, curSelectHero.star);
+            PBWarriorConf curHeroConf = App.Instance.configMgr.GetHeroConf(curSelectHero.gid, curSelectHero.star);
             // A hero already at the max level for its star cannot receive inherited levels, so the
             // inherit screen is not opened.
             if (curSelectHero.level == curHeroConf.hero.maxLevel)
             {
-                UICommon.ShowMessageBox(App.GetGameManager().GetMutiText("hero_inherit_maxlevel"));
+                UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("hero_inherit_maxlevel"));
                 return;
             }
 
             // curHeroId must be set before Active(203), because that frame's Active sends it to
             // the wrapper.
             HeroInheritFrame.curHeroId = curSelectHero.id;
-            App.GetGameManager().frameMgr.Active(203);
+            App.Instance.GUIFrameMgr.Active(203);
         }//end handler heroinheritmsg
 
 
@@ -372,18 +372,18 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandleChangeHeroMsg(GUIMsg msg)
         {
-            DataSysWarrior dataWarrior = (DataSysWarrior)App.GetGameManager().gameDataManager.GetDataSys((int)UserDataType.eHero);
+            DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
             int[] heroes = dataWarrior.GetAllOnHomeHeroGid();
             // Changing the hero needs at least one hero at home. Otherwise the chooser frame is
             // not opened.
             if (heroes.Length == 0)
             {
-                UICommon.ShowMessageBox(App.GetGameManager().GetMutiText("text_423"));
+                UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_423"));
                 return;
             }
 
             HeroChooseFrame.PosIndex = curSelectHero.pos;
-            App.GetGameManager().frameMgr.Active(213);
+            App.Instance.GUIFrameMgr.Active(213);
         }
 
         #endregion
@@ -416,7 +416,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void Refresh()
         {
-            DataSysWarrior dataSys = App.GetGameManager().gameDataManager.GetDataSys((int)UserDataType.eHero) as DataSysWarrior;
+            DataSysWarrior dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
             if (curSelectHero != null)
             {
                 if (dataSys.GetHero(curSelectHero.id) != null)
@@ -445,8 +445,8 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseHeroInformation(GUIMsg msg)
         {
-            App.GetGameManager().frameMgr.DeActive(201);
-            App.soundManager.Play(AudioResources.bubble);
+            App.Instance.GUIFrameMgr.DeActive(201);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
     }
 }

@@ -79,16 +79,16 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysWarrior dataWarrior = (DataSysWarrior)App.GetGameManager().gameDataManager.GetDataSys((int)UserDataType.eHero);
+            DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
             PBViewHero sacrificeHero = dataWarrior.GetHero(sacrificeHeroId);
-            PBWarriorConf sacrificeConf = App.GetGameManager().gameConfigManager.GetWarriorConf(sacrificeHero.gid, 0);
+            PBWarriorConf sacrificeConf = App.Instance.configMgr.GetWarriorConf(sacrificeHero.gid, 0);
             // Sacrificing a hero of quality 4 or higher needs confirmation in the common dialog
             // (499). The request is sent only from the confirm callback.
             if (sacrificeConf.hero.quality >= 4)
             {
-                App.GetGameManager().frameMgr.Active(499);
+                App.Instance.GUIFrameMgr.Active(499);
 
-                CommonDialogFrame.instance.message = App.GetGameManager().GetMutiText("text_434");
+                CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_434");
                 CommonDialogFrame.instance.needEnter = true;
                 // A handler is added on every attempt and never removed here, so repeated attempts
                 // stack up handlers on the shared dialog.
@@ -108,12 +108,12 @@ namespace LittleEmpire2.GameLogic.UI
                 Http_HeroManagemnet_Sender.SendHeroPromoteRequest(curHeroId, sacrificeHeroId);
             }
             // The dialog closes on both confirm and cancel.
-            App.GetGameManager().frameMgr.DeActive(499);
+            App.Instance.GUIFrameMgr.DeActive(499);
         }
 
         void HandleCloseHeroInherit(GUIMsg msg)
         {
-            App.GetGameManager().frameMgr.DeActive(203);
+            App.Instance.GUIFrameMgr.DeActive(203);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace LittleEmpire2.GameLogic.UI
             selectedHeroId = 0;
             this.selectedHeroPos = itemPos;
             HeroListFrame.model = HeroListFrameOpenModel.eHeroExp;
-            App.GetGameManager().frameMgr.Active(202);
+            App.Instance.GUIFrameMgr.Active(202);
         }
 
         public int GetRetainCount()
@@ -80,7 +80,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void SendUseItemMsg(int itemPos, int count, long heroId)
         {
-            DataSysItem dataSysItem = App.GetGameManager().gameDataManager.GetDataSys((int)UserDataType.eItem) as DataSysItem;
+            DataSysItem dataSysItem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
             HttpItemSender.SendPBItemUseMessage(dataSysItem.GetItemId(itemPos), count, heroId);
         }
 
@@ -158,8 +158,8 @@ namespace LittleEmpire2.GameLogic.UI
             HeroInheritFrame.curHeroId = qMsg.index;
             
             // The inherit frame is activated before this list is deactivated.
-            App.GetGameManager().frameMgr.Active(203);
-            App.GetGameManager().frameMgr.DeActive(202);
+            App.Instance.GUIFrameMgr.Active(203);
+            App.Instance.GUIFrameMgr.DeActive(202);
         }
 
         void HandleSelectHeroInList(GUIMsg msg)
@@ -167,13 +167,13 @@ namespace LittleEmpire2.GameLogic.UI
             QuickParamMsg qMsg = msg as QuickParamMsg;
             Logger.Log("select hero in hero list - index: " + qMsg.index);
 
-            DataSysWarrior dataWarrior = (DataSysWarrior)App.GetGameManager().gameDataManager.GetDataSys((int)UserDataType.eHero);
+            DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
             PBViewHero hero = dataWarrior.GetHero(qMsg.index);
             HeroInformationFrame.curSelectHeroId = qMsg.index;
             HeroInformationFrame.curSelectHero = hero;
             // 1 selects the skill position for the detail screen's "ShowChooseHero" call.
             HeroInformationFrame.chooseHeroType = 1;
-            App.GetGameManager().frameMgr.Active(201);
+            App.Instance.GUIFrameMgr.Active(201);
         }
 
         void HandleHeroListEvolve(GUIMsg msg)
@@ -181,7 +181,7 @@ namespace LittleEmpire2.GameLogic.UI
             QuickParamMsg qMsg = msg as QuickParamMsg;
 
 
-            DataSysWarrior dataWarrior = (DataSysWarrior)App.GetGameManager().gameDataManager.GetDataSys((int)UserDataType.eHero);
+            DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
 
             // Returns quietly when no hero owns this soul id.
             PBViewHero hero = dataWarrior.GetHeroBySoulID(qMsg.playerId);
@@ -189,7 +189,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 return;
             }
-            PBWarriorConf heroConf = App.GetGameManager().gameConfigManager.GetWarriorConf(hero.gid, 0);
+            PBWarriorConf heroConf = App.Instance.configMgr.GetWarriorConf(hero.gid, 0);
             // Heroes below their evolveLevel stop here with a log entry. Qualifying heroes get no
             // further action.
             if (hero != null && hero.level < heroConf.hero.evolveLevel)
@@ -203,8 +203,8 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandleCloseHeroList(GUIMsg msg)
         {
-            App.GetGameManager().frameMgr.DeActive(202);
-            App.soundManager.Play(AudioResources.bubble);
+            App.Instance.GUIFrameMgr.DeActive(202);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
     }
 }

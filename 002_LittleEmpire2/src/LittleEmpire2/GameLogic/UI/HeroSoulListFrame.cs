@@ -59,8 +59,8 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseHeroList(GUIMsg msg)
         {
-            App.GetGameManager().frameMgr.DeActive(218);
-            App.soundManager.Play(AudioResources.bubble);
+            App.Instance.GUIFrameMgr.DeActive(218);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             QuickParamMsg qMsg = msg as QuickParamMsg;
 
-            PBSoulFragmentConf soulConf = App.GetGameManager().gameConfigManager.GetSoulConf(qMsg.playerId);
+            PBSoulFragmentConf soulConf = App.Instance.configMgr.GetSoulConf(qMsg.playerId);
 
             BistroLotteryFrame.curGetHeroId = soulConf.recruitHeroId;
 

@@ -107,17 +107,17 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleChangeBattleHeroMsg(GUIMsg _msg)
         {
-            DataSysWarrior warriorDataSys = (DataSysWarrior)App.GetGameManager().GetDataSysManager().GetDataSys(DataSysType.DATASYS_WARRIOR);
+            DataSysWarrior warriorDataSys = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior);
             int[] ids = warriorDataSys.GetAllOnHomeHeroGid();
             if (ids.Length == 0)
             {
-                UICommon.ShowMessageBox(App.GetText().GetMutiText("text_423"));
+                UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_423"));
                 return;
             }
 
             // Assumes curHero is set; unlike the other handlers this one has no null check.
             HeroChooseFrame.location = curHero.pos;
-            App.GetGameManager().GetGUIManager().Active(GUIFrameType.FRAME_TYPE_HEROCHOOSEFRAME);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroChoose);
         }
 
         void HandleHeroDetailInfoMsg(GUIMsg _msg)
@@ -137,7 +137,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (isTrial)
                 return;
 
-            DataSysWarrior warriorDataSys = (DataSysWarrior)App.GetGameManager().GetDataSysManager().GetDataSys(DataSysType.DATASYS_WARRIOR);
+            DataSysWarrior warriorDataSys = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior);
             int[] ids = warriorDataSys.GetAllOnHomeHeroGid();
 
             // With no hero available at home there is nothing to choose, so a message is shown
@@ -145,7 +145,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (ids.Length == 0)
             {
 
-                UICommon.ShowMessageBox(App.GetText().GetMutiText("text_423"));
+                UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_423"));
                 return;
             }
 
@@ -154,7 +154,7 @@ namespace LittleEmpire2.GameLogic.UI
             // caller.
             HeroChooseFrame.needSelectHeroIds = null;
             HeroChooseFrame.location = ahmsg.pos;
-            App.GetGameManager().GetGUIManager().Active(GUIFrameType.FRAME_TYPE_HEROCHOOSEFRAME);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroChoose);
         }
 
         void OnHeroItemDragFinish()
@@ -168,7 +168,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // When the dragged item is a hero model clone, the panel snaps back to x = 0 and the
             // page index is left unchanged.
-            if(App.GetGameManager().GetDataBagagingManager().curMovingItem!=null &&  App.GetGameManager().GetDataBagagingManager().curMovingItem.gameObject.name== "HeroModelPanel/Grid/HeroModelItem(Clone)")
+            if(UICamera.currentTouch.dragged!=null &&  UICamera.currentTouch.dragged.gameObject.name== "HeroModelPanel/Grid/HeroModelItem(Clone)")
             {
                 SpringPanel.Begin(heroModelPanel.gameObject, new Vector3(0, 0, 0), 10);
                 return;
@@ -248,10 +248,10 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Equipment and artifact handlers bail out while any of these frames is open, so a
             // second tap cannot stack another detail or chooser frame.
-            if (App.GetGameManager().GetGUIManager().IsActive(GUIFrameType.FRAME_TYPE_FROM_EQUIPCHOOSEFRAME) ||
-            App.GetGameManager().GetGUIManager().IsActive(GUIFrameType.FRAME_TYPE_EQUIPINFORMATIONFRAME) ||
-            App.GetGameManager().GetGUIManager().IsActive(GUIFrameType.FRAME_TYPE_ARTIFACTUPGRADEFRAME) ||
-            App.GetGameManager().GetGUIManager().IsActive(GUIFrameType.FRAME_TYPE_ARTIFACTINFOFRAME))
+            if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EquipChoose) ||
+            App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EquipInformation) ||
+            App.Instance.GUIFrameMgr.IsActive(GUIFrameID.ArtifactEnhance) ||
+            App.Instance.GUIFrameMgr.IsActive(GUIFrameID.ArtifactInfo))
                 return true;
 
             return false;
@@ -288,16 +288,16 @@ namespace LittleEmpire2.GameLogic.UI
             if (curHero == null || isTrial || IsEquipOrArtifactActive())
                 return;
 
-            DataSysUser dataSysUser = (DataSysUser)App.GetGameManager().GetDataSysManager().GetDataSys(DataSysType.DATASYS_USER);
+            DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             PBViewHeroArtifact artifact = dataSysUser.GetArtifactByID(curHero.artifactId);
             // A hero already wearing an artifact opens its detail frame; otherwise the wear frame
             // opens only if the user owns any artifact.
             if (artifact != null)
             {
-                App.GetGameManager().GetGUIManager().Active(GUIFrameType.FRAME_TYPE_ARTIFACTINFOFRAME);//进入神器详细信息界面
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactInfo);//进入神器详细信息界面
                 // The detail frame's fields are set after Active, so they must be read after
                 // activation, not during it.
-                ArtifactInfoFrame f = (ArtifactInfoFrame)App.GetGameManager().GetGUIManager().GetFrame(GUIFrameType.FRAME_TYPE_ARTIFACTINFOFRAME);
+                ArtifactInfoFrame f = (ArtifactInfoFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactInfo);
                 f.artifactPos = artifact;
                 f.artifactLocation = curHero.id;
                 f.fromHeroInfo = true;
@@ -307,13 +307,13 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 if (dataSysUser.user.artifacts.Count > 0)
                 {
-                    ArtifactWearFrame frame = (ArtifactWearFrame)App.GetGameManager().GetGUIManager().GetFrame(GUIFrameType.FRAME_TYPE_ARTIFACTWEARFRAME);
+                    ArtifactWearFrame frame = (ArtifactWearFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactWear);
                     frame.selectedId = curHero.id;
-                    App.GetGameManager().GetGUIManager().Active(GUIFrameType.FRAME_TYPE_ARTIFACTWEARFRAME);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactWear);
                 }
                 else
                 {
-                    UICommon.ShowToast(App.GetText().GetMutiText("text_427"));
+                    UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_427"));
                 }
             }
             // Set even when the toast was shown and no frame opened.
@@ -358,7 +358,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void OpenFrame(long gid)
         {
-            DataSysItem itemDataSys = App.GetGameManager().GetDataSysManager().GetDataSys(DataSysType.DATASYS_ITEM) as DataSysItem;
+            DataSysItem itemDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
             // The bag list is rebuilt first so the equip lookup and the counts below see the
             // current inventory.
             itemDataSys.ReBuildBagList();
@@ -371,7 +371,7 @@ namespace LittleEmpire2.GameLogic.UI
                 EquipInformationFrame.clickedEquipType = clickedEquipType;//1代表武器，2代表盔甲，3代表头盔,4左边的饰品,5右边的饰品
                 EquipInformationFrame.type = EquipInformationFrame.DETAIL_EQUIP_FROM_CHOOSE_EQUIP;
 
-                App.GetGameManager().GetGUIManager().Active(GUIFrameType.FRAME_TYPE_EQUIPINFORMATIONFRAME);//进入装备详细信息界面
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipInformation);//进入装备详细信息界面
             }
             else
             {
@@ -407,11 +407,11 @@ namespace LittleEmpire2.GameLogic.UI
                     // Always 0 here, whatever clickedEquipType is; the chooser gets the slot only
                     // through clickedEquipType.
                     EquipChooseFrame.location = 0;//（装备位置，第几个装备）url传入，0表示武器，1表示防具，2表示头盔
-                    App.GetGameManager().GetGUIManager().Active(GUIFrameType.FRAME_TYPE_FROM_EQUIPCHOOSEFRAME);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipChoose);
                 }
                 else
                 {
-                    UICommon.ShowToast(App.GetText().GetMutiText("text_425"));
+                    UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_425"));
                 }
             }
         }
@@ -450,7 +450,7 @@ namespace LittleEmpire2.GameLogic.UI
             Refresh();
             SetOnHeroModelDragFinish();
             SetOnHeroItemDragFinish();
-            DataSysUser dataSysUser = (DataSysUser)App.GetGameManager().GetDataSysManager().GetDataSys(DataSysType.DATASYS_USER);
+            DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             // Subscribed on Active and removed on DeActive; both must stay paired or each
             // reopening adds another handler.
             dataSysUser.Change += this.OnArtDataChange;
@@ -460,7 +460,7 @@ namespace LittleEmpire2.GameLogic.UI
         public override void DeActive()
         {
             base.DeActive();
-            DataSysUser dataSysUser = (DataSysUser)App.GetGameManager().GetDataSysManager().GetDataSys(DataSysType.DATASYS_USER);
+            DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             dataSysUser.Change -= this.OnArtDataChange;
         }
 
@@ -502,7 +502,7 @@ namespace LittleEmpire2.GameLogic.UI
             // in trial mode.
             if (!isTrial)
             {
-                DataSysWarrior warriorDataSys = (DataSysWarrior)App.GetGameManager().GetDataSysManager().GetDataSys(DataSysType.DATASYS_WARRIOR);
+                DataSysWarrior warriorDataSys = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior);
                 if (curHero != null && warriorDataSys.GetHero(curHero.id) != null)
                 {
                     curHero = warriorDataSys.GetHero(curHero.id);
@@ -548,7 +548,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             if (!isTrial)
             {
-                DataSysUser userDataSys = (DataSysUser)App.GetGameManager().GetDataSysManager().GetDataSys(DataSysType.DATASYS_USER);
+                DataSysUser userDataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 
                 foreach (PBViewHero h in userDataSys.user.heroes)
                 {
@@ -582,9 +582,9 @@ namespace LittleEmpire2.GameLogic.UI
             // returns 0 when none does.
             for (int i = 0; i < 100; i++)
             {
-                if (App.GetGameManager().GetConfigDataLoader().GetUserLevelConf(i) != null)
+                if (App.Instance.configMgr.GetUserLevelConf(i) != null)
                 {
-                    int activeCountStr = App.GetGameManager().GetConfigDataLoader().GetUserLevelConf(i).activeCount;
+                    int activeCountStr = App.Instance.configMgr.GetUserLevelConf(i).activeCount;
 
                     if (activeCountStr >= _heroNum)
                     {
@@ -601,10 +601,10 @@ namespace LittleEmpire2.GameLogic.UI
             showModelHeros.Clear();
             if (!isTrial)
             {
-                DataSysUser userDataSys = (DataSysUser)App.GetGameManager().GetDataSysManager().GetDataSys(DataSysType.DATASYS_USER);
+                DataSysUser userDataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
                 // The unlocked slot count comes from the user's level config; positions 0 to
                 // activeCount-1 are listed, each either a hero or an empty slot.
-                allHeroCount = App.GetGameManager().GetConfigDataLoader().GetUserLevelConf(userDataSys.user.level).activeCount;
+                allHeroCount = App.Instance.configMgr.GetUserLevelConf(userDataSys.user.level).activeCount;
                 int heroMaxCount = 10;
                 for (int i = 0; i < allHeroCount; i++)
                 {
@@ -687,7 +687,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             showModelHeros.Clear();
 
-            DataSysUser userDataSys = (DataSysUser)App.GetGameManager().GetDataSysManager().GetDataSys(DataSysType.DATASYS_USER);
+            DataSysUser userDataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 
             foreach (PBViewHero hero in userDataSys.user.heroes)
             {
@@ -704,7 +704,7 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
             sHeroCount = showModelHeros.Count;
-            allHeroCount = App.GetGameManager().GetConfigDataLoader().GetUserLevelConf(userDataSys.user.level).activeCount;
+            allHeroCount = App.Instance.configMgr.GetUserLevelConf(userDataSys.user.level).activeCount;
             // Pads with empty slots up to the unlocked count; when more heroes are shown than
             // slots, the loop adds none.
             for (int i = 0; i < allHeroCount - sHeroCount; i++)
@@ -792,9 +792,9 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleHeroToBattleClose(GUIMsg _msg)
         {
-            App.GetGameManager().GetGUIManager().DeActive(GUIFrameType.FRAME_TYPE_HERODETAILATTRFRAME);
-            App.GetGameManager().GetGUIManager().DeActive(GUIFrameType.FRAME_TYPE_HEROTOBATTLEFRAME);
-            App.GetSoundManager().Play(AudioResources.bubble, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.HeroAttrDetail);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.HeroToBattle);
+            App.Instance.SoundMgr.Play(AudioResources.bubble, false);
         }
 
         void HandleBattleHeroItemMsg(GUIMsg _msg)
@@ -830,7 +830,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 HeroInformationFrame.itemid = curHero;
                 HeroInformationFrame.type = 2;
-                App.GetGameManager().GetGUIManager().Active(GUIFrameType.FRAME_TYPE_HERODETAILINFORMATIONFRAME);//进入到英雄详细信息界面
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroInformation);//进入到英雄详细信息界面
             }
         }
 
@@ -888,7 +888,7 @@ namespace LittleEmpire2.GameLogic.UI
             bool active = false;
             // True only when the artifact worn by the hero matches the config's itemId; the last
             // matching gid in allArtifacts wins.
-            PBHeroArtifactConf artConf= App.GetGameManager().GetConfigDataLoader().GetHeroArtifactConf(artifactId);
+            PBHeroArtifactConf artConf= App.Instance.configMgr.GetHeroArtifactConf(artifactId);
             PBViewHeroArtifact herArt = null;
             foreach(PBViewHeroArtifact art in allArtifacts)
             {
@@ -910,7 +910,7 @@ namespace LittleEmpire2.GameLogic.UI
             // True when every hero of the team config is placed in allHeros; an empty team list
             // yields true.
             bool active = true;
-            PBHeroTeamConf cfg = App.GetGameManager().GetConfigDataLoader().GetHeroTeamConf(teamID);
+            PBHeroTeamConf cfg = App.Instance.configMgr.GetHeroTeamConf(teamID);
             foreach(int id in cfg.heroId)
             {
                 if(!IsHeroActive(id))

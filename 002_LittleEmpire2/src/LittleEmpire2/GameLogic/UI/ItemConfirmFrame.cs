@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleCloseItemConfirm(GUIMsg iMsg)
         {
             // This must match the id the screen is opened under, or closing leaves it on screen.
-            App.GameManager.GUIMan.DeActive(401);
+            App.Instance.GUIFrameMgr.DeActive(401);
         }
 
         void HandleItemConfirm(GUIMsg iMsg) 

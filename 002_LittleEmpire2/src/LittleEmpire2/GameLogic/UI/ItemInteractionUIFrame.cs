@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI
         public void ShowItemInteractionUIFrame(int id)
         {
             itemId = id;
-            App.GameManager.GUIMan.Active(715);
+            App.Instance.GUIFrameMgr.Active(715);
         }
 
         #region 信息注册
@@ -52,10 +52,10 @@ namespace LittleEmpire2.GameLogic.UI
         //关闭UI
         void CloseItemInteractionMsg(GUIMsg iMsg)
         {
-            App.GameManager.GUIMan.DeActive(715);
+            App.Instance.GUIFrameMgr.DeActive(715);
             // The sound plays after the screen is closed, so it is heard even as the screen
             // disappears.
-            App.SoundManager.Play(AudioResources.bubble);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 
         #endregion

@@ -33,17 +33,17 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseMessage(GUIMsg iMsg)
         {
-            App.GameManager.GUIMan.DeActive(105);
+            App.Instance.GUIFrameMgr.DeActive(105);
             // Closing the picker sends the player back to the account login screen instead of
             // leaving no login UI.
-            App.GameManager.GUIMan.PushAccountLoginFrame();
+            App.Instance.GUIFrameMgr.PushAccountLoginFrame();
         }
 
         public void SelectAccount(com.zenmera.highlordserver.proto.view.PBViewUserAccount account)
         {
             // The cast gives null if data system 13 is of another type, and the next line would
             // then throw.
-            DataSysLocalAccount dataSysLocalAccount = App.GameManager.GameState.GetDataSys(13) as DataSysLocalAccount;
+            DataSysLocalAccount dataSysLocalAccount = App.Instance.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
             dataSysLocalAccount.Email = account.email;
             dataSysLocalAccount.Password = account.password;
             // The state is set before the request is sent, so the reply is handled as an account
@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.UI
             LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount.LoginState = LittleEmpire2.GameLogic.DataSystem.UserLoginState.eAskingServerListForSwitchedAccount;
             LittleEmpire2.GameLogic.HttpMsgSender.Http_Login_Sender.SendGetServerListRequest(account.email, account.password);
             // The screen closes right after sending the request, without waiting for the reply.
-            App.GameManager.GUIMan.DeActive(105);
+            App.Instance.GUIFrameMgr.DeActive(105);
         }
 
         public override void Active()

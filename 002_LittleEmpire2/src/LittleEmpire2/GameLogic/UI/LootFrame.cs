@@ -35,7 +35,7 @@ namespace LittleEmpire2.GameLogic.UI
             msgManager.RegisterHandler(SysUtil.StringToHash("XMessage"), new GUIMsgMgr.GUIMsgHandler(HandleXMessage));
             // An event handler registered here stays attached until UnRegisterHandlers removes it
             // with the same name.
-            App.GameManager.EventMan.RegisterHandler("WarAvoidItemUpdate", new EventMgr.EventHandler(HandleUpdateTimeDataFromServer));
+            App.Instance.EventMgr.RegisterHandler("WarAvoidItemUpdate", new EventMgr.EventHandler(HandleUpdateTimeDataFromServer));
         }
 
         //撤销
@@ -45,7 +45,7 @@ namespace LittleEmpire2.GameLogic.UI
             msgManager.UnRegisterHandler(SysUtil.StringToHash("XMessage"), new GUIMsgMgr.GUIMsgHandler(HandleXMessage));
             // This matches the event registration above so that the handler does not outlive the
             // frame.
-            App.GameManager.EventMan.UnRegisterHandler("WarAvoidItemUpdate", new EventMgr.EventHandler(HandleUpdateTimeDataFromServer));
+            App.Instance.EventMgr.UnRegisterHandler("WarAvoidItemUpdate", new EventMgr.EventHandler(HandleUpdateTimeDataFromServer));
         }
 
         void HandleXMessage(GUIMsg iMsg)

@@ -32,11 +32,11 @@ namespace LittleEmpire2.GameLogic.UI
             CallWapperFunction("RefreshLootListUsers", playerList);
             // Activating the list moves a running tutorial on, but only on a step whose
             // ControlType is "Button".
-            if (App.GameManager.TutorialMan.currentTutorial != null)
+            if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null)
             {
-                if (App.GameManager.TutorialMan.currentTutorial.step.ControlType == "Button")
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide.step.ControlType == "Button")
                 {
-                    App.GameManager.TutorialMan.NextStep();
+                    App.Instance.NewbieGuideMgr.NextStep();
                 }
             }
         }
@@ -56,9 +56,9 @@ namespace LittleEmpire2.GameLogic.UI
         public void HandleLootListMsg(List<PBViewPVPOpponent> items)
         {
             playerList = items;
-            if (!App.GameManager.GUIMan.IsActive(605))
+            if (!App.Instance.GUIFrameMgr.IsActive(605))
             {
-                App.GameManager.GUIMan.Active(605);
+                App.Instance.GUIFrameMgr.Active(605);
             }
             else
             {
@@ -83,8 +83,8 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandleCloseLootListMsg(GUIMsg iMsg)
         {
-            App.GameManager.GUIMan.DeActive(605);
-            App.SoundManager.Play(AudioResources.bubble);
+            App.Instance.GUIFrameMgr.DeActive(605);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 
         void HandleRefreshTargetMsg(GUIMsg msg)   //刷新掠夺目标

@@ -93,14 +93,14 @@ namespace LittleEmpire2.GameLogic.UI
 			
 			// Subscribes on every Active and unsubscribes in DeActive, so activations must pair
 			// with deactivations to avoid double updates.
-			DataSysUser userDSys = (DataSysUser)App.GetGameData().GetDataSys(14);
+			DataSysUser userDSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
             userDSys.Change += OnUserDataChange;
         }
 		
 		 public override void DeActive()
         {
 			base.DeActive();
-			DataSysUser userDSys = (DataSysUser)App.GetGameData().GetDataSys(14);
+			DataSysUser userDSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
             userDSys.Change -= OnUserDataChange;
         }
 		
@@ -111,7 +111,7 @@ namespace LittleEmpire2.GameLogic.UI
 		/// </summary>
 		private bool CamSourounding()
 		{
-			NormalCamAI mCamAi = App.GetGameManager().mCamMgr.camera.mCamAI as NormalCamAI;
+			NormalCamAI mCamAi = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
             // Assumes the camera AI is a NormalCamAI; with any other type the cast gives null and
             // this line throws.
             if(mCamAi.mSurroundState != NormalCamAI.SurroundState.Idle && mCamAi.mSurroundState != NormalCamAI.SurroundState.Pause || mCamAi.mIsSurrounding)
@@ -128,12 +128,12 @@ namespace LittleEmpire2.GameLogic.UI
 				return;
 			}
 			
-			NormalCamAI mCamAi = App.GetGameManager().mCamMgr.camera.mCamAI as NormalCamAI;
+			NormalCamAI mCamAi = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
             // Already guaranteed false by the CamSourounding check above, so this branch always
             // runs here.
             if(mCamAi.mIsSurrounding == false)
             {
-				App.GetAudioManager().Play(AudioResources.build_placing);
+				App.Instance.SoundMgr.Play(AudioResources.build_placing);
 				GameState.SwitchingStateParam p = new GameState.SwitchingStateParam();
 				p.toLoadSceneName = "InstanceChapterSelectScene";
 				// The switch target passed to SwitchTo is Instance, while toStateID inside the
@@ -142,7 +142,7 @@ namespace LittleEmpire2.GameLogic.UI
 
 				p.toStateParam = new GameState.AdventureChapterStateParam(0);
 				p.switchingStyle = GameState.SwitchingStateParam.SwitchingStyle.Normal;
-				App.GetGameManager().StateMgr.SwitchTo(GameStateType.Instance, p);
+				App.Instance.GameStateMgr.SwitchTo(GameStateType.Instance, p);
 			}
 		}
 		
@@ -153,18 +153,18 @@ namespace LittleEmpire2.GameLogic.UI
 				return;
 			}
 			
-			DataSysUser mDataSysUser = App.GetGameData().GetDataSys(14) as DataSysUser;
-			int level = App.GetGameData().m_staticData.globalConf.grabOpenLevel;
+			DataSysUser mDataSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+			int level = App.Instance.configMgr._gameConfig.globalConf.grabOpenLevel;
 			// Unlock rule is level >= grabOpenLevel, yet the toast shows level+1. With
 			// grabOpenLevel 5, a level-4 player is told 6 while level 5 already opens the screen.
 			if(mDataSysUser.userPvp.level >= level)
 			{
-				App.GetGameManager().UIFrameSys.Active(601);			
-				App.GetAudioManager().Play(AudioResources.clickbutton);
+				App.Instance.GUIFrameMgr.Active(601);			
+				App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 			}
 			else
 			{
-				string t = App.GetGameData().GetMutiText("text_724");
+				string t = App.Instance.TextMgr.GetMutiText("text_724");
 				t = t.Replace("{0}", (level+1).ToString());
 				UICommon.ShowToast(t);
 			}
@@ -177,7 +177,7 @@ namespace LittleEmpire2.GameLogic.UI
 				return;
 			}
 			
-			App.GetGameManager().UIFrameSys.Active(49);
+			App.Instance.GUIFrameMgr.Active(49);
 		}
 
 		private void HandleOpenChatMsg(GUIMsg msg)
@@ -204,7 +204,7 @@ namespace LittleEmpire2.GameLogic.UI
 				NormalState();
 			}
 			
-			(App.GetGameManager().BuildingOpMgr as BuildingOperationMgr).SelectNoneBuilding();
+			(App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).SelectNoneBuilding();
 		}
 
 		public void SetResBarTop()
@@ -224,8 +224,8 @@ namespace LittleEmpire2.GameLogic.UI
 				return;				
 			}
 			
-			App.GetGameManager().UIFrameSys.Active(18);
-			App.GetAudioManager().Play(AudioResources.clickbutton);
+			App.Instance.GUIFrameMgr.Active(18);
+			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 		}
 		
 		private void HandleOpenShopMsg(GUIMsg msg)
@@ -235,8 +235,8 @@ namespace LittleEmpire2.GameLogic.UI
 				return;				
 			}
 		
-            App.GetGameManager().UIFrameSys.Active(38);
-			App.GetAudioManager().Play(AudioResources.clickbutton);
+            App.Instance.GUIFrameMgr.Active(38);
+			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 		}
 
         private void HandleCreateBuildingFrameMessage(GUIMsg msg)
@@ -247,20 +247,20 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
 			// reset Operation, for old operation may has been no exsit
-			App.GetGameManager().ResetForbiddenBuilding();
+			App.Instance.LogicSceneMgr.ResetForbiddenBuilding();
 
 			// Runs before the building list opens, so the server has the current building
 			// transforms before a new placement begins.
 			Http_Building_Sender.SendBuildingTransformChangeRequest();
-            App.GetGameManager().UIFrameSys.Active(10);
+            App.Instance.GUIFrameMgr.Active(10);
 
 			// Fetched but not used below.
-			BuildingListFrame buildlistfram = App.GetGameManager().UIFrameSys.GetFrame(10) as BuildingListFrame;
+			BuildingListFrame buildlistfram = App.Instance.GUIFrameMgr.GetFrame(10) as BuildingListFrame;
 
             // Hides every bottom-right button, including expand, while the building list is open;
             // NormalState must be called to bring them back.
             CreateState();
-			App.GetAudioManager().Play(AudioResources.clickbutton);
+			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
         }
 
         private void HandleButtonInventroyMsg(GUIMsg msg)
@@ -270,8 +270,8 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            App.GetGameManager().UIFrameSys.Active(400);
-			App.GetAudioManager().Play(AudioResources.clickbutton);
+            App.Instance.GUIFrameMgr.Active(400);
+			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
         }
 
 		private void HandleButtonHeroMsg(GUIMsg msg)
@@ -289,9 +289,9 @@ namespace LittleEmpire2.GameLogic.UI
 
 			HeroToBattleFrame.mThis.targetBattleType = -1;
 			
-			App.GetGameManager().UIFrameSys.Active(212);	
+			App.Instance.GUIFrameMgr.Active(212);	
 			
-			App.GetAudioManager().Play(AudioResources.clickbutton);
+			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 		}
 		
 		private void HandleButtonFriendsMsg(GUIMsg msg)
@@ -301,20 +301,20 @@ namespace LittleEmpire2.GameLogic.UI
 				return;				
 			}
 
-			App.GetGameManager().UIFrameSys.Active(26);	
-			App.GetAudioManager().Play(AudioResources.clickbutton);
+			App.Instance.GUIFrameMgr.Active(26);	
+			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 		}
 
 		private void HandleOpenAllianceMsg(GUIMsg msg)
 		{
-			NormalCamAI mCamAi = App.GetGameManager().mCamMgr.camera.mCamAI as NormalCamAI;
+			NormalCamAI mCamAi = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
 			// Stricter than CamSourounding: a paused surround also blocks opening this frame.
 			if (mCamAi.mSurroundState != NormalCamAI.SurroundState.Idle || mCamAi.mIsSurrounding)
 			{
 				return;
 			}
 			
-			App.GetGameManager().UIFrameSys.Active(103);
+			App.Instance.GUIFrameMgr.Active(103);
 		}
 		
 		private void OnUserDataChange(DataSysUser dSys)
@@ -346,8 +346,8 @@ namespace LittleEmpire2.GameLogic.UI
 			// Type 1 selects the normal task list and type 2 the daily list; the type must be set
 			// before Active so the frame opens on that list.
 			TaskListFrame.mThis.curType = 1;
-			App.GetGameManager().UIFrameSys.Active(35);	
-			App.GetAudioManager().Play(AudioResources.clickbutton);
+			App.Instance.GUIFrameMgr.Active(35);	
+			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 		}
 		
 		private void HandleOpenDailyTaskListMsg(GUIMsg msg)
@@ -357,17 +357,17 @@ namespace LittleEmpire2.GameLogic.UI
 				return;				
 			}
 			
-			DataSysUser mDataSysUser = App.GetGameData().GetDataSys(14) as DataSysUser;
-			int level = App.GetGameData().m_staticData.globalConf.dailyTaskOpenLevel;
+			DataSysUser mDataSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+			int level = App.Instance.configMgr._gameConfig.globalConf.dailyTaskOpenLevel;
 			if( mDataSysUser.userPvp.level >= level )
 			{
 				TaskListFrame.mThis.curType = 2;
-				App.GetGameManager().UIFrameSys.Active(35);	
-				App.GetAudioManager().Play(AudioResources.clickbutton);
+				App.Instance.GUIFrameMgr.Active(35);	
+				App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 			}
 			else
 			{
-				string t = App.GetGameData().GetMutiText("text_724");
+				string t = App.Instance.TextMgr.GetMutiText("text_724");
 				t = t.Replace("{0}", (level+1).ToString());
 				UICommon.ShowToast(t);		
 			}
@@ -380,17 +380,17 @@ namespace LittleEmpire2.GameLogic.UI
 				return;				
 			}
 			
-			DataSysUser mDataSysUser = App.GetGameData().GetDataSys(14) as DataSysUser;
+			DataSysUser mDataSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
 			// Same unlock rule and level+1 toast text as the loot screen, using pvpLevel.
-			int level = App.GetGameData().m_staticData.globalConf.pvpLevel;
+			int level = App.Instance.configMgr._gameConfig.globalConf.pvpLevel;
 			if(mDataSysUser.userPvp.level >= level)
 			{
-				App.GetGameManager().UIFrameSys.Active(33);	
-				App.GetAudioManager().Play(AudioResources.clickbutton);
+				App.Instance.GUIFrameMgr.Active(33);	
+				App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 			}
 			else
 			{
-				string t = App.GetGameData().GetMutiText("text_724");
+				string t = App.Instance.TextMgr.GetMutiText("text_724");
 				t = t.Replace("{0}", (level+1).ToString());
 				UICommon.ShowToast(t);
 			}
@@ -399,7 +399,7 @@ namespace LittleEmpire2.GameLogic.UI
 		
 		private void HandleChangeView(GUIMsg msg)
 		{
-			NormalCamAI mCamAi = App.GetGameManager().mCamMgr.camera.mCamAI as NormalCamAI;
+			NormalCamAI mCamAi = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
 			mCamAi.ChangeView();
 		}
 

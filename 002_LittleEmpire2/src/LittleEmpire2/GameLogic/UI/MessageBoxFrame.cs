@@ -54,7 +54,7 @@ namespace LittleEmpire2.GameLogic.UI
                 _onConfirm();
             // The closed frame is id 1, so HandleOk assumes this dialog is registered under tab id
             // 1.
-            App.GetGameManager().UIFrameSys.DeActive(1,false);
+            App.Instance.GUIFrameMgr.DeActive(1,false);
         }
 
         public void Refresh()

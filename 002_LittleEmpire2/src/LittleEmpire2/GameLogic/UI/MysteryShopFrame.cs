@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public void AutoRefreshMysteryShopFrame()
 		{
 			// Redraws only when the shop is already on screen; otherwise Active draws it on open.
-			if(App.GetGameManager().UIFrameSys.IsActive(751))
+			if(App.Instance.GUIFrameMgr.IsActive(751))
 			{
 				CallWapperFunction("InitMysteryShop", null);
 			}
@@ -56,27 +56,27 @@ namespace LittleEmpire2.GameLogic.UI
         public void ShowMysteryShopFrame()
         {
 			
-			DataSysShop shopDSys = (DataSysShop)App.GetGameData().GetDataSys(107);
+			DataSysShop shopDSys = (DataSysShop)App.Instance.DataSysMgr.GetDataSys(107);
 			// The refresh request is sent before the frame opens or redraws, so the first draw may
 			// still show the old stock until the reply arrives.
 			if (shopDSys.refreshTimesChange)//每日登陆后的第一次进入商店的时候会自动刷新一次玩家的小商铺
 			{
 				HttpShopSender.MysterShopAutoRefreshRequest();
 			}
-			if(App.GetGameManager().UIFrameSys.IsActive(751))
+			if(App.Instance.GUIFrameMgr.IsActive(751))
 			{
 				CallWapperFunction("InitMysteryShop", null);
 			}
 			else
 			{
-				App.GetGameManager().UIFrameSys.Active(751);
+				App.Instance.GUIFrameMgr.Active(751);
 			}
         }
 		
 		private void HandleMysteryCloseMsg(GUIMsg msg)
         {
-            App.GetGameManager().UIFrameSys.DeActive(751, false);
-			App.GetAudioManager().Play(AudioResources.bubble);
+            App.Instance.GUIFrameMgr.DeActive(751, false);
+			App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 
         public override void Active()
@@ -91,9 +91,9 @@ namespace LittleEmpire2.GameLogic.UI
         /// <param name="msg"></param>
         private void HandleClickRefreshMsg(GUIMsg msg)
         {
-            DataSysUser mDataUser = App.GetGameData().GetDataSys(14) as DataSysUser;//获取刷新次数
-			DataSysItem mDataItem = App.GetGameData().GetDataSys(201) as DataSysItem;
-			int refreshCountItemCount = mDataItem.GetItemCount(App.GetGameData().m_staticData.globalConf.mysteryItemGid);
+            DataSysUser mDataUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;//获取刷新次数
+			DataSysItem mDataItem = App.Instance.DataSysMgr.GetDataSys(201) as DataSysItem;
+			int refreshCountItemCount = mDataItem.GetItemCount(App.Instance.configMgr._gameConfig.globalConf.mysteryItemGid);
 			// Either a free refresh count or at least one mysteryItemGid item lets the request go
 			// out with no cost prompt.
 			if(mDataUser.userPvp.mysteryItem.refreshCount > 0 || refreshCountItemCount > 0)//如有刷新次数
@@ -102,10 +102,10 @@ namespace LittleEmpire2.GameLogic.UI
 			}
 			else//无刷新次数
 			{
-				int mojoCost = App.GetGameData().m_staticData.globalConf.mysteryMojoCount;
+				int mojoCost = App.Instance.configMgr._gameConfig.globalConf.mysteryMojoCount;
 				// text_659 takes the cost in {0}. The purchase is sent only after the player
 				// confirms and the currency check passes.
-				UICommon.ShowCommonDlg(string.Format(App.GetGameData().GetMutiText("text_659"), mojoCost), delegate(bool comfirm)
+				UICommon.ShowCommonDlg(string.Format(App.Instance.TextMgr.GetMutiText("text_659"), mojoCost), delegate(bool comfirm)
 				                       {
 					if (comfirm)//确认
 					{				

@@ -44,12 +44,12 @@ namespace LittleEmpire2.GameLogic.UI
 			
 			// The limit is in seconds because it adds the frame deltaTime. Above 30 it resets
 			// pending web requests, shows a timeout and closes this overlay.
-			waitingTime += App.GetApplicationTime().deltaTime;
+			waitingTime += App.Instance.Clock.ElapsedTimeFloat;
 			if(waitingTime > 30)
 			{
-				App.GetNetSystem().ResetWWW();
+				App.Instance.HttpMgr.ResetWWW();
 
-				string s = App.GetGameData().GetMutiText("text_299");
+				string s = App.Instance.TextMgr.GetMutiText("text_299");
                 UICommon.ShowTimeOut(s);
 				UICommon.CloseNetWait();
 				// Cleared again here in case the overlay is still updating after CloseNetWait, so

@@ -55,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void InitUI()
         {
-            DataSysUser dSysUser = (DataSysUser)App.Instance.dataSystemMgr.GetDataSys(EnumDataSystem.User);
+            DataSysUser dSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 
             InitUI(dSysUser.UserInfo.level);
         }
@@ -64,7 +64,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The level must be stored before Active(710), because Active reads it.
             this.newLevel = newLevel;
-            App.Instance.uiMgr.Active(710);
+            App.Instance.GUIFrameMgr.Active(710);
         }
 
 
@@ -82,18 +82,18 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void HandleCloseUpgradePlayerMsg(GUIMsg msg)
         {
-            App.Instance.uiMgr.DeActive(710);
-            App.soundMgr.Play(AudioResources.bubble);
+            App.Instance.GUIFrameMgr.DeActive(710);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
 
-            if (App.Instance.newbieGuideMgr.m_pCurGuideData != null)
+            if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null)
             {
-                int guideID = App.Instance.newbieGuideMgr.m_nCurGuideID;
-                PBGuideConf pGuideConf =  App.Instance.configDatabase.GetGuideConf(guideID);
+                int guideID = App.Instance.NewbieGuideMgr.currentNewbieStep;
+                PBGuideConf pGuideConf =  App.Instance.configMgr.GetGuideConf(guideID);
                 // pGuideConf is used without a null check, so a guide ID with no config would
                 // throw here.
                 if (!string.IsNullOrEmpty(pGuideConf.popText))
                 {
-                    string content = App.stringMgr.GetMutiText(pGuideConf.popText);
+                    string content = App.Instance.TextMgr.GetMutiText(pGuideConf.popText);
 
                     // The tutorial continues only if the current guide step has pop text.
                     UICommon.ShowCommonDlg(content, NewbieGuideFun);
@@ -105,18 +105,18 @@ namespace LittleEmpire2.GameLogic.UI
         public void NewbieGuideFun(bool flag)
         {
             // Already in the city, so no scene switch is needed.
-            if (!(App.Instance.gameSM.CurState is BuildingState))
+            if (!(App.Instance.GameStateMgr.CurrentState is BuildingState))
             {
                 // Only a link type of 4 leads to the city; other link types do nothing here.
-                if (App.Instance.newbieGuideMgr.m_pCurGuideData != null && App.Instance.newbieGuideMgr.m_pCurGuideData.m_nLinkType == 4)
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.m_nLinkType == 4)
                 {
                     // The Building state is queued before the switch, so it runs after loading the
                     // "zhucheng" scene.
-                    App.Instance.gameSM.PushWaitingState((int)GameLogic.GameState.GameStateType.Building, new GameLogic.GameState.BuildingStateParam());
+                    App.Instance.GameStateMgr.PushWaitingState((int)GameLogic.GameState.GameStateType.Building, new GameLogic.GameState.BuildingStateParam());
 
                     //切到城市场景
                     GameLogic.GameState.LoadingStateParam param = new GameLogic.GameState.LoadingStateParam("zhucheng", true);
-                    App.Instance.gameSM.SwitchTo((int)GameLogic.GameState.GameStateType.Loading, param);
+                    App.Instance.GameStateMgr.SwitchTo((int)GameLogic.GameState.GameStateType.Loading, param);
                 }
             }
         }

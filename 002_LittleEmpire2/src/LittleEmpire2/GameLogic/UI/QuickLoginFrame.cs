@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleQuickLogin(GUIMsg msg)
         {
-            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.dataSystemMgr.GetDataSys(EnumDataSystem.LocalAccount);        
+            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);        
             // The state is set by Active. If the captured account was shown there, the login uses
             // its email with the temporary password and server.
             if (DataSysLocalAccount.catchedLoginState == UserLoginState.eLoginWithCatchedData)
@@ -76,24 +76,24 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleOpenAccountLogin(GUIMsg msg)
         {
             // The next frame opens before this one (id 100) closes.
-            App.Instance.uiMgr.PushAccountLoginFrame();
-            App.Instance.uiMgr.DeActive(100);
+            App.Instance.GUIFrameMgr.PushAccountLoginFrame();
+            App.Instance.GUIFrameMgr.DeActive(100);
         }
         private void HandleOpenServerList(GUIMsg msg)
         {
-            App.Instance.uiMgr.Active(104);
-            App.Instance.uiMgr.DeActive(100);
+            App.Instance.GUIFrameMgr.Active(104);
+            App.Instance.GUIFrameMgr.DeActive(100);
         }       
         private void HandleDeleteLocalAccount(GUIMsg msg)
         {
             
-            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.dataSystemMgr.GetDataSys(EnumDataSystem.LocalAccount);    
+            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);    
             // The state must be set before the request is sent, so the server-list response is
             // handled as a switched account.
             DataSysLocalAccount.catchedLoginState = UserLoginState.eAskingServerListForSwitchedAccount;
             Http_Login_Sender.SendNewUserGetServerListRequest();
 
-            App.Instance.uiMgr.DeActive(100);            
+            App.Instance.GUIFrameMgr.DeActive(100);            
         }
         private void HandleGoToForum(GUIMsg msg)
         {
@@ -102,7 +102,7 @@ namespace LittleEmpire2.GameLogic.UI
         public override void Active()
         {
             base.Active();
-            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.dataSystemMgr.GetDataSys(EnumDataSystem.LocalAccount);
+            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);
             // After an account switch, or when a new server list was needed, the captured account
             // info is shown. The state then moves on so that HandleQuickLogin uses it.
             if (DataSysLocalAccount.catchedLoginState == UserLoginState.eSwitchedAccountHaveLocalRecord 
@@ -140,7 +140,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void InitUIWithNewServerID()
         {
-            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.dataSystemMgr.GetDataSys(EnumDataSystem.LocalAccount);
+            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);
             PBViewUserServerInfo userInfo = dataSysAccount.GetServerUserInfoByServerID(dataSysAccount.tempSelectServerID);
             if (userInfo != null)
             {                
@@ -161,7 +161,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void InitUIWithLocalRecordData()
         {
-            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.dataSystemMgr.GetDataSys(EnumDataSystem.LocalAccount);
+            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);
             PBViewUserAccount userAccount = dataSysAccount.GetLastLoginUserAccount();
             PBViewUserServerInfo userInfo = dataSysAccount.GetServerUserInfoByServerID(dataSysAccount.tempSelectServerID);
             // The user name is looked up by tempSelectServerID, but the server name comes from
@@ -203,12 +203,12 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Returns what the label shows, which may be empty when no character exists on the
             // server.
-            return this.ets.GetComponent<QuickLoginFrameWapper>().GetUserName(); 
+            return this.FrameObject.GetComponent<QuickLoginFrameWapper>().GetUserName(); 
         }
 
         private void InitUIWithCatchedAccountData()
         {
-            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.dataSystemMgr.GetDataSys(EnumDataSystem.LocalAccount);
+            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);
             CallWapperFunction("SetUserAccount", dataSysAccount.catchedAccountInfo.email);
             CallWapperFunction("SetUserName", dataSysAccount.catchedAccountInfo.accountName);
 
@@ -217,7 +217,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private string GetServerNameByID(int serverId)
         {
-            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.dataSystemMgr.GetDataSys(EnumDataSystem.LocalAccount);
+            DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);
             return dataSysAccount.GetServerNameByID(serverId);
         }
 

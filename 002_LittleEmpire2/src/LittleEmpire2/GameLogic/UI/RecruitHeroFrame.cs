@@ -41,7 +41,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleRecruitHeroDone(GUIMsg msg)
 		{
 			// Closes by its fixed depth rather than Depth.
-			App.GetGameManager().UiManager.DeActive((int) UIDepthType.RecruitHero, false);
+			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.RecruitHero, false);
 		}
 
 		public override void Active()

@@ -43,7 +43,7 @@ namespace LittleEmpire2.GameLogic.UI
 
 		private void HandleRecruitSoulDone(GUIMsg msg)
 		{
-			App.GetGameManager().UiManager.DeActive((int) UIDepthType.RecruitSoul, false);
+			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.RecruitSoul, false);
 		}
 
 		public override void Active()

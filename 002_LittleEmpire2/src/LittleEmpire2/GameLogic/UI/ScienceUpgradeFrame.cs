@@ -56,7 +56,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			// Clear the view first, so a repeat Refresh does not duplicate items.
 			CallWapperFunction("ScienceUpgradeItemClear", null);
-			DataSysScienceUpgrade dataSys = (DataSysScienceUpgrade)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_Science_Upgrade);
+			DataSysScienceUpgrade dataSys = (DataSysScienceUpgrade)App.Instance.DataSysMgr.GetDataSys(DataSysID.ScienceUpgrade);
 			// Rebuild the upgrade infos for this building before iterating, so the list matches
 			// m_curObj.
 			dataSys.InitScienceUpgradeInfo(this.m_curObj.LogicId);
@@ -68,7 +68,7 @@ namespace LittleEmpire2.GameLogic.UI
 		
 		private void HandleScienceUpgradeCloseMsg(GUIMsg msg)
 		{
-			App.GetGameManager().UiManager.DeActive((int) UIDepthType.ScienceUpgrade, false);
+			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.ScienceUpgrade, false);
 		}
 		
 		private void HandleScienceUpgradeItemInfoMsg(GUIMsg msg)
@@ -83,12 +83,12 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleBeginResearchMsg(GUIMsg msg)
 		{
 			// The frame closes even when nothing was picked; in that case no request goes out.
-			App.GetGameManager().UiManager.DeActive((int) UIDepthType.ScienceUpgrade, false);
+			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.ScienceUpgrade, false);
 			if(this.m_selectedInfo==null)
 			{
 				return;
 			}
-			DataSysScienceUpgrade dataSys = (DataSysScienceUpgrade)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_Science_Upgrade);
+			DataSysScienceUpgrade dataSys = (DataSysScienceUpgrade)App.Instance.DataSysMgr.GetDataSys(DataSysID.ScienceUpgrade);
 			// The data system must hold the chosen research before the request is sent.
 			dataSys.CurResearchInfo = this.m_selectedInfo;
 			Http_Building_Sender.BuildingUpgradeScienceRequest(this.m_curObj);

@@ -68,7 +68,7 @@ namespace LittleEmpire2.GameLogic.UI
 		
 		private void HandleSelectServer(GUIMsg msg)
 		{
-			DataSysLocalAccount dataSys = (DataSysLocalAccount)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_LocalAccount);
+			DataSysLocalAccount dataSys = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);
 			// The selected server id arrives in IntParam; the message is expected to be a
 			// QuickParamMsg.
 			QuickParamMsg quickParamMsg = msg as QuickParamMsg;
@@ -76,8 +76,8 @@ namespace LittleEmpire2.GameLogic.UI
 			// Marks the login as a server switch, so the login screen, opened next, acts on
 			// SelectedServerId.
 			DataSysLocalAccount.LoginState = UserLoginState.eLocalAccountSwitchServer;
-			App.GetGameManager().UiManager.Active((int) UIDepthType.Login);
-			App.GetGameManager().UiManager.DeActive((int) UIDepthType.ServerSelect, false);
+			App.Instance.GUIFrameMgr.Active((int) GUIFrameID.QuickLogin);
+			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.ServerSelect, false);
 		}
 
 		
@@ -86,8 +86,8 @@ namespace LittleEmpire2.GameLogic.UI
 		/// </summary>
 		private void HandleCloseSelectServer(GUIMsg msg)
 		{
-			App.GetGameManager().UiManager.Active((int) UIDepthType.Login);
-			App.GetGameManager().UiManager.DeActive((int) UIDepthType.ServerSelect, false);
+			App.Instance.GUIFrameMgr.Active((int) GUIFrameID.QuickLogin);
+			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.ServerSelect, false);
 		}
 		
 		public override void Active()

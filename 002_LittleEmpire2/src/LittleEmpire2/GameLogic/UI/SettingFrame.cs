@@ -49,8 +49,8 @@ namespace LittleEmpire2.GameLogic.UI
 		
 		private void HandleCloseSettingMsg(GUIMsg msg)
 		{
-			App.GetGameManager().UiManager.DeActive((int) UIDepthType.Setting, false);
-			App.GetSoundManager().Play(AudioResources.bubble, false, false, 1f);
+			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.Setting, false);
+			App.Instance.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
 			// Settings reach disk only on close; toggles before that change memory alone.
 			SaveSettingToDisk();
 		}
@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.UI
 		//保存设置到磁盘
 		public void SaveSettingToDisk()
 		{
-			DataSysUser _DataSysUser = (DataSysUser) App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_User);
+			DataSysUser _DataSysUser = (DataSysUser) App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 			
 			// File layout: three bools in the order music, sound, send; LoadLocalSetting reads
 			// them back in that same order.
@@ -85,7 +85,7 @@ namespace LittleEmpire2.GameLogic.UI
 		
 		public void LoadLocalSetting()
 		{
-			DataSysUser dataSys = (DataSysUser)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_User);
+			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 			string text = BundleMgr.PersistentPath + "record/Setting";
 			// With no file, the current in-memory flags are applied unchanged.
 			if (System.IO.File.Exists(text))
@@ -106,7 +106,7 @@ namespace LittleEmpire2.GameLogic.UI
 		}
 		private void SetSound(bool isOn)
 		{
-			App.GetSoundManager().IsSoundOn = isOn;
+			App.Instance.SoundMgr.Enable = isOn;
 			if (isOn)
 			{
 				// NGUI sound volume is all or nothing here: 1 when on, 0 when off.
@@ -120,12 +120,12 @@ namespace LittleEmpire2.GameLogic.UI
 
 		private void SetMusic(bool isOn)
 		{
-			App.GetBGMPlayer().IsBGMCanPlay = isOn;
+			App.Instance.SoundMgr.Enable = isOn;
 		}
 		
 		private void HandleMusicOpenMsg(GUIMsg msg)
 		{
-			DataSysUser dataSys = (DataSysUser)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_User);
+			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 			dataSys.IsMusicOn = true;
 			this.SetMusic(true);
 			CallWapperFunction("SetSettingInfo", null);
@@ -133,7 +133,7 @@ namespace LittleEmpire2.GameLogic.UI
 
 		private void HandleMusicCloseMsg(GUIMsg msg)
 		{
-			DataSysUser dataSys = (DataSysUser)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_User);
+			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 			dataSys.IsMusicOn = false;
 			this.SetMusic(false);
 			CallWapperFunction("SetSettingInfo", null);
@@ -141,7 +141,7 @@ namespace LittleEmpire2.GameLogic.UI
 		
 		private void HandleSoundOpenMsg(GUIMsg msg)
 		{
-			DataSysUser dataSys = (DataSysUser)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_User);
+			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 			dataSys.IsSoundOn = true;
 			this.SetSound(true);
 			CallWapperFunction("SetSettingInfo", null);
@@ -149,7 +149,7 @@ namespace LittleEmpire2.GameLogic.UI
 		
 		private void HandleSoundCloseMsg(GUIMsg msg)
 		{
-			DataSysUser dataSys = (DataSysUser)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_User);
+			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 			dataSys.IsSoundOn = false;
 			this.SetSound(false);
 			CallWapperFunction("SetSettingInfo", null);
@@ -160,14 +160,14 @@ namespace LittleEmpire2.GameLogic.UI
 		/// </summary>
 		private void HandleSendOpenMsg(GUIMsg msg)
 		{
-			DataSysUser dataSys = (DataSysUser)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_User);
+			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 			dataSys.IsSendOn = true;
 			CallWapperFunction("SetSettingInfo", null);
 		}
 		
 		private void HandleSendCloseMsg(GUIMsg msg)
 		{
-			DataSysUser dataSys = (DataSysUser)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_User);
+			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 			dataSys.IsSendOn = false;
 			CallWapperFunction("SetSettingInfo", null);
 		}

@@ -73,8 +73,8 @@ namespace LittleEmpire2.GameLogic.UI
         }
         public void HandleCloseShopCountMsg(GUIMsg msg)
         {
-            App.GetGameManager().UiManager.DeActive((int)UIDepthType.ShopCount, false);
-            App.GetSoundManager().Play(AudioResources.bubble, false, false, 1f);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.ShopCount, false);
+            App.Instance.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
         }
         public override void DeActive()
         {
@@ -91,17 +91,17 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void ShowBuyGoldTips()
         {
-            PBItemConf _PBItemConf = App.GetGameManager().ConfManager.GetItemConf(GOLD_ITEM_ID);
+            PBItemConf _PBItemConf = App.Instance.configMgr.GetItemConf(GOLD_ITEM_ID);
             // The gold received is the per-item gold times the count, e.g. 100 gold per item with
             // BuyCount 3 shows 300.
             int num = _PBItemConf.gold * this.BuyCount;
-            UICommon.ShowToast(String.Format(App.GetTextManager().GetMutiText("text_738"), num.ToString()));
+            UICommon.ShowToast(String.Format(App.Instance.TextMgr.GetMutiText("text_738"), num.ToString()));
 			BuyType = ShopCountFrame.BUY_TYPE_ITEM;
         }
 
         public void ShowBuyResultTips()
         {
-            DataSysShop _DataSysShop = (DataSysShop)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_Shop);
+            DataSysShop _DataSysShop = (DataSysShop)App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop);
             PBStoreConf _PBShopItem = _DataSysShop.GetShopItemById(ShopItemId);
 
             // Gold purchases take the gold tip and skip the item-name toast.
@@ -112,7 +112,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             string typeName = ((GlobalType)_PBShopItem.itemGid).GetName(0);
-            UICommon.ShowToast(String.Format(App.GetTextManager().GetMutiText("text_576"), this.BuyCount.ToString(), typeName));
+            UICommon.ShowToast(String.Format(App.Instance.TextMgr.GetMutiText("text_576"), this.BuyCount.ToString(), typeName));
         }
         
         /// <summary>
@@ -123,7 +123,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             this.ShopItemId = itemId;
             this.MaxCount = maxCount;
-            App.GetGameManager().UiManager.Active((int)UIDepthType.ShopCount);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ShopCount);
         }
     }
 }

@@ -36,13 +36,13 @@ namespace LittleEmpire2.GameLogic.UI
 		
         public int GetMaxBuyNumber(int itemId)
         {
-            DataSysShop _DataSysShop = (DataSysShop)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_Shop);
+            DataSysShop _DataSysShop = (DataSysShop)App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop);
             PBStoreConf _PBShopItem = _DataSysShop.GetShopItemById(itemId);
             PBViewUserBuyRecord _DataSysShopItem = _DataSysShop.GetBuyRecord(itemId);
             // A dailyQuantity of 0 means no daily limit, and the global shop cap is used instead.
             if (_PBShopItem.dailyQuantity == 0)
             {
-                return App.GetGameManager().ConfManager.GameConf.globalConf.shopMaxBuyCount;
+                return App.Instance.configMgr._gameConfig.globalConf.shopMaxBuyCount;
             }
             else
             {
@@ -121,7 +121,7 @@ namespace LittleEmpire2.GameLogic.UI
 		
         public bool HasEnoughMojo(int cost,string tips = null)
         {
-            DataSysUser _DataSysUser =(DataSysUser)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_User);
+            DataSysUser _DataSysUser =(DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             if (_DataSysUser.UserData.mojo >= cost)
             {
                 return true;
@@ -133,7 +133,7 @@ namespace LittleEmpire2.GameLogic.UI
 
 		public bool HasEnoughGold(int cost,string tips)
         {
-            DataSysUser _DataSysUser =(DataSysUser)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_User);
+            DataSysUser _DataSysUser =(DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             if (_DataSysUser.UserData.gold >= cost)
             {
                 return true;
@@ -145,7 +145,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void DealInsufficientMojo(string tips = null)
         {
-            UICommon.ShowToast(App.GetTextManager().GetMutiText("text_431"));
+            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_431"));
         }
 
         public void DealInsufficientGold(string tips = "")
@@ -161,7 +161,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else
             {
-                UICommon.ShowToast(App.GetTextManager().GetMutiText("text_736"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_736"));
             }
         }
 
@@ -189,33 +189,33 @@ namespace LittleEmpire2.GameLogic.UI
             else
             {
                 //此道具已售完
-                UICommon.ShowMessageBox(App.GetTextManager().GetMutiText("text_577"));
+                UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_577"));
             }
         }
         private void OnBuyNumberChange(int count)
         {
-            DataSysShop _DataSysShop = (DataSysShop)App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_Shop);
+            DataSysShop _DataSysShop = (DataSysShop)App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop);
             // The total cost is recomputed by the shop data system on every change of count.
             int cost = _DataSysShop.CalMultiShopItemMojo(this.m_buyItemId, count);
             ShopCountFrame.Instance.SetTotalCost(cost);
-            App.GetSoundManager().Play(AudioResources.clickbutton, false, false, 1f);
+            App.Instance.SoundMgr.Play(AudioResources.clickbutton, false, false, 1f);
         }
         private void OnConfirmBuy(int count, int cost)
         {
-            DataSysUser _DataSysUser =(DataSysUser) App.GetGameManager().m_DataSystemManager.GetDataSys(EDataSystemType.eDST_User);
+            DataSysUser _DataSysUser =(DataSysUser) App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             // Only the mojo balance is checked; when it is short a toast is shown and nothing is
             // sent.
             if (this.HasEnoughMojo(cost, null))
             {
                 HttpItemSender.SendBuyItemRequset(this.m_buyItemId, 0, count);
-                App.GetSoundManager().Play(AudioResources.clickbutton, false, false, 1f);
+                App.Instance.SoundMgr.Play(AudioResources.clickbutton, false, false, 1f);
             }
         }
 
         private void HandleCloseShopMsg(GUIMsg msg)
         {
-            App.GetGameManager().UiManager.DeActive((int)UIDepthType.Shop, false);
-            App.GetSoundManager().Play(AudioResources.bubble, false, false, 1f);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Shop, false);
+            App.Instance.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
         }
 
         #endregion

@@ -48,8 +48,8 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The false argument is passed through to GUIMgr.DeActive unchanged, the same way the
             // other frames close.
-            App.MainUI.GUIMgr.DeActive((int)GUIFrameId.SoldierInformationFrame, false);
-            App.MySoundManager.Play(AudioResources.bubble);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierInformation, false);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 
     }

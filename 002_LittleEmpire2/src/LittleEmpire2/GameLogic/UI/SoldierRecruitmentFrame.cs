@@ -77,7 +77,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             base.Active();
 
-            DataSysUser dataSysUser = (DataSysUser)App.MySessionManager.GetDataSys(EDataSys.eUser);
+            DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             // The snapshot must be taken before any queue edit, because the edits change
             // usedPopulation directly.
             mOldUsePalaceUser = dataSysUser.UserInfo.usedPopulation;
@@ -97,7 +97,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             CallWapperFunction("SoldierItemClear", null);
             DataSysSoldierRecruitment dataSysSoldierRecruitment =
-                (DataSysSoldierRecruitment)App.MySessionManager.GetDataSys(EDataSys.eSoldierRecruitment);
+                (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
 
             // The current building id must already be a key in the dictionary, or the indexer
             // throws KeyNotFoundException.
@@ -112,7 +112,7 @@ namespace LittleEmpire2.GameLogic.UI
         public void RefreshRecruitment()
         {
             DataSysSoldierRecruitment dataSysSoldierRecruitment =
-                 (DataSysSoldierRecruitment)App.MySessionManager.GetDataSys(EDataSys.eSoldierRecruitment);
+                 (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
 
             SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
             foreach (SoldierProduceInfo produceInfo in soldierRecruitmentUnit.mSoldierProduceInfoList)
@@ -131,10 +131,10 @@ namespace LittleEmpire2.GameLogic.UI
         public int GetEmptySpace()
         {
             DataSysSoldierRecruitment dataSysSoldierRecruitment =
-              (DataSysSoldierRecruitment)App.MySessionManager.GetDataSys(EDataSys.eSoldierRecruitment);
+              (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
 
             SampleBuildingDataComp dataComp = mBuilding.GetComp(DataComp.SampleBuilding) as SampleBuildingDataComp;
-            PBBuildingUpgradeConf conf = App.MyHttpLoadConfig.GetBuildingUpgradeConf(dataComp.mPBBuilding.type, dataComp.mPBBuilding.level);
+            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.mPBBuilding.type, dataComp.mPBBuilding.level);
 
             EmptySpace = conf.produceSoldierCount;
             SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
@@ -148,9 +148,9 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleSoldierItemMsg(GUIMsg msg)
         {
             Logger.Log("HandleSoldierItemMsgHandleSoldierItemMsg");
-            DataSysUser dataSysUser = (DataSysUser)App.MySessionManager.GetDataSys(EDataSys.eUser);
+            DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             SoldierItemMsg soldierItemMsg = msg as SoldierItemMsg;
-            MessageBoxFrame messageBoxFrame = (MessageBoxFrame)App.MainUI.GUIMgr.GetFrame((int)GUIFrameId.MessageBoxFrame) as MessageBoxFrame;
+            MessageBoxFrame messageBoxFrame = (MessageBoxFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.MessageBox) as MessageBoxFrame;
 
             // The checks run in this order: gold, then population, then queue space. Only the
             // first failing check shows its prompt.
@@ -164,21 +164,21 @@ namespace LittleEmpire2.GameLogic.UI
             // mUseUnit.
             if (dataSysUser.GetMaxPopulation() - dataSysUser.UserInfo.usedPopulation < soldierItemMsg.mSoldierRecruitmentInfo.mUseUnit)
             {
-                string toastContent = App.MyHttpLoadConfig.GetMutiText("text_186");
+                string toastContent = App.Instance.TextMgr.GetMutiText("text_186");
                 UICommon.ShowToast(toastContent);
                 return;
             }
 
             if (GetEmptySpace() <= 0)
             {
-                string toastContent = App.MyHttpLoadConfig.GetMutiText("text_185");
+                string toastContent = App.Instance.TextMgr.GetMutiText("text_185");
                 UICommon.ShowToast(toastContent);
                 return;
             }
             DataSysSoldierRecruitment dataSysSoldierRecruitment =
-                 (DataSysSoldierRecruitment)App.MySessionManager.GetDataSys(EDataSys.eSoldierRecruitment);
+                 (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
             SampleBuildingDataComp dataComp = mBuilding.GetComp(DataComp.SampleBuilding) as SampleBuildingDataComp;
-            PBBuildingUpgradeConf conf = App.MyHttpLoadConfig.GetBuildingUpgradeConf(dataComp.mPBBuilding.type, dataComp.mPBBuilding.level);
+            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.mPBBuilding.type, dataComp.mPBBuilding.level);
 
             SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
 
@@ -229,9 +229,9 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleRecruitmentItemMsg(GUIMsg msg)
         {
             Logger.Log("HandleRecruitmentItemMsgHandleRecruitmentItemMsg");
-            DataSysUser dataSysUser = (DataSysUser)App.MySessionManager.GetDataSys(EDataSys.eUser);
+            DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             DataSysSoldierRecruitment dataSysSoldierRecruitment =
-                 (DataSysSoldierRecruitment)App.MySessionManager.GetDataSys(EDataSys.eSoldierRecruitment);
+                 (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
             RecruitmentItemMsg recruitmentItemMsg = msg as RecruitmentItemMsg;
 
             // Gives back the population reserved for one soldier of this entry.
@@ -285,7 +285,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 //回退
                 DataSysSoldierRecruitment dataSysSoldierRecruitment =
-                    (DataSysSoldierRecruitment)App.MySessionManager.GetDataSys(EDataSys.eSoldierRecruitment);
+                    (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
                 //将之前生产栏的东西都清空
                 foreach (long key in dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic.Keys)
                 {
@@ -295,16 +295,16 @@ namespace LittleEmpire2.GameLogic.UI
                         dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic[key].mSoldierProduceInfoList.Clear();
                 }
 
-                DataSysUser dataSysUser = (DataSysUser)App.MySessionManager.GetDataSys(EDataSys.eUser);
+                DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
                 // Restores the values captured in Active, undoing every population change made
                 // while the frame was open.
                 dataSysUser.UserInfo.usedPopulation = mOldUsePalaceUser;
                 dataSysUser.UserInfo.gold = mOldUseGold;
 
-                App.MainUI.GUIMgr.DeActive((int)GUIFrameId.SoldierRecruitmentFrame, false);
+                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierRecruitment, false);
                 mIsOk = true;
 
-                App.MySoundManager.Play(AudioResources.bubble);
+                App.Instance.SoundMgr.Play(AudioResources.bubble);
             }
         }
 
@@ -315,8 +315,8 @@ namespace LittleEmpire2.GameLogic.UI
                 // Confirmation sends the building's queue to the server. Local data is left as
                 // edited, and no rollback happens.
                 Http_Building_Sender.BuildingProduceRequest(mBuilding);
-                App.MainUI.GUIMgr.DeActive((int)GUIFrameId.SoldierRecruitmentFrame, false);
-                App.MySoundManager.Play(AudioResources.produce4);
+                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierRecruitment, false);
+                App.Instance.SoundMgr.Play(AudioResources.produce4);
                 mIsOk = true;
             }
         }
@@ -324,7 +324,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandlePreRecruitMsg(GUIMsg msg)
         {
             DataSysSoldierRecruitment dataSysSoldierRecruitment =
-                 (DataSysSoldierRecruitment)App.MySessionManager.GetDataSys(EDataSys.eSoldierRecruitment);
+                 (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
             // Picks the first key that differs from the current building. With two buildings this
             // toggles between them; with only one, the id stays the same.
             foreach (long key in dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic.Keys)
@@ -338,14 +338,14 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The frame is closed and reopened so that Active runs again: it takes a new snapshot
             // and rebuilds both lists for the selected building.
-            App.MainUI.GUIMgr.DeActive((int)GUIFrameId.SoldierRecruitmentFrame, false);
-            App.MainUI.GUIMgr.Active((int)GUIFrameId.SoldierRecruitmentFrame);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierRecruitment, false);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.SoldierRecruitment);
         }
 
         private void HandleNextRecruitMsg(GUIMsg msg)
         {
             DataSysSoldierRecruitment dataSysSoldierRecruitment =
-                 (DataSysSoldierRecruitment)App.MySessionManager.GetDataSys(EDataSys.eSoldierRecruitment);
+                 (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
             // Same selection rule as HandlePreRecruitMsg: the first other key in dictionary order.
             foreach (long key in dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic.Keys)
             {
@@ -356,8 +356,8 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
 
-            App.MainUI.GUIMgr.DeActive((int)GUIFrameId.SoldierRecruitmentFrame, false);
-            App.MainUI.GUIMgr.Active((int)GUIFrameId.SoldierRecruitmentFrame);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierRecruitment, false);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.SoldierRecruitment);
         }
 
         private void HandleSoldierItemInfoMsg(GUIMsg msg)
@@ -365,9 +365,9 @@ namespace LittleEmpire2.GameLogic.UI
             SoldierItemInfoMsg soldierItemInfoMsg = msg as SoldierItemInfoMsg;
             // The info has to be assigned before Active, because the information frame reads it
             // there.
-            SoldierInformationFrame frame = (SoldierInformationFrame)App.MainUI.GUIMgr.GetFrame((int)GUIFrameId.SoldierInformationFrame) as SoldierInformationFrame;
+            SoldierInformationFrame frame = (SoldierInformationFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.SoldierInformation) as SoldierInformationFrame;
             frame.mSoldierRecruitmentInfo = soldierItemInfoMsg.mSoldierRecruitmentInfo;
-            App.MainUI.GUIMgr.Active((int)GUIFrameId.SoldierInformationFrame);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.SoldierInformation);
         }
     }
 

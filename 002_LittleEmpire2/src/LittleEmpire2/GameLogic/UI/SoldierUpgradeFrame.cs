@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.UI
         public void Refresh()
         {
             CallWapperFunction("SoldierUpgradeItemClear", null);
-            DataSysSoldierUpgrade dataSysSoldierUpgrade = (DataSysSoldierUpgrade)App.MySessionManager.GetDataSys(EDataSys.eSoldierUpgrade);
+            DataSysSoldierUpgrade dataSysSoldierUpgrade = (DataSysSoldierUpgrade)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierUpgrade);
             // Rebuilds mSoldierUpgradeInfoList from this building's id before the items are added.
             // The UI list is cleared first, so repeated opens do not duplicate items.
             dataSysSoldierUpgrade.InitSoldierUpgradeInfo(mBuilding.ID);
@@ -60,18 +60,18 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleSoldierUpgradeCloseMsg(GUIMsg msg)
         {
-            App.MainUI.GUIMgr.DeActive((int)GUIFrameId.SoldierUpgradeFrame, false);
-            App.MySoundManager.Play(AudioResources.bubble);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierUpgrade, false);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 
         void HandleSoldierUpgradeItemInfoMsg(GUIMsg msg)
         {
             SoldierUpgradeItemInfoMsg soldierUpgradeItemInfoMsg = msg as SoldierUpgradeItemInfoMsg;
-            SoldierUpgradeInformationFrame frame = (SoldierUpgradeInformationFrame)App.MainUI.GUIMgr.GetFrame((int)GUIFrameId.SoldierUpgradeInformationFrame) as SoldierUpgradeInformationFrame;
+            SoldierUpgradeInformationFrame frame = (SoldierUpgradeInformationFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.SoldierUpgradeInformation) as SoldierUpgradeInformationFrame;
             // Store the selection before activating, since the information frame's Active passes
             // mSoldierUpgradeInfo to its init wrapper.
             frame.mSoldierUpgradeInfo = soldierUpgradeItemInfoMsg.mSoldierUpgradeInfo;
-            App.MainUI.GUIMgr.Active((int)GUIFrameId.SoldierUpgradeInformationFrame);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.SoldierUpgradeInformation);
         }
     }
 }

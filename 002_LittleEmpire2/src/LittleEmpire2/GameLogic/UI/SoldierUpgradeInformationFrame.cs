@@ -47,19 +47,19 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseSoldierUpgradeInformationMsg(GUIMsg msg)
         {
-            App.MainUI.GUIMgr.DeActive((int)GUIFrameId.SoldierUpgradeInformationFrame, false);
-            App.MySoundManager.Play(AudioResources.bubble);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierUpgradeInformation, false);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 
         private void HandleSoldierInformationOkMsg(GUIMsg msg)
         {
-            DataSysSoldierUpgrade dataSysSoldierUpgrade = (DataSysSoldierUpgrade)App.MySessionManager.GetDataSys(EDataSys.eSoldierUpgrade);
+            DataSysSoldierUpgrade dataSysSoldierUpgrade = (DataSysSoldierUpgrade)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierUpgrade);
             // The selection is stored in the data system before the gold check, so it is set even
             // when the request is not sent.
             dataSysSoldierUpgrade.soldierUpgradeInfo = mSoldierUpgradeInfo;
 
             //进行判断，如果金币不足的话，就进行相应处理
-            DataSysUser dataSysUser = (DataSysUser)App.MySessionManager.GetDataSys(EDataSys.eUser);
+            DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             // When gold is short, the shop prompt is shown, both frames stay open and no request
             // is made.
             if (dataSysUser.UserInfo.gold < mSoldierUpgradeInfo.mNeedGold)
@@ -68,14 +68,14 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            SoldierUpgradeFrame soldierUpgradeFrame = App.MainUI.GUIMgr.GetFrame((int)GUIFrameId.SoldierUpgradeFrame) as SoldierUpgradeFrame;
+            SoldierUpgradeFrame soldierUpgradeFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.SoldierUpgrade) as SoldierUpgradeFrame;
             // The request uses the building held by the upgrade list frame, so that frame must
             // still hold the building the info came from.
             Http_Building_Sender.BuildingUpgradeSoldierRequest(soldierUpgradeFrame.mBuilding);
             
             // Both this frame and the list frame are closed after sending the request.
-            App.MainUI.GUIMgr.DeActive((int)GUIFrameId.SoldierUpgradeInformationFrame, false);
-            App.MainUI.GUIMgr.DeActive((int)GUIFrameId.SoldierUpgradeFrame, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierUpgradeInformation, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierUpgrade, false);
 
         }
     }

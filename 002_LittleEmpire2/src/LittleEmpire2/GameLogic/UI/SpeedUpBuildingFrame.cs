@@ -42,10 +42,10 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleSpeedUpBuildingMsg(GUIMsg msg)
         {
-            App.MainUI.GUIMgr.DeActive((int)GUIFrameId.SpeedUpBuldingFrame, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SpeedUpBuilding, false);
 
             //找到正在升级并且剩余时间最少的那个建筑
-            LogicObj building = App.MyHomeLand.GetMinLeftTimeBuilding();
+            LogicObj building = App.Instance.LogicSceneMgr.GetMinLeftTimeBuilding();
 
             if (building == null)
             {
@@ -85,7 +85,7 @@ namespace LittleEmpire2.GameLogic.UI
                 mojoNeeds = needHours + 19;
             }
 
-            DataSysUser dataSysUser = (DataSysUser)App.MySessionManager.GetDataSys(EDataSys.eUser);
+            DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             // The comparison is against the fractional cost, so any shortfall, even less than one
             // unit, opens the shop prompt instead of sending the request.
             if (dataSysUser.UserInfo.mojo < mojoNeeds)//不足
@@ -99,7 +99,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseSpeedUpBuildingMsg(GUIMsg msg)
         {
-            App.MainUI.GUIMgr.DeActive((int)GUIFrameId.SpeedUpBuldingFrame, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SpeedUpBuilding, false);
         }
     }
 }

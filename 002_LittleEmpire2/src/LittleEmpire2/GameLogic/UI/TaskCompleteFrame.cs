@@ -43,12 +43,12 @@ namespace LittleEmpire2.GameLogic.UI
             base.Active();
 
             //播放音效
-            App.SoundPlayer.Play(AudioResources.reward);
+            App.Instance.SoundMgr.Play(AudioResources.reward);
 
             Refresh();
 
-            if (App.Instance.GuideManager.CurrentGuide != null && (App.Instance.GuideManager.CurrentGuide.CurrentStep.TargetPath == "Panel/Grid/item0"))
-                App.Instance.GuideManager.NextStep();
+            if (App.Instance.NewbieGuideMgr.CurrentGuide != null && (App.Instance.NewbieGuideMgr.CurrentGuide.CurrentStep.TargetPath == "Panel/Grid/item0"))
+                App.Instance.NewbieGuideMgr.NextStep();
         }
 
         /// <summary>
@@ -57,14 +57,14 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleTaskCompleteOkMsg(GUIMsg guiMsg)
         {
-            App.Instance.FrameManager.DeActive(FrameConfigDefine.TASK_COMPLETE_FORM_ID);
-            var currTasklist = App.Instance.DataSysManager.GetDataSys(DataStatics.DataSys_TaskList) as DataSysTaskList;
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.TaskComplete);
+            var currTasklist = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
             if (currTasklist.CompletedTasks.Count > 0)
             {
                 var viewTask = currTasklist.CompletedTasks.Pop();
-                TaskCompleteFrame taskCompleteFrame = App.Instance.FrameManager.GetFrame(FrameConfigDefine.TASK_COMPLETE_FORM_ID) as TaskCompleteFrame;
+                TaskCompleteFrame taskCompleteFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.TaskComplete) as TaskCompleteFrame;
                 taskCompleteFrame.TaskGid = viewTask.taskGid;
-                App.Instance.FrameManager.Active(FrameConfigDefine.TASK_COMPLETE_FORM_ID);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.TaskComplete);
             }
         }
 

@@ -58,17 +58,17 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
 
             isBusy = true;
-            App.Instance.FrameManager.DeActive(35, true);
+            App.Instance.GUIFrameMgr.DeActive(35, true);
             TaskLinkClkMsg msg = guiMsg as TaskLinkClkMsg;
             if (msg.TaskInfo.Type == 1)
             {
-                var confTask = App.Instance.ConfigManager.GetTaskConf(msg.TaskInfo.UserTask.taskGid);
+                var confTask = App.Instance.configMgr.GetTaskConf(msg.TaskInfo.UserTask.taskGid);
                 DoTaskLink(confTask.taskLink);
             }
 
             if (msg.TaskInfo.Type == 2)
             {
-                var dailyTask = App.Instance.ConfigManager.GetDailyTaskConf(msg.TaskInfo.UserDailyTask.taskGid);
+                var dailyTask = App.Instance.configMgr.GetDailyTaskConf(msg.TaskInfo.UserDailyTask.taskGid);
                 DoTaskLink(dailyTask.taskLink);
             }
         }
@@ -81,11 +81,11 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (taskLink > 1000)
             {
-                if (App.Instance.GuideManager.CurrentGuide != null)
+                if (App.Instance.NewbieGuideMgr.CurrentGuide != null)
                 {
                     // The guide moves on only at steps 10, 12 or 16 when this link is followed.
-                    if (App.Instance.GuideManager.CurrentStepIndex == 10 || App.Instance.GuideManager.CurrentStepIndex == 12 || App.Instance.GuideManager.CurrentStepIndex == 16)
-                        App.Instance.GuideManager.NextStep();
+                    if (App.Instance.NewbieGuideMgr.currentNewbieStep == 10 || App.Instance.NewbieGuideMgr.currentNewbieStep == 12 || App.Instance.NewbieGuideMgr.currentNewbieStep == 16)
+                        App.Instance.NewbieGuideMgr.NextStep();
                 }
 
                 var stateParam = new SwitchingStateParam();
@@ -93,7 +93,7 @@ namespace LittleEmpire2.GameLogic.UI
                 stateParam.TargetFrameID = 11;
                 stateParam.StateParam = new AdventureChapterStateParam(taskLink);
                 stateParam.Style = SwitchingStateParam.SwitchingStyle.Normal;
-                App.Instance.StateManager.SwitchTo(12, stateParam);
+                App.Instance.GameStateMgr.SwitchTo(12, stateParam);
                 return;
             }
 
@@ -103,46 +103,46 @@ namespace LittleEmpire2.GameLogic.UI
                     break;
                 case 2:
                     // alliance page
-                    var userInfo = App.Instance.DataSysManager.GetDataSys(DataStatics.DataSys_User) as DataSysUser;
+                    var userInfo = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                     // A missing user record, missing alliance or alliance key 0 counts as having
                     // no alliance, and opens frame 501 instead of 500.
                     if (userInfo.UserData == null || userInfo.UserData.allianceSimple == null || userInfo.UserData.allianceSimple.key == 0L)
                     {
                         //创建/加入 部落
-                        App.Instance.FrameManager.Active(501);
+                        App.Instance.GUIFrameMgr.Active(501);
                     }
                     else
                     {                        //部落内
-                        App.Instance.FrameManager.Active(500);
+                        App.Instance.GUIFrameMgr.Active(500);
                     }
 
                     break;
                 case 3:
-                    App.Instance.FrameManager.Active(10);
+                    App.Instance.GUIFrameMgr.Active(10);
                     break;
                 case 4:
-                    App.Instance.FrameManager.Active(33);
+                    App.Instance.GUIFrameMgr.Active(33);
                     break;
                 case 5:
-                    App.Instance.FrameManager.Active(38);
+                    App.Instance.GUIFrameMgr.Active(38);
                     break;
                 case 6:
-                    App.Instance.FrameManager.Active(40);
+                    App.Instance.GUIFrameMgr.Active(40);
                     break;
                 case 7:
-                    App.Instance.FrameManager.Active(400);
+                    App.Instance.GUIFrameMgr.Active(400);
                     break;
                 case 8:
                     // Opens recruitment for the barracks GetFreeBarracks returns; the building is
                     // given to both the frame and the recruitment data before activation.
-                    LogicObj sr = App.Instance.LogicObjManager.GetFreeBarracks();
+                    LogicObj sr = App.Instance.LogicSceneMgr.GetFreeBarracks();
                     if (sr != null)
                     {
-                        SoldierRecruitmentFrame srf = App.Instance.FrameManager.GetFrame(FrameConfigDefine.SOLDIER_RECRUITMENT_FORM_ID) as SoldierRecruitmentFrame;
+                        SoldierRecruitmentFrame srf = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.SoldierRecruitment) as SoldierRecruitmentFrame;
                         srf.Building = sr;
-                        DataSysSoldierRecruitment soldierRecruitmentData = App.Instance.DataSysManager.GetDataSys(DataStatics.DataSys_SoldierRecruitment) as DataSysSoldierRecruitment;
+                        DataSysSoldierRecruitment soldierRecruitmentData = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                         soldierRecruitmentData.CurrentBuildingId = sr.ObjectId;
-                        App.Instance.FrameManager.Active(FrameConfigDefine.SOLDIER_RECRUITMENT_FORM_ID);
+                        App.Instance.GUIFrameMgr.Active(GUIFrameID.SoldierRecruitment);
                     }
                     else
                         UICommon.ShowMessageBox("No Barrack or Barrack is busy!!!");
@@ -150,14 +150,14 @@ namespace LittleEmpire2.GameLogic.UI
                 case 9:
                     break;
                 case 10:
-                    LogicObj elfTree = App.Instance.LogicObjManager.GetFreeElfTreeHouse();
+                    LogicObj elfTree = App.Instance.LogicSceneMgr.GetFreeElfTreeHouse();
                     if (elfTree != null)
                     {
-                        SoldierRecruitmentFrame srf = App.Instance.FrameManager.GetFrame(FrameConfigDefine.SOLDIER_RECRUITMENT_FORM_ID) as SoldierRecruitmentFrame;
+                        SoldierRecruitmentFrame srf = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.SoldierRecruitment) as SoldierRecruitmentFrame;
                         srf.Building = elfTree;
-                        DataSysSoldierRecruitment soldierRecruitmentData = App.Instance.DataSysManager.GetDataSys(DataStatics.DataSys_SoldierRecruitment) as DataSysSoldierRecruitment;
+                        DataSysSoldierRecruitment soldierRecruitmentData = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                         soldierRecruitmentData.CurrentBuildingId = elfTree.ObjectId;
-                        App.Instance.FrameManager.Active(FrameConfigDefine.SOLDIER_RECRUITMENT_FORM_ID);
+                        App.Instance.GUIFrameMgr.Active(GUIFrameID.SoldierRecruitment);
                     }
                     else
                         UICommon.ShowMessageBox("No ElfTreeHouse or ElfTreeHouse is busy!!!");
@@ -165,26 +165,26 @@ namespace LittleEmpire2.GameLogic.UI
                 case 11:
                     break;
                 case 12:
-                    App.Instance.FrameManager.Active(200);
+                    App.Instance.GUIFrameMgr.Active(200);
                     break;
                 case 13:
                     break;
                 case 14:
                     break;
                 case 15:
-                    App.Instance.FrameManager.Active(202);
+                    App.Instance.GUIFrameMgr.Active(202);
                     break;
                 case 16:
-                    App.Instance.FrameManager.Active(406);
+                    App.Instance.GUIFrameMgr.Active(406);
                     break;
                 case 17:
                     break;
                 case 18:
                     // Queues state 3 with login parameters, then switches to loading state 2 with
                     // "Login".
-                    App.Instance.StateManager.PushWaitingState(3, new LoginStateParam());
+                    App.Instance.GameStateMgr.PushWaitingState(3, new LoginStateParam());
                     var loadingStateParam = new LoadingStateParam("Login", true);
-                    App.Instance.StateManager.SwitchTo(2, loadingStateParam);
+                    App.Instance.GameStateMgr.SwitchTo(2, loadingStateParam);
                     break;
                 case 19:
                     SwitchingStateParam stateParam = new SwitchingStateParam();
@@ -193,15 +193,15 @@ namespace LittleEmpire2.GameLogic.UI
                     // Same scene switch as links above 1000, but with chapter 0.
                     stateParam.StateParam = new AdventureChapterStateParam(0);
                     stateParam.Style = SwitchingStateParam.SwitchingStyle.Normal;
-                    App.Instance.StateManager.SwitchTo(12, stateParam);
+                    App.Instance.GameStateMgr.SwitchTo(12, stateParam);
                     break;
                 case 20:
-                    App.Instance.FrameManager.Active(601);
+                    App.Instance.GUIFrameMgr.Active(601);
                     break;
                 case 21:
-                    ArtifactFrame artifact = (ArtifactFrame)App.Instance.FrameManager.GetFrame(FrameConfigDefine.ARTIFACT_FORM_ID);
+                    ArtifactFrame artifact = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Artifact);
                     artifact.FromTask = true;
-                    App.Instance.FrameManager.Active(FrameConfigDefine.ARTIFACT_FORM_ID);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.Artifact);
                     break;
                 default:
                     break;
@@ -257,7 +257,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (tab == 1)
             {
                 SelectedTask = null;
-                DataSysTaskList taskData = App.Instance.DataSysManager.GetDataSys(DataStatics.DataSys_TaskList) as DataSysTaskList;
+                DataSysTaskList taskData = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
                 List<TaskInfo> dailyTasks = new List<TaskInfo>();
                 foreach (var task in taskData.Tasks.Values)
                 {
@@ -272,7 +272,7 @@ namespace LittleEmpire2.GameLogic.UI
                 {
                     if (task.Type == 1)
                     {
-                        var confTask = App.Instance.ConfigManager.GetTaskConf(task.UserTask.taskGid);
+                        var confTask = App.Instance.configMgr.GetTaskConf(task.UserTask.taskGid);
 
                         if (SelectedTask == null)
                             SelectedTask = task;
@@ -289,7 +289,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (tab == 2)
             {
                 SelectedTask = null;
-                DataSysTaskList taskData = App.Instance.DataSysManager.GetDataSys(DataStatics.DataSys_TaskList) as DataSysTaskList;
+                DataSysTaskList taskData = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
                 List<TaskInfo> dailyTasks = new List<TaskInfo>();
                 foreach (var task in taskData.DailyTasks.Values)
                 {
@@ -304,7 +304,7 @@ namespace LittleEmpire2.GameLogic.UI
                 {
                     if (task.Type == 2)
                     {
-                        var dailyTaskConf = App.Instance.ConfigManager.GetDailyTaskConf(task.UserDailyTask.taskGid);
+                        var dailyTaskConf = App.Instance.configMgr.GetDailyTaskConf(task.UserDailyTask.taskGid);
                         if (SelectedTask == null)
                             SelectedTask = task;
 
@@ -320,8 +320,8 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleTaskListCloseMsg(GUIMsg guiMsg)
         {
-            App.Instance.FrameManager.DeActive(35, false);
-            App.SoundPlayer.Play(AudioResources.bubble);
+            App.Instance.GUIFrameMgr.DeActive(35, false);
+            App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 
         /// <summary>

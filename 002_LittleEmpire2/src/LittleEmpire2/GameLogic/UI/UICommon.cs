@@ -43,30 +43,30 @@ namespace LittleEmpire2.GameLogic.UI
 		/// </summary>
 		public static void ShowCommonDlg(string content, bool button_ok_show = true, string button_ok_string = "", string button_cancel_string = "", string button_f1_string = "", string button_f2_string = "", string custom_button1_string = "", string custom_button2_string = "", string custom_button3_string = "", DialogEventHandler OnOk = null, DialogFeature1EventHandler OnFeature1 = null, DialogFeature2EventHandler OnFeature2 = null)
 		{
-			CommonDialogFrame.dei.SetCommonDialogInfo(content, button_ok_show, button_ok_string, button_cancel_string, button_f1_string, button_f2_string, custom_button1_string, custom_button2_string, custom_button3_string, OnOk, OnFeature1, OnFeature2);
-			App.ࠎ.ࡔ.Active(499);
+			CommonDialogFrame.instance.SetCommonDialogInfo(content, button_ok_show, button_ok_string, button_cancel_string, button_f1_string, button_f2_string, custom_button1_string, custom_button2_string, custom_button3_string, OnOk, OnFeature1, OnFeature2);
+			App.Instance.GUIFrameMgr.Active(499);
 		}
 
 		public static void ShowTimeOut(string message)
 		{
 			// text_311 fills the third custom button. Every handler below passes it the same way.
-			string mutiText = App.ࠌ.GetMutiText("text_311");
-			App.ࠎ.erb.cgt = false;
+			string mutiText = App.Instance.TextMgr.GetMutiText("text_311");
+			App.Instance.NewbieGuideMgr.isForce = false;
 			ShowCommonDlg(message, true, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, mutiText, OnRetry, null, null);
 		}
 
 		public static void ShowWWWError(string a)
 		{
-			string mutiText = App.ࠌ.GetMutiText("text_311");
-			App.ࠎ.erb.cgt = false;
+			string mutiText = App.Instance.TextMgr.GetMutiText("text_311");
+			App.Instance.NewbieGuideMgr.isForce = false;
 			ShowCommonDlg(a, true, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, mutiText, OnRetry, null, null);
 		}
 
 		public static void ShowNetErrorCode(int a)
 		{
-			string mutiText = App.ࠌ.GetMutiText("text_311");
-			App.ࠎ.erb.cgt = false;
-			string errorText = App.ࠌ.GetMutiText("error_" + a);
+			string mutiText = App.Instance.TextMgr.GetMutiText("text_311");
+			App.Instance.NewbieGuideMgr.isForce = false;
+			string errorText = App.Instance.TextMgr.GetMutiText("error_" + a);
 			// Codes 1, 2 and 4 always return to login, and every other code offers OnRetry.
 			if (a == 1 || a == 2 || a == 4)
 			{
@@ -84,10 +84,10 @@ namespace LittleEmpire2.GameLogic.UI
 		/// </summary>
 		public static void OnLogin(bool ok)
 		{
-			App.ࠎ.ࠚ.PushWaitingState(3, new LoginStateParam());
+			App.Instance.GameStateMgr.PushWaitingState(3, new LoginStateParam());
 			LoadingStateParam stateParam = new LoadingStateParam("Login", true);
-			App.ࠎ.ࠚ.SwitchTo(2, stateParam);
-			App.ࠎ.erb.Shutdown();
+			App.Instance.GameStateMgr.SwitchTo(2, stateParam);
+			App.Instance.NewbieGuideMgr.Shutdown();
 		}
 
 		public static void OnRetry(bool ok)
@@ -95,30 +95,30 @@ namespace LittleEmpire2.GameLogic.UI
 			if (ok)
 			{
 				// When ࡀ is set, retry falls back to login instead of repeating the request.
-				if (App.ࠎ.erb.ࡀ != null)
+				if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null)
 				{
-					App.ࠎ.ࠚ.PushWaitingState(3, new LoginStateParam());
+					App.Instance.GameStateMgr.PushWaitingState(3, new LoginStateParam());
 					LoadingStateParam stateParam = new LoadingStateParam("Login", true);
-					App.ࠎ.ࠚ.SwitchTo(2, stateParam);
-					App.ࠎ.erb.Shutdown();
+					App.Instance.GameStateMgr.SwitchTo(2, stateParam);
+					App.Instance.NewbieGuideMgr.Shutdown();
 				}
 				else
 				{
-					App.enb.Request(DataSysNet.bps.ࢨ);
+					App.Instance.HttpMgr.Request(DataSysNet.mSys.mMainMsgQueue);
 				}
 			}
 			else
 			{
-				App.ࠎ.ࠚ.PushWaitingState(3, new LoginStateParam());
+				App.Instance.GameStateMgr.PushWaitingState(3, new LoginStateParam());
 				LoadingStateParam stateParam2 = new LoadingStateParam("Login", true);
-				App.ࠎ.ࠚ.SwitchTo(2, stateParam2);
-				App.ࠎ.erb.Shutdown();
+				App.Instance.GameStateMgr.SwitchTo(2, stateParam2);
+				App.Instance.NewbieGuideMgr.Shutdown();
 			}
 		}
 
 		public static bool IsNetWaitting()
 		{
-			return App.ࠎ.ࡔ.IsActive(43);
+			return App.Instance.GUIFrameMgr.IsActive(43);
 		}
 
 		/// <summary>
@@ -128,13 +128,13 @@ namespace LittleEmpire2.GameLogic.UI
 		public static void ShowNetWait()
 		{
 			mNetWaitCount++;
-			App.ࠎ.ࡔ.Active(43);
+			App.Instance.GUIFrameMgr.Active(43);
 		}
 
 		public static void HideNetWait()
 		{
 			// If frame 43 is already closed, the count resets instead of going negative.
-			if (!App.ࠎ.ࡔ.IsActive(43))
+			if (!App.Instance.GUIFrameMgr.IsActive(43))
 			{
 				mNetWaitCount = 0;
 				return;
@@ -142,7 +142,7 @@ namespace LittleEmpire2.GameLogic.UI
 			mNetWaitCount--;
 			if (mNetWaitCount == 0)
 			{
-				App.ࠎ.ࡔ.DeActive(43, false);
+				App.Instance.GUIFrameMgr.DeActive(43, false);
 			}
 		}
 
@@ -152,7 +152,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public static void CloseNetWait()
 		{
 			mNetWaitCount = 0;
-			App.ࠎ.ࡔ.DeActive(43, false);
+			App.Instance.GUIFrameMgr.DeActive(43, false);
 		}
 	}
 }

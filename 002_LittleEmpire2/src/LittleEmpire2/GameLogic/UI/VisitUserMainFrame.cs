@@ -40,8 +40,8 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Closes frame 27, then sends a visit request for the last logged-in local account,
             // which loads the player's own data again.
-            App.Instance.FrameManager.DeActive(27, false);
-            DataSysLocalAccount localAccount = App.Instance.DataSysManager.GetDataSys(DataStatics.DataSys_LocalAccount) as DataSysLocalAccount;
+            App.Instance.GUIFrameMgr.DeActive(27, false);
+            DataSysLocalAccount localAccount = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
             HttpSocialSender.SendVisitUserRequset(localAccount.GetLastLoginedAccountID());
         }
 
@@ -52,12 +52,12 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleVisitUserHeroMsg(GUIMsg guiMsg)
         {
-            App.Instance.FrameManager.Active(32);
+            App.Instance.GUIFrameMgr.Active(32);
         }
 
         private void HandleVisitUserInteractionMsg(GUIMsg guiMsg)
         {
-            App.Instance.FrameManager.Active(29);
+            App.Instance.GUIFrameMgr.Active(29);
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace Assets.Scripts.GameLogic.Camera
             cam.MidFreezing = 0.01f;
             cam.Back2Normal = param2.desireMax;
             // Throws if no object of that type exists.
-            List<LittleEmpire2.GameLogic.LogicObjs.LogicObj> all = App.Me.map.GetLogicObjsByType(100);
+            List<LittleEmpire2.GameLogic.LogicObjs.LogicObj> all = App.Instance.LogicSceneMgr.GetLogicObjsByType(100);
             ft = all[0].All.transform;
         }
 

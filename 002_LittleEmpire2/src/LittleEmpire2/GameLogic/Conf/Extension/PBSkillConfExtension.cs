@@ -10,7 +10,7 @@ namespace LittleEmpire2.GameLogic.Conf.Extension
         /// </summary>
         public static string GetDescription(this PBSkillConf conf, int level)
         {
-            return App.Instance.GetMutiText(string.Format("skill_{0}{1:00}", conf.gid, level + 1));
+            return App.Instance.TextMgr.GetMutiText(string.Format("skill_{0}{1:00}", conf.gid, level + 1));
         }
     }
 }

@@ -23,7 +23,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 
         public override void Enter()
         {
-			LogicObj to = App.GetInstance().logicObjMgr.GetObjByServerId(mLogicId);
+			LogicObj to = App.Instance.LogicSceneMgr.GetObjByServerId(mLogicId);
 			if( to == null)
 			{
 				// If the target is gone, nothing is set up, and Update returns early because

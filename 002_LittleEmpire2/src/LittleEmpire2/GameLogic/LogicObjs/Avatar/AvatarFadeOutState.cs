@@ -85,7 +85,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 				material = null;
 				skinnedMeshRenderer.enabled = false;
 				
-				App.GetInstance().logicObjMgr.DestroyLogicObj(stateMgr.owner.logicObj);
+				App.Instance.LogicSceneMgr.DestroyLogicObj(stateMgr.owner.logicObj);
 			}
         }
     }

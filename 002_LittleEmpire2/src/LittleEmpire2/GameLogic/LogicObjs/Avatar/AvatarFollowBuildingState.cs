@@ -38,7 +38,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 			
 			avatarAI.enabled = true;
 			
-			LogicObj to = App.GetInstance().logicObjMgr.GetObjByServerId(mFollowTargetLogicId);
+			LogicObj to = App.Instance.LogicSceneMgr.GetObjByServerId(mFollowTargetLogicId);
 			// Throws if the building object is not found, since the result is used without a
 			// check.
 			followTarget = to.GameObj;
@@ -68,7 +68,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 					
 					stateMgr.ChangeToState (105);
 					
-					App.GetInstance().dispatcher.SendEvent(new ArriveHomeEvent(buildingDBId, mFollowTargetLogicId));
+					App.Instance.EventMgr.SendEvent(new ArriveHomeEvent(buildingDBId, mFollowTargetLogicId));
 				}
 			}
         }

@@ -46,19 +46,19 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 			model.animation.Play("walk");
 			model.animation.wrapMode = WrapMode.Loop;
 			
-			DataSysUser user = App.GetInstance().gameDataMgr.GetDataSys(EDataType.User) as DataSysUser;
+			DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 			mOpenningLevel = user.GetModelData().cityLevel;
 			
 			// Uses level + 1; for example cityLevel 3 places the avatar at the centre of opening
 			// area 4.
-			model.transform.position = App.GetInstance().logicObjMgr.GetOpenningRectCenter(mOpenningLevel + 1);
+			model.transform.position = App.Instance.LogicSceneMgr.GetOpenningRectCenter(mOpenningLevel + 1);
         }
 
 		void Update() {
 			// After each one-point path finishes, a new random target is picked at once, so the
 			// walk never stops.
 			if (pathFollower.mFinish) {
-				Vector3 to = App.GetInstance ().logicObjMgr.GetRandomOpenningTarget (mOpenningLevel + 1);
+				Vector3 to = App.Instance.LogicSceneMgr.GetRandomOpenningTarget (mOpenningLevel + 1);
 				List<Vector3> path = new List<Vector3>();
 				path.Add (to);
 				pathFollower.OnPathComplete (path);

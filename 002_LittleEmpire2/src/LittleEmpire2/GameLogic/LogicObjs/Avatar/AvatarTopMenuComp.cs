@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
                 targetPos.y += meshRenderer.bounds.size.y;
             }
 
-            Vector3 mScreenPos = App.My.sceneMgr.cameraMgr.mainCamera.WorldToScreenPoint(targetPos);
+            Vector3 mScreenPos = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.WorldToScreenPoint(targetPos);
 
             // z is the distance in front of the UI camera; 0 keeps only the screen x/y.
             mScreenPos.z = 0;
@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
             // This uses the pivot without the mesh height; the next Update lifts it.
             Vector3 targetPos = m_logicObj.gameObj.transform.position;
 
-            Vector3 mScreenPos = App.My.sceneMgr.cameraMgr.mainCamera.WorldToScreenPoint(targetPos);
+            Vector3 mScreenPos = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.WorldToScreenPoint(targetPos);
 
             Transform camTrs = mTopMainUI.transform.FindChild("Camera");
             Vector3 popPos = camTrs.camera.ScreenToWorldPoint(mScreenPos);

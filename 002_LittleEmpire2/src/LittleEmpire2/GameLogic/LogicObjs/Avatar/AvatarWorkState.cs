@@ -20,10 +20,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 
         public override void Update()
         {
-            AvatarDataComp p = m_stateMgr.logicObj.GetComp(SampleObjComps.AvatarData) as AvatarDataComp;
+            AvatarDataComp p = m_stateMgr.logicObj.GetComp(LogicObjCompID.AvatarData) as AvatarDataComp;
             Vector3 pos = p.targetBuilding.gameObj.transform.position;
 
-            LittleEmpire2.GameLogic.LogicObjs.Building.SampleBuildingDataComp c = p.targetBuilding.GetComp(SampleObjComps.BuildingData) as LittleEmpire2.GameLogic.LogicObjs.Building.SampleBuildingDataComp;
+            LittleEmpire2.GameLogic.LogicObjs.Building.SampleBuildingDataComp c = p.targetBuilding.GetComp(LogicObjCompID.BuildingData) as LittleEmpire2.GameLogic.LogicObjs.Building.SampleBuildingDataComp;
 
             int width = c.width;
             int length = c.length;

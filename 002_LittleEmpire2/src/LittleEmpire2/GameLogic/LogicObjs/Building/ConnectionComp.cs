@@ -246,7 +246,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             mBottom.RemoveConnection();
             mLeft.RemoveConnection();
             mRight.RemoveConnection();
-            List<LogicObj> LogicObjList = App.My.sceneMgr.GetLogicObjsByType(LogicObjType.Building);
+            List<LogicObj> LogicObjList = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjType.Building);
             foreach (LogicObj obj in LogicObjList)
             {
                 // Skips itself and any building without the wallCompType component.

@@ -19,7 +19,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         private void Update()
         {
-            mColorTime += App.appConfig.tick;
+            mColorTime += App.Instance.Clock.ElapsedTimeFloat;
             if (mColorTime > MAX_TIME)
             {
                 mColorTime = 0; //重新计时

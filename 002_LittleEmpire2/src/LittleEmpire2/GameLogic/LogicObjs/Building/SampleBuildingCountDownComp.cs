@@ -30,7 +30,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         protected override void OnEnableInternal()
         {
             base.OnEnableInternal();
-            dataComp = ParentObj.GetComp((int)CompType.Data) as SampleBuildingDataComp;
+            dataComp = ParentObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             mBulidingKey = dataComp.erl.key;
             try
             {
@@ -44,9 +44,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             if (isCreating)
             {
-                mSoldierRecruitmentData = App.appLogic.dataManager.GetDataSys((int)DataIdType.SoldierRecruitment) as DataSysSoldierRecruitment;
+                mSoldierRecruitmentData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
 
-                DataSysWarrior dataSysWarrior = App.appLogic.dataManager.GetDataSys((int)DataIdType.Warrior) as DataSysWarrior;
+                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
 
                 // Only the first production entry is read, so a building that is creating must
                 // have at least one production.
@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     level = 0; // 没有产物则用1级的
                 }
 
-                var conf = App.appLogic.appConfigMgr.GetBuildingProductionConf(dataComp.erl.type, level, dataComp.erl.productions[0].production);
+                var conf = App.Instance.configMgr.GetBuildingProductionConf(dataComp.erl.type, level, dataComp.erl.productions[0].production);
 
                 dataComp.mMaxTime = conf.useTime;
 
@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 // The upgrade time comes from the configuration for level + 1, because the
                 // countdown is for reaching the next level.
-                var conf = App.appLogic.appConfigMgr.GetBuildingUpgradeConf(dataComp.erl.type, dataComp.erl.level + 1); // 注意使用的是下一等级的时间
+                var conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.erl.type, dataComp.erl.level + 1); // 注意使用的是下一等级的时间
 
                 dataComp.mMaxTime = conf.useTime;
 
@@ -98,7 +98,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         private void Update()
         {
             // The bar turns to face the camera every frame so it stays readable as a billboard.
-            CountDown.transform.forward = App.appLogic.mGameManager.camera_.mCamera.transform.forward;
+            CountDown.transform.forward = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.forward;
 
             if (isCreating)
             {
@@ -117,7 +117,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                             SoldierRecruitmentUnit soldierRecruitmentUnits = mSoldierRecruitmentData.buildingItems[mBulidingKey];
 
                             Time.text = SysUtil.SecToStr((int)soldierRecruitmentUnits.itemUnits[0].time);
-                            Icon.spriteName = App.appLogic.appConfigMgr.GetWarriorConf(soldierRecruitmentUnits.itemUnits[0].conf, 0).icon;
+                            Icon.spriteName = App.Instance.configMgr.GetWarriorConf(soldierRecruitmentUnits.itemUnits[0].conf, 0).icon;
 
                             float percent;
                             // Gives the fraction of time left for the head of the queue, for
@@ -130,7 +130,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     case GlobalType.TrainingInstitute: // 训练所
                     case GlobalType.Knowledgetrees: // 知识树
                         {
-                            Icon.spriteName = App.appLogic.appConfigMgr.GetWarriorConf(dataComp.erl.productions[0].production, 0).icon;
+                            Icon.spriteName = App.Instance.configMgr.GetWarriorConf(dataComp.erl.productions[0].production, 0).icon;
 
                             Time.text = SysUtil.SecToStr(dataComp.erl.timeLeft);         
                         }
@@ -163,7 +163,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             CountDown.transform.position = ParentObj.mObj.transform.position
                                             + new Vector3(0,
                                                             oldCollider.size.y * buildingScale + 1);
-            CountDown.transform.forward = App.appLogic.mGameManager.camera_.mCamera.transform.forward;
+            CountDown.transform.forward = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.forward;
 
             Transform tform;
             tform = CountDown.transform.FindChild("TimeLabel");

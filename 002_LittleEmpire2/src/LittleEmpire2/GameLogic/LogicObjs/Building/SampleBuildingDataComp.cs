@@ -40,7 +40,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 _mGoldenMineConf = null;
                 if (_mErl != null && _mErl.type == (int)GlobalType.Mine)
                 {
-                    _mGoldenMineConf = App.appLogic.appConfigMgr.GetGoldenMineConf(_mErl.type, _mErl.level);
+                    _mGoldenMineConf = App.Instance.configMgr.GetGoldenMineConf(_mErl.type, _mErl.level);
                 }
             }
         }
@@ -96,7 +96,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public void Initiate(int type, int initLevel)
         {
-            mCongifErl = App.appLogic.appConfigMgr.GetBuildingConf(type);
+            mCongifErl = App.Instance.configMgr.GetBuildingConf(type);
             mLevel = initLevel;
         }
 
@@ -252,12 +252,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             string modelName;
             if (erl != null)
             {
-                PBBuildingUpgradeConf upgradeConf = App.appLogic.appConfigMgr.GetBuildingUpgradeConf(id, mLevel);
+                PBBuildingUpgradeConf upgradeConf = App.Instance.configMgr.GetBuildingUpgradeConf(id, mLevel);
                 modelName = upgradeConf.model;
             }
             else
             {
-                PBBuildingUpgradeConf upgradeConf = App.appLogic.appConfigMgr.GetBuildingUpgradeConf(id, 0);
+                PBBuildingUpgradeConf upgradeConf = App.Instance.configMgr.GetBuildingUpgradeConf(id, 0);
                 modelName = upgradeConf.model;
             }
             GameObject shadow = null;

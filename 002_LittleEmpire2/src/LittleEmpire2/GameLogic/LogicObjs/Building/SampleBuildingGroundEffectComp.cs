@@ -76,15 +76,15 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         }
         protected override GameObject LoadChildGo(GameObject pLoadedChild)
         {
-            UnityEngine.Object prefab = App.mResManager.LoadRes("BuildingGroundPrefab");
+            UnityEngine.Object prefab = App.Instance.ResMgr.LoadRes("BuildingGroundPrefab");
 
-            mForbideTexture = App.mResManager.LoadRes("buildingforbiden") as Texture2D;
-            mOKTexture = App.mResManager.LoadRes("buildingEdit") as Texture2D;
-            mChangeTexture = App.mResManager.LoadRes("buildingtransform") as Texture2D;
+            mForbideTexture = App.Instance.ResMgr.LoadRes("buildingforbiden") as Texture2D;
+            mOKTexture = App.Instance.ResMgr.LoadRes("buildingEdit") as Texture2D;
+            mChangeTexture = App.Instance.ResMgr.LoadRes("buildingtransform") as Texture2D;
 
             mObj = GameObject.Instantiate(prefab) as GameObject;
 
-            SampleBuildingDataComp dataComp = mParent.GetComp((int)CompType.Data) as SampleBuildingDataComp;
+            SampleBuildingDataComp dataComp = mParent.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
             // Width and height are swapped here because the texture's axes do not match the
             // model's axes.

@@ -9,7 +9,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             GameObject helper = GameObject.Instantiate(Resources.Load("scaffold")) as GameObject; // 脚手架
 
-            SampleBuildingDataComp dataComp = mParent.GetComp((int)CompType.Data) as SampleBuildingDataComp;
+            SampleBuildingDataComp dataComp = mParent.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
             helper.transform.parent = mParent.mObj.transform;
 

@@ -9,8 +9,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
     {
         protected override GameObject LoadChildGo(GameObject pLoadedChild)
         {
-            SampleBuildingDataComp dataComp = mParent.GetComp((int)CompType.Data) as SampleBuildingDataComp;
-            PBBuildingUpgradeConf upgradeConf = App.appLogic.appConfigMgr.GetBuildingUpgradeConf(dataComp.id, dataComp.mLevel);
+            SampleBuildingDataComp dataComp = mParent.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            PBBuildingUpgradeConf upgradeConf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.id, dataComp.mLevel);
             // A level with no effect name, or no matching resource, gives no child object.
             if (!string.IsNullOrEmpty(upgradeConf.effect))
             {

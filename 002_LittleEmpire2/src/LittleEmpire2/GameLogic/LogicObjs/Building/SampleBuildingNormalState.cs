@@ -25,27 +25,27 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             Logger.Log("building normal state");
             // Cached here because Update reads it every frame; Update would throw if the object
             // had no data component.
-            m_BuildingData = mgr.obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+            m_BuildingData = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             m_BuildingData.PlayAnimation(true);
 
-            SampleBuildingNormalEffectComp comp = mgr.obj.GetComp((int)LogicComponentType.NormalEffectComp) as SampleBuildingNormalEffectComp;
+            SampleBuildingNormalEffectComp comp = mgr.obj.GetComp((int)LogicObjCompID.BuildingNormalEffect) as SampleBuildingNormalEffectComp;
             comp.enabled = true;
-            SampleBuildingHelperComp helperComp = mgr.obj.GetComp((int)LogicComponentType.HelperComp) as SampleBuildingHelperComp;
+            SampleBuildingHelperComp helperComp = mgr.obj.GetComp((int)LogicObjCompID.BuildingHelper) as SampleBuildingHelperComp;
             if (helperComp != null)
             {
                 helperComp.enabled = false;
             }
-            BuildingAStar astarComp = mgr.obj.GetComp((int)LogicComponentType.AstarComp) as Assets.Scripts.GameLogic.LogicObjs.Building.BuildingAStar;
+            BuildingAStar astarComp = mgr.obj.GetComp((int)LogicObjCompID.BuildingAStar) as Assets.Scripts.GameLogic.LogicObjs.Building.BuildingAStar;
             if (astarComp != null)
             {
                 astarComp.RefreshAstar();
             }
             // The connection component may be registered under either key, so the helper slot is
             // tried first and the connection slot second.
-            ConnectionComp connectionComp = mgr.obj.GetComp((int)LogicComponentType.SHelperComp) as ConnectionComp;
+            ConnectionComp connectionComp = mgr.obj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
             if (connectionComp == null)
             {
-                connectionComp = mgr.obj.GetComp((int)LogicComponentType.ConnectionComp) as ConnectionComp;
+                connectionComp = mgr.obj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
             }
             if (connectionComp != null)
             {
@@ -55,13 +55,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // If the building stands on forbidden ground when it settles, it goes back to its last
             // position. A last position of exactly zero is read as "never recorded" and the
             // building is left where it is.
-            if (App.GameManager.LogicDataCenter.IsForbidenBuild(mgr.obj.BodyTransform.transform.position, mgr.obj))
+            if (App.Instance.LogicSceneMgr.IsForbidenBuild(mgr.obj.BodyTransform.transform.position, mgr.obj))
             {
-                SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+                SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 if (sampleBuildingData.lastPosition != Vector3.zero)
                 {
                     mgr.obj.BodyTransform.transform.position = sampleBuildingData.lastPosition;
-                    DataSysBuildings dataSys = App.GameManager.DataSysMgr.GetDataSys(DataSysType.Building) as DataSysBuildings;
+                    DataSysBuildings dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
                     // Moving the transform alone changes only the visuals, so the building data
                     // system is told about the new position too.
                     dataSys.TransformBuilding(mgr.obj);

@@ -31,7 +31,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 Initiate();
 
-                SampleBuildingDataComp comp = mgr.obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 comp.PlayAnimation(false);
 
                 // The clip is stopped only if it exists, since indexing a missing clip name gives
@@ -43,19 +43,19 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             }
 
             //If the building stands in an area where building is forbidden, move it back to its last position.
-            if (App.GameManager.LogicDataCenter.IsForbidenBuild(mgr.obj.BodyTransform.transform.position, mgr.obj))
+            if (App.Instance.LogicSceneMgr.IsForbidenBuild(mgr.obj.BodyTransform.transform.position, mgr.obj))
             {
-                SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+                SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 if (sampleBuildingData.lastPosition != Vector3.zero)
                 {
                     mgr.obj.BodyTransform.transform.position = sampleBuildingData.lastPosition;
-                    DataSysBuildings dataSys = App.GameManager.DataSysMgr.GetDataSys(DataSysType.Building) as DataSysBuildings;
+                    DataSysBuildings dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
                     dataSys.TransformBuilding(mgr.obj);
                 }
             }
             // Cached so Update can turn the button toward the camera without looking up the camera
             // each frame.
-            m_camTrans = (App.GameManager.LogicDataCenter.MainCamera.objcamera).transform;
+            m_camTrans = (App.Instance.LogicSceneMgr.GameCamera.UnityCamera).transform;
         }
 
         void Initiate()
@@ -79,7 +79,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 // Dividing by the parent scale keeps the button's on-screen size the same whatever
                 // the building scale; a scale of 2 gives a local 0.015.
                 m_obj.transform.localScale = new Vector3(0.03f / scale, 0.03f / scale, 1f);
-                m_obj.transform.forward = App.GameManager.LogicDataCenter.MainCamera.objcamera.transform.forward;
+                m_obj.transform.forward = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.forward;
                 m_obj.gameObject.GetComponent<HarvestBtnClk>().Building = mgr.obj;
                 m_obj.layer = LayerMask.NameToLayer("BuildingMenu");
 

@@ -19,7 +19,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         public override void Enter()
         {
             Logger.Log("building produce state");
-            SampleBuildingCountDownComp comp = mgr.obj.GetComp((int)LogicComponentType.CountDownComp) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp comp = mgr.obj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
             if (comp != null)
             {
                 comp.IsCounting = true;
@@ -29,7 +29,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Exit()
         {
-            SampleBuildingCountDownComp comp = mgr.obj.GetComp((int)LogicComponentType.CountDownComp) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp comp = mgr.obj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
             if (comp != null)
             {
                 comp.IsCounting = false;

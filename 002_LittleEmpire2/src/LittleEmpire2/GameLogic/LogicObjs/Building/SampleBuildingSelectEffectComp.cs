@@ -41,15 +41,15 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             base.OnResLoaded(gameObject);
 
-            m_camTrans = App.GameManager.LogicDataCenter.MainCamera.objcamera.transform;
+            m_camTrans = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform;
 
-            UnityEngine.Object arrowAsset = App.ResMgr.LoadRes("ArrowPrefab");
+            UnityEngine.Object arrowAsset = App.Instance.ResMgr.LoadRes("ArrowPrefab");
             arrow1_buildingsel = UnityEngine.Object.Instantiate(arrowAsset) as GameObject;
             arrow2_buildingsel = UnityEngine.Object.Instantiate(arrowAsset) as GameObject;
             arrow3_buildingsel = UnityEngine.Object.Instantiate(arrowAsset) as GameObject;
             arrow4_buildingsel = UnityEngine.Object.Instantiate(arrowAsset) as GameObject;
 
-            buildingInfo = obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+            buildingInfo = obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
             float distance;
             // Even widths get a 0.5 offset and odd widths a full 1. If width is an integer, width
@@ -122,10 +122,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             arrow3_buildingsel.SetActive(true);
             arrow4_buildingsel.SetActive(true);
 
-            connectionComponent = obj.GetComp((int)LogicComponentType.SHelperComp) as ConnectionComp;
+            connectionComponent = obj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
             if (connectionComponent == null)
             {
-                connectionComponent = obj.GetComp((int)LogicComponentType.ConnectionComp) as ConnectionComp;
+                connectionComponent = obj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
             }
             if (connectionComponent != null)
             {
@@ -177,7 +177,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 m_bgSprite.gameObject.SetActive(false);
             }
             // name
-            PBBuildingConf buildingConfData = App.GameManager.GameConfMgr.GetBuildingConf(buildingInfo.type);
+            PBBuildingConf buildingConfData = App.Instance.configMgr.GetBuildingConf(buildingInfo.type);
             m_nameLabel.text = buildingConfData.name;
         }
 

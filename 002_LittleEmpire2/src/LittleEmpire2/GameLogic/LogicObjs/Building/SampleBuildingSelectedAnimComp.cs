@@ -21,7 +21,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         private void Update()
         {
-            mTotalTime += App.Timer.DeltaTime;
+            mTotalTime += App.Instance.Clock.ElapsedTimeFloat;
             if (mTotalTime < L_fTotalTime)
             {
                 // At t = 0.1 the scale is 1.1/1 = 1.1 and at t = 0 it is 1.1/1.1 = 1.0. The height

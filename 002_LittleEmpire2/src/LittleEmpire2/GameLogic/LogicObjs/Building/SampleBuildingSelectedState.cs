@@ -31,16 +31,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Enter()
         {
-            m_BuildingData = mgr.obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+            m_BuildingData = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
-            BuildingMenuSelectFrame buildingMenu = App.GameManager.UIMgr.GetFrame((int)FrameType.BuildingMenuSelectFrame) as BuildingMenuSelectFrame;
+            BuildingMenuSelectFrame buildingMenu = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BuildingMenuSelect) as BuildingMenuSelectFrame;
             // The menu is given the building before ShowCurrentMenu so the task-specific menu acts
             // on this building.
             buildingMenu.SelectedBuilding = mgr.obj;
             
             ShowCurrentMenu();
 
-            SampleBuildingSelectEffectComp comp = mgr.obj.GetComp((int)LogicComponentType.SelectEffectComp) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp comp = mgr.obj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
             if (comp != null)
             {
                 comp.enabled = true;
@@ -49,14 +49,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // The pop animation plays only when the building is flagged to flash.
             if (m_BuildingData.flashing)
             {
-                SampleBuildingSelectedAnimComp comp2 = mgr.obj.GetComp((int)LogicComponentType.SelectedAnimComp) as SampleBuildingSelectedAnimComp;
+                SampleBuildingSelectedAnimComp comp2 = mgr.obj.GetComp((int)LogicObjCompID.BuildingSelectedAnim) as SampleBuildingSelectedAnimComp;
                 if (comp2 != null)
                 {
                     comp2.enabled = true;
                 }
             }
 
-            SampleBuildingClrEffectComp comp3 = mgr.obj.GetComp((int)LogicComponentType.ClrEffectComp) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp comp3 = mgr.obj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (comp3 != null)
             {
                 comp3.enabled = true;
@@ -91,7 +91,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 mgr.obj.BodyTransform.transform.position.y, mgr.obj.BodyTransform.transform.position.z + m_BuildingData.length / 2);
                 clone4.AddComponent<Deleter>();                    
 
-                App.SoundManager.Play(AudioResources.build_fall, false , false, 1f);
+                App.Instance.SoundMgr.Play(AudioResources.build_fall, false , false, 1f);
             }
 
 
@@ -101,30 +101,30 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             // Exit reverses ShowCurrentMenu, switching the menu off and returning the main UI to
             // its normal layout.
-            App.GameManager.UIMgr.DeActive((int)FrameType.BuildingMenuSelectFrame, false);
+            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BuildingMenuSelect, false);
 
-            MainUIFrame mainMenu = App.GameManager.UIMgr.GetFrame((int)FrameType.MainUIFrame) as MainUIFrame;
+            MainUIFrame mainMenu = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.MainUI) as MainUIFrame;
             mainMenu.NormalState();
 
-            SampleBuildingSelectEffectComp comp = mgr.obj.GetComp((int)LogicComponentType.SelectEffectComp) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp comp = mgr.obj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
             if (comp != null)
             {
                 comp.enabled = false;
             }
 
-            SampleBuildingSelectedAnimComp comp2 = mgr.obj.GetComp((int)LogicComponentType.SelectedAnimComp) as SampleBuildingSelectedAnimComp;
+            SampleBuildingSelectedAnimComp comp2 = mgr.obj.GetComp((int)LogicObjCompID.BuildingSelectedAnim) as SampleBuildingSelectedAnimComp;
             if (comp2 != null)
             {
                 comp2.enabled = false;
             }
 
-            SampleBuildingClrEffectComp comp3 = mgr.obj.GetComp((int)LogicComponentType.ClrEffectComp) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp comp3 = mgr.obj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (comp3 != null)
             {
                 comp3.enabled = false;
             }
 
-            SampleBuildingCountDownComp comp4 = mgr.obj.GetComp((int)LogicComponentType.CountDownComp) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp comp4 = mgr.obj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
             if (comp4 != null)
             {
                 // The countdown is disabled here even though this state never enabled it.
@@ -134,20 +134,20 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         void ShowCurrentMenu()
         {
-            App.GameManager.UIMgr.Active((int)FrameType.BuildingMenuSelectFrame);
+            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BuildingMenuSelect);
 
-            MainUIFrame mainMenu = App.GameManager.UIMgr.GetFrame((int)FrameType.MainUIFrame) as MainUIFrame;
+            MainUIFrame mainMenu = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.MainUI) as MainUIFrame;
             mainMenu.ContractState();
 
-            BuildingListFrame m_BuildingListFrame = App.GameManager.UIMgr.GetFrame((int)FrameType.BuildingList) as BuildingListFrame;
+            BuildingListFrame m_BuildingListFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BuildingList) as BuildingListFrame;
             // The building list is closed so it does not stay open on top of the selection menu.
             if (m_BuildingListFrame.IsFrameActive)
             {
-                App.GameManager.UIMgr.DeActive((int)FrameType.BuildingList, false);
+                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BuildingList, false);
             }
 
             
-            BuildingMenuSelectFrame buildingMenu = App.GameManager.UIMgr.GetFrame((int)FrameType.BuildingMenuSelectFrame) as BuildingMenuSelectFrame;
+            BuildingMenuSelectFrame buildingMenu = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BuildingMenuSelect) as BuildingMenuSelectFrame;
             // A task status outside the four known ones leaves the menu without a task-specific
             // layout.
             switch (m_BuildingData.m_CurrentTask.status)
@@ -169,13 +169,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         /// </summary>
         public void ToTranslateOperation()
         {
-            BuildingState bs = App.GameManager.StateMgr.CurState as BuildingState;
+            BuildingState bs = App.Instance.GameStateMgr.CurrentState as BuildingState;
             bs.buildingMode = BuildingState.BuildingMode.translate;
             bs.StoreAllBuildingPos();
             bs.ShowAllBuildingsGrounds();
 
             TranslateBuildingOperation operation = new TranslateBuildingOperation(mgr.obj);
-            App.GameManager.LogicDataCenter.SetOpMgr(operation);
+            App.Instance.LogicSceneMgr.SetOpMgr(operation);
             mgr.obj.stateMachine.ChangeToState((int)BuildingStateType.SampleBuildingTranslate);
         }
     }

@@ -28,19 +28,19 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 r.enabled = false;
             }
 
-            SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+            SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             // Connection visuals are turned off only for these two building types.
             if (sampleBuildingData.type == 10100001 || sampleBuildingData.type == 10100002)
             {
-                ConnectionComp connectionComp = mgr.obj.GetComp((int)LogicComponentType.ConnectionComp) as ConnectionComp;
+                ConnectionComp connectionComp = mgr.obj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
                 connectionComp.enabled = false;
             }
 
             // Removing the dynamic block frees the tiles so other buildings can be placed there
             // while this one is stored.
-            App.GameManager.LogicDataCenter.RemoveLogicObj(mgr.obj.DynBlock);
+            App.Instance.LogicSceneMgr.RemoveLogicObj(mgr.obj.DynBlock);
 
-            BuildingAStar buildingAStar = mgr.obj.GetComp((int)LogicComponentType.AstarComp) as BuildingAStar;
+            BuildingAStar buildingAStar = mgr.obj.GetComp((int)LogicObjCompID.BuildingAStar) as BuildingAStar;
             if (buildingAStar != null)
             {
                 buildingAStar.enabled = false;
@@ -57,21 +57,21 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             // It is added back before a free position is searched for, so the map knows about the
             // object again.
-            App.GameManager.LogicDataCenter.AddLogicObj(mgr.obj);
+            App.Instance.LogicSceneMgr.AddLogicObj(mgr.obj);
 
-            SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicComponentType.DataComp) as SampleBuildingDataComp;
+            SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             if (sampleBuildingData.m_CurrentTask.type == 10100001 || sampleBuildingData.m_CurrentTask.type == 10100002)
             {
-                ConnectionComp connectionComp = mgr.obj.GetComp((int)LogicComponentType.ConnectionComp) as ConnectionComp;
+                ConnectionComp connectionComp = mgr.obj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
                 connectionComp.enabled = true;
             }
 
             // The building is placed at a free spot rather than at its old position, which may
             // since have been taken.
-            Vector3 vPos = App.GameManager.LogicDataCenter.FindFreeBuildingPos(mgr.obj);
+            Vector3 vPos = App.Instance.LogicSceneMgr.FindFreeBuildingPos(mgr.obj);
             mgr.obj.BodyTransform.transform.position = vPos;
 
-            BuildingAStar buildingAStar = mgr.obj.GetComp((int)LogicComponentType.AstarComp) as BuildingAStar;
+            BuildingAStar buildingAStar = mgr.obj.GetComp((int)LogicObjCompID.BuildingAStar) as BuildingAStar;
             if (buildingAStar != null)
             {
                 buildingAStar.enabled = true;

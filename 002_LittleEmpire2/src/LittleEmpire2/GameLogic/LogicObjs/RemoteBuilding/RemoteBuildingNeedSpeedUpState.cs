@@ -36,14 +36,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
             // current position.
             Vector3 pos = belongToMgr.GetOwner().transform.position;
 
-            HelpSpeedUpFrame ui = App.GetInstance().uiSystem.GetFrame(UIFrameEnum.HELP_SPEED_UP_FRAME) as HelpSpeedUpFrame;
+            HelpSpeedUpFrame ui = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.HelpSpeedUp) as HelpSpeedUpFrame;
 
             // The frame is told which building to speed up before the marker becomes visible.
             ui.building = belongToMgr.GetOwner() as LogicBuilding;
             prefab.transform.position = pos;
             // Facing along the camera's forward keeps the marker flat to the view, like a
             // billboard set once on entry.
-            prefab.transform.forward = App.GetInstance().worldCamera.GetMainCamera().transform.forward;
+            prefab.transform.forward = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.forward;
             prefab.SetActive(true);
         }
 

@@ -1,7 +1,6 @@
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
 using com.zenmera.framework.ui;
-using LittleEmpire2.App.Operate;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Terrain
 {

@@ -22,7 +22,7 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
 		/// </summary>
 		void SetSettingInfo()
 		{
-            DataSysUser settingdata = App.ME.mDataSysMgr.GetDataSys((int)DataSysMgr.DataSysID.User) as DataSysUser;
+            DataSysUser settingdata = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
 			bool isMusicOn = settingdata.isMusicOn;
 			bool isEffectOn = settingdata.isEffectOn;
 			bool recvPush = settingdata.recvPush;

@@ -35,7 +35,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         void OnAdventureLevelInfoCloseBtn(GUIMsg msg)
         {
-            App.GetInstance().uIMgr.DeActive(FrameID, false);
+            App.Instance.GUIFrameMgr.DeActive(FrameID, false);
         }
 
         public override void Active()

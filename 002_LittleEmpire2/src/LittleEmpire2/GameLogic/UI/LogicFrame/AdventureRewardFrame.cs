@@ -33,7 +33,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         void OnAdventureRewardCloseBtn(GUIMsg msg)
         {
-            App.GetInstance().uIMgr.DeActive(FrameID, false);
+            App.Instance.GUIFrameMgr.DeActive(FrameID, false);
         }
 
         public override void Active()

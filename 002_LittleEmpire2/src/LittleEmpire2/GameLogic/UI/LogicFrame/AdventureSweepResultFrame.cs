@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         void OnAdventureSweepResultCloseBtn(GUIMsg msg)
         {
-            App.GetInstance().uIMgr.DeActive(mFrameID, false);
+            App.Instance.GUIFrameMgr.DeActive(mFrameID, false);
         }
 
         public override void Active()

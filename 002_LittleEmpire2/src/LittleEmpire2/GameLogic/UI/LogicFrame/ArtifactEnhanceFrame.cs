@@ -23,7 +23,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
 		public ArtifactEnhanceFrame(int frameId) : base(frameId)
 		{
-			this.cpe = true;
+			this.isLogicFrame = true;
 		}
 
 		public override void Active()
@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 		private void OnArtifactEnhanceCloseBtn(GUIMsg msg)
 		{
 			// Closes by the frame's own id, so it works whatever id the frame is registered under.
-			App.ࠎ.ࡔ.DeActive(this.etn, false);
+			App.Instance.GUIFrameMgr.DeActive(this.FrameID, false);
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
 		public ArtifactEnhanceSelectionFrame(int frameId) : base(frameId)
 		{
-			this.cpe = true;
+			this.isLogicFrame = true;
 		}
 
 		internal override void RegisterHandlers(GUIMsgMgr msgMgr)
@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
 		private void OnCloseBtn(GUIMsg msg)
 		{
-			App.ࠎ.ࡔ.DeActive(this.etn, false);
+			App.Instance.GUIFrameMgr.DeActive(this.FrameID, false);
 		}
 
 		private void OnConfirmBtn(GUIMsg msg)
@@ -55,13 +55,13 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 			// With no callback set, the confirm button does nothing and the frame stays open.
 			if (this.OnSelectionConfirmed != null)
 			{
-				EnhanceInputSelectionContainter component = this.ets.gameObject.GetComponent<EnhanceInputSelectionContainter>();
-				DataSysUser dataSysUser = (DataSysUser)App.ࠎ.eqy.GetDataSys(14);
-				DataSysItem dataSysItem = (DataSysItem)App.ࠎ.eqy.GetDataSys(201);
+				EnhanceInputSelectionContainter component = this.FrameObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
+				DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
+				DataSysItem dataSysItem = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(201);
 				bool flag = false;
 				// Ids are checked as artifacts first and as equipment only when no artifact
 				// matches.
-				using (List<long>.Enumerator enumerator = component.ࢵ.GetEnumerator())
+				using (List<long>.Enumerator enumerator = component.SelectedAttributeIDs.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
@@ -92,34 +92,34 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 				{
 					// Valuable inputs need a second confirm through the shared dialog frame 499
 					// before the callback runs.
-					App.ࠎ.ࡔ.Active(499);
-					CommonDialogFrame.dei.dej = App.ࠌ.GetMutiText("text_328");
-					CommonDialogFrame.dei.dek = true;
+					App.Instance.GUIFrameMgr.Active(499);
+					CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_328");
+					CommonDialogFrame.instance.isSingleOption = true;
 					// The handler is added again on each confirm; it captures the container, so
 					// the list is read when the dialog is answered.
-					CommonDialogFrame.dei.OnDialogConfirm += delegate(bool confirmed)
+					CommonDialogFrame.instance.OnDialogConfirm += delegate(bool confirmed)
 					{
 						if (confirmed)
 						{
-							this.OnSelectionConfirmed(component.ࢵ);
-							App.ࠎ.ࡔ.DeActive(this.etn, false);
+							this.OnSelectionConfirmed(component.SelectedAttributeIDs);
+							App.Instance.GUIFrameMgr.DeActive(this.FrameID, false);
 						}
 					};
 				}
 				else
 				{
-					this.OnSelectionConfirmed(component.ࢵ);
-					App.ࠎ.ࡔ.DeActive(this.etn, false);
+					this.OnSelectionConfirmed(component.SelectedAttributeIDs);
+					App.Instance.GUIFrameMgr.DeActive(this.FrameID, false);
 				}
 			}
 		}
 
 		public void SetSelectedIDs(List<long> ids)
 		{
-			EnhanceInputSelectionContainter component = this.ets.gameObject.GetComponent<EnhanceInputSelectionContainter>();
+			EnhanceInputSelectionContainter component = this.FrameObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
 			// Replaces the selection rather than adding to it.
-			component.ࢵ.Clear();
-			component.ࢵ.AddRange(ids);
+			component.SelectedAttributeIDs.Clear();
+			component.SelectedAttributeIDs.AddRange(ids);
 		}
 
 		/// <summary>
@@ -128,14 +128,14 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 		/// </summary>
 		public void ClearBlockIDs()
 		{
-			EnhanceInputSelectionContainter component = this.ets.gameObject.GetComponent<EnhanceInputSelectionContainter>();
-			component.ࢌ.Clear();
+			EnhanceInputSelectionContainter component = this.FrameObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
+			component.BlockIDs.Clear();
 		}
 
 		public void AddBlockID(long id)
 		{
-			EnhanceInputSelectionContainter component = this.ets.gameObject.GetComponent<EnhanceInputSelectionContainter>();
-			component.ࢌ.Add(id);
+			EnhanceInputSelectionContainter component = this.FrameObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
+			component.BlockIDs.Add(id);
 		}
 	}
 }

@@ -27,7 +27,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
 		public ArtifactFrame(int frameId) : base(frameId)
 		{
-			this.cpe = true;
+			this.isLogicFrame = true;
 		}
 
 		internal override void RegisterHandlers(GUIMsgMgr msgMgr)
@@ -46,7 +46,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 		private void OnArtifactCloseBtn(GUIMsg msg)
 		{
 			// Closes by the frame's own id rather than a fixed number.
-			App.ࠎ.ࡔ.DeActive(this.etn, false);
+			App.Instance.GUIFrameMgr.DeActive(this.FrameID, false);
 		}
 	}
 }

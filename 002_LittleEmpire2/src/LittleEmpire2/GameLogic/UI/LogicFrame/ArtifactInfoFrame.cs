@@ -29,7 +29,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
 		public ArtifactInfoFrame(int frameId) : base(frameId)
 		{
-			this.cpe = true;
+			this.isLogicFrame = true;
 		}
 
 		public override void Active()
@@ -49,9 +49,9 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 			}
 			// When the current tutorial step targets the confirm button, opening this frame moves
 			// the tutorial on.
-			if (App.ࠎ.erb.ࡀ != null && App.ࠎ.erb.ࡀ.cgl.ࢧ == "ConfirmButton")
+			if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.guideData.uiPath == "ConfirmButton")
 			{
-				App.ࠎ.erb.NextStep();
+				App.Instance.NewbieGuideMgr.NextStep();
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
 		private void OnArtifactCloseBtn(GUIMsg msg)
 		{
-			App.ࠎ.ࡔ.DeActive(this.etn, false);
+			App.Instance.GUIFrameMgr.DeActive(this.FrameID, false);
 		}
 	}
 }

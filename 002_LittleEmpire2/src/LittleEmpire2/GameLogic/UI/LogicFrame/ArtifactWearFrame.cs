@@ -20,7 +20,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
 		public ArtifactWearFrame(int frameId) : base(frameId)
 		{
-			this.cpe = true;
+			this.isLogicFrame = true;
 		}
 
 		internal override void RegisterHandlers(GUIMsgMgr msgMgr)
@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 		{
 			Logger.Log("On artifact close btn in artifact wear UI.");
 			// Closes by cpb, whereas the other artifact frames close by etn.
-			App.ࠎ.ࡔ.DeActive(this.cpb, false);
+			App.Instance.GUIFrameMgr.DeActive(this.FrameID, false);
 		}
 
 		public override void Active()

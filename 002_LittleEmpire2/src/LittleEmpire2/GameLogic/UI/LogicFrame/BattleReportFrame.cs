@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         void OnBRCloseBtn(GUIMsg msg)
         {
-            App.MyApp.GUIMgr.DeActive(winId, false);
+            App.Instance.GUIFrameMgr.DeActive(winId, false);
         }
 
         public override void Active()

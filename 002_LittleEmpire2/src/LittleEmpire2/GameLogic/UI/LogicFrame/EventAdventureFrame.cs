@@ -40,7 +40,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         private void OnCloseBtn(GUIMsg pMsg)
         {
             // Using nID closes whichever instance this is, not a fixed id.
-            Res.uiMgr.DeActive(nID);
+            App.Instance.GUIFrameMgr.DeActive(nID);
         }
 
         public override void Active()

@@ -45,7 +45,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         private void OnCloseBtn(GUIMsg pMsg)
         {
-            Res.uiMgr.DeActive((int)eUIID.EventAdventureLevelInfo);
+            App.Instance.GUIFrameMgr.DeActive((int)eUIID.EventAdventureLevelInfo);
         }
 
         public override void Active()

@@ -35,7 +35,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         void OnUICloseBtn(GUIMsg iMsg)
         {
-            App.GameManager.GUIMan.DeActive(iResID);
+            App.Instance.GUIFrameMgr.DeActive(iResID);
         }
 
         void OnUISendBtn(GUIMsg iMsg)
@@ -54,7 +54,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         void OnSendSuccess()
         {
-            App.GameManager.GUIMan.DeActive(iResID);
+            App.Instance.GUIFrameMgr.DeActive(iResID);
         }
 
         public override void Active()

@@ -62,13 +62,13 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         public void OnUICloseBtn(GUIMsg handler)
         {
-            App.Instance.uiMgr.DeActive(ID);
+            App.Instance.GUIFrameMgr.DeActive(ID);
         }
 
         public void OnUIRemoveBtn(GUIMsg handler)
         {
-            App.Instance.uiMgr.Active(499);
-            CommonDialogFrame.instance.message = App.stringMgr.GetMutiText("text_508");
+            App.Instance.GUIFrameMgr.Active(499);
+            CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_508");
             CommonDialogFrame.instance.isSingleOption = true;
             // The shared dialog's event is appended to with +=, so each press adds another
             // subscriber. A handler left from an earlier use may also fire.
@@ -77,16 +77,16 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         public void OnUIBlockBtn(GUIMsg handler)
         {
-            App.Instance.uiMgr.Active(499);
-            CommonDialogFrame.instance.message = App.stringMgr.GetMutiText("text_509");
+            App.Instance.GUIFrameMgr.Active(499);
+            CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_509");
             CommonDialogFrame.instance.isSingleOption = true;
             CommonDialogFrame.instance.OnDialogConfirm += OnConfirmBlock;
         }
 
         public void OnUISocialBtn(GUIMsg handler)
         {
-            App.Instance.uiMgr.Active(29);
-            PlayerInteractionFrame frame = (PlayerInteractionFrame)App.Instance.uiMgr.GetFrame(29);
+            App.Instance.GUIFrameMgr.Active(29);
+            PlayerInteractionFrame frame = (PlayerInteractionFrame)App.Instance.GUIFrameMgr.GetFrame(29);
             // Frame 29's type is not set here, so it keeps whatever value it had from its last
             // use.
             frame.userId = curMailItem.SenderId;
@@ -109,7 +109,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                         }
                         // Frame 23 closes whether or not the response is null, so it closes even
                         // when the delete fails.
-                        App.Instance.uiMgr.DeActive(23);
+                        App.Instance.GUIFrameMgr.DeActive(23);
                         return;
                     });
             }
@@ -118,7 +118,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                 Logger.Log("Mail removal canceled.");
             }
             // The dialog closes at once. The delete response arrives later, through the callback.
-            App.Instance.uiMgr.DeActive(499);
+            App.Instance.GUIFrameMgr.DeActive(499);
         }
 
         void OnConfirmBlock(bool result)
@@ -131,12 +131,12 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                     {
                         // Dialog 499 is reopened for the result notice, after the DeActive below
                         // has already closed it.
-                        App.Instance.uiMgr.Active(499);
+                        App.Instance.GUIFrameMgr.Active(499);
                         CommonDialogFrame.instance.message = curMailItem.SenderName + " has been blocked.";
                         CommonDialogFrame.instance.isSingleOption = true;
                         CommonDialogFrame.instance.OnDialogConfirm += (bool okResult) =>
                         {
-                            App.Instance.uiMgr.DeActive(499);
+                            App.Instance.GUIFrameMgr.DeActive(499);
                         };
                     }
                     return;
@@ -144,19 +144,19 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             }
             // This runs synchronously, before the block callback above, so the closing here does
             // not hide the notice.
-            App.Instance.uiMgr.DeActive(499);
+            App.Instance.GUIFrameMgr.DeActive(499);
         }
 
         public void OnUIFavoriteBtn(GUIMsg handler)
         {
-            App.Instance.uiMgr.Active(499);
+            App.Instance.GUIFrameMgr.Active(499);
             if (curMailItem.IsFavorite)
             {
                 CommonDialogFrame.instance.message = "Are you sure to remove it from favorite list?";
             }
             else
             {
-                CommonDialogFrame.instance.message = App.stringMgr.GetMutiText("text_507");
+                CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_507");
             }
             // isSingleOption is not set here, so it keeps the value from the dialog's last use.
             CommonDialogFrame.instance.OnDialogConfirm += OnConfirmFavorite;
@@ -183,16 +183,16 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             {
                 Logger.Log("Mail set/unset favorite canceled.");
             }
-            App.Instance.uiMgr.DeActive(499);
+            App.Instance.GUIFrameMgr.DeActive(499);
         }
 
         public void OnUIReplyBtn(GUIMsg handler)
         {
             // This frame closes before compose opens. The reply reuses the mail itself, so the
             // compose frame reads the sender from it.
-            App.Instance.uiMgr.DeActive(ID);
-            App.Instance.uiMgr.Active(24);
-            var dialogFrame = (MailComposeFrame)App.Instance.uiMgr.GetFrame(24);
+            App.Instance.GUIFrameMgr.DeActive(ID);
+            App.Instance.GUIFrameMgr.Active(24);
+            var dialogFrame = (MailComposeFrame)App.Instance.GUIFrameMgr.GetFrame(24);
             Logger.Log("Setting Mail Item: " + curMailItem.SenderName);
             dialogFrame.replyItem = curMailItem;
         }

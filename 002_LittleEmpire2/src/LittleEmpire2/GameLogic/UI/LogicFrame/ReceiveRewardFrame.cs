@@ -66,7 +66,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         /// <param name="_msg"></param>
         void OnReceiveRewardCloseBtn(GUIMsg _msg)
         {
-            App.GetGameManager().UiManager.DeActive(Depth, false);
+            App.Instance.GUIFrameMgr.DeActive(Depth, false);
         }
 
         public override void DeActive()

@@ -51,9 +51,9 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         {
             // In battle, step 1 marks the opening scene and any other step the closing scene, and
             // the battle state is told which one finished.
-            if (App.GetGameManager().GameStateManager.CurrentState is Battle3DState)
+            if (App.Instance.GameStateMgr.CurrentState is Battle3DState)
             {
-                Battle3DState state = (Battle3DState)App.GetGameManager().GameStateManager.CurrentState;
+                Battle3DState state = (Battle3DState)App.Instance.GameStateMgr.CurrentState;
                 if (m_config.step == 1)
                 {
                     state.StartSceneMovieOver();
@@ -65,11 +65,11 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
             }
             // In the building state the main UI is brought back before this frame closes.
-            if (App.GetGameManager().GameStateManager.CurrentState is BuildingState)
+            if (App.Instance.GameStateMgr.CurrentState is BuildingState)
             {
-                App.GetGameManager().UiManager.Active((int)UIDepthType.MainUI);
+                App.Instance.GUIFrameMgr.Active((int)GUIFrameID.MainUI);
             }
-            App.GetGameManager().UiManager.DeActive(Depth, false);
+            App.Instance.GUIFrameMgr.DeActive(Depth, false);
         }
 
         public void OnSkipBtn(GUIMsg msg)

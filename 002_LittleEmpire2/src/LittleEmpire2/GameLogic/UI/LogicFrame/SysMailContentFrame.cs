@@ -61,20 +61,20 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         private void OnUICloseBtn(GUIMsg guiMsg)
         {
-            App.Instance.FrameManager.DeActive(FrameID, false);
+            App.Instance.GUIFrameMgr.DeActive(FrameID, false);
         }
 
         private void OnUIRemoveBtn(GUIMsg guiMsg)
         {
             // The shared dialog is activated first and then configured, so its text and confirm
             // handler are set on the live instance.
-            App.Instance.FrameManager.Active(FrameConfigDefine.COMMON_DIALOG_FORM_ID);
-            CommonDialogFrame.Instance.Message = App.Current.GetMutiText("text_621");
-            CommonDialogFrame.Instance.ConfirmText = App.Current.GetMutiText("text_13");
-            CommonDialogFrame.Instance.ShowCancelButton = true;
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
+            CommonDialogFrame.instance.Message = App.Instance.TextMgr.GetMutiText("text_621");
+            CommonDialogFrame.instance.ConfirmText = App.Instance.TextMgr.GetMutiText("text_13");
+            CommonDialogFrame.instance.ShowCancelButton = true;
             // The handler is added with += and not removed here, so each press of the remove
             // button adds one more subscription to the shared dialog.
-            CommonDialogFrame.Instance.OnDialogConfirm += OnConfirmRemoval;
+            CommonDialogFrame.instance.OnDialogConfirm += OnConfirmRemoval;
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                         }
                         // The frame is closed even when the response is null, so a failed request
                         // still dismisses the mail view; the change event fires only on success.
-                        App.Instance.FrameManager.DeActive(22, false);
+                        App.Instance.GUIFrameMgr.DeActive(22, false);
                     });
                 }
                 else
@@ -114,7 +114,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                             Logger.Log("Mail #" + mailItem.MailId + " remove response callback invoked.");
                             MailController.Instance.TriggerChangeEvent();
                         }
-                        App.Instance.FrameManager.DeActive(22, false);
+                        App.Instance.GUIFrameMgr.DeActive(22, false);
                     });
                 }
             }
@@ -123,7 +123,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                 Logger.Log("Mail removal canceled.");
             }
 
-            App.Instance.FrameManager.DeActive(FrameConfigDefine.COMMON_DIALOG_FORM_ID, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                         {
                             Logger.Log("Mail #" + mailItem.MailId + " set favorite response callback invoked.");
                             MailController.Instance.TriggerChangeEvent();
-                            UICommon.ShowToast(App.Current.GetMutiText("text_870"));
+                            UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_870"));
                             CallWapperFunction("RefreshUI", null);
                         }
                     }
@@ -165,7 +165,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             }
 
             // Closes the common dialog even though the favourite path does not open it.
-            App.Instance.FrameManager.DeActive(FrameConfigDefine.COMMON_DIALOG_FORM_ID, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
         }
 
         private void OnUIGetAttachmentBtn(GUIMsg guiMsg)
@@ -179,19 +179,19 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                     {
                         // This frame closes before the reward frame opens, and only when the
                         // response is not null.
-                        App.Instance.FrameManager.DeActive(22, false);
+                        App.Instance.GUIFrameMgr.DeActive(22, false);
 
                         MailController.Instance.TriggerChangeEvent();
-                        ReceiveRewardFrame receiveRewardFrame = (ReceiveRewardFrame)App.Instance.FrameManager.GetFrame(FrameConfigDefine.RECEIVE_REWARD_FORM_ID);
+                        ReceiveRewardFrame receiveRewardFrame = (ReceiveRewardFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ReceiveReward);
                         // Rewards are built from the local mailItem attachments, not from the
                         // server response.
                         receiveRewardFrame.Rewards = mailItem.Attachments.Select(item => item.ToViewReward()).ToList();
-                        App.Instance.FrameManager.Active(FrameConfigDefine.RECEIVE_REWARD_FORM_ID);
+                        App.Instance.GUIFrameMgr.Active(GUIFrameID.ReceiveReward);
                     }
                 });
             }
             else
-                UICommon.ShowToast(App.Current.GetMutiText("text_646"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_646"));
         }
     }
 }

@@ -53,12 +53,12 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         {
             if (GlobalTypeExtension.IsHero((GlobalType)combinationGid))
             {
-                PBWarriorConf warrior = App.GameManager.ConfigManager.GetHeroConf(combinationGid);
+                PBWarriorConf warrior = App.Instance.configMgr.GetHeroConf(combinationGid);
                 return warrior.icon;
             }
             else
             {
-                return App.GameManager.ConfigManager.GetAvatarIconName(combinationGid);
+                return App.Instance.configMgr.GetAvatarIconName(combinationGid);
             }
         }
         /// <summary>
@@ -123,7 +123,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         //获取英雄碎片的配置PBSoulFragmentConf后，必须用PBSoulFragmentConf.recruitHeroId用GetHeroConf，GetHeroConf传进去的参数必须是HeroId
         public static PBViewHero CreatePBViewHeroBySoulGid(int soulGid)
         {
-            PBSoulFragmentConf soul = App.GameManager.ConfigManager.GetSoulConf(soulGid);
+            PBSoulFragmentConf soul = App.Instance.configMgr.GetSoulConf(soulGid);
             return CreatePBViewHeroByHeroGid(soul.recruitHeroId);
         }
         //由GetHeroConf获取的内容就不需要传进去的值一定是英雄类型 英雄类型配置里读的数据结构是pbWarriorConf 配置里写的英雄Gid不同
@@ -131,7 +131,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         {
             // The conf is only fetched here and none of its fields are used. The returned view
             // uses fixed skill gids.
-            PBWarriorConf hero =  App.GameManager.ConfigManager.GetHeroConf(heroGid);
+            PBWarriorConf hero =  App.Instance.configMgr.GetHeroConf(heroGid);
             
             PBViewHero pbHero = new PBViewHero ()
             {
@@ -151,7 +151,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         }
         private static PBViewEquip CreatePBViewEquipByGid(int equipGid)
         {
-            PBEquipConf equip = App.GameManager.ConfigManager.GetEquipConf(equipGid);
+            PBEquipConf equip = App.Instance.configMgr.GetEquipConf(equipGid);
             PBViewEquip pbEquip = new PBViewEquip()
             {
                 gid = equipGid,
@@ -189,14 +189,14 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             // An equipment fragment is shown as the equipment it belongs to.
             if (GlobalTypeExtension.IsEquipFragment((GlobalType)gid))
             {
-                PBEquipFragmentConf equipFragment = App.GameManager.ConfigManager.GetEquipFragmentConf(gid);
+                PBEquipFragmentConf equipFragment = App.Instance.configMgr.GetEquipFragmentConf(gid);
                 gid = equipFragment.equipGid;
             }
             PBViewEquip equip = CreatePBViewEquipByGid(gid);
             EquipInformationFrame.EquipInfoFrameShowType = EquipInformationFrame.InformationFrameShowType1;
             EquipInformationFrame.PBViewEquip = equip;
-            EquipInformationFrame frame = App.GameManager.FrameManager.GetFrame(206) as EquipInformationFrame;
-            App.GameManager.FrameManager.Active(206);	
+            EquipInformationFrame frame = App.Instance.GUIFrameMgr.GetFrame(206) as EquipInformationFrame;
+            App.Instance.GUIFrameMgr.Active(206);	
         }
 
         /// <summary>
@@ -224,8 +224,8 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 PBViewHeroArtifact artifact = CreateArtifactByGid(gid, amount);
                 // The frame is activated before its fields are set, and needRefresh tells it to
                 // redraw with this artifact.
-                App.GameManager.FrameManager.Active(46);
-                ArtifactInfoFrame frame = App.GameManager.FrameManager.GetFrame(46) as ArtifactInfoFrame;
+                App.Instance.GUIFrameMgr.Active(46);
+                ArtifactInfoFrame frame = App.Instance.GUIFrameMgr.GetFrame(46) as ArtifactInfoFrame;
                 frame.frameViewArtifact = artifact;
                 frame.isInteraction = false;
                 frame.needRefresh = true;
@@ -273,18 +273,18 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             {
                 if (DataSysUser.IsEquip(reward.type))
                 {
-                    PBEquipConf equip = App.GameManager.ConfigManager.GetEquipConf(reward.type);
+                    PBEquipConf equip = App.Instance.configMgr.GetEquipConf(reward.type);
 					spriteFrame.spriteName = GetSpriteNameByQuality(equip.quality);
 					bgFrame.spriteName = GetBackgroundNameByQuality(equip.quality);
 					spriteIcon.spriteName = equip.icon;
 					spriteIcon.atlas = EquipAtlas;
 					name = equip.name;
-					detail = App.LanguageManager.GetMutiText(equip.information);
+					detail = App.Instance.TextMgr.GetMutiText(equip.information);
                 }
                 else if (GlobalTypeExtension.IsEquipFragment((GlobalType)reward.type))
                 {
-                    PBEquipFragmentConf equipFragment = App.GameManager.ConfigManager.GetEquipFragmentConf(reward.type);
-                    PBEquipConf equip = App.GameManager.ConfigManager.GetEquipConf(equipFragment.equipGid);
+                    PBEquipFragmentConf equipFragment = App.Instance.configMgr.GetEquipFragmentConf(reward.type);
+                    PBEquipConf equip = App.Instance.configMgr.GetEquipConf(equipFragment.equipGid);
 					spriteFrame.spriteName = GetSpriteNameByQuality(equip.quality);
 					bgFrame.spriteName = GetBackgroundNameByQuality(equip.quality);
 					spriteIcon.spriteName = equip.icon;
@@ -296,8 +296,8 @@ namespace LittleEmpire2.GameLogic.UI.Utils
 					spr.depth = 40;
 					spr.width = 40;
 
-					name = App.LanguageManager.GetMutiText(equipFragment.nameId);
-					detail = App.LanguageManager.GetMutiText(equipFragment.info);
+					name = App.Instance.TextMgr.GetMutiText(equipFragment.nameId);
+					detail = App.Instance.TextMgr.GetMutiText(equipFragment.info);
                     if (objFragment != null)
                     {
                         objFragment.SetActive(true);
@@ -305,7 +305,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 }
                 else if (DataSysUser.IsGem(reward.type))
                 {
-                    PBGemConf gem =  App.GameManager.ConfigManager.GetGemConf(reward.type);
+                    PBGemConf gem =  App.Instance.configMgr.GetGemConf(reward.type);
 
                     // For gems, reward.level is used as the index into the gem's level list. An
                     // index out of range lands in the catch below.
@@ -316,59 +316,59 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                     spriteIcon.spriteName = gemLevel.icon;
                     spriteIcon.atlas = EquipAtlas;
 
-					name = App.LanguageManager.GetMutiText(gemLevel.nameId);
-					detail = App.LanguageManager.GetMutiText(gemLevel.descId);
+					name = App.Instance.TextMgr.GetMutiText(gemLevel.nameId);
+					detail = App.Instance.TextMgr.GetMutiText(gemLevel.descId);
                 }
 			    else if(DataSysUser.IsItem(reward.type))
                 {
-				    PBItemConf itemConf = App.GameManager.ConfigManager.GetItemConf(reward.type);
+				    PBItemConf itemConf = App.Instance.configMgr.GetItemConf(reward.type);
 				    spriteFrame.spriteName = UIUtils.GetSpriteNameByQuality(itemConf.quality);
 				    bgFrame.spriteName = UIUtils.GetBackgroundNameByQuality(itemConf.quality);
 				    spriteIcon.spriteName = itemConf.icon;
                     spriteIcon.atlas = CommonAtlas;
-				    name = App.LanguageManager.GetMutiText(itemConf.nameId);
-				    detail = App.LanguageManager.GetMutiText(itemConf.descId);
+				    name = App.Instance.TextMgr.GetMutiText(itemConf.nameId);
+				    detail = App.Instance.TextMgr.GetMutiText(itemConf.descId);
                 }
 			    else if(DataSysUser.IsSoul(reward.type))
                 {
-				    PBSoulFragmentConf soulFragment = App.GameManager.ConfigManager.GetSoulConf(reward.type);
+				    PBSoulFragmentConf soulFragment = App.Instance.configMgr.GetSoulConf(reward.type);
 
-				    PBWarriorConf warriorConf = App.GameManager.ConfigManager.GetHeroConf(soulFragment.recruitHeroId);
+				    PBWarriorConf warriorConf = App.Instance.configMgr.GetHeroConf(soulFragment.recruitHeroId);
 				    spriteFrame.spriteName = UIUtils.GetSpriteNameByQuality(warriorConf.hero.quality);
 				    bgFrame.spriteName = UIUtils.GetBackgroundNameByQuality(warriorConf.hero.quality);
 				    spriteIcon.spriteName = warriorConf.icon;
 					spriteIcon.atlas = HeroAtlas;
-					name = App.LanguageManager.GetMutiText(soulFragment.nameId);
-					detail = App.LanguageManager.GetMutiText(warriorConf.hero.descId);
+					name = App.Instance.TextMgr.GetMutiText(soulFragment.nameId);
+					detail = App.Instance.TextMgr.GetMutiText(warriorConf.hero.descId);
                 }
 			    else if(GlobalTypeExtension.IsHero((GlobalType)reward.type))
                 {
-                    PBWarriorConf warriorConf = App.GameManager.ConfigManager.GetHeroConf(reward.type);
+                    PBWarriorConf warriorConf = App.Instance.configMgr.GetHeroConf(reward.type);
 				    spriteFrame.spriteName = UIUtils.GetSpriteNameByQuality(warriorConf.hero.quality);
 				    bgFrame.spriteName = UIUtils.GetBackgroundNameByQuality(warriorConf.hero.quality);
 				    spriteIcon.spriteName = warriorConf.icon;
 					spriteIcon.atlas = HeroAtlas;
-					name = App.LanguageManager.GetMutiText(warriorConf.nameId);
-					detail = App.LanguageManager.GetMutiText(warriorConf.hero.descId);
+					name = App.Instance.TextMgr.GetMutiText(warriorConf.nameId);
+					detail = App.Instance.TextMgr.GetMutiText(warriorConf.hero.descId);
                 }    
 			    else if(GlobalTypeExtension.IsSoldier((GlobalType)reward.type))
                 {
-				    PBWarriorConf warriorConf = App.GameManager.ConfigManager.GetWarriorConf(reward.type);
+				    PBWarriorConf warriorConf = App.Instance.configMgr.GetWarriorConf(reward.type);
 				    spriteFrame.spriteName = UIUtils.GetSpriteNameByQuality(2);
 				    bgFrame.spriteName = UIUtils.GetBackgroundNameByQuality(2);
 				    spriteIcon.spriteName = warriorConf.icon;
 					spriteIcon.atlas = HeroAtlas;
-					name = App.LanguageManager.GetMutiText(warriorConf.nameId);
+					name = App.Instance.TextMgr.GetMutiText(warriorConf.nameId);
                 }
 			    else if(DataSysUser.IsArtifact(reward.type))
                 {
-				    PBArtifactConf artifact = App.GameManager.ConfigManager.GetArtifactConf(reward.type);
+				    PBArtifactConf artifact = App.Instance.configMgr.GetArtifactConf(reward.type);
 				    spriteFrame.spriteName = GetSpriteNameByQuality(artifact.quality);
 				    bgFrame.spriteName = GetBackgroundNameByQuality(artifact.quality);
 				    spriteIcon.spriteName = artifact.icon;
 					spriteIcon.atlas = ArtifactAtlas;
 					name = artifact.name;
-					detail = App.LanguageManager.GetMutiText(artifact.info);
+					detail = App.Instance.TextMgr.GetMutiText(artifact.info);
                     if (objArti != null)
                     {
                         objArti.SetActive(true);
@@ -376,8 +376,8 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 }
 			    else if(DataSysUser.IsArtifactFragment(reward.type))
                 {
-                    PBArtifactFragmentConf artifactFragmentConf = App.GameManager.ConfigManager.GetArtifactFragmentConf(reward.type);
-                    PBArtifactConf artifact = App.GameManager.ConfigManager.GetArtifactConf(artifactFragmentConf.synthesisArtifactGid);
+                    PBArtifactFragmentConf artifactFragmentConf = App.Instance.configMgr.GetArtifactFragmentConf(reward.type);
+                    PBArtifactConf artifact = App.Instance.configMgr.GetArtifactConf(artifactFragmentConf.synthesisArtifactGid);
                     spriteFrame.spriteName = GetSpriteNameByQuality(artifact.quality);
                     bgFrame.spriteName = GetBackgroundNameByQuality(artifact.quality);
                     Debug.LogError(artifact.quality);
@@ -387,7 +387,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
 
                     //修改ICon
                     ChangeArtifactIconByIndex(ref spriteFrame, 13);
-					detail = App.LanguageManager.GetMutiText(artifactFragmentConf.desc);
+					detail = App.Instance.TextMgr.GetMutiText(artifactFragmentConf.desc);
                     if (objFragment != null)
                     {
                         objFragment.SetActive(true);
@@ -397,13 +397,13 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 {
 					spriteIcon.spriteName = "icon_mojo";
 					spriteIcon.atlas = CommonAtlas;
-					name = App.LanguageManager.GetMutiText("text_685");
+					name = App.Instance.TextMgr.GetMutiText("text_685");
                 }
                 else if (reward.type == 98000001)
                 {
 					spriteIcon.spriteName = "icon_gold";
 					spriteIcon.atlas = CommonAtlas;
-					name = App.LanguageManager.GetMutiText("text_475");
+					name = App.Instance.TextMgr.GetMutiText("text_475");
                 }
                 else
                 {

@@ -74,7 +74,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             {
                 if (null == mConnectionComp)
                 {
-                    mConnectionComp = m_logicObj.GetComp(SampleObjComps.Connection) as ConnectionComp;
+                    mConnectionComp = m_logicObj.GetComp(LogicObjCompID.RoadConnection) as ConnectionComp;
                     if (null != mConnectionComp)
                     {
                         // Any link change to a neighbouring wall resizes this obstacle.

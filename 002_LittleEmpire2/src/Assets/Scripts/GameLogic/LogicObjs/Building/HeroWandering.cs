@@ -43,14 +43,14 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         private void OnEnable()
         {
-            App.appLogic.eventMgr.RegisterHandler("ArriveHome", BackHome);
+            App.Instance.EventMgr.RegisterHandler("ArriveHome", BackHome);
 
-            var firstBuilding = App.appLogic.mGameManager.GetFirstBuildingByType(10000014);
+            var firstBuilding = App.Instance.LogicSceneMgr.GetFirstBuildingByType(10000014);
             curBuildingId = firstBuilding.uniqueID;
 
             heroIDs.Clear();
 
-            DataSysWarrior dataSysWarrior = App.appLogic.dataManager.GetDataSys((int)DataIdType.Warrior) as DataSysWarrior;
+            DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
             Dictionary<long, PBViewHero> heros = dataSysWarrior.GetHeroDic();
 
             foreach (PBViewHero hero in heros.Values)
@@ -60,7 +60,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
             wanderIDs.Clear();
 
-            DataSysUser user = App.appLogic.dataManager.GetDataSys((int)DataIdType.User) as DataSysUser;
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             int cityLevel = user.userInfo.cityLevel;
             
             // Integer division sets the cap: city level 1 allows 1 hero, level 4 allows 3, level 5
@@ -72,7 +72,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         private void OnDisable()
         {
-            App.appLogic.eventMgr.UnRegisterHandler("ArriveHome", BackHome);
+            App.Instance.EventMgr.UnRegisterHandler("ArriveHome", BackHome);
         }
 
         private void WaitNext()

@@ -1,4 +1,4 @@
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base.View;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -31,14 +31,14 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         public void OnEnable()
         {
-            LittleEmpire2.App.ࠎ.eqz.RegisterHandler("HarvestSoldier", HarvestSoldier);
-            LittleEmpire2.App.ࠎ.eqz.RegisterHandler("SoldierGo", SoldierGo);
+            App.Instance.EventMgr.RegisterHandler("HarvestSoldier", HarvestSoldier);
+            App.Instance.EventMgr.RegisterHandler("SoldierGo", SoldierGo);
         }
 
         public void OnDisable()
         {
-            LittleEmpire2.App.ࠎ.eqz.UnRegisterHandler("HarvestSoldier", HarvestSoldier);
-            LittleEmpire2.App.ࠎ.eqz.UnRegisterHandler("SoldierGo", SoldierGo);
+            App.Instance.EventMgr.UnRegisterHandler("HarvestSoldier", HarvestSoldier);
+            App.Instance.EventMgr.UnRegisterHandler("SoldierGo", SoldierGo);
 
             // Parked events are dropped on disable, so soldiers parked before that are never
             // released.
@@ -137,9 +137,9 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         {
             // Soldiers spawn at the first building of the given type, so one of that type must
             // exist.
-            LogicObj buliding = LittleEmpire2.App.ࠎ.ࢇ.GetFirstBuildingByType(type);
+            LogicObj buliding = App.Instance.LogicSceneMgr.GetFirstBuildingByType(type);
 
-            LogicObjFactory.CreateHarvestSoldier(SysUtil.CreateGUID(), heroId, buliding.ࡥ, buildingId);
+            LogicObjFactory.CreateHarvestSoldier(SysUtil.CreateGUID(), heroId, buliding.DataID, buildingId);
         }
     }
 }

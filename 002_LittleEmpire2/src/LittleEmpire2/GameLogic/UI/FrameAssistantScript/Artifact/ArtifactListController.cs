@@ -70,7 +70,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
             _scrollView = GetComponent<UIScrollView>();
             // Subscribed in Start, so OnDestroy only unsubscribes when Start has run and set this
             // field.
-            _dataSysUser = (DataSysUser)App.Instance._INetwork.GetDataSys(DataSysType.USER);
+            _dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             _dataSysUser.ArtifactChange += OnDataChange;
         }
 
@@ -148,7 +148,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
 
         public void RefreshData()
         {
-            var artifactFrame = (ArtifactFrame)App.Instance._LogicGUI.GetFrame(FrameAlias.ArtifactFrame);
+            var artifactFrame = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Artifact);
             bool blockEquip = false;
             long blockWornID = -1;
             // Without the artifact frame, no hero is blocked and all equipped artifacts pass the
@@ -159,7 +159,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
                 Logger.Log("Block equip worn ID: " +blockWornID);
             }
 
-            DataSysUser bagUser = (DataSysUser)App.Instance._INetwork.GetDataSys(DataSysType.USER);
+            DataSysUser bagUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             _rawData = bagUser.britishIsles.artifacts;
 
             var listData = _rawData.Where(

@@ -54,7 +54,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
         private void Start()
         {
             _scrollView = GetComponent<UIScrollView>();
-            _dataSysUser = (DataSysUser)App.Instance._INetwork.GetDataSys(DataSysType.USER);
+            _dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             // Subscribes to ArtifactChange, so the equipment list rebuilds on the same event as
             // the artifact list.
             _dataSysUser.ArtifactChange += OnDataChange;
@@ -126,7 +126,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
 
         public void RefreshData()
         {
-            DataSysUser bagUser = (DataSysUser)App.Instance._INetwork.GetDataSys(DataSysType.USER);
+            DataSysUser bagUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             _rawData = bagUser.britishIsles.equips;
             
             var listData = _rawData.Where(

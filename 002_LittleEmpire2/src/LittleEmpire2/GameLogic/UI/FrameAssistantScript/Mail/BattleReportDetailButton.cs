@@ -61,7 +61,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
                 BattleResultFrame.Playback = playbackData;
                 BattleResultFrame.IsReplay = true;
                 // All static frame data must be set before frame 301 is activated.
-                App.GameManager.FrameManager.Active(301);
+                App.Instance.GUIFrameMgr.Active(301);
             }
             else
             {

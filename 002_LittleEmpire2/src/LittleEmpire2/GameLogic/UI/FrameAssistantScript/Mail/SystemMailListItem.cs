@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 
             if (!IsSystemMail)
             {
-                string iconName = App.GetInstance().dataManager.GetAvatarIconName(data.FromAvatarID);
+                string iconName = App.Instance.configMgr.GetAvatarIconName(data.FromAvatarID);
                 // If the avatar has no icon name, the read/unread sprite stays in place.
                 if (iconName != null)
                 {
@@ -88,15 +88,15 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
                 Logger.Log("Initiating SysMailContentFrame.");
                 // Here the frame is activated before its data is set, the reverse of the order in
                 // MailListItem.
-                App.GetInstance().mFrame.Active(22);
-                SysMailContentFrame frame = App.GetInstance().mFrame.GetFrame(22) as SysMailContentFrame;
+                App.Instance.GUIFrameMgr.Active(22);
+                SysMailContentFrame frame = App.Instance.GUIFrameMgr.GetFrame(22) as SysMailContentFrame;
                 frame.dir = m_Data;
             }
             else
             {
                 Logger.Log("Initiating PlayerMailContentFrame.");
-                App.GetInstance().mFrame.Active(23);
-                PlayerMailContentFrame frame = App.GetInstance().mFrame.GetFrame(23) as PlayerMailContentFrame;
+                App.Instance.GUIFrameMgr.Active(23);
+                PlayerMailContentFrame frame = App.Instance.GUIFrameMgr.GetFrame(23) as PlayerMailContentFrame;
                 frame.mMail = m_Data;
             }
         }

@@ -90,11 +90,11 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
                 var ret = title;
                 if (!string.IsNullOrEmpty(TitleMultiTextId))
                 {
-                    var multiText = App.LocalizationManager.GetMutiText(TitleMultiTextId);
+                    var multiText = App.Instance.TextMgr.GetMutiText(TitleMultiTextId);
                     switch(Type)
                     {
                         case MailType.ArenaRankReward:
-                            ret = App.LocalizationManager.GetMutiText("text_690");
+                            ret = App.Instance.TextMgr.GetMutiText("text_690");
                             break;
                     }
                 }
@@ -132,11 +132,11 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
                 var ret = content;
                 if (!string.IsNullOrEmpty(ContentMultiTextId))
                 {
-                    var multiText = App.LocalizationManager.GetMutiText(ContentMultiTextId);
+                    var multiText = App.Instance.TextMgr.GetMutiText(ContentMultiTextId);
                     switch(Type)
                     {
                         case MailType.ArenaRankReward:
-                            multiText = App.LocalizationManager.GetMutiText("text_691");
+                            multiText = App.Instance.TextMgr.GetMutiText("text_691");
                             ret =string.Format(multiText, ContentMultiTextParams[0],ContentMultiTextParams[1]);
                             break;
                     }

@@ -291,14 +291,14 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0 {
         // banner number.
         if (mailType == MailType.AttackReport || mailType == MailType.DefenceReport) {
           return System.String.Format (
-            App.MP.GetMutiText (_localizationKey), playerName, _banner);
+            App.Instance.TextMgr.GetMutiText (_localizationKey), playerName, _banner);
         }
         else if (mailType == MailType.GrabWinReport || mailType == MailType.GrabLostReport) {
           // Grab reports put the localized artifact fragment name for _gridId in the second slot,
           // so _gridId must name a configured fragment.
           return System.String.Format (
-            App.MP.GetMutiText (_localizationKey), playerName, 
-            App.MP.GetMutiText (App.GD.Game.GetArtifactFragmentConf (_gridId).nameId));
+            App.Instance.TextMgr.GetMutiText (_localizationKey), playerName, 
+            App.Instance.TextMgr.GetMutiText (App.Instance.configMgr.GetArtifactFragmentConf (_gridId).nameId));
         }
         else {
           // Any other mail type has no fragment name and gets an empty string.

@@ -1,0 +1,40 @@
+using LittleEmpire2.GameLogic.UI;
+
+namespace LittleEmpire2.GameLogic.GameState
+{
+    /// <summary>
+    /// Shows the loading frame while the scene named in LoadingStateParam loads, then enters the
+    /// state that was pushed as waiting.
+    /// </summary>
+    public class LoadingState : GameState
+    {
+        private bool m_Loaded;
+
+        public LoadingState(int iD) : base(iD)
+        {
+        }
+
+        public override void Enter(GameStateParam param)
+        {
+            LoadingStateParam loadingParam = param as LoadingStateParam;
+            Logger.Log("Loading State Begin: " + loadingParam.targetName);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.Loading);
+            App.Instance.ResMgr.LoadLevel(loadingParam.targetName);
+            m_Loaded = true;
+        }
+
+        public override void Update()
+        {
+            if (m_Loaded)
+            {
+                m_Loaded = false;
+                Mgr.SwitchToWaitingState();
+            }
+        }
+
+        public override void Exit()
+        {
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Loading, false);
+        }
+    }
+}
