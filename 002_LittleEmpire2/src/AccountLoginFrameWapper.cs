@@ -1,7 +1,6 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Global;
 using LittleEmpire2;
 
 public class AccountLoginFrameWapper : MonoBehaviour

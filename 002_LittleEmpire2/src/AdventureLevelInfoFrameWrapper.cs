@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using DataModel;
 using UnityEngine;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;

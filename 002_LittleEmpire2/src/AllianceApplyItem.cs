@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using com.zenmera.highlordserver.proto.common;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 

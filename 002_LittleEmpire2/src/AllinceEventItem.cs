@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using com.zenmera.highlordserver.proto.common;
 using com.zenmera.highlordserver.proto.view;
-using com.zenmera.highlordserver.proto.request;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.Base.Util;
 

@@ -1,10 +1,8 @@
 using UnityEngine;
 
-using com.zenmera.highlordserver.proto.common;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 
-using com.zenmera.highlordserver.proto.request;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.HttpMsgSender;

@@ -4,8 +4,6 @@ using com.zenmera.highlordserver.proto.view;
 
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using com.zenmera.highlordserver.proto.request;
-using com.zenmera.highlordserver.proto.common;
 using LittleEmpire2;
 using System;
 using LittleEmpire2.Base.Util;

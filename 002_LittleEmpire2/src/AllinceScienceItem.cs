@@ -1,8 +1,6 @@
 using UnityEngine;
 using LittleEmpire2;
-using com.zenmera.highlordserver.proto.common;
 using com.zenmera.highlordserver.proto.view;
-using com.zenmera.highlordserver.proto.request;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.HttpMsgSender;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.zenmera.highlordserver.proto.config;
-using DataModel;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 

@@ -1,5 +1,4 @@
 using com.zenmera.highlordserver.proto.config;
-using com.zenmera.highlordserver.proto.data;
 using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2;

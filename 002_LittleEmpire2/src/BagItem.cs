@@ -1,5 +1,4 @@
 using LittleEmpire2;
-using LittleEmpire2.GameLogic.SysWindow;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
 

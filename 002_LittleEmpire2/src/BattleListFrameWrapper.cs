@@ -4,17 +4,14 @@ using System.Linq;
 
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.Base.Log;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.HttpMsgHandler.SoonHandler;
 
 
 using LittleEmpire2.UnityEx;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
-using LittleEmpire2.GameLogic.HttpMsgSender.Soon;
 using LittleEmpire2;
 
 /// <summary>

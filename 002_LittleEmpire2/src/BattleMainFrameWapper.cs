@@ -6,11 +6,8 @@ using System;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using VALRORIO;
-using VALRORIO.Event;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using com.zenmera.framework.resource;
-using com.zenmera.framework.scene;
 
 public class BattleMainFrameWapper : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Controller;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.Storage.Data.Config.v0;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;

@@ -13,14 +13,8 @@ using LittleEmpire2.Base.Sound;
 using com.zenmera.highlordserver.proto;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
-using com.zenmera.highlordserver.proto.control;
-using com.zenmera.highlordserver.proto.state.battle;
 
 using VALRORIO.Data;
-using VALRORIO.Map;
-using VALRORIO.Battle;
-using VALRORIO.Battle.Ownership;
-using VALRORIO.Type;
 using VALRORIO.Highlord;
 
 using Pathfinding;

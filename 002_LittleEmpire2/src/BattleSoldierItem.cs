@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.Base.Data;
 using LittleEmpire2;
 using System;
 using com.zenmera.highlordserver.proto.view;
@@ -8,13 +7,7 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic;
-using com.zenmera.mxdz.server.networkentity;
-using com.zenmera.mxdz.server.message;
-using LittleEmpire2.GameLogic.DataCenters;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.LogicObjs.LogicMap;
-using LittleEmpire2.GameLogic.Comp;
-using LittleEmpire2.GameLogic.Comp.Buff;
 
 /// <summary>
 /// Shows the name and stage count for one unit. isHeroOr1001 chooses which static count table

@@ -1,7 +1,6 @@
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using UnityEngine;
-using com.zenmera.framework;
 using com.zenmera.highlordserver.proto.config;
 
 public class BistroFrameWapper : MonoBehaviour

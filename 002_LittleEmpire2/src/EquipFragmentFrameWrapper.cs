@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NDGUICommon;
 using com.zenmera.highlordserver.proto;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NDGUICommon;
 using com.zenmera.highlordserver.proto.view;
 using System;
 using LittleEmpire2;

@@ -3,7 +3,6 @@ using UnityEngine;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.ClientConf;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Role;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2.GameLogic.UI;

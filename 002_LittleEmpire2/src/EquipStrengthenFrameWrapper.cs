@@ -1,26 +1,14 @@
 using JsonFx.Json;
-using com.zenmera.framework;
-using com.zenmera.framework.asset;
-using com.zenmera.framework.graphics;
-using com.zenmera.framework.update;
 using com.zenmera.highlordserver.proto;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
-using com.net.u2.protoBuf;
 using LittleEmpire2;
 using LittleEmpire2.Base.InfiniteList;
-using LittleEmpire2.Base.IO;
-using LittleEmpire2.ClientData;
-using LittleEmpire2.Core.View;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.ClientConf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.Guide;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.Logic;
-using LittleEmpire2.Scene;
-using LittleEmpire2.UI;
 using UnityEngine;
 
 /// <summary>

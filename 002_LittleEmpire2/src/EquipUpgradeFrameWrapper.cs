@@ -12,7 +12,6 @@ using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.Base.ResMgr;
 using LittleEmpire2.Base.InfiniteList;
-using LittleEmpire2.GameLogic.DataModel;
 
 /// <summary>
 /// Screen for upgrading equipment: fills the active category list, keeps a 3D forge model under

@@ -3,7 +3,6 @@ using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.Misc;
 using LittleEmpire2;
 
 /// <summary>

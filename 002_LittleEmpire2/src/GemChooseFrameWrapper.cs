@@ -5,7 +5,6 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.Table;
 
 public class GemChooseFrameWrapper : MonoBehaviour 
 {

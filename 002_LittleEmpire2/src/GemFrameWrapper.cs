@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using LittleEmpire2;
-using LittleEmpire2.Base.IO;
 using LittleEmpire2.Base.ResMgr;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;

@@ -2,7 +2,6 @@ using UnityEngine;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.UI.Misc;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2;
 

@@ -3,7 +3,6 @@ using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using ProtoConf;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2;
 

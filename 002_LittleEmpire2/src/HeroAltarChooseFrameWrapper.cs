@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using proto = com.zenmera.highlordserver.proto;
-using GameFramework;
 using LittleEmpire2;
 using LittleEmpire2.UnityEx;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.NetPackage;
 using LittleEmpire2.GameLogic.UI.Utils;
 
 /// <summary>

@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using LittleEmpire2;
-using LittleEmpire2.InitConfig;
 using LittleEmpire2.UnityEx;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
-using GameFramework;
 using proto = com.zenmera.highlordserver.proto;
 using proto_config = com.zenmera.highlordserver.proto.config;
 using proto_view = com.zenmera.highlordserver.proto.view;
-using LittleEmpire2.GameLogic.NetPackage;
 using LittleEmpire2.GameLogic.UI.Utils;
 
 public class HeroAltarFrameWrapper : MonoBehaviour

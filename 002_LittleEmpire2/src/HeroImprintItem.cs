@@ -4,9 +4,7 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using com.zenmera.highlordserver.proto.view;
-using com.zenmera.highlordserver.proto.com;
 using System.Collections.Generic;
-using ProtoConf;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using com.zenmera.highlordserver.proto.view;
-using com.zenmera.highlordserver.proto.com;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2;
 

@@ -7,7 +7,6 @@ using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.GameLogic.LogicObjs.LogicHelper;
 using VALRORIO;
 using VALRORIO.Utils;
 using VALRORIO.Data;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.Base.RenderSys;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.Base.RenderSys;
 using LittleEmpire2;
 
 /// <summary>

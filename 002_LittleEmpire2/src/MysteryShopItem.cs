@@ -8,7 +8,6 @@ using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.UI.MysteryShopFrame;
 
 /// <summary>
 /// Shop row that trades altar sacrifice points for one item, one exchange per entry.

@@ -6,7 +6,6 @@ using LittleEmpire2.GameLogic.UI.LogicFrame;
 
 using LittleEmpire2.UnityEx;
 
-using LittleEmpire2.Core.Util;
 
 using UnityEngine;
 using System.Collections.Generic;

@@ -5,8 +5,6 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.Base.InfiniteList;
-using com.zenmera.highlordserver.proto.plan;
-using com.zenmera.highlordserver.proto.server;
 
 public class ServerSelectFrameWapper : MonoBehaviour {
 	private InfiniteListPopulator InfiniteListPopulator;

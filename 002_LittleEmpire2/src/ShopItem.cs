@@ -2,7 +2,6 @@ using UnityEngine;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.SysWindow;
 using LittleEmpire2.GameLogic.UI;
 
 using LittleEmpire2.GameLogic.UI.Utils;

@@ -1,9 +1,6 @@
-using LittleEmpire2.GameLogic.SysWindow;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.Unit;
-using LittleEmpire2.Data;
 using LittleEmpire2.GameLogic.LogicObjs;
 
 using UnityEngine;

@@ -1,10 +1,7 @@
 using LittleEmpire2;
-using LittleEmpire2.GameLogic.SysWindow;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.Unit;
-using LittleEmpire2.Data;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.Base.ResMgr;
 

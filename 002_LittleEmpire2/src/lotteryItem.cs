@@ -4,7 +4,6 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.LocalData;
 using LittleEmpire2.UnityEx;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;

@@ -46,7 +46,7 @@ namespace HighlordVALRORIO
             List<int> teamIds = new List<int>();
             foreach (KeyValuePair<int, WarriorConfig[]> pair in team)
             {
-                if (pair.Value[0].inLevelSet)
+                if (pair.Value[0].isHero)
                 {
                     teamIds.Add(pair.Key);
                 }
@@ -157,13 +157,13 @@ namespace HighlordVALRORIO
             // Throws if userLevel has no entry in the limits passed to SetUserLevelLimit.
             UserLevelLimit limit = m_levelLimits[userLevel];
 
-            Data.HeroInfo newHeroInfo = new Data.HeroInfo(heroInfo.Config.gid, userLevel, limit.heroUpgrade);
+            Data.HeroInfo newHeroInfo = new Data.HeroInfo(heroInfo.Config.configID, userLevel, limit.heroUpgrade);
 
-            newHeroInfo.equipInfo = CreateEquipsInfo(heroInfo.equipInfo, limit.equipLevel);
-            newHeroInfo.achievementInfo = CreateArtifactInfo(heroInfo.achievementInfo);
-            newHeroInfo.gemInfo = CreateGemsInfo(heroInfo.gemInfo, limit.gemLevel);
+            newHeroInfo.equipDatas = CreateEquipsInfo(heroInfo.equipDatas, limit.equipLevel);
+            newHeroInfo.artifactData = CreateArtifactInfo(heroInfo.artifactData);
+            newHeroInfo.equipGemDatas = CreateGemsInfo(heroInfo.equipGemDatas, limit.gemLevel);
             
-            Data.ArmyInfo friends = CreateMaxFriendArmy(heroInfo.Config.gid, limit.heroUpgrade);
+            Data.ArmyInfo friends = CreateMaxFriendArmy(heroInfo.Config.configID, limit.heroUpgrade);
             return (Hero)ArmyHelper.CreateWarrior(newHeroInfo, friends, 0);
         }
 

@@ -46,7 +46,7 @@ namespace HighlordVALRORIO
             }
 			// A warrior's side is fixed when it is added, by comparing its army with the battle's
 			// left army.
-			bool isLeft = warrior.army == m_battle.LeftArmy;
+			bool isLeft = warrior.Army == m_battle.leftArmy;
 			m_logs.Add(new WarriorLog(warrior, isLeft, m_writer));
 		}
 		
@@ -105,45 +105,45 @@ namespace HighlordVALRORIO
 			// spellType 0 is logged without a source.
 			if (spellType == 0)
 			{
-				string log = "Frame=" + warrior.battle.Frame 
+				string log = "Frame=" + warrior.BattleManager.Frame 
 					+ " spellType=0, target warrior={0}, pos=({4},{5}), target army={1}, damage={2:0.0}, damageType={3}";
-				log = string.Format(log, warrior.ServerId, isLeft ? "left" : "right",
-				                    deltaHp, damageType.ToString(), warrior.X, warrior.Y);
+				log = string.Format(log, warrior.Info, isLeft ? "left" : "right",
+				                    deltaHp, damageType.ToString(), warrior.CurrX, warrior.CurrY);
 				writer.WriteLine(log);
 			}
 			else
 			{
 				// The source's side is worked out relative to the target. The same army means the
 				// same side, and any other army means the opposite side.
-				bool isSrcLeft = (source.army == warrior.army) ? isLeft : !isLeft;
+				bool isSrcLeft = (source.Army == warrior.Army) ? isLeft : !isLeft;
 				// Frame xxx(帧数) spellType xxx(法术类型) warrior xxx(谁) damage xxx(受到了多少伤害（回血为负数）)
-				string log = "Frame=" + warrior.battle.Frame 
+				string log = "Frame=" + warrior.BattleManager.Frame 
 					+ " spellType={0},target warrior={1}, pos=({7},{8}), target army={2},source warrior={3},pos=({9},{10}),source army={4},damage={5:0.0}, damageType={6}";
-				log = string.Format(log, spellType, warrior.ServerId, isLeft ? "left" : "right"
-				                    , source.ServerId, isSrcLeft ? "left" : "right", deltaHp, damageType.ToString(), 
-				                    warrior.X, warrior.Y, source.X, source.Y);
+				log = string.Format(log, spellType, warrior.Info, isLeft ? "left" : "right"
+				                    , source.Info, isSrcLeft ? "left" : "right", deltaHp, damageType.ToString(), 
+				                    warrior.CurrX, warrior.CurrY, source.CurrX, source.CurrY);
 				writer.WriteLine(log);
 			}
 		}
 		public void OnStateChanged(Warrior.State newState, Warrior.State oldState)
 		{
-			string log = "Frame=" + warrior.battle.Frame + " warrior=" + warrior.ServerId 
+			string log = "Frame=" + warrior.BattleManager.Frame + " warrior=" + warrior.Info 
 				+ "pos=({0},{1})  army=" + (isLeft ? "left" : "right")
 				+ " newState=" + newState.ToString() + ",oldState=" + oldState.ToString();
-			log = string.Format(log , warrior.X , warrior.Y);
+			log = string.Format(log , warrior.CurrX , warrior.CurrY);
 			writer.WriteLine(log);
 		}
 		public void OnStarAction(VALRORIO.Actions.WarAction action)
 		{
 			string preLog = "Frame={0} warrior={1} pos=({2},{3}), army={4}, WarAction={5} ";
-			string log = string.Format(preLog, warrior.battle.Frame, warrior.ServerId, warrior.X, warrior.Y, 
+			string log = string.Format(preLog, warrior.BattleManager.Frame, warrior.Info, warrior.CurrX, warrior.CurrY, 
 			                           isLeft ? "left" : "right", action.GetType().ToString());
 			if (action.Target != null)
 			{
 				// The target's side is found the same way as the source side above.
-				bool isTargetLeft = (action.Target.army == warrior.army) ? isLeft : !isLeft;
+				bool isTargetLeft = (action.Target.Army == warrior.Army) ? isLeft : !isLeft;
 				string suffix = " first target={0}, pos=({1},{2}), army={3}";
-				suffix = string.Format(suffix, action.Target.ServerId, action.Target.X, action.Target.Y, isTargetLeft ? "left" : "right");
+				suffix = string.Format(suffix, action.Target.Info, action.Target.CurrX, action.Target.CurrY, isTargetLeft ? "left" : "right");
 				log += suffix;
 			}
 			writer.WriteLine(log);

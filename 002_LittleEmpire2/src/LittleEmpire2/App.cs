@@ -1,3 +1,4 @@
+using LittleEmpire2.Base.InputManager;
 using LittleEmpire2.Base.Multilanguage;
 using LittleEmpire2.Base.NetWork;
 using LittleEmpire2.Base.ResMgr;
@@ -30,6 +31,7 @@ namespace LittleEmpire2
         private WWWFileMgr m_WWWFileMgr = new WWWFileMgr();
         private BundleChecksumMgr m_BundleChecksumMgr = new BundleChecksumMgr();
         private HttpMgr m_HttpMgr = new HttpMgr();
+        private InputMgr m_InputMgr = new InputMgr();
 
         public static App Instance
         {
@@ -49,6 +51,7 @@ namespace LittleEmpire2
         public WWWFileMgr WWWFileMgr { get { return m_WWWFileMgr; } }
         public BundleChecksumMgr BundleChecksumMgr { get { return m_BundleChecksumMgr; } }
         public HttpMgr HttpMgr { get { return m_HttpMgr; } }
+        public InputMgr InputMgr { get { return m_InputMgr; } }
 
         public GUIFrameMgr GUIFrameMgr { get { return m_Game.GUIFrameMgr; } }
         public DataSysMgr DataSysMgr { get { return m_Game.DataSysMgr; } }
@@ -67,6 +70,7 @@ namespace LittleEmpire2
         public void Start()
         {
             Logger.Log("App Start...");
+            BundleMgr.InitBundlePath();
             m_Clock.Start();
             m_TextMgr.Start();
             m_SoundMgr.Start();
@@ -74,6 +78,7 @@ namespace LittleEmpire2
             m_WWWFileMgr.Start();
             m_BundleChecksumMgr.Start();
             m_HttpMgr.Start();
+            m_InputMgr.Start();
             m_Game.Start();
         }
 
@@ -85,6 +90,7 @@ namespace LittleEmpire2
             m_ResMgr.Update();
             m_WWWFileMgr.Update();
             m_HttpMgr.Update();
+            m_InputMgr.Update();
             m_Game.Update();
         }
 

@@ -1,11 +1,9 @@
 using UnityEngine;
-using com.zenmera.utility;
 
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Terrain;
-using com.zenmera.framework.graphics;
 using VALRORIO.Actions;
 
 namespace LittleEmpire2
@@ -103,7 +101,7 @@ namespace LittleEmpire2
                                 switch (skillConf.hitBone)
                                 {
                                     case PBEWarriorAtkHitBone.CHEST:
-                                        Transform chestBone = boneComp.GetBoneTransformByType(EBoneType.CHEST);
+                                        Transform chestBone = boneComp.GetBoneTransformByType(EffectComp.EffectPointType.Point_Custom);
                                         // If the bone is missing the end height keeps its previous
                                         // value.
                                         if (chestBone != null)
@@ -112,7 +110,7 @@ namespace LittleEmpire2
                                         }
                                         break;
                                     case PBEWarriorAtkHitBone.HEAD:
-                                        Transform headBone = boneComp.GetBoneTransformByType(EBoneType.HEAD);
+                                        Transform headBone = boneComp.GetBoneTransformByType(EffectComp.EffectPointType.Point_Head);
                                         if (headBone != null)
                                         {
                                             weaponTargetY = headBone.position.y + warrior.headPositionY;

@@ -1,11 +1,9 @@
 using UnityEngine;
-using com.zenmera.utility;
 
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Terrain;
-using com.zenmera.framework.graphics;
 using VALRORIO.Actions;
 
 namespace LittleEmpire2
@@ -89,7 +87,7 @@ namespace LittleEmpire2
                                 {
                                     if (skillConf.hitBone == PBEWarriorAtkHitBone.CHEST)
                                     {
-                                        Transform chestBone = boneComp.GetBoneTransformByType(EBoneType.CHEST);
+                                        Transform chestBone = boneComp.GetBoneTransformByType(EffectComp.EffectPointType.Point_Custom);
                                         if (chestBone != null)
                                         {
                                             weaponTargetY = chestBone.position.y + warrior.chestPositionY;
@@ -97,7 +95,7 @@ namespace LittleEmpire2
                                     }
                                     else if (skillConf.hitBone == PBEWarriorAtkHitBone.HEAD)
                                     {
-                                        Transform headBone = boneComp.GetBoneTransformByType(EBoneType.HEAD);
+                                        Transform headBone = boneComp.GetBoneTransformByType(EffectComp.EffectPointType.Point_Head);
                                         if (headBone != null)
                                         {
                                             weaponTargetY = headBone.position.y + warrior.headPositionY;

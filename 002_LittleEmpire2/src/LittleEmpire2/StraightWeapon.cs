@@ -1,11 +1,9 @@
 using UnityEngine;
-using com.zenmera.utility;
 
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Terrain;
-using com.zenmera.framework.graphics;
 using VALRORIO.Actions;
 
 namespace LittleEmpire2
@@ -74,7 +72,7 @@ namespace LittleEmpire2
                                 {
                                     if (skillConf.hitBone == PBEWarriorAtkHitBone.CHEST)
                                     {
-                                        Transform chestBone = boneComp.GetBoneTransformByType(EBoneType.CHEST);
+                                        Transform chestBone = boneComp.GetBoneTransformByType(EffectComp.EffectPointType.Point_Custom);
                                         if (chestBone != null)
                                         {
                                             weaponTargetY_tick = chestBone.position.y + warrior.chestPositionY;
@@ -82,7 +80,7 @@ namespace LittleEmpire2
                                     }
                                     else if (skillConf.hitBone == PBEWarriorAtkHitBone.HEAD)
                                     {
-                                        Transform headBone = boneComp.GetBoneTransformByType(EBoneType.HEAD);
+                                        Transform headBone = boneComp.GetBoneTransformByType(EffectComp.EffectPointType.Point_Head);
                                         if (headBone != null)
                                         {
                                             weaponTargetY_tick = headBone.position.y + warrior.headPositionY;

@@ -1,11 +1,9 @@
 using UnityEngine;
-using com.zenmera.utility;
 
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Terrain;
-using com.zenmera.framework.graphics;
 using VALRORIO.Actions;
 
 namespace LittleEmpire2

@@ -93,6 +93,23 @@ namespace VALRORIO
 		        get { return warriors; }
 		    }
 		    
+		    /// <summary>
+		    /// True while one of the heroes casts a tap spell.
+		    /// </summary>
+		    public bool ExtIsCasting
+		    {
+		        get
+		        {
+		            bool casting = false;
+		            heroes.ForeachBreak(delegate(Hero hero)
+		            {
+		                casting = hero.IsSpelling;
+		                return casting;
+		            });
+		            return casting;
+		        }
+		    }
+		    
 		    public bool IsAutoSpell
 		    {
 		        get { return autoSpell; }
@@ -198,7 +215,7 @@ namespace VALRORIO
 		        Hero found = null;
 		        heroes.ForeachBreak(delegate(Hero hero)
 		        {
-		            if (hero.HeroId == id)
+		            if (hero.Info == id)
 		            {
 		                found = hero;
 		                return true;
@@ -213,7 +230,7 @@ namespace VALRORIO
 		    
 		    public bool IsEnemy(Warrior warrior)
 		    {
-		        return !(isLeft == warrior.IsLeft);
+		        return !(isLeft == warrior.team_);
 		    }
 		    
 		    /// <summary>
@@ -230,8 +247,8 @@ namespace VALRORIO
 		            ghosts[owner] = ghostList;
 		        }
 		        
-		        int height = ConfigsManager.Instance.GetWarriorConfig(type, level).Height;
-		        int center = owner.Info.Row + (owner.Info.Height / 2);
+		        int height = ConfigsManager.Instance.GetWarriorConfig(type, level).height;
+		        int center = owner.inf_.Row + (owner.inf_.Height / 2);
 		        // Centring example: an owner on Row 2 with Height 4 has its centre at row 4. Three
 		        // ghosts of height 2 then start at row 4 - 3 = 1. The start is clamped at 0, but
 		        // there is no upper clamp.
@@ -251,11 +268,11 @@ namespace VALRORIO
 		            ghost.SetGhost(owner, duration);
 		            if (isLeft)
 		            {
-		                ghost.PositionLeft = owner.PositionRight;
+		                ghost.MinX = owner.MinTgX;
 		            }
 		            else
 		            {
-		                ghost.PositionRight = owner.PositionLeft;
+		                ghost.MinTgX = owner.MinX;
 		            }
 		            
 		            // A ghost is tracked for its owner only if AddWarrior accepted it. The row
@@ -279,14 +296,14 @@ namespace VALRORIO
 		        {
 		            // For example, with ColumnCount 8 and originX 0, left column 0 maps to X 7 and
 		            // column 7 maps to X 0. On the right side column 0 maps to originX - 8.
-		            warrior.PositionLeft = ((battleManager.ColumnCount - 1) - column) + originX;
+		            warrior.MinX = ((battleManager.ColumnCount - 1) - column) + originX;
 		        }
 		        else
 		        {
-		            warrior.PositionLeft = originX - ((battleManager.ColumnCount - column));
+		            warrior.MinX = originX - ((battleManager.ColumnCount - column));
 		        }
 		        
-		        warrior.Row = row;
+		        warrior.MinY = row;
 		    }
 		    
 		    public void Win()
@@ -346,11 +363,11 @@ namespace VALRORIO
 		                                            // outside the field, and walk in from there.
 		                                            // IsWalkedIn and WalkingProcess measure progress
 		                                            // from this same offset.
-		                                            warrior.PositionRight = originX - 1f;
+		                                            warrior.MinTgX = originX - 1f;
 		                                        }
 		                                        else
 		                                        {
-		                                            warrior.PositionLeft = originX + 1f;
+		                                            warrior.MinX = originX + 1f;
 		                                        }
 		                                        
 		                                        if (WalkInBattle(warrior) != null)
@@ -394,7 +411,7 @@ namespace VALRORIO
 		                            
 		                            WarriorCategory category = warrior.Category;
 		                            List<Warrior> ghostList;
-		                            Warrior.State warriorState = warrior.CurrentState;
+		                            Warrior.State warriorState = warrior.CurrState;
 		                            if (warriorState == Warrior.State.dead)
 		                            {
 		                                // The slot is nulled while Foreach is still running, and
@@ -402,7 +419,7 @@ namespace VALRORIO
 		                                // inside the loop would shift indices that are still being
 		                                // visited.
 		                                row.SetNull(index);
-		                                if (warrior.HasDeathActions)
+		                                if (warrior.IsData)
 		                                {
 		                                    // Warriors with death actions keep updating through
 		                                    // dyingWarriors after they leave the row.
@@ -438,9 +455,9 @@ namespace VALRORIO
 		                                
 		                                // A dying ghost removes itself from its owner's list, so
 		                                // the owner never holds a dead ghost.
-		                                if (warrior.IsGhost)
+		                                if (warrior.HasGhost)
 		                                {
-		                                    ghosts.TryGetValue(warrior.GhostOwner, out ghostList);
+		                                    ghosts.TryGetValue(warrior.GhostTarget, out ghostList);
 		                                    if (ghostList != null)
 		                                    {
 		                                        ghostList.Remove(warrior);
@@ -457,7 +474,7 @@ namespace VALRORIO
 		                                        aliveCount++;
 		                                        if (!isEngaged)
 		                                        {
-		                                            isEngaged = warrior.IsEngaged;
+		                                            isEngaged = warrior.IsAttacking;
 		                                        }
 		                                        
 		                                        break;
@@ -640,7 +657,7 @@ namespace VALRORIO
 		                    {
 		                        weakest = warrior;
 		                    }
-		                    else if (warrior.Hp < weakest.Hp)
+		                    else if (warrior.CurrHp < weakest.CurrHp)
 		                    {
 		                        weakest = warrior;
 		                    }
@@ -687,12 +704,12 @@ namespace VALRORIO
 		    }
 		    
 		    /// <summary>
-		    /// A target must be alive, must not be the enemy army's base, and must not be
+		    /// A target must be alive, must not be the attacker's own army's base, and must not be
 		    /// untargetable. Any base is also excluded when the spell's ExcludeBase is non-zero.
 		    /// </summary>
 		    public static bool IsPossibleTarget(Warrior attacker, Warrior target, SpellConfig spell)
 		    {
-		        return (((target.IsAlive && target != attacker.EnemyArmy.baseWarrior) && (!target.Status.IsUntargetable)) && (!(spell.ExcludeBase != 0 && target.IsBase)));
+		        return (((target.IsAlive && target != attacker.Army.baseWarrior) && target.CanBeTargeted) && (!(spell.ExcludeBase != 0 && target.IsBase)));
 		    }
 		    
 		    public Warrior GetNearestFrontTarget(Warrior attacker, SpellConfig spell)
@@ -735,8 +752,8 @@ namespace VALRORIO
 		        }
 		        
 		        targets.Clear();
-		        float range = config.RangeX;
-		        float width = config.RangeY;
+		        float range = config.radius;
+		        float width = config.range;
 		        blocks.Foreach(delegate(Warrior block)
 		        {
 		            if ((IsPossibleTarget(source, block, config) && IsInFrontArea(source, block, range, width)))
@@ -744,7 +761,7 @@ namespace VALRORIO
 		                targets.Add(block);
 		            }
 		        });
-		        return config.TargetFilter.Filter(source, targets, config.FilterParam, count);
+		        return config.TargetFilter.Filter(source, targets, config.targetPriority, count);
 		    }
 		    
 		    public Warrior[] GetFrontTargets(Warrior attacker, SpellConfig spell, int count)
@@ -757,8 +774,8 @@ namespace VALRORIO
 		        }
 		        
 		        targets.Clear();
-		        float range = config.RangeX;
-		        float width = config.RangeY;
+		        float range = config.radius;
+		        float width = config.range;
 		        foreach (CompactArray<Warrior> row in warriors)
 		        {
 		            row.Foreach(delegate(Warrior warrior)
@@ -770,7 +787,7 @@ namespace VALRORIO
 		            });
 		        }
 		        
-		        Warrior[] result = config.TargetFilter.Filter(source, targets, config.FilterParam, count);
+		        Warrior[] result = config.TargetFilter.Filter(source, targets, config.targetPriority, count);
 		        if (result.Length == 0)
 		        {
 		            // If no units qualify, the search falls back to blocks in front. It uses the
@@ -794,8 +811,8 @@ namespace VALRORIO
 		        }
 		        
 		        targets.Clear();
-		        float y = source.Y;
-		        float height = source.Info.Height;
+		        float y = source.CurrY;
+		        float height = source.inf_.Height;
 		        foreach (CompactArray<Warrior> row in warriors)
 		        {
 		            // Only the first matching warrior in each row is taken, since rows are kept
@@ -814,7 +831,7 @@ namespace VALRORIO
 		            });
 		        }
 		        
-		        return config.TargetFilter.Filter(source, targets, config.FilterParam, count);
+		        return config.TargetFilter.Filter(source, targets, config.targetPriority, count);
 		    }
 		    
 		    /// <summary>
@@ -824,17 +841,17 @@ namespace VALRORIO
 		    /// </summary>
 		    public static bool IsInFrontArea(Warrior attacker, Warrior target, float range, float width)
 		    {
-		        float top = attacker.Top - width;
-		        float bottom = attacker.Bottom + width;
-		        if (top < target.Bottom && bottom > target.Top)
+		        float top = attacker.MinY - width;
+		        float bottom = attacker.MinTgY + width;
+		        if (top < target.MinTgY && bottom > target.MinY)
 		        {
-		            if (attacker.IsLeft)
+		            if (attacker.team_)
 		            {
-		                return target.CenterX - attacker.CenterX >= 0f && attacker.Right + range >= target.Left;
+		                return target.CurrX - attacker.CurrX >= 0f && attacker.MinTgX + range >= target.MinX;
 		            }
 		            else
 		            {
-		                return target.CenterX - attacker.CenterX <= 0f && attacker.Left - range <= target.Right;
+		                return target.CurrX - attacker.CurrX <= 0f && attacker.MinX - range <= target.MinTgX;
 		            }
 		        }
 		        else
@@ -870,7 +887,7 @@ namespace VALRORIO
 		            });
 		        }
 		        
-		        return config.TargetFilter.Filter(source, targets, config.FilterParam, count);
+		        return config.TargetFilter.Filter(source, targets, config.targetPriority, count);
 		    }
 		    
 		    /// <summary>
@@ -882,8 +899,8 @@ namespace VALRORIO
 		        Warrior[] found = GetTraceRandomTargets(caster, spell, 1);
 		        if (found.Length > 0)
 		        {
-		            x = found[0].X;
-		            y = found[0].Y;
+		            x = found[0].CurrX;
+		            y = found[0].CurrY;
 		            return true;
 		        }
 		        
@@ -904,8 +921,8 @@ namespace VALRORIO
 		        }
 		        
 		        targets.Clear();
-		        float rangeX = config.RangeX;
-		        float rangeY = config.RangeY;
+		        float rangeX = config.radius;
+		        float rangeY = config.range;
 		        foreach (CompactArray<Warrior> row in warriors)
 		        {
 		            row.Foreach(delegate(Warrior warrior)
@@ -917,7 +934,7 @@ namespace VALRORIO
 		            });
 		        }
 		        
-		        return config.TargetFilter.Filter(source, targets, config.FilterParam, count);
+		        return config.TargetFilter.Filter(source, targets, config.targetPriority, count);
 		    }
 		    
 		    internal Warrior[] GetParabolaTargets(Warrior attacker, SpellConfig spell, int count)
@@ -932,8 +949,8 @@ namespace VALRORIO
 		        }
 		        
 		        targets.Clear();
-		        float rangeX = config.RangeX;
-		        float rangeY = config.RangeY;
+		        float rangeX = config.radius;
+		        float rangeY = config.range;
 		        config.GetAOETargetPosition(source, out targetX, out targetY);
 		        foreach (CompactArray<Warrior> row in warriors)
 		        {
@@ -946,7 +963,7 @@ namespace VALRORIO
 		            });
 		        }
 		        
-		        return config.TargetFilter.Filter(source, targets, config.FilterParam, count);
+		        return config.TargetFilter.Filter(source, targets, config.targetPriority, count);
 		    }
 		    
 		    internal Warrior[] GetAOETargets(Warrior attacker, float centerX, float centerY, float width, float height, SpellConfig spell)
@@ -984,19 +1001,19 @@ namespace VALRORIO
 		    /// </summary>
 		    public void AddToDead(Warrior warrior)
 		    {
-		        if (warrior.IsCountedAsDead)
+		        if (warrior.NeedWhole)
 		        {
-		            deadWarriors.Add(warrior.Info);
+		            deadWarriors.Add(warrior.inf_);
 		            RemoveHalo(warrior);
 		        }
 		    }
 		    
 		    protected Warrior WalkInBattle(Warrior warrior)
 		    {
-		        if (AddWarrior(warrior, warrior.Lane))
+		        if (AddWarrior(warrior, warrior.inf_.Row))
 		        {
 		            warrior.StartFight();
-		            warrior.StartMove(warrior.MoveSpeed);
+		            warrior.StartMove(warrior.CurrSpeed);
 		            return warrior;
 		        }
 		        
@@ -1016,7 +1033,7 @@ namespace VALRORIO
 		        Hero hero;
 		        if (!warriors[lane].IsFull)
 		        {
-		            bool isGhost = warrior.IsGhost;
+		            bool isGhost = warrior.HasGhost;
 		            if (!isGhost)
 		            {
 		                foreach (CompactArray<Warrior> row in warriors)
@@ -1028,7 +1045,7 @@ namespace VALRORIO
 		                    for (i = row.Count - 1; i >= 0; i--)
 		                    {
 		                        other = row.Get(i);
-		                        if ((!other.IsBase && !other.IsGhost))
+		                        if ((!other.IsBase && !other.HasGhost))
 		                        {
 		                            if (other.IsAlive)
 		                            {
@@ -1107,7 +1124,7 @@ namespace VALRORIO
 		            if (warrior.IsHero)
 		            {
 		                hero = (Hero)(warrior);
-		                hero.SpellControl.AutoSpell = autoSpell;
+		                hero.spell_.isInCallFight = autoSpell;
 		                heroes.Add(hero);
 		            }
 		            else if (warrior.IsBlock)
@@ -1142,7 +1159,7 @@ namespace VALRORIO
 		            // On the left side Column is the rightmost cell, so the start column is
 		            // shifted back by the width minus one. For example Column 7 with Width 3 gives
 		            // start column 5.
-		            startColumn = (info.Column - info.Config.Width) + 1;
+		            startColumn = (info.Column - info.Config.width) + 1;
 		        }
 		        else
 		        {
@@ -1151,7 +1168,7 @@ namespace VALRORIO
 		        
 		        int column = startColumn;
 		        int top = info.Row;
-		        int bottom = top + info.Config.Height;
+		        int bottom = top + info.Config.height;
 		        foreach (CompactArray<WarriorInfo> pending in pendingWarriors)
 		        {
 		            // Pending infos are sorted by the side's comparer, so the scan stops at the
@@ -1165,7 +1182,7 @@ namespace VALRORIO
 		                    int otherStartColumn;
 		                    if (isLeft)
 		                    {
-		                        otherStartColumn = (other.Column - other.Config.Width) + 1;
+		                        otherStartColumn = (other.Column - other.Config.width) + 1;
 		                    }
 		                    else
 		                    {
@@ -1175,7 +1192,7 @@ namespace VALRORIO
 		                    int otherColumn = otherStartColumn;
 		                    if (column > otherColumn)
 		                    {
-		                        int otherBottom = other.Row + other.Config.Height;
+		                        int otherBottom = other.Row + other.Config.height;
 		                        if ((top < otherBottom && bottom > other.Row))
 		                        {
 		                            return false;
@@ -1197,7 +1214,7 @@ namespace VALRORIO
 		            for (int i = row.Count - 1; i >= 0; i--)
 		            {
 		                Warrior warrior = row.Get(i);
-		                if (!warrior.IsGhost)
+		                if (!warrior.HasGhost)
 		                {
 		                    if (!warrior.IsBase && IsBlockedPending(warrior))
 		                    {
@@ -1224,11 +1241,11 @@ namespace VALRORIO
 		    {
 		        if (isLeft)
 		        {
-		            return warrior.Left <= originX;
+		            return warrior.MinX <= originX;
 		        }
 		        else
 		        {
-		            return warrior.Right >= originX;
+		            return warrior.MinTgX >= originX;
 		        }
 		    }
 		    
@@ -1236,11 +1253,11 @@ namespace VALRORIO
 		    {
 		        if (isLeft)
 		        {
-		            return warrior.Right > originX;
+		            return warrior.MinTgX > originX;
 		        }
 		        else
 		        {
-		            return warrior.Left < originX;
+		            return warrior.MinX < originX;
 		        }
 		    }
 		    
@@ -1253,11 +1270,11 @@ namespace VALRORIO
 		    {
 		        if (isLeft)
 		        {
-		            return 1f - ((originX - warrior.Right)) / 1f;
+		            return 1f - ((originX - warrior.MinTgX)) / 1f;
 		        }
 		        else
 		        {
-		            return 1f - ((warrior.Left - originX)) / 1f;
+		            return 1f - ((warrior.MinX - originX)) / 1f;
 		        }
 		    }
 		    
@@ -1267,7 +1284,7 @@ namespace VALRORIO
 		        autoSpell = value;
 		        heroes.Foreach(delegate(Hero hero)
 		        {
-		            hero.SpellControl.AutoSpell = value;
+		            hero.spell_.isInCallFight = value;
 		        });
 		    }
 		    
@@ -1388,8 +1405,8 @@ namespace VALRORIO
 		                {
 		                    info.Column = battleManager.ColumnCount;
 		                    info.Row = 0;
-		                    info.Config.Width = 1;
-		                    info.Config.Height = battleManager.RowCount;
+		                    info.Config.width = 1;
+		                    info.Config.height = battleManager.RowCount;
 		                    placed.Add(info);
 		                }
 		                else if (info.Column < battleManager.ColumnCount)

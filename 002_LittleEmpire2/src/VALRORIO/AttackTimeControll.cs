@@ -27,14 +27,14 @@ namespace VALRORIO
             {
                 foreach (SpellConfig.AttackTime attarckT in attackTime)
                 {
-                    this.mTotalChance += attarckT.chance;
+                    this.mTotalChance += attarckT.relation;
                 }
             }
         }
 
-        public float ExtPlayTime { get { return this.mAttackTimes[this.mIndex].playTime; } }
-        public float ExtTime { get { return this.mAttackTimes[this.mIndex].time; } }
-        public int ExtTargetAmount { get { return this.mAttackTimes[this.mIndex].targetAmount; } }
+        public float ExtPlayTime { get { return this.mAttackTimes[this.mIndex].animationTime; } }
+        public float ExtTime { get { return this.mAttackTimes[this.mIndex].attackTime; } }
+        public int ExtTargetAmount { get { return this.mAttackTimes[this.mIndex].type; } }
 
         /// <summary>
         /// Weighted pick: chances 1, 3 with roll 2.5 gives 2.5-1=1.5, 1.5-3&lt;=0, so index 1. If
@@ -47,7 +47,7 @@ namespace VALRORIO
                 float rand = rd.Random(mTotalChance);
                 for (int i = 0; i < mAttackTimes.Length; i++)
                 {
-                    rand -= mAttackTimes[i].chance;
+                    rand -= mAttackTimes[i].relation;
                     if (rand <= 0)
                     {
                         mIndex = i;

@@ -14,8 +14,8 @@ namespace VALRORIO
 
         public BranchSpell(SpellConfig.BranchSpellConfig config, int forceType, Warrior caster)
         {
-            mConditions = config.mConditions;
-            mSpell = Spell.Create(ConfigsManager.Instance.GetSpellConfig(config.mID, forceType), caster);
+            mConditions = config.condition;
+            mSpell = Spell.Create(ConfigsManager.Instance.GetSpellConfig(config.spellID, forceType), caster);
         }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace VALRORIO
         {
             get
             {
-                Actions.Bullet bullet = this.mSpell.mCaster.ExtBullet;
+                Actions.Bullet bullet = this.mSpell.mCaster.bullet_;
                 bullet.Initiate(mSpell.mCaster, mSpell.mConfig);
                 return mConditions.Pass(bullet);
             }

@@ -120,7 +120,7 @@ namespace VALRORIO
                 UpdateTotalValue();
             }
 
-            return statusList.ExtIsEmpty;
+            return statusList.IsEmpty;
         }
 
         /// <summary>

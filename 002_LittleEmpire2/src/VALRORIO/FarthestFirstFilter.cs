@@ -30,25 +30,25 @@ namespace VALRORIO
 					// Distance is counted in half-units, and Math.Round rounds halves to even:
 					// 3.26 gives round(6.52)=7, so -70; 1.25 gives round(2.5)=2, so -20.
 					target.sortScore += -(float)System.Math.Round((double)(distance * 2f)) * 10f;
-					target.sortScore += System.Math.Abs(caster.lane - target.lane);
+					target.sortScore += System.Math.Abs(caster.CurrY - target.CurrY);
 					
-					WarriorInfo info = target.info;
+					WarriorInfo info = target.inf_;
 					target.sortScore += info.sortWeight * 0.01f + info.subSortWeight * 0.001f;
 					switch (priority)
 					{
 					case SpellConfig.TargetPriority.hero:
-						if (!target.isHero)
+						if (!target.IsHero)
 						{
 							// 10000 sets non-heroes in a band apart from heroes.
 							target.sortScore += 10000f;
 						}
 						break;
 					case SpellConfig.TargetPriority.heroWeakest:
-						if (!target.isHero)
+						if (!target.IsHero)
 						{
 							target.sortScore += 10000f;
 						}
-						target.sortScore += target.healthRatio * 10000f;
+						target.sortScore += target.HpRate * 10000f;
 						break;
 					}
 				}

@@ -52,8 +52,8 @@ namespace VALRORIO
                     {
                         if (mTimer > 30)
                         {
-                            if (mArmy1.ExtWarriorAmount == this.mActuallyAmount1 
-                                && mArmy2.ExtWarriorAmount == this.mActuallyAmount2 
+                            if (mArmy1.AliveCount == this.mActuallyAmount1 
+                                && mArmy2.AliveCount == this.mActuallyAmount2 
                                 && this.VerifyArmy(this.mArmy1) && this.VerifyArmy(this.mArmy2))
                             {
                                 return true;
@@ -95,15 +95,15 @@ namespace VALRORIO
         private void Reset()
         {
             mTimer = 0;
-            mActuallyAmount1 = mArmy1.ExtWarriorAmount;
-            mActuallyAmount2 = mArmy2.ExtWarriorAmount; 
+            mActuallyAmount1 = mArmy1.AliveCount;
+            mActuallyAmount2 = mArmy2.AliveCount; 
             this.Reset(mArmy1);
             this.Reset(mArmy2);
         }
 
         private bool VerifyArmy(Army army)
         {
-            CompactArray<Warrior>[] lines = army.ExtWarriorLines;
+            CompactArray<Warrior>[] lines = army.Warriors;
             foreach (CompactArray<Warrior> arr in lines)
             {
                 bool hasInValidWarrior = false;
@@ -128,7 +128,7 @@ namespace VALRORIO
 
         private void Reset(Army army)
         {
-            CompactArray<Warrior>[] lines = army.ExtWarriorLines;
+            CompactArray<Warrior>[] lines = army.Warriors;
             foreach (CompactArray<Warrior> arr in lines)
             {
                 arr.Foreach(delegate(Warrior war)

@@ -51,7 +51,7 @@ namespace VALRORIO
         /// </summary>
         public void Buff(Warrior target)
         {
-            Actions.Bullet sourceEffect = this.mOwner.ExtBullet;
+            Actions.Bullet sourceEffect = this.mOwner.bullet_;
             sourceEffect.Initiate(this.mOwner, mSpellConfig);
             mEffectConfig.ExecuteDirect(sourceEffect, mOwner, target, 1);
         }
@@ -63,7 +63,7 @@ namespace VALRORIO
 
         public int GetSpellType()
         {
-            return mSpellConfig.mIndex;
+            return mSpellConfig.configID;
         }
     }
 }

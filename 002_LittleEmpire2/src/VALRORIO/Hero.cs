@@ -39,7 +39,7 @@ namespace VALRORIO
         /// </summary>
         public void PostTapSpell(int spellID)
         {
-            mBattle.PostManipulation(new TapSpellManipulation(this.ExtID, this.mSide, spellID));
+            mgr_.PostManipulation(new TapSpellManipulation(this.Info, this.team_, spellID));
         }
 
         /// <summary>

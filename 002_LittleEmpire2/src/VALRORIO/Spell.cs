@@ -48,13 +48,13 @@ namespace VALRORIO
         {
             this.mConfig = config;
             this.mCaster = caster;
-            this.mAttack = new AttackTimeControll(config.mAttackTimes);
-            if (config.mBranchSpells != null && config.mBranchSpells.Length > 0)
+            this.mAttack = new AttackTimeControll(config.attackTimes);
+            if (config.branchSpells != null && config.branchSpells.Length > 0)
             {
-                this.mBranchSpells = new BranchSpell[config.mBranchSpells.Length];
+                this.mBranchSpells = new BranchSpell[config.branchSpells.Length];
                 for (int i = 0; i < this.mBranchSpells.Length; i++)
                 {
-                    this.mBranchSpells[i] = new BranchSpell(config.mBranchSpells[i], config.mForceType, caster);
+                    this.mBranchSpells[i] = new BranchSpell(config.branchSpells[i], config.level, caster);
                 }
             }
         }
@@ -71,7 +71,7 @@ namespace VALRORIO
 
         public bool IsTrigged
         {
-            get { return this.mCaster.mRandom.RandomBoolean(this.mConfig.mChance); }
+            get { return this.mCaster.MgrRandom.RandomBoolean(this.mConfig.triggerChance); }
         }
 
         internal bool IsReady
@@ -86,7 +86,7 @@ namespace VALRORIO
         {
             get
             {
-                float rt = this.mCDTime / this.mConfig.mCD;
+                float rt = this.mCDTime / this.mConfig.cooldownTime;
                 if (rt < 0)
                 {
                     return 0;
@@ -104,33 +104,33 @@ namespace VALRORIO
         {
             get
             {
-                return this.mConfig.mCD - this.mCDTime;
+                return this.mConfig.cooldownTime - this.mCDTime;
             }
         }
 
         public int ExtIndex
         {
-            get { return this.mConfig.mIndex; }
+            get { return this.mConfig.configID; }
         }
 
         public int ExtForceType
         {
-            get { return this.mConfig.mForceType; }
+            get { return this.mConfig.level; }
         }
 
         public bool ExtIsAttackLaunched
         {
-            get { return this.mConfig.mTriggerType == SpellConfig.TriggerType.attackToLaunch; }
+            get { return this.mConfig.triggerType == SpellConfig.TriggerType.attackToLaunch; }
         }
 
         public bool ExtIsTapLaunched
         {
-            get { return this.mConfig.mTriggerType == SpellConfig.TriggerType.tapToLaunch; }
+            get { return this.mConfig.triggerType == SpellConfig.TriggerType.tapToLaunch; }
         }
 
         public SpellConfig.TriggerType ExtTriggerType
         {
-            get { return this.mConfig.mTriggerType; }
+            get { return this.mConfig.triggerType; }
         }
 
         public int ExtTargetAmount
@@ -159,7 +159,7 @@ namespace VALRORIO
         /// </summary>
         public void SetTargets(Warrior[] target)
         {
-            switch (this.mConfig.mExecType)
+            switch (this.mConfig.execType)
             {
                 case SpellConfig.SpellExecuteType.trace:
                     {
@@ -171,8 +171,8 @@ namespace VALRORIO
 
                         if (this.mTargets != null)
                         {
-                            mAOEX = this.mTargets[0].X;
-                            mAOEZ = this.mTargets[0].Z;
+                            mAOEX = this.mTargets[0].CurrX;
+                            mAOEZ = this.mTargets[0].CurrY;
                         }
                         break;
                     }
@@ -192,13 +192,13 @@ namespace VALRORIO
                 {
                     foreach (BranchSpell bs in mBranchSpells)
                     {
-                        if (bs.mSpell.mConfig.mExecType == SpellConfig.SpellExecuteType.trace && bs.ExtCanLaunch && bs.mSpell.mConfig.FindTraceTargets(this.mCaster) != null)
+                        if (bs.mSpell.mConfig.execType == SpellConfig.SpellExecuteType.trace && bs.ExtCanLaunch && bs.mSpell.mConfig.FindTraceTargets(this.mCaster) != null)
                         {
                           return  true;
                         }
                     }
                 }
-                if (this.mConfig.mExecType == SpellConfig.SpellExecuteType.trace)
+                if (this.mConfig.execType == SpellConfig.SpellExecuteType.trace)
                 {
                     return this.mConfig.FindTraceTargets(this.mCaster) != null;
                 }
@@ -214,12 +214,12 @@ namespace VALRORIO
         {
             get
             {
-                if (this.mCaster.mVault > 0 && !this.mCaster.IsAnyFlagOn(mConfig.mCheckEnergyOnFlags))
+                if (this.mCaster.CanEnergyAttackState > 0 && !this.mCaster.IsAnyFlagOn(mConfig.flags))
                 {
                     return true;
                 }
 
-                if (this.mCaster.mIsCasting)
+                if (this.mCaster.IsSpelling)
                 {
                     return true;
                 }
@@ -235,15 +235,15 @@ namespace VALRORIO
         {
             get
             {
-                if (this.mPrepareBusyFrame != this.mCaster.mBattle.ExtFrameCount)
+                if (this.mPrepareBusyFrame != this.mCaster.BattleManager.Frame)
                 {
                     this.mBusyCaseID = -1;
                     if (this.IsReady)
                     {
-                        this.mBusyCaseID = this.mCaster.mVault;
+                        this.mBusyCaseID = this.mCaster.CanEnergyAttackState;
                         if (this.mBusyCaseID > 0)
                         {
-                            if (this.mCaster.IsAnyFlagOn(this.mConfig.mCheckEnergyOnFlags))
+                            if (this.mCaster.IsAnyFlagOn(this.mConfig.flags))
                             {
                                 this.mBusyCaseID = Spell.BusyForEffect;
                             }
@@ -254,7 +254,7 @@ namespace VALRORIO
                         }
                     }
 
-                    this.mPrepareBusyFrame = this.mCaster.mBattle.ExtFrameCount;
+                    this.mPrepareBusyFrame = this.mCaster.BattleManager.Frame;
                 }
                 return mBusyCaseID;
             }
@@ -267,7 +267,7 @@ namespace VALRORIO
         internal static Spell Create(SpellConfig config, Warrior caster)
         {
             Spell rt;
-            if (config.mTriggerType == SpellConfig.TriggerType.tapToLaunch)
+            if (config.triggerType == SpellConfig.TriggerType.tapToLaunch)
             {
                 rt = new BigSpell(config, caster);
             }
@@ -275,7 +275,7 @@ namespace VALRORIO
             {
                 rt = new Spell(config, caster);
             }
-            rt.mSpellBehavior = caster.mSpellBehavior;
+            rt.mSpellBehavior = caster.spell_;
             return rt;
         }
 
@@ -285,7 +285,7 @@ namespace VALRORIO
         public virtual void PrepareStart()
         {
             // mFirstLunchedTime is the starting progress; at or above mCD the spell starts ready.
-            this.mCDTime = this.mConfig.mFirstLunchedTime;
+            this.mCDTime = this.mConfig.initialCD;
             if (this.ExtDelta >= 1.0F)
             {
                 SetReady();
@@ -310,7 +310,7 @@ namespace VALRORIO
 
         public void SetReady()
         {
-            this.mCDTime = this.mConfig.mCD;
+            this.mCDTime = this.mConfig.cooldownTime;
             this.mState = State.ready;
         }
 
@@ -345,15 +345,15 @@ namespace VALRORIO
         /// </summary>
         internal void ExecuteAttack()
         {
-            if (!this.mCaster.IsAnyFlagOn(mConfig.mCheckEnergyOnFlags))
+            if (!this.mCaster.IsAnyFlagOn(mConfig.flags))
             {
-                if (mConfig.autoTrigger)
+                if (mConfig.isPassive)
                 {
                     TriggerPassive(this.mCaster, this.mConfig, this.mPastTime, null);
                 }
                 else
                 {
-                    switch (this.mConfig.mExecType)
+                    switch (this.mConfig.execType)
                     {
                         case SpellConfig.SpellExecuteType.trace:
                             {
@@ -370,7 +370,7 @@ namespace VALRORIO
                             }
                         case SpellConfig.SpellExecuteType.rush:
                             {
-                                Warrior w = this.mCaster.mEnemyArmy.mWarriorFinder.GetNearestFrontTarget(this.mCaster, mConfig);
+                                Warrior w = this.mCaster.EnemyArmy.GetNearestFrontTarget(this.mCaster, mConfig);
                                 if (w != null)
                                 {
                                     this.mConfig.StartRushAction(this.mCaster, new Warrior[] { w });
@@ -396,7 +396,7 @@ namespace VALRORIO
         /// </summary>
         private int TriggerInternal()
         {
-            if (!this.mCaster.IsAnyFlagOn(mConfig.mCheckEnergyOnFlags))
+            if (!this.mCaster.IsAnyFlagOn(mConfig.flags))
             {
                 if (mBranchSpells != null)
                 {
@@ -414,8 +414,8 @@ namespace VALRORIO
 
                 // The timing roll happens before StartAttack so ExtPlayTime and ExtTime match this
                 // cast.
-                this.mAttack.Reset(this.mCaster.mRandom);
-                switch (this.mConfig.mTriggerType)
+                this.mAttack.Reset(this.mCaster.MgrRandom);
+                switch (this.mConfig.triggerType)
                 {
                     case SpellConfig.TriggerType.tapToLaunch:
                         {
@@ -473,10 +473,10 @@ namespace VALRORIO
         internal static void TriggerPassive(Warrior caster, SpellConfig cfg, float delayTime, int[] buffRevertFlags)
         {
             //无论成功失败都要先还原，因为可能先触发第1种再触发第2种，两种相同的属性类型会产生影响
-            Actions.PassiveRevertAction revertAction = caster.mAllocator.Allocate<Actions.PassiveRevertAction>();
+            Actions.PassiveRevertAction revertAction = caster.MgrPool.Allocate<Actions.PassiveRevertAction>();
             revertAction.Start(caster, delayTime, buffRevertFlags, cfg);
 
-            foreach (EffectConfig effect in cfg.mEffects)
+            foreach (EffectConfig effect in cfg.Effects)
             {
                 effect.ExecutePassive(caster);
             }
@@ -504,7 +504,7 @@ namespace VALRORIO
                     }
                 }
 
-                switch (this.mConfig.mExecType)
+                switch (this.mConfig.execType)
                 {
                     case SpellConfig.SpellExecuteType.trace:
                         return this.mConfig.FindTraceTargets(this.mCaster) != null;
@@ -518,7 +518,7 @@ namespace VALRORIO
 
         private bool InitiativeTrigger(bool tapTrigger)
         {
-            switch (this.mConfig.mExecType)
+            switch (this.mConfig.execType)
             {
                 case SpellConfig.SpellExecuteType.trace:
                     {
@@ -527,8 +527,8 @@ namespace VALRORIO
                             this.mTargets = this.mConfig.FindTraceTargets(this.mCaster);
                             if (this.mTargets != null)
                             {
-                                this.mAOEX = this.mTargets[0].X;
-                                this.mAOEZ = this.mTargets[0].Z;
+                                this.mAOEX = this.mTargets[0].CurrX;
+                                this.mAOEZ = this.mTargets[0].CurrY;
                             }
                         }
 

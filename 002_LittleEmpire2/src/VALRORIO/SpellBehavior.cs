@@ -18,7 +18,7 @@ namespace VALRORIO
         public SpellBehavior(Warrior own)
         {
             this.mOwn = own;
-            this.mMaxEnergy = own.mType.mMaxEnergy;
+            this.mMaxEnergy = own.cfg_.maxEnergy;
         }
 
         public float ExtEnergyscale
@@ -49,7 +49,7 @@ namespace VALRORIO
 
         internal Spell GetSpellByIndex(int index)
         {
-            int id = this.mOwn.mType.GetSpellIdByIndex(index);
+            int id = this.mOwn.cfg_.GetSpellIdByIndex(index);
             if (id > 0)
             {
                 return this.GetSpell(id);
@@ -80,7 +80,7 @@ namespace VALRORIO
             {
                 Spell sp = this.mSpells[i];
                 sp.PrepareStart();
-                switch (sp.mConfig.mTriggerType)
+                switch (sp.mConfig.triggerType)
                 {
                     case SpellConfig.TriggerType.passive:
                         {
@@ -117,7 +117,7 @@ namespace VALRORIO
             this.mEnergyRestorePerSecond = mOwn.GetDynamicAbility(AbilityType.energyRestorePerSec);
             this.DeltaEnergy(mEnergyRestorePerSecond * dt);
 
-            bool auto = this.mOwn.mVault > 0;
+            bool auto = this.mOwn.CanEnergyAttackState > 0;
             float cdDt = dt * timeScale;
 
             for (int i = 0; i < mSpells.Length; i++)
@@ -156,7 +156,7 @@ namespace VALRORIO
                 return -1;
             }
              
-            if (target.mVault > 0)
+            if (target.CanEnergyAttackState > 0)
             {
                 for (int i = this.mSpells.Length - 1; i >= 0; i--)
                 {
@@ -180,7 +180,7 @@ namespace VALRORIO
         /// </summary>
         internal int TapToLaunchSpell(int id)
         {
-            int value = mOwn.mVault;
+            int value = mOwn.CanEnergyAttackState;
             if (value > 0)
             {
                 Spell sp = GetSpell(id);
@@ -202,7 +202,7 @@ namespace VALRORIO
 
         private float GetRandomDelayTime()
         {
-            return mOwn.mRandom.Random(0.5f, 0.7f);
+            return mOwn.MgrRandom.Random(0.5f, 0.7f);
         }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using VALRORIO.Configs;
+using VALRORIO.Data;
+using VALRORIO.Utils;
 
 namespace VALRORIO
 {
@@ -17,7 +19,7 @@ namespace VALRORIO
         /// </summary>
         protected int Compare(Warrior x, Warrior y)
         {
-            float r = x.mTmpValue - y.mTmpValue;
+            float r = x.sortScore - y.sortScore;
             if (r < 0)
             {
                 return -1;
@@ -43,28 +45,28 @@ namespace VALRORIO
             if (targetAmount > 0 && targetAmount < arr.Count)
             {
                 // All warriors are assumed to share one BattleRandom, so the first one's is used.
-                BattleRandom rand = arr[0].mRandom;
+                BattleRandom rand = arr[0].MgrRandom;
                 foreach (Warrior war in arr)
                 {
-                    war.mTmpValue = rand.Random(.1f);
+                    war.sortScore = rand.Random(.1f);
                     switch (priority)
                     {
                         case SpellConfig.TargetPriority.hero:
                             {
-                                if (!war.isHero)
+                                if (!war.IsHero)
                                 {
-                                    war.mTmpValue += 1000;
+                                    war.sortScore += 1000;
                                 }
                                 break;
                             }
                          case SpellConfig.TargetPriority.heroWeakest:
                             {
-                                if (!war.isHero)
+                                if (!war.IsHero)
                                 {
-                                    war.mTmpValue += 1000;
+                                    war.sortScore += 1000;
                                 }
                                 
-                                war.mTmpValue += war.ExtWeak * 100;
+                                war.sortScore += war.HpRate * 100;
                                 break;
                             }
                     }
@@ -91,40 +93,40 @@ namespace VALRORIO
             {
                 foreach (Warrior war in arr)
                 {
-                    war.mTmpValue = 0;
+                    war.sortScore = 0;
                     float x = owner.GetDistanceX(war);
                     
                     // Targets behind the owner get +200, so targets in front come first.
                     if (x < 0)
                     {
-                        war.mTmpValue += 200;
+                        war.sortScore += 200;
                         x = -x;
                     }
                     // Distance rounded to half units, then times 10: 1.3 -> round(2.6)=3 -> 30. Z
                     // offset and stats then break ties.
                     x = (float)Math.Round((double)x * 2) * 10;
-                    war.mTmpValue += x;
-                    war.mTmpValue += System.Math.Abs(owner.Z - war.Z);
-                    WarriorInfo info = war.mWarriorInfo;
-                    war.mTmpValue += info.mConstitution * 0.01f + info.mStrength * 0.001f;
+                    war.sortScore += x;
+                    war.sortScore += System.Math.Abs(owner.CurrY - war.CurrY);
+                    WarriorInfo info = war.inf_;
+                    war.sortScore += info.sortWeight * 0.01f + info.subSortWeight * 0.001f;
                     switch (priority)
                     {
                         case SpellConfig.TargetPriority.hero:
                             {
-                                if (!war.isHero)
+                                if (!war.IsHero)
                                 {
-                                    war.mTmpValue += 10000;
+                                    war.sortScore += 10000;
                                 }
                                 break;
                             }
                         case SpellConfig.TargetPriority.heroWeakest:
                             {
-                                if (!war.isHero)
+                                if (!war.IsHero)
                                 {
-                                    war.mTmpValue += 10000;
+                                    war.sortScore += 10000;
                                 }
                                 
-                                war.mTmpValue += war.ExtWeak * 10000;
+                                war.sortScore += war.HpRate * 10000;
                                 break;
                             }
                     }

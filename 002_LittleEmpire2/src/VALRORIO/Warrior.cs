@@ -58,6 +58,14 @@ namespace VALRORIO
 		internal Dictionary<int, EffectConfig> effectMap_ = new Dictionary<int, EffectConfig>();
 		internal Dictionary<int, Effect> effects_ = new Dictionary<int, Effect>();
 		internal float speed_;
+		/// <summary>
+		/// Scratch value the target filters sort by.
+		/// </summary>
+		internal float sortScore;
+		/// <summary>
+		/// Counts down by one each frame the warrior walks; the stall check resets it.
+		/// </summary>
+		internal int PositionIndex;
 		private float faceX_;
 		private float faceY_;
 		private Warrior targetWarrior_;
@@ -86,11 +94,11 @@ namespace VALRORIO
 		{
 			this.info_ = info;
 			this.inf_ = inf;
-			this.cfg_ = inf.config_;
+			this.cfg_ = inf.Config;
 			this.spell_ = new SpellBehavior(this);
 			this.spell_.SetConfigs(inf.GetSpells());
-			this.halfWidth_ = this.cfg_.width_ * 0.5f;
-			this.halfHeight_ = this.cfg_.height_ * 0.5f;
+			this.halfWidth_ = this.cfg_.width * 0.5f;
+			this.halfHeight_ = this.cfg_.height * 0.5f;
 			this.Army = null;
 		}
 		public event StartActionHandler OnStartAction;
@@ -112,11 +120,11 @@ namespace VALRORIO
 		internal event WarriorHandler OnNextState;
 		internal event WarriorHandler OnPerSecond;
 		public int Info { get { return this.info_; } }
-		public int TypeID { get { return this.cfg_.tid_; } }
-		public int Level { get { return this.inf_.level_; } }
-		public WarriorCategory Category { get { return this.cfg_.category_; } }
+		public int TypeID { get { return this.cfg_.configID; } }
+		public int Level { get { return this.inf_.level; } }
+		public WarriorCategory Category { get { return this.cfg_.type; } }
 		public WarriorConfig Config { get { return this.cfg_; } }
-		internal bool IsData { get { return !this.actions_.isNil_; } }
+		internal bool IsData { get { return !this.actions_.IsEmpty; } }
 		public float WalkingProcess
 		{
 			get
@@ -137,38 +145,46 @@ namespace VALRORIO
 			{
 				this.army_ = value;
 				if (this.army_ != null) {
-					this.mgr_ = this.army_.warManager_;
-					this.team_ = this.army_.emenyReversed_;
+					this.mgr_ = this.army_.battleManager;
+					this.team_ = this.army_.isLeft;
 				} else {
 					this.team_ = true;
 				}
 				// team_ sets the walking direction along X: true walks toward +X, false toward -X.
 				// With no army, team_ counts as true.
-				this.speed_ = this.team_ ? this.cfg_.walkSpeed_ : -this.cfg_.walkSpeed_;
+				this.speed_ = this.team_ ? this.cfg_.moveSpeed : -this.cfg_.moveSpeed;
 			}
 		}
 		public BattleManager BattleManager { get { return this.mgr_; } }
-		public bool IsAirborne { get { return this.cfg_.isAirborne_; } }
-		public bool IsBoss { get { return this.cfg_.isBoss_; } }
-		public bool IsCampMonster { get { return this.cfg_.isCampMonster_; } }
-		public bool IsXAttractive { get { return this.cfg_.isXAttractive_; } }
-		public bool IsNameShowed { get { return this.cfg_.isNameShowed_; } }
-		public bool IsSummoned { get { return this.cfg_.isSummoned_; } }
-		public int TypeConfigID { get { return this.inf_.configID_; } }
-		public int KillerID { get { return this.inf_.killerID_; } }
+		public float Attack { get { return this.GetAttack(); } }
+		public Army EnemyArmy { get { return this.army_.enemyArmy; } }
+		public bool IsHero { get { return this.cfg_.isHero; } }
+		public bool IsBlock { get { return this.cfg_.isBlock; } }
+		/// <summary>
+		/// The army's base: losing it loses the battle.
+		/// </summary>
+		public bool IsBase { get { return this.inf_.IsBase; } }
+		public bool IsAirborne { get { return this.cfg_.isFlying; } }
+		public bool IsBoss { get { return this.cfg_.isBoss; } }
+		public bool IsCampMonster { get { return this.cfg_.isCampMonster; } }
+		public bool IsXAttractive { get { return this.cfg_.isXAttractive; } }
+		public bool IsNameShowed { get { return this.cfg_.isNameShowed; } }
+		public bool IsSummoned { get { return this.cfg_.isSummoned; } }
+		public int TypeConfigID { get { return this.inf_.libId; } }
+		public int KillerID { get { return this.inf_.killerID; } }
 		public float StartX { get { return this.mgr_.EngineToScreenX(this.currX_); } }
 		public float StartY { get { return this.mgr_.EngineToScreenY(this.currY_); } }
 		public float TargetX { get { return this.mgr_.EngineToScreenX(this.minX_); } }
 		public float TargetY { get { return this.mgr_.EngineToScreenY(this.minY_); } }
-		public float Width { get { return this.mgr_.EngineToScreenSize(this.cfg_.width_); } }
-		public float Height { get { return this.mgr_.EngineToScreenSize(this.cfg_.height_); } }
+		public float Width { get { return this.mgr_.EngineToScreenSize(this.cfg_.width); } }
+		public float Height { get { return this.mgr_.EngineToScreenSize(this.cfg_.height); } }
 		public float StartXWorld { get { return this.mgr_.EngineToWorldX(this.currX_); } }
 		public float StartZWorld { get { return this.mgr_.EngineToWorldZ(this.currY_); } }
 		public float TargetXWorld { get { return this.mgr_.EngineToWorldX(this.faceX_); } }
 		public float TargetZWorld { get { return this.mgr_.EngineToWorldZ(this.faceY_); } }
 		public Warrior TargetWarrior { get { return this.targetWarrior_; } }
 		public bool HasGhost { get { return this.ghost_ != null; } }
-		public Warrior GhostTarget { get { return this.ghost_.targetWarrior_; } }
+		public Warrior GhostTarget { get { return this.ghost_.own; } }
 		public bool IsDead { get { return this.state_ == State.dead; } }
 		public bool IsAttacking { get { return this.state_ == State.attacking; } }
 		public bool IsMoving { get { return this.state_ == State.moving; } }
@@ -190,7 +206,7 @@ namespace VALRORIO
 				return ret;
 			}
 		}
-		public bool IsManualLock { get { return this.inf_.isManualLock_; } }
+		public bool IsManualLock { get { return this.inf_.isManualLock; } }
 		public int[] LogicFlags
 		{
 			get
@@ -317,7 +333,7 @@ namespace VALRORIO
 					case State.attacking:
 					case State.spelling:
 						// Assumes spelling_ is set whenever the state is attacking or spelling.
-						ret += this.spelling_.actCfg_.power_;
+						ret += this.spelling_.mConfig.steelArmorPower;
 						break;
 				}
 				return ret;
@@ -352,7 +368,7 @@ namespace VALRORIO
 			get
 			{
 				if (!this.HasGhost) {
-					switch (this.cfg_.category_) {
+					switch (this.cfg_.type) {
 						case WarriorCategory.Soldier:
 						case WarriorCategory.Hero:
 						case WarriorCategory.Monster:
@@ -390,15 +406,15 @@ namespace VALRORIO
 			}
 		}
 		public bool HasShield { get { return this.shield_ > this.dmgedHp_; } }
-		public float Energy { get { return this.spell_.energy_; } }
-		public Spell[] Spells { get { return this.spell_.spells_; } }
+		public float Energy { get { return this.spell_.mCurrEnergy; } }
+		public Spell[] Spells { get { return this.spell_.mSpells; } }
 		public Spell CurrSpell { get { return this.spelling_; } }
 		public int SpellId
 		{
 			get
 			{
 				if (this.spelling_ != null) {
-					return this.spelling_.actID_;
+					return this.spelling_.ExtIndex;
 				}
 				return 0;
 			}
@@ -408,7 +424,7 @@ namespace VALRORIO
 		internal ActionsPool MgrPool { get { return this.mgr_.pool_; } }
 		public bool IsSame(WarriorInfo inf)
 		{
-			return this.inf_.IsSame(inf);
+			return this.inf_.SamePosition(inf);
 		}
 		internal float GetShowingAbility(AbilityType type)
 		{
@@ -456,7 +472,7 @@ namespace VALRORIO
 		}
 		internal void DeltaAbility(Ability ability)
 		{
-			this.DeltaAbility(ability.type_, ability.value_);
+			this.DeltaAbility(ability.type, ability.value);
 		}
 		internal void DeltaAbilities(Ability[] abilities)
 		{
@@ -483,9 +499,9 @@ namespace VALRORIO
 		{
 			foreach (Effect effect in this.effects_.Values) {
 				if (effect.Update(this, delta)) {
-					this.removeEffectTypes_.Add(effect.type_);
+					this.removeEffectTypes_.Add(effect.type);
 					if (this.OnRemoveEffect != null) {
-						this.OnRemoveEffect(effect.type_);
+						this.OnRemoveEffect(effect.type);
 					}
 				}
 			}
@@ -506,7 +522,7 @@ namespace VALRORIO
 		{
 			this.effects_.TryGetValue((int)type, out Effect ret);
 			if (ret != null) {
-				return ret.whole_;
+				return ret.value;
 			}
 			return 0;
 		}
@@ -548,7 +564,7 @@ namespace VALRORIO
 			{
 				PassiveRevertAction action = obj as PassiveRevertAction;
 				if (action != null && action.GetSpellType() == id) {
-					action.leftTime_ = 0;
+					action.duration = 0;
 				}
 			});
 		}
@@ -566,7 +582,7 @@ namespace VALRORIO
 					if (time == 0) {
 						this.effects_.TryGetValue((int)type, out Effect effect);
 						if (effect != null) {
-							effect.Remove(this, cfg.spell_.id_, true);
+							effect.Remove(this, cfg.spell.configID, true);
 						}
 					}
 					return;
@@ -579,11 +595,11 @@ namespace VALRORIO
 			float time = (float)cfg.effectTime_;
 			switch (type) {
 				case AbilityType.hp:
-					this.AddFlags(cfg.effectFlags_);
+					this.AddFlags(cfg.flags);
 					this.DeltaHp(src, srcInfo, delta, DamageType.Normal);
 					break;
 				case AbilityType.energy:
-					this.AddFlags(cfg.effectFlags_);
+					this.AddFlags(cfg.flags);
 					this.spell_.DeltaEnergy(delta);
 					break;
 				case AbilityType.stone:
@@ -596,7 +612,7 @@ namespace VALRORIO
 					if (time == 0) {
 						time = -1;
 					}
-					this.AddEffect(srcInfo, type, delta, time, cfg.effectFlags_);
+					this.AddEffect(srcInfo, type, delta, time, cfg.flags);
 					break;
 			}
 		}
@@ -607,10 +623,10 @@ namespace VALRORIO
 		internal void RemoveBad()
 		{
 			foreach (Effect effect in this.effects_.Values) {
-				if (effect.isBadEffect_) {
-					this.removeEffectTypes_.Add(effect.type_);
+				if (effect.IsHarm) {
+					this.removeEffectTypes_.Add(effect.type);
 					if (this.OnRemoveEffect != null) {
-						this.OnRemoveEffect(effect.type_);
+						this.OnRemoveEffect(effect.type);
 					}
 				}
 			}
@@ -652,7 +668,7 @@ namespace VALRORIO
 			{
 				if (item != null) {
 					item.Update(selfWar.realDelta_);
-					if (item.IsEnded) {
+					if (item.IsFinished) {
 						selfWar.mgr_.pool_.Recycle<WarAction>(item);
 						selfWar.actions_.SetNull(i);
 						removeFlag = true;
@@ -662,7 +678,7 @@ namespace VALRORIO
 			if (removeFlag) {
 				this.actions_.Compact();
 			}
-			return this.actions_.isNil_;
+			return this.actions_.IsEmpty;
 		}
 		public virtual void Update()
 		{
@@ -704,7 +720,7 @@ namespace VALRORIO
 							this.buffSpeedScale_ *= this.GetScale(AbilityType.moveSpeedScale);
 							break;
 						case State.attacking:
-							float rps = this.spelling_.actCfg_.actualCD_;
+							float rps = this.spelling_.mConfig.cooldownTime;
 							// While attacking, buffSpeedScale_ follows the cool-down scale. When
 							// it speeds up, the action cannot run shorter than minTimePercent_;
 							// e.g. actualCD_ 1.0, scale 2: gs 0.5, and if minTimePercent_ is 0.6
@@ -714,8 +730,8 @@ namespace VALRORIO
 									this.buffSpeedScale_ *= coolDownScale;
 								} else {
 									float gs = rps / coolDownScale;
-									if (gs < this.spelling_.minTimePercent_) {
-										this.buffSpeedScale_ *= this.spelling_.minTimePercent_ / gs;
+									if (gs < this.spelling_.ExtPlayTime) {
+										this.buffSpeedScale_ *= this.spelling_.ExtPlayTime / gs;
 									}
 								}
 							}
@@ -939,6 +955,7 @@ namespace VALRORIO
 		protected void Moving(float dt)
 		{
 			this.CurrX = this.currX_ + dt;
+			this.PositionIndex--;
 			// Walk-in is checked only every kMiniInterval seconds of movement; stateTime_ is reset
 			// to pace the next check.
 			if (this.stateTime_ > kMiniInterval) {
@@ -954,14 +971,14 @@ namespace VALRORIO
 			// The attack takes effect once, after startTakeValuePercent_ seconds, which also
 			// releases the freeze; the action ends after minTimePercent_ seconds. Both are
 			// compared with stateTime_ directly.
-			if (!this.takedEffect_ && this.stateTime_ > this.spelling_.startTakeValuePercent_) {
+			if (!this.takedEffect_ && this.stateTime_ > this.spelling_.ExtTime) {
 				this.takedEffect_ = true;
 				this.spelling_.ExecuteAttack();
 				if (this.team_ && this.freezeSet_) {
 					this.freezeSet_ = false;
 					this.mgr_.RequestStopFreeze();
 				}
-			} else if (this.stateTime_ > this.spelling_.minTimePercent_) {
+			} else if (this.stateTime_ > this.spelling_.ExtPlayTime) {
 				this.StartNextState();
 			}
 		}
@@ -1106,7 +1123,7 @@ namespace VALRORIO
 			} else {
 				rateScale = 1;
 			}
-			float atkRate = this.GetDynamicAbility((atkType == AttackType.physical) ? AbilityType.attackAsPower : AbilityType.apAsPower);
+			float atkRate = this.GetDynamicAbility((atkType == AttackType.physical) ? AbilityType.realPhysical : AbilityType.realMagic);
 			float armor;
 			if (target != null) {
 				armor = target.GetArmor(atkType);
@@ -1130,7 +1147,7 @@ namespace VALRORIO
 		}
 		internal float GetPoison(Warrior target, AttackType type, float atkfirst, float attack, float ext, float time, float basic)
 		{
-			float rate = this.GetDynamicAbility((type == AttackType.physical) ? AbilityType.attackAsPower : AbilityType.apAsPower);
+			float rate = this.GetDynamicAbility((type == AttackType.physical) ? AbilityType.realPhysical : AbilityType.realMagic);
 			float armor = target.GetArmor(type);
 			float free = target.GetDynamicAbility(AbilityType.damageFree);
 			// Poison multiplies only the attack and ap parts by time; the flat parts, armor and
@@ -1159,6 +1176,7 @@ namespace VALRORIO
 			// target at or below zero hp. Otherwise the target is interrupted if hit power plus
 			// interruptPower is greater than its steel-armor power.
 			if (target.currHp_ <= 0 && damage > 0) {
+				target.inf_.killerID = this.info_;
 				float toHeal = this.GetDynamicAbility(AbilityType.killToHeal) * this.GetScale(AbilityType.healScale);
 				if (toHeal > 0) {
 					this.DeltaHp(this, info, toHeal, DamageType.Normal);
@@ -1264,7 +1282,7 @@ namespace VALRORIO
 		}
 		internal bool IsTargetValid(Warrior target)
 		{
-			return this != target && target.IsAlive && !target.cfg_.isCamper_;
+			return this != target && target.IsAlive && !target.cfg_.isCamper;
 		}
 		internal bool IsTargetInRoundRange(Warrior target, float range)
 		{
@@ -1308,7 +1326,7 @@ namespace VALRORIO
 		}
 		internal void RemoveFrontBackRelation()
 		{
-			if (this.front_.isNil_) {
+			if (this.front_.IsEmpty) {
 				this.back_.Foreach(delegate (Warrior obj)
 				{
 					obj.front_.Remove(this);
@@ -1340,10 +1358,10 @@ namespace VALRORIO
 		internal virtual void UpdateAbilities()
 		{
 			this.abilities_.Clear();
-			if (this.cfg_.abilities_ != null) {
-				foreach (Ability ability in this.cfg_.abilities_) {
-					if (ability.value_ != 0) {
-						this.SetAbility(ability.type_, ability.value_);
+			if (this.cfg_.talents != null) {
+				foreach (Ability ability in this.cfg_.talents) {
+					if (ability.value != 0) {
+						this.SetAbility(ability.type, ability.value);
 					}
 				}
 				if (this.inf_.hpAbility_ != 0) {
@@ -1358,10 +1376,10 @@ namespace VALRORIO
 		}
 		internal virtual void OnInitiated(ArmyInfo arr)
 		{
-			if (arr != null && (this.cfg_.totemTypes_ != null) && (this.cfg_.totemTypes_.Length > 0)) {
-				Team[] teams = ConfigsManager.Instance.GetBuiltTeams(this.cfg_.totemTypes_, arr.team_);
+			if (arr != null && (this.cfg_.builtUsed != null) && (this.cfg_.builtUsed.Length > 0)) {
+				Team[] teams = ConfigsManager.Instance.GetBuiltTeams(this.cfg_.builtUsed, arr.RecommandedBuildings);
 				foreach (Team team in teams) {
-					this.DeltaAbilities(team.abilities_);
+					this.DeltaAbilities(team.abilities);
 				}
 			}
 			this.dmgedHp_ = 0;
@@ -1420,7 +1438,7 @@ namespace VALRORIO
 			// Formula values by level fill in only abilities the config left unset; config entries
 			// equal to zero count as unset because they are skipped above.
 			if (!this.abilities_.ContainsKey((int)type)) {
-				this.SetAbility(type, this.cfg_.GetFomula(type, this.inf_.level_));
+				this.SetAbility(type, this.cfg_.GetFomula(type, this.inf_.level));
 			}
 		}
 		internal bool HasNormalImpact(float rate, Warrior src)
@@ -1436,7 +1454,7 @@ namespace VALRORIO
 			bool removeFlag = false;
 			this.actions_.Foreach(delegate (WarAction war, int i)
 			{
-				if (war != null && war.maxTime_ >= 0) {
+				if (war != null && war.duration >= 0) {
 					this.actions_.SetNull(i);
 					removeFlag = true;
 				}

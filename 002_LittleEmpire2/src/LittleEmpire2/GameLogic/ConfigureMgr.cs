@@ -3,19 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using com.zenmera.highlordserver.proto.config;
-using com.zenmera.highlordserver.proto.util;
 using com.zenmera.highlordserver.proto.view;
-using VALRORIO.System;
-using VALRORIO.System.Service;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Helpers;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.NW;
-using LittleEmpire2.Sound;
-using LittleEmpire2.Story;
-using PureMVC_FeathersMobile.view.component;
-using Starfield.Extension;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic

@@ -20,6 +20,8 @@ namespace LittleEmpire2.GameLogic
         private GameStateMgr m_GameState;
         private LogicSceneMgr m_LogicSceneMgr;
         public bool EditModel;
+        public bool NeedPlayCg;
+        public bool generatedName;
         private GUIFrameMgr m_GUIFrameMgr = new GUIFrameMgr();
         private DataSysMgr m_DataSysMgr = new DataSysMgr();
         private EventMgr m_EventMgr = new EventMgr();

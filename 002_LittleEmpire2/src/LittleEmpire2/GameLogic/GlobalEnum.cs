@@ -1,5 +1,3 @@
-using com.zenmera.highlordserver.proto.logic;
-using LittleEmpire.GameLogic;
 using com.zenmera.highlordserver.proto.config;
 
 namespace LittleEmpire2.GameLogic

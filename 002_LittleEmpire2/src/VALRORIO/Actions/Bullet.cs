@@ -47,7 +47,7 @@ namespace VALRORIO.Actions
 
                 // The base hit chance is 90%, and dodge takes away from it. For example, 0.9 + 0.1
                 // - 0.15 gives 0.85.
-                float hitChance = 0.9f + attacker.HitValue + hitBonus + spell.ࡖ - (target.MissValue + dodgeBonus);
+                float hitChance = 0.9f + attacker.HitValue + hitBonus + spell.extraShoot - (target.MissValue + dodgeBonus);
                 // When both sides have the same flag the hit always lands, whatever the dodge.
                 if (attacker.team_ == target.team_)
                 {
@@ -118,7 +118,7 @@ namespace VALRORIO.Actions
 			switch (abilityType)
 			{
 			case AbilityType.attack:
-				amount = warrior.ࣀ;
+				amount = warrior.Attack;
 				break;
 			default:
 				amount = warrior.GetShowingAbility(abilityType);
@@ -146,7 +146,7 @@ namespace VALRORIO.Actions
                 // The base crit chance is 5%, reduced by the defender's anti-crit.
                 float critChance = 0.05f + this.attacker.CriticalValue + this.critBonus - (target.TenacityValue + antiCritBonus);
                 damageType = target.MgrRandom.RandomBoolean(critChance) ?
-                    DamageType.Crit : DamageType.Normal;
+                    DamageType.Critical : DamageType.Normal;
                 float first;
                 float second;
                 float third;
@@ -159,7 +159,7 @@ namespace VALRORIO.Actions
                 // The damage bonus multiplies the base damage, and the extra damage is added after
                 // the scaling.
                 float damage = baseDamage * scale * (1.0f + damageBonus) + this.extraDamage;
-                this.attacker.Damage(spellType, this, target, damage, damageType, spellConfig.ࢀ);
+                this.attacker.Damage(spellType, this, target, damage, damageType, spellConfig.interruptPower);
 
                 if (target.HasTheoryDamageListener())
                 {

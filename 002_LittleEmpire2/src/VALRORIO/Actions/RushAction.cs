@@ -57,7 +57,7 @@ namespace VALRORIO.Actions
 			
 			// Once the target is in front, this rush ends. If the target is rushing back at this
 			// owner, its rush ends too.
-			if (Army.IsInFrontArea(owner, target, spell.rushRange, 0f))
+			if (Army.IsInFrontArea(owner, target, spell.radius, 0f))
 			{
 				if (target.IsRushing)
 				{

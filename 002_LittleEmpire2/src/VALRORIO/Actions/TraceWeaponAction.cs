@@ -46,7 +46,7 @@ namespace VALRORIO.Actions
 		{
 			var distanceX = target.currX_ - currentX;
 			var distanceY = 0f;
-			if (!target.IsXAttractive)
+			if (!target.IsAirborne)
 			{
 				distanceY = target.currY_ - currentY;
 			}

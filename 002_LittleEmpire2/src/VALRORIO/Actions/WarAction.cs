@@ -369,16 +369,16 @@ namespace VALRORIO.Actions
         {
             // The action bounces until it has reached the limit set in the spell and a next
             // warrior is found. Returning false keeps it alive.
-            if (this.bounceCount < this.spell.traceCount && this.target != null)
+            if (this.bounceCount < this.spell.bounceCount && this.target != null)
             {
                 Warrior warrior = null;
                 switch (this.spell.bounceType)
                 {
                     case Configs.SpellConfig.BounceType.straight:
-                        warrior = this.target.GetBackwardNearestFriend(this.spell.range);
+                        warrior = this.target.GetBackwardNearestFriend(this.spell.bounceRadius);
                         break;
                     case Configs.SpellConfig.BounceType.random:
-                        warrior = this.target.GetRandomFriend(this.spell.range, true);
+                        warrior = this.target.GetRandomFriend(this.spell.bounceRadius, true);
                         break;
                 }
                 if (warrior != null)
@@ -406,7 +406,7 @@ namespace VALRORIO.Actions
             this.targets.Set(0, next);
             // Each bounce multiplies the damage scale again, so after two bounces at 0.8 it is
             // 0.64.
-            this.damageScale *= this.spell.damageScale;
+            this.damageScale *= this.spell.bouncePower;
             this.Restart();
         }
 
@@ -433,9 +433,9 @@ namespace VALRORIO.Actions
                 {
                     // Splash happens only after a hit, and only when the radius is positive and
                     // the target has the exl flag.
-                    if (this.bullet.Execute(hitTarget, this.damageScale) && this.spell.radius > 0f && hitTarget.exl)
+                    if (this.bullet.Execute(hitTarget, this.damageScale) && this.spell.splashRadius > 0f && hitTarget.NeedWhole)
                     {
-                        Warrior[] roundFriends = hitTarget.GetRoundFriends(this.spell.radius);
+                        Warrior[] roundFriends = hitTarget.GetRoundFriends(this.spell.splashRadius);
                         if (roundFriends.Length > 0)
                         {
                             if (splashTargets == null)
@@ -446,7 +446,7 @@ namespace VALRORIO.Actions
                             {
                                 // Splash targets are kept free of duplicates, but a main target
                                 // can be added as well.
-                                if (!friend.IsXAttractive && !splashTargets.Contains(friend))
+                                if (!friend.IsAirborne && !splashTargets.Contains(friend))
                                 {
                                     splashTargets.Add(friend);
                                 }

@@ -160,9 +160,52 @@ namespace VALRORIO.Configs
         
         public float attackCD;
         public float deadBirthCD;
+        /// <summary>
+        /// The spell cast automatically after each attack, at its level, staying for
+        /// deadBirthChance seconds when passive.
+        /// </summary>
         public int deadBirthID;
         public int deadBirthLevel;
         public float deadBirthChance;
+
+        public int type;
+        /// <summary>
+        /// Energy a tap spell costs.
+        /// </summary>
+        public float NeedEnergy;
+        /// <summary>
+        /// The spell cannot be cast while any of these flags is on for the caster.
+        /// </summary>
+        public int[] flags = new int[0];
+        /// <summary>
+        /// A hit interrupts its target when this plus the attacker's interruptPower exceeds the
+        /// target's steel armor power; casting the spell adds steelArmorPower to the caster's.
+        /// </summary>
+        public float interruptPower;
+        public float steelArmorPower;
+        /// <summary>
+        /// The cooldown progress, in seconds, the spell starts a battle with.
+        /// </summary>
+        public float initialCD;
+        /// <summary>
+        /// A trace shot jumps on to up to bounceCount more targets within bounceRadius of the
+        /// last one, its damage scaled by bouncePower at each jump.
+        /// </summary>
+        public int bounceCount;
+        public float bouncePower = 1;
+        public float bounceRadius;
+        /// <summary>
+        /// A hit also strikes the target's friends within splashRadius, at half damage.
+        /// </summary>
+        public float splashRadius;
+        public float extraShoot;
+        public float attackRate;
+        public float apRate;
+        public float extraDamage;
+        /// <summary>
+        /// Non-zero keeps every base out of the spell's targets.
+        /// </summary>
+        public int ExcludeBase;
         
         EffectConfig[] effects;
         bool attackEnemy;
@@ -308,7 +351,7 @@ namespace VALRORIO.Configs
 
         public Army GetTargetArmy(Warrior attacker)
         {
-            return GetTargetArmy(attacker.owner);
+            return GetTargetArmy(attacker.EnemyArmy);
         }
 
         /// <summary>
@@ -331,12 +374,12 @@ namespace VALRORIO.Configs
         }
 
         /// <summary>
-        /// When target is enemy this returns the attacker's own army, not attackerOwner.enemy;
-        /// target lookups therefore act on whatever army the Get*Targets methods are called on.
+        /// Callers pass the attacker's enemy army (Warrior.EnemyArmy): an enemy spell searches that
+        /// army, a friendly spell its enemy, which is the attacker's own army.
         /// </summary>
         public Army GetTargetArmy( Army attackerOwner )
         {
-            return target == TargetGroup.enemy ? attackerOwner : attackerOwner.enemy;
+            return target == TargetGroup.enemy ? attackerOwner : attackerOwner.enemyArmy;
         }
 
         /// <summary>
@@ -350,7 +393,7 @@ namespace VALRORIO.Configs
                 return null;
             }
 
-            Army army = GetTargetArmy(attacker.owner);
+            Army army = GetTargetArmy(attacker.EnemyArmy);
             Warrior[] targets = null;
             // sameSpot asks for a single target, which the padding below then repeats traceCount
             // times.
@@ -416,13 +459,13 @@ namespace VALRORIO.Configs
             {
                 // Pierce chance is read again for each projectile, so each one rolls on its own.
                 float odd = attacker.GetDynamicAbility( AbilityType.throughAttackScale );
-                bool isThrough = odd > 0 && attacker.Random.RandomBoolean( odd );
+                bool isThrough = odd > 0 && attacker.MgrRandom.RandomBoolean( odd );
                 WeaponAction action = CreateTraceAction( attacker, isThrough );
-                action.playIdx = i++;
+                action.Tag = i++;
                 // A zero or negative delay leaves the action's own default delay untouched.
                 if ( t > 0 )
                 {
-                    action.delayTime = t;  
+                    action.delay = t;  
                 }
                 action.Start( attacker, target );
                 t += triggerDelayRange;
@@ -431,12 +474,12 @@ namespace VALRORIO.Configs
 
         internal void StartCallAction( Warrior attacker )
         {
-            CallWarriorAction action = attacker.requestor.Allocate<CallWarriorAction>();
-            action.delayTime = delayTime;
-            action.callID = this.callID;
-            action.callLevel = this.callLevel;
-            action.moveSpeed = this.callMoveSpeed;
-            action.callCount = this.callCount;
+            CallWarriorAction action = attacker.MgrPool.Allocate<CallWarriorAction>();
+            action.delay = delayTime;
+            action.warriorId = this.callID;
+            action.warriorLevel = this.callLevel;
+            action.lifeTime = this.callMoveSpeed;
+            action.count = this.callCount;
             action.Start(attacker);
         }
 
@@ -450,12 +493,12 @@ namespace VALRORIO.Configs
                 return;
             }
             Warrior target = targets[0];
-            RushAction action = attacker.requestor.Allocate<RushAction>();
-            action.delayTime = delayTime;
-            action.srcX = attacker.posXCenter;
-            action.srcZ = attacker.posZ;
-            action.spellConfig = this;
-            action.rushPosx = rushRange;
+            RushAction action = attacker.MgrPool.Allocate<RushAction>();
+            action.delay = delayTime;
+            action.startX = attacker.CurrX;
+            action.startY = attacker.CurrY;
+            action.spell = this;
+            action.rushSpeed = rushRange;
             action.Start( attacker, target );
         }
 
@@ -468,22 +511,22 @@ namespace VALRORIO.Configs
             switch( targetPostion )
             {
                 case TargetPosition.front:
-                    posZ = attacker.posZ;
+                    posZ = attacker.CurrY;
                     // Centres the area half a radius in front of the attacker's leading edge, on
                     // the right for a left-side unit.
-                    posX = attacker.isLeft ? attacker.posXRight + radius * 0.5f : attacker.posXLeft - radius * 0.5f;
+                    posX = attacker.team_ ? attacker.MinTgX + radius * 0.5f : attacker.MinX - radius * 0.5f;
                     break;
                 case TargetPosition.arround:
-                    posZ = attacker.posZ;
-                    posX = attacker.posXCenter;
+                    posZ = attacker.CurrY;
+                    posX = attacker.CurrX;
                     break;
                 case TargetPosition.parabola:
-                    posZ = attacker.posZ + (float)extraSecond;
-                    posX = attacker.isLeft ? attacker.posXCenter + (float)extraFirst : attacker.posXCenter - (float)extraFirst;
+                    posZ = attacker.CurrY + (float)extraSecond;
+                    posX = attacker.team_ ? attacker.CurrX + (float)extraFirst : attacker.CurrX - (float)extraFirst;
                     // The return values of ConstrainX and ConstrainY are not stored, so posX and
                     // posZ keep their unconstrained values.
-                    attacker.battleField.ConstrainX( posX );
-                    attacker.battleField.ConstrainY( posZ );
+                    attacker.BattleManager.ConstrainX( posX );
+                    attacker.BattleManager.ConstrainY( posZ );
                     break;
             }
         }
@@ -494,9 +537,9 @@ namespace VALRORIO.Configs
         /// </summary>
         internal bool FindAOETarget( Warrior attacker, out float posX, out float posZ )
         {
-            float beginPosX = attacker.bloodPosX;
-            posX = beginPosX + (attacker.isLeft ? 10 : -10);
-            posZ = attacker.bloodPosZ;
+            float beginPosX = attacker.CurrX;
+            posX = beginPosX + (attacker.team_ ? 10 : -10);
+            posZ = attacker.CurrY;
 
             float p, z;
             GetAOETargetPosition( attacker, out p, out z );
@@ -506,17 +549,17 @@ namespace VALRORIO.Configs
                 case TargetPosition.front:
                 case TargetPosition.arround:
                 case TargetPosition.parabola:
-                    Warrior[] front = GetTargetArmy(attacker.owner).GetAOETargets( attacker, p, z, radius, range, this );
+                    Warrior[] front = GetTargetArmy(attacker.EnemyArmy).GetAOETargets( attacker, p, z, radius, range, this );
                     return front.Length > 0;
                 case TargetPosition.mostFront:
-                    front = GetTargetArmy(attacker.owner).GetMostFrontTargets(attacker, this, 1);
+                    front = GetTargetArmy(attacker.EnemyArmy).GetMostFrontTargets(attacker, this, 1);
                     if (front.Length > 0)
                     {   //保证AOE传进去的X大于显示的hpBar
-                        posX = front[0].bloodPosX;
+                        posX = front[0].CurrX;
                     }
                     return front.Length > 0;
                 case TargetPosition.random:
-                    return GetTargetArmy(attacker.owner).GetRandomSpellSpot( out posX, out posZ, attacker, this );
+                    return GetTargetArmy(attacker.EnemyArmy).GetRandomSpellSpot( out posX, out posZ, attacker, this );
             }
             return false;
         }
@@ -544,17 +587,17 @@ namespace VALRORIO.Configs
                             {
                                 case WeaponRepeatType.random:
                                 case WeaponRepeatType.randomOnce:
-                                    GetTargetArmy(attacker.owner).GetRandomSpellSpot( out posX, out posZ, attacker, this );
+                                    GetTargetArmy(attacker.EnemyArmy).GetRandomSpellSpot( out posX, out posZ, attacker, this );
                                     break;
                             }
                         }
-                        action = CreateUnTrace( attacker, attacker.posXCenter, attacker.posZ, posX, posZ, radius, range );
+                        action = CreateUnTrace( attacker, attacker.CurrX, attacker.CurrY, posX, posZ, radius, range );
                         break;
                     case TargetPosition.arround:
                     case TargetPosition.parabola:
                         float destPosX, destPosZ;
                         GetAOETargetPosition( attacker, out destPosX, out destPosZ );
-                        action = CreateUnTrace( attacker, attacker.posXCenter, attacker.posZ, destPosX, destPosZ, radius, range );
+                        action = CreateUnTrace( attacker, attacker.CurrX, attacker.CurrY, destPosX, destPosZ, radius, range );
                         break;
                     case TargetPosition.mostFront:
                         action = StartMostFrontAOEAction( attacker );
@@ -567,7 +610,7 @@ namespace VALRORIO.Configs
                 {
                     if ( t > 0 )
                     {
-                        action.delayTime = t;
+                        action.delay = t;
                     }
                     action.Start( attacker );
                     t += triggerDelayRange;
@@ -601,7 +644,7 @@ namespace VALRORIO.Configs
             
             var spell = Spell.Create( spellConfig, attacker );
             spell.SetTargets( targets );
-            spell.nextNormalPosX = chance == 0 ? -1 : chance;
+            spell.mPastTime = chance == 0 ? -1 : chance;
             spell.SetReady();
             if( direct )
             {
@@ -620,7 +663,7 @@ namespace VALRORIO.Configs
         /// </summary>
         private UnTraceWeaponAction StartFrontAOEAction( Warrior attacker )
         {
-            float x = attacker.isLeft ? attacker.posXRight : attacker.posXLeft;
+            float x = attacker.team_ ? attacker.MinTgX : attacker.MinX;
             float targetPosX;
             float aoeRadius;
             ExecuteType executeType;
@@ -628,51 +671,51 @@ namespace VALRORIO.Configs
             if( flySpeed > 0 )
             {
                 aoeRadius = 0.05f;
-                x = x + aoeRadius * (attacker.isLeft ? 0.5f : -0.5f);
-                targetPosX = x + (attacker.isLeft ? radius : -radius);
+                x = x + aoeRadius * (attacker.team_ ? 0.5f : -0.5f);
+                targetPosX = x + (attacker.team_ ? radius : -radius);
                 executeType = ExecuteType.Always;
             }
             else
             {
                 aoeRadius = radius;
-                targetPosX = x = x + aoeRadius * (attacker.isLeft ? 0.5f : -0.5f);
+                targetPosX = x = x + aoeRadius * (attacker.team_ ? 0.5f : -0.5f);
                 executeType = ExecuteType.OnFinished;
             }
 
-            UnTraceWeaponAction action = CreateUnTrace( attacker, x, attacker.posZ, targetPosX, attacker.posZ, aoeRadius, range );
+            UnTraceWeaponAction action = CreateUnTrace( attacker, x, attacker.CurrY, targetPosX, attacker.CurrY, aoeRadius, range );
             action.executeType = executeType;
             return action;
         }
 
         private UnTraceWeaponAction StartArroundAOEAction( Warrior attacker )
         {
-            return CreateUnTrace( attacker, attacker.posXCenter, attacker.posZ, attacker.posXCenter, attacker.posZ, radius, range );
+            return CreateUnTrace( attacker, attacker.CurrX, attacker.CurrY, attacker.CurrX, attacker.CurrY, radius, range );
         }
 
         private UnTraceWeaponAction StartMostFrontAOEAction( Warrior attacker )
         {
-            Warrior[] targets = GetTargetArmy(attacker.owner).GetMostFrontTargets( attacker, this, 1 );
+            Warrior[] targets = GetTargetArmy(attacker.EnemyArmy).GetMostFrontTargets( attacker, this, 1 );
             if( targets.Length > 0 )
             {
                 Warrior target = targets[0];
 
-                return CreateUnTrace( attacker, attacker.posXCenter, attacker.posZ, target.posXCenter, attacker.posZ, radius, range );
+                return CreateUnTrace( attacker, attacker.CurrX, attacker.CurrY, target.CurrX, attacker.CurrY, radius, range );
             }
             return null;
         }
 
         private UnTraceWeaponAction CreateUnTrace( Warrior attacker, float attackerPosx, float attackerPosz, float targetPosx, float targetPosz, float radius, float range )
         {
-            UnTraceWeaponAction action = attacker.requestor.Allocate<UnTraceWeaponAction>();
-            action.srcX = attackerPosx;
-            action.srcZ = attackerPosz;
-            action.dstX = targetPosx;
-            action.dstZ = targetPosz;
-            action.radius = radius;
-            action.range = range;
+            UnTraceWeaponAction action = attacker.MgrPool.Allocate<UnTraceWeaponAction>();
+            action.startX = attackerPosx;
+            action.startY = attackerPosz;
+            action.targetX = targetPosx;
+            action.targetY = targetPosz;
+            action.aoeWidth = radius;
+            action.aoeDepth = range;
             action.speed = flySpeed;
-            action.targetGroup = GetTargetArmy(attacker.owner);
-            action.spellConfig = this;
+            action.targetArmy = GetTargetArmy(attacker.EnemyArmy);
+            action.spell = this;
             return action;
         }
 
@@ -685,23 +728,23 @@ namespace VALRORIO.Configs
             WeaponAction action;
             if( isThrough ) 
             {
-                TraceThroughWeaponAction tAction = attacker.requestor.Allocate<TraceThroughWeaponAction>();
+                TraceThroughWeaponAction tAction = attacker.MgrPool.Allocate<TraceThroughWeaponAction>();
                 tAction.speed = flySpeed;
                 action = tAction;
             }
             else if( flySpeed == 0 )
             {
-                action = attacker.requestor.Allocate<WeaponAction>();
+                action = attacker.MgrPool.Allocate<WeaponAction>();
             }
             else
             {
-                TraceWeaponAction tAction = attacker.requestor.Allocate<TraceWeaponAction>();
+                TraceWeaponAction tAction = attacker.MgrPool.Allocate<TraceWeaponAction>();
                 tAction.speed = flySpeed;
                 action = tAction;
             }
-            action.srcX = attacker.posXCenter;
-            action.srcZ = attacker.posZ;
-            action.spellConfig = this;
+            action.startX = attacker.CurrX;
+            action.startY = attacker.CurrY;
+            action.spell = this;
             return action;
         }
     }

@@ -18,6 +18,7 @@ namespace VALRORIO.Configs
         public float physicalArmor;
         public float armorUp;
         public float magicArmor;
+        public float magicArmorUp;
         public float attackSpeed;
         public float attack;
         public float attackUp;
@@ -25,17 +26,48 @@ namespace VALRORIO.Configs
         public float apUp;
         public float radius;
         /// <summary>
+        /// The cells the unit covers.
+        /// </summary>
+        public int width = 1;
+        public int height = 1;
+        /// <summary>
+        /// The star grade a hero config is for.
+        /// </summary>
+        public int maxStar;
+        public float maxEnergy;
+        public bool isBoss;
+        public bool isCampMonster;
+        public bool isXAttractive;
+        public bool isNameShowed;
+        public bool isSummoned;
+        /// <summary>
+        /// A camper cannot be targeted.
+        /// </summary>
+        public bool isCamper;
+        /// <summary>
         /// Defaults to 1000 when the data leaves it unset.
         /// </summary>
         public float moveSpeed = 1000;
         public Ability[] talents;
         public int[] spellIDs;
+        /// <summary>
+        /// The teams (by team gid) this hero can be part of.
+        /// </summary>
         public int[] builtUsed = new int[0];
         /// <summary>
         /// Read as (id, level) pairs; an odd length makes the last pair read past the end.
         /// </summary>
         public int[] spells = new int[0];
         public int[] artifacts = new int[0];
+        public int[] skillDatas = new int[0];
+        /// <summary>
+        /// A hero's skill id to its index among the composite skills.
+        /// </summary>
+        public Dictionary<int, int> compositeSkillIndex = new Dictionary<int, int>();
+        /// <summary>
+        /// A composite id (artifact or team gid) to its index among the combo bonuses.
+        /// </summary>
+        public Dictionary<int, int> composeArtIndexMap = new Dictionary<int, int>();
         public Dictionary<int, int> sequenceAniIndex = new Dictionary<int, int>();
         public Dictionary<int, int> walkAniIndex = new Dictionary<int, int>();
         public Dictionary<int, HeroArtifactConfig> artifactConfig = new Dictionary<int, HeroArtifactConfig>();
@@ -48,6 +80,10 @@ namespace VALRORIO.Configs
         public bool IsAlive { get { return type == WarriorCategory.Soldier ||
                                            type == WarriorCategory.Hero ||
                                            type == WarriorCategory.Monster; } }
+        /// <summary>
+        /// Hero skill lists come in groups of three, monster ones in groups of four.
+        /// </summary>
+        public bool IsUsingNonConstBranchSystem { get { return isHero; } }
        
         /// <summary>
         /// Returns 0 for a missing array or an index out of range.
@@ -62,8 +98,8 @@ namespace VALRORIO.Configs
         }
 
         /// <summary>
-        /// Linear growth: hp 100 with hpUp 10 gives 150 at level 5. Both armors use the same
-        /// armorUp, and any other ability gives 0.
+        /// Linear growth: hp 100 with hpUp 10 gives 150 at level 5. Each armor grows by its own
+        /// rate, and any other ability gives 0.
         /// </summary>
         public float GetFomula(AbilityType type, int level)
         {
@@ -79,7 +115,7 @@ namespace VALRORIO.Configs
             case AbilityType.physicalArmor:
                 return this.physicalArmor + this.armorUp * level;
             case AbilityType.magicArmor:
-                return this.magicArmor + this.armorUp * level;
+                return this.magicArmor + this.magicArmorUp * level;
             default:
                 return 0;
             }
@@ -118,5 +154,10 @@ namespace VALRORIO.Configs
         public int artifactType;
         public int moveSpeed;
         public int attackSpeed;
+        public int heroSkillId;
+        public int artifactId;
+        public int itemSkillId;
+        public int artGid;
+        public int itemExtraId;
     }
 }

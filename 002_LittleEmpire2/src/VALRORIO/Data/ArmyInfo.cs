@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 namespace VALRORIO.Data
 {
-    using JEngine.Core;
     using VALRORIO.Configs;
     /// <summary>
     /// One side of a replay: warriors including at most one wall, the hero subset, tech segments
@@ -208,7 +207,7 @@ namespace VALRORIO.Data
             {
                 foreach (WarriorInfo warrior in warriors)
                 {
-                    if (warrior.type == warriorType)
+                    if (warrior.libId == warriorType)
                     {
                         warriorInfos.Add(warrior);
                     }

@@ -105,8 +105,8 @@ namespace VALRORIO.Data
             this.deathLeft = deathLeft;
             this.deathRight = deathRight;
             // Live lists are worked out once here; playback and both death lists must be non-null.
-            this.attackLeft = GetLiveWarriors( playback.ArmyLeft.Warriors, deathLeft );
-            this.attackRight = GetLiveWarriors( playback.ArmyRight.Warriors, deathRight );
+            this.attackLeft = GetLiveWarriors( playback.mLeftArmy.Warriors, deathLeft );
+            this.attackRight = GetLiveWarriors( playback.mRightArmy.Warriors, deathRight );
         }
 
         /// <summary>

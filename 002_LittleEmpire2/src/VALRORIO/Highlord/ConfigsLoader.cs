@@ -68,7 +68,7 @@ namespace VALRORIO.Highlord
                 critical2Percent.ToArray(), dodge2PercentList.ToArray(), critical2PercentList.ToArray(),
                 tenacity2PercentList.ToArray(), heroTeamArray, LoadMonsterSpells(conf));
 
-            PowerRankManager.Instance.Conf = LoadPowerRankConf(conf);
+            PowerRankManager.Instance.Config = LoadPowerRankConf(conf);
 
             AttributeHelper.Instance.SetArtifactConf(artifactConfigs);
             AttributeHelper.Instance.SetUserLevelLimit(conf.levelConf);
@@ -83,17 +83,17 @@ namespace VALRORIO.Highlord
         {
             PowerRankConf prConf = new PowerRankConf();
 
-            prConf.userP = conf.powerRankConf.userLvF;
-            prConf.heroB = conf.powerRankConf.heroBase;
-            prConf.heroP = conf.powerRankConf.heroLvF;
-            prConf.equipB = conf.powerRankConf.equipQualityF;
-            prConf.equipP = conf.powerRankConf.equipLvF;
-            prConf.heroS = conf.powerRankConf.starGradeF;
-            prConf.skillP = conf.powerRankConf.skillF.ToArray();
-            prConf.gemP = conf.powerRankConf.gemF;
-            prConf.artB = conf.powerRankConf.artQualityF;
-            prConf.artP = conf.powerRankConf.artLvF;
-            prConf.composeP = conf.powerRankConf.compositeF.ToArray();
+            prConf.userLevelFactor = conf.powerRankConf.userLvF;
+            prConf.heroBaseScore = conf.powerRankConf.heroBase;
+            prConf.levelFactor = conf.powerRankConf.heroLvF;
+            prConf.equipQualityFactor = conf.powerRankConf.equipQualityF;
+            prConf.equipFactor = conf.powerRankConf.equipLvF;
+            prConf.heroConfigFactor = conf.powerRankConf.starGradeF;
+            prConf.spellFactors = conf.powerRankConf.skillF.ToArray();
+            prConf.gemFactor = conf.powerRankConf.gemF;
+            prConf.artifactScoreFactor = conf.powerRankConf.artQualityF;
+            prConf.artifactLevelFactor = conf.powerRankConf.artLvF;
+            prConf.comboBonuses = conf.powerRankConf.compositeF.ToArray();
             foreach (PBWarriorConf warrior in conf.warriorConf)
             {
                 // The name is matched case-insensitively. A category with no matching
@@ -494,24 +494,24 @@ namespace VALRORIO.Highlord
         {
             if (skillConf.attackTypeEnumSpecified)
             {
-                spellConfig.attackType = (AttackType)Enum.Parse(typeof(AttackType), skillConf.attackTypeEnum.ToString(), true);
+                spellConfig.damageType = (AttackType)Enum.Parse(typeof(AttackType), skillConf.attackTypeEnum.ToString(), true);
             }
-            spellConfig.cd = skillConf.cooldown;
-            spellConfig.triggerPossibility = skillConf.triggerPossibility;
+            spellConfig.cooldownTime = skillConf.cooldown;
+            spellConfig.triggerChance = skillConf.triggerPossibility;
             spellConfig.triggerType = (SpellConfig.TriggerType)Enum.Parse(typeof(SpellConfig.TriggerType), skillConf.triggerTypeEnum.ToString(), true);
             spellConfig.type = skillConf.spellType;
-            spellConfig.energyCost = skillConf.energeCost;
+            spellConfig.NeedEnergy = skillConf.energeCost;
             if (skillConf.spellExecuteTypeEnumSpecified)
             {
-                spellConfig.executeType = (SpellConfig.SpellExecuteType)Enum.Parse(typeof(SpellConfig.SpellExecuteType), skillConf.spellExecuteTypeEnum.ToString(), true);
+                spellConfig.execType = (SpellConfig.SpellExecuteType)Enum.Parse(typeof(SpellConfig.SpellExecuteType), skillConf.spellExecuteTypeEnum.ToString(), true);
             }
             if (skillConf.targetPositionEnumSpecified)
             {
-                spellConfig.targetPosition = (SpellConfig.TargetPosition)Enum.Parse(typeof(SpellConfig.TargetPosition), skillConf.targetPositionEnum.ToString(), true);
+                spellConfig.targetPostion = (SpellConfig.TargetPosition)Enum.Parse(typeof(SpellConfig.TargetPosition), skillConf.targetPositionEnum.ToString(), true);
             }
             if (skillConf.targetGroupEnumSpecified)
             {
-                spellConfig.targetGroup = (TargetGroup)Enum.Parse(typeof(TargetGroup), skillConf.targetGroupEnum.ToString(), true);
+                spellConfig.target = (TargetGroup)Enum.Parse(typeof(TargetGroup), skillConf.targetGroupEnum.ToString(), true);
             }
             if (skillConf.targetPriorityEnumSpecified)
             {
@@ -522,7 +522,7 @@ namespace VALRORIO.Highlord
                 spellConfig.targetPriority2 = (SpellConfig.TargetPriority2)Enum.Parse(typeof(SpellConfig.TargetPriority2), skillConf.targetPriority2Enum.ToString(), true);
             }
             spellConfig.flags = skillConf.banFlags.ToArray();
-            spellConfig.weapspeed = skillConf.weaponSpeed;
+            spellConfig.flySpeed = skillConf.weaponSpeed;
             // With several attack clips, attackDoTimes, attackTotalTimes and animationWeights are
             // parallel lists. The other two must be at least as long as attackDoTimes.
             if (skillConf.attackDoTimes.Count > 0)
@@ -531,10 +531,10 @@ namespace VALRORIO.Highlord
                 for (int i = 0; i < spellConfig.attackTimes.Length; i++)
                 {
                     SpellConfig.AttackTime attackTime = new SpellConfig.AttackTime();
-                    attackTime.doTime = skillConf.attackDoTimes[i];
-                    attackTime.totalTime = skillConf.attackTotalTimes[i];
-                    attackTime.attackClipWeight = skillConf.animationWeights[i];
-                    attackTime.attackClipIndex = i;
+                    attackTime.attackTime = skillConf.attackDoTimes[i];
+                    attackTime.animationTime = skillConf.attackTotalTimes[i];
+                    attackTime.relation = skillConf.animationWeights[i];
+                    attackTime.type = i;
                     spellConfig.attackTimes[i] = attackTime;
                 }
             }
@@ -544,14 +544,14 @@ namespace VALRORIO.Highlord
                 // 1.
                 spellConfig.attackTimes = new SpellConfig.AttackTime[1];
                 spellConfig.attackTimes[0] = new SpellConfig.AttackTime();
-                spellConfig.attackTimes[0].doTime = skillConf.attackDoTime;
-                spellConfig.attackTimes[0].totalTime = skillConf.attackTotalTime;
-                spellConfig.attackTimes[0].attackClipIndex = 0;
-                spellConfig.attackTimes[0].attackClipWeight = 1f;
+                spellConfig.attackTimes[0].attackTime = skillConf.attackDoTime;
+                spellConfig.attackTimes[0].animationTime = skillConf.attackTotalTime;
+                spellConfig.attackTimes[0].type = 0;
+                spellConfig.attackTimes[0].relation = 1f;
             }
             spellConfig.interruptPower = skillConf.interruptPower;
             spellConfig.steelArmorPower = skillConf.steelArmorPower;
-            spellConfig.attackLockTime = skillConf.attackDelay;
+            spellConfig.delayTime = skillConf.attackDelay;
         }
 
         /// <summary>
@@ -570,25 +570,25 @@ namespace VALRORIO.Highlord
                 spellConfig.bounceType = (SpellConfig.BounceType)Enum.Parse(typeof(SpellConfig.BounceType), levelConf.bounceTypeEnum.ToString(), true);
                 spellConfig.bounceRadius = levelConf.bounceRadius;
             }
-            spellConfig.affectHeight = levelConf.affectHeight;
-            spellConfig.affectWidth = levelConf.affectWidth;
+            spellConfig.range = levelConf.affectHeight;
+            spellConfig.radius = levelConf.affectWidth;
             spellConfig.splashRadius = levelConf.splashRadius;
-            spellConfig.weaponsCount = levelConf.weaponsCount;
+            spellConfig.traceCount = levelConf.weaponsCount;
             spellConfig.extraShoot = levelConf.extraShoot;
             if (levelConf.weaponRepeatTypeEnumSpecified)
             {
-                spellConfig.weaponRepeatType = (SpellConfig.WeaponRepeatType)Enum.Parse(typeof(SpellConfig.WeaponRepeatType), levelConf.weaponRepeatTypeEnum.ToString(), true);
+                spellConfig.targetType = (SpellConfig.WeaponRepeatType)Enum.Parse(typeof(SpellConfig.WeaponRepeatType), levelConf.weaponRepeatTypeEnum.ToString(), true);
             }
-            spellConfig.weaponRepeatTime = levelConf.weaponRepeatDelayTime;
+            spellConfig.triggerDelayRange = levelConf.weaponRepeatDelayTime;
             spellConfig.attackRate = levelConf.attackRate;
             spellConfig.apRate = levelConf.apRate;
             spellConfig.extraDamage = levelConf.extraDamage;
             // The auto-spell level and duration are copied only together with the auto-spell type.
             if (levelConf.autoSpellTypeSpecified)
             {
-                spellConfig.autoSpellType = levelConf.autoSpellType;
-                spellConfig.autoSpellLevel = levelConf.autoSpellLevel;
-                spellConfig.autoSpellDuration = levelConf.autoSpellDuration;
+                spellConfig.deadBirthID = levelConf.autoSpellType;
+                spellConfig.deadBirthLevel = levelConf.autoSpellLevel;
+                spellConfig.deadBirthChance = levelConf.autoSpellDuration;
             }
         }
 
@@ -656,7 +656,7 @@ namespace VALRORIO.Highlord
                 int conditionId = branchInfo[i];
                 int skillId = branchInfo[i + 1];
                 brachArray[j] = new SpellConfig.BranchSpellConfig();
-                brachArray[j].conditions = conditionsMap[conditionId];
+                brachArray[j].condition = conditionsMap[conditionId];
                 brachArray[j].spellID = skillId;
             }
             return brachArray;
@@ -736,10 +736,10 @@ namespace VALRORIO.Highlord
         /// </summary>
         private void AddWarriorBaseConfig(PBWarriorConf warriorConf, WarriorConfig warriorConfig, List<Ability> abiList)
         {
-            warriorConfig.gid = warriorConf.gid;
+            warriorConfig.configID = warriorConf.gid;
             warriorConfig.height = warriorConf.height;
             warriorConfig.width = warriorConf.width;
-            warriorConfig.speed = warriorConf.moveSpeed;
+            warriorConfig.moveSpeed = warriorConf.moveSpeed;
 
             if (warriorConf.baseShootSpecified)
             {
@@ -777,9 +777,9 @@ namespace VALRORIO.Highlord
             abiList.Add(new Ability(AbilityType.ap, warriorLevelConf.ap));
             abiList.Add(new Ability(AbilityType.physicalArmor, warriorLevelConf.physicalArmor));
             abiList.Add(new Ability(AbilityType.magicArmor, warriorLevelConf.magicArmor));
-            warriorConfig.skills = new int[2];
-            warriorConfig.skills[0] = warriorLevelConf.skill0;
-            warriorConfig.skills[1] = warriorLevelConf.skill0Lv;
+            warriorConfig.spells = new int[2];
+            warriorConfig.spells[0] = warriorLevelConf.skill0;
+            warriorConfig.spells[1] = warriorLevelConf.skill0Lv;
         }
 
         /// <summary>
@@ -789,16 +789,16 @@ namespace VALRORIO.Highlord
         private void AddHeroConfig(PBWarriorConf warriorConf, WarriorConfig warriorConfig, List<Ability> abiList)
         {
             warriorConfig.maxStar = warriorConf.hero.upgrade;
-            warriorConfig.baseHp = warriorConf.hero.baseHp;
-            warriorConfig.hpGrow = warriorConf.hero.hpGrow;
-            warriorConfig.baseAttack = warriorConf.hero.baseAttack;
-            warriorConfig.attackGrow = warriorConf.hero.attackGrow;
-            warriorConfig.baseAp = warriorConf.hero.baseAp;
-            warriorConfig.apGrow = warriorConf.hero.apGrow;
-            warriorConfig.basePhysicalArmor = warriorConf.hero.basePhysicalArmor;
-            warriorConfig.physicalArmorGrow = warriorConf.hero.physicalArmorGrow;
-            warriorConfig.baseMagicArmor = warriorConf.hero.baseMagicArmor;
-            warriorConfig.magicArmorGrow = warriorConf.hero.magicArmorGrow;
+            warriorConfig.hp = warriorConf.hero.baseHp;
+            warriorConfig.hpUp = warriorConf.hero.hpGrow;
+            warriorConfig.attack = warriorConf.hero.baseAttack;
+            warriorConfig.attackUp = warriorConf.hero.attackGrow;
+            warriorConfig.ap = warriorConf.hero.baseAp;
+            warriorConfig.apUp = warriorConf.hero.apGrow;
+            warriorConfig.physicalArmor = warriorConf.hero.basePhysicalArmor;
+            warriorConfig.armorUp = warriorConf.hero.physicalArmorGrow;
+            warriorConfig.magicArmor = warriorConf.hero.baseMagicArmor;
+            warriorConfig.magicArmorUp = warriorConf.hero.magicArmorGrow;
             if (warriorConf.hero.killToHealSpecified)
             {
                 abiList.Add(new Ability(AbilityType.killToHeal, warriorConf.hero.killToHeal));
@@ -829,7 +829,7 @@ namespace VALRORIO.Highlord
         private WarriorConfig CreateWarriorConfig(PBWarriorConf warriorConf, WarriorCategory category, int level)
         {
             WarriorConfig warriorConfig = new WarriorConfig();
-            warriorConfig.category = category;
+            warriorConfig.type = category;
             List<Ability> abiList = new List<Ability>();
             AddWarriorBaseConfig(warriorConf, warriorConfig, abiList);
             if (level >= 0 && level < warriorConf.warriorLevel.Count)
@@ -840,7 +840,7 @@ namespace VALRORIO.Highlord
             {
                 AddHeroConfig(warriorConf, warriorConfig, abiList);
             }
-            warriorConfig.abilityArray = abiList.ToArray();
+            warriorConfig.talents = abiList.ToArray();
             return warriorConfig;
         }
 
@@ -852,19 +852,19 @@ namespace VALRORIO.Highlord
         /// </summary>
         private void AddDefaultSpell(WarriorConfig warriorConfig, PBHeroSkillConf heroSkillConf)
         {
-            warriorConfig.skills = new int[2 + heroSkillConf.passiveSkill.Count];
-            warriorConfig.skills[0] = heroSkillConf.skill0;
-            warriorConfig.skills[1] = heroSkillConf.skill0Lv;
+            warriorConfig.spells = new int[2 + heroSkillConf.passiveSkill.Count];
+            warriorConfig.spells[0] = heroSkillConf.skill0;
+            warriorConfig.spells[1] = heroSkillConf.skill0Lv;
             for (int i = 0; i < heroSkillConf.passiveSkill.Count; i++)
             {
-                warriorConfig.skills[i + 2] = heroSkillConf.passiveSkill[i];
+                warriorConfig.spells[i + 2] = heroSkillConf.passiveSkill[i];
             }
             int step = warriorConfig.IsUsingNonConstBranchSystem ? 3 : 4;
-            warriorConfig.skillDatas = new int[warriorConfig.skills.Length / 2 + heroSkillConf.skillinfo.Count / step];
+            warriorConfig.skillDatas = new int[warriorConfig.spells.Length / 2 + heroSkillConf.skillinfo.Count / step];
             int j = 0;
-            for (int i = 0; i < warriorConfig.skills.Length; i += 2)
+            for (int i = 0; i < warriorConfig.spells.Length; i += 2)
             {
-                warriorConfig.skillDatas[j++] = warriorConfig.skills[i];
+                warriorConfig.skillDatas[j++] = warriorConfig.spells[i];
             }
             for (int i = 0; i < heroSkillConf.skillinfo.Count; i += step)
             {
@@ -908,11 +908,11 @@ namespace VALRORIO.Highlord
         private void InitHeroComposite(WarriorConfig warriorConfig, List<HeroArtifactConfig> allConfig, List<int> addConfig)
         {
             warriorConfig.composeArtIndexMap.Clear();
-            warriorConfig.composeArtifactMap.Clear();
+            warriorConfig.artifactConfig.Clear();
 
             if (allConfig == null)
             {
-                warriorConfig.compose = new int[0];
+                warriorConfig.builtUsed = new int[0];
                 return;
             }
 
@@ -930,7 +930,7 @@ namespace VALRORIO.Highlord
                 {
                     if (iter.artGid == id)
                     {
-                        warriorConfig.composeArtifactMap[iter.artifactId] = iter;
+                        warriorConfig.artifactConfig[iter.artifactId] = iter;
                         bFound = true;
                         break;
                     }
@@ -940,7 +940,7 @@ namespace VALRORIO.Highlord
                     notFound.Add(id);
                 }
             }
-            warriorConfig.compose = notFound.ToArray();
+            warriorConfig.builtUsed = notFound.ToArray();
         }
 
         /// <summary>
@@ -999,12 +999,12 @@ namespace VALRORIO.Highlord
                             // followed by each group's first value. compositeSkillIndex maps that
                             // value to its group index.
                             int normalSkillLength = heroSkillConf.skillinfo.Count / 3 + 1;
-                            warriorConfig.normalSkills = new int[normalSkillLength];
-                            warriorConfig.normalSkills[0] = heroSkillConf.skill0;
+                            warriorConfig.spellIDs = new int[normalSkillLength];
+                            warriorConfig.spellIDs[0] = heroSkillConf.skill0;
                             for (int i = 0; i < heroSkillConf.skillinfo.Count; i += 3)
                             {
                                 warriorConfig.compositeSkillIndex[heroSkillConf.skillinfo[i]] = i / 3;
-                                warriorConfig.normalSkills[(i / 3) + 1] = heroSkillConf.skillinfo[i];
+                                warriorConfig.spellIDs[(i / 3) + 1] = heroSkillConf.skillinfo[i];
                             }
                             // The slot comes from the row's upgrade value, which must be at most
                             // the skill conf's maxStar, or the write throws.

@@ -86,7 +86,7 @@ namespace VALRORIO.Highlord
 				int spellLevel = spells[i + 1];
 				// Only spells found in the hero's lookup add score. The index they map to must lie
 				// within spellFactors.
-				if (hero.Config.dta.TryGetValue(spellId, out spellIndex))
+				if (hero.Config.compositeSkillIndex.TryGetValue(spellId, out spellIndex))
 				{
 					result += config.spellFactors[spellIndex] * (spellLevel + 1);
 				}
@@ -133,14 +133,14 @@ namespace VALRORIO.Highlord
 
 				// The square root damps large values. For example, 100 contributes 10 times the
 				// factors times (level + 1).
-				result += (float)(config.artifactScoreFactor * Math.Sqrt(artifactConfig.ࢌ) * config.artifactLevelFactor * (artifactLevel + 1));
+				result += (float)(config.artifactScoreFactor * Math.Sqrt(artifactConfig.quality) * config.artifactLevelFactor * (artifactLevel + 1));
 
 				HeroArtifactConfig heroArtifact = null;
 				if (hero.Config.artifactConfig.TryGetValue(artifactId, out heroArtifact))
 				{
 					// An artifact only adds a combo bonus if it appears in the hero's own table.
 					// The mapped index must lie within comboBonuses.
-					int comboIndex = hero.Config.ࣁ[heroArtifact.dtc];
+					int comboIndex = hero.Config.composeArtIndexMap[heroArtifact.artGid];
 					result += config.comboBonuses[comboIndex];
 				}
 			}
@@ -163,7 +163,7 @@ namespace VALRORIO.Highlord
 			Team[] teams = ConfigsManager.Instance.GetBuiltTeams(teamIds, memberIds);
 			foreach (Team team in teams)
 			{
-				int comboIndex = hero.Config.ࣁ[team.ࡤ];
+				int comboIndex = hero.Config.composeArtIndexMap[team.defaultAvatar];
 				result += config.comboBonuses[comboIndex];
 			}
 			return result;
@@ -181,7 +181,7 @@ namespace VALRORIO.Highlord
 			// Every other term adds onto this base, so the total is the sum of independent parts.
 			result += config.heroBaseScore + config.levelFactor * hero.level;
 			result += ComputeEquip(hero.equipDatas);
-			result += config.heroConfigFactor * hero.Config.ࢍ;
+			result += config.heroConfigFactor * hero.Config.maxStar;
 			result += ComputeSpell(hero);
 			result += ComputeGem(hero.equipGemDatas);
 			result += ComputeArtifact(hero);
@@ -192,10 +192,10 @@ namespace VALRORIO.Highlord
 		public float Compute(ArmyInfo army)
 		{
 			float result = 0;
-			int[] memberIds = army.evt;
+			int[] memberIds = army.RecommandedBuildings;
 			// The whole member id list goes with each warrior, so team bonuses can see everyone in
 			// the army.
-			foreach (WarriorInfo warrior in army.evs)
+			foreach (WarriorInfo warrior in army.Warriors)
 			{
 				result += Compute(warrior, memberIds);
 			}

@@ -19,7 +19,7 @@ namespace VALRORIO.Utils
 				int[] warriorIds = new int[warriorInfo.Length];
 				for (int i = 0; i < warriorInfo.Length; i++)
 				{
-					warriorIds[i] = warriorInfo[i].id;
+					warriorIds[i] = warriorInfo[i].libId;
 				}
 
 				// A throwaway army with id 0 that holds every given warrior, so each one can get
@@ -53,7 +53,7 @@ namespace VALRORIO.Utils
 		
 		// Create new warriors
 		// 'warriorInfo' passed from Chapter, no need to create new one
-		public static Warrior CreateWarrior(WarriorInfo info, ArmyInfo army, int armyId, bool fromSpell)
+		public static Warrior CreateWarrior(WarriorInfo info, ArmyInfo army, int armyId, bool fromSpell = false)
 		{
 			Warrior warrior;
 			// HeroInfo is tested first so that heroes are built as Hero.

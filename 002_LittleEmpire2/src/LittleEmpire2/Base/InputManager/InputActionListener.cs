@@ -9,5 +9,9 @@ public class InputActionListener
     /// </summary>
     public int priority = 0;
     public bool isValid;
+    /// <summary>
+    /// Actions this listener receives; left at 0 it receives all of them.
+    /// </summary>
+    public IA_Flag enabledInputActions = 0;
 }
 }

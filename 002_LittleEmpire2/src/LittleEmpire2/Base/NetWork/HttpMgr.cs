@@ -177,7 +177,7 @@ namespace LittleEmpire2.Base.NetWork
 
             DataSysNet dataSystem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Net) as DataSysNet;
             dataSystem.ResetIntervalTime();
-            dataSystem.ReqMsg = reqMsg;
+            dataSystem.mMainMsgQueue = reqMsg;
 
             // High priority messages skip the wait prompt entirely.
             if (reqMsg.HighPriority)
@@ -339,7 +339,7 @@ namespace LittleEmpire2.Base.NetWork
             DataSysNet dataSystem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Net) as DataSysNet;
             // Heartbeat failures are silent, so the player sees no error for a background
             // heartbeat.
-            if(dataSystem.ReqMsg.Msg.action != PBBaseMessage.Action.HEART_BEAT_REQ)
+            if(dataSystem.mMainMsgQueue.Msg.action != PBBaseMessage.Action.HEART_BEAT_REQ)
             {
                 string errTip = App.Instance.TextMgr.GetMutiText("text_299");
                 UICommon.ShowWWWError(errTip); 

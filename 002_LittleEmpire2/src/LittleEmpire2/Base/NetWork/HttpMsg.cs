@@ -1,6 +1,5 @@
 using System;
 using LittleEmpire2.GameLogic.DataSystem;
-using com.zenmera.route.protocol;
 using com.zenmera.highlordserver.proto.rpc;
 
 namespace LittleEmpire2.Base.NetWork

@@ -28,7 +28,7 @@ namespace LittleEmpire2.Base.NetWork
 
         public void Start()
         {
-
+            LittleEmpire2.GameLogic.NetWork.HttpMsgHandlerFact.Build(this);
         }
 
         public void Shutdown()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.Base.AssetManagement;
 
 namespace LittleEmpire2.Base.ResMgr
 {

@@ -3,8 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.Data;
-using LittleEmpire2.PBSerializer;
 
 namespace LittleEmpire2.Base.ResMgr
 {

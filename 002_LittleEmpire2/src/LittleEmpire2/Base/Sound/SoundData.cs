@@ -1,4 +1,3 @@
-using LittleEmpire2.Base.Tool;
 using UnityEngine;
 
 namespace LittleEmpire2.Base.Sound

@@ -6,11 +6,11 @@ namespace LittleEmpire2.GameLogic.Adventure
 	{
 		public Transform[] Transforms;
 		
-		private Camera mainCam = null;
+		private UnityEngine.Camera mainCam = null;
 		
 		void Start()
 		{
-			mainCam = Camera.main;
+			mainCam = UnityEngine.Camera.main;
 		}
 		
 		/// <summary>

@@ -46,7 +46,7 @@ namespace LittleEmpire2.GameLogic.Camera
 		private const float MinLookScaleRecoverSpeed = 0.5f;
 		private const float AutoMoveSpeed = -100f;
 		private const float AutoMoveInFactor = 1f;
-		private bool _autoMoveCam;
+		public bool _autoMoveCam;
 		private Vector2 _speedOfAutoMove;
 		public float _cameraMovingLerpTotalTime;
 		private Vector3 _autoMoveDestPosition;

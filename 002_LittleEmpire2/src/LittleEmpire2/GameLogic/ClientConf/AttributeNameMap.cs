@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System;
 using System.Xml;
-using details;
-using com.zenmera.highlordserver.proto.logic;
 using com.zenmera.highlordserver.proto.config;
 
 namespace LittleEmpire2.GameLogic.ClientConf

@@ -8,7 +8,6 @@ using LittleEmpire2.GameLogic.Storage;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.sdk;
 
 namespace LittleEmpire2.GameLogic.Controller
 {

@@ -3,8 +3,6 @@ using System.IO;
 using System.Text;
 using System.Security.Cryptography;
 using UnityEngine;
-using LittleEmpire2.Utility;
-using LittleEmpire2.UI;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlord;
 using ProtoBuf;

@@ -1,11 +1,9 @@
-using LittleEmpire2.Base.Define;
 using System.Collections.Generic;
 using VALRORIO.Data;
 using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2.GameLogic.GameState;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.UI;
-using com.nucleus.commonruntime.cs.bachelor;
 
 
 namespace LittleEmpire2.GameLogic.DataSystem

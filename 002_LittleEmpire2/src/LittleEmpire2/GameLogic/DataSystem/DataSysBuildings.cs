@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.zenmera.highlordserver.proto.config;
-using com.nucleus.commonruntime.cs.bachelor;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.rpc;
 using LittleEmpire2.GameLogic.GameState;

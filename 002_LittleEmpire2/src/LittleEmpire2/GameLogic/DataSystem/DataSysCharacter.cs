@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.Base.Define;
 using com.zenmera.highlordserver.proto.config;
-using com.nucleus.commonruntime.cs.bachelor;
 
 namespace LittleEmpire2.GameLogic.DataSystem
 {

@@ -1,7 +1,5 @@
-using com.zenmera.framework.ui;
 using VALRORIO.Data;
 using UnityEngine;
-using com.nucleus.commonruntime.cs.bachelor;
 using com.zenmera.highlordserver.proto.config;
 
 namespace LittleEmpire2.GameLogic.DataSystem

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
-using LittleEmpire2.GameLogic.MailSystemData;
 
 namespace LittleEmpire2.GameLogic.DataSystem
 {

@@ -63,9 +63,9 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public void Register(DataSys pInDataSys)
         {
             if (pInDataSys == null) return;
-            if (!mDataSysDic.ContainsKey(pInDataSys.ID))
+            if (!mDataSysDic.ContainsKey(pInDataSys.TypeId))
             {
-                mDataSysDic.Add(pInDataSys.ID, pInDataSys);
+                mDataSysDic.Add(pInDataSys.TypeId, pInDataSys);
             }
         }
 

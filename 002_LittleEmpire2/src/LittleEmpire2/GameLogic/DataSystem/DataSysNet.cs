@@ -1,7 +1,5 @@
 using UnityEngine;
 using LittleEmpire2.Base.NetWork;
-using LittleEmpire2.GameLogic.AllianceData;
-using LittleEmpire2.Base.Configs;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 namespace LittleEmpire2.GameLogic.DataSystem

@@ -1,11 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LittleEmpire2.Base.ResMgr;
-using LittleEmpire2.GameLogic.ViewData;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
-using VALRORIO.Data.AssetBundle;
-using LittleEmpire2.GameLogic.UICtrl;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 namespace LittleEmpire2.GameLogic.DataSystem
 {

@@ -5,14 +5,12 @@ using System.IO;
 
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
-using com.zenmera.highlordserver.proto.result;
 
 using Object = UnityEngine.Object;
 
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.GameEvent;
-using LittleEmpire2.GameLogic.GameData;
 using VALRORIO;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.ResMgr;
@@ -37,6 +35,12 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public PBViewDelete lastDelete; // last data
 
         public static string cachedName;
+
+        /// <summary>
+        /// Session token from the login reply; every later request carries it in its common
+        /// request. Null until the first login.
+        /// </summary>
+        public static string Token;
 
         public bool stateFlag;
         public bool notifyOn;

@@ -1,11 +1,7 @@
 using UnityEngine;
 using ProtoBuf;
-using DataModel.Tool;
-using LittleEmpire2.Base.Tool;
-using LittleEmpire2.Base.AssetManagement;
 using LittleEmpire2.GameLogic.Storage;
 using LittleEmpire2.Base;
-using LittleEmpire2.GameLogic.Storage.Data.AllianceData.v0;
 
 namespace LittleEmpire2.GameLogic.DataSystem
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.Utility;
 using com.zenmera.highlordserver.proto.view;
 
 namespace LittleEmpire2.GameLogic.DataSystem

@@ -7,7 +7,6 @@ using UnityEngine;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Define;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.Base.Util;

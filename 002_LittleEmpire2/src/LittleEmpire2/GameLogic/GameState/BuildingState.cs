@@ -13,7 +13,6 @@ using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.Camera;
-using LittleEmpire2.GameLogic.LogicObjs.generic;
 using com.zenmera.highlordserver.proto.config;
 namespace LittleEmpire2.GameLogic.GameState
 {

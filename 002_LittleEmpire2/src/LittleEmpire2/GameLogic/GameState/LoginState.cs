@@ -1,13 +1,9 @@
-using LittleEmpire2.Base.UI;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.TileMap;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.GameLogic.LogicObjs.LocalBuilding;
 using LittleEmpire2.Base.ResMgr;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Base.es;
 using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 

@@ -1,13 +1,8 @@
-using LittleEmpire2.GameLogic.Battle;
 
-using LittleEmpire2.Base.UI;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.TileMap;
 using LittleEmpire2.GameLogic.Operation;
-using LittleEmpire2.GameLogic.LogicObjs.LocalBuilding;
-using LittleEmpire2.Base.es;
 
 namespace LittleEmpire2.GameLogic.GameState
 {

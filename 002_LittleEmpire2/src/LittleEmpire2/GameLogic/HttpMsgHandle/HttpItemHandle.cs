@@ -1,7 +1,6 @@
 using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2.GameLogic.DataSystem;
 using com.zenmera.highlordserver.proto.rpc;
-using com.zenmera.framework.ui;
 using LittleEmpire2.GameLogic.UI;
 
 using LittleEmpire2.GameLogic.HttpMsgSender;
@@ -329,7 +328,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 						return;
 					}
                     //双倍经验
-                    UICommon.ShowMessageBox(Localization.GetInstance().GetMutiText("text_820"));
+                    UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_820"));
 					if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CommonDialog))
 					{
 						DataSysItem itemsystem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
@@ -417,7 +416,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CommonDialog))
 				{
 					PBItemConf itemConfig = App.Instance.configMgr.GetItemConf(50000004);//50000004 体力
-					UICommon.ShowToast(string.Format(Localization.GetInstance().GetMutiText("text_528"), itemConfig.power));
+					UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_528"), itemConfig.power));
 				}
 			}
 			else

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using com.zenmera.framework3d;
 using LittleEmpire2.GameLogic.Controller;
 using LittleEmpire2.GameLogic.HttpMsgHandle;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;

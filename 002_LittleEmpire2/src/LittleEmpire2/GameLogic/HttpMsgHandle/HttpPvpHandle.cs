@@ -1,8 +1,6 @@
-using com.zenmera.framework3d;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.View.LEmpire;
 
 namespace LittleEmpire2.GameLogic.HttpMsgHandle
 {

@@ -1,20 +1,13 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.Common;
-using com.zenmera.framework;
 using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
 using System.Collections.Generic;
-using LittleEmpire2.GameLogic.WorldMap;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
-using com.zenmera.highlordserver.proto.turntype;
-using Assets.Scripts.LittleEmpire2.GameLogic.WorldMap;
-using Assets.Scripts.LittleEmpire2.GameLogic.GameState;
-using Assets.Scripts.LittleEmpire2.Data.Reader.BuildingProps;
 using LittleEmpire2.GameLogic.GameState;
 
 namespace LittleEmpire2.GameLogic.HttpMsgHandle

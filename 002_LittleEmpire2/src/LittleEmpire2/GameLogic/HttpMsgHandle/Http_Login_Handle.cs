@@ -1,4 +1,3 @@
-using com.zenmera.networkframework;
 
 using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
@@ -32,7 +31,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				PBViewUser user = loginMsg.commonResponse.city;
 				// The session token is stored before the account record is saved and the state
 				// changes, so requests made after entering the building state carry it.
-				DataSysUser.SessionId = loginMsg.response.token;
+				DataSysUser.Token = loginMsg.response.token;
 				datasys.RefreshCurrentAccountLastLoginedInfo(datasys.GetLastLoginServerID(),QuickLoginFrame.GetInstance().GetLoginedUserName());
 				datasys.SaveLocalRecordData();
 				CommonResponseHandle.TryParseMailIDs(loginMsg.commonResponse);
@@ -164,7 +163,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             else
             {
                 App.Instance.GUIFrameMgr.PushAccountLoginFrame();
-                UICommon.ShowToast(Localization.GetInstance().GetMutiText("cd_key_not_right"));
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("cd_key_not_right"));
             }
         }
         public static void HandleChangePasswordRequest(PBBaseMessage messageBack)

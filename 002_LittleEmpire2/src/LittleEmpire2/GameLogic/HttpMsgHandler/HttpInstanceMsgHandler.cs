@@ -1,6 +1,5 @@
 using com.zenmera.highlordserver.proto.rpc;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataBase;
 using LittleEmpire2.GameLogic.HttpMsgHandle;
 
 namespace LittleEmpire2.GameLogic.HttpMsgHandler

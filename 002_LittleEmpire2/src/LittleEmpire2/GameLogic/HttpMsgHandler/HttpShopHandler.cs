@@ -1,4 +1,3 @@
-using com.zenmera.framework3d;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgHandle;

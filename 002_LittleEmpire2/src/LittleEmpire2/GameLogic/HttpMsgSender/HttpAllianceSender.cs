@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using LittleEmpire2.Base.NetWork;
 using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
-using win.belvinor.hlcom.proto;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 
@@ -27,7 +26,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendAllianceCreateRequset(string name, string sign, List<int> icons)
         {
-            PBAllianceCreateMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceCreateMessage>();
+            PBAllianceCreateMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceCreateMessage>();
             msg.request.name = name;
             msg.request.sign = sign;
             msg.request.icons.AddRange(icons);
@@ -50,7 +49,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendAllianceSearchNameRequset(string partialName)
         {
-            PBAllianceSearchNameMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceSearchNameMessage>();
+            PBAllianceSearchNameMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceSearchNameMessage>();
             msg.request.name = partialName;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -67,7 +66,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendGetAllianceListByRank()
         {
-            PBAllianceGetRankMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceGetRankMessage>();
+            PBAllianceGetRankMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceGetRankMessage>();
 
             PBBaseMessage baseMessage = new PBBaseMessage();
             baseMessage.action = PBBaseMessage.Action.ALLIANCE_GET_RANK;
@@ -79,7 +78,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
         public static void SendGetAllianceListByRandom()
         {
-            PBAllianceRefreshMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceRefreshMessage>();
+            PBAllianceRefreshMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceRefreshMessage>();
 
             PBBaseMessage baseMessage = new PBBaseMessage();
             baseMessage.action = PBBaseMessage.Action.ALLIANCE_REFRESH;
@@ -95,7 +94,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendPBAllianceRequestJoinMessage(long allianceID)
         {
-            PBAllianceRequestJoinMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceRequestJoinMessage>();
+            PBAllianceRequestJoinMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceRequestJoinMessage>();
             msg.request.allianceId = allianceID;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -109,7 +108,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         //申请者列表
         public static void SendPBAllianceGetApplicantsMessage()
         {
-            PBAllianceGetApplicantsMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceGetApplicantsMessage>();
+            PBAllianceGetApplicantsMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceGetApplicantsMessage>();
 
             PBBaseMessage baseMessage = new PBBaseMessage();
             baseMessage.action = PBBaseMessage.Action.ALLIANCE_GET_APPLICANTS;
@@ -125,7 +124,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendPBAllianceDenyRequestMessage(long allianceID)
         {
-            PBAllianceDenyRequestMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceDenyRequestMessage>();
+            PBAllianceDenyRequestMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceDenyRequestMessage>();
             msg.request.targetId = allianceID;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -142,7 +141,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendPBAllianceAllowRequestMessage(long allianceID)
         {
-            PBAllianceAllowRequestMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceAllowRequestMessage>();
+            PBAllianceAllowRequestMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceAllowRequestMessage>();
             msg.request.targetId = allianceID;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -159,7 +158,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendPBAllianceDismissMemberMessage(long memberUserID)
         {
-            PBAllianceDismissMemberMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceDismissMemberMessage>();
+            PBAllianceDismissMemberMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceDismissMemberMessage>();
             msg.request.targetKey = memberUserID;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -172,7 +171,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
         public static void SendPBAlliancePromotionMessage(long memberUserID)
         {
-            PBAlliancePromotionMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAlliancePromotionMessage>();
+            PBAlliancePromotionMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAlliancePromotionMessage>();
             msg.request.targetId = memberUserID;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -188,7 +187,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendPBAllianceChangeAllianceChiefMessage(long newChiefUserID)
         {
-            PBAllianceChangeAllianceChiefMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceChangeAllianceChiefMessage>();
+            PBAllianceChangeAllianceChiefMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceChangeAllianceChiefMessage>();
             msg.request.targetUserId = newChiefUserID;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -204,7 +203,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendPBAllianceLevelUpMessage(int level)
         {
-            PBAllianceLevelUpMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceLevelUpMessage>();
+            PBAllianceLevelUpMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceLevelUpMessage>();
             msg.request.level = level;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -223,7 +222,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             // The method name says transfer, but it builds and sends a contribute-resource
             // message.
-            PBAllianceContributeResourceMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceContributeResourceMessage>();
+            PBAllianceContributeResourceMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceContributeResourceMessage>();
             msg.request.type = type;
             msg.request.count = count;
 
@@ -237,7 +236,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
         public static void SendPBAllianceCancelRequestJoinMessage(long allianceID)
         {
-            PBAllianceCancelRequestJoinMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceCancelRequestJoinMessage>();
+            PBAllianceCancelRequestJoinMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceCancelRequestJoinMessage>();
             msg.request.allianceId = allianceID;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -250,7 +249,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
         public static void SendPBAllianceGetMessage(long allianceID)
         {
-            PBAllianceGetMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceGetMessage>();
+            PBAllianceGetMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceGetMessage>();
             msg.request.allianceId = allianceID;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -263,7 +262,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
         public static void SendPBAllianceUpdateSignatureMessage(string signature)
         {
-            PBAllianceUpdateSignatureMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceUpdateSignatureMessage>();
+            PBAllianceUpdateSignatureMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceUpdateSignatureMessage>();
             msg.request.signature = signature;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -279,7 +278,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendPBAllianceUpgradeTechMessage(int tech,int level)
         {
-            PBAllianceUpgradeTechMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceUpgradeTechMessage>();
+            PBAllianceUpgradeTechMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceUpgradeTechMessage>();
             msg.request.tech = tech;
             msg.request.techLevel = level;
 
@@ -300,7 +299,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             // The data system is looked up by id 250 and cast with as; if that id does not give a
             // DataSysAlliance, ds is null and the next use throws.
             DataSysAlliance ds = App.Instance.DataSysMgr.GetDataSys(250) as DataSysAlliance;
-            PBAllianceGetMailsMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceGetMailsMessage>();
+            PBAllianceGetMailsMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceGetMailsMessage>();
             msg.request.md5 = ds.GetCurrentMailMd5();
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -314,7 +313,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         // 研究军会科技
         public static void SendPBAllianceMemberAchieveTechMessage(int techGid, int techLevel)
         {
-            PBAllianceMemberAchieveTechMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBAllianceMemberAchieveTechMessage>();
+            PBAllianceMemberAchieveTechMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceMemberAchieveTechMessage>();
             msg.request.techGid = techGid;
             msg.request.techLevel = techLevel;
 

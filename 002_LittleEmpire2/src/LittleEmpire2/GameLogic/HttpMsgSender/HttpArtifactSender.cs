@@ -23,7 +23,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             // The names are fully qualified here because this file does not import the proto
             // namespace.
             com.zenmera.highlordserver.proto.rpc.PBArtifactEnhanceMessage msg
-                = HttpMessageBuilder.Builder.BuildCommonMessage<com.zenmera.highlordserver.proto.rpc.PBArtifactEnhanceMessage>();
+                = HttpMessageBuilder.Instance.BuildCommonMessage<com.zenmera.highlordserver.proto.rpc.PBArtifactEnhanceMessage>();
             // Guarded because AddRange throws on a null collection.
             if(artifacts != null)
                 msg.request.artifacts.AddRange(artifacts);

@@ -6,7 +6,6 @@ using LittleEmpire2.GameLogic.GameState;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using win.belvinor.hlcom.proto;
 
 namespace LittleEmpire2.GameLogic.HttpMsgSender
 {
@@ -22,7 +21,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
         public static void SendLayoutArmyMessageRequset(PBViewLayout layout)
         {
-            PBLayoutArmyMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBLayoutArmyMessage>();
+            PBLayoutArmyMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBLayoutArmyMessage>();
             // The layout object is attached by reference, not copied; changing it before the
             // message is serialized changes what is sent.
             msg.request.layout = layout; 
@@ -38,7 +37,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         //pvp战斗
         public static void SendArenaPVPFightMessageRequset(long oppID,PBViewLayout layout)
         {
-            PBArenaPVPFightMessage msg = HttpMessageBuilder.Builder.BuildCommonMessage<PBArenaPVPFightMessage>();
+            PBArenaPVPFightMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBArenaPVPFightMessage>();
             msg.request.oppId = oppID;
             msg.request.layout = layout;
 
@@ -58,7 +57,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             DataSysPlayBackData.challenge = null;
             DataSysPlayBackData.instanceId = levelId;
 
-            PBInstancePrepareMessage prepareMessage = HttpMessageBuilder.Builder.BuildCommonMessage<PBInstancePrepareMessage>();
+            PBInstancePrepareMessage prepareMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBInstancePrepareMessage>();
             prepareMessage.request.levelId = levelId;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
@@ -73,7 +72,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void InstanceFightRequest(VALRORIO.Data.PlaybackData playback, bool isVictory)
         {
-            PBInstanceFightMessage fightMessage = HttpMessageBuilder.Builder.BuildCommonMessage<PBInstanceFightMessage>();
+            PBInstanceFightMessage fightMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBInstanceFightMessage>();
             // The level comes from the id stored by InstancePrepareRequest, not from an argument,
             // so a prepare for another level in between would report against the wrong level.
             fightMessage.request.levelId = DataSysPlayBackData.instanceId;
@@ -101,7 +100,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             DataSysPlayBackData.raid = null;
             Battle3DState.RaidType = type;
-            PBRaidInstancePrepareMessage prepareMessage = HttpMessageBuilder.Builder.BuildCommonMessage<PBRaidInstancePrepareMessage>();
+            PBRaidInstancePrepareMessage prepareMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBRaidInstancePrepareMessage>();
             prepareMessage.request.type = type;
             prepareMessage.request.difficulty = difficulty;
 
@@ -117,7 +116,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void RaidInstanceFightRequest(VALRORIO.Data.PlaybackData playback, bool isVictory)
         {
-            PBRaidInstanceFightMessage fightMessage = HttpMessageBuilder.Builder.BuildCommonMessage<PBRaidInstanceFightMessage>();
+            PBRaidInstanceFightMessage fightMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBRaidInstanceFightMessage>();
             // The raid type is taken from state set by RaidInstancePrepareRequest, so the prepare
             // request must come before this one.
             fightMessage.request.type = Battle3DState.RaidType;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LittleEmpire2.Base.NetWork;
-using LittleEmpire2.Base.Misc;
 using LittleEmpire2.GameLogic.DataSystem;
 using com.zenmera.highlordserver.proto.rpc;
 
@@ -19,7 +18,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
 		/* 神秘商店兑换 */
 		public static void MysteryShopExchangeRequest(int id){
 			// The gid sent to the server is the caller's id, unchanged.
-			PBMysteryExchangeMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBMysteryExchangeMessage>();
+			PBMysteryExchangeMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBMysteryExchangeMessage>();
 			msg.request.gid = id;
 
 			PBBaseMessage exmsg = new PBBaseMessage ();
@@ -27,7 +26,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
 			// The action value must match the filled sub-message, or the server gets an action
 			// with no payload.
 			exmsg.mysteryExchange = msg;
-			HttpMgr.instance().Request(new HttpMsg(exmsg,false,false));
+			HttpMgr.Instance.Request(new HttpMsg(exmsg,false,false));
 			
 			Logger.Log ("SendMysteryShopExchangeRequest");
 		}
@@ -38,14 +37,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
 			// cast result is used without a check.
 			DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
-			PBMysteryAutoRefreshMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBMysteryAutoRefreshMessage>();
+			PBMysteryAutoRefreshMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBMysteryAutoRefreshMessage>();
 			// The uid is read from the local user model at send time, so it must be loaded first.
 			msg.request.uid = user.GetModelData().userInfo.id;
 			
 			PBBaseMessage exmsg = new PBBaseMessage ();
 			exmsg.action = PBBaseMessage.Action.MYSTERY_AUTOREFRESH;
 			exmsg.mysteryAutoRefresh = msg;
-			HttpMgr.instance().Request(new HttpMsg(exmsg,false,false));
+			HttpMgr.Instance.Request(new HttpMsg(exmsg,false,false));
 			
 			Logger.Log ("SendMysteryShopAutoRefreshRequest: \t\t" + "uid: " + msg.request.uid);
 		}
@@ -54,25 +53,25 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
 		public static void MysteryShopRefreshRequest(){
 			// Only the common fields are sent; a manual refresh carries no request data of its
 			// own.
-			PBMysteryRefreshMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBMysteryRefreshMessage>();
+			PBMysteryRefreshMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBMysteryRefreshMessage>();
 			
 			PBBaseMessage exmsg = new PBBaseMessage ();
 			exmsg.action = PBBaseMessage.Action.MYSTERY_REFRESH;
 			
 			exmsg.mysteryRefresh = msg;
-			HttpMgr.instance().Request(new HttpMsg(exmsg,false,false));
+			HttpMgr.Instance.Request(new HttpMsg(exmsg,false,false));
 			
 			Logger.Log ("SendMysteryShopRefreshRequest");
 		}
 		/* 竞技场商店兑换 */
 		public static void BattleShopExchangeRequest(int id){
-			PBArenaShopExchangeMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBArenaShopExchangeMessage>();
+			PBArenaShopExchangeMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBArenaShopExchangeMessage>();
 			msg.request.gid = id;
 			
 			PBBaseMessage exmsg = new PBBaseMessage ();
 			exmsg.action = PBBaseMessage.Action.ARENASHOP_EXCHANGE;
 			exmsg.arenaShopExchange = msg;
-			HttpMgr.instance().Request(new HttpMsg(exmsg,false,false));
+			HttpMgr.Instance.Request(new HttpMsg(exmsg,false,false));
 			
 			Logger.Log ("SendBattleShopExchangeRequest");
 		}

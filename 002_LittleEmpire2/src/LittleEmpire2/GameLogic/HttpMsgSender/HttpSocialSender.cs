@@ -1,6 +1,5 @@
 using UnityEngine;
 using LittleEmpire2.Base.NetWork;
-using LittleEmpire2.Base.Misc;
 using LittleEmpire2.GameLogic.DataSystem;
 using com.zenmera.highlordserver.proto.rpc;
 
@@ -28,12 +27,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         */
         public static void SendGetAroundPlayerListRequset()
         {
-        	PBGetRandomUserMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBGetRandomUserMessage>();
+        	PBGetRandomUserMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBGetRandomUserMessage>();
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.GET_RANDOM_USER;
             sendMsg.getRandomUser = msg;
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, false, false));
         	
         	Logger.Log("SendGetAroundPlayerListRequset");
         }
@@ -44,7 +43,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         */
         public static void SendAddBlackListRequset(long id, System.Action<PBBaseMessage> responseAction = null)
         {
-        	PBFriendAddBlackMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBFriendAddBlackMessage>();
+        	PBFriendAddBlackMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBFriendAddBlackMessage>();
         	
         	msg.request.friendId = id;
         	
@@ -52,7 +51,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
             sendMsg.action = PBBaseMessage.Action.FRIENDADD_BLACK;
             sendMsg.friendAddBlack = msg;
         	
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, responseAction, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, responseAction, false, false));
         	
         	Logger.Log("SendAddBlackListRequsetSendAddBlackListRequset");
         }
@@ -63,14 +62,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         */
         public static void SendRemoveFromBlackListRequset(long name)
         {
-        	PBFriendRemBlackMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBFriendRemBlackMessage>();
+        	PBFriendRemBlackMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBFriendRemBlackMessage>();
         	
         	msg.request.friendId = name;
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.FRIENDREM_BLACK;
             sendMsg.friendRemBlack = msg;
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, false, false));
         	
         	Logger.Log("SendRemoveFromBlackListRequset");
         }
@@ -82,14 +81,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         public static void SendAddFriendRequset(long friendId)
         {
         	// Adding a friend is sent as an invite, not as a direct add.
-        	PBInviteFriendMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBInviteFriendMessage>();
+        	PBInviteFriendMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBInviteFriendMessage>();
         	
         	msg.request.friendId = friendId;
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.INVITE_FRIEND;
             sendMsg.inviteFriend = msg;
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, false, false));
         	
         	Logger.Log("SendAddFriendRequsetSendAddFriendRequset");
         }
@@ -100,14 +99,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         */
         public static void SendDeleteFriendRequset(long friendId)
         {
-        	PBDeleteFriendMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBDeleteFriendMessage>();
+        	PBDeleteFriendMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBDeleteFriendMessage>();
         	
         	msg.request.friendId = friendId;
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.DELETE_FRIEND;
             sendMsg.deleteFriend = msg;
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, false, false));
         	
         	Logger.Log("SendDeleteFriendRequsetSendDeleteFriendRequset");
         }
@@ -118,14 +117,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         */
         public static void SendVisitUserRequset(long userId)
         {
-        	PBVisitUserMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBVisitUserMessage>();
+        	PBVisitUserMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBVisitUserMessage>();
         	
         	msg.request.userId = userId;
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.VISITUSER;
             sendMsg.visitUser = msg;
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, false, false));
         	
         	Logger.Log("SendVisitUserRequsetSendVisitUserRequset");
         }
@@ -137,14 +136,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         public static void SendAgreeInviteRequset(long inviter)
         {
         	// The inviter id must be the one from the received invite, not the local user.
-        	PBAgreeInviteMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBAgreeInviteMessage>();
+        	PBAgreeInviteMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAgreeInviteMessage>();
         	
         	msg.request.inviter = inviter;
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.AGREE_INVITE;
             sendMsg.agreeInvite = msg;
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, false, false));
                     
              Logger.Log("SendAgreeInviteRequsetSendAgreeInviteRequset");
         }
@@ -155,14 +154,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         */
         public static void SendRejectInviteRequset(long inviter)
         {
-        	PBRejectInviteMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBRejectInviteMessage>();
+        	PBRejectInviteMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBRejectInviteMessage>();
         	
         	msg.request.inviter = inviter;
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.REJECT_INVIT;
             sendMsg.rejectInvite = msg;
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, false, false));
                     
              Logger.Log("SendRejectInviteRequsetSendRejectInviteRequset");
         }
@@ -176,14 +175,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         {
         	// Both ids are needed: the owner of the city and the building in that city to speed
         	// up.
-        	PBHelpBuildingSpeedMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBHelpBuildingSpeedMessage>();
+        	PBHelpBuildingSpeedMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBHelpBuildingSpeedMessage>();
             msg.request.targetUserId = targetUserId;
             msg.request.buildingId = buildingId;
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.HELP_BUILDINGSPEED;
             sendMsg.helpBuildingSpeed = msg;
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, false, false));
                     
              Logger.Log("SendHelpSpeedUpRequsetSendHelpSpeedUpRequset");
         }
@@ -195,14 +194,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         public static void SendFindUserRequset(string name)
         {
         	// The name goes out as given; null or empty is not checked here.
-        	PBFindUserMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBFindUserMessage>();
+        	PBFindUserMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBFindUserMessage>();
         	
         	msg.request.name = name;
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.FINDUSER;
             sendMsg.findUser = msg;
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, false, false));
         	
         	Logger.Log("SendFindUserRequsetSendFindUserRequset");
         }
@@ -215,7 +214,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         	// Throws if the user data system is missing, because the cast result is used without a
         	// check.
         	DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-        	PBEnlargeFriendMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBEnlargeFriendMessage>();
+        	PBEnlargeFriendMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBEnlargeFriendMessage>();
         	
         	// Sends the addFriend value already stored in the local model, so the caller sets it
         	// before calling.
@@ -225,7 +224,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.ENLARGEFRIEND;
             sendMsg.enlargeFriend = msg;
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, false, false));
         	
         	Logger.Log("SendExtendFriendRequsetSendExtendFriendRequset");
         }
@@ -236,14 +235,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         public static void SendChangeHeadIconRequset()
         {
         	DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-        	PBChangeIconMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBChangeIconMessage>();
+        	PBChangeIconMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBChangeIconMessage>();
         	
         	msg.request.gid = user.GetModelData().userInfo.icon;
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.CHANGEICON;
             sendMsg.changeIcon = msg;
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, false, false));
         	
         	Logger.Log("SendChangeHeadIconRequsetSendChangeHeadIconRequset");
         }
@@ -254,14 +253,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         public static void SendChangeSignRequset()
         {
         	DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-        	PBChangeSignMessage msg = HttpMessageBuilder.instance().BuildCommonMessage<PBChangeSignMessage>();
+        	PBChangeSignMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBChangeSignMessage>();
         	
         	msg.request.sign = user.GetModelData().userInfo.sign;
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.CHANGESIGN;
             sendMsg.changeSign = msg;
-        	HttpMgr.instance().Request(new HttpMsg(sendMsg, false, false));
+        	HttpMgr.Instance.Request(new HttpMsg(sendMsg, false, false));
         	
         	Logger.Log("SendChangeSignRequsetSendChangeSignRequset");
         }

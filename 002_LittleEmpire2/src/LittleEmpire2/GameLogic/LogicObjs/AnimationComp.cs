@@ -1,5 +1,4 @@
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.GameData;
 using LittleEmpire2.GameLogic.GameState;
 using com.zenmera.highlordserver.proto.config;
 using System.Collections.Generic;

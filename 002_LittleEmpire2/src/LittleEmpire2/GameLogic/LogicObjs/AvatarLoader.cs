@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LittleEmpire2.GameLogic.LogicObjs;
-using com.zenmera.framework;
 using Object = UnityEngine.Object;
 
 namespace LittleEmpire2.GameLogic.LogicObjs

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using com.zenmera.framework;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding;
 using Object = UnityEngine.Object;

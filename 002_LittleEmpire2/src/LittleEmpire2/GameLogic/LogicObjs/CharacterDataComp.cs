@@ -1,5 +1,4 @@
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.GameData;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.LogicObjs

@@ -1,7 +1,5 @@
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
-using LittleEmpire2.GameLogic.GameData;
-using LittleEmpire2.GameLogic.LogicObjs.LogicSkill;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.LogicObjs

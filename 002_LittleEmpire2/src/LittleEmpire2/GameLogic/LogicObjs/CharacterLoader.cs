@@ -1,10 +1,7 @@
 using System;
 using UnityEngine;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.GameLogic.Render.Actions;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.SceneState;
-using com.zenmera.framework;
 using Object = UnityEngine.Object;
 using ResListener = LittleEmpire2.Base.ResMgr.ResListener;
 

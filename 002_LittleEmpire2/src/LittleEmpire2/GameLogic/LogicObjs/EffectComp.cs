@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LittleEmpire2.Base.Definitions;
 using com.zenmera.highlordserver.proto.config;
-using LittleEmpire2.UI;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.GameState;
 

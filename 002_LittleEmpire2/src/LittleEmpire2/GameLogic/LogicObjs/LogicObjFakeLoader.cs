@@ -1,11 +1,7 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
-using LittleEmpire2.GameLogic.LogicObjs.Character;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.LogicObjs.Monster;
-using LittleEmpire2.GameLogic.SceneState;
-using com.zenmera.framework;
 
 namespace LittleEmpire2.GameLogic.LogicObjs
 {

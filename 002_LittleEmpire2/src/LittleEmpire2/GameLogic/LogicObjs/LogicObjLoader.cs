@@ -1,11 +1,7 @@
 using System;
-using com.zenmera.framework.ObjectValue;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
-using LittleEmpire2.GameLogic.LogicObjs.Arrow;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
-using LittleEmpire2.GameLogic.LogicObjs.proxy;
-using com.zenmera.framework;
 using Object = UnityEngine.Object;
 
 namespace LittleEmpire2.GameLogic.LogicObjs

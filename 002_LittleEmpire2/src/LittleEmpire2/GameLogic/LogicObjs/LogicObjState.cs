@@ -64,6 +64,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public const int State_Return      = 21;  //建造完成时返回村庄
 
 
+        // Building states, with the ids LogicObjFactory.CreateSampleBuilding adds them under
+        public const int BuildingNormal         = 1;
+        public const int BuildingSelected       = 2;
+        public const int BuildingCreating       = 3;
+        public const int BuildingTransforming   = 4;
+        public const int BuildingCountdown      = 9;
+        public const int BuildingToBag          = 11;
+        public const int BuildingProduce        = 12;
+        public const int BuildingProduceComplete = 13;
+
         //物体自身表现动作状态:idle，attack.。。
         public const int ObjState_Idle             = 101;
         public const int ObjState_Born             = 102;
@@ -82,9 +92,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         //LogicObj指针
         LogicObj _pOwner;
         //状态，切换列表
-        public List<LogicObjState> _listState = new List<LogicObjState>();
+        public List<LogicObjState> States = new List<LogicObjState>();
         //当前状态
-        public LogicObjState _State;
+        public LogicObjState CurState;
 
         public LogicObjStateMgr(LogicObj a)
         {
@@ -107,8 +117,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         //帧刷新状态机
         public void Update()
         {
-            if(_State != null)
-            _State.Update();
+            if(CurState != null)
+            CurState.Update();
         }
 
 
@@ -119,8 +129,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 return;
             // Duplicates are checked by object reference, so two distinct objects with the same id
             // are both kept.
-            if (!_listState.Contains(a))
-                _listState.Add(a);
+            if (!States.Contains(a))
+                States.Add(a);
         }
         //开始一个状态
         public void StartState(LogicObjState a)
@@ -129,42 +139,42 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 return;
             // The previous state gets no Exit call here, unlike ChangeToState, and the state need
             // not be registered in the list.
-            _State = a;
-            _State.Enter();
+            CurState = a;
+            CurState.Enter();
         }
 
         //清除当前状态（不调用Exit）
         public void StopState()
         {
             // Update then does nothing until a state is started or changed to.
-            _State = null;
+            CurState = null;
         }
         //切换状态
         public LogicObjState ChangeToState(int stateid)
         {
             // Switching to the state that is already active does nothing, so Enter and Exit are
             // not re-run; an unknown id also leaves the current state untouched.
-            if (_State == null || _State.id != stateid)
+            if (CurState == null || CurState.id != stateid)
             {
                 LogicObjState newState = GetState(stateid);
                 if (newState != null)
                 {
-                    if (_State != null)
-                        _State.Exit();
-                    _State = newState;
-                    _State.Enter();
+                    if (CurState != null)
+                        CurState.Exit();
+                    CurState = newState;
+                    CurState.Enter();
                 }
             }
             // Returns the active state even when no switch happened, so callers cannot tell a
             // failed lookup from a repeated request by the result alone.
-            return _State;
+            return CurState;
         }
         //获取状态
         public LogicObjState GetState(int stateid)
         {
             // Linear search returning the first match; if two registered states share an id, the
             // later one can never be reached by id.
-            foreach (LogicObjState state in _listState)
+            foreach (LogicObjState state in States)
             {
                 if (state.id == stateid)
                     return state;
@@ -174,9 +184,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         //获取当前状态ID
         public int GetCurrentStateId()
         {
-            // Throws if no state is active, since _State is null before StartState or after
+            // Throws if no state is active, since CurState is null before StartState or after
             // StopState.
-            return _State.id;
+            return CurState.id;
         }
     }
 }

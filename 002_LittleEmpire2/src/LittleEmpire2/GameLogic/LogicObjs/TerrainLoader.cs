@@ -1,6 +1,5 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.LogicObjs;
-using com.zenmera.framework;
 
 namespace LittleEmpire2.GameLogic.LogicObjs
 {

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using VALRORIO;
 using VALRORIO.Actions;
 using LittleEmpire2.Base.Util;
 using VALRORIO.Configs;

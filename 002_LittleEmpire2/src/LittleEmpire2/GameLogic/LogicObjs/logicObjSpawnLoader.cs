@@ -1,12 +1,9 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.LogicObjs;
-using com.zenmera.framework;
 
 namespace LittleEmpire2.GameLogic.LogicObjs
 {
     using LittleEmpire2.GameLogic.GameState;
-    using LittleEmpire2.GameLogic.SceneState;
-    using com.zenmera.framework;
 
     /// <summary>
     /// 用于显示的临时LogicObj,不做任何特效铺助, 通过外部显示准备好的GameObj.

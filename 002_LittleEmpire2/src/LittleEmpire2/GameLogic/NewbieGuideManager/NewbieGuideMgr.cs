@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using com.zenmera.fantasyland.configs;
 using com.zenmera.highlordserver.proto.config;
-using com.zenmera.fantasyland.datamodel;
-using BattleCore;
 
 namespace LittleEmpire2.GameLogic.NewbieGuideManager
 {

@@ -69,15 +69,15 @@ namespace LittleEmpire2.GameLogic.Operation
             // running the chapter camera AI.
             var camAI = (AdventureChapterCameraAI)App.Instance.LogicSceneMgr.GameCamera.CurCameraAI;
 
-            switch (action.m_type)
+            switch (action.ActionID)
             {
                 case (int)InputActionID.ActionInputOnePointClick:
                     // Taps are ignored while the camera is pushing into a chapter or
                     // auto-scrolling.
-                    if (!camAI.m_pushing && !m_isScrolling)
+                    if (!camAI.ZoomedToChapter && !m_isScrolling)
                     {
                         IA_OnePointClick tap = (IA_OnePointClick)action;
-                        Ray ray = camAI.m_worldCamGameObject.camera.ScreenPointToRay(new Vector3(tap.m_screenPos.x, tap.m_screenPos.y));
+                        Ray ray = camAI.Cam.ScreenPointToRay(new Vector3(tap.position.x, tap.position.y));
                         RaycastHit hit;
                         if (UnityEngine.Physics.Raycast(ray, out hit))
                         {
@@ -87,7 +87,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     }
                     break;
                 case (int)InputActionID.ActionInputOnePointDrag:
-                    if (!camAI.m_pushing && !m_isScrolling)
+                    if (!camAI.ZoomedToChapter && !m_isScrolling)
                     {
                         IA_OnePointDrag tap = (IA_OnePointDrag)action;
                         // The first drag event only records the start point; movement begins with
@@ -95,24 +95,24 @@ namespace LittleEmpire2.GameLogic.Operation
                         if (!m_isDragging)
                         {
                             m_isDragging = true;
-                            m_dragStartPos = tap.m_curPos;
+                            m_dragStartPos = tap.position;
                         }
                         else
                         {
                             // Only vertical movement scrolls the chapter map; horizontal drag is
                             // ignored.
-                            camAI.MoveDelta(tap.m_deltaPos.y);
+                            camAI.MoveDelta(tap.deltaDelta.y);
                         }
 
                     }
                     break;
                 case (int)InputActionID.ActionInputOnePointDragExit:
-                    if (!camAI.m_pushing && !m_isScrolling)
+                    if (!camAI.ZoomedToChapter && !m_isScrolling)
                     {
                         IA_OnePointDragExit tap = (IA_OnePointDragExit)action;
                         // Measured from the first drag point, so a long drag that comes back near
                         // its start does not snap either way.
-                        float delta = tap.m_screenPos.y - m_dragStartPos.y;
+                        float delta = tap.position.y - m_dragStartPos.y;
                         // Beyond 0.1 in either direction the camera snaps one chapter back (upward
                         // drag) or forward (downward drag); smaller drags snap nowhere.
                         if (delta > 0.1f)

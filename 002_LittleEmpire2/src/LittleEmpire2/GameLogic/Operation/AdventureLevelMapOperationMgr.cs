@@ -2,7 +2,6 @@ using System;
 using LittleEmpire2.Base.InputManager;
 using LittleEmpire2.GameLogic.Adventure;
 using LittleEmpire2.GameLogic.Conf;
-using LittleEmpire2.GameLogic.DataStructures;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
@@ -34,7 +33,7 @@ namespace LittleEmpire2.GameLogic.Operation
         protected override void CaptureInputAction(InputAction action)
         {
             Logger.Log("Capture Input Action.");
-            switch (action.m_type)
+            switch (action.ActionID)
             {
                 case (int)InputActionID.ActionInputOnePointPress:
                     // On devices, selection happens on press; in the editor, on click. Other
@@ -43,7 +42,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     {
                         IA_OnePointPress tap = action as IA_OnePointPress;
                         // 500 is passed to SelectObj as a parameter of the pick.
-                        m_selectedObj = App.Instance.LogicSceneMgr.SelectObj(tap.m_pointBeganPos, 500);
+                        m_selectedObj = App.Instance.LogicSceneMgr.SelectObj(tap.startPosition, 500);
                         ExecuteSelection();
                     }
                     break;
@@ -51,7 +50,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     if (RuntimePlatform.OSXEditor == Application.platform || RuntimePlatform.WindowsEditor == Application.platform)
                     {
                         IA_OnePointClick tap = action as IA_OnePointClick;
-                        m_selectedObj = App.Instance.LogicSceneMgr.SelectObj(tap.m_screenPos, 500);
+                        m_selectedObj = App.Instance.LogicSceneMgr.SelectObj(tap.position, 500);
                         ExecuteSelection();
                     }
                     break;                
@@ -61,15 +60,15 @@ namespace LittleEmpire2.GameLogic.Operation
         private void ExecuteSelection()
         {
             // A miss leaves m_selectedObj null, so nothing moves.
-            if (null != m_selectedObj && null != m_selectedObj.m_object)
+            if (null != m_selectedObj && null != m_selectedObj.DisplayObject)
             {
-                string selectedObjName = m_selectedObj.m_object.name;
+                string selectedObjName = m_selectedObj.DisplayObject.name;
                 Logger.Log("Tap action detected: " + selectedObjName);
 
                 GameObject selector = GameObject.Find("LevelSelector");
                 LevelSelector levelSelector = selector.GetComponent<LevelSelector>();
                 // GameObject.Find runs on every tap; a missing "LevelSelector" object throws here.
-                levelSelector.MoveTo(m_selectedObj.m_object.GetComponent<LevelNode>());
+                levelSelector.MoveTo(m_selectedObj.DisplayObject.GetComponent<LevelNode>());
             }
         }
 	}

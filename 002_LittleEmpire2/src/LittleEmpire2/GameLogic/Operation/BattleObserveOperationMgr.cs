@@ -38,7 +38,7 @@ namespace LittleEmpire2.GameLogic.Operation
 		{
 			var camAI = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as BattleObserveCamAI;
 			
-			switch (action.m_type)
+			switch (action.ActionID)
 			{
 				case (int)InputActionID.ActionInputOnePointDrag:
 				{
@@ -46,7 +46,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     IA_OnePointDrag tap = (IA_OnePointDrag)action;
                     // Angle in radians of the finger relative to the screen centre, so circling
                     // the centre turns the camera.
-                    float cur = (float)Mathf.Atan2((tap.m_curPos.y - Screen.height * 0.5f), (tap.m_curPos.x - Screen.width * 0.5f));
+                    float cur = (float)Mathf.Atan2((tap.position.y - Screen.height * 0.5f), (tap.position.x - Screen.width * 0.5f));
 					if (m_fCurrentAngle == 0f && m_fLastAngle == 0f)
 					{
 						m_fCurrentAngle = cur;
@@ -75,24 +75,24 @@ namespace LittleEmpire2.GameLogic.Operation
 					m_fCurrentAngle = m_fLastAngle = 0f;
 					camAI.PrepareLookScale();
 					break;
-				case (int)InputAction.Type.TwoPointPress:
+				case (int)InputActionID.ActionInputTwoPointClick:
 					break;
 				case (int)InputActionID.ActionInputTwoPointDrag:
 				{
 					var p  = action as IA_TwoPointDrag;
 					// The distance between the old and current positions is passed to CamLookScale
 					// as the zoom input.
-					var dist = Vector2.Distance(p.m_oldPos, p.m_curPos);
+					var dist = Vector2.Distance(p.position0, p.position1);
 					camAI.CamLookScale(dist);
 					
 					if (m_fCurrentAngle == 0f && m_fLastAngle == 0f)
 					{
-						var offset = p.m_curPos - p.m_oldPos;
+						var offset = p.position1 - p.position0;
 						m_fCurrentAngle = Mathf.Atan2(offset.y, offset.x);
 					}
 					else
 					{
-						var offset = p.m_curPos - p.m_oldPos;
+						var offset = p.position1 - p.position0;
 						var radian = (float)Mathf.Atan2(offset.y, offset.x);
 						RotateCamera(camAI, radian);
 					}
@@ -108,7 +108,7 @@ namespace LittleEmpire2.GameLogic.Operation
 			
 			// Angles are still updated while an iTween runs on the camera, so no rotation builds
 			// up during the tween.
-			if (camAI.m_worldCamGameObject.GetComponent<iTween>() != null)
+			if (camAI.Cam.UnityCamera.gameObject.GetComponent<iTween>() != null)
 			{
 				return;
 			}

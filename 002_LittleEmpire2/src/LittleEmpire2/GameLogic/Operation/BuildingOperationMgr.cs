@@ -57,11 +57,11 @@ namespace LittleEmpire2.GameLogic.Operation
             {
                 if (selectedBuilding != null)
                 {
-                    selectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
+                    selectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
                 }
                 if (lastSelectedBuilding != null)
                 {
-                    lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
+                    lastSelectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
                 }
             }
 
@@ -108,9 +108,9 @@ namespace LittleEmpire2.GameLogic.Operation
             if (selectedBuilding == lastSelectedBuilding && selectedBuilding != null)
             {
                 //如果这个建筑正处于被改变场景状态，就转换成正常状态
-                if (lastSelectedBuilding.StateMgr._State is SampleBuildingSelectedState)
+                if (lastSelectedBuilding.StateMgr.CurState is SampleBuildingSelectedState)
                 {
-                    lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
+                    lastSelectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
                     selectedBuilding = null;
                 }
                 else
@@ -127,7 +127,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     dataComp.mSelectable = true;
                     dataComp.mMovable = false;
                     soundMgr.PlaySelectionSound((GlobalType)dataComp.erl.type);
-                    lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingSelected);
+                    lastSelectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingSelected);
                 }
                 
                 pressedBuilding = null;
@@ -138,7 +138,7 @@ namespace LittleEmpire2.GameLogic.Operation
             if (lastSelectedBuilding != null)
             {
                 //切回正常状态上次选择的建筑
-                lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
+                lastSelectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
                 // Leaving a building on a forbidden cell restores the first valid position
                 // recorded while dragging; a zero vector means no valid position was ever
                 // recorded, so it stays where it is.
@@ -163,7 +163,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 // A material collector with finished production is harvested by message instead of
                 // entering the selected state, so no selection sound plays.
                 if (dataComp.erl.type == (int)GlobalType.BUILDING_MATERIALCOLLETE
-                && dataComp.Owner.StateMgr._State is SampleBuildingProduceCompleteState)
+                && dataComp.Owner.StateMgr.CurState is SampleBuildingProduceCompleteState)
                 {
                     HarvestSelectMsg msg = new HarvestSelectMsg("HarvestSelectMsg");
                     msg.mParam = selectedBuilding;
@@ -171,7 +171,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 }
                 else
                 {
-                    selectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingSelected);
+                    selectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingSelected);
                     soundMgr.PlaySelectionSound((GlobalType)dataComp.erl.type);
                 }
 
@@ -192,9 +192,9 @@ namespace LittleEmpire2.GameLogic.Operation
             if (selectedBuilding == lastSelectedBuilding && selectedBuilding != null)
             {
                 //如果这个建筑正处于被改变场景状态，就转换成正常状态
-                if (lastSelectedBuilding.StateMgr._State is SampleBuildingSelectedState)
+                if (lastSelectedBuilding.StateMgr.CurState is SampleBuildingSelectedState)
                 {
-                    lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
+                    lastSelectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
                     selectedBuilding = null;
                 }
                 else
@@ -208,7 +208,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     dataComp.mSelectable = true;
                     dataComp.mMovable = false;
                     soundMgr.PlaySelectionSound((GlobalType)dataComp.erl.type);
-                    lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingSelected);
+                    lastSelectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingSelected);
                 }
                 
                 pressedBuilding = null;
@@ -219,7 +219,7 @@ namespace LittleEmpire2.GameLogic.Operation
             if (lastSelectedBuilding != null)
             {
                 //切回正常状态上次选择的建筑
-                lastSelectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
+                lastSelectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
                 if (App.Instance.LogicSceneMgr.IsForbidenBuild(lastSelectedBuilding.DisplayObject.transform.position, lastSelectedBuilding))
                 {
                     SampleBuildingDataComp dataComp = lastSelectedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
@@ -239,7 +239,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 dataComp.mMovable = false;
 
                 if (dataComp.erl.type == (int)GlobalType.BUILDING_MATERIALCOLLETE
-                && dataComp.Owner.StateMgr._State is SampleBuildingProduceCompleteState)
+                && dataComp.Owner.StateMgr.CurState is SampleBuildingProduceCompleteState)
                 {
                     HarvestSelectMsg msg = new HarvestSelectMsg("HarvestSelectMsg");
                     msg.mParam = selectedBuilding;
@@ -247,7 +247,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 }
                 else
                 {
-                    selectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingSelected);
+                    selectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingSelected);
                     soundMgr.PlaySelectionSound((GlobalType)dataComp.erl.type);
                 }
 
@@ -261,7 +261,7 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             // True only while the building is being dragged and its placement flag is false; any
             // other state counts as valid.
-            SampleBuildingTransformingState transformingState = building.StateMgr._State as SampleBuildingTransformingState;
+            SampleBuildingTransformingState transformingState = building.StateMgr.CurState as SampleBuildingTransformingState;
             if (transformingState != null)
             {
                 return transformingState.CanSetBuilding == false;
@@ -290,11 +290,11 @@ namespace LittleEmpire2.GameLogic.Operation
                     App.Instance.SoundMgr.Play(AudioResources.build_placing, false, false);
                     SwitchingStateParam switchParam = new SwitchingStateParam();
                     switchParam.resName = "InstanceChapterSelectScene";
-                    switchParam.switchToStateId = (int)StateType.AdventureInstanceSelect;
+                    switchParam.switchToStateId = GameStateID.AdventureChapter;
                     switchParam.switchToStateParam = new AdventureChapterStateParam(0);
                     switchParam.switchingStyle = SwitchingStateParam.SwitchingStyle.Normal;
 
-                    App.Instance.GameStateMgr.SwitchTo(StateType.AdventureMain, switchParam);
+                    App.Instance.GameStateMgr.SwitchTo(GameStateID.SwitchRole, switchParam);
                     return true;
                 }
             }
@@ -378,7 +378,7 @@ namespace LittleEmpire2.GameLogic.Operation
                
                 // The building is switched into the transforming state on every drag step, whether
                 // or not the spot is valid.
-                SampleBuildingTransformingState transformingState = selectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingTransforming) as SampleBuildingTransformingState;
+                SampleBuildingTransformingState transformingState = selectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingTransforming) as SampleBuildingTransformingState;
                 if (App.Instance.LogicSceneMgr.IsForbidenBuild(v3, selectedBuilding))
                 {
                     transformingState.CanSetBuilding = false;
@@ -430,7 +430,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
             // While the camera is orbiting, all input is ignored; while the orbit is paused, only
             // taps (type 1) get through.
-            if (camAI.CurrentSurroundingState != NormalCamAI.SurroundState.None && camAI.CurrentSurroundingState != NormalCamAI.SurroundState.Pause)
+            if (camAI.CurrentSurroundingState != NormalCamAI.SurroundState.NotSurrounding && camAI.CurrentSurroundingState != NormalCamAI.SurroundState.Pause)
             {
                 return;
             }
@@ -534,7 +534,7 @@ namespace LittleEmpire2.GameLogic.Operation
                             // state with an invalid flag, so a later tap leaves it in place.
                             if (App.Instance.LogicSceneMgr.IsForbidenBuild(selectedBuilding.DisplayObject.transform.position, selectedBuilding))
                             {
-                                SampleBuildingTransformingState transformingState = selectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingTransforming) as SampleBuildingTransformingState;
+                                SampleBuildingTransformingState transformingState = selectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingTransforming) as SampleBuildingTransformingState;
                                 transformingState.CanSetBuilding = false;
                                 App.Instance.SoundMgr.Play(AudioResources.bad_move, false, true);
                             }
@@ -552,7 +552,7 @@ namespace LittleEmpire2.GameLogic.Operation
                                 {
                                     dataComp.mMovable = false;
                                 }
-                                selectedBuilding.StateMgr.ChangeToState((int)StateType.BuildingSelected);
+                                selectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingSelected);
                             }
                         }
 

@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.Operation
             {
                 if (createdBuilding != null)
                 {
-                    createdBuilding.StateMgr.ChangeToState((int)StateType.BuildingNormal);
+                    createdBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
                 }
             }
             App.Instance.LogicSceneMgr.DestroyGround();
@@ -86,7 +86,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
                 // The cast assumes the BuildingUpgrading state is a SampleBuildingCreatingState;
                 // if not, the result is null and the next access throws.
-                SampleBuildingCreatingState creatingState = pressedBuilding.StateMgr.ChangeToState((int)StateType.BuildingUpgrading) as SampleBuildingCreatingState;
+                SampleBuildingCreatingState creatingState = pressedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingCreating) as SampleBuildingCreatingState;
                 if (App.Instance.LogicSceneMgr.IsForbidenBuild(v3, createdBuilding))
                 {
                     creatingState.BtnFlag = false;

@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.GameLogic.Config;
-using LittleEmpire2.Base.Asset;
 using LittleEmpire2.Base.InputManager;
-using LittleEmpire2.GameLogic.Handler;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Base.FSM;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.Base.Sound;
+using LittleEmpire2.GameLogic.GameState;
 
 
 namespace LittleEmpire2.GameLogic.Operation
@@ -39,17 +36,17 @@ namespace LittleEmpire2.GameLogic.Operation
         private DataSysWarrior dataWarrior;
         public EmbattleOperation()
         {
-            inputListeners = new InputActionListener();
-            (inputListeners as InputActionListener).bHighProity = true;
+            m_inputListener = new InputActionListener();
+            m_inputListener.isValid = true;
 
-            (inputListeners as InputActionListener).inputActionCallBack = CaptureInputAction;
-            (inputListeners as InputActionListener).enabledInputActions = IA_Flag.ONE_POINT_CLICK
+            m_inputListener.inputActionCallBack = CaptureInputAction;
+            m_inputListener.enabledInputActions = IA_Flag.ONE_POINT_CLICK
                                                                         | IA_Flag.ONE_POINT_DRAG
                                                                         | IA_Flag.ONE_POINT_DRAG_OPERATION
                                                                         | IA_Flag.ONE_POINT_DRAG_EXIT
                                                                         | IA_Flag.ONE_POINT_PRESS;
 
-            App.Instance.InputMgr.RegisterListener(inputListeners);
+            App.Instance.InputMgr.RegisterListener(m_inputListener);
 
             InitBattleGridGameObjectReference();
         }
@@ -62,7 +59,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
         public override void Release()
         {
-            App.Instance.InputMgr.UnRegisterListener(inputListeners);
+            App.Instance.InputMgr.UnRegisterListener(m_inputListener);
         }
 
         public override void Update()
@@ -261,7 +258,7 @@ namespace LittleEmpire2.GameLogic.Operation
         /// </summary>
         /// <param name="position"></param>
         /// <param name="type"></param>
-        private void UpdateCurrentInputAction(Vector2 position, ACTION_TYPE type)
+        private void UpdateCurrentInputAction(Vector2 position, int type)
         {
             int gid;
             if (DataSysCharacter.Instance.IsHeroData())
@@ -312,13 +309,13 @@ namespace LittleEmpire2.GameLogic.Operation
                 for (int x = 0; x < DataSysBattleGrid.MAX_COL; x++)
                 {
                     BattleGridData battleGridData = dataBattleGrid.GetGridData(x, y);
-                    if (battleGridData.bHavePlaceRect)
+                    if (battleGridData.putSoldier)
                     {
-                        battleGridData.gridObj.PutSoldierOn();
+                        battleGridData.gbPiece.PutSoldierOn();
                     }
                     else
                     {
-                        battleGridData.gridObj.BackToNormal();
+                        battleGridData.gbPiece.BackToNormal();
                     }
 
                 }
@@ -343,7 +340,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     // bScaleChanged stops a cell that one group copy has already highlighted from
                     // being reset by the next copy's pass in the same fill. This relies on
                     // ClearGridMark having cleared the marks before the drag.
-                    if (bgData.bScaleChanged)
+                    if (bgData.mark)
                     {
                         continue;
                     }
@@ -355,23 +352,23 @@ namespace LittleEmpire2.GameLogic.Operation
 
                         if (columEnough)
                         {
-                            bgData.gridObj.NotEnoughGrid();
+                            bgData.gbPiece.NotEnoughGrid();
                         }
                         else
                         {
-                            bgData.gridObj.InputEnter(bgData.bHavePlaceRect);
+                            bgData.gbPiece.InputEnter(bgData.putSoldier);
                         }
-                        bgData.bScaleChanged = true;
+                        bgData.mark = true;
                     }
                     else
                     {
-                        if (bgData.bHavePlaceRect)
+                        if (bgData.putSoldier)
                         {
-                            bgData.gridObj.PutSoldierOn();
+                            bgData.gbPiece.PutSoldierOn();
                         }
                         else
                         {
-                            bgData.gridObj.BackToNormal();
+                            bgData.gbPiece.BackToNormal();
                         }
                     }
                 }
@@ -576,14 +573,14 @@ namespace LittleEmpire2.GameLogic.Operation
 
         private GameObject LoadWarroirFromCachedAsset(string modelType, string texType)
         {
-            GameObject objModel = GameObject.Instantiate(App.Instance.cacheMgr.GetCachedMeshAsset(modelType)) as GameObject;
+            GameObject objModel = GameObject.Instantiate(CharacterCacher.GetCachedMeshAsset(modelType)) as GameObject;
             objModel.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
             // The animation asset name is the model name up to its last underscore plus "_ani".
             // The model name must therefore contain an underscore, or Substring throws.
             string animationType = modelType.Substring(0, modelType.LastIndexOf("_")) + "_ani";
-            CharacterLoader.CopyAnimation(objModel, App.Instance.cacheMgr.GetCachedAnimationAsset(animationType), null);
+            CharacterLoader.CopyAnimation(objModel, CharacterCacher.GetCachedAnimationAsset(animationType), null);
 
-            Texture tex = App.Instance.cacheMgr.GetCachedTextureAsset(texType) as Texture;
+            Texture tex = CharacterCacher.GetCachedTextureAsset(texType) as Texture;
             SkinnedMeshRenderer curSkinnedMeshRenderer = objModel.GetComponentInChildren(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
             if (null != curSkinnedMeshRenderer)
             {
@@ -769,7 +766,7 @@ namespace LittleEmpire2.GameLogic.Operation
             return null;
         }
 
-        private void UpdateDataByWorldPosition(Vector3 worldPosition, PBWarriorConf warriorConf, ACTION_TYPE actionType)
+        private void UpdateDataByWorldPosition(Vector3 worldPosition, PBWarriorConf warriorConf, int actionType)
         {
             // This converts the dragged unit's centre back to the centre of its anchor cell (the
             // highest column and lowest row it covers), so a multi-cell unit snaps by its anchor

@@ -1,5 +1,4 @@
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.Base.Storage;
 
 namespace LittleEmpire2.GameLogic.Storage
 {

@@ -1,16 +1,7 @@
 using UnityEngine;
-using LittleEmpire2.GameLogic.SceneLogic;
-using com.zenmera.framework.graphics3d;
-using com.zenmera.framework.graphics3d.objects;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Util;
-using com.zenmera.framework.graphics2d;
-using LittleEmpire2.GameLogic.Flow;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.MsgStruct;
-using com.zenmera.framework.service;
-using LittleEmpire2.GameLogic.Network;
-using LittleEmpire2.GameLogic.Network.Msg;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 

@@ -1,17 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
-using com.zenmera.framework.graphics3d;
-using com.zenmera.framework.graphics3d.objects;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Util;
-using com.zenmera.framework.graphics2d;
-using LittleEmpire2.GameLogic.Flow;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.MsgStruct;
-using com.zenmera.framework.service;
-using LittleEmpire2.GameLogic.Network;
-using LittleEmpire2.GameLogic.Network.Msg;
 using LittleEmpire2.GameLogic.Conf;
 
 namespace LittleEmpire2.GameLogic.UI

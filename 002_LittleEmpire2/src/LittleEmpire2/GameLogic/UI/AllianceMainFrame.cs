@@ -1,16 +1,8 @@
-using com.zenmera.framework.graphics2d;
-using com.zenmera.framework.graphics3d;
-using com.zenmera.framework.graphics3d.objects;
-using com.zenmera.framework.service;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Flow;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.MsgStruct;
-using LittleEmpire2.GameLogic.Network;
-using LittleEmpire2.GameLogic.Network.Msg;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.UI

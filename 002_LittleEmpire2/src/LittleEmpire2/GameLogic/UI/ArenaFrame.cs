@@ -1,13 +1,9 @@
-using LittleEmpire2.Base.DataModel;
-using LittleEmpire2.Base.Event;
-using LittleEmpire2.Base.Timer;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.Module.World;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 namespace LittleEmpire2.GameLogic.UI
 {

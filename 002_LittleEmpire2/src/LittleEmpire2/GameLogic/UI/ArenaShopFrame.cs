@@ -1,6 +1,5 @@
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2;
-using LittleEmpire2.Base.DataModel;
 using LittleEmpire2.Base.Sound;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
@@ -8,7 +7,6 @@ using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.ProtoExtension;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 namespace LittleEmpire2.GameLogic.UI
 {

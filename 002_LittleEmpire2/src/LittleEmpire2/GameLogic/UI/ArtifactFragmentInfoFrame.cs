@@ -1,7 +1,5 @@
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2;
-using LittleEmpire2.Base.CsharpUtil;
-using LittleEmpire2.Base.Nav;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;

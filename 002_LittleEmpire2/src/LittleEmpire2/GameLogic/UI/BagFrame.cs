@@ -5,7 +5,6 @@ using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.ProtoExtension;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -6,9 +6,7 @@ using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.PBMessage;
 using LittleEmpire2.GameLogic.GameState;
-using com.zenmera.highlordserver.proto.protoenum;
 
 namespace LittleEmpire2.GameLogic.UI
 {

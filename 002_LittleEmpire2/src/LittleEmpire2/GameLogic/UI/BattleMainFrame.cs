@@ -4,18 +4,10 @@ using UnityEngine;
 using Object = System.Object;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
-using com.zenmera.highlordserver.proto.common;
-using com.zenmera.highlordserver.proto.datamsg;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.Storage.DataMgr;
-using LittleEmpire2.GameLogic.Storage.Data.Info;
-using LittleEmpire2.GameLogic.Storage.Data.User;
-using LittleEmpire2.GameLogic.Storage.Data.User.v0;
-using LittleEmpire2.GameLogic.Storage.Data.Battle;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.HttpMsg.HttpMsgBody;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 
 namespace LittleEmpire2.GameLogic.UI

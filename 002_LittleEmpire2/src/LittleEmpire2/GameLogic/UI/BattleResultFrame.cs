@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using LittleEmpire2.GameLogic.GameObjMgr;
 using LittleEmpire2.GameLogic.DataSystem;
 using com.zenmera.highlordserver.proto.config;
-using LittleEmpire2.ConfigSystem;
 using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.Controller;

@@ -1,11 +1,8 @@
-using LittleEmpire2.Base.Resource;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Base.Misc;
 
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.DataSystem;
 
-using LittleEmpire2.ConfigSystem;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.Controller;
 using LittleEmpire2.GameLogic.GameEvent;

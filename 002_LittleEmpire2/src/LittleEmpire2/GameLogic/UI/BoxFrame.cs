@@ -1,5 +1,4 @@
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Base.Misc;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -2,8 +2,6 @@ using System;
 
 using UnityEngine;
 
-using com.zenmera.highlordserver.proto.data;
-using com.zenmera.highlordserver.proto.sys;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 
@@ -17,11 +15,9 @@ using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.Camera;
 
-using LittleEmpire2.Base.Net;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 
-using LittleEmpire2.Core;
 
 namespace LittleEmpire2.GameLogic.UI
 {

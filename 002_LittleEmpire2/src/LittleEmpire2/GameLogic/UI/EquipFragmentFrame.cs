@@ -1,7 +1,6 @@
 using UnityEngine;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Mu.Misc;
 using LittleEmpire2.GameLogic.DataSystem;
 
 namespace LittleEmpire2.GameLogic.UI

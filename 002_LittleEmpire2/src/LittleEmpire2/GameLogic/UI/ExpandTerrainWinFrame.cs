@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using LittleEmpire2.Base.Sound;
-using LittleEmpire2.Mu.Misc;
-using LittleEmpire2.GameLogic.Data;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.Util;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LittleEmpire2.Base.Sound;
-using LittleEmpire2.Mu.Misc;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;

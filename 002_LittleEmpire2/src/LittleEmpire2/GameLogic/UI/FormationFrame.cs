@@ -4,18 +4,12 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.Operation;
-using LittleEmpire2.Base.Data;
 
-using LittleEmpire2.GameLogic.LogicObjs.BuildingCondition; 
 using LittleEmpire2.Base.Util; 
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.Util.Localization;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.Base.I18N;
-using com.zenmera.highlord.proto.confirmCenter;
 using com.zenmera.highlordserver.proto.view;
-using LittleEmpire2.GameLogic.LogicObjs.Building.BuildingComps;
 
 namespace LittleEmpire2.GameLogic.UI
 {

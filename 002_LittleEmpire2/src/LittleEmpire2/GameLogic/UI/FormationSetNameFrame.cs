@@ -4,17 +4,11 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.Operation;
-using LittleEmpire2.Base.Data;
 
-using LittleEmpire2.GameLogic.LogicObjs.BuildingCondition;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.Util.Localization;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using com.zenmera.highlord.proto.confirmCenter;
 using com.zenmera.highlordserver.proto.view;
-using LittleEmpire2.GameLogic.LogicObjs.Building.BuildingComps;
-using LittleEmpire2.Base.I18N;
 
 namespace LittleEmpire2.GameLogic.UI
 {

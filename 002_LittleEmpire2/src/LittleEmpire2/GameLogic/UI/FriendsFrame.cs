@@ -3,11 +3,8 @@ using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.LogicObjs;
 
 using LittleEmpire2.GameLogic.Operation;
-using LittleEmpire2.Base.Data;
 
-using LittleEmpire2.GameLogic.LogicObjs.BuildingCondition;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.Base.I18N;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base.Util;
 

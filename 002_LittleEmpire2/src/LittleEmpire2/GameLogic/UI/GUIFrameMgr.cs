@@ -12,7 +12,7 @@ namespace LittleEmpire2.GameLogic.UI
     public class GUIFrameMgr
     {
         private GameObject mainAssetBar;
-        private Camera assetBarCamera;
+        private UnityEngine.Camera assetBarCamera;
         private GUIMsgMgr msgMgr = new GUIMsgMgr();
         private GUIFrameBuilder frameBuilder = new GUIFrameBuilder();
         private Dictionary<int, GUIFrame> frames = new Dictionary<int, GUIFrame>();
@@ -68,7 +68,7 @@ namespace LittleEmpire2.GameLogic.UI
             // lays out from z=0 toward negative z.
             mainAssetBar.transform.position += 1000f*Vector3.forward;
 
-            assetBarCamera = mainAssetBar.GetComponentInChildren<Camera>();
+            assetBarCamera = mainAssetBar.GetComponentInChildren<UnityEngine.Camera>();
             // Depth 100 draws the bar's camera after lower-depth cameras, so it can sit above
             // popups. It starts disabled until a popup asks for the resource bar.
             assetBarCamera.depth = 100;

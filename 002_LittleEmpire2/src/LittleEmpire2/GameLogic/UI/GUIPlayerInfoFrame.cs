@@ -4,7 +4,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.Util;
 using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
-using com.zenmera.highlordserver.proto.rpcdata;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 

@@ -4,13 +4,10 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.Operation;
-using LittleEmpire2.Base.Data;
 
-using LittleEmpire2.GameLogic.LogicObjs.BuildingCondition;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base;
 using com.zenmera.highlordserver.proto.view;
-using com.zenmera.highlord.proto.confirmCenter;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -4,13 +4,10 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.Operation;
-using LittleEmpire2.Base.Data;
 
-using LittleEmpire2.GameLogic.LogicObjs.BuildingCondition; 
 using LittleEmpire2.Base.Util; 
  
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.Util.Localization;
 using LittleEmpire2.GameLogic.HttpMsgSender; 
 
 namespace LittleEmpire2.GameLogic.UI

@@ -6,13 +6,9 @@ using System;
 using LittleEmpire2.GameLogic.DataSystem;
 using System.Collections.Generic;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using com.zenmera.highlordserver.proto.request;
 using LittleEmpire2.Base.Util;
 using com.zenmera.highlordserver.proto.config;
-using LittleEmpire2.Network;
-using com.zenmera.highlordserver.proto.reply;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.Model;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -1,15 +1,8 @@
 using com.zenmera.highlordserver.proto;
-using com.zenmera.highlordserver.proto.req;
 using com.zenmera.highlordserver.proto.view;
-using LittleEmpire2.Base.Config;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Entity.City.Component;
-using LittleEmpire2.GameLogic.Entity.Character;
-using LittleEmpire2.GameLogic.Entity.Unit;
 using LittleEmpire2.GameLogic.GameEvent;
-using LittleEmpire2.GameLogic.GameLogicMsg;
-using LittleEmpire2.GameLogic.GameLogical.Stuff;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.Storage;
 using LittleEmpire2.GameLogic.Storage.Data.Mail;
@@ -20,7 +13,7 @@ namespace LittleEmpire2.GameLogic.UI
     /// Values of the static itemConfirmType; they start at 1, so a default of zero matches neither
     /// member.
     /// </summary>
-    enum EItemConfirmType
+    enum EItemConfirmFrameType
     {
         ChangeUnitType = 1,
 
@@ -32,7 +25,7 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     class ItemConfirmFrame : GUIFrame
     {
-        public static EItemConfirmType itemConfirmType;
+        public static EItemConfirmFrameType itemConfirmType;
         public static int selectid = 1;
 
         /// <summary>

@@ -1,7 +1,6 @@
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.Manager;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -2,15 +2,10 @@ using System;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Entity.City.Component;
 using LittleEmpire2.GameLogic.GameEvent;
-using LittleEmpire2.GameLogic.GameLogicMsg;
-using LittleEmpire2.GameLogic.GameLogical.Stuff;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using com.zenmera.highlordserver.proto.view;
-using com.zenmera.highlordserver.proto.req;
 using com.zenmera.highlordserver.proto;
-using LittleEmpire2.GameLogic.Manager;
 
 namespace LittleEmpire2.GameLogic.UI
 {

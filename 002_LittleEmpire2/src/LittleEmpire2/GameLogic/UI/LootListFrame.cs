@@ -3,9 +3,7 @@ using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.GameLogicMsg;
 using com.zenmera.highlordserver.proto.view;
-using LittleEmpire2.GameLogic.Manager;
 
 
 namespace LittleEmpire2.GameLogic.UI

@@ -1,14 +1,9 @@
-using LittleEmpire2.Base.Pool;
 using UnityEngine;
 using System;
-using LittleEmpire2.GameLogic.Entity;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.Com.Ai;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.Camera;
-using LittleEmpire2.GameLogic.Effect;
-using LittleEmpire2.GameLogic.Com.Cutscene;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.Operation;
 

@@ -1,4 +1,3 @@
-using LittleEmpire2.Base.Pool;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;

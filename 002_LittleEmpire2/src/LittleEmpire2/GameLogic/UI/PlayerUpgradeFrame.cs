@@ -4,12 +4,10 @@ using LittleEmpire2.Base.Util;
 using com.zenmera.highlordserver.proto.rpc;
 using LittleEmpire2.Base.Sound;
 using Pathfinding.Serialization.JsonFx;
-using LittleEmpire2.Base.ClientServerCommon.Data;
 using LittleEmpire2.GameLogic.Storage.Data;
 
 using com.zenmera.highlordserver.proto.config;
 
-using LittleEmpire2.GameLogic.Item;
 using LittleEmpire2.GameLogic.GameState;
 
 namespace LittleEmpire2.GameLogic.UI

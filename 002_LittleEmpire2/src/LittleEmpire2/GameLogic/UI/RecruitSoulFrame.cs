@@ -1,7 +1,6 @@
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.GameActor;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.Conf;
 

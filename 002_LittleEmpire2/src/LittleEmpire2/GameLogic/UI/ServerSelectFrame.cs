@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.GameActor;
 using LittleEmpire2.GameLogic.LogicObjs;
 
 namespace LittleEmpire2.GameLogic.UI

@@ -1,6 +1,5 @@
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.ClientMessage;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
 using com.zenmera.highlordserver.proto;

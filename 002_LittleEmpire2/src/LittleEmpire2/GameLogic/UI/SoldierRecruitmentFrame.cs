@@ -3,13 +3,11 @@ using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
-using LittleEmpire2.GameLogic.ClientMessage;
 using com.zenmera.highlordserver.proto;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LNodeHashTable = System.Collections.Generic.Dictionary<long, LittleEmpire2.GameLogic.DataSystem.SoldierRecruitmentUnit>.Enumerator;
-using LittleEmpire2.GameLogic.Observer;
 
 namespace LittleEmpire2.GameLogic.UI
 {

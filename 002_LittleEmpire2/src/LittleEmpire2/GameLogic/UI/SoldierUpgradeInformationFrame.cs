@@ -5,8 +5,6 @@ using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using UnityEngine;
-using LittleEmpire2.Modules.loader;
-using com.zenmera.framework.graphics;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -6,9 +6,6 @@ using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.ClientMessage;
-using LittleEmpire2.Base.Text;
-using LittleEmpire2.GameLogic.DataSystem.Verify;
 
 namespace LittleEmpire2.GameLogic.UI
 {

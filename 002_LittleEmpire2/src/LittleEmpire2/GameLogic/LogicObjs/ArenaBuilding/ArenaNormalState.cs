@@ -1,5 +1,4 @@
 using UnityEngine; 
-using LittleEmpire2.Base.ResourceMgr;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.ArenaBuilding
 {

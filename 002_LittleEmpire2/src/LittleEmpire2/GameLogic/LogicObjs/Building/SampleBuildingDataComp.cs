@@ -140,7 +140,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     {
                         if (_mErl.timeLeft > _mGoldenMineConf.minHarvestScale)
                         { // 显示金币
-                            ParentObj.mStateMachine.ChangeToState((int)StateType.Harvest);
+                            ParentObj.mStateMachine.ChangeToState(LogicObjStateID.BuildingProduceComplete);
                         }
                         else
                         {
@@ -157,7 +157,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                         _mErl.timeLeft = 0;
                         _mErl.status = 0x00;
                         Http_Building_Sender.BuildingConstructHarvestRequest(ParentObj.uniqueID);
-                        ParentObj.mStateMachine.ChangeToState((int)StateType.BuildingNormal);
+                        ParentObj.mStateMachine.ChangeToState(LogicObjStateID.BuildingNormal);
                     }
                     else
                     {
@@ -171,7 +171,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                         _mErl.timeLeft = 0;
                         _mErl.status = 0x00;
                         Http_Building_Sender.BuildingHarvestRequest(ParentObj.uniqueID);
-                        ParentObj.mStateMachine.ChangeToState((int)StateType.BuildingNormal);
+                        ParentObj.mStateMachine.ChangeToState(LogicObjStateID.BuildingNormal);
                     }
                     else
                     {
@@ -189,7 +189,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
                         Http_Building_Sender.BuildingUpgradeHarvestRequest(ParentObj.uniqueID);
 
-                        ParentObj.mStateMachine.ChangeToState((int)StateType.BuildingNormal);
+                        ParentObj.mStateMachine.ChangeToState(LogicObjStateID.BuildingNormal);
                     }
                     else
                     {

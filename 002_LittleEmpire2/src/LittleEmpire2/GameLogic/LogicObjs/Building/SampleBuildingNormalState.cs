@@ -85,19 +85,19 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     // does not cause a change of state, and the building stays normal.
                     if (m_BuildingData.m_CurrentTask.timeLeft > 0)
                     {
-                        mgr.ChangeToState( (int)BuildingStateType.SampleBuildingTransforming);
+                        mgr.ChangeToState( LogicObjStateID.BuildingCountdown);
                     }
                     break;
                 case (int)BuildingTaskType.product:
                     if (m_BuildingData.m_CurrentTask.timeLeft > 0)
                     {
-                        mgr.ChangeToState((int)BuildingStateType.SampleBuildingProduce);
+                        mgr.ChangeToState(LogicObjStateID.BuildingProduce);
                     }
                     break;
                 case (int)BuildingTaskType.upgrade:
                     if (m_BuildingData.m_CurrentTask.timeLeft > 0)
                     {
-                        mgr.ChangeToState( (int)BuildingStateType.SampleBuildingTransforming);
+                        mgr.ChangeToState( LogicObjStateID.BuildingCountdown);
                     }
                     break;
             }

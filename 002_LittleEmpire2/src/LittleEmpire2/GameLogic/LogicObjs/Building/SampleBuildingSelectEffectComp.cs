@@ -1,6 +1,4 @@
 using com.zenmera.highlordserver.proto.config;
-using com.zenmera.highlordserver.proto.data;
-using LittleEmpire2.DataTable;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.UI;

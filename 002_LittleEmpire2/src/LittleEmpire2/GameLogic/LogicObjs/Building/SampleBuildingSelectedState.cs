@@ -2,13 +2,10 @@ using LittleEmpire2.GameLogic.LogicObjs;
 using Assets.Scripts.GameLogic.LogicObjs.Building;
 using LittleEmpire2.Base;
 using LittleEmpire2.UnityEx;
-using Priority_Queue;
 using LittleEmpire2.GameLogic.Operation;
-using Assets.Scripts.GameLogic.LogicObjs.Building.SampleBuildingComp;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.Base;
 using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.Base.Sound;
 using UnityEngine;
@@ -176,7 +173,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             TranslateBuildingOperation operation = new TranslateBuildingOperation(mgr.obj);
             App.Instance.LogicSceneMgr.SetOpMgr(operation);
-            mgr.obj.stateMachine.ChangeToState((int)BuildingStateType.SampleBuildingTranslate);
+            mgr.obj.stateMachine.ChangeToState(LogicObjStateID.BuildingTransforming);
         }
     }
 }

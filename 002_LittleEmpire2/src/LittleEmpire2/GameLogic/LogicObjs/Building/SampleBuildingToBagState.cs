@@ -3,7 +3,6 @@ using Assets.Scripts.GameLogic.LogicObjs;
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
 using Assets.Scripts.GameLogic.LogicObjs.Building;
-using com.zenmera.highlordserver.proto.data;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {

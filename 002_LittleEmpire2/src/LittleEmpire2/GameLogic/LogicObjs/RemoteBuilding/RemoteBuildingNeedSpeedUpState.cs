@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.LogicObjs.Terrain;
-using LittleEmpire2.GameLogic.UI.Data;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
 {

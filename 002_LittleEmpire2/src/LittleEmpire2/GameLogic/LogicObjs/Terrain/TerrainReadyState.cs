@@ -1,6 +1,5 @@
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
-using com.zenmera.framework.ui;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Terrain
 {

@@ -1,7 +1,5 @@
 using LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.Data;
-using LittleEmpire2.View;
 using com.zenmera.highlordserver.proto.view;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Terrain

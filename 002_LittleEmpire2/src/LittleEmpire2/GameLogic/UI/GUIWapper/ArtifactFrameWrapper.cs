@@ -4,7 +4,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
 using LittleEmpire2.GameLogic.UI;
 using com.zenmera.highlordserver.proto.view;
-using com.zenmera.highlordserver.proto.data;
 using LittleEmpire2.GameLogic.ClientConf;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.UI.LogicFrame;

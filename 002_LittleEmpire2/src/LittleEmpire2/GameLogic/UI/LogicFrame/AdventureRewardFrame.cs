@@ -1,6 +1,4 @@
-using com.zenmera.framework.graphics2d;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.SceneLogic;
 using LittleEmpire2.GameLogic.Conf;
 
 namespace LittleEmpire2.GameLogic.UI.LogicFrame

@@ -1,4 +1,3 @@
-using com.zenmera.framework.graphics2d;
 using LittleEmpire2.Base.Util;
 using com.zenmera.highlordserver.proto.rpc;
 

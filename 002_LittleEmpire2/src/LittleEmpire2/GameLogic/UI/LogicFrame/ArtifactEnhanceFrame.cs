@@ -1,9 +1,5 @@
 using com.zenmera.highlordserver.proto.config;
-using com.zenmera.highlordserver.proto.msg;
 using LittleEmpire2;
-using LittleEmpire2.Base.DataModel;
-using LittleEmpire2.Base.Event;
-using LittleEmpire2.Base.UI;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;
@@ -11,7 +7,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.ProtoExtension;
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {
 	/// <summary>

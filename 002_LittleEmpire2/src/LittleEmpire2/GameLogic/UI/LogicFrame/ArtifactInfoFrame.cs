@@ -1,17 +1,13 @@
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2;
-using LittleEmpire2.UI;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.BasicObject;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.ProtoExtension;
-using LittleEmpire2.GameLogic.UI.Tutorial;
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {
 	/// <summary>

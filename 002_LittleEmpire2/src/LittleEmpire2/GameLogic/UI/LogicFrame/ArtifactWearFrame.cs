@@ -1,14 +1,11 @@
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2;
-using LittleEmpire2.Base.Event;
-using LittleEmpire2.Base.UI;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.ProtoExtension;
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {
 	/// <summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using Object = System.Object;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
-using LittleEmpire2.GameLogic.Storage.Data.Battle.v0;
 
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {

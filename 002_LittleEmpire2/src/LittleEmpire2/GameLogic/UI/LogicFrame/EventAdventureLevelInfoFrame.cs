@@ -3,7 +3,6 @@ using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.Mu.Misc;
 using com.zenmera.highlordserver.proto.view;
 
 namespace LittleEmpire2.GameLogic.UI.LogicFrame

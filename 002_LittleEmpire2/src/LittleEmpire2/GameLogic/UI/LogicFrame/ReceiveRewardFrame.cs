@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.GameActor;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.Characters3D;
 
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {

@@ -3,8 +3,6 @@ using System.Linq;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
-using LittleEmpire2.Base.Events;
-using LittleEmpire2.Base.UI;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Controller;
 using LittleEmpire2.GameLogic.HttpMsgSender;

@@ -327,7 +327,83 @@ namespace com.zenmera.highlordserver.proto.rpc
       [global::ProtoBuf.ProtoEnum(Name=@"_syncStamina", Value=361)]
       _syncStamina = 361,
       [global::ProtoBuf.ProtoEnum(Name=@"_newerGuide", Value=401)]
-      _newerGuide = 401
+      _newerGuide = 401,
+      [global::ProtoBuf.ProtoEnum(Name=@"CREATE_BUILDING", Value=402)]
+      CREATE_BUILDING = 402,
+      [global::ProtoBuf.ProtoEnum(Name=@"BUILDING_UPGRADE", Value=403)]
+      BUILDING_UPGRADE = 403,
+      [global::ProtoBuf.ProtoEnum(Name=@"BUILDING_PRODUCE", Value=404)]
+      BUILDING_PRODUCE = 404,
+      [global::ProtoBuf.ProtoEnum(Name=@"BUILDING_SELL", Value=405)]
+      BUILDING_SELL = 405,
+      [global::ProtoBuf.ProtoEnum(Name=@"BUILDING_HARVEST", Value=406)]
+      BUILDING_HARVEST = 406,
+      [global::ProtoBuf.ProtoEnum(Name=@"BUILDING_HARVEST_CONSTRUCT", Value=407)]
+      BUILDING_HARVEST_CONSTRUCT = 407,
+      [global::ProtoBuf.ProtoEnum(Name=@"BUILDING_HARVEST_UPGRADE", Value=408)]
+      BUILDING_HARVEST_UPGRADE = 408,
+      [global::ProtoBuf.ProtoEnum(Name=@"BUILDING_SPEEDUP", Value=409)]
+      BUILDING_SPEEDUP = 409,
+      [global::ProtoBuf.ProtoEnum(Name=@"BUILDING_MOVE", Value=410)]
+      BUILDING_MOVE = 410,
+      [global::ProtoBuf.ProtoEnum(Name=@"ENLARGE_CITY", Value=411)]
+      ENLARGE_CITY = 411,
+      [global::ProtoBuf.ProtoEnum(Name=@"ENLARGE_CITY_PREPARE", Value=412)]
+      ENLARGE_CITY_PREPARE = 412,
+      [global::ProtoBuf.ProtoEnum(Name=@"ENLARGE_CITY_FIGHT", Value=413)]
+      ENLARGE_CITY_FIGHT = 413,
+      [global::ProtoBuf.ProtoEnum(Name=@"GET_TASK_REWARD", Value=414)]
+      GET_TASK_REWARD = 414,
+      [global::ProtoBuf.ProtoEnum(Name=@"GET_DAILY_TASK_REWARD", Value=415)]
+      GET_DAILY_TASK_REWARD = 415,
+      [global::ProtoBuf.ProtoEnum(Name=@"RECRUIT_HERO", Value=416)]
+      RECRUIT_HERO = 416,
+      [global::ProtoBuf.ProtoEnum(Name=@"PROMOTE_HERO", Value=417)]
+      PROMOTE_HERO = 417,
+      [global::ProtoBuf.ProtoEnum(Name=@"HERO_RESET", Value=418)]
+      HERO_RESET = 418,
+      [global::ProtoBuf.ProtoEnum(Name=@"SACRIFICE_HERO", Value=419)]
+      SACRIFICE_HERO = 419,
+      [global::ProtoBuf.ProtoEnum(Name=@"EVOLVE_HERO", Value=420)]
+      EVOLVE_HERO = 420,
+      [global::ProtoBuf.ProtoEnum(Name=@"HERO_CAN_FIGHT", Value=421)]
+      HERO_CAN_FIGHT = 421,
+      [global::ProtoBuf.ProtoEnum(Name=@"CONVERT_SOUL_TO_HERO", Value=422)]
+      CONVERT_SOUL_TO_HERO = 422,
+      [global::ProtoBuf.ProtoEnum(Name=@"EQUIP_HERO", Value=423)]
+      EQUIP_HERO = 423,
+      [global::ProtoBuf.ProtoEnum(Name=@"UNEQUIP_HERO", Value=424)]
+      UNEQUIP_HERO = 424,
+      [global::ProtoBuf.ProtoEnum(Name=@"ENHANCE_HERO_SKILL", Value=425)]
+      ENHANCE_HERO_SKILL = 425,
+      [global::ProtoBuf.ProtoEnum(Name=@"VISIT_ARMY_LAYOUT", Value=426)]
+      VISIT_ARMY_LAYOUT = 426,
+      [global::ProtoBuf.ProtoEnum(Name=@"ITEM_USE", Value=427)]
+      ITEM_USE = 427,
+      [global::ProtoBuf.ProtoEnum(Name=@"ITEM_BUY", Value=428)]
+      ITEM_BUY = 428,
+      [global::ProtoBuf.ProtoEnum(Name=@"ITEM_SELL", Value=429)]
+      ITEM_SELL = 429,
+      [global::ProtoBuf.ProtoEnum(Name=@"RESORT_BAG", Value=430)]
+      RESORT_BAG = 430,
+      [global::ProtoBuf.ProtoEnum(Name=@"EQUIP_ENHANCE", Value=431)]
+      EQUIP_ENHANCE = 431,
+      [global::ProtoBuf.ProtoEnum(Name=@"EQUIP_DECOMPOSE", Value=432)]
+      EQUIP_DECOMPOSE = 432,
+      [global::ProtoBuf.ProtoEnum(Name=@"EQUIP_SYNTHESIS", Value=433)]
+      EQUIP_SYNTHESIS = 433,
+      [global::ProtoBuf.ProtoEnum(Name=@"GEM_INLAY", Value=434)]
+      GEM_INLAY = 434,
+      [global::ProtoBuf.ProtoEnum(Name=@"GEM_UNINLAY", Value=435)]
+      GEM_UNINLAY = 435,
+      [global::ProtoBuf.ProtoEnum(Name=@"GEM_SYNTHESIS", Value=436)]
+      GEM_SYNTHESIS = 436,
+      [global::ProtoBuf.ProtoEnum(Name=@"INSTANCE_SWEEP", Value=437)]
+      INSTANCE_SWEEP = 437,
+      [global::ProtoBuf.ProtoEnum(Name=@"INSTANCE_RESET", Value=438)]
+      INSTANCE_RESET = 438,
+      [global::ProtoBuf.ProtoEnum(Name=@"STAR_CHEST_OPEN", Value=439)]
+      STAR_CHEST_OPEN = 439,
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

@@ -14,6 +14,11 @@ namespace com.zenmera.highlordserver.proto.rpc
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBRequest")]
     public class PBRequest : global::ProtoBuf.IExtensible
     {
+      [global::ProtoBuf.ProtoMember(1, Name=@"playback")]
+      public VALRORIO.Data.PlaybackData playback { get; set; }
+      [global::ProtoBuf.ProtoMember(2, Name=@"resultType")]
+      public com.zenmera.highlordserver.proto.rpc.PBEnlargeCityFightMessage.PBResultType resultType { get; set; }
+
       private global::ProtoBuf.IExtension extensionObject;
       global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
@@ -34,6 +39,10 @@ namespace com.zenmera.highlordserver.proto.rpc
     [global::ProtoBuf.ProtoContract(Name=@"PBResultType")]
     public enum PBResultType
     {
+      [global::ProtoBuf.ProtoEnum(Name=@"VICTORY", Value=0)]
+      VICTORY = 0,
+      [global::ProtoBuf.ProtoEnum(Name=@"DEFEAT", Value=1)]
+      DEFEAT = 1,
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

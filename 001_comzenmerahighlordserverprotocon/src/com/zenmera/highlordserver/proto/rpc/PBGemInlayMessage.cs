@@ -14,6 +14,13 @@ namespace com.zenmera.highlordserver.proto.rpc
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBRequest")]
     public class PBRequest : global::ProtoBuf.IExtensible
     {
+      [global::ProtoBuf.ProtoMember(1, Name=@"equipId")]
+      public long equipId { get; set; }
+      [global::ProtoBuf.ProtoMember(2, Name=@"gemId")]
+      public long gemId { get; set; }
+      [global::ProtoBuf.ProtoMember(3, Name=@"slot")]
+      public int slot { get; set; }
+
       private global::ProtoBuf.IExtension extensionObject;
       global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

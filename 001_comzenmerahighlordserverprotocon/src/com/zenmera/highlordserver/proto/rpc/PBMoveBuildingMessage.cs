@@ -21,6 +21,9 @@ namespace com.zenmera.highlordserver.proto.rpc
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBRequest")]
     public class PBRequest : global::ProtoBuf.IExtensible
     {
+      [global::ProtoBuf.ProtoMember(1, Name=@"buildings")]
+      public global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewBuilding> buildings { get; } = new global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewBuilding>();
+
       private global::ProtoBuf.IExtension extensionObject;
       global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -28,6 +28,11 @@ namespace com.zenmera.highlordserver.proto.rpc
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBRequest")]
     public class PBRequest : global::ProtoBuf.IExtensible
     {
+      [global::ProtoBuf.ProtoMember(1, Name=@"key")]
+      public long key { get; set; }
+      [global::ProtoBuf.ProtoMember(2, Name=@"productions")]
+      public global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewBuilding.PBViewBuildingProduction> productions { get; } = new global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewBuilding.PBViewBuildingProduction>();
+
       private global::ProtoBuf.IExtension extensionObject;
       global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

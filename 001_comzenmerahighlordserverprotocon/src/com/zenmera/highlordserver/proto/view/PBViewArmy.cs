@@ -42,6 +42,9 @@ namespace com.zenmera.highlordserver.proto.view
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBViewArmySoldierLevel")]
     public class PBViewArmySoldierLevel : global::ProtoBuf.IExtensible
     {
+      [global::ProtoBuf.ProtoMember(2, Name=@"level")]
+      public int level { get; set; }
+
       [global::ProtoBuf.ProtoMember(1, Name=@"type")]
       public int type { get; set; }
       private global::ProtoBuf.IExtension extensionObject;

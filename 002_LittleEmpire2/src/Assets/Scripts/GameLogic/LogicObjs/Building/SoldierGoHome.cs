@@ -1,8 +1,6 @@
 using LittleEmpire2;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Base.View;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.GameData;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.LogicObjs;
 using System.Collections;

@@ -1,6 +1,3 @@
-using LittleEmpire2.GameLogic.Configuration;
-using LittleEmpire2.GameLogic.Configuration.Item.v0;
-using LittleEmpire2.GameLogic.Storage.Configuration.Item;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 using UnityEngine;
 

@@ -1,11 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using LittleEmpire2.UnityEx;
-using puremvc.patterns.mediator;
 using System.Collections.Generic;
-using LittleEmpire2.GameLogic.ProxyClass;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.Pod;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 using System;
 using System.Linq;

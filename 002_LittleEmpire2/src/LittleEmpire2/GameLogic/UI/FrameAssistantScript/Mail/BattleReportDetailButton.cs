@@ -1,16 +1,12 @@
-using LittleEmpire2.GameLogic.Network;
 using com.zenmera.highlordserver.proto.view;
 using UnityEngine;
-using Logger = LittleEmpire2.GameLogic.Pod.Logger;
 
 namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 {
     using System.Collections.Generic;
-    using DataSystem;
     using LittleEmpire2.Base.Util;
     using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
     using VALRORIO.Data;
-    using Util;
 
     /// <summary>
     /// Opens the battle result frame as a replay of the attached report.

@@ -1,7 +1,5 @@
 using UnityEngine;
-using LittleEmpire2.GameLogic.Network;
 using com.zenmera.highlordserver.proto.view;
-using Logger = LittleEmpire2.GameLogic.Pod.Logger;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 
 namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail

@@ -31,7 +31,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 
         private void OnMailChanged(object sender, System.EventArgs e)
         {
-            LittleEmpire2.GameLogic.Pod.Logger.Log("Favorite mail changed event received.");
+            Logger.Log("Favorite mail changed event received.");
             RefreshData();
         }
 

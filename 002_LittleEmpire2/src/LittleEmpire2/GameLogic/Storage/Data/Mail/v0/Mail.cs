@@ -1,8 +1,5 @@
 using UnityEngine;
-using LittleEmpire2.Base.Tool;
 using ProtoBuf;
-using DataModel.Tool;
-using LittleEmpire2.Base.Storage;
 using LittleEmpire2.Base;
 
 namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0

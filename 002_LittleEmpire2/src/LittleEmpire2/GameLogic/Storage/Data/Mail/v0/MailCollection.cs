@@ -4,7 +4,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
-using LittleEmpire2.GameLogic.Storage.TIO;
 
 namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
 {
