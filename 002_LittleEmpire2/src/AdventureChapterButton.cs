@@ -111,7 +111,7 @@ public class AdventureChapterButton : MonoBehaviour
 		
 		// A chapter is unlocked once progress has reached its previous chapter and the player
 		// meets the required level.
-		IsUnlocked = (advData.CurrentInstanceID >= this.instConfig.PrevInstanceID) && userData.UserInfo.level >= this.instConfig.RequiredLevel;
+		IsUnlocked = (advData.CurrentInstanceID >= this.instConfig.PrevInstanceID) && userData.user.level >= this.instConfig.RequiredLevel;
 		
 		// The indicator marks the current frontier: the chapter is unlocked and progress has not
 		// passed its next chapter, or is exactly on it with the current chapter's rewards still

@@ -326,7 +326,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             Logger.Log("Left button hit.");
 
             // Uses <=, so having exactly the price is treated as not enough.
-            if (userSys.boss.mojo <= mojo)
+            if (userSys.user.mojo <= mojo)
             {
                 UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_515"));
                 return;
@@ -389,7 +389,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             // 购买按钮.
             Logger.Log("Left button hit.");
 
-            if (userSys.boss.mojo <= mojo)
+            if (userSys.user.mojo <= mojo)
             {
                 UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_515"));
                 return;
@@ -469,7 +469,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
                 return;
             }
 
-            if (userSys.boss.mojo <= mojo)
+            if (userSys.user.mojo <= mojo)
             {
                 UICommon.ShowCommonDlg(
                     App.Instance.TextMgr.GetMutiText("text_431"), // "魔石不足."
@@ -556,7 +556,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
         // Level is compared with <, yet the toast shows sweepOpenLevel + 1, so the shown level is
         // the first one that passes.
-        if (userSys.boss.level < App.Instance.configMgr._gameConfig.globalConf.sweepOpenLevel)
+        if (userSys.user.level < App.Instance.configMgr._gameConfig.globalConf.sweepOpenLevel)
         {
             UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_656"),
                 App.Instance.configMgr._gameConfig.globalConf.sweepOpenLevel + 1));
@@ -582,7 +582,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
         // Check order decides which dialog appears: stamina first, then cooldown, then remaining
         // count.
-        if (userSys.boss.stamina < totalStamina)
+        if (userSys.user.stamina < totalStamina)
         {
             OnInsufficientStanima();
             return;
@@ -640,7 +640,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             return;
         }
 
-        if (userSys.boss.stamina < m_InstanceConfig.useStamina)
+        if (userSys.user.stamina < m_InstanceConfig.useStamina)
         {
             OnInsufficientStanima();
             return;

@@ -47,7 +47,7 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
         int count = int.Parse(Number.GetComponent<UILabel>().text);
         DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
-        HttpAllianceSender.SendPBAllianceTransferResourceMessage(dataUser.userData.userInfo.id, currType, count);
+        HttpAllianceSender.SendPBAllianceTransferResourceMessage(dataUser.user.userInfo.id, currType, count);
     }
 
     public void MaxMyDonate()
@@ -56,11 +56,11 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
 
         if (currType == DONATE_TYPE_MOJO)
         {
-            Number.GetComponent<UILabel>().text = dataUser.userData.mojo.ToString();
+            Number.GetComponent<UILabel>().text = dataUser.user.mojo.ToString();
         }
         else if (currType == DONATE_TYPE_GOLD)
         {
-            Number.GetComponent<UILabel>().text = dataUser.userData.gold.ToString();
+            Number.GetComponent<UILabel>().text = dataUser.user.gold.ToString();
         }
     }
 
@@ -79,7 +79,7 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
     void InitUI()
     {
         DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-        SetContent(dataUser.userData.gold, dataUser.userData.mojo, dataUser.userData.userInfo.allianceContribution);
+        SetContent(dataUser.user.gold, dataUser.user.mojo, dataUser.user.userInfo.allianceContribution);
         ConfirmPanel.SetActive(false);
     }
 

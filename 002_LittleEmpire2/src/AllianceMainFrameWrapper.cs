@@ -90,7 +90,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
     private void InitAllianceInformation()
     {
         DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-        List<int> aiList = dataSysUser.userSimpleInfo.allianceSimple.icons;
+        List<int> aiList = dataSysUser.alliance.allianceSimple.icons;
         // With fewer than four emblem parts the sprites keep whatever they showed before, rather
         // than indexing past the end.
         if (aiList.Count >= 4)
@@ -100,19 +100,19 @@ public class AllianceMainFrameWrapper : MonoBehaviour
                 IndexToIcon(aiList[2]),
                 IndexToIcon(aiList[3]));
         }
-        SetAllianceMainInfo(dataSysUser.userSimpleInfo.allianceSimple.allianceName,
-            dataSysUser.userSimpleInfo.allianceSimple.level,
-            dataSysUser.userSimpleInfo.allianceSimple.rank,
-            dataSysUser.userSimpleInfo.gold,
-            dataSysUser.userSimpleInfo.allianceSimple.count,
-            dataSysUser.userInfo.userInfo.allianceContribution);
-        SetAllianceMainAnnouncement(dataSysUser.userSimpleInfo.allianceSimple.sign);
+        SetAllianceMainInfo(dataSysUser.alliance.allianceSimple.allianceName,
+            dataSysUser.alliance.allianceSimple.level,
+            dataSysUser.alliance.allianceSimple.rank,
+            dataSysUser.alliance.gold,
+            dataSysUser.alliance.allianceSimple.count,
+            dataSysUser.user.userInfo.allianceContribution);
+        SetAllianceMainAnnouncement(dataSysUser.alliance.allianceSimple.sign);
 
         //科技信息另本，稍晚加载(第一直接点击结果的时候将显示延迟，所以在此放入)
         SetAllianceScienceInfo(
-            dataSysUser.userSimpleInfo.allianceSimple.rank,
-            dataSysUser.userSimpleInfo.gold ,
-            dataSysUser.userInfo.userInfo.allianceContribution);
+            dataSysUser.alliance.allianceSimple.rank,
+            dataSysUser.alliance.gold ,
+            dataSysUser.user.userInfo.allianceContribution);
     }
 
     public void SetAllianceMainIcon(string icon1, string icon2, string icon3, string icon4)
@@ -298,7 +298,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
         {
             ClearMemberChildren();
             DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-            foreach (PBViewUserSimple userSimple in dataSysUser.userSimpleInfo.members)
+            foreach (PBViewUserSimple userSimple in dataSysUser.alliance.members)
             {
                 AddMemberItem(userSimple);
             }
@@ -337,7 +337,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
             }
             Logger.Log("*** " + dicAT.Count);
 
-            foreach (PBViewUserTech.PBViewTechLevel tech in dataSysUser.userSimpleInfo.tech.techLevel)
+            foreach (PBViewUserTech.PBViewTechLevel tech in dataSysUser.alliance.tech.techLevel)
             {
                 // A server tech type absent from the config goes to the else branch, whose indexer
                 // read throws KeyNotFoundException.
@@ -351,9 +351,9 @@ public class AllianceMainFrameWrapper : MonoBehaviour
                     haveAllianceItem[tech.type].userKeyLevel = 0;
                 }
             }
-            Logger.Log("*** " + dataSysUser.userSimpleInfo.tech.techLevel.Count);
+            Logger.Log("*** " + dataSysUser.alliance.tech.techLevel.Count);
 
-            foreach (PBViewUserTech.PBViewTechLevel tech in dataSysUser.userSimpleInfo.tech.allianceTechLevel)
+            foreach (PBViewUserTech.PBViewTechLevel tech in dataSysUser.alliance.tech.allianceTechLevel)
             {
                 if (haveAllianceItem.ContainsKey(tech.type))
                 {
@@ -365,7 +365,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
                     haveAllianceItem[tech.type].allianceKeyLevel = 0;
                 }
             }
-            Logger.Log("*** " + dataSysUser.userSimpleInfo.tech.allianceTechLevel.Count);
+            Logger.Log("*** " + dataSysUser.alliance.tech.allianceTechLevel.Count);
 
             foreach (AllianceItemData value in haveAllianceItem.Values)
             {
@@ -380,14 +380,14 @@ public class AllianceMainFrameWrapper : MonoBehaviour
     public void RefreshTechInfomaiton()
     {
         DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-        foreach (PBViewUserTech.PBViewTechLevel tech in dataSysUser.userSimpleInfo.tech.techLevel)
+        foreach (PBViewUserTech.PBViewTechLevel tech in dataSysUser.alliance.tech.techLevel)
         {
             if (haveAllianceItem.ContainsKey(tech.type))
             {
                 haveAllianceItem[tech.type].userKeyLevel = tech.level;
             }
         }
-        foreach (PBViewUserTech.PBViewTechLevel tech in dataSysUser.userSimpleInfo.tech.allianceTechLevel)
+        foreach (PBViewUserTech.PBViewTechLevel tech in dataSysUser.alliance.tech.allianceTechLevel)
         {
             if (haveAllianceItem.ContainsKey(tech.type))
             {

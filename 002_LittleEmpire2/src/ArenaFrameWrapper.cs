@@ -36,19 +36,19 @@ public class ArenaFrameWrapper : MonoBehaviour
     {
         DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         UILabel label = Name.GetComponent<UILabel>();
-        label.text = data.userInfo.userInfo.name;
+        label.text = data.user.userInfo.name;
 
         label = Level.GetComponent<UILabel>();
-        label.text = data.userInfo.level.ToString();
+        label.text = data.user.level.ToString();
 
         label = Attack.GetComponent<UILabel>();
-        label.text = data.userInfo.arena.attackNum.ToString();
+        label.text = data.user.arena.attackNum.ToString();
 
         label = Defense.GetComponent<UILabel>();
-        label.text = data.userInfo.arena.defenceNum.ToString();
+        label.text = data.user.arena.defenceNum.ToString();
 
         label = Rank.GetComponent<UILabel>();
-        label.text = data.userInfo.arena.rank.ToString();
+        label.text = data.user.arena.rank.ToString();
 
         // RankNo and RankReward are fetched but no text is set, so they keep their prefab text.
         label = RankNo.GetComponent<UILabel>();

@@ -29,9 +29,9 @@ public class ArenaShopFrameWrapper : MonoBehaviour
         // Polled every frame so the score follows server updates; the label is left as is while
         // arena is null.
         DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-        if (null != data.userInfo.arena)
+        if (null != data.user.arena)
         {
-            Score.text = data.userInfo.arena.score.ToString();
+            Score.text = data.user.arena.score.ToString();
         }
     }
 
@@ -62,7 +62,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour
     {
         DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         // Unlike Update, this has no null check on arena.
-        Score.text = data.userInfo.arena.score.ToString();
+        Score.text = data.user.arena.score.ToString();
         foreach(KeyValuePair<int,GameObject> kvobj in this.shopObjs)
         {
             GameObject obj = kvobj.Value;
@@ -88,7 +88,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour
         // 用户数据
         DataSysUser mainUserData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         // ToDictionary throws if the buy records repeat a gid.
-        Dictionary<int, PBViewUserBuyRecord> tempBuyRecords = mainUserData.userInfo.buyRecord.ToDictionary(a => a.gid);//用户已经购买的记录
+        Dictionary<int, PBViewUserBuyRecord> tempBuyRecords = mainUserData.user.buyRecord.ToDictionary(a => a.gid);//用户已经购买的记录
 
         foreach (KeyValuePair<int, PBArenaShopConf> kvPair in dicConfs)
         {

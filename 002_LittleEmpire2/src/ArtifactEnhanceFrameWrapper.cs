@@ -304,7 +304,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
         Logger.Log("On Auto Select triggered.");
         DataSysUser userDataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
         List<PBViewHeroArtifact> filteredArtifacts = new List<PBViewHeroArtifact>();
-        filteredArtifacts.AddRange(userDataSys.Data.artifacts);
+        filteredArtifacts.AddRange(userDataSys.user.artifacts);
         // Excludes the artifact being enhanced and any worn artifact.
         filteredArtifacts.RemoveAll(a => a.id == _viewArtifact.id || a.heroId != 0);
         filteredArtifacts.Sort(AutoSelectComparator);
@@ -330,7 +330,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
         if (maxClicked < 6)
         {
             List<PBViewEquip> filteredEquips = new List<PBViewEquip>();
-            filteredEquips.AddRange(userDataSys.Data.equips);
+            filteredEquips.AddRange(userDataSys.user.equips);
             filteredEquips.RemoveAll(e => e.heroId != 0);
             filteredEquips.Sort(AutoSelectEquipComparator);
             for (int i = 0; maxClicked + i < 6 && i < filteredEquips.Count; i++)
@@ -434,8 +434,8 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
             DataSysUser userDataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             // Counts every unworn artifact and item, including the one being enhanced, which is
             // then hidden by AddBlockID.
-            int availableCount = userDataSys.Data.artifacts.Where(a => a.heroId == 0).Count()
-                + userDataSys.Data.equips.Where(e => e.heroId == 0).Count();
+            int availableCount = userDataSys.user.artifacts.Where(a => a.heroId == 0).Count()
+                + userDataSys.user.equips.Where(e => e.heroId == 0).Count();
             if (availableCount > 0)
             {
                 App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ArtifactEnhanceSelection);

@@ -341,7 +341,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 	public void OnChangeButton()
 	{
 		// Swapping needs at least one other relic. With one or none a toast is shown instead.
-		if (dataSysUser.artifactHouse.artifacts.Count > 1)
+		if (dataSysUser.user.artifacts.Count > 1)
 		{
 			// 换圣器圣器框
 			ArtifactWearFrame frame = (ArtifactWearFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactWear);

@@ -65,7 +65,7 @@ public class ArtifactWearFrameWrapper : MonoBehaviour {
 		DataSysUser dataManager = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 		// Leaves out the relic the target hero already wears. With a target ID of 0 this leaves
 		// out every unworn relic, whose heroId is 0.
-		List<PBViewHeroArtifact> allArtifacts = dataManager.artifactHouse.artifacts.Where(a => a.heroId != targetHeroID_)
+		List<PBViewHeroArtifact> allArtifacts = dataManager.user.artifacts.Where(a => a.heroId != targetHeroID_)
 																				   .ToList();
 
 		// 按照强化等级排列  

@@ -29,12 +29,12 @@ public class BagFrameWrapper : MonoBehaviour
 	// 默认排序  道具的生命周期排序
 	private int DefaultComparator(UIGameItem x, UIGameItem y)
 	{
-		if (x.item.GetCanUseIndex() == y.item.GetCanUseIndex() && x.item.gid == y.item.gid && x.item.GetShowIndex()==y.item.GetShowIndex())
+		if (x.Item.GetCanUseIndex() == y.Item.GetCanUseIndex() && x.Item.gid == y.Item.gid && x.Item.GetShowIndex()==y.Item.GetShowIndex())
 		{
 			return 0;
 		}
 		
-		return (x.item.GetCanUseIndex() < y.item.GetCanUseIndex() || (x.item.GetCanUseIndex() == y.item.GetCanUseIndex() && x.item.gid < y.item.gid) || (x.item.GetCanUseIndex() == y.item.GetCanUseIndex() && x.item.gid == y.item.gid && x.item.GetShowIndex() < y.item.GetShowIndex() )) ? 1 : -1;
+		return (x.Item.GetCanUseIndex() < y.Item.GetCanUseIndex() || (x.Item.GetCanUseIndex() == y.Item.GetCanUseIndex() && x.Item.gid < y.Item.gid) || (x.Item.GetCanUseIndex() == y.Item.GetCanUseIndex() && x.Item.gid == y.Item.gid && x.Item.GetShowIndex() < y.Item.GetShowIndex() )) ? 1 : -1;
 	}
 
 	void RefreshBag(List<UIGameItem> bagItems)
@@ -102,7 +102,7 @@ public class BagFrameWrapper : MonoBehaviour
 
 	public void UseItem(UIGameItem item)
 	{
-        BagFrame.BagUseItem(item.item);
+        BagFrame.BagUseItem(item.Item);
 	}
 
 	public void CloseUI()
@@ -114,7 +114,7 @@ public class BagFrameWrapper : MonoBehaviour
 	{
 		QuickParamMsg msg = new QuickParamMsg("SortBag");
 		// Sent as 1 for ascending and 0 otherwise.
-		msg.int1 = isAscendOrder ? 1 : 0;
+		msg.IntParam = isAscendOrder ? 1 : 0;
 		App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
 	}
 }

@@ -23,7 +23,7 @@ public class BagItem : GameItem {
     public override void RefreshItem(UIGameItem entry)
     {
         base.RefreshItem(entry);
-        PBItemConf conf = App.Instance.configMgr.GetItemConf(entry.gameItem.gid);
+        PBItemConf conf = App.Instance.configMgr.GetItemConf(entry.Item.gid);
         m_descLabel.text = App.Instance.TextMgr.GetMutiText(conf.descId);
         // The use button is shown only for items whose configuration marks them as usable.
         m_buttonObj.SetActive(conf.canUse);
@@ -37,6 +37,6 @@ public class BagItem : GameItem {
 
     public void ShowDesc()
     {
-        UIUtils.OnIconClickShowTips(gameItem.gameItem.gid, 0);
+        UIUtils.OnIconClickShowTips(gameItem.Item.gid, 0);
     }
 }

@@ -77,8 +77,8 @@ public class BattleItem : MonoBehaviour {
 
             // Level, rank and the shop's level gate are stored zero-based and shown plus one, so
             // stored level 9 is shown as "Lv10".
-            LevelLabel.text = "Lv" + (info.RealUser.level + 1).ToString();
-            NameLabel.text = info.RealUser.userInfo.name;
+            LevelLabel.text = "Lv" + (info.user.level + 1).ToString();
+            NameLabel.text = info.user.userInfo.name;
             NoLabel.text = (i.NetInfo.pvpRank.rank + 1).ToString();
             CreditLabel.text = i.NetInfo.pvpRank.score.ToString();
             BattleBtn.SetActive(false);
@@ -104,7 +104,7 @@ public class BattleItem : MonoBehaviour {
             HeroBIcon5.enabled = false;
             // Slots fill in list order. Any hero past the fifth still increments index but has no
             // slot, so it is not shown.
-            foreach (var hero in info.RealUser.layoutHeros)
+            foreach (var hero in info.user.layoutHeros)
             {
                 // GetHeroConf is assumed to return a conf for every gid. A null here would throw
                 // when its members are read.

@@ -50,11 +50,11 @@ public class BattleListFrameWrapper : MonoBehaviour
 		DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
 		// With no arena data the score and rank labels keep their previous text.
-		if(dataUser.userRole.arena != null)
+		if(dataUser.user.arena != null)
 		{
-			Score.text = dataUser.userRole.arena.score.ToString();
+			Score.text = dataUser.user.arena.score.ToString();
 			// Rank is zero-based and shown plus one, so rank 0 displays as "1".
-			No.text = (dataUser.userRole.arena.rank+1).ToString();
+			No.text = (dataUser.user.arena.rank+1).ToString();
 		}
 
 	}
@@ -121,7 +121,7 @@ public class BattleListFrameWrapper : MonoBehaviour
 		ClearShopList();
 		Dictionary<int, PBArenaShopConf> dataBase = App.Instance.configMgr.GetBattleShopDic();
 		DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-		List<PBViewUserBuyRecord> records = dataUser.userRole.buyRecord;
+		List<PBViewUserBuyRecord> records = dataUser.user.buyRecord;
 		// ToDictionary throws if two buy records share a gid.
 		Dictionary<int, PBViewUserBuyRecord> kvRecord = records.ToDictionary(rcd => rcd.gid);
 		foreach (KeyValuePair<int, PBArenaShopConf> pair in dataBase)

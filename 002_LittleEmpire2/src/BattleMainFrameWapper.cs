@@ -450,8 +450,8 @@ public class BattleMainFrameWapper : MonoBehaviour
     public void RefreshUserInfo()
     {
         DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;  
-        string userIconPath = UIUtils.GetUserIcon(userDataSys.OwnerInfo.userInfo.icon);
-        SetLeftIconAndName(userIconPath, userDataSys.OwnerInfo.userInfo.name, userDataSys.OwnerInfo.level+1);
+        string userIconPath = UIUtils.GetUserIcon(userDataSys.user.userInfo.icon);
+        SetLeftIconAndName(userIconPath, userDataSys.user.userInfo.name, userDataSys.user.level+1);
         if (Battle3DState.BattleType == Battle3DState.EBattleType.eArena)
         {
             string enermyIconPath = UIUtils.GetUserIcon(DataSysBattleList.m_attackArena.userSimple.icon);
@@ -471,7 +471,7 @@ public class BattleMainFrameWapper : MonoBehaviour
         }
         else if (Battle3DState.BattleType == Battle3DState.EBattleType.eExpand)
         {
-            com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf enlargeInstanceData = App.Instance.configMgr.GetEnlargeInstanceConf(userDataSys.OwnerInfo.cityLevel + 1, userDataSys.OwnerInfo.enlargeProgress);
+            com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf enlargeInstanceData = App.Instance.configMgr.GetEnlargeInstanceConf(userDataSys.user.cityLevel + 1, userDataSys.user.enlargeProgress);
             com.zenmera.highlordserver.proto.config.PBWarriorConf enermy = App.Instance.configMgr.GetWarriorConf(enlargeInstanceData.uiMasterId, 0);
             SetRightIconAndName(enermy.icon, App.Instance.TextMgr.GetMutiText(enermy.nameId), -1);
         }
@@ -520,7 +520,7 @@ public class BattleMainFrameWapper : MonoBehaviour
         DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         // Before the fight the wall shows full health as "hp/hp". Update replaces this once a wall
         // Warrior is registered.
-        SetLeftWallHp(userDataSys.OwnerInfo.wallHp);
+        SetLeftWallHp(userDataSys.user.wallHp);
 
         if (Battle3DState.BattleType == Battle3DState.EBattleType.eEmbattle)
         {
@@ -563,7 +563,7 @@ public class BattleMainFrameWapper : MonoBehaviour
             }
             else if (Battle3DState.BattleType == Battle3DState.EBattleType.eExpand)
             {
-                com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf enlargeInstanceData = App.Instance.configMgr.GetEnlargeInstanceConf(userDataSys.OwnerInfo.cityLevel + 1, userDataSys.OwnerInfo.enlargeProgress);
+                com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf enlargeInstanceData = App.Instance.configMgr.GetEnlargeInstanceConf(userDataSys.user.cityLevel + 1, userDataSys.user.enlargeProgress);
                 SetRightWallHp(enlargeInstanceData.wallHp);
             }
         }

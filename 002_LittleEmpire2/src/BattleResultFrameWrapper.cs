@@ -168,8 +168,8 @@ public class BattleResultFrameWrapper : MonoBehaviour
         RightWinOrLoseSprite.spriteName = !win ? "icon_win1" : "icon_lost";
         RightWinOrLoseLabel.text = App.Instance.TextMgr.GetMutiText(!win ? "text_647" : "text_648");
 
-        LeftUserName.text = userData.userInfo.userInfo.name;
-        LeftUserIcon.spriteName = UIUtils.GetUserIcon(userData.userInfo.userInfo.icon);
+        LeftUserName.text = userData.user.userInfo.name;
+        LeftUserIcon.spriteName = UIUtils.GetUserIcon(userData.user.userInfo.icon);
 
 
         if (win)
@@ -293,7 +293,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
         DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
         // Players below the rookie protection level always see the no-losses hint. Everyone else
         // sees it only when their own side lost no warriors.
-        if (userData.userInfo.level < App.Instance.configMgr._gameConfig.globalConf.rookieProtectEndLevel)
+        if (userData.user.level < App.Instance.configMgr._gameConfig.globalConf.rookieProtectEndLevel)
         {
             NoBattleLostHint.gameObject.GetComponent<UILabel>().text = App.Instance.TextMgr.GetMutiText("text_707");
             NoBattleLostHint.SetActive(true);
@@ -742,14 +742,14 @@ public class BattleResultFrameWrapper : MonoBehaviour
                     // First tries the config for the next city level at the current enlarge
                     // progress. If none exists, it falls back to the current city level, which
                     // must then exist.
-                    PBEnlargeInstanceConf conf1 = App.Instance.configMgr.GetEnlargeInstanceConf(userData.userInfo.cityLevel+1, userData.userInfo.enlargeProgress);
+                    PBEnlargeInstanceConf conf1 = App.Instance.configMgr.GetEnlargeInstanceConf(userData.user.cityLevel+1, userData.user.enlargeProgress);
                     if (conf1 != null)
                     {
                         expaddValue = conf1.heroExp;
                     }
                     else
                     {
-                        conf1 = App.Instance.configMgr.GetEnlargeInstanceConf(userData.userInfo.cityLevel, userData.userInfo.enlargeProgress);
+                        conf1 = App.Instance.configMgr.GetEnlargeInstanceConf(userData.user.cityLevel, userData.user.enlargeProgress);
                         expaddValue = conf1.heroExp;
                     }
 
@@ -853,7 +853,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
     {
         DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
 
-        if (dataSys.userInfo.level < App.Instance.configMgr._gameConfig.globalConf.grabOpenLevel)
+        if (dataSys.user.level < App.Instance.configMgr._gameConfig.globalConf.grabOpenLevel)
         {
             // The message template takes the required level as {0}.
             UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_424"), App.Instance.configMgr._gameConfig.globalConf.grabOpenLevel));
@@ -925,7 +925,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
 
         // Stamina of 1 or less opens the buy or use dialog instead of restarting. BuyStamina and
         // UserItem are passed as the two button callbacks.
-        if (userData.userInfo.power <= 1)
+        if (userData.user.power <= 1)
         {
             PBStoreConf conf = App.Instance.configMgr.GetStoreItemConf(50000004, 0);
             string Content = App.Instance.TextMgr.GetMutiText("text_516");
@@ -959,7 +959,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
 
         DataSysShop dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop) as DataSysShop;
         int needMojo = dataSys.CalSingleShopItemMojo(50000004);
-        if (userData.userInfo.mojo <= needMojo)
+        if (userData.user.mojo <= needMojo)
         {
             ShopFrame.m_instance.DealInsufficientMojo(null);
             return;

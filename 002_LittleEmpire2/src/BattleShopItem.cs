@@ -59,10 +59,10 @@ public class BattleShopItem : MonoBehaviour {
     {
         var roleInfo = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         var battleShopConf = App.Instance.configMgr.GetBattleShopItem(_gid);
-        if (roleInfo.RealUser.arena.score >= battleShopConf.scoreCount)
+        if (roleInfo.user.arena.score >= battleShopConf.scoreCount)
         {
             var int32 = int.Parse(LabelHeroLevel.text);
-            if (roleInfo.RealUser.level + 1 >= int32)
+            if (roleInfo.user.level + 1 >= int32)
             {
                 // The pending gid is stored in a static field before the request goes up, so the
                 // reply handler can tell which item was bought.
@@ -90,7 +90,7 @@ public class BattleShopItem : MonoBehaviour {
     public void RefreshBuyItem()
     {
         var battleSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-        var dataList = battleSys.RealUser.buyRecord;
+        var dataList = battleSys.user.buyRecord;
         for (int index = 0; index < dataList.Count; ++index)
         {
             PBViewUserBuyRecord itemGid = dataList[index];

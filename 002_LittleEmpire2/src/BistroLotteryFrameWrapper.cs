@@ -892,8 +892,8 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         star.transform.parent = parentObj.transform;
         star.transform.localScale = showAni ? Vector3.zero : Vector3.one;
         // Animated stars start at twice their final spacing; static ones scale their spacing by
-        // GameItem.coe.
-        star.transform.localPosition = showAni ? new Vector3(pos.x * 2.0f, 0, 0) : new Vector3(pos.x * GameItem.coe, pos.y, pos.z);
+        // GameItem.scale.
+        star.transform.localPosition = showAni ? new Vector3(pos.x * 2.0f, 0, 0) : new Vector3(pos.x * GameItem.scale, pos.y, pos.z);
         if (showAni)
         {
             var tweenAlpha = star.AddComponent<TweenAlpha>();

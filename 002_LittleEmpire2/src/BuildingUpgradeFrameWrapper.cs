@@ -152,7 +152,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
   DataSysUser tmpUserData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
   // Cost text turns orange-red (255, 64, 0) when the user's gold is below the upgrade cost, and
   // white otherwise.
-  if (tmpUserData.UserData.gold < App.Instance.configMgr.GetCostGold(pbBuildingUpgradeConf))
+  if (tmpUserData.user.gold < App.Instance.configMgr.GetCostGold(pbBuildingUpgradeConf))
   {
    costGold.color = new Color((float)255 / 255, (float)64 / 255, (float)0);
   }
@@ -200,7 +200,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
   PBBuildingUpgradeConf buildingLevelUpConfig = App.Instance.configMgr.GetBuildingUpgradeConf(currentData.buildingId, currentData.buildingLevel + 1);
   // Upgrading is blocked while the user level is below the required level. The hint then shows
   // userLevel + 1, so a requirement of 9 shows as 10.
-  if (userdata.UserData.level < buildingLevelUpConfig.userLevel)
+  if (userdata.user.level < buildingLevelUpConfig.userLevel)
   {
    string resContents = App.Instance.TextMgr.GetMutiText("text_192");
    resContents = resContents.Replace("{0}", (buildingLevelUpConfig.userLevel + 1).ToString());

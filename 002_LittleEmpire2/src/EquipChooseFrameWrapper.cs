@@ -72,13 +72,13 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 
 			// Skip the item the hero already wears in this slot, so it cannot be re-equipped onto
 			// itself.
-			if (EquipChooseFrame.equippedId == item.equip.id) {//筛去正在装备的装备
+			if (EquipChooseFrame.equippedId == item.Equip.id) {//筛去正在装备的装备
 				continue;
 			}
 			
 			// Pages 4 and 5 are the two ornament slots. Skip any ornament already worn on either
 			// side so one item cannot fill both.
-			if((HeroToBattleFrame.page==4|| HeroToBattleFrame.page==5)&& (HeroToBattleFrame.mhero.decorationLeftId==item.equip.id||HeroToBattleFrame.mhero.decorationRightId==item.equip.id))
+			if((HeroToBattleFrame.page==4|| HeroToBattleFrame.page==5)&& (HeroToBattleFrame.mhero.decorationLeftId==item.Equip.id||HeroToBattleFrame.mhero.decorationRightId==item.Equip.id))
 			{
 				continue;
 			}
@@ -115,13 +115,13 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 	/// </summary>
 	int DefaultComparator (UIGameItem a, UIGameItem b)
 	{
-		if (a.sortType == b.sortType && a.equip.level == b.equip.level && a.equip.heroId == b.equip.heroId) {
+		if (a.Quality == b.Quality && a.Equip.level == b.Equip.level && a.Equip.heroId == b.Equip.heroId) {
 			return 0;
 		}
 		
-		if (a.equip.heroId < b.equip.heroId || (a.equip.heroId == b.equip.heroId && a.sortType < b.sortType)) {
+		if (a.Equip.heroId < b.Equip.heroId || (a.Equip.heroId == b.Equip.heroId && a.Quality < b.Quality)) {
 			return 1;
-		} else if (a.equip.heroId == b.equip.heroId && a.sortType == b.sortType && a.equip.level < b.equip.level) {
+		} else if (a.Equip.heroId == b.Equip.heroId && a.Quality == b.Quality && a.Equip.level < b.Equip.level) {
 			return 1;
 		} else {
 			return -1;
@@ -154,9 +154,9 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 	{
 		// Keep the chosen equip and the current info before sending, so the info frame can show
 		// them when the server answers.
-		EquipInformationFrame.ghelmentEquip = item.equip;
+		EquipInformationFrame.ghelmentEquip = item.Equip;
 		EquipInformationFrame.lastInfo = EquipInformationFrame.heroinfo;
-		Http_HeroManagemnet_Sender.SendPBEquipHeroMessage (item.equip.id, HeroToBattleFrame.page, HeroToBattleFrame.mhero.id);
+		Http_HeroManagemnet_Sender.SendPBEquipHeroMessage (item.Equip.id, HeroToBattleFrame.page, HeroToBattleFrame.mhero.id);
 		if (App.Instance.GUIFrameMgr.IsActive (GUIFrameID.EquipChoose))
 		{
 			App.Instance.GUIFrameMgr.DeActive (GUIFrameID.EquipChoose);

@@ -29,7 +29,7 @@ public class EquipChooseItem : GameItem
     /// </summary>
     public void UpdateItem(UIGameItem uigi)
     {
-        if (uigi.mContentId == gameItem.mContentId)
+        if (uigi.Gid == gameItem.Gid)
         {
             RefreshItem(uigi);
         }
@@ -49,19 +49,19 @@ public class EquipChooseItem : GameItem
         base.RefreshItem(itemInfo);
 
         // Stored level is zero-based, so level 0 shows as "Lv.1".
-        LabelLevel.text = "Lv." + (itemInfo.etm.level + 1);
+        LabelLevel.text = "Lv." + (itemInfo.Equip.level + 1);
 
-        RefreshStar(itemInfo.quality);
+        RefreshStar(itemInfo.Quality);
 
-        RefreshEquipAtt(itemInfo.contentId, itemInfo.etm.level);
+        RefreshEquipAtt(itemInfo.Gid, itemInfo.Equip.level);
 
         // Always four gem slots, indexes 0 to 3; SlotIcons needs at least four entries.
-        RefreshSlot(0, itemInfo.etm.slot0Gid, itemInfo.etm.slot0Level);
-        RefreshSlot(1, itemInfo.etm.slot1Gid, itemInfo.etm.slot1Level);
-        RefreshSlot(2, itemInfo.etm.slot2Gid, itemInfo.etm.slot2Level);
-        RefreshSlot(3, itemInfo.etm.slot3Gid, itemInfo.etm.slot3Level);
+        RefreshSlot(0, itemInfo.Equip.slot0Gid, itemInfo.Equip.slot0Level);
+        RefreshSlot(1, itemInfo.Equip.slot1Gid, itemInfo.Equip.slot1Level);
+        RefreshSlot(2, itemInfo.Equip.slot2Gid, itemInfo.Equip.slot2Level);
+        RefreshSlot(3, itemInfo.Equip.slot3Gid, itemInfo.Equip.slot3Level);
 
-        Label_Equip_Distinction.text = GetWearerString(itemInfo.etm.heroId); ;
+        Label_Equip_Distinction.text = GetWearerString(itemInfo.Equip.heroId); ;
     }
 
     /// <summary>
@@ -84,7 +84,7 @@ public class EquipChooseItem : GameItem
                 break;
 
             UILabel uiLbl = AttributeLabel[i];
-            string name = AttributeNameMap.ThisInstance.GetAttrString(equipAttr.attrType);
+            string name = AttributeNameMap.Instance.GetAttrString(equipAttr.attrType);
             string operatSign = " + ";
 
             string attrValue;

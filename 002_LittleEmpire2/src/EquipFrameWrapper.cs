@@ -199,13 +199,13 @@ public class EquipFrameWrapper : MonoBehaviour
 	/// </summary>
 	int DefaultComparator (UIGameItem a, UIGameItem b)
 	{
-		if (a.sortType == b.sortType && a.equip.level == b.equip.level && a.equip.heroId == b.equip.heroId) {
+		if (a.Quality == b.Quality && a.Equip.level == b.Equip.level && a.Equip.heroId == b.Equip.heroId) {
 			return 0;
 		}
 		
-		if (a.equip.heroId < b.equip.heroId || (a.equip.heroId == b.equip.heroId && a.sortType < b.sortType)) {
+		if (a.Equip.heroId < b.Equip.heroId || (a.Equip.heroId == b.Equip.heroId && a.Quality < b.Quality)) {
 			return 1;
-		} else if (a.equip.heroId == b.equip.heroId && a.sortType == b.sortType && a.equip.level < b.equip.level) {
+		} else if (a.Equip.heroId == b.Equip.heroId && a.Quality == b.Quality && a.Equip.level < b.Equip.level) {
 			return 1;
 		} else {
 			return -1;

@@ -89,14 +89,14 @@ public class EquipInformationFrameWapper : MonoBehaviour
         // Button visibility and the wearer line depend on the static mode set on
         // EquipInformationFrame. A mode matching neither constant leaves the buttons and User as
         // they were.
-        if (EquipInformationFrame.propertyType == EquipInformationFrame.dExunload)
+        if (EquipInformationFrame.FromWhere == EquipInformationFrame.EquipTakeoff)
         {
             ChangeButton.SetActive(true);
             UnloadButton.SetActive(true);
             StrengthButton.SetActive(true);
             StrengthButton2.SetActive(false);
         }
-        else if (EquipInformationFrame.propertyType == EquipInformationFrame.dExherobag)
+        else if (EquipInformationFrame.FromWhere == EquipInformationFrame.EquipWear)
         {
             ChangeButton.SetActive(false);
             UnloadButton.SetActive(false);
@@ -119,11 +119,11 @@ public class EquipInformationFrameWapper : MonoBehaviour
         RefreshSlot(2, data.slot2Gid, data.slot2Level);
         RefreshSlot(3, data.slot3Gid, data.slot3Level);
 
-        if (EquipInformationFrame.propertyType == EquipInformationFrame.dExherobag)
+        if (EquipInformationFrame.FromWhere == EquipInformationFrame.EquipWear)
         {
             User.text = string.Empty;
         }
-        else if (EquipInformationFrame.propertyType == EquipInformationFrame.dExunload)
+        else if (EquipInformationFrame.FromWhere == EquipInformationFrame.EquipTakeoff)
         {
 			User.text = GetWearerString(data.heroId);
         }
@@ -137,7 +137,7 @@ public class EquipInformationFrameWapper : MonoBehaviour
 		if (0 == heroID)
 			return string.Empty;
 		
-		PBHeroConf heroConf = App.Instance.configMgr.GetHeroConf (heroID);
+		PBWarriorConf heroConf = App.Instance.configMgr.GetHeroConf (heroID);
 		
 		return App.Instance.TextMgr.GetMutiText("text_349") + ": " + App.Instance.TextMgr.GetMutiText(heroConf.nameId);
 	}
@@ -219,9 +219,9 @@ public class EquipInformationFrameWapper : MonoBehaviour
         star.SetActive(true);
         star.transform.parent = StarParent.transform;
         star.transform.localScale = Vector3.one;
-        // Only x is scaled, by GameItem.coe * 2. With coe 1, the five-star offsets -40..40 become
+        // Only x is scaled, by GameItem.scale * 2. With coe 1, the five-star offsets -40..40 become
         // -80..80.
-        star.transform.localPosition = new Vector3(localPosition.x * GameItem.coe * 2, localPosition.y, localPosition.z);
+        star.transform.localPosition = new Vector3(localPosition.x * GameItem.scale * 2, localPosition.y, localPosition.z);
     }
 
     public void RefreshSlot(int slotID, int gemID, int gemLevel)
@@ -274,7 +274,7 @@ public class EquipInformationFrameWapper : MonoBehaviour
     public void GemInlay(int slotID)
     {
         // Inlaying is disabled when the panel is opened from the hero bag.
-        if (EquipInformationFrame.propertyType == EquipInformationFrame.dExherobag)
+        if (EquipInformationFrame.FromWhere == EquipInformationFrame.EquipWear)
             return;
 
         DataSysItem dataSys = App.Instance.DataSysMgr.GetDataSys(201) as DataSysItem;
@@ -288,31 +288,31 @@ public class EquipInformationFrameWapper : MonoBehaviour
 
         if (slotID == 0)
         {
-            existGemID = EquipInformationFrame.EquipInformation.slot0Gid;
-            otherGemList.Add(EquipInformationFrame.EquipInformation.slot1Gid);
-            otherGemList.Add(EquipInformationFrame.EquipInformation.slot2Gid);
-            otherGemList.Add(EquipInformationFrame.EquipInformation.slot3Gid);
+            existGemID = EquipInformationFrame.viewEquip.slot0Gid;
+            otherGemList.Add(EquipInformationFrame.viewEquip.slot1Gid);
+            otherGemList.Add(EquipInformationFrame.viewEquip.slot2Gid);
+            otherGemList.Add(EquipInformationFrame.viewEquip.slot3Gid);
         }
         else if (slotID == 1)
         {
-            existGemID = EquipInformationFrame.EquipInformation.slot1Gid;
-            otherGemList.Add(EquipInformationFrame.EquipInformation.slot0Gid);
-            otherGemList.Add(EquipInformationFrame.EquipInformation.slot2Gid);
-            otherGemList.Add(EquipInformationFrame.EquipInformation.slot3Gid);
+            existGemID = EquipInformationFrame.viewEquip.slot1Gid;
+            otherGemList.Add(EquipInformationFrame.viewEquip.slot0Gid);
+            otherGemList.Add(EquipInformationFrame.viewEquip.slot2Gid);
+            otherGemList.Add(EquipInformationFrame.viewEquip.slot3Gid);
         }
         else if (slotID == 2)
         {
-            existGemID = EquipInformationFrame.EquipInformation.slot2Gid;
-            otherGemList.Add(EquipInformationFrame.EquipInformation.slot0Gid);
-            otherGemList.Add(EquipInformationFrame.EquipInformation.slot1Gid);
-            otherGemList.Add(EquipInformationFrame.EquipInformation.slot3Gid);
+            existGemID = EquipInformationFrame.viewEquip.slot2Gid;
+            otherGemList.Add(EquipInformationFrame.viewEquip.slot0Gid);
+            otherGemList.Add(EquipInformationFrame.viewEquip.slot1Gid);
+            otherGemList.Add(EquipInformationFrame.viewEquip.slot3Gid);
         }
         else if (slotID == 3)
         {
-            existGemID = EquipInformationFrame.EquipInformation.slot3Gid;
-            otherGemList.Add(EquipInformationFrame.EquipInformation.slot0Gid);
-            otherGemList.Add(EquipInformationFrame.EquipInformation.slot1Gid);
-            otherGemList.Add(EquipInformationFrame.EquipInformation.slot2Gid);
+            existGemID = EquipInformationFrame.viewEquip.slot3Gid;
+            otherGemList.Add(EquipInformationFrame.viewEquip.slot0Gid);
+            otherGemList.Add(EquipInformationFrame.viewEquip.slot1Gid);
+            otherGemList.Add(EquipInformationFrame.viewEquip.slot2Gid);
         }
         // Runs only when at least one gem is in the bag. The flag turns true if any bag gem's gid
         // is not already set in one of the other three slots. Opening is refused only when every
@@ -322,7 +322,7 @@ public class EquipInformationFrameWapper : MonoBehaviour
             bool gemNoInOtherSlot = false;
             foreach(UIGameItem item in gemList)
             {
-                if (otherGemList.Contains(item.itemData.gid))
+                if (otherGemList.Contains(item.Gem.gid))
                     continue;
                 gemNoInOtherSlot = true;
             }
@@ -342,9 +342,9 @@ public class EquipInformationFrameWapper : MonoBehaviour
         }
         // The chooser frame reads these statics, so they must be set before frame 409 is
         // activated.
-        GemChooseFrame.Equipment = EquipInformationFrame.EquipInformation;
-        GemChooseFrame.ParentFrameID = 206;
-		GemChooseFrame.slotIndex = slotID;
+        GemChooseFrame.curEquip = EquipInformationFrame.viewEquip;
+        GemChooseFrame.filterType = 206;
+		GemChooseFrame.selectIndex = slotID;
 		App.Instance.GUIFrameMgr.Active (409);
     }
 

@@ -373,15 +373,15 @@ public class EquipInlayFrameWapper : MonoBehaviour
     {
         // Sorts in descending order: higher heroId first, then higher quality, then higher level.
         // Items equal on all three keys compare as 0.
-        if (item1.quality == item2.quality && item1.equip.level == item2.equip.level && item1.equip.heroId == item2.equip.heroId)
+        if (item1.Quality == item2.Quality && item1.Equip.level == item2.Equip.level && item1.Equip.heroId == item2.Equip.heroId)
         {
             return 0;
         }
         else
         {
-            return (item1.equip.heroId < item2.equip.heroId
-                || (item1.equip.heroId == item2.equip.heroId && item1.quality < item2.quality) || (item1.equip.heroId == item2.equip.heroId
-                    && item1.quality == item2.quality && item1.equip.level < item2.equip.level)) ? 1 : -1;
+            return (item1.Equip.heroId < item2.Equip.heroId
+                || (item1.Equip.heroId == item2.Equip.heroId && item1.Quality < item2.Quality) || (item1.Equip.heroId == item2.Equip.heroId
+                    && item1.Quality == item2.Quality && item1.Equip.level < item2.Equip.level)) ? 1 : -1;
         }
     }
 
@@ -500,9 +500,9 @@ public class EquipInlayFrameWapper : MonoBehaviour
         go.SetActive(true);
         go.transform.parent = StarParent.transform;
         go.transform.localScale = Vector3.one;
-        // Only x is scaled, by GameItem.coe times 2; for example, with coe 1 the offset -40
+        // Only x is scaled, by GameItem.scale times 2; for example, with coe 1 the offset -40
         // becomes -80.
-        go.transform.localPosition = new Vector3(pos.x * GameItem.coe* 2, pos.y, pos.z);
+        go.transform.localPosition = new Vector3(pos.x * GameItem.scale* 2, pos.y, pos.z);
     }
 
     /// <summary>
@@ -609,7 +609,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
             {
                 // The result is true if at least one gem in the bag is of a type not used in
                 // another socket.
-                if (!gidList.Contains(gem.value.gid))
+                if (!gidList.Contains(gem.Gem.gid))
                 {
                     hasOtherGem = true;
                 }
@@ -631,9 +631,9 @@ public class EquipInlayFrameWapper : MonoBehaviour
 
         // GemChooseFrame reads these static values when it opens, so they must be set before
         // Active is called.
-        GemChooseFrame.s_pBViewEquip = EquipInlayFrame.s_CurrentEquip;
-        GemChooseFrame.s_frameIndex = (int)GUIFrameID.EquipInlay;
-        GemChooseFrame.pos = location;
+        GemChooseFrame.curEquip = EquipInlayFrame.s_CurrentEquip;
+        GemChooseFrame.filterType = (int)GUIFrameID.EquipInlay;
+        GemChooseFrame.selectIndex = location;
 
 
         //打开镶嵌选择

@@ -29,7 +29,7 @@ public class EquipItem : GameItem
 
     public void UpdateItem( UIGameItem uigi)
     {
-        if (uigi.mContentId == gameItem.mContentId)
+        if (uigi.Gid == gameItem.Gid)
         {
             RefreshItem(uigi);
         }
@@ -39,18 +39,18 @@ public class EquipItem : GameItem
     {
         base.RefreshItem(itemInfo);
 
-        LabelLevel.text = "Lv." + (itemInfo.etm.level + 1);
+        LabelLevel.text = "Lv." + (itemInfo.Equip.level + 1);
 
-        RefreshStar(itemInfo.quality);
+        RefreshStar(itemInfo.Quality);
 
-        RefreshEquipAtt(itemInfo.contentId, itemInfo.etm.level);
+        RefreshEquipAtt(itemInfo.Gid, itemInfo.Equip.level);
 
-        RefreshSlot(0, itemInfo.etm.slot0Gid, itemInfo.etm.slot0Level);
-        RefreshSlot(1, itemInfo.etm.slot1Gid, itemInfo.etm.slot1Level);
-        RefreshSlot(2, itemInfo.etm.slot2Gid, itemInfo.etm.slot2Level);
-        RefreshSlot(3, itemInfo.etm.slot3Gid, itemInfo.etm.slot3Level);
+        RefreshSlot(0, itemInfo.Equip.slot0Gid, itemInfo.Equip.slot0Level);
+        RefreshSlot(1, itemInfo.Equip.slot1Gid, itemInfo.Equip.slot1Level);
+        RefreshSlot(2, itemInfo.Equip.slot2Gid, itemInfo.Equip.slot2Level);
+        RefreshSlot(3, itemInfo.Equip.slot3Gid, itemInfo.Equip.slot3Level);
 
-        Label_Equip_Distinction.text = GetWearerString(itemInfo.etm.heroId);
+        Label_Equip_Distinction.text = GetWearerString(itemInfo.Equip.heroId);
 
         // Reapplies the shared selection so a recycled card shows the mark only if it holds the
         // chosen equipment.
@@ -91,7 +91,7 @@ public class EquipItem : GameItem
                 return;
 
             UILabel uiLbl = AttributeLabel[i];
-            string name = AttributeNameMap.ThisInstance.GetAttrString(equipAttr.attrType);
+            string name = AttributeNameMap.Instance.GetAttrString(equipAttr.attrType);
             string operatSign = " + ";
 
             string attrValue;
@@ -185,11 +185,11 @@ public class EquipItem : GameItem
 
     public void SelectEquip(long id)
     {
-        if (null == gameItem || null == gameItem.etm)
+        if (null == gameItem || null == gameItem.Equip)
         {
             return;
         }
-        SetSelected(gameItem.etm.id == id);
+        SetSelected(gameItem.Equip.id == id);
     }
     
     public void SetSelected(bool value)
@@ -205,7 +205,7 @@ public class EquipItem : GameItem
     {
         // The id is set before the message goes out, so the receiver can already see the new
         // choice in currentEquipId.
-        currentEquipId = gameItem.etm.id;
+        currentEquipId = gameItem.Equip.id;
         SendMessageUpwards("ChooseEquip", this, SendMessageOptions.RequireReceiver);
     }
 }

@@ -122,7 +122,7 @@ public class EquipStrengthenFrameWrapper : MonoBehaviour
         DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
         // The cap shown is the player level plus one, in the same 1-based display as the equip
         // level.
-        MaxLevel.text = string.Format(App.Instance.TextMgr.GetMutiText("equip_strengthen_max_level"), user.value.level + 1);
+        MaxLevel.text = string.Format(App.Instance.TextMgr.GetMutiText("equip_strengthen_max_level"), user.user.level + 1);
         RefreshStar(pBEquipConf.quality);
         RefreshEquipAtt(pBViewEquip.gid, pBViewEquip.level);
         // A missing upgrade config for this type, quality and level leaves the cost empty; this
@@ -130,7 +130,7 @@ public class EquipStrengthenFrameWrapper : MonoBehaviour
         PBEquipEnhanceConf enhanceConf = App.Instance.configMgr.GetEquipEnhanceConf(pBEquipConf.type, pBEquipConf.quality, pBViewEquip.level);
         if (enhanceConf != null)
         {
-            if (user.value.gold < enhanceConf.enhanceGold)
+            if (user.user.gold < enhanceConf.enhanceGold)
             {
                 // The cost is shown in orange-red when the player's gold is below the cost.
                 Gold.color = new Color(1f, 64f / 255f, 0f);

@@ -120,7 +120,7 @@ public class EquipUpgradeController : MonoBehaviour
         RefreshEquipAtt(this.equip.gid, this.equip.level);
         
         // Uses the stored equip's level, not the argument's, so SetEquip must run first.
-        RefreshGold(userinfo.userinfo.gold, oconf.type, oconf.quality, this.equip.level);
+        RefreshGold(userinfo.user.gold, oconf.type, oconf.quality, this.equip.level);
     }
     
     /// <summary>
@@ -160,7 +160,7 @@ public class EquipUpgradeController : MonoBehaviour
         
         // Equipment level is capped by user level; at or above it no next level or next values are
         // shown.
-        bool isMax = equip.level >= userinfo.userinfo.level;
+        bool isMax = equip.level >= userinfo.user.level;
         
         // Levels are stored zero-based and shown one-based, so stored 0 displays "Lv.1" and the
         // next "Lv.2".
@@ -189,7 +189,7 @@ public class EquipUpgradeController : MonoBehaviour
             Atts[idx].SetActive(true);
             PBAttributeConf conf = App.Instance.configMgr.GetAttributeConf(attr.attrType);
             Atts[idx].GetComponent<UISprite>().spriteName = conf.icon;
-            AttNames[idx].text = AttributeNameMap.GetInstance().GetAttrString(attr.attrType);
+            AttNames[idx].text = AttributeNameMap.Instance.GetAttrString(attr.attrType);
             // Value is initValue plus level times growth; e.g. 500 + 3*50 = 650, shown as "+6.5%"
             // for percentage types or "+650" otherwise.
             AttBefore[idx].text = "+" + (DataSysUser.IsAbilityTypePercentageShow(attr.attrType) ? ((attr.initValue + (level) * attr.attrGrowth) / 100.0) + "%" : (attr.initValue + (level) * attr.attrGrowth).ToString());
@@ -288,12 +288,12 @@ public class EquipUpgradeController : MonoBehaviour
         
         PBEquipConf oconf = App.Instance.configMgr.GetEquipConf(equip.gid);
         PBEquipEnhanceConf conf = App.Instance.configMgr.GetEquipEnhanceConf(oconf.type, oconf.quality, equip.level);
-        if (conf.enhanceGold > userinfo.userinfo.gold)
+        if (conf.enhanceGold > userinfo.user.gold)
         {
             ShopFrame.s_instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
             return;
         }
-        if (Equip.level >= userinfo.userinfo.level)
+        if (Equip.level >= userinfo.user.level)
         {
             UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_209"));
             return;
@@ -303,7 +303,7 @@ public class EquipUpgradeController : MonoBehaviour
         equip.level = equip.level + 1;
         
         EquipUpgradeFrame.s_outLevelUpEquipUI = equip;
-        userinfo.userinfo.gold -= conf.enhanceGold;
+        userinfo.user.gold -= conf.enhanceGold;
         if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.MainUI))
         {
             MainUIFrame.mThis.UpdateGold();

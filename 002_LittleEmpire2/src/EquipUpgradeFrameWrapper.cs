@@ -130,9 +130,9 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
         {
             if (itemUI.etm != null)
             {
-                if (itemUI.etm.boo != null)
+                if (itemUI.etm.Equip != null)
                 {
-                    if (itemUI.etm.boo.id == item.id)
+                    if (itemUI.etm.Equip.id == item.id)
                     {
                         itemUI.UpdateItem(new UIGameItem(item, 0));
                     }
@@ -216,12 +216,12 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 	/// </summary>
 	int DefaultComparator(UIGameItem a, UIGameItem b)
 	{
-        if (a.AttrType == b.AttrType && a.boo.level == b.boo.level
-            && a.boo.heroId == b.boo.heroId)
+        if (a.Quality == b.Quality && a.Equip.level == b.Equip.level
+            && a.Equip.heroId == b.Equip.heroId)
             return 0;
-        return a.boo.heroId < b.boo.heroId
-            || (a.boo.heroId == b.boo.heroId && a.AttrType < b.AttrType)
-            || (a.boo.heroId == b.boo.heroId && a.AttrType == b.AttrType && a.boo.level < b.boo.level)
+        return a.Equip.heroId < b.Equip.heroId
+            || (a.Equip.heroId == b.Equip.heroId && a.Quality < b.Quality)
+            || (a.Equip.heroId == b.Equip.heroId && a.Quality == b.Quality && a.Equip.level < b.Equip.level)
             ? 1 : -1;
 	}
 	
@@ -240,7 +240,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
             itemArrayList.Add(itemList[i]);
             // A later match overwrites an earlier one, so the last match in sorted order is the
             // one selected.
-            if (EquipUpgradeFrame.s_data.item_id != 0 && itemList[i].boo.id == EquipUpgradeFrame.s_data.item_id)
+            if (EquipUpgradeFrame.s_data.item_id != 0 && itemList[i].Equip.id == EquipUpgradeFrame.s_data.item_id)
             {
                 selectedItem = itemList[i];
                 index = i;
@@ -354,7 +354,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 
     public void ChooseEquip(UIGameItem item)
     {
-        upgradeController.SetEquip(item.boo);
+        upgradeController.SetEquip(item.Equip);
         if (NoticeLabel.activeSelf)
             ShowUpradeUI();
     }
@@ -364,16 +364,16 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 	/// </summary>
 	public void ChooseEquip(EquipItem item)
 	{
-        selectedItemId = item.etm.boo.id;
+        selectedItemId = item.etm.Equip.id;
 		
 		RefreshSelected();
 
-        if (EquipUpgradeFrame.s_data.m_equip != item.etm.boo && EquipUpgradeFrame.s_data.m_waitingRespond)
+        if (EquipUpgradeFrame.s_data.m_equip != item.etm.Equip && EquipUpgradeFrame.s_data.m_waitingRespond)
         {
             EquipUpgradeFrame.s_data.SendEquipEnhanceRequest();
         }
 
-		upgradeController.SetEquip(item.etm.boo);
+		upgradeController.SetEquip(item.etm.Equip);
 		if(NoticeLabel.activeSelf)
 			ShowUpradeUI();
 	}

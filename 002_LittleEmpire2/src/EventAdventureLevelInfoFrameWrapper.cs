@@ -48,12 +48,12 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
         var eventInstance = dataEventAdventure.GetData(m_currentType);
         var config = App.Instance.configMgr.EventInstanceConfigManager.GetConfig(m_currentType);
         // Rewards are always shown for difficulty 0, whichever difficulty is fought later.
-        var config2 = config.GetLevelConfig(selfData.SelfData.level, 0);
+        var config2 = config.GetLevelConfig(selfData.user.level, 0);
         TitleLabel.text = App.Instance.TextMgr.GetMutiText(config.name);
         ChallengeCountLabel.color = eventInstance.m_challengeCount >= eventInstance.m_maxChallengeCount ? Color.red : m_nNormalColor;
         // Shows remaining over maximum, e.g. 1 used of 3 gives "2/3".
         ChallengeCountLabel.text = (eventInstance.m_maxChallengeCount - eventInstance.m_challengeCount).ToString() + "/" + eventInstance.m_maxChallengeCount;
-        StaminaLabel.color = (selfData.SelfData.stamina < config.staminaValue) ? Color.red : m_nStaminaNormalColor;
+        StaminaLabel.color = (selfData.user.stamina < config.staminaValue) ? Color.red : m_nStaminaNormalColor;
         StaminaLabel.text = config.staminaValue.ToString();
 
         NoDropLabel.gameObject.SetActive(config2.itemArray.Count == 0);
@@ -127,7 +127,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
                     Logger.Log("Left button hit.");
                     // Requires mojo strictly above the price; having exactly the price is
                     // rejected.
-                    if (SelfData.SelfData.mojo <= price1)
+                    if (SelfData.user.mojo <= price1)
                     {
                         LittleEmpire2.GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_515"));
                         return;
@@ -189,7 +189,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
         var eventInstance = dataEventAdventure.GetData(m_currentType);
         var config = App.Instance.configMgr.EventInstanceConfigManager.GetConfig(m_currentType);
 
-        var config2 = config.GetLevelConfig(selfData.SelfData.level, nTypeOfDifficulty);
+        var config2 = config.GetLevelConfig(selfData.user.level, nTypeOfDifficulty);
 
 
         // Checks run in order: challenge count, then stamina, so a player out of both sees only
@@ -198,7 +198,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
         {
             LittleEmpire2.GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_732"));
         }
-        else if (selfData.SelfData.stamina < config.staminaValue)
+        else if (selfData.user.stamina < config.staminaValue)
         {
             OnInsufficientStanima();
         }

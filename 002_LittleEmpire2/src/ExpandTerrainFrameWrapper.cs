@@ -114,7 +114,7 @@ public class ExpandTerrainFrameWrapper : MonoBehaviour {
         // Stages come from the next city level (cityLevel + 1) at positions 1 to 5.
         for (int i = 1; i <= maxLevelCount; i++)
         {
-            com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf data = App.Instance.configMgr.GetEnlargeInstanceConf(dataUser.SelfData.cityLevel + 1, i);
+            com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf data = App.Instance.configMgr.GetEnlargeInstanceConf(dataUser.user.cityLevel + 1, i);
             GameObject monsterItem = GetCurMonsterItem(i);
             
             MonsterItemInfo modelInfo = new MonsterItemInfo();
@@ -130,14 +130,14 @@ public class ExpandTerrainFrameWrapper : MonoBehaviour {
             } else {
                 // Stages before enlargeProgress are done and show progress, the stage at it is
                 // current, and later stages are locked.
-                if (i < dataUser.SelfData.enlargeProgress) {
+                if (i < dataUser.user.enlargeProgress) {
                     modelInfo.IsShowProgress = true;
                     modelInfo.monsterMasterId = data.uiMasterId;
                     modelInfo.IsShowLockObj = false;
                     modelInfo.needUserLevel =  data.minUserLevel;
 
                 }
-                else if (i == dataUser.SelfData.enlargeProgress) {
+                else if (i == dataUser.user.enlargeProgress) {
                     modelInfo.IsShowProgress = false;
                     modelInfo.monsterMasterId = data.uiMasterId;
                     modelInfo.IsShowLockObj = false;
@@ -158,7 +158,7 @@ public class ExpandTerrainFrameWrapper : MonoBehaviour {
 
         // The description is for the current stage; a missing config here throws when
         // descriptionId is read.
-        com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf data2 = App.Instance.configMgr.GetEnlargeInstanceConf(dataUser.SelfData.cityLevel + 1, dataUser.SelfData.enlargeProgress);
+        com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf data2 = App.Instance.configMgr.GetEnlargeInstanceConf(dataUser.user.cityLevel + 1, dataUser.user.enlargeProgress);
 
        
 

@@ -47,7 +47,7 @@ public class ExpandTerrainMonsterItem : MonoBehaviour
         this.Info = info;
         
         DataSysUser userinfo = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-        if (userinfo.userinfo.level < info.LevelNeed)
+        if (userinfo.user.level < info.LevelNeed)
         {
             NeedLevel.gameObject.SetActive(true);
             

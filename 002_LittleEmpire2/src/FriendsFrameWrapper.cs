@@ -37,7 +37,7 @@ public class FriendsFrameWrapper : MonoBehaviour
   {
     DataSysUser datasys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
     // The friend count is shown against a fixed cap of 100, e.g. 37 friends gives "37/100".
-    FriendNum.text = datasys.userData.friends.Count.ToString() + "/100";
+    FriendNum.text = datasys.user.friends.Count.ToString() + "/100";
   }
 
   private void FriendTabShow()

@@ -69,24 +69,24 @@ public class GameItem : MonoBehaviour
         //图标
         if (null != Icon)
         {
-            Icon.spriteName = gameItem.iconName;
+            Icon.spriteName = gameItem.Icon;
         }
 
         //Item边框
         if (null != IconBackGound)
         {
-            IconBackGound.spriteName = UIUtils.GetSpriteNameByQuality(gameItem.quality);
+            IconBackGound.spriteName = UIUtils.GetSpriteNameByQuality(gameItem.Quality);
         }
 
         //Item背景框
         if (null != IconBackGoundTex)
         {
-            IconBackGoundTex.spriteName = UIUtils.GetBackgroundNameByQuality(gameItem.quality);
+            IconBackGoundTex.spriteName = UIUtils.GetBackgroundNameByQuality(gameItem.Quality);
         }
 
         if (null != ItemNumber)
         {
-            ItemNumber.text = gameItem.mCount.ToString();
+            ItemNumber.text = gameItem.Count.ToString();
         }
 
         if (null != Name)
@@ -94,7 +94,7 @@ public class GameItem : MonoBehaviour
             Color nameColor = Color.white;
 
             // Qualities 4 and 5 share a color; anything outside 1 to 5 stays white.
-            switch (gameItem.quality)
+            switch (gameItem.Quality)
             {
                 case 1:
                     nameColor = new Color(255f / 255f, 255f / 255f, 255f / 255f);
@@ -111,7 +111,7 @@ public class GameItem : MonoBehaviour
                     break;
             }
 
-            Name.text = itemInfo.name;
+            Name.text = itemInfo.Name;
             Name.color = nameColor;
         }
     }

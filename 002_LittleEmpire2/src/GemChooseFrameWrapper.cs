@@ -94,7 +94,7 @@ public class GemChooseFrameWrapper : MonoBehaviour
 	{
 		// Gems sort by level, highest first; ties sort by gid, highest first. Levels 3 and 5 put
 		// the level-5 gem first. At equal level, gid 20 comes before gid 10.
-		return (lhs.item.level == rhs.item.level && lhs.item.gid == rhs.item.gid) ? 0 : ((lhs.item.level < rhs.item.level || (lhs.item.level == rhs.item.level && lhs.item.gid < rhs.item.gid)) ? 1 : -1);
+		return (lhs.Gem.level == rhs.Gem.level && lhs.Gem.gid == rhs.Gem.gid) ? 0 : ((lhs.Gem.level < rhs.Gem.level || (lhs.Gem.level == rhs.Gem.level && lhs.Gem.gid < rhs.Gem.gid)) ? 1 : -1);
 	}
 
 	public void InitAllTables()
@@ -110,7 +110,7 @@ public class GemChooseFrameWrapper : MonoBehaviour
 		foreach(UIGameItem item in gemList)
 		{
 			allList.Add(item);
-			var gemConf = App.Instance.configMgr.GetGemConf(item.gid);
+			var gemConf = App.Instance.configMgr.GetGemConf(item.Gid);
 			// Type 1 goes to attack and type 2 to defence. Any other type, including unknown ones,
 			// goes to other.
 			if(gemConf.type == 1)
@@ -148,33 +148,33 @@ public class GemChooseFrameWrapper : MonoBehaviour
 		int curGemConfId = 0;
 		// A slot index outside 0 to 3 leaves existGids empty and curGemConfId at 0. Then nothing
 		// is filtered and no unload row is shown.
-		if(GemChooseFrame.gemSlotIndex == 0)
+		if(GemChooseFrame.selectIndex == 0)
 		{
-			curGemConfId = GemChooseFrame.item.slot0Gid;
-			existGids.Add(GemChooseFrame.item.slot1Gid);
-			existGids.Add(GemChooseFrame.item.slot2Gid);
-			existGids.Add(GemChooseFrame.item.slot3Gid);
+			curGemConfId = GemChooseFrame.curEquip.slot0Gid;
+			existGids.Add(GemChooseFrame.curEquip.slot1Gid);
+			existGids.Add(GemChooseFrame.curEquip.slot2Gid);
+			existGids.Add(GemChooseFrame.curEquip.slot3Gid);
 		}
-		else if(GemChooseFrame.gemSlotIndex == 1)
+		else if(GemChooseFrame.selectIndex == 1)
 		{
-			curGemConfId = GemChooseFrame.item.slot1Gid;
-			existGids.Add(GemChooseFrame.item.slot0Gid);
-			existGids.Add(GemChooseFrame.item.slot2Gid);
-			existGids.Add(GemChooseFrame.item.slot3Gid);			
+			curGemConfId = GemChooseFrame.curEquip.slot1Gid;
+			existGids.Add(GemChooseFrame.curEquip.slot0Gid);
+			existGids.Add(GemChooseFrame.curEquip.slot2Gid);
+			existGids.Add(GemChooseFrame.curEquip.slot3Gid);			
 		}
-		else if(GemChooseFrame.gemSlotIndex == 2)
+		else if(GemChooseFrame.selectIndex == 2)
 		{
-			curGemConfId = GemChooseFrame.item.slot2Gid;
-			existGids.Add(GemChooseFrame.item.slot0Gid);
-			existGids.Add(GemChooseFrame.item.slot1Gid);
-			existGids.Add(GemChooseFrame.item.slot3Gid);			
+			curGemConfId = GemChooseFrame.curEquip.slot2Gid;
+			existGids.Add(GemChooseFrame.curEquip.slot0Gid);
+			existGids.Add(GemChooseFrame.curEquip.slot1Gid);
+			existGids.Add(GemChooseFrame.curEquip.slot3Gid);			
 		}
-		else if(GemChooseFrame.gemSlotIndex == 3)
+		else if(GemChooseFrame.selectIndex == 3)
 		{
-			curGemConfId = GemChooseFrame.item.slot3Gid;
-			existGids.Add(GemChooseFrame.item.slot0Gid);
-			existGids.Add(GemChooseFrame.item.slot1Gid);
-			existGids.Add(GemChooseFrame.item.slot2Gid);			
+			curGemConfId = GemChooseFrame.curEquip.slot3Gid;
+			existGids.Add(GemChooseFrame.curEquip.slot0Gid);
+			existGids.Add(GemChooseFrame.curEquip.slot1Gid);
+			existGids.Add(GemChooseFrame.curEquip.slot2Gid);			
 		}
 
 		// The unload row is added only when the chosen slot already holds a gem, meaning its gid
@@ -194,7 +194,7 @@ public class GemChooseFrameWrapper : MonoBehaviour
 		foreach (UIGameItem gem in items)
 		{
 			//判断道具是否已镶嵌
-			if(existGids.Contains(gem.item.gid))
+			if(existGids.Contains(gem.Gem.gid))
 				continue;
 			
 			GameObject itemObj = GameObject.Instantiate(TemplateItem) as GameObject;
@@ -238,19 +238,19 @@ public class GemChooseFrameWrapper : MonoBehaviour
 	{
 		// Choosing the gem already in this slot skips the duplicate check, and the request is sent
 		// again.
-		if ((GemChooseFrame.gemSlotIndex == 0 && GemChooseFrame.item.slot0Gid == gem.item.gid)
-		    || (GemChooseFrame.gemSlotIndex == 1 && GemChooseFrame.item.slot1Gid == gem.item.gid)
-		    || (GemChooseFrame.gemSlotIndex == 2 && GemChooseFrame.item.slot2Gid == gem.item.gid)
-		    || (GemChooseFrame.gemSlotIndex == 3 && GemChooseFrame.item.slot3Gid == gem.item.gid))
+		if ((GemChooseFrame.selectIndex == 0 && GemChooseFrame.curEquip.slot0Gid == gem.Gem.gid)
+		    || (GemChooseFrame.selectIndex == 1 && GemChooseFrame.curEquip.slot1Gid == gem.Gem.gid)
+		    || (GemChooseFrame.selectIndex == 2 && GemChooseFrame.curEquip.slot2Gid == gem.Gem.gid)
+		    || (GemChooseFrame.selectIndex == 3 && GemChooseFrame.curEquip.slot3Gid == gem.Gem.gid))
 		{
 		}
 		else
 		{
 		    //和要镶嵌的重复，提示
-			if (GemChooseFrame.item.slot0Gid == gem.item.gid 
-				|| GemChooseFrame.item.slot1Gid == gem.item.gid 
-				|| GemChooseFrame.item.slot2Gid == gem.item.gid
-				|| GemChooseFrame.item.slot3Gid == gem.item.gid )
+			if (GemChooseFrame.curEquip.slot0Gid == gem.Gem.gid 
+				|| GemChooseFrame.curEquip.slot1Gid == gem.Gem.gid 
+				|| GemChooseFrame.curEquip.slot2Gid == gem.Gem.gid
+				|| GemChooseFrame.curEquip.slot3Gid == gem.Gem.gid )
 		    {
 		        // A gem already set in another slot of this item only shows a toast; no request is
 		        // sent.
@@ -259,7 +259,7 @@ public class GemChooseFrameWrapper : MonoBehaviour
 		    }
 		}
 		// The frame closes right after sending, without waiting for the reply.
-		HttpItemSender.SendGemInlayRequset(GemChooseFrame.item.id, gem.item.id, GemChooseFrame.gemSlotIndex);
+		HttpItemSender.SendGemInlayRequset(GemChooseFrame.curEquip.id, gem.Gem.id, GemChooseFrame.selectIndex);
 		App.Instance.GUIFrameMgr.DeActive(GUIFrameID.GemChoose, false);
 	}
 
@@ -267,17 +267,17 @@ public class GemChooseFrameWrapper : MonoBehaviour
 	{
 	    // && binds tighter than ||, so each line tests one slot index. An empty current slot gets
 	    // a toast instead of a request.
-	    if (GemChooseFrame.gemSlotIndex == 0 && GemChooseFrame.item.slot0Gid == 0
-	        || GemChooseFrame.gemSlotIndex == 1 && GemChooseFrame.item.slot1Gid == 0
-	        || GemChooseFrame.gemSlotIndex == 2 && GemChooseFrame.item.slot2Gid == 0
-	        || GemChooseFrame.gemSlotIndex == 3 && GemChooseFrame.item.slot3Gid == 0)
+	    if (GemChooseFrame.selectIndex == 0 && GemChooseFrame.curEquip.slot0Gid == 0
+	        || GemChooseFrame.selectIndex == 1 && GemChooseFrame.curEquip.slot1Gid == 0
+	        || GemChooseFrame.selectIndex == 2 && GemChooseFrame.curEquip.slot2Gid == 0
+	        || GemChooseFrame.selectIndex == 3 && GemChooseFrame.curEquip.slot3Gid == 0)
 	    {
 	        UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_318"));
 	        return;
 	    }
 
 		// Unlike ChooseGem, this leaves the frame open after sending.
-		HttpItemSender.SendGemUnInlayRequset(GemChooseFrame.item.id, GemChooseFrame.gemSlotIndex);
+		HttpItemSender.SendGemUnInlayRequset(GemChooseFrame.curEquip.id, GemChooseFrame.selectIndex);
 	}
 
 	public void CloseUI()

@@ -17,17 +17,17 @@ public class GemChooseItem : GameItem
     {
         base.RefreshItem(itemInfo);
 
-        PBGemConf pbGemConf = App.Instance.configMgr.GetGemConf(itemInfo.contentId);
+        PBGemConf pbGemConf = App.Instance.configMgr.GetGemConf(itemInfo.Gid);
 
         if (null == pbGemConf)
             return;
 
         // The gem level indexes levels directly and is shown one-based.
-        PBGemLevelConf gemLvConf = pbGemConf.levels[itemInfo.gtm.level];
+        PBGemLevelConf gemLvConf = pbGemConf.levels[itemInfo.Gem.level];
         if (null == gemLvConf)
             return;
 
-        string name = AttributeNameMap.ThisInstance.GetAttrString(pbGemConf.ablility);
+        string name = AttributeNameMap.Instance.GetAttrString(pbGemConf.ablility);
         string operatSign = " + ";
         string attrValue;
         if (DataSysUser.IsAbilityTypePercentageShow(pbGemConf.ablility))
@@ -42,7 +42,7 @@ public class GemChooseItem : GameItem
 
         AttribLabel.text = name + operatSign + attrValue;
 
-        LabelLevel.text = "Lv." + (itemInfo.gtm.level + 1);
+        LabelLevel.text = "Lv." + (itemInfo.Gem.level + 1);
     }
 
     public void ClickButton()

@@ -62,7 +62,7 @@ public class GemFrameWrapper : MonoBehaviour {
         // Clearing the selection on disable means a reopened screen never highlights a gem from
         // the previous visit.
         choose = 0;
-        GemItem.selectId = 0;
+        GemItem.currentGemId = 0;
     }
 
     void Start()
@@ -109,11 +109,11 @@ public class GemFrameWrapper : MonoBehaviour {
     /// </summary>
     private int DefaultComparator(UIGameItem a, UIGameItem b)
     {
-        if (a.item.level == b.item.level && a.item.gid == b.item.gid)
+        if (a.Gem.level == b.Gem.level && a.Gem.gid == b.Gem.gid)
         {
             return 0;
         }
-        if (a.item.level < b.item.level || (a.item.level == b.item.level && a.item.gid < b.item.gid))
+        if (a.Gem.level < b.Gem.level || (a.Gem.level == b.Gem.level && a.Gem.gid < b.Gem.gid))
         {
             return 1;
         }
@@ -144,7 +144,7 @@ public class GemFrameWrapper : MonoBehaviour {
         {
 
             listAll.Add(item);
-            var conf = App.Instance.configMgr.GetGemConf(item.gid);
+            var conf = App.Instance.configMgr.GetGemConf(item.Gid);
             // Type 1 is attack, 2 is defence, and any other value falls into the other tab, so
             // every gem lands in exactly one category grid besides All.
             if (conf.type == 1)
@@ -258,18 +258,18 @@ public class GemFrameWrapper : MonoBehaviour {
 
         // The id is stored before the max-level check, so a max-level gem is still highlighted
         // even though the upgrade panel does not open.
-        choose = item.mUIGameItem.item.id;
+        choose = item.gameItem.Gem.id;
         RefreshSelected();
 
 
 
         DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
-        var GemConf = App.Instance.configMgr.GetGemConf(item.mUIGameItem.item.gid);
-        var curLevelGemConf = GemConf.levels[item.mUIGameItem.item.level];
+        var GemConf = App.Instance.configMgr.GetGemConf(item.gameItem.Gem.gid);
+        var curLevelGemConf = GemConf.levels[item.gameItem.Gem.level];
 
         //如果已经达到了最大等级
 
-        if (item.mUIGameItem.item.level+1 >= GemConf.levels.Count)
+        if (item.gameItem.Gem.level+1 >= GemConf.levels.Count)
         {
             UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("gem_synthesis_max_level"));
             return;
@@ -285,7 +285,7 @@ public class GemFrameWrapper : MonoBehaviour {
             ShowSynthesisUI();
         }
         //切动画
-        synthesisController.SetGem(item.mUIGameItem.item);
+        synthesisController.SetGem(item.gameItem.Gem);
     }
 
     /// <summary>
@@ -410,9 +410,9 @@ public class GemFrameWrapper : MonoBehaviour {
             PBViewGem newGem = null;
             foreach (var item in items)
             {
-                if (item.item.id == previewGem.id)
+                if (item.Gem.id == previewGem.id)
                 {
-                    newGem = item.item;
+                    newGem = item.Gem;
                 }
             }
             synthesisController.SetGem(newGem);

@@ -185,7 +185,7 @@ public class GemInlayFrameWrapper : MonoBehaviour
             }
             // The value grows linearly with level; e.g. initValue 500, growth 50 at level 2 gives
             // 600, shown as "6%" for a percentage attribute or "600" otherwise.
-            Atts[i].text = AttributeNameMap.instance.GetAttrString(item.attrType) +
+            Atts[i].text = AttributeNameMap.Instance.GetAttrString(item.attrType) +
                            " + " +
                            (DataSysUser.IsAbilityTypePercentageShow(item.attrType) ?
                                      ((item.initValue + (level * item.attrGrowth)) / 100d).ToString() + "%" :
@@ -250,9 +250,9 @@ public class GemInlayFrameWrapper : MonoBehaviour
 
         st.transform.parent = StarParent.transform;
         st.transform.localScale = Vector3.one;
-        // Only x is scaled by GameItem.coe, so the horizontal spacing follows that factor while y
+        // Only x is scaled by GameItem.scale, so the horizontal spacing follows that factor while y
         // and z stay as given.
-        st.transform.localPosition = new Vector3(v.x * GameItem.coe, v.y, v.z);
+        st.transform.localPosition = new Vector3(v.x * GameItem.scale, v.y, v.z);
     }
 
 
@@ -297,7 +297,7 @@ public class GemInlayFrameWrapper : MonoBehaviour
 
             GemSlots[index].transform.GetChild(0).GetComponent<UISprite>().spriteName = gemLevelConf.icon;
             GemAtts[index].text =
-                AttributeNameMap.instance.GetAttrString(gemconf.ablility) +
+                AttributeNameMap.Instance.GetAttrString(gemconf.ablility) +
                 " + " +
                 (DataSysUser.IsAbilityTypePercentageShow(gemconf.ablility) ? (gemLevelConf.abilityValue / 100f).ToString() + "%" : gemLevelConf.abilityValue.ToString());
             UnloadButtons[index].SetActive(true);

@@ -20,16 +20,16 @@ public class GemItem : GameItem
     {
         base.RefreshItem(itemInfo);
 
-        PBGemConf pbGemConf = App.Instance.configMgr.GetGemConf(itemInfo.contentId);
+        PBGemConf pbGemConf = App.Instance.configMgr.GetGemConf(itemInfo.Gid);
 
         if (null == pbGemConf)
             return;
 
-        PBGemLevelConf gemLvConf = pbGemConf.levels[itemInfo.gtm.level];
+        PBGemLevelConf gemLvConf = pbGemConf.levels[itemInfo.Gem.level];
         if (null == gemLvConf)
             return;
 
-        string name = AttributeNameMap.ThisInstance.GetAttrString(pbGemConf.ablility);
+        string name = AttributeNameMap.Instance.GetAttrString(pbGemConf.ablility);
         string operatSign = " + ";
         string attrValue;
         if (DataSysUser.IsAbilityTypePercentageShow(pbGemConf.ablility))
@@ -44,7 +44,7 @@ public class GemItem : GameItem
 
         AttribLabel.text = name + operatSign + attrValue;
 
-        LabelLevel.text = "Lv." + (itemInfo.gtm.level + 1);
+        LabelLevel.text = "Lv." + (itemInfo.Gem.level + 1);
 
         // Runs only when the gem config and level entry exist; otherwise the mark keeps its
         // earlier state.
@@ -61,19 +61,19 @@ public class GemItem : GameItem
 
     public void SelectGem(long id)
     {
-        if (null == gameItem || null == gameItem.gtm)
+        if (null == gameItem || null == gameItem.Gem)
         {
             return;
         }
 
-        SetSelected(gameItem.gtm.id == id);
+        SetSelected(gameItem.Gem.id == id);
     }
 
     public void ClickButton()
     {
         // Set before sending so the handler sees the new selection; the card itself is the message
         // payload.
-        currentGemId = gameItem.gtm.id;
+        currentGemId = gameItem.Gem.id;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(this.gameObject, "ChooseGem", this, SendMessageOptions.RequireReceiver));//发送点击宝石消息
     }
 }

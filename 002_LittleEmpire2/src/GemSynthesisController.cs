@@ -93,7 +93,7 @@ public class GemSynthesisController:MonoBehaviour
             // Gold per fusion is the first cost entry's count.
             fusionCost = curLevelConf.fusionCost[0].count;
             
-            BeforeAttLabel.text = AttributeNameMap.GetInstance().GetAttrString(conf.ablility);
+            BeforeAttLabel.text = AttributeNameMap.Instance.GetAttrString(conf.ablility);
             BeforeAttNumberLabel.text = DataSysUser.IsAbilityTypePercentageShow(conf.ablility) ? (curLevelConf.abilityValue / 100.0f).ToString() + "%" : curLevelConf.abilityValue.ToString();
             CostIcon.spriteName = curLevelConf.icon;
             BeforeNameLabel.text = App.Instance.TextMgr.GetMutiText(curLevelConf.nameId) + " Lv." + (this.gem.level + 1).ToString();
@@ -102,7 +102,7 @@ public class GemSynthesisController:MonoBehaviour
             if(this.gem.level + 1 < conf.levels.Count)
             {
                 PBGemLevelConf nextLevelConf = conf.levels[this.gem.level + 1];
-                AfterAttLabel.text = AttributeNameMap.GetInstance().GetAttrString(conf.ablility);
+                AfterAttLabel.text = AttributeNameMap.Instance.GetAttrString(conf.ablility);
                 AfterAttNumberLabel.text = DataSysUser.IsAbilityTypePercentageShow(conf.ablility) ? (nextLevelConf.abilityValue / 100.0f).ToString() + "%" : nextLevelConf.abilityValue.ToString();
                 TargetIcon.spriteName = nextLevelConf.icon;
                 AfterNameLabel.text = App.Instance.TextMgr.GetMutiText(nextLevelConf.nameId) + " Lv." + (this.gem.level + 2).ToString();
@@ -194,7 +194,7 @@ public class GemSynthesisController:MonoBehaviour
     {
         DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         
-        if (synthesisNum*fusionCost > user.userinfo.gold)
+        if (synthesisNum*fusionCost > user.user.gold)
         {
             GoldLabel.color = new Color(255.0f / 255.0f, 64.0f / 255.0f, 0.0f / 255.0f);
         }
@@ -228,7 +228,7 @@ public class GemSynthesisController:MonoBehaviour
         PBGemLevelConf fromConfLevel = conf.levels[this.gem.level];
         
         // Required user level is zero-based, so it is shown plus one in the toast.
-        if (user.userinfo.level < fromConfLevel.userLevel)
+        if (user.user.level < fromConfLevel.userLevel)
         {
             UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_317"), (fromConfLevel.userLevel + 1).ToString()));
             return;
@@ -246,7 +246,7 @@ public class GemSynthesisController:MonoBehaviour
             return;
         }
         
-        if (synthesisNum*fromConfLevel.fusionCost[0].count > user.userinfo.gold)
+        if (synthesisNum*fromConfLevel.fusionCost[0].count > user.user.gold)
         {
             ShopFrame.s_instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
             return;
@@ -296,7 +296,7 @@ public class GemSynthesisController:MonoBehaviour
         
         DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         
-        if (gold > user.userinfo.gold)
+        if (gold > user.user.gold)
         {
             ShopFrame.s_instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
             return;

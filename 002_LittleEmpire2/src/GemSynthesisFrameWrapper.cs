@@ -46,7 +46,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
     void RefreshUI()
     {
         // An index of 0 skips the lookup and shows whatever gem info is already held.
-        if(GemSynthesisFrame.m_gemIndex == 0)
+        if(GemSynthesisFrame.selectedGemId == 0)
         {
             UpdateCurrentGemSynthesisData();
         }
@@ -55,9 +55,9 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
             DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
             // The gem is looked up again by index so that counts reflect the current inventory.
-            GemSynthesisFrame.m_gemInfo = dataSys.GetGem(GemSynthesisFrame.m_gemIndex);
+            GemSynthesisFrame.curGem = dataSys.GetGem(GemSynthesisFrame.selectedGemId);
 
-            if(GemSynthesisFrame.m_gemInfo != null)
+            if(GemSynthesisFrame.curGem != null)
             {
                 UpdateCurrentGemSynthesisData();
             }
@@ -80,7 +80,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
     /// </summary>
     public void ItemNumDecrease()
     {
-        if (GemSynthesisFrame.m_gemInfo == null)
+        if (GemSynthesisFrame.curGem == null)
         {
             return;
         }
@@ -97,7 +97,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
         }
 
         SynthesisNum.text = GemSynthesisFrame.s_synthesisNum.ToString();
-        CostNum.text = GemSynthesisFrame.m_gemInfo.count.ToString() + " / " + (GemSynthesisFrame.s_synthesisNum * _gemConsume).ToString();
+        CostNum.text = GemSynthesisFrame.curGem.count.ToString() + " / " + (GemSynthesisFrame.s_synthesisNum * _gemConsume).ToString();
         Gold.text = (GemSynthesisFrame.s_synthesisNum * _goldConsume).ToString();
 
         RefreshGoldColor();
@@ -108,14 +108,14 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
     /// </summary>
     public void ItemNumIncrease()
     {
-        if (GemSynthesisFrame.m_gemInfo == null)
+        if (GemSynthesisFrame.curGem == null)
         {
             return;
         }
 
         // Refuses a step whose total gem need exceeds the owned count. With fusionCount 3 and 7
         // gems owned, the quantity stops at 2 (3*3=9 > 7).
-        if ((GemSynthesisFrame.s_synthesisNum + 1) * _gemConsume > GemSynthesisFrame.m_gemInfo.count)
+        if ((GemSynthesisFrame.s_synthesisNum + 1) * _gemConsume > GemSynthesisFrame.curGem.count)
         {
             UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("gem_synthesis_need_more_gem"));
             return;
@@ -126,7 +126,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
         }
 
         SynthesisNum.text = GemSynthesisFrame.s_synthesisNum.ToString();
-        CostNum.text = GemSynthesisFrame.m_gemInfo.count.ToString() + " / " + (GemSynthesisFrame.s_synthesisNum * _gemConsume).ToString();
+        CostNum.text = GemSynthesisFrame.curGem.count.ToString() + " / " + (GemSynthesisFrame.s_synthesisNum * _gemConsume).ToString();
         Gold.text = (GemSynthesisFrame.s_synthesisNum * _goldConsume).ToString();
 
         RefreshGoldColor();
@@ -134,36 +134,36 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
 
     private void UpdateCurrentGemSynthesisData()
     {
-        if(GemSynthesisFrame.m_gemInfo != null)
+        if(GemSynthesisFrame.curGem != null)
         {
             // Selecting a gem resets the quantity to 1, so the consume values below are per single
             // fusion.
             GemSynthesisFrame.s_synthesisNum = 1;
             SynthesisNum.text = GemSynthesisFrame.s_synthesisNum.ToString();
-            s_gemConf = App.Instance.configMgr.GetGemConf(GemSynthesisFrame.m_gemInfo.gid);
+            s_gemConf = App.Instance.configMgr.GetGemConf(GemSynthesisFrame.curGem.gid);
             // levels is indexed by the zero-based gem level, while the displayed level is one
             // higher.
-            s_gemLevelConf = s_gemConf.levels[GemSynthesisFrame.m_gemInfo.level];
+            s_gemLevelConf = s_gemConf.levels[GemSynthesisFrame.curGem.level];
             _gemConsume = s_gemLevelConf.fusionCount;
             // Only the first entry of fusionCost is used as the gold price.
             _goldConsume = s_gemLevelConf.fusionCost[0].count;
 
-            BeforeAtt.text = AttributeNameMap.GetInstance().GetAttrString(s_gemConf.ablility) + " + "
+            BeforeAtt.text = AttributeNameMap.Instance.GetAttrString(s_gemConf.ablility) + " + "
                 + (DataSysUser.IsAbilityTypePercentageShow(s_gemConf.ablility) ? (s_gemLevelConf.abilityValue / 100.0f) + "%" : s_gemLevelConf.abilityValue.ToString());
             CostIcon.spriteName = s_gemLevelConf.icon;
 
-            BeforeName.text = App.Instance.TextMgr.GetMutiText(s_gemLevelConf.nameId) + " Lv." + (GemSynthesisFrame.m_gemInfo.level + 1);
+            BeforeName.text = App.Instance.TextMgr.GetMutiText(s_gemLevelConf.nameId) + " Lv." + (GemSynthesisFrame.curGem.level + 1);
 
             // At the last configured level there is no next level, so the "after" side is blanked.
-            if (GemSynthesisFrame.m_gemInfo.level + 1 < s_gemConf.levels.Count)
+            if (GemSynthesisFrame.curGem.level + 1 < s_gemConf.levels.Count)
             {
-                proto.config.PBGemLevelConf target = s_gemConf.levels[GemSynthesisFrame.m_gemInfo.level + 1];
+                proto.config.PBGemLevelConf target = s_gemConf.levels[GemSynthesisFrame.curGem.level + 1];
 
-                AfterAtt.text = AttributeNameMap.GetInstance().GetAttrString(s_gemConf.ablility) + " + "
+                AfterAtt.text = AttributeNameMap.Instance.GetAttrString(s_gemConf.ablility) + " + "
                     + (DataSysUser.IsAbilityTypePercentageShow(s_gemConf.ablility) ? (target.abilityValue / 100.0f) + "%" : target.abilityValue.ToString());
                 TargetIcon.spriteName = target.icon;
 
-                AfterName.text = App.Instance.TextMgr.GetMutiText(target.nameId) + " Lv." + (GemSynthesisFrame.m_gemInfo.level + 2);
+                AfterName.text = App.Instance.TextMgr.GetMutiText(target.nameId) + " Lv." + (GemSynthesisFrame.curGem.level + 2);
             }
             else
             {
@@ -173,7 +173,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
             }
 
             SynthesisNum.text = "1";
-            CostNum.text = GemSynthesisFrame.m_gemInfo.count.ToString() + " / " + _gemConsume.ToString();
+            CostNum.text = GemSynthesisFrame.curGem.count.ToString() + " / " + _gemConsume.ToString();
             Gold.text = _goldConsume.ToString();
             RefreshGemCostColor();
             RefreshGoldColor();
@@ -187,7 +187,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
     private void RefreshGemCostColor()
     {
         // Compares against the cost of a single fusion, which matches the quantity reset to 1.
-        if (GemSynthesisFrame.m_gemInfo.count >= _gemConsume)
+        if (GemSynthesisFrame.curGem.count >= _gemConsume)
         {
             CostNum.color = new Color(0.23137255f, 0.11372549f, 0f);      // (59 / 255, 29 / 255, 0)
         }
@@ -202,7 +202,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
         DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
         // Gold turns orange only when the total for the chosen quantity exceeds the player's gold.
-        if (GemSynthesisFrame.s_synthesisNum * _goldConsume > dataSys.m_role.gold)
+        if (GemSynthesisFrame.s_synthesisNum * _goldConsume > dataSys.user.gold)
         {
             Gold.color = new Color(1.0f, 0.2509804f, 0.0f);      // (255 / 255, 64 / 255, 0)
         }

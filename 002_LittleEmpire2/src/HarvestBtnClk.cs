@@ -24,7 +24,7 @@ public class HarvestBtnClk : MonoBehaviour
     void OnClick()
     {
         HarvestMsg msg = new HarvestMsg("HarvestMsg");
-        msg.BuildingLo = Building;
+        msg.logicObj = Building;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

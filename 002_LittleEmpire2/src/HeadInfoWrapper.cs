@@ -28,9 +28,9 @@ public class HeadInfoWrapper : MonoBehaviour
 
         UILabel label = Level.GetComponent<UILabel>();
         // The stored level is zero-based; a stored 0 displays as 1.
-        label.text = (dataSys.m_role.level + 1).ToString();
+        label.text = (dataSys.user.level + 1).ToString();
 
         label = Name.GetComponent<UILabel>();
-        label.text = dataSys.m_role.userInfo.name;
+        label.text = dataSys.user.userInfo.name;
     }
 }

@@ -42,7 +42,7 @@ public class HeadItem : MonoBehaviour
         DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(eDataType.ePlayerUserInfo) as DataSysUser;
         // The local user record is changed first, so the request and the refresh below both read
         // the new icon id.
-        dataSysUser.m_RawUser.userInfo.icon = ID;
+        dataSysUser.user.userInfo.icon = ID;
 
         HttpSocialSender.SendChangeHeadIconRequset();
 

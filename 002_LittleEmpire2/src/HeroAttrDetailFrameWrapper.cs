@@ -1,6 +1,5 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.UI;
-using VALRORIO = LittleEmpire2.GameLogic.LogicObjs.Entity;
 
 public class HeroAttrDetailFrameWrapper : MonoBehaviour {
 

@@ -47,7 +47,7 @@ public class HeroChooseFrameWrapper : MonoBehaviour {
             // The label shows how many heroes the user has. The limit value is not put into any
             // text.
             var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-            int num = user.Data.heroes.Count;
+            int num = user.user.heroes.Count;
             HeroCount.text = num.ToString();
    }
 

@@ -62,7 +62,7 @@ public class HeroEvolveConformWapper : MonoBehaviour
     void InitHeroInfoUI()
     {
         var pbWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
-		heroData = pbWarrior.GetHero (EvFrame.HeroID);
+		heroData = pbWarrior.GetHero (EvFrame.heroId);
         // The old model is removed before new loads begin. Its ready flags are reset only when a
         // model existed.
         DestroyModel();

@@ -488,7 +488,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 
         DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
-        foreach (PBViewHero up in dataSysUser.pbUser.heroes)
+        foreach (PBViewHero up in dataSysUser.user.heroes)
         {
             if (up.heroState == 1)
             {

@@ -492,7 +492,7 @@ public class HeroListItem : MonoBehaviour
         newStar.transform.localScale = Vector3.one;
         // Only x is scaled, by GameItem.coe and 1.5, so spacing follows that factor while the row
         // stays on one line.
-        newStar.transform.localPosition = new Vector3(pos.x * GameItem.coe * 1.5f, pos.y, pos.z);
+        newStar.transform.localPosition = new Vector3(pos.x * GameItem.scale * 1.5f, pos.y, pos.z);
     }
 
     private void SetStars(int star)

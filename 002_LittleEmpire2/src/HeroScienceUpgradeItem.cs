@@ -33,7 +33,7 @@ public class HeroScienceUpgradeItem : MonoBehaviour
     private void OnClick()
     {
         ScienceUpgradeItemInfoMsg msg = new ScienceUpgradeItemInfoMsg("ScienceUpgradeItemInfoMsg");
-        msg.info = Info;
+        msg.scienceitem = Info;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

@@ -22,7 +22,7 @@ public class HeroToBattleBtn : MonoBehaviour
     {
         HeroToFightMsg msg = new HeroToFightMsg("HeroToFightMsg");
         HeroChooseItem script = Item.GetComponent<HeroChooseItem>();
-        msg.bpChooseItem = script.Info;
+        msg.Hero = script.Info;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

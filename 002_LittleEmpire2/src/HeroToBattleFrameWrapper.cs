@@ -265,7 +265,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         if (!HeroToBattleFrame.Instance.IsGroup)
         {
             DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-            foreach (PBViewHero hero in dataSys.PBViewInfo.heroes)
+            foreach (PBViewHero hero in dataSys.user.heroes)
             {
                 if (hero.heroState == 1)
                 {
@@ -625,7 +625,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
         // The team total is the sum of every warrior's power plus a bonus from the player's
         // account level, cut to int only at the end. For example, 1200.6 + 980.7 + 50 gives 2231.
-        float num4 = PowerRankManager.Instance.ComputeUserLevel(user.PBViewInfo.level);
+        float num4 = PowerRankManager.Instance.ComputeUserLevel(user.user.level);
         num += num4;
         return (int)num;
     }
@@ -1161,7 +1161,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         BattlePower.text = string.Empty;
         // With no hero selected the team power falls back to the account-level bonus alone, which
         // is the same base GetBattlePowerAll adds.
-        float userlev = PowerRankManager.Instance.ComputeUserLevel(dataSys.PBViewInfo.level);
+        float userlev = PowerRankManager.Instance.ComputeUserLevel(dataSys.user.level);
         BattlePowerAll.text = userlev.ToString();
     }
 
@@ -1581,7 +1581,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         bool flag = false;
         DataSysUser user =
             App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-        foreach (PBViewHeroArtifact artifact in user.PBViewInfo.artifacts)
+        foreach (PBViewHeroArtifact artifact in user.user.artifacts)
         {
             if (artifact.heroId <= 0L)
             {

@@ -27,7 +27,7 @@ public class HideInTime : FreezableBehaviour
         {
             return;
         }
-        mTimer += Time.deltaTime * Battle3DState.TimeScaleFactor;
+        mTimer += Time.deltaTime * Battle3DState.battleSpeedUp;
         if (mTimer >= mHideTime)
         {
             mCounting = false;

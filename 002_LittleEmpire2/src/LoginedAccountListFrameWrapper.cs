@@ -28,7 +28,7 @@ public class LoginedAccountListFrameWrapper : MonoBehaviour
 
         ArrayList al = new ArrayList();
         // The list order follows the dictionary's enumeration order, which is not a sorted order.
-        foreach (com.zenmera.highlordserver.proto.view.PBViewUserAccount acc in ds.LoginedAccounts.Values)
+        foreach (com.zenmera.highlordserver.proto.view.PBViewUserAccount acc in ds.localUserAccounts.Values)
         {
             al.Add(acc);
         }

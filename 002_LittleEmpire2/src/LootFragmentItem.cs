@@ -167,7 +167,7 @@ public class LootFragmentItem : LotteryItem
         DataSysUser userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
         // Opening fragment details needs more than 1 stamina. At 1 or less, a dialog offers to use
         // or buy the stamina item instead.
-        if (userSys.userInfo.power <= 1)
+        if (userSys.user.power <= 1)
         {
             //体力不足
             PBItemConf config = App.Instance.configMgr.GetItemConf(POWER_ITEM_GID);

@@ -86,7 +86,7 @@ public class LootFrameWrapper : MonoBehaviour
 
         LabelGrabProtect.text = string.Format(App.Instance.TextMgr.GetMutiText("text_633"), startTime, endTime);
 
-        currentPower.text = ds.GetUserInfo().power.ToString();
+        currentPower.text = ds.user.power.ToString();
 
         // Everything is rebuilt from scratch, so the index-keyed dictionaries must be cleared
         // together to keep their keys matching the grid children.
@@ -103,13 +103,13 @@ public class LootFrameWrapper : MonoBehaviour
 
         // Artifacts lootable at the user's level come first in their config order, each with an
         // empty fragment list.
-        List<int> artList = App.Instance.configMgr.GetCanLootArtifactByLevel(ds.GetUserInfo().level);
+        List<int> artList = App.Instance.configMgr.GetCanLootArtifactByLevel(ds.user.level);
         foreach (int id in artList)
         {
             sortedList.Add(new KeyValuePair<int, List<PBViewArtifactFragment>>(id, new List<PBViewArtifactFragment>()));
         }
 
-        foreach (PBViewArtifactFragment pbArtFragment in ds.GetUserInfo().heroArtFragments)
+        foreach (PBViewArtifactFragment pbArtFragment in ds.user.heroArtFragments)
         {
             // Fragments with a count of zero are skipped, so an artifact is only added after the
             // level list if the user really holds one of its fragments.
@@ -371,7 +371,7 @@ public class LootFrameWrapper : MonoBehaviour
         string icon2 = itemConf.icon;
         // The mojo cost turns red when the user's mojo is at or below it, so exactly enough is
         // also shown in red.
-        string count1 = dsUser.GetUserInfo().mojo <= need ? "[ff0000]" + need.ToString() : "[ffffff]" + need.ToString();
+        string count1 = dsUser.user.mojo <= need ? "[ff0000]" + need.ToString() : "[ffffff]" + need.ToString();
         string count2 = dsItem.GetUnUsedItemCount(warAvoidItemGID).ToString();
         UICommon.ShowCommonDlg(title, isCountdown, icon1, icon2, count1, count2, textOk, textCancel, string.Empty, null, BuyNoWarItem, UserNoWarItem);                
     }

@@ -73,7 +73,7 @@ public class MysteryShopItem : MonoBehaviour
 		DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys ( 14 ) as DataSysUser;
 		// Checked on the client before sending; when points are short, only a message box is
 		// shown.
-		if ( dataSysUser.mInfoData.altar.sacrificePoint < conf.altarCount )
+		if ( dataSysUser.user.altar.sacrificePoint < conf.altarCount )
 		{
 			UICommon.ShowMessageBox( App.Instance.TextMgr.GetMutiText("text_658") );
 			return;

@@ -87,7 +87,7 @@ public class PathGenerator : MonoBehaviour {
 			
 			if(count == i)
 			{
-				pathEndPosition = a.GameView.transform.position + Vector3.up;
+				pathEndPosition = a.DisplayObject.transform.position + Vector3.up;
 				direction = pathEndPosition - transform.position;
 				// Distance and direction are measured from this object's position, not from the
 				// raised path start.

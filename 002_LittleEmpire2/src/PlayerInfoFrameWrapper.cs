@@ -33,35 +33,35 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
 
         // Level 0 has no previous entry, so its cumulative xp is the whole span; later levels
         // subtract the previous threshold, e.g. 300 - 100 = 200 xp for that level.
-        if (user._userData.level == 0)
-            levelupXp = App.Instance.configMgr.GetUserLevelConf(user._userData.level).xp;
+        if (user.user.level == 0)
+            levelupXp = App.Instance.configMgr.GetUserLevelConf(user.user.level).xp;
         else            
-            levelupXp = App.Instance.configMgr.GetUserLevelConf(user._userData.level).xp - App.Instance.configMgr.GetUserLevelConf(user._userData.level - 1).xp;
+            levelupXp = App.Instance.configMgr.GetUserLevelConf(user.user.level).xp - App.Instance.configMgr.GetUserLevelConf(user.user.level - 1).xp;
         
-        float xp = user._userData.xp;
+        float xp = user.user.xp;
 
         // Level is stored zero-based and shown one-based.
-        Lv.text = (user._userData.level + 1).ToString();
+        Lv.text = (user.user.level + 1).ToString();
         Xp.text = xp.ToString() + "/" + levelupXp.ToString();
 
 
         // The Power labels take the stamina values; the energy values go to the Stamina labels
         // further down.
         int staminaRecoverTime = App.Instance.configMgr._gameConfig.globalConf.staminaRecoverTime;
-        int stamina = App.Instance.configMgr.GetUserLevelConf(user._userData.level).stamina;
-        int functionValueStamina = user._userData.stamina;
+        int stamina = App.Instance.configMgr.GetUserLevelConf(user.user.level).stamina;
+        int functionValueStamina = user.user.stamina;
 
         Power.text = functionValueStamina.ToString() + "/" + stamina.ToString();
         // Clamps a negative timer to zero in the stored user data itself, not just in the label.
-        if (user._userData.leftStaminaRecoverTime <= 0) user._userData.leftStaminaRecoverTime = 0;
+        if (user.user.leftStaminaRecoverTime <= 0) user.user.leftStaminaRecoverTime = 0;
 
-        NextPLeftTime.text = LittleEmpire2.Base.Util.SysUtil.SecToStr(user._userData.leftStaminaRecoverTime);
+        NextPLeftTime.text = LittleEmpire2.Base.Util.SysUtil.SecToStr(user.user.leftStaminaRecoverTime);
 
         // The point now recovering is counted by the next-point timer, so one is subtracted.
         // Example: max 10, current 7, timer 120 s, 300 s per point gives 120 + 2 * 300 = 720 s.
         int leftStaminaNumm = stamina - functionValueStamina - 1;
         if (leftStaminaNumm < 0) leftStaminaNumm = 0;
-        AllPLeftTime.text = LittleEmpire2.Base.Util.SysUtil.SecToStr(user._userData.leftStaminaRecoverTime + leftStaminaNumm * staminaRecoverTime);
+        AllPLeftTime.text = LittleEmpire2.Base.Util.SysUtil.SecToStr(user.user.leftStaminaRecoverTime + leftStaminaNumm * staminaRecoverTime);
 
         // At or above the cap, both timers show "0", overriding the text set just above.
         if (functionValueStamina >= stamina)
@@ -73,17 +73,17 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
         // The same variables are reused for energy, with power recover time and level energy as
         // the cap.
         staminaRecoverTime = App.Instance.configMgr._gameConfig.globalConf.powerRecoverTime;
-        stamina = App.Instance.configMgr.GetUserLevelConf(user._userData.level).energy;
-        functionValueStamina = user._userData.power;
+        stamina = App.Instance.configMgr.GetUserLevelConf(user.user.level).energy;
+        functionValueStamina = user.user.power;
 
         Stamina.text = functionValueStamina.ToString() + "/" + stamina.ToString();
-        if (user._userData.leftPowerRecoverTime <= 0) user._userData.leftPowerRecoverTime = 0;
+        if (user.user.leftPowerRecoverTime <= 0) user.user.leftPowerRecoverTime = 0;
 
-        NextStLeftTime.text = LittleEmpire2.Base.Util.SysUtil.SecToStr(user._userData.leftPowerRecoverTime);
+        NextStLeftTime.text = LittleEmpire2.Base.Util.SysUtil.SecToStr(user.user.leftPowerRecoverTime);
 
         leftStaminaNumm = stamina - functionValueStamina - 1;
         if (leftStaminaNumm < 0) leftStaminaNumm = 0;
-        AllStLeftTime.text = LittleEmpire2.Base.Util.SysUtil.SecToStr(user._userData.leftPowerRecoverTime + leftStaminaNumm * staminaRecoverTime);
+        AllStLeftTime.text = LittleEmpire2.Base.Util.SysUtil.SecToStr(user.user.leftPowerRecoverTime + leftStaminaNumm * staminaRecoverTime);
 
         if (functionValueStamina >= stamina)
         {
@@ -96,7 +96,7 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
         LittleEmpire2.GameLogic.DataSystem.DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
         Dictionary<string, string> dic = new Dictionary<string, string>();
         dic.Add("fm", "json");
-        dic.Add("uname", System.Uri.EscapeUriString(user._userData.userInfo.name));
+        dic.Add("uname", System.Uri.EscapeUriString(user.user.userInfo.name));
         dic.Add("gid", "50000018");
         dic.Add("count", "1");
 
@@ -137,7 +137,7 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
         Dictionary<string, string> dic = new Dictionary<string, string>();
         dic.Add("id", localAccountDataSys.GetLastLoginedAccountID().ToString());
         dic.Add("v", App.Instance.configMgr._gameConfig.version.ToString());
-        dic.Add("na", System.Uri.EscapeUriString(user._userData.userInfo.name));
+        dic.Add("na", System.Uri.EscapeUriString(user.user.userInfo.name));
         dic.Add("lan", 0.ToString());
         dic.Add("m", SystemInfo.deviceModel);
         dic.Add("server", localAccountDataSys.GetLastLoginServerID().ToString());
@@ -163,28 +163,28 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
         LittleEmpire2.GameLogic.DataSystem.DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 
         //用头像Sprite方式
-        if (((GlobalType)user._userData.userInfo.icon).IsHero())
+        if (((GlobalType)user.user.userInfo.icon).IsHero())
         {
-            com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(user._userData.userInfo.icon);
+            com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(user.user.userInfo.icon);
             HeadIcon.spriteName = conf.icon;
         }
         else
         {
-            HeadIcon.spriteName = App.Instance.configMgr.GetAvatarIconName(user._userData.userInfo.icon);
+            HeadIcon.spriteName = App.Instance.configMgr.GetAvatarIconName(user.user.userInfo.icon);
         }
 
-        NickName.text = user._userData.userInfo.name;
+        NickName.text = user.user.userInfo.name;
 
-        if (user._userData.userInfo.vip)
+        if (user.user.userInfo.vip)
         {
             // The VIP level is shown one-based, like the player level.
-            Vip.text = "Vip   " + (user._userData.userInfo.vipLevel + 1).ToString();
+            Vip.text = "Vip   " + (user.user.userInfo.vipLevel + 1).ToString();
         }
         else
         {
             Vip.text = string.Empty;
         }
 
-        Sign.text = user._userData.userInfo.sign;
+        Sign.text = user.user.userInfo.sign;
     }
 }

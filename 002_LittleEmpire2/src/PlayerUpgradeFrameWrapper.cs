@@ -220,14 +220,14 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
         if (confCur.rewardStamina > 0)
         {
             desList.Add(App.Instance.TextMgr.GetMutiText("text_677"));
-            infoList.Add(dataUser._userData.stamina - confCur.rewardStamina);
-            infoList2.Add(dataUser._userData.stamina);
+            infoList.Add(dataUser.user.stamina - confCur.rewardStamina);
+            infoList2.Add(dataUser.user.stamina);
         }
         if (confCur.rewardPower > 0)
         {
             desList.Add(App.Instance.TextMgr.GetMutiText("text_678"));
-            infoList.Add(dataUser._userData.power - confCur.rewardPower);
-            infoList2.Add(dataUser._userData.power);
+            infoList.Add(dataUser.user.power - confCur.rewardPower);
+            infoList2.Add(dataUser.user.power);
         }
         if (confNext.battleCount - confCur.battleCount > 0)
         {
@@ -241,8 +241,8 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
         if (dt > 0)
         {
             desList.Add(App.Instance.TextMgr.GetMutiText("text_684"));
-            infoList.Add(dataUser._userData.wallHp - dt);
-            infoList2.Add(dataUser._userData.wallHp);
+            infoList.Add(dataUser.user.wallHp - dt);
+            infoList2.Add(dataUser.user.wallHp);
         }
 
         for (int i = 0; i < desList.Count; ++i)

@@ -7,6 +7,6 @@ public class PressShowHP : MonoBehaviour {
 	/// </summary>
 	void OnPress(bool state)
     {
-        HPComp.Debug_AlwaysShowHPMP = state;
+        HPComp.SHOW_HP_TEXT = state;
     }
 }

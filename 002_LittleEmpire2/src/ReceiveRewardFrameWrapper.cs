@@ -83,7 +83,7 @@ public class ReceiveRewardFrameWrapper : MonoBehaviour
         ReceiveRewardFrame t_frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.ReceiveReward) as ReceiveRewardFrame;
 
         // receiveType 2 picks a different title.
-        if (t_frame.receiveType == 2)
+        if (t_frame.ShowType == 2)
         {
             LabelTitle.text = App.Instance.TextMgr.GetMutiText("text_751");
         }

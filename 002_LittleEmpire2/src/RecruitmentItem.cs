@@ -51,7 +51,7 @@ public class RecruitmentItem : MonoBehaviour
    void OnClick()
    {
        RecruitmentItemMsg msg = new RecruitmentItemMsg("RecruitmentItemMsg");
-       msg.mInfo = Info;
+       msg.soldierproduceinfo = Info;
        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
    }
 }

@@ -68,7 +68,7 @@ public class ScienceUpgradeItem : MonoBehaviour
         }
 
         ScienceUpgradeItemInfoMsg msg = new ScienceUpgradeItemInfoMsg("ScienceUpgradeItemInfoMsg");
-        msg.Info = Info;
+        msg.scienceitem = Info;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

@@ -131,7 +131,7 @@ public class SoldierItem : MonoBehaviour
             DataSysUser dsu = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
             // The cost is coloured red-orange when the user's gold is below it; for example, 80
             // gold against a cost of 100 turns it red.
-            if (dsu.UserInfo.gold < Info.unlockCost)
+            if (dsu.user.gold < Info.unlockCost)
             {
                 labelGold.color = new Color(1, 0.2509804f, 0.0f); //For Labels
             }
@@ -209,7 +209,7 @@ public class SoldierItem : MonoBehaviour
         }
 
         SoldierItemMsg msg = new SoldierItemMsg("SoldierItemMsg");
-        msg.info = Info;
+        msg.Soldier = Info;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 

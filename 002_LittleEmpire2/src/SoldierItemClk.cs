@@ -34,7 +34,7 @@ public class SoldierItemClk : MonoBehaviour
     {
         SoldierItemInfoMsg msg = new SoldierItemInfoMsg("SoldierItemInfoMsg");
         SoldierItem obj = this.SoldierItem.GetComponent<SoldierItem>();
-        msg.info = obj.Info;
+        msg.Soldierinfo = obj.Info;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

@@ -64,7 +64,7 @@ public class SoldierUpgradeItem : MonoBehaviour
             labelN.text = Info.consumption.ToString();
             DataSysUser dsu = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
             // When gold is below the consumption cost, the cost label is coloured red-orange.
-            if (dsu.UserInfo.gold < Info.consumption)
+            if (dsu.user.gold < Info.consumption)
             {
                 labelN.color = new Color(1, 0.2509804f, 0.0f); //For Labels
             }
@@ -134,7 +134,7 @@ public class SoldierUpgradeItem : MonoBehaviour
             return;
         }
         SoldierUpgradeItemInfoMsg msg = new SoldierUpgradeItemInfoMsg("SoldierUpgradeItemInfoMsg");
-        msg.info = Info;
+        msg.soldierupgradeinfo = Info;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
 
     }

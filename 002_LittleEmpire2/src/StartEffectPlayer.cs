@@ -51,7 +51,7 @@ public class StartEffectPlayer : FreezableBehaviour
         }
         // Scaled time, so a TimeScaleFactor of 2 halves both the launch delay and the effect's
         // lifetime.
-        mTimer += Time.deltaTime * Battle3DState.TimeScaleFactor;
+        mTimer += Time.deltaTime * Battle3DState.battleSpeedUp;
         if (mTimer > mDelay)
         {
             if (mState == EState.waitToLaunch)
@@ -98,9 +98,9 @@ public class StartEffectPlayer : FreezableBehaviour
             }
         }
         
-        if (Battle3DState.CACHE_STATIC_BONE_TRANSFORMS)
+        if (Battle3DState.freezing)
         {
-            App.Instance.LogicSceneMgr.AddToFreezingLayer(mLogicObj.mBattleSide, mStartEffect, false);
+            App.Instance.LogicSceneMgr.AddToFreezingLayer(mLogicObj.gameObject, mStartEffect, false);
         }
         // Position is set again after spawning and after any freezing-layer change.
         mStartEffect.transform.position = targetPosition;

@@ -252,7 +252,7 @@ public class TaskItem : MonoBehaviour
     void OnClick()
     {
         TaskDetailMsg rMsg = new TaskDetailMsg("TaskDetailMsg");
-        rMsg.Info = Info;
+        rMsg.TaskInfo = Info;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(rMsg);
     }
 

@@ -27,7 +27,7 @@ public class TaskLinkClk : MonoBehaviour {
         TaskLinkClkMsg rMsg = new TaskLinkClkMsg("TaskLinkClkMsg");
         // TaskItem must hold a TaskItem component; without one the call throws a
         // NullReferenceException.
-        rMsg.Info = this.TaskItem.GetComponent<TaskItem>().Info;
+        rMsg.TaskInfo = this.TaskItem.GetComponent<TaskItem>().Info;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(rMsg);
     }
 

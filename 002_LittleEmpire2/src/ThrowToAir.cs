@@ -24,7 +24,7 @@ public class ThrowToAir : PoolDeleter{
             return;
         }
 
-        float deltaTime = Time.deltaTime * Battle3DState.TimeScaleFactor;
+        float deltaTime = Time.deltaTime * Battle3DState.battleSpeedUp;
         // Exact step under constant gravity. Starting at 6 units per second with gravity at -20,
         // the object peaks 0.3 seconds later, 0.9 above the start.
         height += velocity * deltaTime + gravity * deltaTime * deltaTime / 2;

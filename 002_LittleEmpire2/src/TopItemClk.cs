@@ -24,7 +24,7 @@ public class TopItemClk : MonoBehaviour {
     {
         ViewHerosMsg rMsg = new ViewHerosMsg("ViewHerosMsg");
         // TopItem must hold a TopItem component whose Info is set.
-        rMsg.Info = this.TopItem.GetComponent<TopItem>().Info;
+        rMsg.topListItemInfo = this.TopItem.GetComponent<TopItem>().Info;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(rMsg);
     }
 

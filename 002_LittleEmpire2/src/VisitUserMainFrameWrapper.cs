@@ -62,18 +62,18 @@ public class VisitUserMainFrameWrapper : MonoBehaviour
     {
         UILabel label = UserLevel.GetComponent<UILabel>();
         // The stored level is shown plus one, so a stored level of 0 appears as 1.
-        label.text = (m_userDataSystem.User.level + 1).ToString(); //UserLevel                                                                                                                                                                             
+        label.text = (m_userDataSystem.user.level + 1).ToString(); //UserLevel                                                                                                                                                                             
 
         label = Name.GetComponent<UILabel>();
-        label.text = m_userDataSystem.User.userInfo.name.ToString(); //Name
+        label.text = m_userDataSystem.user.userInfo.name.ToString(); //Name
 
 
         label = HelpCount.GetComponent<UILabel>();
         // The limits 10 and 30 are fixed in the label text and are not read from data.
-        label.text = m_userDataSystem.User.helpUserInfo.helpCount.ToString() + "/10"; //request
+        label.text = m_userDataSystem.user.helpUserInfo.helpCount.ToString() + "/10"; //request
 
         label = BeHelpedCount.GetComponent<UILabel>();
-        label.text = m_userDataSystem.User.helpUserInfo.beHelpedCount.ToString() + "/30"; //response
+        label.text = m_userDataSystem.user.helpUserInfo.beHelpedCount.ToString() + "/30"; //response
 
 	}
 }

@@ -466,7 +466,7 @@ public class LotteryItem : MonoBehaviour
         starClone.transform.localScale = Vector3.one;
 		// Only x is scaled. For example, -20 × GapWidth × StarPosScaleX, so each tile can tighten
 		// or widen its star row.
-		starClone.transform.localPosition = new Vector3(localPosition.x * GameItem.GapWidth * StarPosScaleX, localPosition.y , localPosition.z);
+		starClone.transform.localPosition = new Vector3(localPosition.x * GameItem.scale * StarPosScaleX, localPosition.y , localPosition.z);
     }
     //获取色
     private Color GetQualityColor(int quality)

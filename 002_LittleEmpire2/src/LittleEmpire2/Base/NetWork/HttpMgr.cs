@@ -97,7 +97,7 @@ namespace LittleEmpire2.Base.NetWork
                 UICommon.ShowMessageBox("There is no avaliable network!");
                 return;
             }
-            Domain = "http://203.0.113.10:9000/";
+            Domain = Environment.GetEnvironmentVariable("LE2_SERVER_URL") ?? "http://203.0.113.10:9000/";
 
             m_MsgMgr.Start();
         }
@@ -330,7 +330,7 @@ namespace LittleEmpire2.Base.NetWork
         /// </summary>
         private void HandleError(string errorStr = "")
         {
-            AdventureLevelInfoFrameWrapper.show3DDropItem = false;
+            AdventureLevelInfoFrameWrapper.m_BattleFlag = false;
             if (m_Req == null)
             {
                 return;

@@ -86,7 +86,7 @@ namespace LittleEmpire2.Base.NetWork
             {
                 // An unreadable body is written to a timestamped file and logged; the messages
                 // read before the failure stay queued.
-                string parentPath = BundleMgr.bundleDir + "exception/";
+                string parentPath = BundleMgr.m_strLocalBundlePath + "exception/";
                 if(!Directory.Exists(parentPath))
                 {
                     Directory.CreateDirectory(parentPath);

@@ -185,7 +185,7 @@ namespace LittleEmpire2.Base.NetWork
                 Logger.LogError("handle sock error: " + sockErrCode);
                 if (errorEvent != null)
                 {
-                    errorEvent(sockErrCode, m_Sock.Ip, m_Sock.Port);
+                    errorEvent(sockErrCode, m_Sock.ServerIP, m_Sock.ServerPort);
                 }
                 return;
             }
@@ -204,7 +204,7 @@ namespace LittleEmpire2.Base.NetWork
                 Logger.LogError("sock err in exception: " + exception.ErrorCode);
                 if (errorEvent != null)
                 {
-                    errorEvent((SocketError)exception.ErrorCode, m_Sock.Ip, m_Sock.Port);
+                    errorEvent((SocketError)exception.ErrorCode, m_Sock.ServerIP, m_Sock.ServerPort);
                 }
                 else
                 {

@@ -400,7 +400,7 @@ namespace LittleEmpire2.Base.NetWork
                         break;
 
                     netMsg = m_sendQueue.Peek();
-                    nMsgLen = 4 + 4 + netMsg.m_abyBody.Length;
+                    nMsgLen = 4 + 4 + netMsg.Buffer.Length;
                     if (nSize + nMsgLen > 32768)
                         break;
                     else
@@ -414,9 +414,9 @@ namespace LittleEmpire2.Base.NetWork
                 {
                     int nLenHostOrder = IPAddress.HostToNetworkOrder(nMsgLen);
                     System.Array.Copy(System.BitConverter.GetBytes(nLenHostOrder), 0, m_abySendBuf, nSize, 4);
-                    nLenHostOrder = IPAddress.HostToNetworkOrder(netMsg.m_nMsgHead);
+                    nLenHostOrder = IPAddress.HostToNetworkOrder(netMsg.ID);
                     System.Array.Copy(System.BitConverter.GetBytes(nLenHostOrder), 0, m_abySendBuf, nSize + 4, 4);
-                    System.Array.Copy(netMsg.m_abyBody, 0, m_abySendBuf, nSize + 8, nMsgLen - 8);
+                    System.Array.Copy(netMsg.Buffer, 0, m_abySendBuf, nSize + 8, nMsgLen - 8);
                 }
                 nSize = nSize + nMsgLen;
                 nCount++;

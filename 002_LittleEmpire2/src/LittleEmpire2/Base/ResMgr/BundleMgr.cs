@@ -73,6 +73,7 @@ namespace LittleEmpire2.Base.ResMgr
                 m_strLocalBundlePath = Application.dataPath + "/";
                 m_strRemoteBundleUrl = "http://203.0.113.1:6000/webplayer/";
             }
+            m_strRemoteBundleUrl = System.Environment.GetEnvironmentVariable("LE2_BUNDLE_URL") ?? m_strRemoteBundleUrl;
         }
 
         public static void GetBundle(string bundleName, BundleListener listener)

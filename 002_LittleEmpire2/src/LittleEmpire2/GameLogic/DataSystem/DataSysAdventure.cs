@@ -111,7 +111,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public int GetLevelSweepCountLeft(int levelID)
         {
             return Mathf.Min(App.Instance.configMgr._gameConfig.globalConf.sweepDefaultCount, 
-                App.Instance.configMgr.InstanceConfigManager.GetInstanceLevelConfig(levelID).maxNumber - GetLevelCount(levelID));
+                App.Instance.configMgr.InstanceConfigManager.GetInstanceLevelConfig(levelID).maxPlayCountDaily - GetLevelCount(levelID));
         }
 
         public int GetLevelResetCount(int levelID)
@@ -152,12 +152,12 @@ namespace LittleEmpire2.GameLogic.DataSystem
             bool ret = false;
             var user = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
             int status = 0;
-            if (user.rankInfo.starChest != null)
+            if (user.user.starChest != null)
             {
                 // IndexOf matches the first equal value anywhere in the list, including a mask
                 // slot.
-                int chestStatusIndex = user.rankInfo.starChest.history.IndexOf(instanceID);
-                status = (chestStatusIndex == -1 ? 0 : user.rankInfo.starChest.history[chestStatusIndex + 1]);
+                int chestStatusIndex = user.user.starChest.history.IndexOf(instanceID);
+                status = (chestStatusIndex == -1 ? 0 : user.user.starChest.history[chestStatusIndex + 1]);
 
                 Logger.Log("Chest status: " + status);
 
@@ -180,7 +180,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             for (int i = 1; i < App.Instance.configMgr.InstanceConfigManager.GetInstanceCount(); i++)
             {
                 InstanceConfig conf = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(i);
-                if(conf.key > lastFinishedID)
+                if(conf.minLevelId > lastFinishedID)
                 {
                     ret = i;
                     break;
@@ -221,7 +221,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             else
             {
                 // Aggregate without a seed throws on an instance with no levels.
-                return inst.levelDic.Values.Select(x => GetLevelRank(x.ID)).Aggregate((a, b) => a + b);
+                return inst.Level.Values.Select(x => GetLevelRank(x.levelId)).Aggregate((a, b) => a + b);
             }
         }
 
@@ -294,13 +294,13 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 for(int i = 0; i < App.Instance.configMgr.InstanceConfigManager.GetInstanceCount() - 1; i++)
                 {
                     InstanceConfig curInsConfig = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(i);
-                    if(curInsConfig.lastInstance == newlyRankLevelID.Value)
+                    if(curInsConfig.maxLevelId == newlyRankLevelID.Value)
                     {
                         InstanceConfig nextInsConfig = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(i + 1);
                         var user = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
-                        if(nextInsConfig.levelLimit <= user.rankInfo.level)
+                        if(nextInsConfig.minUserLevel <= user.user.level)
                         {
-                            newlyOpenInstanceID = nextInsConfig.id;
+                            newlyOpenInstanceID = nextInsConfig.gid;
                         }
                     }
                 }
@@ -340,7 +340,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 if (m_lastFinishedLevelID == 0)
                 {
                     InstanceConfig conf = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(0);
-                    m_lastFinishedLevelID = conf.key;
+                    m_lastFinishedLevelID = conf.minLevelId;
                 }
                 return m_lastFinishedLevelID;
             }

@@ -43,7 +43,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public void InitRecordPath()
         {
-            _mFilePath = BundleMgr.recordPath + "alliance.data";
+            _mFilePath = BundleMgr.m_strLocalBundlePath + "record/alliance.data";
             if (Directory.Exists(_mFilePath) == false)
             {
                 Directory.CreateDirectory(_mFilePath);

@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public void Init() 
         {
             DataSysUser userdata = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-            ArenaRewardLeftTime = userdata.userData.arena.rewardLeftTime;
+            ArenaRewardLeftTime = userdata.user.arena.rewardLeftTime;
         }
 
         /// <summary>
@@ -88,8 +88,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
             outArtifacts = new List<PBViewHeroArtifact>();
             PBViewHero hero = new PBViewHero();
             hero.id = startHeroId++;          
-            hero.gid = heroInfo.heroConf.gId;
-            hero.star = heroInfo.heroConf.star;
+            hero.gid = heroInfo.libId;
+            hero.star = heroInfo.star;
             hero.level = heroInfo.level;
             hero.heroState = 1;//标记为出战
             hero.pos = heroIndex;// 标记出战位置
@@ -212,7 +212,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             for (int i = 0; i < myArmy.GetHeroCount(); i++)
             {
                 HeroInfo heroInfo = myArmy.GetHero(i);
-                if (heroInfo.presence == false)
+                if (heroInfo.HasValue == false)
                 {
                     continue;
                 }

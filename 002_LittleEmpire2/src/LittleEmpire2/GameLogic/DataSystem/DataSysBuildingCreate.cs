@@ -105,7 +105,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             {
                 // The count limit depends on the user level. Upgrade level 0 is the build cost of
                 // a new building.
-                PBBuildingCountConf countConf = App.Instance.configMgr.GetBuildingCountConf(buildingConf.gId, dsUser.userData.level);
+                PBBuildingCountConf countConf = App.Instance.configMgr.GetBuildingCountConf(buildingConf.gId, dsUser.user.level);
                 BuildingCreateInfo info = new BuildingCreateInfo();
                 PBBuildingUpgradeConf upgradeConf = App.Instance.configMgr.GetBuildingUpgradeConf(buildingConf.gId, 0);
                 info.type = buildingConf.gId;
@@ -124,7 +124,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     info.mojoCost = App.Instance.configMgr.GetCostMojo(upgradeConf);
                     info.timeleft = upgradeConf.useTime;
                     info.unlockLevel = upgradeConf.userLevel;
-                    if (dsUser.userData.level < upgradeConf.userLevel)
+                    if (dsUser.user.level < upgradeConf.userLevel)
                     {
                         info.isLocked = true;
                     }else
@@ -142,7 +142,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     }
 
                     DataSysUser vo = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-                    if(vo.userData.gold < info.goldCost)
+                    if(vo.user.gold < info.goldCost)
                     {
                         info.goldNotEnough = true;
                     }else
@@ -150,7 +150,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                         info.goldNotEnough = false;
                     }
 
-                    if (vo.userData.mojo < info.mojoCost)
+                    if (vo.user.mojo < info.mojoCost)
                     {
                         info.mojoNotEnough = true;
                     }

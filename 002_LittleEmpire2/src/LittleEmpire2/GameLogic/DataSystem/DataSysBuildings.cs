@@ -66,26 +66,26 @@ namespace LittleEmpire2.GameLogic.DataSystem
             bool b = false;
             foreach (BuildingInfo item in lastRecord)
             {
-                if (item.Key == building.dataId)
+                if (item.Key == building.DataID)
                 {
-                    item.Position = building.uiInfo.transform.position;                    
+                    item.Position = building.DisplayObject.transform.position;                    
                     b = true;
                 }
             }
             if (!b)
             {
                 BuildingInfo tmp = new BuildingInfo();
-                tmp.Key = building.dataId;
-                tmp.Position = building.uiInfo.transform.position;                
+                tmp.Key = building.DataID;
+                tmp.Position = building.DisplayObject.transform.position;                
                 lastRecord.Add(tmp);
             }
 
             foreach (PBViewBuilding vo in buildingList)
             {
-                if (vo.key == building.dataId)
+                if (vo.key == building.DataID)
                 {
-                    vo.centerX = building.uiInfo.transform.position.x;
-                    vo.centerY = building.uiInfo.transform.position.z;
+                    vo.centerX = building.DisplayObject.transform.position.x;
+                    vo.centerY = building.DisplayObject.transform.position.z;
                 }
             }
         }

@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		public string GetLocalAccountFormationPath()
 		{
 			DataSysLocalAccount dataSysLocalAccount = App.Instance.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
-			string text = LittleEmpire2.Base.ResMgr.BundleMgr.cacheDataPath + "record/" + dataSysLocalAccount.currentAccountIid + "/";
+			string text = LittleEmpire2.Base.ResMgr.BundleMgr.m_strLocalBundlePath + "record/" + dataSysLocalAccount.currentAccountIid + "/";
 			if (!System.IO.Directory.Exists(text))
 			{
 				System.IO.Directory.CreateDirectory(text);
@@ -163,7 +163,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 					}
 					else
 					{
-						layoutData.warriorLayoutData.Add(characterDataComp.characterIDs.soldierId);
+						layoutData.warriorLayoutData.Add((int)characterDataComp.characterIDs.soldierId);
 						layoutData.warriorLayoutData.Add(characterDataComp.gridRect.m_x);
 						layoutData.warriorLayoutData.Add(characterDataComp.gridRect.m_y);
 					}

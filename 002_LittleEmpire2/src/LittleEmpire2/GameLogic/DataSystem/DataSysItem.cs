@@ -104,7 +104,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
             DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
-            foreach (PBViewItem item in userData.pbUser.items)
+            foreach (PBViewItem item in userData.user.items)
             {
                 if (item.active == 0)
                 {
@@ -123,7 +123,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
             DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
-            foreach (PBViewItem item in user.pbUser.items)
+            foreach (PBViewItem item in user.user.items)
             {
                 if (item.leftTime > 0)
                 {
@@ -203,7 +203,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             int count = 0;
             DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-            foreach (PBViewItem item in userData.pbUser.items)
+            foreach (PBViewItem item in userData.user.items)
             {
                 if (item.gid == 50000001)
                 {
@@ -222,7 +222,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             int count = 0;
             DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-            foreach (PBViewItem item in userData.pbUser.items)
+            foreach (PBViewItem item in userData.user.items)
             {
                 if (item.gid == id)
                 {
@@ -235,7 +235,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public long GetItemId(int id)
         {
             DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-            foreach (PBViewItem item in userData.pbUser.items)
+            foreach (PBViewItem item in userData.user.items)
             {
                 if (item.gid == id)
                 {
@@ -249,7 +249,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             int count = 0;
             DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-            foreach (PBViewItem item in userData.pbUser.items)
+            foreach (PBViewItem item in userData.user.items)
             {
                 if (item.gid == ID && item.active == 0)
                 {
@@ -262,7 +262,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public PBViewItem GetCurSkillFragment()
         {
             DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-            foreach (PBViewItem item in userData.pbUser.items)
+            foreach (PBViewItem item in userData.user.items)
             {
                 if (item.gid == 50000002)
                 {

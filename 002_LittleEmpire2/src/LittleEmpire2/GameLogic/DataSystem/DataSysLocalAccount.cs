@@ -59,6 +59,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         public long currentAccountIid;
         public int currentLoginedServerId;
+        public int suggestedServerId;
 
         private ProtobufSerializer serializer = new ProtobufSerializer();
         private string recordFilePath;
@@ -296,7 +297,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         public void InitRecordPath()
         {
-            recordFilePath = BundleMgr.cacheDataPath + "record/";
+            recordFilePath = BundleMgr.m_strLocalBundlePath + "record/";
             if (!Directory.Exists(recordFilePath))
             {
                 Directory.CreateDirectory(recordFilePath);
@@ -429,7 +430,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             string recordFile = "conf.data";
 
-            string filePath = BundleMgr.cacheDataPath + "record/" + recordFile;
+            string filePath = BundleMgr.m_strLocalBundlePath + "record/" + recordFile;
             MemoryStream m_Stream = new MemoryStream(2048);
 
             serializer.Serialize(m_Stream, serverConf);
@@ -462,7 +463,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             string recordFile = "conf.data";
 
-            string filePath = BundleMgr.cacheDataPath + "record/" + recordFile;
+            string filePath = BundleMgr.m_strLocalBundlePath + "record/" + recordFile;
             if (!File.Exists(filePath))
             {
                 return null;

@@ -36,7 +36,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         public void InitRecordPath()
         {
-            mFilePath = LittleEmpire2.Base.ResMgr.BundleMgr.mPersistentDataPath + "record/";
+            mFilePath = LittleEmpire2.Base.ResMgr.BundleMgr.m_strLocalBundlePath + "record/";
             if (!Directory.Exists(mFilePath))
             {
                 Directory.CreateDirectory(mFilePath);

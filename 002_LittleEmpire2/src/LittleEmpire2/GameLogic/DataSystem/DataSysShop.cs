@@ -40,7 +40,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public PBViewUserBuyRecord GetBuyRecord(int pGoodsId)
         {
             DataSysUser tSys = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
-            List<PBViewUserBuyRecord> tRecord = tSys.mUserInfo.buyRecord;
+            List<PBViewUserBuyRecord> tRecord = tSys.user.buyRecord;
             foreach (PBViewUserBuyRecord tTemp in tRecord)
             {
                 if (tTemp.gid == pGoodsId)

@@ -66,7 +66,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             allUpgradeInfo.Clear();
             var buildingObj = App.Instance.LogicSceneMgr.GetObjByServerId(serverId);
             var dataComp = buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-            var buildingConfig = App.Instance.configMgr.GetBuildingConf(dataComp.buildingInfo.type);
+            var buildingConfig = App.Instance.configMgr.GetBuildingConf(dataComp.erl.type);
             var dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             List<PBBuildingProductionConf> sortList = new List<PBBuildingProductionConf>();
             List<PBBuildingProductionConf> originList = new List<PBBuildingProductionConf>();
@@ -100,16 +100,16 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 if(level == config.productionLevel)
                 {
                     SoldierUpgradeInfo info = new SoldierUpgradeInfo();
-                    info.productionID = config.productionId;
+                    info.productionID = (uint)config.productionId;
                     info.productionLevel = config.productionLevel;
-                    info.levelCost = App.Instance.configMgr.GetCostGold(config);
-                    var soldierConfig = App.Instance.configMgr.GetWarriorConf(info.productionID,0);
+                    info.levelCost = (uint)App.Instance.configMgr.GetCostGold(config);
+                    var soldierConfig = App.Instance.configMgr.GetWarriorConf((int)info.productionID,0);
                     info.currentCount = dataSysWarrior.GetSoldierCount(config.productionId);
                     info.currentPopulation = soldierConfig.population;
                     info.totalTime = config.useTime;
                     // requestBuildingLevel is set in both branches, so a locked entry can still
                     // show the level it needs.
-                    if(dataComp.buildingInfo.level >= config.buildingLevel)
+                    if(dataComp.erl.level >= config.buildingLevel)
                     {
                         info.isLocked = false;
                         info.requestBuildingLevel = config.buildingLevel;

@@ -230,7 +230,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public void LoadLocalSetting()
         {
-            string path = BundleMgr.PersistentPath + "record/Setting";
+            string path = BundleMgr.m_strLocalBundlePath + "record/Setting";
             if (File.Exists(path))
             {
                 FileStream stream = new FileStream(path, FileMode.Open);
@@ -327,11 +327,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 foreach (PBViewUserSimple friend in create.friends)
                 {
                     FriendInfo info = new FriendInfo();
-                    info.userInfo = friend;
+                    info.User = friend;
                     // Dictionary.Add throws on a duplicate id, so a create carrying an already
                     // known friend, invite or task aborts the rest of this method, including the
                     // change event.
-                    friendSys.friends.Add(info.userInfo.id, info);
+                    friendSys.Friends.Add(info.User.id, info);
                 }
             }
             if (create.invites.Count != 0)
@@ -340,8 +340,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 foreach (PBViewUserSimple invite in create.invites)
                 {
                     InviteUserInfo info = new InviteUserInfo();
-                    info.userInfo = invite;
-                    friendSys.invites.Add(info.userInfo.id, info);
+                    info.User = invite;
+                    friendSys.InviteUsers.Add(info.User.id, info);
                 }
             }
             if (create.tasks.Count != 0)
@@ -350,10 +350,10 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 foreach (PBViewUserTask task in create.tasks)
                 {
                     TaskInfo info = new TaskInfo();
-                    info.task = task;
-                    info.status = 1;
+                    info.mainTask = task;
+                    info.trackState = 1;
                     // New tasks start with status 1.
-                    taskSys.tasks.Add((long)task.taskGid, info);
+                    taskSys.mainTaskList.Add((long)task.taskGid, info);
                 }
             }
 
@@ -536,8 +536,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 DataSysTaskList taskSys = App.Instance.DataSysMgr.GetDataSys(16) as DataSysTaskList;
                 foreach (PBViewUserTask task in update.tasks)
                 {
-                    if (taskSys.tasks.ContainsKey((long)task.taskGid))
-                        taskSys.tasks[(long)task.taskGid].task = task;
+                    if (taskSys.mainTaskList.ContainsKey((long)task.taskGid))
+                        taskSys.mainTaskList[(long)task.taskGid].mainTask = task;
                 }
             }
 
@@ -546,8 +546,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 DataSysTaskList taskSys = App.Instance.DataSysMgr.GetDataSys(16) as DataSysTaskList;
                 foreach (PBViewUserDailyTask task in update.dailytasks)
                 {
-                    if (taskSys.dailyTasks.ContainsKey((long)task.taskGid))
-                        taskSys.dailyTasks[(long)task.taskGid].dailyTask = task;
+                    if (taskSys.dailyTaskList.ContainsKey((long)task.taskGid))
+                        taskSys.dailyTaskList[(long)task.taskGid].dailyTask = task;
                 }
             }
 
@@ -717,7 +717,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 // Friends and invites are deleted by id alone; removing an unknown id is a no-op.
                 foreach (long friendId in delete.friends)
                 {
-                    friendSys.friends.Remove(friendId);
+                    friendSys.Friends.Remove(friendId);
                 }
             }
             if (delete.invites.Count != 0)
@@ -725,7 +725,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 DataSysFriends friendSys = App.Instance.DataSysMgr.GetDataSys(105) as DataSysFriends;
                 foreach (long inviteId in delete.invites)
                 {
-                    friendSys.invites.Remove(inviteId);
+                    friendSys.InviteUsers.Remove(inviteId);
                 }
             }
             // Deleted tasks are treated as completed. They are pushed onto the stack and only the
@@ -733,19 +733,19 @@ namespace LittleEmpire2.GameLogic.DataSystem
             if (delete.tasks.Count != 0)
             {
                 DataSysTaskList taskSys = App.Instance.DataSysMgr.GetDataSys(16) as DataSysTaskList;
-                taskSys.completedTasks.Clear();
+                taskSys.batchMainTaskStack.Clear();
                 foreach (PBViewUserTask task in delete.tasks)
                 {
-                    taskSys.tasks.Remove((long)task.taskGid);
-                    taskSys.completedTasks.Push(task);
+                    taskSys.mainTaskList.Remove((long)task.taskGid);
+                    taskSys.batchMainTaskStack.Push(task);
                 }
                 // Reached only when tasks is non-empty, so the Pop has at least one entry.
                 TaskCompleteFrame frame = App.Instance.GUIFrameMgr.GetFrame(39) as TaskCompleteFrame;
-                PBViewUserTask completed = taskSys.completedTasks.Pop();
-                frame.taskGid = completed.taskGid;
+                PBViewUserTask completed = taskSys.batchMainTaskStack.Pop();
+                frame.TaskGid = (int)completed.taskGid;
                 App.Instance.GUIFrameMgr.Active(39);
-                if (PlayerUpgradeFrame.Instance.GetShowUpgradeFlag())
-                    PlayerUpgradeFrame.Instance.InitUI();
+                if (PlayerUpgradeFrame.instance.GetShowUpgradeFlag())
+                    PlayerUpgradeFrame.instance.InitUI();
             }
 
             TriggerChangeEvent();

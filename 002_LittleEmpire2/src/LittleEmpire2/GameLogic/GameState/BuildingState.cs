@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.GameState
               // means it is unset.
               if (s_secondID != -1 && s_fristID == (int)GUIFrameID.HeroInformation)
               {
-                  HeroInformationFrame.curBigFrameID = s_secondID;
+                  HeroInformationFrame.curSelectTab = s_secondID;
               }
 
               App.Instance.GUIFrameMgr.Active(s_fristID);
@@ -76,7 +76,7 @@ namespace LittleEmpire2.GameLogic.GameState
               Logger.Log("BuildingCreate");
               var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
               var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
-              if (user.viewUser.buildings.Count > 1)
+              if (user.lastCreate.buildings.Count > 1)
               {
                   Logger.LogError("how can do that???");
               }
@@ -86,29 +86,29 @@ namespace LittleEmpire2.GameLogic.GameState
               // The loop expects exactly one building, which the count check above logs about.
               // After the loop, pBViewBuilding holds the last entry. An empty list leaves it null,
               // and the type lookup after the loop then throws.
-              foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.viewUser.buildings)
+              foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.lastCreate.buildings)
               {
                   pBViewBuilding = v;
-                  builds.buildView.Add(v);
+                  builds.buildingList.Add(v);
 
                   //get operation logicObj
                   if (App.Instance.LogicSceneMgr.OpMgr==null) continue; //on test case
-                  logicObj = (App.Instance.LogicSceneMgr.OpMgr as Operation.CreateBuildingOperation).CurLogicObj;
+                  logicObj = (App.Instance.LogicSceneMgr.OpMgr as Operation.CreateBuildingOperation).createdBuilding;
                   if (logicObj == null) continue; //in teach guide
 
                   // The placeholder object from the create operation takes the server key. After
                   // that, later updates reach it through GetObjByServerId.
-                  logicObj.Key = v.key; ;
+                  logicObj.DataID = v.key; ;
                   var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
-                  dataSys.curBuildingId = logicObj.Key;
+                  dataSys.curBuildingId = logicObj.DataID;
 
                   var dataComponent = logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                  dataComponent.sampleBuilding = v;
-                  logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingConstructingState);
+                  dataComponent.erl = v;
+                  logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingCountdown);
 
                   if (v.type == 10000008 || v.type == 10000010)
                   {
-                      dataSys.AddUnitSoldierInfo(logicObj.Key);
+                      dataSys.AddUnitSoldierInfo(logicObj.DataID);
                   }
 
                   //sound
@@ -134,7 +134,7 @@ namespace LittleEmpire2.GameLogic.GameState
                   //on teach guide
                   if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null )
                   {
-                      if (App.Instance.NewbieGuideMgr.currentNewbieGuide.GuideConf.TargetName == "Camera/Anchor/Panel/MenuPos/ButtonCreateOk")
+                      if (App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "Camera/Anchor/Panel/MenuPos/ButtonCreateOk")
                       {
                           App.Instance.NewbieGuideMgr.NextStep();
                       }
@@ -153,14 +153,14 @@ namespace LittleEmpire2.GameLogic.GameState
                 // building's position.
                 if (config.buildCamera == 1)//for wall and some buildings need camera effect
                 {
-                    ai.SetCacheSurroundingCenterPosition(logicObj.Comps.transform.position);
+                    ai.SetCacheSurroundingCenterPosition(logicObj.DisplayObject.transform.position);
                 }
                   }
                   else
                   {
                 if (config.buildCamera == 1)//for wall and some buildings need camera effect
                 {
-                    ai.PlaySurroundingEffect(logicObj.Comps.transform.position);
+                    ai.PlaySurroundingEffect(logicObj.DisplayObject.transform.position);
                 }
                   }
 
@@ -180,16 +180,16 @@ namespace LittleEmpire2.GameLogic.GameState
               var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
 
               //find destory building. higher and homeland may destory in one cmd
-              foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.delBuilds.buildings)
+              foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.lastDelete.buildings)
               {
                   LogicObj logicObj = App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
                   if (logicObj == null) continue;
 
                   //destory 必须最早入手， 后面有用到product
-                  App.Instance.LogicSceneMgr.DestroyLogicObjImm(logicObj.ID);
+                  App.Instance.LogicSceneMgr.DestroyLogicObjImm(logicObj.UnitID);
 
                   var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
-                  dataSys.DeleteUnit(logicObj.Key);
+                  dataSys.DeleteUnit(logicObj.DataID);
 
                   builds.DelBuilding(v);
                 // Population capacity is recalculated only for these building types. The same type
@@ -213,11 +213,11 @@ namespace LittleEmpire2.GameLogic.GameState
               var update = App.Instance.configMgr.GetBuildingUpgradeConf(type, 0);
               int gold = App.Instance.configMgr.GetCostGold(update);
               int mojo = App.Instance.configMgr.GetCostMojo(update);
-              if (user.userData.gold < gold)
+              if (user.user.gold < gold)
               {
                   flag = false;
               }
-              if (user.userData.mojo < mojo)
+              if (user.user.mojo < mojo)
               {
                   flag = false;
               }
@@ -225,7 +225,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
 
               //count
-              var count = App.Instance.configMgr.GetBuildingCountConf(type, user.userData.level);
+              var count = App.Instance.configMgr.GetBuildingCountConf(type, user.user.level);
               // Stops once the placed count reaches the cap allowed at the player's current level.
               if (App.Instance.LogicSceneMgr.GetBuildingCount(type) >= count.count)
               {
@@ -233,7 +233,7 @@ namespace LittleEmpire2.GameLogic.GameState
               }
 
               //userlevel
-              if (user.userData.level < update.userLevel)
+              if (user.user.level < update.userLevel)
               {
                   flag = false;
               }
@@ -252,7 +252,7 @@ namespace LittleEmpire2.GameLogic.GameState
               var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
               var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
 
-              foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.updateBuilds.buildings)
+              foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.lastUpdate.buildings)
               {
                   builds.UpdateBuilding(v);
                   // Routes by the new status: 0 goes to harvest, 2 to produce, and 4 to upgrade.
@@ -282,8 +282,8 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               LogicObj logicObj =App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
               var p= (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
-              p.sampleBuilding = v;
-              logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingProducingState);
+              p.erl = v;
+              logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingProduce);
 
           // The recruitment unit has to exist already, as added by CreateBuilding or
           // BuildingCreate for these types. If it doesn't, GetUnit's result is dereferenced here.
@@ -291,7 +291,7 @@ namespace LittleEmpire2.GameLogic.GameState
               {
                   var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   SoldierRecruitmentUnit buildingInfo = dataSys.GetUnit(v.key);
-                  buildingInfo.productionState = true;
+                  buildingInfo.mActive = true;
               }
           }
 
@@ -299,8 +299,8 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               LogicObj logicObj =App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
               var p= (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
-              p.sampleBuilding = v;
-              logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingConstructingState);
+              p.erl = v;
+              logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingCountdown);
           }
 
           private void HarvestResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
@@ -312,32 +312,32 @@ namespace LittleEmpire2.GameLogic.GameState
               // always has status 0 here. Each branch replaces sampleBuilding with the new view
               // before calling the helper. The 2 and default branches read it right after, so the
               // replacement has to come first.
-              switch (p.sampleBuilding.status)
+              switch (p.erl.status)
               {
                   case 4:
-                      p.sampleBuilding = v;
+                      p.erl = v;
                       // The upgrade path destroys the old object and creates a new one. logicObj
                       // is reassigned so the final state change applies to the new object, not the
                       // destroyed one.
                       logicObj = HarvestUpgradeResponse(v);
                       break;
                   case 1:
-                      p.sampleBuilding = v;
+                      p.erl = v;
                       HarvestConstructResponse(v);
                       break;
                   case 2:
-                      p.sampleBuilding = v;
+                      p.erl = v;
                       HarvestProduceResponse(v);
                       break;
                   default:
-                      p.sampleBuilding = v;
+                      p.erl = v;
                 // Checks the previous FSM state before the final change to BuildingCreatedState
                 // below. Moving that change above this check would stop the effect from ever
                 // playing.
-                if (p.sampleBuilding.type == 10000002 && logicObj.Fsm.CurState is SampleBuildingProduceCompleteState)
+                if (p.erl.type == 10000002 && logicObj.StateMgr.CurState is SampleBuildingProduceCompleteState)
                 {
                     var fx = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("fxs010")) as GameObject;
-                    var position = logicObj.Comps.transform.position;
+                    var position = logicObj.DisplayObject.transform.position;
                     position.y += 3;
                     fx.transform.position =position ;
                     fx.AddComponent<Deleter>();
@@ -347,7 +347,7 @@ namespace LittleEmpire2.GameLogic.GameState
               }
               // Every harvest path ends with the building in its created state, whichever branch
               // ran.
-              logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingCreatedState);
+              logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
           }
 
 
@@ -357,8 +357,8 @@ namespace LittleEmpire2.GameLogic.GameState
               {
                   var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   SoldierRecruitmentUnit buildingInfo = dataSys.GetUnit(v.key);
-                  buildingInfo.productionState = false;
-                  buildingInfo.productionInfos.Clear();
+                  buildingInfo.mActive = false;
+                  buildingInfo.mProductInfoList.Clear();
 
                   // The unit is removed and added again, so the finished building starts with
                   // fresh recruitment data.
@@ -383,9 +383,9 @@ namespace LittleEmpire2.GameLogic.GameState
               {
                   // Clears the selection when it points at the object about to be destroyed, so
                   // the operation manager keeps no destroyed object.
-                  if (operationMgr.clickSelectedObj == logicObj)
+                  if (operationMgr.selectedBuilding == logicObj)
                   {
-                      operationMgr.clickSelectedObj = null;
+                      operationMgr.selectedBuilding = null;
                   }
               }
 
@@ -393,10 +393,10 @@ namespace LittleEmpire2.GameLogic.GameState
 
               // The position is read from OriginalPos before the object is destroyed, because the
               // data component goes away with it. The new building is placed at the same spot.
-              Vector3 pos = p.OriginalPos;
-              App.Instance.LogicSceneMgr.DestroyLogicObjImm(logicObj.ID);
+              Vector3 pos = p.originalPos;
+              App.Instance.LogicSceneMgr.DestroyLogicObjImm(logicObj.UnitID);
               var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
-                  dataSys.DeleteUnit(logicObj.Key);
+                  dataSys.DeleteUnit(logicObj.DataID);
 
               // The server's center coordinates are overwritten with the stored position. The
               // building's world Z is saved into centerY, which CreateBuilding maps back to Z.
@@ -426,7 +426,7 @@ namespace LittleEmpire2.GameLogic.GameState
               App.Instance.LogicSceneMgr.SetOpMgr(opMgr);
 
               var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-              int beginTerrainId = user.userData.cityLevel;
+              int beginTerrainId = user.user.cityLevel;
 
               // Order matters. The camera is set first because InitGUI and later steps use
               // mainCam. Terrain comes before pathfinding and buildings, which are placed on it.
@@ -463,7 +463,7 @@ namespace LittleEmpire2.GameLogic.GameState
                   bg.SetActive(false);
 
                   //on teach guide
-                  if (App.Instance.NewbieGuideMgr.CurMainGuideType == 1)
+                  if (App.Instance.NewbieGuideMgr.currentNewbieStep == 1)
                   {
                       App.Instance.NewbieGuideMgr.NextStep();
                   }
@@ -498,22 +498,22 @@ namespace LittleEmpire2.GameLogic.GameState
           void ShowTerrainExpand()
           {
               var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-              bool needToDisplay = dataSys.isInitOk;
+              bool needToDisplay = dataSys.IsCityLevelUp;
               if (needToDisplay)
               {
                   //to show congratulations 
-                  var conf = App.Instance.configMgr.GetEnlargeInstanceConf(dataSys.lastShowConCityLevel + 1, 5);
+                  var conf = App.Instance.configMgr.GetEnlargeInstanceConf(dataSys.oldCityLevel + 1, 5);
 
                   if (conf != null && !string.IsNullOrEmpty(conf.sucessHintID))
                   {
-                      ExpandTerrainWinFrame.s_Args.tips = App.Instance.TextMgr.GetMutiText(conf.sucessHintID);
+                      ExpandTerrainWinFrame.instance.expandGoldDesc = App.Instance.TextMgr.GetMutiText(conf.sucessHintID);
                       App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ExpandTerrainWin);
 
-                      dataSys.lastShowConCityLevel = dataSys.userData.cityLevel;
+                      dataSys.oldCityLevel = dataSys.user.cityLevel;
                   }
 
                   // The flag is cleared even when no message is shown.
-                  dataSys.isInitOk = false;
+                  dataSys.IsCityLevelUp = false;
               }
           }
 
@@ -522,7 +522,7 @@ namespace LittleEmpire2.GameLogic.GameState
               var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
               // The monster comes from the config for the next city level at the current progress.
               // If there is no config, nothing is spawned.
-              var conf = App.Instance.configMgr.GetEnlargeInstanceConf(user.userData.cityLevel + 1, user.userData.enlargeProgress);
+              var conf = App.Instance.configMgr.GetEnlargeInstanceConf(user.user.cityLevel + 1, user.user.enlargeProgress);
               if (conf == null)
               {
                   return;
@@ -557,7 +557,7 @@ namespace LittleEmpire2.GameLogic.GameState
               LogicObj logicObj = App.Instance.LogicSceneMgr.GetTerrainObj(beginTerrainId + 1);
               if (logicObj != null)
               {
-                  logicObj.Fsm.ChangeToState((int)Const.TerrainState.TerrainWaitExpandState);
+                  logicObj.StateMgr.ChangeToState((int)Const.TerrainState.TerrainWaitExpandState);
               }
           }
 
@@ -570,10 +570,10 @@ namespace LittleEmpire2.GameLogic.GameState
           public void CreateAvatars()
           {
               LogicObj logicObj = LogicObjFactory.CreateSampleAvatar(SysUtil.CreateGUID(), "NewWorker1");
-              logicObj.Comps.transform.localScale = new Vector3(2f, 2f, 2f);
+              logicObj.DisplayObject.transform.localScale = new Vector3(2f, 2f, 2f);
 
               logicObj = LogicObjFactory.CreateSampleAvatar(SysUtil.CreateGUID(), "NewWorker2");
-              logicObj.Comps.transform.localScale = new Vector3(2f, 2f, 2f);
+              logicObj.DisplayObject.transform.localScale = new Vector3(2f, 2f, 2f);
           }
 
           private void InitGUI()
@@ -589,7 +589,7 @@ namespace LittleEmpire2.GameLogic.GameState
               OpenCachedFrame();
 
               var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-              bool needToShow = user.isInitOk;
+              bool needToShow = user.IsCityLevelUp;
 
               //save badk frames
               if (needToShow)
@@ -611,7 +611,7 @@ namespace LittleEmpire2.GameLogic.GameState
           private void InitBuildings()
           {
               var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
-              foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in builds.buildView)
+              foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in builds.buildingList)
               {
                   CreateBuilding(v);
               }
@@ -632,12 +632,12 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               LogicObj logicObj = LogicObjFactory.CreateSampleBuilding(SysUtil.CreateGUID(), showBuilding.type, showBuilding.level);
               Vector3 pos = new Vector3((float)(showBuilding.centerX), 0, (float)(showBuilding.centerY));
-              logicObj.Comps.transform.position = pos;
-              logicObj.Key = showBuilding.key;
+              logicObj.DisplayObject.transform.position = pos;
+              logicObj.DataID = showBuilding.key;
 
               var p = (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
-              p.sampleBuilding = showBuilding;
-              p.OriginalPos = pos;
+              p.erl = showBuilding;
+              p.originalPos = pos;
 
               if (showBuilding.type == 10000008 || showBuilding.type == 10000010)
               {
@@ -653,8 +653,8 @@ namespace LittleEmpire2.GameLogic.GameState
                       // building.
                       float totalUsetime = 0;
                       SoldierRecruitmentUnit buildingInfo = dataSys.GetUnit(showBuilding.key);
-                      buildingInfo.productionState = false;
-                      buildingInfo.productionInfos.Clear();
+                      buildingInfo.mActive = false;
+                      buildingInfo.mProductInfoList.Clear();
                       foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding.PBViewBuildingProduction pr in showBuilding.productions)
                       {
                           Logger.Log("highlordserver.proto.view.PBViewBuilding.PBViewBuildingProduction");
@@ -663,34 +663,34 @@ namespace LittleEmpire2.GameLogic.GameState
 
                           SoldierProduceInfo spInfo = new SoldierProduceInfo();
                           var buildingPC = App.Instance.configMgr.GetBuildingProductionConf(showBuilding.type, level, pr.production);
-                          spInfo.productCount = pr.productionCount;
+                          spInfo.mCount = pr.productionCount;
                           // Total time for this queue entry is the per-unit time times the count.
                           // For example, 4 units at 12s each come to 48s. The sum over all entries
                           // feeds the elapsed-time calculation below.
-                          spInfo.totalUsedTime = buildingPC.useTime * spInfo.productCount;
-                          spInfo.usedTime = buildingPC.useTime;
-                          spInfo.leftTime = buildingPC.useTime;
-                          totalUsetime += spInfo.totalUsedTime;
+                          spInfo.mHarvestTime = buildingPC.useTime * spInfo.mCount;
+                          spInfo.mCreaterInterTime = buildingPC.useTime;
+                          spInfo.mInterTime = buildingPC.useTime;
+                          totalUsetime += spInfo.mHarvestTime;
 
-                          spInfo.productid = pr.production;
-                          spInfo.buildingId = showBuilding.key;
+                          spInfo.mSoldierId = pr.production;
+                          spInfo.mSoldierUUID = showBuilding.key;
 
-                          var archer = App.Instance.configMgr.GetWarriorConf(spInfo.productid, 0);
+                          var archer = App.Instance.configMgr.GetWarriorConf(spInfo.mSoldierId, 0);
                           spInfo.peopleCount = archer.population;
 
-                          buildingInfo.productionInfos.Add(spInfo);
+                          buildingInfo.mProductInfoList.Add(spInfo);
                       }
                       // Only marks the building as producing when the server sent at least one
                       // production entry. An empty list leaves productionState false.
-                      if (buildingInfo.productionInfos.Count > 0)
+                      if (buildingInfo.mProductInfoList.Count > 0)
                       {
                           // Rebuilds first-item progress after a reload. The queue's total time
                           // minus the server's timeLeft is the time already spent. That spent time
                           // is subtracted from one item's time. Example: 3 items at 10s each give
                           // total 30; timeLeft 25 means 5s spent, so usedTime = 10 - (30 - 25) =
                           // 5.
-                          buildingInfo.productionInfos[0].usedTime = buildingInfo.productionInfos[0].leftTime - (totalUsetime - showBuilding.timeLeft);
-                          buildingInfo.productionState = true;
+                          buildingInfo.mProductInfoList[0].mCreaterInterTime = buildingInfo.mProductInfoList[0].mInterTime - (totalUsetime - showBuilding.timeLeft);
+                          buildingInfo.mActive = true;
                       }
                   }
               }
@@ -820,39 +820,39 @@ namespace LittleEmpire2.GameLogic.GameState
 
 
               Guid id = Guid.NewGuid();
-              cOpMgr.CurLogicObj = LogicObjFactory.CreateSampleBuilding(SysUtil.CreateGUID(), type, 0);
-              cOpMgr.CurBuildingObj = cOpMgr.CurLogicObj;
+              cOpMgr.createdBuilding = LogicObjFactory.CreateSampleBuilding(SysUtil.CreateGUID(), type, 0);
+              cOpMgr.createdBuilding = cOpMgr.createdBuilding;
 
-              Vector3 pos = App.Instance.LogicSceneMgr.FindFreeBuildingPos(cOpMgr.CurBuildingObj);
+              Vector3 pos = App.Instance.LogicSceneMgr.FindFreeBuildingPos(cOpMgr.createdBuilding);
 
               // A zero vector means no free spot was found. The building then goes where the
               // camera's forward ray meets the terrain, with x and z truncated to whole units.
               // OriginalPos isn't set on that path.
               if (pos != Vector3.zero)
               {
-                  cOpMgr.CurLogicObj.Comps.transform.position = pos;
-                  var dc = (cOpMgr.CurBuildingObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
-                  dc.OriginalPos = pos;
+                  cOpMgr.createdBuilding.DisplayObject.transform.position = pos;
+                  var dc = (cOpMgr.createdBuilding.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
+                  dc.originalPos = pos;
               }
               else
               {
                   Ray ray = new Ray(App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.position, App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.forward);
                   pos = App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
-                  cOpMgr.CurLogicObj.Comps.transform.position = new Vector3((int)pos.x, pos.y, (int)pos.z);
+                  cOpMgr.createdBuilding.DisplayObject.transform.position = new Vector3((int)pos.x, pos.y, (int)pos.z);
               }
 
-              var sb = cOpMgr.CurLogicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingCreatingState) as SampleBuildingCreatingState;
+              var sb = cOpMgr.createdBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingCreating) as SampleBuildingCreatingState;
 
               // Building is allowed only when the position isn't forbidden, and only then is it
               // marked as a new building.
-              if (App.Instance.LogicSceneMgr.IsForbidenBuild(pos, cOpMgr.CurBuildingObj))
+              if (App.Instance.LogicSceneMgr.IsForbidenBuild(pos, cOpMgr.createdBuilding))
               {
-                  sb.canConstruct = false;
+                  sb.BtnFlag = false;
               }
               else
               {
-                  sb.canConstruct = true;
-                  sb.createNewBuilding = true;
+                  sb.BtnFlag = true;
+                  sb.camMoved = true;
               }
 
               this.mode = BuildingMode.create;
@@ -873,7 +873,7 @@ namespace LittleEmpire2.GameLogic.GameState
               {
                   TranslateBuildingOperation op = new TranslateBuildingOperation(logicObj);
                   App.Instance.LogicSceneMgr.SetOpMgr(op);
-                  logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingTranslateState);
+                  logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingTransforming);
               }
 
 
@@ -904,13 +904,13 @@ namespace LittleEmpire2.GameLogic.GameState
           public void OutOfBag()
           {
               var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
-              if (builds.bag.Count > 0)
+              if (builds.buildingsToBox.Count > 0)
               {
                   // Takes the oldest building from the bag, returns it to the created state and
                   // removes it from the bag.
-                  LogicObj logicObj = builds.bag[0];
-                  logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingCreatedState);
-                  builds.bag.Remove(logicObj);
+                  LogicObj logicObj = builds.buildingsToBox[0];
+                  logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
+                  builds.buildingsToBox.Remove(logicObj);
               }
               else
               {
@@ -926,11 +926,11 @@ namespace LittleEmpire2.GameLogic.GameState
           public void StoreAllBuildingPos()
           {
               var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
-              builds.oldPos.Clear();
+              builds.uiPositionMap.Clear();
               List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
               foreach (LogicObj logicObj in lst)
               {
-                  builds.oldPos.Add(logicObj.ID, logicObj.Comps.transform.position);
+                  builds.uiPositionMap.Add(logicObj.UnitID, logicObj.DisplayObject.transform.position);
               }
           }
 
@@ -939,16 +939,16 @@ namespace LittleEmpire2.GameLogic.GameState
               var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
               // Ids that no longer match an object are skipped. The saved positions are cleared
               // afterwards.
-              foreach (string id in builds.oldPos.Keys)
+              foreach (string id in builds.uiPositionMap.Keys)
               {
                   LogicObj logicObj = App.Instance.LogicSceneMgr.GetObj(id);
                   if (logicObj != null)
                   {
-                      logicObj.Comps.transform.position = builds.oldPos[id];
+                      logicObj.DisplayObject.transform.position = builds.uiPositionMap[id];
                   }
               }
 
-              builds.oldPos.Clear();
+              builds.uiPositionMap.Clear();
           }
 
           public void ShowAllBuildingsGrounds()
@@ -981,9 +981,9 @@ namespace LittleEmpire2.GameLogic.GameState
                   {
                       // Buildings on their way to the bag keep their state. All others become
                       // movable.
-                      if (!(logicObj.Fsm.CurState is SampleBuildingToBagState))
+                      if (!(logicObj.StateMgr.CurState is SampleBuildingToBagState))
                       {
-                          logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingTranslateState);
+                          logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingTransforming);
                       }
                   }
 
@@ -1001,18 +1001,18 @@ namespace LittleEmpire2.GameLogic.GameState
                   List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
                   foreach (LogicObj logicObj in lst)
                   {
-                      if (!(logicObj.Fsm.CurState is SampleBuildingToBagState))
+                      if (!(logicObj.StateMgr.CurState is SampleBuildingToBagState))
                       {
                           var logicdataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
                           // Selects buildings of the same type that share an exact x or z
                           // coordinate with the base building. The float comparison depends on
                           // positions being snapped.
-                          if (baseObj.Comps.transform.position.x == logicObj.Comps.transform.position.x ||
-                                      baseObj.Comps.transform.position.z == logicObj.Comps.transform.position.z)
+                          if (baseObj.DisplayObject.transform.position.x == logicObj.DisplayObject.transform.position.x ||
+                                      baseObj.DisplayObject.transform.position.z == logicObj.DisplayObject.transform.position.z)
                           {
-                              if (dataC.sampleBuilding.type == logicdataC.sampleBuilding.type)
+                              if (dataC.erl.type == logicdataC.erl.type)
                               {
-                                  logicObj.Fsm.ChangeToState((int)Const.BuildingState.BuildingTranslateState);
+                                  logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingTransforming);
                               }
                           }
                       }
@@ -1028,15 +1028,15 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
               var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
-              dataSys.buildView.Clear();
+              dataSys.buildingList.Clear();
               foreach (LogicObj logicObj in lst)
               {
                   var dataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
                   // The scene position is written back into the view data, with world Z stored as
                   // centerY, matching CreateBuilding.
-                  dataC.sampleBuilding.centerX = logicObj.Comps.transform.position.x;
-                  dataC.sampleBuilding.centerY = logicObj.Comps.transform.position.z;
-                  dataSys.buildView.Add(dataC.sampleBuilding);
+                  dataC.erl.centerX = logicObj.DisplayObject.transform.position.x;
+                  dataC.erl.centerY = logicObj.DisplayObject.transform.position.z;
+                  dataSys.buildingList.Add(dataC.erl);
               }
           }
     }

@@ -36,7 +36,7 @@ namespace LittleEmpire2.GameLogic.GameState
             App.Instance.GUIFrameMgr.Active(GUIFrameID.BundleDownload);
             mDownLoadList.Clear();
             App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).LoadLocalChecksum();
-            App.Instance.WWWFileMgr.LoadWWWFile(BundleMgr.WWWURL + App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).GetChecksumBundleName(),
+            App.Instance.WWWFileMgr.LoadWWWFile(BundleMgr.m_strRemoteBundleUrl + App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).GetChecksumBundleName(),
                 new WWWListener(OnChecksumDownloaded));
 
             mLoadAddition = 0;
@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.GameState
             App.Instance.WWWFileMgr.Shutdown();
             mDownLoadList.Clear();
             App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).LoadLocalChecksum();
-            App.Instance.WWWFileMgr.LoadWWWFile(BundleMgr.WWWURL + App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).GetChecksumBundleName(),
+            App.Instance.WWWFileMgr.LoadWWWFile(BundleMgr.m_strRemoteBundleUrl + App.Instance.BundleChecksumMgr.GetChecksumData(BundleCheckModule.eBasic).GetChecksumBundleName(),
                 new WWWListener(OnChecksumDownloaded));
             mLoadAddition = 0;
         }
@@ -106,18 +106,18 @@ namespace LittleEmpire2.GameLogic.GameState
             string showLog = string.Empty;
             foreach (BundleElement element in mDownLoadList)
             {
-                showLog = showLog + element.BundleName + "          ";
-                App.Instance.WWWFileMgr.LoadWWWFile(GetFileURL(element.BundleName), new WWWListener(OnSingleBundleDownloaded));
+                showLog = showLog + element.name + "          ";
+                App.Instance.WWWFileMgr.LoadWWWFile(GetFileURL(element.name), new WWWListener(OnSingleBundleDownloaded));
             }
 
             //show console log
-            BundleDownloadFrameWapper wapper = frame.WorldObj.GetComponent<BundleDownloadFrameWapper>();
+            BundleDownloadFrameWapper wapper = frame.RootObject.GetComponent<BundleDownloadFrameWapper>();
             wapper.SetTotalInfo(showLog);
         }
 
         string GetFileURL(string name)
         {
-            return BundleMgr.WWWURL + name;
+            return BundleMgr.m_strRemoteBundleUrl + name;
         }
 
         private void OnSingleBundleDownloaded(WWW result)
@@ -129,25 +129,25 @@ namespace LittleEmpire2.GameLogic.GameState
             string console = string.Empty;
             foreach (BundleElement element in mDownLoadList)
             {
-                if (element.BundleName == fileName)
+                if (element.name == fileName)
                 {
-                    element.hasFinishDownload = true;
-                    console = console + "[00ff00]" + element.BundleName + "[-]          ";
+                    element.needDownLoad = true;
+                    console = console + "[00ff00]" + element.name + "[-]          ";
                 }
 
-                if (element.hasFinishDownload)
+                if (element.needDownLoad)
                 {
                     downloaded++;
                 }
                 else
                 {
-                    if (App.Instance.WWWFileMgr.IsDownloading(GetFileURL(element.BundleName)))
+                    if (App.Instance.WWWFileMgr.IsDownloading(GetFileURL(element.name)))
                     {
-                        console = console + "[ffff00]" + element.BundleName + "[-]          ";
+                        console = console + "[ffff00]" + element.name + "[-]          ";
                     }
                     else
                     {
-                        console = console + element.BundleName + "          ";
+                        console = console + element.name + "          ";
                     }
                 }
              }
@@ -160,7 +160,7 @@ namespace LittleEmpire2.GameLogic.GameState
             mLoadAddition = (float)downloaded / (float)mDownLoadList.Count;
 
             BundleDownloadFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BundleDownload) as BundleDownloadFrame;
-            BundleDownloadFrameWapper wapper = frame.WorldObj.GetComponent<BundleDownloadFrameWapper>();         
+            BundleDownloadFrameWapper wapper = frame.RootObject.GetComponent<BundleDownloadFrameWapper>();         
             wapper.SetTotalInfo(console);
             if (mDownLoadList.Count == downloaded)
             {

@@ -32,12 +32,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				// The session token is stored before the account record is saved and the state
 				// changes, so requests made after entering the building state carry it.
 				DataSysUser.Token = loginMsg.response.token;
-				datasys.RefreshCurrentAccountLastLoginedInfo(datasys.GetLastLoginServerID(),QuickLoginFrame.GetInstance().GetLoginedUserName());
+				datasys.RefreshCurrentAccountLastLoginedInfo(datasys.GetLastLoginServerID(),QuickLoginFrame.instance.GetLoginedUserName());
 				datasys.SaveLocalRecordData();
 				CommonResponseHandle.TryParseMailIDs(loginMsg.commonResponse);
 				// The per-user storage path is created before entering the building state, which
 				// may read or write user files.
-				StorageConfig.CURINSWORAGE.CreateCurrentUserPathIfNone();
+				StorageConfig.me.CreateCurrentUserPathIfNone();
 				((LoginState)App.Instance.GameStateMgr.CurrentState).EnterBuildingState();
 			}
 			else
@@ -62,9 +62,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // This looks up a local account by the server's user id. If none exists,
                 // AddOrRefreshLocalAccount receives null.
                 PBViewUserAccount account = datasys.GetLocalAccountByID(user.userInfo.id);
-                datasys.AddOrRefreshLocalAccount(account,datasys.email);
+                datasys.AddOrRefreshLocalAccount(account,datasys.tempPassword);
                 datasys.SetLastLoginedAccountID(user.userInfo.id);
-                datasys.SetLastLoginServerID(datasys.bkMark);
+                datasys.SetLastLoginServerID(datasys.currentLoginedServerId);
 				datasys.SaveLocalRecordData();
             }
 			else
@@ -86,8 +86,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 CommonResponseHandle.Handle(fetchServerMsg.commonResponse);
                 datasys.InitServerList(fetchServerMsg.response.servers);
-                datasys.m_suggestedServerID = fetchServerMsg.response.suggestServerIdInt;
-                datasys.m_userID = fetchServerMsg.response.userId;
+                datasys.suggestedServerId = fetchServerMsg.response.suggestServerIdInt;
+                datasys.currentAccountIid = fetchServerMsg.response.userId;
                 // The -1 default is always replaced: it takes the last server if the reply
                 // specifies one, and the suggested server otherwise.
                 int lastLogedServerID = -1;
@@ -99,39 +99,39 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 {
                     lastLogedServerID = fetchServerMsg.response.suggestServerIdInt;
                 }
-                datasys.m_lastLogedServerID = lastLogedServerID;
+                datasys.currentLoginedServerId = lastLogedServerID;
                 datasys.SetLastLoginServerID(lastLogedServerID);
                 datasys.SetLastLoginedAccountID(fetchServerMsg.response.account.id);
                 // The reply's account email is overwritten with the locally held one before it is
                 // stored.
-                fetchServerMsg.response.account.email = DataSysLocalAccount.m_currentAccountEmail;
+                fetchServerMsg.response.account.email = DataSysLocalAccount.loginedEmail;
                 // A non-empty cached email means account data was cached before this request. That
                 // account is stored under the cached email and given the suggested server instead
                 // of the last one.
-                if (!string.IsNullOrEmpty(datasys.cauchEmail))
+                if (!string.IsNullOrEmpty(datasys.tempPassword))
                 {
-                    datasys.AddOrRefreshLocalAccount(fetchServerMsg.response.account, datasys.cauchEmail);
+                    datasys.AddOrRefreshLocalAccount(fetchServerMsg.response.account, datasys.tempPassword);
                     datasys.ChangeAccountLastLoginServerId(fetchServerMsg.response.account.id, fetchServerMsg.response.suggestServerIdInt);
-                    datasys.UpdataLocalAccountsByUserServerList(fetchServerMsg.response.userServers, fetchServerMsg.response.account, datasys.cauchServerID, datasys.cauchEmail);
+                    datasys.UpdataLocalAccountsByUserServerList(fetchServerMsg.response.userServers, fetchServerMsg.response.account, datasys.tempEmail, datasys.tempPassword);
                 }
                 else
                 {
                     if (datasys.GetLocalAccountByID(fetchServerMsg.response.account.id) == null)
                     {
-                        datasys.AddOrRefreshLocalAccount(fetchServerMsg.response.account, datasys.email);
+                        datasys.AddOrRefreshLocalAccount(fetchServerMsg.response.account, datasys.tempPassword);
                     }
                     datasys.ChangeAccountLastLoginServerId(fetchServerMsg.response.account.id, lastLogedServerID);
-                    datasys.UpdataLocalAccountsByUserServerList(fetchServerMsg.response.userServers, fetchServerMsg.response.account,  datasys.cauchServerID, datasys.email);
+                    datasys.UpdataLocalAccountsByUserServerList(fetchServerMsg.response.userServers, fetchServerMsg.response.account,  datasys.tempEmail, datasys.tempPassword);
                 }
 
                 // For a switched account, the next screen depends on whether the last server
                 // appears in its used servers. No used servers, or no match, leads to choosing a
                 // new server.
-                if (DataSysLocalAccount.m_state == UserLoginState.eAskingServerListForSwitchedAccount)
+                if (DataSysLocalAccount.loginState == UserLoginState.eAskingServerListForSwitchedAccount)
                 {
                     if (fetchServerMsg.response.userServers.Count == 0)
                     {
-                        DataSysLocalAccount.m_state = UserLoginState.eNewAccountHaveNoUsedServer;
+                        DataSysLocalAccount.loginState = UserLoginState.eNewAccountHaveNoUsedServer;
                         App.Instance.GUIFrameMgr.Active(GUIFrameID.ServerSelect);
                     }
                     else
@@ -140,8 +140,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                         {
                             if (info.serverIdInt == lastLogedServerID)
                             {
-                                datasys.m_currentLoginedAccount = datasys.GetLocalAccountByID(fetchServerMsg.response.account.id);
-                                DataSysLocalAccount.m_state = UserLoginState.eHaveToSetNewAccountServerList;
+                                datasys.tempLocalAccountInfo = datasys.GetLocalAccountByID(fetchServerMsg.response.account.id);
+                                DataSysLocalAccount.loginState = UserLoginState.eHaveToSetNewAccountServerList;
                                 App.Instance.GUIFrameMgr.Active(GUIFrameID.ServerSelect);
                                 // This return skips ClearCachedAccountData, so the cached account
                                 // data stays set on this path.
@@ -149,7 +149,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                             }
                         }
                         Logger.LogError("server mistake, switched account have no used server,lastServerIdInt:" + lastLogedServerID);
-                        DataSysLocalAccount.m_state = UserLoginState.eNewAccountHaveNoUsedServer;
+                        DataSysLocalAccount.loginState = UserLoginState.eNewAccountHaveNoUsedServer;
                         App.Instance.GUIFrameMgr.Active(GUIFrameID.ServerSelect);
                     }
                 }
@@ -175,7 +175,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 DataSysLocalAccount datasys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
                 // The password change is applied to the local account, keyed by the cached server
                 // id and email.
-                datasys.ChangeAccountPassword(datasys.cauchServerID, datasys.email);
+                datasys.ChangeAccountPassword(datasys.tempEmail, datasys.tempPassword);
             }
             else
             {
@@ -199,7 +199,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 else
                 {
-                    localAccount.accountName = datasys.cacheName;
+                    localAccount.accountName = datasys.tempUserName;
                 }
 				datasys.SaveLocalRecordData();
 				CreateNameFrame.GetInstance().HandleCreateNameSuccess();

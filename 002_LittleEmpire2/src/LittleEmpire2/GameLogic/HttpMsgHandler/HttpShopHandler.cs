@@ -27,7 +27,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
                 //更新兑换列表UI
                 CommonResponseHandle.Handle(responseMsg.commonResponse);
                 // Only the exchanged item is refreshed here, not the whole shop list.
-                MysteryShopFrame.s_instance.RefreshSingleItemStatus();
+                MysteryShopFrame.mThis.RefreshSingleItemStatus();
             }
             else
             {
@@ -43,7 +43,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             {
                 CommonResponseHandle.Handle(responseMsg.commonResponse);
                 //更新UI
-                MysteryShopFrame.s_instance.AutoRefreshMysteryShopFrame();
+                MysteryShopFrame.mThis.AutoRefreshMysteryShopFrame();
             }
             else
             {
@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             {
                 CommonResponseHandle.Handle(responseMsg.commonResponse);
                 // A manual refresh redraws the whole shop frame.
-                MysteryShopFrame.s_instance.ShowMysteryShopFrame();
+                MysteryShopFrame.mThis.ShowMysteryShopFrame();
             }
             else
             {
@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
                 UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("text_669"));
                 CommonResponseHandle.Handle(changeMessage.commonResponse);
                 //刷新视图
-                ArenaShopFrame.s_instance.RefreshBattleShopExchange();
+                ArenaShopFrame.Instance.RefreshBattleShopExchange();
             }
             else
             {

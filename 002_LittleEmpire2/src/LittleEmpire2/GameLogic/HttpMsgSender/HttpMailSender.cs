@@ -17,7 +17,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 			request.request.ids.AddRange(mailIDList);
 			request.request.type = PBMailOperationMessage.Operation._downloadMail;
 			DumpMailIDList("Send Download Request w/ IDs: ", mailIDList);
-			HttpMailHandler.m_MailOperationCallback = callback;
+			HttpMailHandler.m_onMailOperationReply = callback;
 			HttpMgr.Instance.Request(new HttpMsg(WrapMailOperationRequest(request)));
 		}
 
@@ -28,7 +28,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 			request.request.ids.AddRange(mailIDList);
 			request.request.type = PBMailOperationMessage.Operation._removeMail;
 			DumpMailIDList("Send Delete Request w/ IDs: ", mailIDList);
-			HttpMailHandler.m_MailOperationCallback = callback;
+			HttpMailHandler.m_onMailOperationReply = callback;
 			HttpMgr.Instance.Request(new HttpMsg(WrapMailOperationRequest(request)));
 		}
 
@@ -38,7 +38,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 			request.request.ids.AddRange(mailIDList);
 			request.request.type = isFavorite ? PBMailOperationMessage.Operation._addAttention : PBMailOperationMessage.Operation._removeAttention;
 			DumpMailIDList("Send Set-Favorite(" + isFavorite + ") Request w/ IDs: ", mailIDList);
-			HttpMailHandler.m_MailOperationCallback = callback;
+			HttpMailHandler.m_onMailOperationReply = callback;
 			HttpMgr.Instance.Request(new HttpMsg(WrapMailOperationRequest(request)));
 		}
 
@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 			request.request.ids.AddRange(mailIDList);
 			request.request.type = PBMailOperationMessage.Operation._markAsRead;
 			DumpMailIDList("Send Mark-As-Read Request w/ IDs: ", mailIDList);
-			HttpMailHandler.m_MailOperationCallback = callback;
+			HttpMailHandler.m_onMailOperationReply = callback;
 			HttpMgr.Instance.Request(new HttpMsg(WrapMailOperationRequest(request)));
 		}
 
@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 			request.request.ids.Add(id);
 			request.request.type = PBMailOperationMessage.Operation._getProperty;
 			Logger.Log("Send Get-Property Request w/ ID: " + id);
-			HttpMailHandler.m_MailOperationCallback = callback;
+			HttpMailHandler.m_onMailOperationReply = callback;
 			HttpMgr.Instance.Request(new HttpMsg(WrapMailOperationRequest(request), false, true));
 		}
 

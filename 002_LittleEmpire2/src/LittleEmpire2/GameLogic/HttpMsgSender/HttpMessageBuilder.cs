@@ -41,7 +41,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 			cr.token = DataSysUser.Token;
 			if (cr.token != null)
 			{
-				cr.md5 = MailController.Instance.LocalChecksumOfMails;
+				cr.md5 = MailController.Instance.MailBuffer;
 				Logger.Log("Sent mailing checksum: " + BitConverter.ToString(cr.md5));
 				cr.instanceMd5 = instaceInstance;
 				cr.instanceMd5Specified = true;

@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
 
 			PBMysteryAutoRefreshMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBMysteryAutoRefreshMessage>();
 			// The uid is read from the local user model at send time, so it must be loaded first.
-			msg.request.uid = user.GetModelData().userInfo.id;
+			msg.request.uid = user.user.userInfo.id;
 			
 			PBBaseMessage exmsg = new PBBaseMessage ();
 			exmsg.action = PBBaseMessage.Action.MYSTERY_AUTOREFRESH;

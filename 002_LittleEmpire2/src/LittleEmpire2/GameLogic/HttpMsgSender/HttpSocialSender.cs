@@ -218,7 +218,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         	
         	// Sends the addFriend value already stored in the local model, so the caller sets it
         	// before calling.
-        	msg.request.addFriendNum = user.GetModelData().addFriend;
+        	msg.request.addFriendNum = user.user.addFriend;
         	
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
@@ -237,7 +237,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         	DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         	PBChangeIconMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBChangeIconMessage>();
         	
-        	msg.request.gid = user.GetModelData().userInfo.icon;
+        	msg.request.gid = user.user.userInfo.icon;
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.CHANGEICON;
@@ -255,7 +255,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender{
         	DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         	PBChangeSignMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBChangeSignMessage>();
         	
-        	msg.request.sign = user.GetModelData().userInfo.sign;
+        	msg.request.sign = user.user.userInfo.sign;
         	
         	PBBaseMessage sendMsg = new PBBaseMessage();
             sendMsg.action = PBBaseMessage.Action.CHANGESIGN;

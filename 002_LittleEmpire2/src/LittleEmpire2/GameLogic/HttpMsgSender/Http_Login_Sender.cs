@@ -181,8 +181,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
 			SetChannelRegisterInfo(request);
 			request.inviteCode = email;
-			DataSysLocalAccount.m_InviteCode = email;//获取邀请码
-			localAccountDataSys.m_Password = "123456";
+			DataSysLocalAccount.loginedEmail = email;//获取邀请码
+			localAccountDataSys.tempPassword = "123456";
 			PBGetServerListMessage reqGetServerList = new PBGetServerListMessage();
 			reqGetServerList.request = request;
 
@@ -205,11 +205,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 		public static void SendNewUserGetServerListRequest()
 		{
 			var localAccountDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
-			App.Instance.HttpMgr.ChangeServerURL("http://203.0.113.10:9000/".Replace("http://", string.Empty));//临时添加的针对服务器地址
+			App.Instance.HttpMgr.ChangeServerURL((System.Environment.GetEnvironmentVariable("LE2_SERVER_URL") ?? "http://203.0.113.10:9000/").Replace("http://", string.Empty));//临时添加的针对服务器地址
 			PBGetServerListMessage.PBRequest request = new PBGetServerListMessage.PBRequest();
 			PBGetServerListMessage reqGetServerList = new PBGetServerListMessage();
-			localAccountDataSys.m_Password = "123456";
-			request.password = localAccountDataSys.m_Password;
+			localAccountDataSys.tempPassword = "123456";
+			request.password = localAccountDataSys.tempPassword;
 			request.createNew = true;
 			request.deviceModel = SystemInfo.deviceModel;
 			request.deviceId = SystemInfo.deviceUniqueIdentifier;
@@ -241,8 +241,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 		public static void SendChangePasswordRequest(string email, string oldPwd, string newPwd)
 		{
 			var localAccountDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
-			localAccountDataSys.m_LocalChangedEmail = email;
-			localAccountDataSys.m_LocalChangedPassword = newPwd;
+			localAccountDataSys.tempEmail = email;
+			localAccountDataSys.tempPassword = newPwd;
 
 			PBChangePasswordMessage.PBRequest request = new PBChangePasswordMessage.PBRequest();
 			request.email = email;
@@ -270,7 +270,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 		public static void SendSetNameRequest(string name)
 		{
 			var localAccountDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
-			localAccountDataSys.m_LocalChangedName = name;
+			localAccountDataSys.tempUserName = name;
 
 			PBSetNameMessage reqMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBSetNameMessage>();
 			reqMessage.request.name = name;

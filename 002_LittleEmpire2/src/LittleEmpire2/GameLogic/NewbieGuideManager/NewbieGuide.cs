@@ -14,7 +14,8 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
     /// <summary>
     /// Where the guide hand points. CanvasType is a frame id, ObjPath a child path under that frame
     /// (or a scene object name for types 2 and 4), DisPositionX/Y a pixel offset added to the drawn
-    /// rectangles.
+    /// rectangles. EventName, GuideCount, Delay and LongpressDelay are set per step by
+    /// NewbieGuideMgr and read nowhere.
     /// </summary>
     public class ArrowDesc
     {
@@ -25,6 +26,10 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         public string ObjInstancePath;
         public float DisPositionX = 0;
         public float DisPositionY = 0;
+        public string EventName;
+        public int GuideCount = 0;
+        public int Delay = 0;
+        public int LongpressDelay = 0;
     }
 
     public class TextDesc
@@ -129,11 +134,11 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         /// </summary>
         void SetMainUIBtnEnable(bool enable)
         {
-            if (!App.Instance.NewbieGuideMgr.needSensitiveJump)
+            if (!App.Instance.NewbieGuideMgr.isForce)
                 return;
             GUIFrame type = App.Instance.GUIFrameMgr.GetFrame(MainFrameType);
             if (type == null) return;
-            GameObject PForm = type.gui;
+            GameObject PForm = type.RootObject;
             if (PForm == null || !PForm.activeSelf) return;
             BoxCollider[] collider = PForm.GetAllComponentsInChildren<BoxCollider>();
             foreach (BoxCollider boxCollider in collider)
@@ -152,11 +157,11 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         /// </summary>
         void SetBtnEnable(int canvasType, GameObject instanceObject, bool enable)
         {
-            if (!App.Instance.NewbieGuideMgr.needSensitiveJump)
+            if (!App.Instance.NewbieGuideMgr.isForce)
                 return;
             GUIFrame forms = App.Instance.GUIFrameMgr.GetFrame(mArrowDesc.CanvasType);
             if (forms == null) return;
-            GameObject PForm = forms.gui;
+            GameObject PForm = forms.RootObject;
             if (PForm == null || !PForm.activeSelf) return;
             BoxCollider[] collider = PForm.GetAllComponentsInChildren<BoxCollider>();
             foreach (BoxCollider boxCollider in collider)
@@ -188,7 +193,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         /// </summary>
         void SetInstanceSceneEnable(GameObject instanceObject, bool enable)
         {
-            if (!App.Instance.NewbieGuideMgr.needSensitiveJump)
+            if (!App.Instance.NewbieGuideMgr.isForce)
                 return;
             GameObject root = GameObject.Find("UI Root");
             BoxCollider[] collider = root.GetAllComponentsInChildren<BoxCollider>();
@@ -213,7 +218,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             // instead climbs to 7 and snaps back to 0, a sawtooth with no descent.
             if (mOrder)
             {
-                if (App.Instance.NewbieGuideMgr.CurrentGuide.mArrowDesc.ObjPath == "MainUIS/SoldierBoard/AnchorBottom/WarriorItem1")
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "MainUIS/SoldierBoard/AnchorBottom/WarriorItem1")
                 {
                     mArrowPointerSwingTimes = 7;
                 }
@@ -226,7 +231,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 else
                 {
                     mOrder = false;
-                    if (App.Instance.NewbieGuideMgr.CurrentGuide.mArrowDesc.ObjPath == "MainUIS/SoldierBoard/AnchorBottom/WarriorItem1")
+                    if (App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "MainUIS/SoldierBoard/AnchorBottom/WarriorItem1")
                     {
                         mArrowPointerSwing = 0;
                         mOrder = true;
@@ -245,7 +250,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 case 1:
                     GUIFrame forms = App.Instance.GUIFrameMgr.GetFrame(mArrowDesc.CanvasType);
                     if (forms == null) return;
-                    GameObject PForm = forms.gui;
+                    GameObject PForm = forms.RootObject;
                     if (PForm == null || !PForm.activeSelf) return;
                     string strMP = mArrowDesc.ObjPath;
                     Transform tfMP = PForm.transform.Find(strMP);
@@ -341,13 +346,13 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                         Graphics.DrawTexture(mArrowRectIndex, mArrowTex);
                     }
                     break;
-                // Type 3 slides the hand diagonally instead of pulsing, and only when littleDog is
-                // 1; otherwise the last rectangle set is drawn again.
+                // Type 3 slides the hand diagonally instead of pulsing, and only while guide
+                // 1 (currentNewbieStep) is active; otherwise the last rectangle set is drawn again.
                 case 3:
                     GUIFrame form = App.Instance.GUIFrameMgr.GetFrame(mArrowDesc.CanvasType);
                     if (form == null) return;
                     isClickStart = true;
-                    GameObject PForm_ = form.gui;
+                    GameObject PForm_ = form.RootObject;
                     if (PForm_ == null || !PForm_.activeSelf) return;
                     string str = mArrowDesc.ObjPath;
                     Transform tf_ = PForm_.transform.Find(str);
@@ -365,7 +370,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                     }
                     if (mArrowTex != null)
                     {
-                        if (App.Instance.NewbieGuideMgr.littleDog == 1)
+                        if (App.Instance.NewbieGuideMgr.currentNewbieStep == 1)
                         {
                             if (buf > 0)
                             {
@@ -451,14 +456,14 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         public void Update()
         {
             // Runs only while this guide's game state is current and a story id is pending. A
-            // BuildingState whose buf has reached zero opens the panel at once, without waiting
-            // for the text timer.
+            // BuildingState whose gcTime countdown has reached zero opens the panel at once,
+            // without waiting for the text timer.
             if (this.mScenarioIndex == App.Instance.GameStateMgr.CurrentState.ID
                 && this.mGuideId != 0)
             {
                 var isUpPush = false;
                 if (App.Instance.GameStateMgr.CurrentState is BuildingState
-                    && (App.Instance.GameStateMgr.CurrentState as BuildingState).buf <= 0)
+                    && (App.Instance.GameStateMgr.CurrentState as BuildingState).gcTime <= 0)
                 {
                     isUpPush = true;
                 }
@@ -469,8 +474,8 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                     // Opens the story cover frame and hides the main frame. Clearing mGuideId
                     // means this runs once per guide even when no config matches the id.
                     ScenarioFrame form = (ScenarioFrame) App.Instance.GUIFrameMgr.GetFrame(NewbieCoverFrameType);
-                    form.CurConfig = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(this.mGuideId);
-                    if (form.CurConfig != null)
+                    form.m_config = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(this.mGuideId);
+                    if (form.m_config != null)
                     {
                         App.Instance.GUIFrameMgr.Active(NewbieCoverFrameType);
                         App.Instance.GUIFrameMgr.DeActive(MainFrameType, false);
@@ -498,7 +503,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             {
                 GUIFrame forms = App.Instance.GUIFrameMgr.GetFrame(mArrowDesc.CanvasType);
                 if (forms == null) return;
-                GameObject PForm = forms.gui;
+                GameObject PForm = forms.RootObject;
                 if (PForm == null || !PForm.activeSelf) return;
                 string strMP = mArrowDesc.ObjPath;
                 Transform tfMP = PForm.transform.Find(strMP);

@@ -104,7 +104,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
 
         /// <summary>
         /// Copies the configured text and scenario id onto a step. If the config row is missing,
-        /// the step keeps its default text, scenario id and timeInterval.
+        /// the step keeps its default text, scenario id and mTextStayTimes.
         /// </summary>
         private void SetTextAndModel(NewbieGuide info, PBGuideDetailConf actorModel)
         {
@@ -112,18 +112,18 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             {
                 return;
             }
-            info.guideData.speak = App.Instance.TextMgr.GetMutiText(actorModel.text);
-            info.scenarioId = actorModel.scenarioId;
+            info.mTextDesc.PromptText = App.Instance.TextMgr.GetMutiText(actorModel.text);
+            info.mGuideId = actorModel.scenarioId;
             // A step with a scenario gets a 2-second interval. NextStep refuses to advance while
-            // the current step's timeInterval is above zero, so such a step holds the guide until
+            // the current step's mTextStayTimes is above zero, so such a step holds the guide until
             // that value drops to zero or below.
-            if (info.scenarioId > 0)
+            if (info.mGuideId > 0)
             {
-                info.timeInterval = 2f;
+                info.mTextStayTimes = 2f;
             }
             else
             {
-                info.timeInterval = 0;
+                info.mTextStayTimes = 0;
             }
         }
         /// <summary>
@@ -139,14 +139,14 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 753;
-            info.opType = 4;
-            info.guideData.uiPath = "NoTarget";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 753;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "NoTarget";
+            info.mArrowDesc.EventName = "Pass";
 
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
@@ -167,68 +167,68 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 1;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 5;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonMail";
-            info.guideData.eventName = "MailFrmMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 1;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 5;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BottomRight/ButtonMail";
+            info.mArrowDesc.EventName = "MailFrmMsg";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 1;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 18;
-            info.opType = 4;
-            info.guideData.uiPath = "Tab0:SystemMail/Grid/MailItem(Clone)";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 1;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 18;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Tab0:SystemMail/Grid/MailItem(Clone)";
+            info.mArrowDesc.EventName = "Pass";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 1;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 22;
-            info.opType = 4;
-            info.guideData.uiPath = "AttachmentBtn";
-            info.guideData.eventName = "OnSMUIGetAttachmentBtn";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 1;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 22;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "AttachmentBtn";
+            info.mArrowDesc.EventName = "OnSMUIGetAttachmentBtn";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 1;
-            info.guideData.delay = 300;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 56;
-            info.opType = 4;
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 1;
+            info.mArrowDesc.Delay = 300;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 56;
+            info.mScenarioIndex = 4;
             // This step has no highlight target. It only waits for its event after a delay of 300,
             // the same delay used by the third task step.
-            info.guideData.uiPath = "";
-            info.guideData.eventName = "OnReceiveRewardCloseBtn";
+            info.mArrowDesc.ObjPath = "";
+            info.mArrowDesc.EventName = "OnReceiveRewardCloseBtn";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 1;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 18;
-            info.opType = 4;
-            info.guideData.uiPath = "CloseBtn";
-            info.guideData.eventName = "CloseMailUIFrame";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 1;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 18;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "CloseBtn";
+            info.mArrowDesc.EventName = "CloseMailUIFrame";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -248,67 +248,67 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             NewbieGuide info = new NewbieGuide();
             // Type 2 steps target a scene object by its instance name rather than a UI path, and
             // they have no event name.
-            info.mainViewGuideType = 2;
-            info.guideData.guideCount = 1;  //这一步进入
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 0;
-            info.opType = 4;
-            info.guideData.uiPath = "b_014_heroesaltar_1(Clone)"; //打开界面
-            info.guideData.eventName = "";
+            info.mArrowType = 2;
+            info.mArrowDesc.GuideCount = 1;  //这一步进入
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 0;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "b_014_heroesaltar_1(Clone)"; //打开界面
+            info.mArrowDesc.EventName = "";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
 
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 1; //进入祭坛
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 7;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Anchor/Panel/MenuPos/ButtonFeature4"; //点击祭坛按钮
-            info.guideData.eventName = "BuildingFeature4Msg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 1; //进入祭坛
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 7;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Anchor/Panel/MenuPos/ButtonFeature4"; //点击祭坛按钮
+            info.mArrowDesc.EventName = "BuildingFeature4Msg";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 218;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/GridImprint/SoulItem(Clone)";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 218;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/GridImprint/SoulItem(Clone)";
+            info.mArrowDesc.EventName = "Pass";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 214;
-            info.opType = 4;
-            info.guideData.uiPath = "huawen";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 214;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "huawen";
+            info.mArrowDesc.EventName = "Pass";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 218;
-            info.opType = 4;
-            info.guideData.uiPath = "Close";
-            info.guideData.eventName = "CloseSoulHeroList";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 218;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Close";
+            info.mArrowDesc.EventName = "CloseSoulHeroList";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -328,54 +328,54 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 2;
-            info.guideData.guideCount = 1;  //这一步进入
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 0;
-            info.opType = 4;
-            info.guideData.uiPath = "b_020_herobar_1(Clone)"; //打开招募面板
-            info.guideData.eventName = "";
+            info.mArrowType = 2;
+            info.mArrowDesc.GuideCount = 1;  //这一步进入
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 0;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "b_020_herobar_1(Clone)"; //打开招募面板
+            info.mArrowDesc.EventName = "";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 1; //进入招募
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 7;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Anchor/Panel/MenuPos/ButtonFeature"; //点击招募按钮
-            info.guideData.eventName = "BuildingFeatureMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 1; //进入招募
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 7;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Anchor/Panel/MenuPos/ButtonFeature"; //点击招募按钮
+            info.mArrowDesc.EventName = "BuildingFeatureMsg";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 200;
-            info.opType = 4;
-            info.guideData.uiPath = "1";
-            info.guideData.eventName = "SamllRecruit";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 200;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "1";
+            info.mArrowDesc.EventName = "SamllRecruit";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 214;
-            info.opType = 4;
-            info.guideData.uiPath = "huawen";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 214;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "huawen";
+            info.mArrowDesc.EventName = "Pass";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -395,55 +395,55 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 1;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 5;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonHero";
-            info.guideData.eventName = "ButtonHeroMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 1;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 5;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BottomRight/ButtonHero";
+            info.mArrowDesc.EventName = "ButtonHeroMsg";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 1;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 212;
-            info.opType = 4;
-            info.guideData.uiPath = "HeroListPanel/Grid/HeroItemNewbieGuide";
-            info.guideData.eventName = "ActiveHeroMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 1;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 212;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "HeroListPanel/Grid/HeroItemNewbieGuide";
+            info.mArrowDesc.EventName = "ActiveHeroMsg";
 
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 1;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 213;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/Grid/ChooseHeroItem(Clone)";
-            info.guideData.eventName = "HeroToFightMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 1;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 213;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/Grid/ChooseHeroItem(Clone)";
+            info.mArrowDesc.EventName = "HeroToFightMsg";
 
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 212;
-            info.opType = 4;
-            info.guideData.uiPath = "ButtonClose";
-            info.guideData.eventName = "HeroToBattleClose";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 212;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "ButtonClose";
+            info.mArrowDesc.EventName = "HeroToBattleClose";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -463,14 +463,14 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 5;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonInstance";
-            info.guideData.eventName = "OpenInstanceMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 5;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BottomRight/ButtonInstance";
+            info.mArrowDesc.EventName = "OpenInstanceMsg";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -491,85 +491,85 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 5;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonInstance";
-            info.guideData.eventName = "OpenInstanceMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 5;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BottomRight/ButtonInstance";
+            info.mArrowDesc.EventName = "OpenInstanceMsg";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            // Type 4 steps with opType 11 target chapter and level buttons. Guides 1, 4 and 7
+            // Type 4 steps with mScenarioIndex 11 target chapter and level buttons. Guides 1, 4 and 7
             // differ only in the level button they point at, plus the extra formation steps in 4
             // and 7.
-            info.mainViewGuideType = 4;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 0;
-            info.opType = 11;
-            info.guideData.uiPath = "UI Root/ChapterButtonSet/ChapterButton81000001";
-            info.guideData.eventName = "";
+            info.mArrowType = 4;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 0;
+            info.mScenarioIndex = 11;
+            info.mArrowDesc.ObjPath = "UI Root/ChapterButtonSet/ChapterButton81000001";
+            info.mArrowDesc.EventName = "";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 4;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 0;
-            info.opType = 11;
-            info.guideData.uiPath = "UI Root/LevelCanvas/LevelBtn89000001";
-            info.guideData.eventName = "";
+            info.mArrowType = 4;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 0;
+            info.mScenarioIndex = 11;
+            info.mArrowDesc.ObjPath = "UI Root/LevelCanvas/LevelBtn89000001";
+            info.mArrowDesc.EventName = "";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 53;
-            info.opType = 11;
-            info.guideData.uiPath = "Difficult0/FightButton0";
-            info.guideData.eventName = "";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 53;
+            info.mScenarioIndex = 11;
+            info.mArrowDesc.ObjPath = "Difficult0/FightButton0";
+            info.mArrowDesc.EventName = "";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            // Steps whose paths sit under MainUIS use opType 8. NextStep only advances a step when
-            // its opType matches the current view state's opType, so these steps can only finish
+            // Steps whose paths sit under MainUIS use mScenarioIndex 8. NextStep only advances a step when
+            // its mScenarioIndex matches the current game state's id, so these steps can only finish
             // while that view is showing.
-            info.mainViewGuideType = 3;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 300;
-            info.opType = 8;
-            info.guideData.uiPath = "MainUIS/SoldierBoard/AnchorBottom/WarriorItem1";
-            info.guideData.eventName = "";
+            info.mArrowType = 3;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 300;
+            info.mScenarioIndex = 8;
+            info.mArrowDesc.ObjPath = "MainUIS/SoldierBoard/AnchorBottom/WarriorItem1";
+            info.mArrowDesc.EventName = "";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 300;
-            info.opType = 8;
-            info.guideData.uiPath = "MainUIS/MainPanel/AnchorBottomRight/Confirm";
-            info.guideData.eventName = "BattleConfirmButton";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 300;
+            info.mScenarioIndex = 8;
+            info.mArrowDesc.ObjPath = "MainUIS/MainPanel/AnchorBottomRight/Confirm";
+            info.mArrowDesc.EventName = "BattleConfirmButton";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -591,107 +591,107 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 1;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 5;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonHero";
-            info.guideData.eventName = "ButtonHeroMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 1;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 5;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BottomRight/ButtonHero";
+            info.mArrowDesc.EventName = "ButtonHeroMsg";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 212;
-            info.opType = 4;
-            info.guideData.uiPath = "HeroEquip/Weapon";
-            info.guideData.eventName = "ChangeWeaponMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 212;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "HeroEquip/Weapon";
+            info.mArrowDesc.EventName = "ChangeWeaponMsg";
 
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 408;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/Grid/EquipChooseItem(Clone)";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 408;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/Grid/EquipChooseItem(Clone)";
+            info.mArrowDesc.EventName = "Pass";
 
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 212;
-            info.opType = 4;
-            info.guideData.uiPath = "HeroEquip/Weapon";
-            info.guideData.eventName = "ChangeWeaponMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 212;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "HeroEquip/Weapon";
+            info.mArrowDesc.EventName = "ChangeWeaponMsg";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 206;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Anchor/Panel/ButtonRoot/ButtonStrength";
-            info.guideData.eventName = "EquipInfo_Strength";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 206;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Anchor/Panel/ButtonRoot/ButtonStrength";
+            info.mArrowDesc.EventName = "EquipInfo_Strength";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 216;
-            info.opType = 4;
-            info.guideData.uiPath = "EquipInfo/Button";
-            info.guideData.eventName = "UpgradeEquip";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 216;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "EquipInfo/Button";
+            info.mArrowDesc.EventName = "UpgradeEquip";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 216;
-            info.opType = 4;
-            info.guideData.uiPath = "Close";
-            info.guideData.eventName = "CloseUI";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 216;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Close";
+            info.mArrowDesc.EventName = "CloseUI";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 7);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 212;
-            info.opType = 4;
-            info.guideData.uiPath = "ButtonClose";
-            info.guideData.eventName = "HeroToBattleClose";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 212;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "ButtonClose";
+            info.mArrowDesc.EventName = "HeroToBattleClose";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 8);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -710,80 +710,80 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 5;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonInstance";
-            info.guideData.eventName = "OpenInstanceMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 5;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BottomRight/ButtonInstance";
+            info.mArrowDesc.EventName = "OpenInstanceMsg";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 4;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 0;
-            info.opType = 11;
-            info.guideData.uiPath = "UI Root/ChapterButtonSet/ChapterButton81000001";
-            info.guideData.eventName = "";
+            info.mArrowType = 4;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 0;
+            info.mScenarioIndex = 11;
+            info.mArrowDesc.ObjPath = "UI Root/ChapterButtonSet/ChapterButton81000001";
+            info.mArrowDesc.EventName = "";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 4;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 0;
-            info.opType = 11;
-            info.guideData.uiPath = "UI Root/LevelCanvas/LevelBtn89000002";
-            info.guideData.eventName = "";
+            info.mArrowType = 4;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 0;
+            info.mScenarioIndex = 11;
+            info.mArrowDesc.ObjPath = "UI Root/LevelCanvas/LevelBtn89000002";
+            info.mArrowDesc.EventName = "";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 53;
-            info.opType = 11;
-            info.guideData.uiPath = "Difficult0/FightButton0";
-            info.guideData.eventName = "";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 53;
+            info.mScenarioIndex = 11;
+            info.mArrowDesc.ObjPath = "Difficult0/FightButton0";
+            info.mArrowDesc.EventName = "";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 300;
-            info.opType = 8;
-            info.guideData.uiPath = "MainUIS/MainPanel/AnchorRight/Root/SmallBoard/AutoLoad";
-            info.guideData.eventName = "AutoFormation";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 300;
+            info.mScenarioIndex = 8;
+            info.mArrowDesc.ObjPath = "MainUIS/MainPanel/AnchorRight/Root/SmallBoard/AutoLoad";
+            info.mArrowDesc.EventName = "AutoFormation";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 300;
-            info.opType = 8;
-            info.guideData.uiPath = "MainUIS/MainPanel/AnchorBottomRight/Confirm";
-            info.guideData.eventName = "BattleConfirmButton";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 300;
+            info.mScenarioIndex = 8;
+            info.mArrowDesc.ObjPath = "MainUIS/MainPanel/AnchorBottomRight/Confirm";
+            info.mArrowDesc.EventName = "BattleConfirmButton";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -802,93 +802,93 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
 
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 5;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonInstance";
-            info.guideData.eventName = "OpenInstanceMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 5;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BottomRight/ButtonInstance";
+            info.mArrowDesc.EventName = "OpenInstanceMsg";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 4;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 0;
-            info.opType = 11;
-            info.guideData.uiPath = "UI Root/ChapterButtonSet/ChapterButton81000001";
-            info.guideData.eventName = "";
+            info.mArrowType = 4;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 0;
+            info.mScenarioIndex = 11;
+            info.mArrowDesc.ObjPath = "UI Root/ChapterButtonSet/ChapterButton81000001";
+            info.mArrowDesc.EventName = "";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 4;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 0;
-            info.opType = 11;
-            info.guideData.uiPath = "UI Root/LevelCanvas/LevelBtn89000003";
-            info.guideData.eventName = "";
+            info.mArrowType = 4;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 0;
+            info.mScenarioIndex = 11;
+            info.mArrowDesc.ObjPath = "UI Root/LevelCanvas/LevelBtn89000003";
+            info.mArrowDesc.EventName = "";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 53;
-            info.opType = 11;
-            info.guideData.uiPath = "Difficult0/FightButton0";
-            info.guideData.eventName = "";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 53;
+            info.mScenarioIndex = 11;
+            info.mArrowDesc.ObjPath = "Difficult0/FightButton0";
+            info.mArrowDesc.EventName = "";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 300;
-            info.opType = 8;
-            info.guideData.uiPath = "MainUIS/MainPanel/AnchorRight/Root/SmallBoard/Clear";
-            info.guideData.eventName = "ClearFormation";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 300;
+            info.mScenarioIndex = 8;
+            info.mArrowDesc.ObjPath = "MainUIS/MainPanel/AnchorRight/Root/SmallBoard/Clear";
+            info.mArrowDesc.EventName = "ClearFormation";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 300;
-            info.opType = 8;
-            info.guideData.uiPath = "MainUIS/MainPanel/AnchorRight/Root/SmallBoard/AutoLoad";
-            info.guideData.eventName = "AutoFormation";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 300;
+            info.mScenarioIndex = 8;
+            info.mArrowDesc.ObjPath = "MainUIS/MainPanel/AnchorRight/Root/SmallBoard/AutoLoad";
+            info.mArrowDesc.EventName = "AutoFormation";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 300;
-            info.opType = 8;
-            info.guideData.uiPath = "MainUIS/MainPanel/AnchorBottomRight/Confirm";
-            info.guideData.eventName = "BattleConfirmButton";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 300;
+            info.mScenarioIndex = 8;
+            info.mArrowDesc.ObjPath = "MainUIS/MainPanel/AnchorBottomRight/Confirm";
+            info.mArrowDesc.EventName = "BattleConfirmButton";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 7);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -907,55 +907,55 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0; //进入英雄界面
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 5;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonHero";
-            info.guideData.eventName = "ButtonHeroMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0; //进入英雄界面
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 5;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BottomRight/ButtonHero";
+            info.mArrowDesc.EventName = "ButtonHeroMsg";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0; //点击上阵
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 212;
-            info.opType = 4;
-            info.guideData.uiPath = "HeroListPanel/Grid/HeroItemNewbieGuide";
-            info.guideData.eventName = "ActiveHeroMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0; //点击上阵
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 212;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "HeroListPanel/Grid/HeroItemNewbieGuide";
+            info.mArrowDesc.EventName = "ActiveHeroMsg";
 
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0; //点击阵型（2号位）
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 213;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/Grid/ChooseHeroItem(Clone)";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0; //点击阵型（2号位）
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 213;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/Grid/ChooseHeroItem(Clone)";
+            info.mArrowDesc.EventName = "Pass";
 
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0; //点击关闭
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 212;
-            info.opType = 4;
-            info.guideData.uiPath = "ButtonClose";
-            info.guideData.eventName = "HeroToBattleClose";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0; //点击关闭
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 212;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "ButtonClose";
+            info.mArrowDesc.EventName = "HeroToBattleClose";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -975,79 +975,79 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 5;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonHero";
-            info.guideData.eventName = "ButtonHeroMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 5;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BottomRight/ButtonHero";
+            info.mArrowDesc.EventName = "ButtonHeroMsg";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 212;
-            info.opType = 4;
-            info.guideData.uiPath = "HeroModelPanel/Grid/HeroModelItem(Clone)";
-            info.guideData.eventName = "ClkHeroToBattleMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 212;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "HeroModelPanel/Grid/HeroModelItem(Clone)";
+            info.mArrowDesc.EventName = "ClkHeroToBattleMsg";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 201;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/bg/shuxing/Data/AdvButton";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 201;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/bg/shuxing/Data/AdvButton";
+            info.mArrowDesc.EventName = "Pass";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 204;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/Close";
-            info.guideData.eventName = "ClosePromoteHeroConform";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 204;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/Close";
+            info.mArrowDesc.EventName = "ClosePromoteHeroConform";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 201;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/Close";
-            info.guideData.eventName = "CloseHeroInformation";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 201;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/Close";
+            info.mArrowDesc.EventName = "CloseHeroInformation";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 212;
-            info.opType = 4;
-            info.guideData.uiPath = "ButtonClose";
-            info.guideData.eventName = "HeroToBattleClose";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 212;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "ButtonClose";
+            info.mArrowDesc.EventName = "HeroToBattleClose";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -1069,54 +1069,54 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 5;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonTask";
-            info.guideData.eventName = "OpenTaskListMsg"; //任务
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 5;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BottomRight/ButtonTask";
+            info.mArrowDesc.EventName = "OpenTaskListMsg"; //任务
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 35;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/Grid/item0";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 35;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/Grid/item0";
+            info.mArrowDesc.EventName = "Pass";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 300;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 39;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Anchor/Panel/waikuang";
-            info.guideData.eventName = "TaskCompleteOkMsg"; //查看新手引导ok气泡
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 300;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 39;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Anchor/Panel/waikuang";
+            info.mArrowDesc.EventName = "TaskCompleteOkMsg"; //查看新手引导ok气泡
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 35;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/TaskListClose";
-            info.guideData.eventName = "TaskListCloseMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 35;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/TaskListClose";
+            info.mArrowDesc.EventName = "TaskListCloseMsg";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -1137,79 +1137,79 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 5;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonHero";
-            info.guideData.eventName = "ButtonHeroMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 5;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BottomRight/ButtonHero";
+            info.mArrowDesc.EventName = "ButtonHeroMsg";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 212;
-            info.opType = 4;
-            info.guideData.uiPath = "HeroModelPanel/Grid/HeroModelItem(Clone)";
-            info.guideData.eventName = "ClkHeroToBattleMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 212;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "HeroModelPanel/Grid/HeroModelItem(Clone)";
+            info.mArrowDesc.EventName = "ClkHeroToBattleMsg";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 110;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 201;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/bg/tabSkill";
-            info.guideData.eventName = "TabSkillMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 110;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 201;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/bg/tabSkill";
+            info.mArrowDesc.EventName = "TabSkillMsg";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 201;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/bg/jineng/cost/Add";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 201;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/bg/jineng/cost/Add";
+            info.mArrowDesc.EventName = "Pass";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 201;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/Close";
-            info.guideData.eventName = "CloseHeroInformation";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 201;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/Close";
+            info.mArrowDesc.EventName = "CloseHeroInformation";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 212;
-            info.opType = 4;
-            info.guideData.uiPath = "ButtonClose";
-            info.guideData.eventName = "HeroToBattleClose";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 212;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "ButtonClose";
+            info.mArrowDesc.EventName = "HeroToBattleClose";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -1230,41 +1230,41 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
 
             List<NewbieGuide> ngList = new List<NewbieGuide>();
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 5;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BottomRight/ButtonCreate";
-            info.guideData.eventName = "CreateBuildingFrameMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 5;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BottomRight/ButtonCreate";
+            info.mArrowDesc.EventName = "CreateBuildingFrameMsg";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 10;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Panel/BuildingBoard/panel_bgup/Panel/Grid/NewGuideBuilding";
-            info.guideData.eventName = "CreateBuildingMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 10;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Panel/BuildingBoard/panel_bgup/Panel/Grid/NewGuideBuilding";
+            info.mArrowDesc.EventName = "CreateBuildingMsg";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 6;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Anchor/Panel/MenuPos/ButtonCreateOk";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 6;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Anchor/Panel/MenuPos/ButtonCreateOk";
+            info.mArrowDesc.EventName = "Pass";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -1284,131 +1284,131 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 2;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 0;
-            info.opType = 4;
-            info.guideData.uiPath = "b_017_treasurebox_1(Clone)";
-            info.guideData.eventName = "";
+            info.mArrowType = 2;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 0;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "b_017_treasurebox_1(Clone)";
+            info.mArrowDesc.EventName = "";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 7;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Anchor/Panel/MenuPos/ButtonFeature";
-            info.guideData.eventName = "BuildingFeatureMsg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 7;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Anchor/Panel/MenuPos/ButtonFeature";
+            info.mArrowDesc.EventName = "BuildingFeatureMsg";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 601;
-            info.opType = 4;
-            info.guideData.uiPath = "middle/PanelCombine/CombineGrid/ArtifactCombineItem(Clone)/NewguideFragmentPiece2";
-            info.guideData.eventName = "";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 601;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "middle/PanelCombine/CombineGrid/ArtifactCombineItem(Clone)/NewguideFragmentPiece2";
+            info.mArrowDesc.EventName = "";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 3);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 602;
-            info.opType = 4;
-            info.guideData.uiPath = "Button";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 602;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Button";
+            info.mArrowDesc.EventName = "Pass";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 4);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info); 
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 605;
-            info.opType = 4;
-            info.guideData.uiPath = "Region/Grid/Item(Clone)/icon";
-            info.guideData.eventName = "";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 605;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Region/Grid/Item(Clone)/icon";
+            info.mArrowDesc.EventName = "";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 5);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 300;
-            info.opType = 8;
-            info.guideData.uiPath = "MainUIS/MainPanel/AnchorRight/Root/SmallBoard/AutoLoad";
-            info.guideData.eventName = "AutoFormation";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 300;
+            info.mScenarioIndex = 8;
+            info.mArrowDesc.ObjPath = "MainUIS/MainPanel/AnchorRight/Root/SmallBoard/AutoLoad";
+            info.mArrowDesc.EventName = "AutoFormation";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 6);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 300;
-            info.opType = 8;
-            info.guideData.uiPath = "MainUIS/MainPanel/AnchorBottomRight/Confirm";
-            info.guideData.eventName = "BattleConfirmButton";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 300;
+            info.mScenarioIndex = 8;
+            info.mArrowDesc.ObjPath = "MainUIS/MainPanel/AnchorBottomRight/Confirm";
+            info.mArrowDesc.EventName = "BattleConfirmButton";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 7);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 601;
-            info.opType = 4;
-            info.guideData.uiPath = "ConfirmButton";
-            info.guideData.eventName = "Pass";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 601;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "ConfirmButton";
+            info.mArrowDesc.EventName = "Pass";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 8);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 46;
-            info.opType = 4;
-            info.guideData.uiPath = "Panel/Close";
-            info.guideData.eventName = "OnArtifactInfoCloseBtn";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 46;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Panel/Close";
+            info.mArrowDesc.EventName = "OnArtifactInfoCloseBtn";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 9);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 601;
-            info.opType = 4;
-            info.guideData.uiPath = "Close";
-            info.guideData.eventName = "CloseLootUI";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 601;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Close";
+            info.mArrowDesc.EventName = "CloseLootUI";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 10);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -1430,27 +1430,27 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             List<NewbieGuide> ngList = new List<NewbieGuide>();
 
             NewbieGuide info = new NewbieGuide();
-            info.mainViewGuideType = 2;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 0;
-            info.opType = 4;
-            info.guideData.uiPath = "b_019_warbase_1(Clone)";
-            info.guideData.eventName = "";
+            info.mArrowType = 2;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 0;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "b_019_warbase_1(Clone)";
+            info.mArrowDesc.EventName = "";
             var actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 1);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
 
             info = new NewbieGuide();
-            info.mainViewGuideType = 1;
-            info.guideData.guideCount = 0;
-            info.guideData.delay = 0;
-            info.guideData.longpressDelay = 0;
-            info.guideData.depth = 7;
-            info.opType = 4;
-            info.guideData.uiPath = "Camera/Anchor/Panel/MenuPos/ButtonFeature2";
-            info.guideData.eventName = "BuildingFeature2Msg";
+            info.mArrowType = 1;
+            info.mArrowDesc.GuideCount = 0;
+            info.mArrowDesc.Delay = 0;
+            info.mArrowDesc.LongpressDelay = 0;
+            info.mArrowDesc.CanvasType = 7;
+            info.mScenarioIndex = 4;
+            info.mArrowDesc.ObjPath = "Camera/Anchor/Panel/MenuPos/ButtonFeature2";
+            info.mArrowDesc.EventName = "BuildingFeature2Msg";
             actorModelText = App.Instance.configMgr.GetGuideDetailConf(guideId, 2);
             SetTextAndModel(info, actorModelText);
             ngList.Add(info);
@@ -1517,12 +1517,12 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             }
             // This blocks advancing while the current step's scenario interval has not run out.
             // See SetTextAndModel.
-            if(currentNewbieGuide != null && currentNewbieGuide.timeInterval > 0)
+            if(currentNewbieGuide != null && currentNewbieGuide.mTextStayTimes > 0)
             {
                 return;
             }
             // An index of -1 means the list has not started yet. The first call only starts step 0
-            // and does not check opType.
+            // and does not check mScenarioIndex.
             if (currentNewbieGuideIndex == -1)
             {
                 currentNewbieGuideIndex = 0;
@@ -1533,9 +1533,9 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             {
                 if (currentNewbieGuideIndex == currentGuides.Count - 1)
                 {
-                    // Finishing a step requires the screen to be in the step's opType. Otherwise
+                    // Finishing a step requires the screen to be in the step's mScenarioIndex. Otherwise
                     // the call is dropped and the same step stays active.
-                    if (currentNewbieGuide.opType != App.Instance.GameStateMgr.CurrentState.ID)
+                    if (currentNewbieGuide.mScenarioIndex != App.Instance.GameStateMgr.CurrentState.ID)
                     {
                         return;
                     }
@@ -1560,9 +1560,9 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 }
                 else
                 {
-                    // The opType gate works the same way as on the last step. A mismatched view
+                    // The mScenarioIndex gate works the same way as on the last step. A mismatched view
                     // leaves the index unchanged.
-                    if (currentNewbieGuide.opType != App.Instance.GameStateMgr.CurrentState.ID)
+                    if (currentNewbieGuide.mScenarioIndex != App.Instance.GameStateMgr.CurrentState.ID)
                     {
                         return;
                     }

@@ -41,37 +41,37 @@ namespace LittleEmpire2.GameLogic.Storage {
       // Adding mail item
       var mailCol = new LittleEmpire2.GameLogic.Storage.Data.Mail.v0.MailCollection ();
       var mailItem = new LittleEmpire2.GameLogic.Storage.Data.Mail.v0.MailItem ();
-      mailItem.mailId = 3;
-      mailItem.sender = "Alice";
-      mailItem.content = "How Are You?";
-      mailCol.privateMail.Add (mailItem);
+      mailItem.Id = 3;
+      mailItem.SenderName = "Alice";
+      mailItem.Content = "How Are You?";
+      mailCol.PlayerMailList.Add (mailItem);
 
       mailItem = new LittleEmpire2.GameLogic.Storage.Data.Mail.v0.MailItem ();
-      mailItem.mailId = 10;
-      mailItem.sender = "Bob";
-      mailItem.content = "Fine, thank you. And you?";
-      mailCol.privateMail.Add (mailItem);
+      mailItem.Id = 10;
+      mailItem.SenderName = "Bob";
+      mailItem.Content = "Fine, thank you. And you?";
+      mailCol.PlayerMailList.Add (mailItem);
 
       mailItem = new LittleEmpire2.GameLogic.Storage.Data.Mail.v0.MailItem ();
-      mailItem.mailId = 7;
-      mailItem.sender = "System";
-      mailItem.content = "Welcome to High Lord!";
-      mailCol.systemMail.Add (mailItem);
+      mailItem.Id = 7;
+      mailItem.SenderName = "System";
+      mailItem.Content = "Welcome to High Lord!";
+      mailCol.SystemMailList.Add (mailItem);
 
       // Adding report item
       var reportItem = new LittleEmpire2.GameLogic.Storage.Data.Mail.v0.ReportItem ();
-      reportItem.mailId = 2;
+      reportItem.Id = 2;
       reportItem.playerName = "Carol";
       reportItem.isAttackingWin = true;
 
-      mailCol.reportMail.Add (reportItem);
+      mailCol.AttackReportList.Add (reportItem);
 
       reportItem = new LittleEmpire2.GameLogic.Storage.Data.Mail.v0.ReportItem ();
-      reportItem.mailId = 5;
+      reportItem.Id = 5;
       reportItem.playerName = "Dave";
       reportItem.isAttackingWin = false;
 
-      mailCol.announcementMail.Add (reportItem);
+      mailCol.DefenseReportList.Add (reportItem);
 
       return mailCol;
     }

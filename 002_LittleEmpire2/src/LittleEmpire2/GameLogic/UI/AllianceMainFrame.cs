@@ -87,8 +87,8 @@ namespace LittleEmpire2.GameLogic.UI
             // must already exist by then.
             App.Instance.GUIFrameMgr.Active((int)GUIFrameID.CommonDialog);
          
-            CommonDialogFrame.instance.mContent = "Are you sure to cost 9999999 $ ?";
-            CommonDialogFrame.instance.mIsShowCancelButton = true;
+            CommonDialogFrame.instance.message = "Are you sure to cost 9999999 $ ?";
+            CommonDialogFrame.instance.ShowCancelButton = true;
             // Handlers are added with +=, so opening the dialog again without removing them stacks
             // callbacks and the request can be sent more than once.
             CommonDialogFrame.instance.OnDialogConfirm += new DialogEventHandler(ScienceUpgradeDialogConfirm);
@@ -121,8 +121,8 @@ namespace LittleEmpire2.GameLogic.UI
 
             // Same dialog pattern as the level-up one; the quit request is sent only from the
             // confirm callback.
-            CommonDialogFrame.instance.mContent = "Are you sure to Quit Alliance ?";
-            CommonDialogFrame.instance.mIsShowCancelButton = true;
+            CommonDialogFrame.instance.message = "Are you sure to Quit Alliance ?";
+            CommonDialogFrame.instance.ShowCancelButton = true;
             CommonDialogFrame.instance.OnDialogConfirm += new DialogEventHandler(AllianceQuitDialogConfirm);
         }
 
@@ -131,7 +131,7 @@ namespace LittleEmpire2.GameLogic.UI
             App.Instance.GUIFrameMgr.Active((int)GUIFrameID.CommonDialog);
             // The cancel button flag is not set here, so the dialog keeps whatever value the
             // previous use left.
-            CommonDialogFrame.instance.mContent = "Are you sure to cost 9999999 $ ?";            
+            CommonDialogFrame.instance.message = "Are you sure to cost 9999999 $ ?";            
             CommonDialogFrame.instance.OnDialogConfirm += new DialogEventHandler(ScienceUpgradeDialogConfirm);
 
         }

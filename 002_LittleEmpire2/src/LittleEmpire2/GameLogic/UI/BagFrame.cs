@@ -27,7 +27,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			BagFrame.Instance = this;
 			this.isLogicFrame = true;
-			this.needResBarType = GUIFrame.ENeedResBarType.eNeed;
+			this.needResBarType = ENeedResBarType.eNeed;
 		}
 
 		internal override void RegisterHandlers(GUIMsgMgr msgMgr)

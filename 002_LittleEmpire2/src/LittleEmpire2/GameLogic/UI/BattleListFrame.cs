@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             Instance = this;
             IsExclusive = true;
-            NeedResBar = ENeedResBarType.eNeed;
+            needResBarType = ENeedResBarType.eNeed;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr mgr)
@@ -250,7 +250,7 @@ namespace LittleEmpire2.GameLogic.UI
                     ++i;
                 }
                 CallWapperFunction("ResetBattleItem", null);
-                Transform tm = FrameObject.transform.FindChild(@"Panel/Contents/PvpBoard");
+                Transform tm = RootObject.transform.FindChild(@"Panel/Contents/PvpBoard");
                 int n_foc_count = 0;
                 if (FocusIndex == 8) 
                 {

@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static bool EnoughHerosInBattle()
         {
-            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eUser) as DataSysUser;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             int warriorMaxInBattle = App.Instance.configMgr.GetUserLevelConf(userData.ViewUser.level).battleCount;
 
             int heroNotInBattled = 0;
@@ -132,9 +132,9 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
             
-            if (null != BattleMainFrameSelf.m_battleMainWapper)
+            if (null != BattleMainFrameSelf.RootObject)
             {
-                BattleMainFrameSelf.m_battleMainWapper.GetComponent<BattleMainFrameWapper>().RefreshWarroirNum();
+                BattleMainFrameSelf.RootObject.GetComponent<BattleMainFrameWapper>().RefreshWarroirNum();
             }
         }
 
@@ -159,9 +159,9 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
 
-            if (null != BattleMainFrameSelf.m_battleMainWapper)
+            if (null != BattleMainFrameSelf.RootObject)
             {
-                BattleMainFrameSelf.m_battleMainWapper.GetComponent<BattleMainFrameWapper>().RefreshWarroirNum();
+                BattleMainFrameSelf.RootObject.GetComponent<BattleMainFrameWapper>().RefreshWarroirNum();
             }
         }
 
@@ -172,8 +172,8 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static void InitCarryedWarroirDic(bool bRefresh)
         {
-            DataSysWarrior warriorData = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eWarrior) as DataSysWarrior;
-            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eUser) as DataSysUser;
+            DataSysWarrior warriorData = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             CarriedHero.Clear();
             CarriedWarrior.Clear();
             Dictionary<long, PBViewHero> heroDic = warriorData.GetHeroDic();
@@ -197,9 +197,9 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
 
-            if (bRefresh && null != BattleMainFrameSelf.m_battleMainWapper)
+            if (bRefresh && null != BattleMainFrameSelf.RootObject)
             {
-                BattleMainFrameSelf.m_battleMainWapper.GetComponent<BattleMainFrameWapper>().RefreshWarroirNum();
+                BattleMainFrameSelf.RootObject.GetComponent<BattleMainFrameWapper>().RefreshWarroirNum();
             }
         }
         
@@ -214,7 +214,7 @@ namespace LittleEmpire2.GameLogic.UI
             msgmgr.RegisterHandler(SysUtil.StringToHash("BattleSpeedUp"), HandleBattleSpeedUp);
             msgmgr.RegisterHandler(SysUtil.StringToHash("BattleQuit"), HandleBattleQuit);
             msgmgr.RegisterHandler(SysUtil.StringToHash("BattlePlayPlayBack"), HandleBattlePlayPlayBack);
-            msgmgr.RegisterHandler(SysUtil.StringToHash(GUIAutoSpellMsg.MsgName), HandleAutoSkillManaged);
+            msgmgr.RegisterHandler(SysUtil.StringToHash(GUIAutoSpellMsg.GUIAutoSpellMsgHash), HandleAutoSkillManaged);
             msgmgr.RegisterHandler(SysUtil.StringToHash("BattleConfirmButton"), HandleBattleConfirmButton); 
             msgmgr.RegisterHandler(SysUtil.StringToHash("StartChallenge"), HandleChallenge);
             msgmgr.RegisterHandler(SysUtil.StringToHash("ViewMyFormation"), HandleMyOtherFormation);
@@ -236,7 +236,7 @@ namespace LittleEmpire2.GameLogic.UI
             msgmgr.UnRegisterHandler(SysUtil.StringToHash("BattleSpeedUp"), HandleBattleSpeedUp);
             msgmgr.UnRegisterHandler(SysUtil.StringToHash("BattleQuit"), HandleBattleQuit);
             msgmgr.UnRegisterHandler(SysUtil.StringToHash("BattlePlayPlayBack"), HandleBattlePlayPlayBack);
-            msgmgr.UnRegisterHandler(SysUtil.StringToHash(GUIAutoSpellMsg.MsgName), HandleAutoSkillManaged);
+            msgmgr.UnRegisterHandler(SysUtil.StringToHash(GUIAutoSpellMsg.GUIAutoSpellMsgHash), HandleAutoSkillManaged);
             msgmgr.UnRegisterHandler(SysUtil.StringToHash("BattleConfirmButton"), HandleBattleConfirmButton); 
             msgmgr.UnRegisterHandler(SysUtil.StringToHash("StartChallenge"), HandleChallenge);
             msgmgr.UnRegisterHandler(SysUtil.StringToHash("ViewMyFormation"), HandleMyOtherFormation);
@@ -336,7 +336,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleAutoSkillManaged(GUIMsg msg)
         {
             GUIAutoSpellMsg autoSpellMsg = (GUIAutoSpellMsg)msg;
-            (App.Instance.GameStateMgr.CurrentState as Battle3DState).AutoSpellLeftSide(autoSpellMsg.active);
+            (App.Instance.GameStateMgr.CurrentState as Battle3DState).AutoSpellLeftSide(autoSpellMsg.open);
         }
 
         /// <summary>
@@ -352,7 +352,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysFormantion dataSysFormation = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eFormation) as DataSysFormantion;
+            DataSysFormantion dataSysFormation = App.Instance.DataSysMgr.GetDataSys(DataSysID.Formation) as DataSysFormantion;
             (App.Instance.GameStateMgr.CurrentState as Battle3DState).StartFightScenePrepare();
 
             // Embattle saves the layout locally and sends it to the server. No fight is started
@@ -366,7 +366,7 @@ namespace LittleEmpire2.GameLogic.UI
             else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eArena)
             {
                 BattleResultFrame.viewAlly.Clear();
-                DataSysFormantion dataSysFormantion = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eFormation) as DataSysFormantion;
+                DataSysFormantion dataSysFormantion = App.Instance.DataSysMgr.GetDataSys(DataSysID.Formation) as DataSysFormantion;
                 PBViewLayout viewLayout = dataSysFormantion.GenerateFormantionByActorList();
                 // Takes every fourth entry of heroLayoutData starting at index 0, so an 8-entry
                 // list adds entries 0 and 4 to viewAlly.
@@ -385,7 +385,7 @@ namespace LittleEmpire2.GameLogic.UI
             } else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eLoot)
             {
                 BattleResultFrame.viewAlly.Clear();
-                DataSysFormantion dataSysFormantion = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eFormation) as DataSysFormantion;
+                DataSysFormantion dataSysFormantion = App.Instance.DataSysMgr.GetDataSys(DataSysID.Formation) as DataSysFormantion;
                 PBViewLayout viewLayout = dataSysFormantion.GenerateFormantionByActorList();
                 for (int i = 0; i < viewLayout.heroLayoutData.Count; i += 4)
                 {
@@ -412,7 +412,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eExpand)
             {
-                DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((uint)eDataSystemType.eUser) as DataSysUser;
+                DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                 PBEnlargeInstanceConf enlargeExpandConf = App.Instance.configMgr.GetEnlargeInstanceConf(userData.ViewUser.cityLevel + 1, userData.ViewUser.enlargeProgress);
                 // A missing expand config is only logged. The wallHp read below then throws on
                 // null.

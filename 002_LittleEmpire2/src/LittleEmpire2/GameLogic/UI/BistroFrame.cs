@@ -35,7 +35,7 @@ namespace LittleEmpire2.GameLogic.UI
             needsMaskBG = true;
             removeLastGUIWhenActive = false;
             // This frame asks for the resource bar, unlike the lottery result frame.
-            needResbarType = ENeedResBarType.eNeed;
+            needResBarType = ENeedResBarType.eNeed;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)
@@ -154,7 +154,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Server time updates that arrive while the frame is hidden are ignored; Active
             // resynchronises them instead.
-            if (isActived)
+            if (IsActived)
             {
                 DataSysHeroRecruit.UpdateHeroRecruitCDTimesDependOnServerSyncTime();
                 CallWapperFunction("StartCounting", null);

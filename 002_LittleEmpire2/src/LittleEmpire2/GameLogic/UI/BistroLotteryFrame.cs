@@ -19,7 +19,7 @@ namespace LittleEmpire2.GameLogic.UI
             frame = this;
             needsMaskBG = true;
             removeLastGUIWhenActive = false;
-            needResbarType = ENeedResBarType.eNotNeed;
+            needResBarType = ENeedResBarType.eNotNeed;
             hideLastGUIWhenActive = false;
         }
 

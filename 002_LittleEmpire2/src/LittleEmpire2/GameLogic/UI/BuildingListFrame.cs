@@ -11,14 +11,14 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     class BuildingListFrame : GUIFrame
     {
-        public static BuildingListFrame Instance = null;
+        public static BuildingListFrame instance = null;
 
         private int mCurTab = 1;
         private List<BuildingCreateInfo> mShownInfos = new List<BuildingCreateInfo>();
 
         public BuildingListFrame(int frameID) : base(frameID)
         {
-            Instance = this;
+            instance = this;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)

@@ -98,7 +98,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 // The label is looked up by its path in the prefab. If the prefab hierarchy
                 // changes, this returns null and the next line throws.
-                Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/NameLabel");
+                Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/NameLabel");
                 UILabel label = destObj.gameObject.GetComponent<UILabel>();
                 // Slot 1 is expected to hold a SampleBuildingDataComp. If it does not, data is
                 // null and the next line throws.
@@ -129,7 +129,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         void SetFeatureIcon(string name)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature/Icon");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature/Icon");
             if (destObj != null)
             {
                 destObj.gameObject.GetComponent<UISprite>().spriteName = name;
@@ -138,7 +138,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void SetFeature2Icon(string name)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature2/Icon");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature2/Icon");
             if (destObj != null)
             {
                 destObj.gameObject.GetComponent<UISprite>().spriteName = name;
@@ -147,7 +147,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void SetFeature3Icon(string name)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature3/Icon");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature3/Icon");
             if (destObj != null)
             {
                 destObj.gameObject.GetComponent<UISprite>().spriteName = name;
@@ -156,7 +156,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void SetFeature4Icon(string name)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature4/Icon");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature4/Icon");
             if (destObj != null)
             {
                 destObj.gameObject.GetComponent<UISprite>().spriteName = name;
@@ -165,7 +165,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void SetFeatureText(string name)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature/Label");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature/Label");
             if (destObj != null)
             {
                 destObj.gameObject.GetComponent<UILabel>().text = name;
@@ -174,7 +174,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void SetFeature2Text(string name)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature2/Label");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature2/Label");
             if (destObj != null)
             {
                 destObj.gameObject.GetComponent<UILabel>().text = name;
@@ -183,7 +183,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void SetFeature3Text(string name)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature3/Label");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature3/Label");
             if (destObj != null)
             {
                 destObj.gameObject.GetComponent<UILabel>().text = name;
@@ -192,7 +192,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void SetFeature4Text(string name)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature4/Label");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature4/Label");
             if (destObj != null)
             {
                 destObj.gameObject.GetComponent<UILabel>().text = name;
@@ -202,34 +202,34 @@ namespace LittleEmpire2.GameLogic.UI
 
         /// <summary>
         /// Every Show*Select calls this first, so buttons from a previous building or state never
-        /// linger. It does nothing if darkScreen has not been created yet.
+        /// linger. It does nothing if RootObject has not been created yet.
         /// </summary>
         private void HideAll()
         {
-            if (darkScreen != null)
+            if (RootObject != null)
             {
-                Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonSellBuilding");
+                Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonSellBuilding");
                 destObj.gameObject.SetActive(false);
 
-                destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonSpeedup");
+                destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonSpeedup");
                 destObj.gameObject.SetActive(false);
 
-                destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonTransform");
+                destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonTransform");
                 destObj.gameObject.SetActive(false);
 
-                destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonUpgrade");
+                destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonUpgrade");
                 destObj.gameObject.SetActive(false);
 
-                destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature");
+                destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature");
                 destObj.gameObject.SetActive(false);
 
-                destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature2");
+                destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature2");
                 destObj.gameObject.SetActive(false);
 
-                destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature3");
+                destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature3");
                 destObj.gameObject.SetActive(false);
 
-                destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature4");
+                destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature4");
                 destObj.gameObject.SetActive(false);
             }
         }
@@ -240,7 +240,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void ShowUpgrade(int position, int totalButton)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonUpgrade");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonUpgrade");
             Vector3 tempLocalPos = destObj.localPosition;
             // Even count: x = (position - total/2) * 100 - 50. For 4 buttons this gives -150, -50,
             // 50, 150. For 2 buttons it gives -50, 50.
@@ -265,7 +265,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void ShowSell(int position, int totalButton)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonSellBuilding");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonSellBuilding");
             Vector3 tempLocalPos = destObj.localPosition;
             if (totalButton % 2 == 0)
             {
@@ -286,7 +286,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void ShowTransform(int position, int totalButton)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonTransform");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonTransform");
             Vector3 tempLocalPos = destObj.localPosition;
             if (totalButton % 2 == 0)
             {
@@ -308,7 +308,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void ShowSpeedUp(int position, int totalButton)
         {
 
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonSpeedup");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonSpeedup");
             Vector3 tempLocalPos = destObj.localPosition;
             if (totalButton % 2 == 0)
             {
@@ -329,7 +329,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void ShowBuildingFeature(int position, int totalButton)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature");
             Vector3 tempLocalPos = destObj.localPosition;
             if (totalButton % 2 == 0)
             {
@@ -346,7 +346,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void ShowBuildingFeature2(int position, int totalButton)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature2");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature2");
             Vector3 tempLocalPos = destObj.localPosition;
             if (totalButton % 2 == 0)
             {
@@ -363,7 +363,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void ShowBuildingFeature3(int position, int totalButton)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature3");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature3");
             Vector3 tempLocalPos = destObj.localPosition;
             if (totalButton % 2 == 0)
             {
@@ -380,7 +380,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void ShowBuildingFeature4(int position, int totalButton)
         {
-            Transform destObj = darkScreen.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature4");
+            Transform destObj = RootObject.transform.FindChild("Camera/Anchor/Panel/MenuPos/ButtonFeature4");
             Vector3 tempLocalPos = destObj.localPosition;
             if (totalButton % 2 == 0)
             {
@@ -763,8 +763,8 @@ namespace LittleEmpire2.GameLogic.UI
             // Sell is subscribed to the shared dialog's confirm event. The dialog decides when the
             // callback runs and whether it is removed afterwards.
             CommonDialogFrame.instance.OnDialogConfirm += Sell;
-            CommonDialogFrame.instance.content = info;
-            CommonDialogFrame.instance.hasCancel = true;
+            CommonDialogFrame.instance.message = info;
+            CommonDialogFrame.instance.ShowCancelButton = true;
 
             App.Instance.GUIFrameMgr.Active(499);
             App.Instance.SoundMgr.Play(AudioResources.clickbutton);
@@ -822,8 +822,8 @@ namespace LittleEmpire2.GameLogic.UI
             BuildingUpgradeInfoFrame frame = (App.Instance.GUIFrameMgr.GetFrame(20) as BuildingUpgradeInfoFrame);
 
             BuildingUpgradeInfoData cpt = new BuildingUpgradeInfoData();
-            cpt.buildingType = data.viewData.type;
-            cpt.level = data.viewData.level;
+            cpt.buildingId = data.viewData.type;
+            cpt.buildingLevel = data.viewData.level;
             frame.buildingObj = buildingObj;
             frame.infoData = cpt;
            
@@ -888,7 +888,7 @@ namespace LittleEmpire2.GameLogic.UI
             // opens.
             if (userDataSys.userData.mojo < costInt)
             {
-                ShopFrame.instance.DealInsufficientMojo(null);
+                ShopFrame.Instance.DealInsufficientMojo(null);
                 return;
             }
 
@@ -897,8 +897,8 @@ namespace LittleEmpire2.GameLogic.UI
             info = info.Replace("{0}", costInt.ToString());
 
             CommonDialogFrame.instance.OnDialogConfirm += SpeedUp;
-            CommonDialogFrame.instance.hasCancel = true;
-            CommonDialogFrame.instance.content = info;
+            CommonDialogFrame.instance.ShowCancelButton = true;
+            CommonDialogFrame.instance.message = info;
             App.Instance.GUIFrameMgr.Active(499);
             App.Instance.SoundMgr.Play(AudioResources.clickbutton);
         }

@@ -60,7 +60,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Closing goes through the UI manager by id, so any open path ends in the same
             // teardown.
-            App.Instance.GUIFrameMgr.DeActive((int)eUIID.equipDecompose);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipDecompose);
         }
 
         /// <summary>

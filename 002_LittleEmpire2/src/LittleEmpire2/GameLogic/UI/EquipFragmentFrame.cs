@@ -48,14 +48,14 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void ShowEquipFragmentFrame()
         {
-            App.Instance.GUIFrameMgr.Active((int)eUIID.equipFragment);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipFragment);
         }
 
         void HandleCloseEquipFragment(GUIMsg pMsg)
         {
             // The second argument is false here, unlike the one-argument close used by other
             // screens.
-            App.Instance.GUIFrameMgr.DeActive((int)eUIID.equipFragment, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipFragment, false);
             
             App.Instance.SoundMgr.Play(AudioResources.bubble);
         }

@@ -179,7 +179,7 @@ namespace LittleEmpire2.GameLogic.UI
             // twice.
             if (num > 0)
             {
-                App.Instance.GUIFrameMgr.Active((int)eUIID.EquipChoose);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipChoose);
             }
             else
             {
@@ -188,8 +188,8 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             EquipChooseFrame.viewEquip_id = viewEquip.id;
-            App.Instance.GUIFrameMgr.Active((int)eUIID.EquipChoose);
-            App.Instance.GUIFrameMgr.DeActive((int)eUIID.EquipInfo, false);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipChoose);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipInformation, false);
         }
 
         //计算该道具可用道具个数
@@ -225,10 +225,10 @@ namespace LittleEmpire2.GameLogic.UI
                 // server reply.
                 Http_HeroManagemnet_Sender.SendPBUnEquipHeroMessage(HeroToBattleFrame.equipIndex, HeroToBattleFrame.pbHero.id);
 
-                App.Instance.GUIFrameMgr.DeActive((int)eUIID.EquipInfo, false);
-                if (App.Instance.GUIFrameMgr.IsActive((int)eUIID.EquipChoose))
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipInformation, false);
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EquipChoose))
                 {
-                    App.Instance.GUIFrameMgr.DeActive((int)eUIID.EquipChoose, false);
+                    App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipChoose, false);
                 }
             }
         }
@@ -238,16 +238,16 @@ namespace LittleEmpire2.GameLogic.UI
             EquipUpgradeFrame.viewEquip = viewEquip;
             // The upgrade frame's instance must already exist, or this line throws.
             EquipUpgradeFrame.instance.equipId = viewEquip.id;
-            App.Instance.GUIFrameMgr.Active((int)eUIID.EquipmentUpgrade);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipUpgrade);
             
-            App.Instance.GUIFrameMgr.DeActive((int)eUIID.EquipInfo, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipInformation, false);
         }
 
         void HandleEquipInfo_GemInlay(GUIMsg pMsg)
         {
             GemInlayFrame.pbViewEquip = viewEquip;
-            App.Instance.GUIFrameMgr.Active((int)eUIID.GemInlay);
-            App.Instance.GUIFrameMgr.DeActive((int)eUIID.EquipInfo, false);            
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.GemInlay);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipInformation, false);            
         }
     }
 }

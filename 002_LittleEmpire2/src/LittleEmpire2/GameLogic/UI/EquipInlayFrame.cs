@@ -40,7 +40,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // InitAllTables must run before HideOtherTable so that only the wanted table stays
             // visible.
-            go.GetComponent<EquipInlayFrameWapper>().InitAllTables();
+            RootObject.GetComponent<EquipInlayFrameWapper>().InitAllTables();
 
             CallWapperFunction(UIMessageStr.HideOtherTable, null);
         }
@@ -49,7 +49,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Tables are re-enabled before base.DeActive so the next opening starts from a full
             // set.
-            go.GetComponent<EquipInlayFrameWapper>().EnableAllTable();
+            RootObject.GetComponent<EquipInlayFrameWapper>().EnableAllTable();
             base.DeActive();
         }
     }

@@ -62,7 +62,7 @@ namespace LittleEmpire2.GameLogic.UI {
             // Gold is checked first, so a player short on gold who is also level-capped is sent to
             // the shop prompt.
             if (equipEnhanceConf.enhanceGold > userData.userData.gold) {
-                ShopFrame.instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
+                ShopFrame.Instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
                 return;
             }
             else if (viewEquip.level >= userData.userData.level) {
@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.UI {
             // Only one step's cost is checked here, even though the request may cover several
             // levels.
             if (equipEnhanceConf.enhanceGold > userData.userData.gold) {
-                ShopFrame.instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
+                ShopFrame.Instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
                 return;
             }
             else if (viewEquip.level >= userData.userData.level) {

@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             base.Active();
 
-            go.GetComponent<EquipUpgradeFrameWrapper>().InitAllTables();
+            RootObject.GetComponent<EquipUpgradeFrameWrapper>().InitAllTables();
 
             CallWapperFunction(UIMessageStr.HideOtherTable, null);
         }
@@ -73,7 +73,7 @@ namespace LittleEmpire2.GameLogic.UI
                 SendEquipEnhanceRequest();
             }
             
-            go.GetComponent<EquipUpgradeFrameWrapper>().EnableAllTable();
+            RootObject.GetComponent<EquipUpgradeFrameWrapper>().EnableAllTable();
             base.DeActive();
         }
     }

@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // Only the detail screen is opened; its static fields must already be set by whoever
             // raised the message.
-            App.Instance.GUIFrameMgr.Active((int)eUIID.EquipInfo);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipInformation);
             Logger.Log("ShowEquipmentInfomation - index: " + quickMsg.param);
         }
         

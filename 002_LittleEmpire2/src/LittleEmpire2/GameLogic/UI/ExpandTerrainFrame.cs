@@ -62,7 +62,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public override void Update()
         {
-            if (!mRootObject.activeSelf)
+            if (!RootObject.activeSelf)
             {
                 return;
             }
@@ -94,14 +94,14 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The store frame is pushed before this screen closes, and the request goes out last.
             App.Instance.GUIFrameMgr.PushStoreFrame();
-            App.Instance.GUIFrameMgr.DeActive((int)eUIID.ExpandTerrain, true);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ExpandTerrain, true);
 
             Http_Building_Sender.ExpandTerrainPrepareRequest();
         }
 
         void HandleCloseExpandTerrainMsg(GUIMsg pMsg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)(eUIID.ExpandTerrain), false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ExpandTerrain, false);
             App.Instance.SoundMgr.Play(AudioResources.bubble);
         }        
     }

@@ -49,14 +49,14 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The path to the child object is fixed, so a renamed child makes trans null and the
             // next line throws.
-            Transform trans = mRootObject.transform.FindChild("Camera/Anchor/Panel/DescLabel");
+            Transform trans = RootObject.transform.FindChild("Camera/Anchor/Panel/DescLabel");
             UILabel labaInfo = trans.gameObject.GetComponent<UILabel>();
             labaInfo.text = expandGoldDesc;
         }
 
         void HandleExpandTerrainCloseMsg(GUIMsg pMsg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)eUIID.ExpandTerrainWin, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ExpandTerrainWin, false);
         }
     }
 }

@@ -52,12 +52,12 @@ namespace LittleEmpire2.GameLogic.UI
             // The request is sent, then the window closes without waiting for the reply.
             HttpSocialSender.SendExtendFriendRequset();
 
-            App.Instance.GUIFrameMgr.DeActive((int)eUIID.extendFriend);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ExtendFriend);
         }
 
         void HandleExtendFriendCancelMsg(GUIMsg pMsg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)eUIID.extendFriend);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ExtendFriend);
         }
     }	
 }

@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleCloseFightHeroMsg(GUIMsg pMsg)
         {
             // The one-argument close, unlike the false-flag close used by the fragment screen.
-            App.Instance.GUIFrameMgr.DeActive((int)eUIID.fightHero);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.FightHero);
         }
         
     }

@@ -60,7 +60,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseFindUserMsg(GUIMsg pMsg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)eUIID.findUser);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.FindUser);
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The search name is read from the label under the input field. An empty name sends no
             // request.
-            Transform trans = mRootObject.transform.Find("Anchor/Panel/InputName/Label");
+            Transform trans = RootObject.transform.Find("Anchor/Panel/InputName/Label");
             UILabel labeInput = trans.gameObject.GetComponent<UILabel>();
             string strNeedSearchName = labeInput.text;
             if (string.IsNullOrEmpty(strNeedSearchName))

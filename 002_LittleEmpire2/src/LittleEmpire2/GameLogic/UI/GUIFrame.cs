@@ -73,6 +73,18 @@ namespace LittleEmpire2.GameLogic.UI
         protected bool m_ShouldCloseFuzzy = false;
 
         /// <summary>
+        /// True once the frame has built its layout; subclasses may clear it to have themselves
+        /// set up again.
+        /// </summary>
+        protected bool mIsInitialized = false;
+
+        /// <summary>
+        /// Set on a frame that is being closed but should come back with the frames GUIFrameMgr
+        /// stores next (PushStoreFrame); cleared once stored.
+        /// </summary>
+        public bool ShouldStore = false;
+
+        /// <summary>
         /// Set by the frame's GUIShowAnim: true while the layout is loaded and showing, false once
         /// its camera is disabled.
         /// </summary>
@@ -243,6 +255,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             layerPrefab = cacheLayer ? layer : null;
+            mIsInitialized = true;
         }
 
         /// <summary>
@@ -271,6 +284,7 @@ namespace LittleEmpire2.GameLogic.UI
                 {
                     UnityEngine.Object.Destroy(rootObject);
                     rootObject = null;
+                    mIsInitialized = false;
                 }
             }
         }
@@ -292,6 +306,7 @@ namespace LittleEmpire2.GameLogic.UI
                 rootObject = null;
             }
             layerPrefab = null;
+            mIsInitialized = false;
         }
 
         /// <summary>

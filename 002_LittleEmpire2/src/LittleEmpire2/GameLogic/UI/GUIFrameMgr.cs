@@ -241,7 +241,8 @@ namespace LittleEmpire2.GameLogic.UI
             List<int> frmsID = new List<int>();
             foreach (int i in activeFrames)
             {
-				if(pendingDeActives.Contains(i))
+				// A frame closing now is left out unless it asked to be stored (ShouldStore).
+				if(pendingDeActives.Contains(i) && !frames[i].ShouldStore)
 				{
 					continue;
 				}
@@ -249,6 +250,7 @@ namespace LittleEmpire2.GameLogic.UI
                 {
                     frmsID.Add(i);
                 }
+                frames[i].ShouldStore = false;
             }
             frsInfo.frameIds = frmsID;
 

@@ -30,7 +30,7 @@ namespace LittleEmpire2.GameLogic.UI
             : base(type)
         {
             instance = this;
-            IsPoppedShow = true;
+            IsPopup = true;
 
         }
 
@@ -100,7 +100,7 @@ namespace LittleEmpire2.GameLogic.UI
             Refresh();
             // Whatever this holds is treated as unchanged. Edits made before this point would
             // never be sent.
-            canceledSign = this.FrameObject.GetComponent<PlayerInfoFrameWrapper>().Sign.CurrentText;
+            canceledSign = this.RootObject.GetComponent<PlayerInfoFrameWrapper>().Sign.CurrentText;
         }
         public void Refresh()
         {
@@ -111,7 +111,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             App.Instance.GUIFrameMgr.DeActive(49);
 
-            string newSign = this.FrameObject.GetComponent<PlayerInfoFrameWrapper>().Sign.CurrentText;
+            string newSign = this.RootObject.GetComponent<PlayerInfoFrameWrapper>().Sign.CurrentText;
             // Ordinal comparison, so any change counts, including case or whitespace. A null on
             // both sides compares equal and sends nothing.
             if (String.Compare(newSign,canceledSign)!= 0)
@@ -146,7 +146,7 @@ namespace LittleEmpire2.GameLogic.UI
             : base(type)
         {
             instance = this;
-            IsPoppedShow = true;
+            IsPopup = true;
 
         }
 

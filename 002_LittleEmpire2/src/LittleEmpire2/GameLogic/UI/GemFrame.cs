@@ -22,7 +22,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			instance = this;
 			show_hero = true;
-			need_resource_bar = ENeedResBarType.eNeed;
+			needResBarType = ENeedResBarType.eNeed;
 
 		}
 

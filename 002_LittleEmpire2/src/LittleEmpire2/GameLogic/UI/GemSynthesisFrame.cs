@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.UI
 		/// <summary>
 		/// Starting count of gems to merge, default 1.
 		/// </summary>
-		public static int dfu = 1;//默认选择合成宝石的数量
+		public static int s_synthesisNum = 1;//默认选择合成宝石的数量
 
 		public static long selectedGemId = 0;
 

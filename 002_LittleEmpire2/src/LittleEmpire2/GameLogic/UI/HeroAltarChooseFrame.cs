@@ -40,12 +40,12 @@ namespace LittleEmpire2.GameLogic.UI
             mSelectedHeros = new Dictionary<int, ProtoBuf.IExtensible>();
             mSelectedCounts = new Dictionary<int, int>();
 
-            foreach (var item in HeroAltarFrame.instance.mSelectedHeros)
+            foreach (var item in HeroAltarFrame.Instance.m_selectedIcons)
             {
                 mSelectedHeros.Add(item.Key, item.Value);
             }
 
-            foreach(var item in HeroAltarFrame.instance.mSelectedCounts)
+            foreach(var item in HeroAltarFrame.Instance.m_soulCount)
             {
                 mSelectedCounts.Add(item.Key, item.Value);
             }
@@ -71,7 +71,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void CloseHeroAltarFrame(GUIMsg msg)
         {
-            HeroAltarFrame.instance.RefreshSacrificeChanged(false, mSelectedHeros, mSelectedCounts);
+            HeroAltarFrame.Instance.RefreshSacrificeChanged(false, mSelectedHeros, mSelectedCounts);
             App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.HeroAltarChoose, false);
             App.Instance.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
         }
@@ -79,7 +79,7 @@ namespace LittleEmpire2.GameLogic.UI
         public void ConfirmHeroAltarFrame(GUIMsg msg)
         {
             // Confirm passes false snapshots, so the altar keeps its current selection.
-            HeroAltarFrame.instance.RefreshSacrificeChanged(true, null, null);
+            HeroAltarFrame.Instance.RefreshSacrificeChanged(true, null, null);
             App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.HeroAltarChoose, false);
         }
 

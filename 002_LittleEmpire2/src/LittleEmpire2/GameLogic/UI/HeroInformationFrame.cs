@@ -254,7 +254,7 @@ namespace LittleEmpire2.GameLogic.UI
 
                     // Low gold goes through the shop frame's handler instead of a plain message
                     // box.
-                    ShopFrame.instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
+                    ShopFrame.Instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
                     return;
                 }
             }
@@ -382,7 +382,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            HeroChooseFrame.PosIndex = curSelectHero.pos;
+            HeroChooseFrame.location = curSelectHero.pos;
             App.Instance.GUIFrameMgr.Active(213);
         }
 

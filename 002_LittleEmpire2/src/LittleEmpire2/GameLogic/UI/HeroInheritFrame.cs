@@ -89,7 +89,7 @@ namespace LittleEmpire2.GameLogic.UI
                 App.Instance.GUIFrameMgr.Active(499);
 
                 CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_434");
-                CommonDialogFrame.instance.needEnter = true;
+                CommonDialogFrame.instance.ShowCancelButton = true;
                 // A handler is added on every attempt and never removed here, so repeated attempts
                 // stack up handlers on the shared dialog.
                 CommonDialogFrame.instance.OnDialogConfirm += new DialogEventHandler(HeroInheritDialogConfirm);

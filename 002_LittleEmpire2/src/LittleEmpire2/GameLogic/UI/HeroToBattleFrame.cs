@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             strThis = this;
             needUpdate = true;
-            needResourceBar = ENeedResBarType.eNotNeed;
+            needResBarType = ENeedResBarType.eNotNeed;
         }
 
         public static HeroToBattleFrame strThis = null;
@@ -160,7 +160,7 @@ namespace LittleEmpire2.GameLogic.UI
         void OnHeroModelDragFinish()
         {
           
-            Transform heroModelPanel = cachedObject.transform.FindChild("HeroModelPanel");
+            Transform heroModelPanel = RootObject.transform.FindChild("HeroModelPanel");
 
             // When the dragged item is a hero model clone, the panel snaps back to x = 0 and the
             // page index is left unchanged.
@@ -205,7 +205,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 SetCurHeroData();          
             }
-            Transform heroListPanel = cachedObject.transform.FindChild("HeroListPanel");
+            Transform heroListPanel = RootObject.transform.FindChild("HeroListPanel");
 
             // The slot list scrolls only once the hero's pos is past 6; pos 9 with heroItemWidth
             // 98 moves the list to x = -294 so the selected slot stays in view.
@@ -463,7 +463,7 @@ namespace LittleEmpire2.GameLogic.UI
         void OnArtDataChange(DataSysUser obj)
         {
             // Data changes can arrive while the frame is hidden; nothing is redrawn then.
-            if (cachedObject.activeSelf && curHero != null)
+            if (RootObject.activeSelf && curHero != null)
             {
                 CallWapperFunction("SetHeroEquip", curHero);
                 CallWapperFunction("SetHeroData", curHero);
@@ -480,14 +480,14 @@ namespace LittleEmpire2.GameLogic.UI
 
         void SetOnHeroModelDragFinish()
         {
-            Transform heroModelPanel = cachedObject.transform.FindChild("HeroModelPanel");
+            Transform heroModelPanel = RootObject.transform.FindChild("HeroModelPanel");
             UIScrollView scrollView = heroModelPanel.gameObject.GetComponent<UIScrollView>();
             scrollView.onDragFinished = new UIScrollView.OnDragNotification(OnHeroModelDragFinish);
         }
 
         void SetOnHeroItemDragFinish()
         {
-            Transform heroListPanel = cachedObject.transform.FindChild("HeroListPanel");
+            Transform heroListPanel = RootObject.transform.FindChild("HeroListPanel");
             UIScrollView scrollView = heroListPanel.gameObject.GetComponent<UIScrollView>();
             scrollView.onDragFinished = new UIScrollView.OnDragNotification(OnHeroItemDragFinish);
         }
@@ -809,7 +809,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void SetCurModel()
         {
-            Transform heroModelPanel = cachedObject.transform.FindChild("HeroModelPanel");
+            Transform heroModelPanel = RootObject.transform.FindChild("HeroModelPanel");
             UIScrollView pos = heroModelPanel.GetComponent<UIScrollView>();
             curSelectModelIndex = GetCurHeroIndex();
             SpringPanel.Begin(heroModelPanel.gameObject, new Vector3(curSelectModelIndex * -buttonWidth, 0, 0), 10);

@@ -16,7 +16,7 @@ namespace LittleEmpire2.GameLogic.UI
             ItemInteractionUIFrameInstance = this;
             isRebuildFrame = true;
             isModal = false;
-            needResBar = ENeedResBarType.eIgnore;
+            needResBarType = ENeedResBarType.eIgnore;
         }
 
         public override void Active()

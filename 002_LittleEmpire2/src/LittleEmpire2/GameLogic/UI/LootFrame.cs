@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void HandleUpdateTimeDataFromServer(LittleEmpire2.GameLogic.GameEvent.Event msg)
         {
-            if (isActive)
+            if (IsActived)
             {
                 CallWapperFunction("UpdateWarAvoidItemTime");
             }

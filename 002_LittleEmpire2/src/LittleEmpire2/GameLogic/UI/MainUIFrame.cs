@@ -314,9 +314,9 @@ namespace LittleEmpire2.GameLogic.UI
 		
 		private void OnUserDataChange(DataSysUser dSys)
 		{
-			// Skips updates while hidden. Unlike UpdateMainUIValue, this does not check mFrame for
+			// Skips updates while hidden. Unlike UpdateMainUIValue, this does not check RootObject for
 			// null first.
-			if(this.mFrame.activeSelf) 
+			if(this.RootObject.activeSelf) 
 				UpdateMainUIValue();
 		}
 
@@ -327,7 +327,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void UpdateMainUIValue()
         {
-			if (this.mFrame != null && this.mFrame.activeSelf)
+			if (this.RootObject != null && this.RootObject.activeSelf)
 				CallWapperFunction("UpdateMainUIValue", null);
         }
 
@@ -406,46 +406,46 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			// Find returns null if a button path is renamed in the prefab, and the next line then
 			// throws.
-			Transform trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonCreate");
+			Transform trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonCreate");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonHero");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonHero");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonInventroy");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonInventroy");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonMail");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonMail");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonShop");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonShop");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonExpand");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonExpand");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonInstance");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonInstance");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonTask");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonTask");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonTaskday");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonTaskday");
 			trans.gameObject.SetActive(false);
 			normalState = false;
 		}
 		
 		public void ContractState()
 		{
-			Transform trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonCreate");
+			Transform trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonCreate");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonHero");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonHero");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonInventroy");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonInventroy");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonMail");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonMail");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonShop");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonShop");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonInstance");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonInstance");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonTask");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonTask");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonTaskday");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonTaskday");
 			trans.gameObject.SetActive(false);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonExpand");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonExpand");
 			trans.gameObject.SetActive(true);
 			
 			normalState = false;
@@ -453,23 +453,23 @@ namespace LittleEmpire2.GameLogic.UI
 
 		public void NormalState()
 		{
-			Transform trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonCreate");
+			Transform trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonCreate");
 			trans.gameObject.SetActive(true);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonHero");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonHero");
 			trans.gameObject.SetActive(true);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonInventroy");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonInventroy");
 			trans.gameObject.SetActive(true);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonMail");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonMail");
 			trans.gameObject.SetActive(true);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonShop");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonShop");
 			trans.gameObject.SetActive(true);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonExpand");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonExpand");
 			trans.gameObject.SetActive(true);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonInstance");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonInstance");
 			trans.gameObject.SetActive(true);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonTask");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonTask");
 			trans.gameObject.SetActive(true);
-			trans = mFrame.transform.Find("Camera/Panel/BottomRight/ButtonTaskday");
+			trans = RootObject.transform.Find("Camera/Panel/BottomRight/ButtonTaskday");
 			trans.gameObject.SetActive(true);
 			
 			normalState = true;

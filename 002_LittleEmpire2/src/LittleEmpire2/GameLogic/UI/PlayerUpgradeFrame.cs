@@ -25,7 +25,7 @@ namespace LittleEmpire2.GameLogic.UI
         public PlayerUpgradeFrame(int id) : base(id)
         {
             instance = this;
-            IsPoppedShow = true;
+            IsPopup = true;
         }
 
         public override void Active()

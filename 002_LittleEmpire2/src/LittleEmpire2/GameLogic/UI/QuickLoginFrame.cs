@@ -25,7 +25,7 @@ namespace LittleEmpire2.GameLogic.UI
             instance = this;
             // Not modal, so other frames (the server list, account login) can open while it is
             // shown.
-            this.IsModal = false;            
+            this.isModal = false;            
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)
@@ -203,7 +203,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Returns what the label shows, which may be empty when no character exists on the
             // server.
-            return this.FrameObject.GetComponent<QuickLoginFrameWapper>().GetUserName(); 
+            return this.RootObject.GetComponent<QuickLoginFrameWapper>().GetUserName(); 
         }
 
         private void InitUIWithCatchedAccountData()

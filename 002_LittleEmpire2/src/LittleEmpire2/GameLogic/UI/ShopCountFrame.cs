@@ -50,7 +50,7 @@ namespace LittleEmpire2.GameLogic.UI
             Instance = this;
             this.CanESCClose = true;
             this.NeedMoucseFilterLayer = false;
-            this.NeedResBarType = ENeedResBarType.eIgnore;
+            this.needResBarType = ENeedResBarType.eIgnore;
         }
 		
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)

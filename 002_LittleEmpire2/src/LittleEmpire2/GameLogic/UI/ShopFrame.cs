@@ -30,7 +30,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			Instance = this;	
             this.CanESCClose = true;
-            this.NeedResBarType = ENeedResBarType.eNeed;
+            this.needResBarType = ENeedResBarType.eNeed;
 		}
 		
         public int GetMaxBuyNumber(int itemId)
@@ -222,9 +222,9 @@ namespace LittleEmpire2.GameLogic.UI
         public void Refresh(int category, int index = 0)
         {
             this.CurCategory = category;
-            // Needs FrameObject to carry a ShopFrameWrapper; CurPrice is reset after each tab
+            // Needs RootObject to carry a ShopFrameWrapper; CurPrice is reset after each tab
             // refresh.
-            this.FrameObject.GetComponent<ShopFrameWrapper>().RefreshCategory(category, index);
+            this.RootObject.GetComponent<ShopFrameWrapper>().RefreshCategory(category, index);
             this.CurPrice = 0;
         }
 

@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             Instance = this;
             AutoClose = true;
-            mMode = ENeedResBarType.eNeed;
+            needResBarType = ENeedResBarType.eNeed;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)

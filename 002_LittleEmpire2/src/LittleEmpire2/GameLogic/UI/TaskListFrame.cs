@@ -213,7 +213,7 @@ namespace LittleEmpire2.GameLogic.UI
             base.Active();
             CallWapperFunction("SetTitle", null);
             // The populator is fetched on every activation, before Refresh uses it.
-            listPopulator = GameObject_UIRoot.GetComponentInChildren<InfiniteListPopulator>();
+            listPopulator = RootObject.GetComponentInChildren<InfiniteListPopulator>();
             Refresh(TabIndex);
         }
 

@@ -66,21 +66,21 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void CreateState()
         {
-            var buttonCreate = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonCreate");
+            var buttonCreate = RootObject.transform.Find("Camera/Anchor/Panel/ButtonCreate");
             buttonCreate.gameObject.SetActive(false);
-            var buttonFriends = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonFriends");
+            var buttonFriends = RootObject.transform.Find("Camera/Anchor/Panel/ButtonFriends");
             buttonFriends.gameObject.SetActive(false);
-            var buttonHero = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonHero");
+            var buttonHero = RootObject.transform.Find("Camera/Anchor/Panel/ButtonHero");
             buttonHero.gameObject.SetActive(false);
-            var buttonInventroy = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonInventroy");
+            var buttonInventroy = RootObject.transform.Find("Camera/Anchor/Panel/ButtonInventroy");
             buttonInventroy.gameObject.SetActive(false);
-            var buttonMail = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonMail");
+            var buttonMail = RootObject.transform.Find("Camera/Anchor/Panel/ButtonMail");
             buttonMail.gameObject.SetActive(false);
-            var buttonSetting = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonSetting");
+            var buttonSetting = RootObject.transform.Find("Camera/Anchor/Panel/ButtonSetting");
             buttonSetting.gameObject.SetActive(false);
-            var buttonShop = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonShop");
+            var buttonShop = RootObject.transform.Find("Camera/Anchor/Panel/ButtonShop");
             buttonShop.gameObject.SetActive(false);
-            var buttonTask = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonTask");
+            var buttonTask = RootObject.transform.Find("Camera/Anchor/Panel/ButtonTask");
             buttonTask.gameObject.SetActive(false);
         }
 
@@ -90,21 +90,21 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void NormalState()
         {
-            var buttonCreate = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonCreate");
+            var buttonCreate = RootObject.transform.Find("Camera/Anchor/Panel/ButtonCreate");
             buttonCreate.gameObject.SetActive(true);
-            var buttonFriends = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonFriends");
+            var buttonFriends = RootObject.transform.Find("Camera/Anchor/Panel/ButtonFriends");
             buttonFriends.gameObject.SetActive(true);
-            var buttonHero = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonHero");
+            var buttonHero = RootObject.transform.Find("Camera/Anchor/Panel/ButtonHero");
             buttonHero.gameObject.SetActive(true);
-            var buttonInventroy = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonInventroy");
+            var buttonInventroy = RootObject.transform.Find("Camera/Anchor/Panel/ButtonInventroy");
             buttonInventroy.gameObject.SetActive(true);
-            var buttonMail = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonMail");
+            var buttonMail = RootObject.transform.Find("Camera/Anchor/Panel/ButtonMail");
             buttonMail.gameObject.SetActive(true);
-            var buttonSetting = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonSetting");
+            var buttonSetting = RootObject.transform.Find("Camera/Anchor/Panel/ButtonSetting");
             buttonSetting.gameObject.SetActive(true);
-            var buttonShop = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonShop");
+            var buttonShop = RootObject.transform.Find("Camera/Anchor/Panel/ButtonShop");
             buttonShop.gameObject.SetActive(true);
-            var buttonTask = GameObject_UIRoot.transform.Find("Camera/Anchor/Panel/ButtonTask");
+            var buttonTask = RootObject.transform.Find("Camera/Anchor/Panel/ButtonTask");
             buttonTask.gameObject.SetActive(true);
         }
     }

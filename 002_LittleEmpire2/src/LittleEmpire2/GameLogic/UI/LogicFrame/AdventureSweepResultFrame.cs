@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         void OnAdventureSweepResultCloseBtn(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive(mFrameID, false);
+            App.Instance.GUIFrameMgr.DeActive(FrameID, false);
         }
 
         public override void Active()

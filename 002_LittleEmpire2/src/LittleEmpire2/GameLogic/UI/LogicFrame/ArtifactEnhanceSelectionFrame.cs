@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 			// With no callback set, the confirm button does nothing and the frame stays open.
 			if (this.OnSelectionConfirmed != null)
 			{
-				EnhanceInputSelectionContainter component = this.FrameObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
+				EnhanceInputSelectionContainter component = this.RootObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
 				DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
 				DataSysItem dataSysItem = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(201);
 				bool flag = false;
@@ -92,7 +92,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 					// before the callback runs.
 					App.Instance.GUIFrameMgr.Active(499);
 					CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_328");
-					CommonDialogFrame.instance.isSingleOption = true;
+					CommonDialogFrame.instance.ShowCancelButton = false;
 					// The handler is added again on each confirm; it captures the container, so
 					// the list is read when the dialog is answered.
 					CommonDialogFrame.instance.OnDialogConfirm += delegate(bool confirmed)
@@ -114,7 +114,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
 		public void SetSelectedIDs(List<long> ids)
 		{
-			EnhanceInputSelectionContainter component = this.FrameObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
+			EnhanceInputSelectionContainter component = this.RootObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
 			// Replaces the selection rather than adding to it.
 			component.SelectedAttributeIDs.Clear();
 			component.SelectedAttributeIDs.AddRange(ids);
@@ -126,13 +126,13 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 		/// </summary>
 		public void ClearBlockIDs()
 		{
-			EnhanceInputSelectionContainter component = this.FrameObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
+			EnhanceInputSelectionContainter component = this.RootObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
 			component.BlockIDs.Clear();
 		}
 
 		public void AddBlockID(long id)
 		{
-			EnhanceInputSelectionContainter component = this.FrameObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
+			EnhanceInputSelectionContainter component = this.RootObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
 			component.BlockIDs.Add(id);
 		}
 	}

@@ -41,7 +41,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         void OnBRCloseBtn(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive(winId, false);
+            App.Instance.GUIFrameMgr.DeActive(FrameID, false);
         }
 
         public override void Active()

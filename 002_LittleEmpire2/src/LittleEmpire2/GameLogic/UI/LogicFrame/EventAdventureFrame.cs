@@ -8,7 +8,7 @@ using com.zenmera.highlordserver.proto.view;
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {
     /// <summary>
-    /// Event adventure window, closed through its own id, nID.
+    /// Event adventure window, closed through its own id, FrameID.
     /// </summary>
     public class EventAdventureFrame : GUIFrame
     {
@@ -38,8 +38,8 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         private void OnCloseBtn(GUIMsg pMsg)
         {
-            // Using nID closes whichever instance this is, not a fixed id.
-            App.Instance.GUIFrameMgr.DeActive(nID);
+            // Using FrameID closes whichever instance this is, not a fixed id.
+            App.Instance.GUIFrameMgr.DeActive(FrameID);
         }
 
         public override void Active()

@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         private void OnCloseBtn(GUIMsg pMsg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)eUIID.EventAdventureLevelInfo);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EventAdventureLevelInfo);
         }
 
         public override void Active()

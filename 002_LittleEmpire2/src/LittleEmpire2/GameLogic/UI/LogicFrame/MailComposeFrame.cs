@@ -12,8 +12,8 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
     public class MailComposeFrame : GUIFrame
     {
         public MailItem originMail;
-        public MailComposeFrame(int iResID)
-            : base(iResID)
+        public MailComposeFrame(int FrameID)
+            : base(FrameID)
         {
             isRebuildFrame = true;
         }
@@ -35,7 +35,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         void OnUICloseBtn(GUIMsg iMsg)
         {
-            App.Instance.GUIFrameMgr.DeActive(iResID);
+            App.Instance.GUIFrameMgr.DeActive(FrameID);
         }
 
         void OnUISendBtn(GUIMsg iMsg)
@@ -54,7 +54,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         void OnSendSuccess()
         {
-            App.Instance.GUIFrameMgr.DeActive(iResID);
+            App.Instance.GUIFrameMgr.DeActive(FrameID);
         }
 
         public override void Active()

@@ -25,7 +25,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         public PlayerMailContentFrame(int id) : base(id)
         {
-            IsPoppedShow = true;
+            IsPopup = true;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)
@@ -62,14 +62,14 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         public void OnUICloseBtn(GUIMsg handler)
         {
-            App.Instance.GUIFrameMgr.DeActive(ID);
+            App.Instance.GUIFrameMgr.DeActive(FrameID);
         }
 
         public void OnUIRemoveBtn(GUIMsg handler)
         {
             App.Instance.GUIFrameMgr.Active(499);
             CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_508");
-            CommonDialogFrame.instance.isSingleOption = true;
+            CommonDialogFrame.instance.ShowCancelButton = false;
             // The shared dialog's event is appended to with +=, so each press adds another
             // subscriber. A handler left from an earlier use may also fire.
             CommonDialogFrame.instance.OnDialogConfirm += OnConfirmRemoval;
@@ -79,7 +79,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         {
             App.Instance.GUIFrameMgr.Active(499);
             CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_509");
-            CommonDialogFrame.instance.isSingleOption = true;
+            CommonDialogFrame.instance.ShowCancelButton = false;
             CommonDialogFrame.instance.OnDialogConfirm += OnConfirmBlock;
         }
 
@@ -133,7 +133,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                         // has already closed it.
                         App.Instance.GUIFrameMgr.Active(499);
                         CommonDialogFrame.instance.message = curMailItem.SenderName + " has been blocked.";
-                        CommonDialogFrame.instance.isSingleOption = true;
+                        CommonDialogFrame.instance.ShowCancelButton = false;
                         CommonDialogFrame.instance.OnDialogConfirm += (bool okResult) =>
                         {
                             App.Instance.GUIFrameMgr.DeActive(499);
@@ -190,7 +190,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         {
             // This frame closes before compose opens. The reply reuses the mail itself, so the
             // compose frame reads the sender from it.
-            App.Instance.GUIFrameMgr.DeActive(ID);
+            App.Instance.GUIFrameMgr.DeActive(FrameID);
             App.Instance.GUIFrameMgr.Active(24);
             var dialogFrame = (MailComposeFrame)App.Instance.GUIFrameMgr.GetFrame(24);
             Logger.Log("Setting Mail Item: " + curMailItem.SenderName);

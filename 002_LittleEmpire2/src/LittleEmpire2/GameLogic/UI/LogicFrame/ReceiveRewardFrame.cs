@@ -33,7 +33,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         {
             CanESCClose = true;
             NeedMoucseFilterLayer = false;
-            NeedResBarType = ENeedResBarType.eIgnore;
+            needResBarType = ENeedResBarType.eIgnore;
         }
 
         #region GUIFrame
@@ -64,7 +64,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         /// <param name="_msg"></param>
         void OnReceiveRewardCloseBtn(GUIMsg _msg)
         {
-            App.Instance.GUIFrameMgr.DeActive(Depth, false);
+            App.Instance.GUIFrameMgr.DeActive(FrameID, false);
         }
 
         public override void DeActive()

@@ -68,7 +68,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             {
                 App.Instance.GUIFrameMgr.Active((int)GUIFrameID.MainUI);
             }
-            App.Instance.GUIFrameMgr.DeActive(Depth, false);
+            App.Instance.GUIFrameMgr.DeActive(FrameID, false);
         }
 
         public void OnSkipBtn(GUIMsg msg)

@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             // The shared dialog is activated first and then configured, so its text and confirm
             // handler are set on the live instance.
             App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
-            CommonDialogFrame.instance.Message = App.Instance.TextMgr.GetMutiText("text_621");
+            CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_621");
             CommonDialogFrame.instance.ConfirmText = App.Instance.TextMgr.GetMutiText("text_13");
             CommonDialogFrame.instance.ShowCancelButton = true;
             // The handler is added with += and not removed here, so each press of the remove

@@ -166,11 +166,11 @@ namespace com.zenmera.highlordserver.proto.view
     public bool levelSpecified { get { return _level != null; } set { if (value == (_level == null)) _level = value ? this.level : (int?)null; } }
     private bool ShouldSerializelevel() { return levelSpecified; }
     private void Resetlevel() { levelSpecified = false; }
-    private string _mojo;
-    [global::ProtoBuf.ProtoMember(40, IsRequired = false, Name=@"mojo", DataFormat = global::ProtoBuf.DataFormat.Default)]
-    public string mojo { get { return _mojo ?? ""; } set { _mojo = value; } }
+    private int? _mojo;
+    [global::ProtoBuf.ProtoMember(40, IsRequired = false, Name=@"mojo", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int mojo { get { return _mojo ?? default(int); } set { _mojo = value; } }
     [global::System.Xml.Serialization.XmlIgnore, global::System.ComponentModel.Browsable(false)]
-    public bool mojoSpecified { get { return _mojo != null; } set { if (value == (_mojo == null)) _mojo = value ? this.mojo : null; } }
+    public bool mojoSpecified { get { return _mojo != null; } set { if (value == (_mojo == null)) _mojo = value ? this.mojo : (int?)null; } }
     private bool ShouldSerializemojo() { return mojoSpecified; }
     private void Resetmojo() { mojoSpecified = false; }
     [global::ProtoBuf.ProtoMember(41, Name=@"mysteryItem")]

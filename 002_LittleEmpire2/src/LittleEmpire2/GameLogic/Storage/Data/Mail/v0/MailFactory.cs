@@ -113,18 +113,18 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
             PBViewUserSimple defenseUser = category == MailCategory.AttackReport ? viewMail.defenceUser : viewMail.attackUser;
             if (attackUser != null)
             {
-                reportItem.AttackedUserName = attackUser.nameSpecified ? attackUser.name : string.Empty;
-                reportItem.AttackedUserLevel = attackUser.levelSpecified ? attackUser.level : 0;
-                reportItem.AttackedUserIcon = attackUser.iconSpecified ? attackUser.icon : 0;
+                reportItem.attackedUserName = attackUser.nameSpecified ? attackUser.name : string.Empty;
+                reportItem.attackedUserLevel = attackUser.levelSpecified ? attackUser.level : 0;
+                reportItem.attackedUserIcon = attackUser.iconSpecified ? attackUser.icon : 0;
                 // A missing alliance nick shows as "<Individual>" instead of empty.
-                reportItem.AttackedAllianceNick = attackUser.allianceNickSpecified ? attackUser.allianceNick : "<Individual>";
+                reportItem.attackedAllianceNick = attackUser.allianceNickSpecified ? attackUser.allianceNick : "<Individual>";
             }
             if (defenseUser != null)
             {
-                reportItem.DefenseUserName = defenseUser.nameSpecified ? defenseUser.name : string.Empty;
-                reportItem.DefenseUserLevel = defenseUser.levelSpecified ? defenseUser.level : 0;
-                reportItem.DefenseUserIcon = defenseUser.iconSpecified ? defenseUser.icon : 0;
-                reportItem.DefenseAllianceNick = defenseUser.allianceNickSpecified ? defenseUser.allianceNick : "<Individual>";
+                reportItem.defenseUserName = defenseUser.nameSpecified ? defenseUser.name : string.Empty;
+                reportItem.defenseUserLevel = defenseUser.levelSpecified ? defenseUser.level : 0;
+                reportItem.defenseUserIcon = defenseUser.iconSpecified ? defenseUser.icon : 0;
+                reportItem.defenseAllianceNick = defenseUser.allianceNickSpecified ? defenseUser.allianceNick : "<Individual>";
 
                 // Playback, reward, ship and level data are only read when a defending user
                 // exists. Without one, those fields keep their defaults.
@@ -132,30 +132,30 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
                 {
                     if (pair.key == 11)//Playback
                     {
-                        reportItem.AttackWarriorDead = SysUtil.IntListToString(pair.summary.leftWarriorDead);
-                        reportItem.LeftWin = pair.summary.leftWin;                        
-                        reportItem.DefenseWarriorDead = SysUtil.IntListToString(pair.summary.rightWarriorDead);
+                        reportItem.attackWarriorDead = SysUtil.IntListToString(pair.summary.leftWarriorDead);
+                        reportItem.leftWin = pair.summary.leftWin;                        
+                        reportItem.defenseWarriorDead = SysUtil.IntListToString(pair.summary.rightWarriorDead);
 
-                        reportItem.PowerRankAttack = pair.playback.leftPowerRankSpecified ? pair.playback.leftPowerRank : 0.0f;
-                        reportItem.PowerRankDefense = pair.playback.rightPowerRankSpecified ? pair.playback.rightPowerRank : 0.0f;
+                        reportItem.powerRankAttack = pair.playback.leftPowerRankSpecified ? pair.playback.leftPowerRank : 0.0f;
+                        reportItem.powerRankDefense = pair.playback.rightPowerRankSpecified ? pair.playback.rightPowerRank : 0.0f;
 
-                        reportItem.ConfigVersionId = pair.playback.configVersionId;
-                        reportItem.LeftArmyData = SysUtil.IntListToString(pair.playback.leftArmyData);
-                        reportItem.Manipulations = SysUtil.IntListToString(pair.playback.manipulationsData);
-                        reportItem.Mode = pair.playback.mode;
-                        reportItem.RandomSeed = pair.playback.randomSeed;
-                        reportItem.RightArmyData = SysUtil.IntListToString(pair.playback.rightArmyData);
-                        reportItem.VersionId = pair.playback.versionId;
+                        reportItem.configVersionId = pair.playback.configVersionId;
+                        reportItem.leftArmyData = SysUtil.IntListToString(pair.playback.leftArmyData);
+                        reportItem.manipulations = SysUtil.IntListToString(pair.playback.manipulationsData);
+                        reportItem.mode = pair.playback.mode;
+                        reportItem.randomSeed = pair.playback.randomSeed;
+                        reportItem.rightArmyData = SysUtil.IntListToString(pair.playback.rightArmyData);
+                        reportItem.versionId = pair.playback.versionId;
                     }
                     else if (pair.key == 12)//Attack reward
                     {
                         foreach (var reward in pair.reward)
                         {
                             var tmpRewardInfo = new ReportItem.ReportReward();
-                            tmpRewardInfo.Count = reward.count;
-                            tmpRewardInfo.Level = reward.level;
-                            tmpRewardInfo.Type = reward.type;
-                            reportItem.AttackReports.Add(tmpRewardInfo);
+                            tmpRewardInfo.count = reward.count;
+                            tmpRewardInfo.level = reward.level;
+                            tmpRewardInfo.itemId = reward.type;
+                            reportItem.attackReports.Add(tmpRewardInfo);
                         }
                     }
                     else if (pair.key == 13)
@@ -163,30 +163,30 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
                         foreach (var reward in pair.reward)
                         {
                             var tmpRewardInfo = new ReportItem.ReportReward();
-                            tmpRewardInfo.Count = reward.count;
-                            tmpRewardInfo.Level = reward.level;
-                            tmpRewardInfo.Type = reward.type;
-                            reportItem.DefenseReports.Add(tmpRewardInfo);
+                            tmpRewardInfo.count = reward.count;
+                            tmpRewardInfo.level = reward.level;
+                            tmpRewardInfo.itemId = reward.type;
+                            reportItem.defenseReports.Add(tmpRewardInfo);
                         }
                     }
                     else if (pair.key == 20)//Selected ship ids.
                     {
-                        reportItem.ShipIds = SysUtil.IntListToString(pair.valueIntArray);
+                        reportItem.shipIds = SysUtil.IntListToString(pair.valueIntArray);
                     }
                     else if (pair.key == 16)//Key 16 - level
                     {
-                        reportItem.ShipmentLevel = pair.valueInt;
+                        reportItem.shipmentLevel = pair.valueInt;
                     }
                 }
             }
             else
             {
                 // A null defender is shown as an adventure enemy.
-                reportItem.DefenseUserName = "<Adventure Enemy>";
+                reportItem.defenseUserName = "<Adventure Enemy>";
             }
 
-            reportItem.Title = viewMail.titleId;
-            reportItem.SendTime = SysUtil.ServerLongToDateTime(viewMail.sendtime / 1000);
+            reportItem.TitleMultiTextId = viewMail.titleId;
+            reportItem.sendTime = SysUtil.ServerLongToDateTime(viewMail.sendtime / 1000);
 
             foreach (var pair in viewMail.data)
             {
@@ -194,28 +194,28 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
                 {
                     // XOR flips the left-side win for defence reports. For example leftWin true
                     // gives IsWin false in a defence report.
-                    reportItem.IsWin = pair.summary.leftWin ^ (category == MailCategory.DefenceReport);
+                    reportItem.isAttackingWin = pair.summary.leftWin ^ (category == MailCategory.DefenceReport);
                 }
                 else if (pair.key == 19)
                 {
-                    reportItem.LoseEnergyValue = pair.valueIntSpecified ? pair.valueInt : 0;
+                    reportItem.loseEnergyValue = pair.valueIntSpecified ? pair.valueInt : 0;
                 }
                 else if (pair.key == 17)//Selected ship id from client
                 {
-                    reportItem.ShipIdFromClient = pair.valueInt;
+                    reportItem.shipIdFromClient = pair.valueInt;
                 }
                 else if(pair.key == 15)//Attack failure reward
                 {
                     // Cleared first so that a repeated key 15 keeps only the last reward set
                     // instead of merging them.
-                    reportItem.FailureRewardList.Clear();
+                    reportItem.failureRewardList.Clear();
                     foreach (var reward in pair.reward)
                     {
                         var tmpRewardInfo = new ReportItem.ReportReward();
-                        tmpRewardInfo.Count = reward.count;
-                        tmpRewardInfo.Level = reward.level;
-                        tmpRewardInfo.Type = reward.type;
-                        reportItem.FailureRewardList.Add(tmpRewardInfo);
+                        tmpRewardInfo.count = reward.count;
+                        tmpRewardInfo.level = reward.level;
+                        tmpRewardInfo.itemId = reward.type;
+                        reportItem.failureRewardList.Add(tmpRewardInfo);
                     }
                 }
             }

@@ -11,6 +11,7 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0 {
     public struct ReportReward {
       public int itemId;
       public int count;
+      public int level;
       public int progressBarTime;
     }
 
@@ -45,6 +46,33 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0 {
     private System.Collections.Generic.List<ReportReward> _adventureMajorWin;
     private System.Collections.Generic.List<ReportReward> _adventureDraw;
     private string _adventureEffect;
+    private string _attackedUserName;
+    private int _attackedUserLevel;
+    private int _attackedUserIcon;
+    private string _attackedAllianceNick;
+    private string _defenseUserName;
+    private int _defenseUserLevel;
+    private int _defenseUserIcon;
+    private string _defenseAllianceNick;
+    private string _attackWarriorDead;
+    private bool _leftWin;
+    private string _defenseWarriorDead;
+    private float _powerRankAttack;
+    private float _powerRankDefense;
+    private int _configVersionId;
+    private string _leftArmyData;
+    private string _manipulations;
+    private int _mode;
+    private int _randomSeed;
+    private string _rightArmyData;
+    private int _versionId;
+    private System.Collections.Generic.List<ReportReward> _attackReports;
+    private System.Collections.Generic.List<ReportReward> _defenseReports;
+    private System.Collections.Generic.List<ReportReward> _failureRewardList;
+    private string _shipIds;
+    private int _shipmentLevel;
+    private int _loseEnergyValue;
+    private int _shipIdFromClient;
 #endregion
 
     /// <summary>
@@ -80,6 +108,19 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0 {
       _adventureMajorWin = new System.Collections.Generic.List<ReportReward>();
       _adventureDraw = new System.Collections.Generic.List<ReportReward>();
       _adventureEffect = string.Empty;
+      _attackedUserName = string.Empty;
+      _attackedAllianceNick = string.Empty;
+      _defenseUserName = string.Empty;
+      _defenseAllianceNick = string.Empty;
+      _attackWarriorDead = string.Empty;
+      _defenseWarriorDead = string.Empty;
+      _leftArmyData = string.Empty;
+      _manipulations = string.Empty;
+      _rightArmyData = string.Empty;
+      _attackReports = new System.Collections.Generic.List<ReportReward>();
+      _defenseReports = new System.Collections.Generic.List<ReportReward>();
+      _failureRewardList = new System.Collections.Generic.List<ReportReward>();
+      _shipIds = string.Empty;
     }
 
     /// <summary>
@@ -228,6 +269,141 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0 {
       set { _adventureEffect = value; }
     }
 
+    public string attackedUserName {
+      get { return _attackedUserName; }
+      set { _attackedUserName = value; }
+    }
+
+    public int attackedUserLevel {
+      get { return _attackedUserLevel; }
+      set { _attackedUserLevel = value; }
+    }
+
+    public int attackedUserIcon {
+      get { return _attackedUserIcon; }
+      set { _attackedUserIcon = value; }
+    }
+
+    public string attackedAllianceNick {
+      get { return _attackedAllianceNick; }
+      set { _attackedAllianceNick = value; }
+    }
+
+    public string defenseUserName {
+      get { return _defenseUserName; }
+      set { _defenseUserName = value; }
+    }
+
+    public int defenseUserLevel {
+      get { return _defenseUserLevel; }
+      set { _defenseUserLevel = value; }
+    }
+
+    public int defenseUserIcon {
+      get { return _defenseUserIcon; }
+      set { _defenseUserIcon = value; }
+    }
+
+    public string defenseAllianceNick {
+      get { return _defenseAllianceNick; }
+      set { _defenseAllianceNick = value; }
+    }
+
+    public string attackWarriorDead {
+      get { return _attackWarriorDead; }
+      set { _attackWarriorDead = value; }
+    }
+
+    public bool leftWin {
+      get { return _leftWin; }
+      set { _leftWin = value; }
+    }
+
+    public string defenseWarriorDead {
+      get { return _defenseWarriorDead; }
+      set { _defenseWarriorDead = value; }
+    }
+
+    public float powerRankAttack {
+      get { return _powerRankAttack; }
+      set { _powerRankAttack = value; }
+    }
+
+    public float powerRankDefense {
+      get { return _powerRankDefense; }
+      set { _powerRankDefense = value; }
+    }
+
+    public int configVersionId {
+      get { return _configVersionId; }
+      set { _configVersionId = value; }
+    }
+
+    public string leftArmyData {
+      get { return _leftArmyData; }
+      set { _leftArmyData = value; }
+    }
+
+    public string manipulations {
+      get { return _manipulations; }
+      set { _manipulations = value; }
+    }
+
+    public int mode {
+      get { return _mode; }
+      set { _mode = value; }
+    }
+
+    public int randomSeed {
+      get { return _randomSeed; }
+      set { _randomSeed = value; }
+    }
+
+    public string rightArmyData {
+      get { return _rightArmyData; }
+      set { _rightArmyData = value; }
+    }
+
+    public int versionId {
+      get { return _versionId; }
+      set { _versionId = value; }
+    }
+
+    public System.Collections.Generic.List<ReportReward> attackReports {
+      get { return _attackReports; }
+      set { _attackReports = value; }
+    }
+
+    public System.Collections.Generic.List<ReportReward> defenseReports {
+      get { return _defenseReports; }
+      set { _defenseReports = value; }
+    }
+
+    public System.Collections.Generic.List<ReportReward> failureRewardList {
+      get { return _failureRewardList; }
+      set { _failureRewardList = value; }
+    }
+
+    public string shipIds {
+      get { return _shipIds; }
+      set { _shipIds = value; }
+    }
+
+    public int shipmentLevel {
+      get { return _shipmentLevel; }
+      set { _shipmentLevel = value; }
+    }
+
+    public int loseEnergyValue {
+      get { return _loseEnergyValue; }
+      set { _loseEnergyValue = value; }
+    }
+
+    public int shipIdFromClient {
+      get { return _shipIdFromClient; }
+      set { _shipIdFromClient = value; }
+    }
+
     /// <summary>
     /// Each of these getters parses its stored string anew on every read and returns a fresh list,
     /// so changes to the returned list are not kept.
@@ -289,11 +465,11 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0 {
       get {
         // Attack and defence reports format the localized template with the player name and the
         // banner number.
-        if (mailType == MailType.AttackReport || mailType == MailType.DefenceReport) {
+        if (Type == MailType.AttackReport || Type == MailType.DefenceReport) {
           return System.String.Format (
             App.Instance.TextMgr.GetMutiText (_localizationKey), playerName, _banner);
         }
-        else if (mailType == MailType.GrabWinReport || mailType == MailType.GrabLostReport) {
+        else if (Type == MailType.GrabWinReport || Type == MailType.GrabLostReport) {
           // Grab reports put the localized artifact fragment name for _gridId in the second slot,
           // so _gridId must name a configured fragment.
           return System.String.Format (
@@ -317,7 +493,7 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0 {
     override public string ToString () {
       string outputText = "[ReportItem] id: {0}, user name: {1}, win: {2}";
       return string.Format (outputText, 
-        this.mailId, this.playerName, ((_isAttackingWin) ? "yes" : "no" ));
+        this.Id, this.playerName, ((_isAttackingWin) ? "yes" : "no" ));
     }
   } // class ReportItem
 } // namespace v0
