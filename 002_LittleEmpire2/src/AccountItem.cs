@@ -23,9 +23,9 @@ public class AccountItem : MonoBehaviour
         DataSysLocalAccount tmpDataSys1 = App.Instance.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
         // The last server may no longer be listed, so a placeholder is shown instead of a lookup
         // failure.
-        if (tmpDataSys1.serverDic.ContainsKey(item.lastServerId))
+        if (tmpDataSys1.localSeverlist.ContainsKey(item.lastServerId))
         {
-            var server = tmpDataSys1.serverDic[item.lastServerId];
+            var server = tmpDataSys1.localSeverlist[item.lastServerId];
             serverName.text = server.name;
             serverState.text = server.status.ToString();
         }
@@ -43,6 +43,6 @@ public class AccountItem : MonoBehaviour
     /// </summary>
     public void OnItemClick()
     {
-        LoginedAccountListFrame.singleLoginAccount.SelectAccount(item);
+        LoginedAccountListFrame.instance.SelectAccount(item);
     }
 }

@@ -47,9 +47,9 @@ public class AccountLoginFrameWapper : MonoBehaviour
             return;
         }
         AccountLoginMsg msg = new AccountLoginMsg("AccountLogin");
-        msg.account = accountText.text;
+        msg.Account = accountText.text;
         // The password label is still read and sent, even though its objects were hidden in Start.
-        msg.password = passwordText.text;
+        msg.Password = passwordText.text;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

@@ -28,7 +28,7 @@ public class AdventureChapterButton : MonoBehaviour
 	{
 		get
 		{
-			return instConfig == null ? 0 : instConfig.ID;
+			return instConfig == null ? 0 : instConfig.gid;
 		}
 	}
 
@@ -99,7 +99,7 @@ public class AdventureChapterButton : MonoBehaviour
 	
 	private void RefreshUI()
 	{		
-		NameLabel.text = App.Instance.configMgr.InstanceConfigManager.GetInstanceName(this.instConfig.ID);
+		NameLabel.text = App.Instance.configMgr.InstanceConfigManager.GetInstanceName(this.instConfig.gid);
 		
 		LittleEmpire2.GameLogic.DataSystem.DataSysAdventure advData = 
 			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
@@ -107,18 +107,18 @@ public class AdventureChapterButton : MonoBehaviour
 		LittleEmpire2.GameLogic.DataSystem.DataSysUser userData = 
 			(LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
 		
-		int earnedStarCount = advData.GetTotalLevelRank(this.instConfig.ID);		
+		int earnedStarCount = advData.GetTotalLevelRank(this.instConfig.gid);		
 		
 		// A chapter is unlocked once progress has reached its previous chapter and the player
 		// meets the required level.
-		IsUnlocked = (advData.CurrentInstanceID >= this.instConfig.PrevInstanceID) && userData.user.level >= this.instConfig.RequiredLevel;
+		IsUnlocked = (advData.CurrentInstanceID >= this.instConfig.PrevInstanceID) && userData.user.level >= this.instConfig.minUserLevel;
 		
 		// The indicator marks the current frontier: the chapter is unlocked and progress has not
 		// passed its next chapter, or is exactly on it with the current chapter's rewards still
 		// unclaimed.
 		IndicatorObj.SetActive(IsUnlocked && (advData.CurrentInstanceID < this.instConfig.NextInstanceID || (advData.CurrentInstanceID == this.instConfig.NextInstanceID && !advData.HasWithdrawnCurrInstRewards)));
 		
-		StarLabel.text = earnedStarCount.ToString() + "/" + App.Instance.configMgr.InstanceConfigManager.GetInstanceTotalStarCount(this.instConfig.ID);
+		StarLabel.text = earnedStarCount.ToString() + "/" + App.Instance.configMgr.InstanceConfigManager.GetInstanceTotalStarCount(this.instConfig.gid);
 	}
 	
 	public void SetConfig(LittleEmpire2.GameLogic.Conf.InstanceConfig config)

@@ -73,7 +73,7 @@ public class AdventureChestInfoBoard : MonoBehaviour
 		
 		// Defaults to the last frame type that both the chest list and the frame table can index.
 		// Example: 5 chests and 3 frame types give index 2.
-		int rewardFrameTypeIndex = Mathf.Min(chestConfig.reward.Count, AdventureRewardFrameWrapper.ChestFrameTypes.Length) - 1;
+		int rewardFrameTypeIndex = Mathf.Min(chestConfig.reward.Count, AdventureRewardFrameWrapper.chestIcon.Length) - 1;
 		
 		// Walks chests in order. The first reached but unclaimed chest makes the board Active and
 		// stops the loop. Unreached chests make it Inactive, and the lowest one picks the frame.
@@ -97,7 +97,7 @@ public class AdventureChestInfoBoard : MonoBehaviour
 			}
 		}
 		
-		ChestIcon.spriteName = chestState == ChestState.Empty ? AdventureRewardFrameWrapper.EmptyChestFrames[rewardFrameTypeIndex] : AdventureRewardFrameWrapper.ChestFrameTypes[rewardFrameTypeIndex];
+		ChestIcon.spriteName = chestState == ChestState.Empty ? AdventureRewardFrameWrapper.chestBgIcon[rewardFrameTypeIndex] : AdventureRewardFrameWrapper.chestIcon[rewardFrameTypeIndex];
 		GlowObj.SetActive(chestState == ChestState.Active);
 		
 		EarnedStarLabel.text = earnedStarCount.ToString();
@@ -110,7 +110,7 @@ public class AdventureChestInfoBoard : MonoBehaviour
 		LittleEmpire2.GameLogic.UI.LogicFrame.AdventureRewardFrame frame = 
 			(LittleEmpire2.GameLogic.UI.LogicFrame.AdventureRewardFrame)App.Instance.GUIFrameMgr.GetFrame(55);
 		
-		frame.adventureID = adventureID;
+		frame.mID = adventureID;
 		App.Instance.GUIFrameMgr.Active(55);
 	}
 }

@@ -103,11 +103,11 @@ public class AdventureLevelButton : MonoBehaviour
 		
 		InstanceLevelConfig levelConf = App.Instance.configMgr.InstanceConfigManager.GetInstanceLevelConfig(mData);
 		
-		LevelLabel.text = App.Instance.TextMgr.GetMutiText(levelConf.LevelName);
+		LevelLabel.text = App.Instance.TextMgr.GetMutiText(levelConf.nameTextId);
 		
-		AvatarSprite.spriteName = levelConf.IconAtlas;
+		AvatarSprite.spriteName = levelConf.monsterIcon;
 		
-		FrameSprite.spriteName = LevelFrameTypeToSprite[levelConf.LevelType];
+		FrameSprite.spriteName = LevelFrameTypeToSprite[levelConf.type];
 		
 		bool levelLocked = data.IsLevelLocked(mData);
 		
@@ -120,11 +120,11 @@ public class AdventureLevelButton : MonoBehaviour
 		
 		// Shifts the star group right by 12 units for each missing star, so fewer stars stay
 		// centred: 1 star gives an offset of 24.
-		float offset = (3 - levelConf.StarCount) * 12f;
+		float offset = (3 - levelConf.diffCount) * 12f;
 		
 		StarGroupObj.transform.localPosition = new Vector3(offset, StarGroupObj.transform.localPosition.y, 0);
 		
-		for (int i = 0; i < Mathf.Min(levelConf.StarCount, Stars.Length); ++i)
+		for (int i = 0; i < Mathf.Min(levelConf.diffCount, Stars.Length); ++i)
 		{
 			Stars[i].gameObject.SetActive(true);
 			Stars[i].spriteName = (i < levelRank) ? "icon_pve_level" : "icon_pve_level_gray";
@@ -132,7 +132,7 @@ public class AdventureLevelButton : MonoBehaviour
 		
 		// Stars beyond the level's star count are hidden; a leftover from a previous level would
 		// otherwise stay visible.
-		for (int i = levelConf.StarCount; i < Stars.Length; ++i)
+		for (int i = levelConf.diffCount; i < Stars.Length; ++i)
 		{
 			Stars[i].gameObject.SetActive(false);
 		}
@@ -146,12 +146,12 @@ public class AdventureLevelButton : MonoBehaviour
 		DataSysAdventure data = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
 		
 		// Locked levels, and a forced-close state of the info frame, only log the click.
-		if (!data.IsLevelLocked(mData) && !AdventureLevelInfoFrameWrapper.ForceClose)
+		if (!data.IsLevelLocked(mData) && !AdventureLevelInfoFrameWrapper.m_BattleFlag)
 		{
 			LittleEmpire2.GameLogic.UI.LogicFrame.AdventureLevelInfoFrame frame = 
 				(LittleEmpire2.GameLogic.UI.LogicFrame.AdventureLevelInfoFrame)App.Instance.GUIFrameMgr.GetFrame(53);
 
-			frame.levelConfig = App.Instance.configMgr.InstanceConfigManager.GetInstanceLevelConfig(mData);
+			frame.mInstance = App.Instance.configMgr.InstanceConfigManager.GetInstanceLevelConfig(mData);
 
 			App.Instance.GUIFrameMgr.Active(53);
 			

@@ -80,14 +80,14 @@ public class AdventureLevelCanvas : MonoBehaviour
 		
 		List<InstanceLevelConfig> levelConfigList = new List<InstanceLevelConfig>();
 		
-		levelConfigList.AddRange(advConfig.LevelConfigs.Values);
+		levelConfigList.AddRange(advConfig.Level.Values);
 			
 		// Sort level configs by level index.
 		levelConfigList.Sort(delegate(InstanceLevelConfig left, InstanceLevelConfig right) 
 		{
-			if (left.LevelIndex < right.LevelIndex)
+			if (left.levelIndex < right.levelIndex)
 				return -1;
-			else if (left.LevelIndex == right.LevelIndex)
+			else if (left.levelIndex == right.levelIndex)
 				return 0;
 			else
 				return 1;
@@ -97,7 +97,7 @@ public class AdventureLevelCanvas : MonoBehaviour
 			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
 		
 		// 0 means no level was newly played, so no button matches.
-		int newlyOpenLevel = (advData.NewlyOpenLevel == null) ? 0 : advData.NewlyOpenLevel.Value;
+		int newlyOpenLevel = (advData.newlyRankLevelID == null) ? 0 : advData.newlyRankLevelID.Value;
 		
 		// int.MaxValue - 1 keeps lastOpenLevel + 1 from overflowing before a newly opened level is
 		// found.
@@ -120,32 +120,32 @@ public class AdventureLevelCanvas : MonoBehaviour
 			
 			AdventureLevelButton advLevelBtn = levelButtonObj.GetComponent<AdventureLevelButton>();
 			
-			advLevelBtn.name = LEVEL_BTN_PREFIX + (curLevel.LevelID);
-			advLevelBtn.SetData(curLevel.LevelID);
+			advLevelBtn.name = LEVEL_BTN_PREFIX + (curLevel.levelId);
+			advLevelBtn.SetData(curLevel.levelId);
 			
-			if (curLevel.LevelID == newlyOpenLevel)
+			if (curLevel.levelId == newlyOpenLevel)
 			{
-				advLevelBtn.PlayStarAnimation(advData.LevelPlayedStartCount, advData.LevelPlayedEndCount - advData.LevelPlayedStartCount);
+				advLevelBtn.PlayStarAnimation(advData.rankOld, advData.rankNew - advData.rankOld);
 				
 				// A start count of 0 means the level was cleared for the first time, so the next
 				// level plays its unlock animation.
-				if (advData.LevelPlayedStartCount == 0)
+				if (advData.rankOld == 0)
 					hasOpenedLevel = true;
 				
 				// Cleared right away so the star animation plays only once.
 				advData.ResetNewlyOpenLevel();
 
-				lastOpenLevel = curLevel.LevelIndex;
+				lastOpenLevel = curLevel.levelIndex;
 			}
-			else if (curLevel.LevelIndex == lastOpenLevel + 1 && hasOpenedLevel)
+			else if (curLevel.levelIndex == lastOpenLevel + 1 && hasOpenedLevel)
 			{
 				advLevelBtn.PlayUnlockAnimation();
 			}
 
-			Logger.Log("Fetching Level Anchor of (" + chapterIndex + ", " + curLevel.LevelIndex + ").");
+			Logger.Log("Fetching Level Anchor of (" + chapterIndex + ", " + curLevel.levelIndex + ").");
 			
 			// Level indices are 1-based; the anchor list is 0-based.
-			Vector3 uiPosition = modelButtons.LevelAnchors[chapterIndex][curLevel.LevelIndex - 1].position;
+			Vector3 uiPosition = modelButtons.LevelAnchors[chapterIndex][curLevel.levelIndex - 1].position;
 			
 			advLevelBtn.transform.position = CalculateUIPosition(uiPosition);
 			

@@ -105,14 +105,14 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     {
         // m_DataSys is assigned only in RefreshUI, so before the first refresh this reports no
         // cooldown.
-        return m_DataSys != null && m_DataSys.sweepCoolDown != TimeSpan.Zero;
+        return m_DataSys != null && m_DataSys.leftSweepTime != TimeSpan.Zero;
     }
 
     private void RefreshSweepLabels()
     {
         if (m_DataSys != null)
         {
-            TimeSpan coolDown = m_DataSys.sweepCoolDown;
+            TimeSpan coolDown = m_DataSys.leftSweepTime;
 
             for (int i = 0; i < SweepLabels.Length; i++)
             {
@@ -160,15 +160,15 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     /// </summary>
     private void RefreshUI()
     {
-        LevelLabel.text = App.Instance.TextMgr.GetMutiText(m_InstanceConfig.levelName);
+        LevelLabel.text = App.Instance.TextMgr.GetMutiText(m_InstanceConfig.nameTextId);
         // Caches the adventure data system for IsSweepCoolingDown and RefreshSweepLabels, which
         // return early while it is null.
         m_DataSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
 
         // Remaining attempts over the total, e.g. cnt 5 with 2 used shows "3/5".
-        ChallengeCountLabel.text = (m_InstanceConfig.cnt - m_DataSys.GetLevelCount(m_InstanceConfig.levelId)) + "/" + m_InstanceConfig.cnt;
+        ChallengeCountLabel.text = (m_InstanceConfig.maxPlayCountDaily - m_DataSys.GetLevelCount(m_InstanceConfig.levelId)) + "/" + m_InstanceConfig.maxPlayCountDaily;
 
-        StaminaLabel.text = m_InstanceConfig.useStamina.ToString();
+        StaminaLabel.text = m_InstanceConfig.staminaCost.ToString();
 
         DataSysItem itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item);
         SweepItemLabel.text = itemSys.GetItemCount(App.Instance.configMgr._gameConfig.globalConf.sweepItemId).ToString();
@@ -178,26 +178,26 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         // conditionType is the number of difficulty tiers for this level and is used directly as
         // an index bound; it must not exceed GoldLabels, EXLabels or conditionCoin lengths. The
         // experience value is the same for every tier.
-        for (i = 0; i < m_InstanceConfig.conditionType; i++)
+        for (i = 0; i < m_InstanceConfig.diffCount; i++)
         {
-            GoldLabels[i].text = m_InstanceConfig.conditionCoin[i].ToString();
-            EXLabels[i].text = m_InstanceConfig.conditionExp.ToString();
+            GoldLabels[i].text = m_InstanceConfig.golds[i].ToString();
+            EXLabels[i].text = m_InstanceConfig.playerExp.ToString();
         }
 
         // Blanks the label slots beyond the level's tier count so values from a previously shown
         // level do not remain.
-        for (i = m_InstanceConfig.conditionType; i < GoldLabels.Length; i++)
+        for (i = m_InstanceConfig.diffCount; i < GoldLabels.Length; i++)
         {
             GoldLabels[i].text = string.Empty;
             EXLabels[i].text = string.Empty;
         }
 
-        for (i = 0; i < Mathf.Min(m_InstanceConfig.conditionType, DifficultGroupObjs.Length); i++)
+        for (i = 0; i < Mathf.Min(m_InstanceConfig.diffCount, DifficultGroupObjs.Length); i++)
         {
             DifficultGroupObjs[i].SetActive(true);
         }
 
-        for (i = m_InstanceConfig.conditionType; i < DifficultGroupObjs.Length; i++)
+        for (i = m_InstanceConfig.diffCount; i < DifficultGroupObjs.Length; i++)
         {
             DifficultGroupObjs[i].SetActive(false);
         }
@@ -207,7 +207,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         // Rank counts cleared tiers: rank 2 lights stars 0 and 1.
         int currentDifficultLevel = m_DataSys.GetLevelRank(m_InstanceConfig.levelId);
 
-        for (i = 0; i < Mathf.Min(m_InstanceConfig.conditionType, StarSprites.Length); i++)
+        for (i = 0; i < Mathf.Min(m_InstanceConfig.diffCount, StarSprites.Length); i++)
         {
             StarSprites[i].gameObject.SetActive(true);
 
@@ -226,22 +226,22 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             FightButtons[i].isEnabled = (i <= currentDifficultLevel);
         }
 
-        for (i = m_InstanceConfig.conditionType; i < StarSprites.Length; i++)
+        for (i = m_InstanceConfig.diffCount; i < StarSprites.Length; i++)
         {
             StarSprites[i].gameObject.SetActive(false);
         }
 
-        NoDropLabel.gameObject.SetActive(m_InstanceConfig.displayReward.Count == 0);
+        NoDropLabel.gameObject.SetActive(m_InstanceConfig.reward.Count == 0);
 
         // Reward slots beyond RewardFrames are dropped; the indicator and icon arrays are indexed
         // in parallel and must be at least as long as RewardFrames.
-        for (i = 0; i < Mathf.Min(RewardFrames.Length, m_InstanceConfig.displayReward.Count); i++)
+        for (i = 0; i < Mathf.Min(RewardFrames.Length, m_InstanceConfig.reward.Count); i++)
         {
             RewardFrames[i].SetActive(true);
-            RewardIcons[i].SetIconType((GlobalType)m_InstanceConfig.displayReward[i].type, 0);
+            RewardIcons[i].SetIconType((GlobalType)m_InstanceConfig.reward[i].type, 0);
 
             // Item background.
-            GlobalType itemType = (GlobalType)m_InstanceConfig.displayReward[i].type;
+            GlobalType itemType = (GlobalType)m_InstanceConfig.reward[i].type;
             RewardFrames[i].GetComponent<ItemFrame>().SetItemType(itemType);
             RewardBackgroundIcons[i].SetItemType(itemType);
 
@@ -252,7 +252,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         
         // Starts from the reward count, so when there are more rewards than frames this loop does
         // nothing.
-        for (i = m_InstanceConfig.displayReward.Count; i < RewardFrames.Length; i++)
+        for (i = m_InstanceConfig.reward.Count; i < RewardFrames.Length; i++)
         {
             RewardFrames[i].SetActive(false);
         }
@@ -261,7 +261,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         {
             // Only the background matching the tier count is shown, e.g. 3 tiers shows
             // BackgroundFrames[2]; with 0 tiers none is shown.
-            BackgroundFrames[i].SetActive(i == m_InstanceConfig.conditionType - 1);
+            BackgroundFrames[i].SetActive(i == m_InstanceConfig.diffCount - 1);
         }
 
         ChapterTitleLabel.text = App.Instance.configMgr.InstanceConfigManager.GetInstanceName(m_InstanceConfig.instanceId);
@@ -355,7 +355,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             if (itemRecord != null)
             {
                 // Stored for the bag frame to show once the item-use response arrives.
-                BagFrame.m_MsgToDispatch = string.Format(App.Instance.TextMgr.GetMutiText("text_527"), conf.sp);
+                BagFrame.UseItemTip = string.Format(App.Instance.TextMgr.GetMutiText("text_527"), conf.sp);
                 HttpItemSender.SendPBItemUseMessage(itemRecord.id, 1, 0);
 
                 // Closes the alert dialog right after sending, without waiting for the server
@@ -409,7 +409,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
             if (itemRecord != null)
             {
-                BagFrame.m_MsgToDispatch = App.Instance.TextMgr.GetMutiText("item_020012");
+                BagFrame.UseItemTip = App.Instance.TextMgr.GetMutiText("item_020012");
                 HttpItemSender.SendPBItemUseMessage(itemRecord.id, 1, 0);
 
                 App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialog, false);
@@ -439,7 +439,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     /// </summary>
     private void OnInsufficientChallengeCount(int difficultyLevel, bool isSweepBtn = true)
     {
-        if (m_DataSys.GetLevelResetCount(m_InstanceConfig.levelId) >= m_InstanceConfig.cntResetLimit)
+        if (m_DataSys.GetLevelResetCount(m_InstanceConfig.levelId) >= m_InstanceConfig.refreshCount)
         {
             UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_519"));
             return;
@@ -501,7 +501,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
             if (itemRecord != null)
             {
-                BagFrame.m_MsgToDispatch = "Challenge count reset successfully, and this message requires i18n.";
+                BagFrame.UseItemTip = "Challenge count reset successfully, and this message requires i18n.";
                 // The level id is sent as the third argument so the reset applies to this level.
                 HttpItemSender.SendPBItemUseMessage(itemRecord.id, 1, m_InstanceConfig.levelId);
 
@@ -578,7 +578,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         int levelSweepCountLeft = adventureSys.GetLevelSweepCountLeft(m_InstanceConfig.levelId);
         // Requires stamina for every remaining sweep at once, e.g. 3 left × 6 stamina needs 18;
         // with 0 left this is 0 and the check passes.
-        int totalStamina = levelSweepCountLeft * m_InstanceConfig.useStamina;
+        int totalStamina = levelSweepCountLeft * m_InstanceConfig.staminaCost;
 
         // Check order decides which dialog appears: stamina first, then cooldown, then remaining
         // count.
@@ -612,7 +612,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
                 // The response is set on the result frame before it is activated, so the frame has
                 // data when it opens.
                 var resultFrame = (AdventureSweepResultFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AdventureSweepResult);
-                resultFrame.m_SweepResponse = sweepMsg.response;
+                resultFrame.mSweepResponse = sweepMsg.response;
                 App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AdventureSweepResult);
             }
             else
@@ -632,7 +632,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         var adventureSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
 
         /// Challenge Count.
-        if (adventureSys.GetLevelCount(m_InstanceConfig.levelId) >= m_InstanceConfig.cnt)
+        if (adventureSys.GetLevelCount(m_InstanceConfig.levelId) >= m_InstanceConfig.maxPlayCountDaily)
         {
             // Attempts are checked before stamina, so an exhausted level shows the reset dialog
             // even when stamina is also short.
@@ -640,14 +640,14 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             return;
         }
 
-        if (userSys.user.stamina < m_InstanceConfig.useStamina)
+        if (userSys.user.stamina < m_InstanceConfig.staminaCost)
         {
             OnInsufficientStanima();
             return;
         }
 
-        Battle3DState.m_Difficulty = difficultyLevel;
-        Battle3DState.m_LevelConfig = m_InstanceConfig;
+        Battle3DState.rank = difficultyLevel;
+        Battle3DState.instanceConf = m_InstanceConfig;
         // Set before the request is sent so repeat clicks are ignored until the panel is enabled
         // again.
         m_BattleFlag = true;

@@ -172,9 +172,9 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
                 if (msg != null)
                 {
                     ReceiveRewardFrame rewardFrame = (ReceiveRewardFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ReceiveReward); 
-                    rewardFrame.rewards = msg.response.reward;
+                    rewardFrame.m_rewards = msg.response.reward;
                     App.Instance.GUIFrameMgr.Active(GUIFrameID.ReceiveReward);
-                    Logger.Log("Obtain chest rewards: " + string.Join(",", rewardFrame.rewards.Select(p=>"("+p.type + ", " + p.level + ", " + p.count).ToArray()));
+                    Logger.Log("Obtain chest rewards: " + string.Join(",", rewardFrame.m_rewards.Select(p=>"("+p.type + ", " + p.level + ", " + p.count).ToArray()));
                     App.Instance.SoundMgr.Play(AudioResources.reward);
                 }
                 else

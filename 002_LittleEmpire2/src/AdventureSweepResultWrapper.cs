@@ -50,9 +50,9 @@ public class AdventureSweepResultWrapper : MonoBehaviour
             if (timer == -24)
             {
                 ScrollView.ResetPosition();
-                if (PlayerUpgradeFrame._instance.GetShowUpgradeFlag() == true)
+                if (PlayerUpgradeFrame.instance.GetShowUpgradeFlag() == true)
                 {
-                    PlayerUpgradeFrame._instance.InitUI();
+                    PlayerUpgradeFrame.instance.InitUI();
                 }
             }
         }
@@ -73,7 +73,7 @@ public class AdventureSweepResultWrapper : MonoBehaviour
             obj.transform.parent = ScrollView.transform;
             obj.transform.ResetLocalTRS();
             obj.transform.localPosition = new Vector3(0, accY - 50, 0);
-            accY -= obj.totalHeight;
+            accY -= obj.RoundHeight;
         }
         ScrollView.ResetPosition();
     }
@@ -95,7 +95,7 @@ public class AdventureSweepResultWrapper : MonoBehaviour
             obj.transform.parent = ScrollView.transform;
             obj.transform.ResetLocalTRS();
             obj.transform.localPosition = new Vector3(0, accY - 50, 0);
-            accY -= obj.totalHeight;
+            accY -= obj.RoundHeight;
         }
 
         BonusRewardGrid.gameObject.RemoveAllChildren();

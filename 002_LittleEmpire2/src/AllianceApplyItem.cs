@@ -51,10 +51,10 @@ public class AllianceApplyItem : MonoBehaviour
     //查看成员信息
     private void OnClick()
 	{
-        // Static fields are read by frame 504; false marks the user as an applicant rather than a
+        // Static fields are read by frame 504; true marks the user as an applicant rather than a
         // member.
-        AllianceMemberInfoFrame.Member = m_joinUser;
-        AllianceMemberInfoFrame.isAllinaceMemberInfo = false;
+        AllianceMemberInfoFrame.SelectedMember = m_joinUser;
+        AllianceMemberInfoFrame.IsApplyMode = true;
         App.Instance.GUIFrameMgr.Active(504);
 	}
 

@@ -7,7 +7,7 @@ using LittleEmpire2.GameLogic.HttpMsgSender;
 
 /// <summary>
 /// Lists the users who applied to join the alliance, built from the static
-/// AllianceApplyListFrame.applyList.
+/// AllianceApplyListFrame.applyLists.
 /// </summary>
 public class AllianceApplyListFrameWrapper : MonoBehaviour
 {
@@ -27,8 +27,8 @@ public class AllianceApplyListFrameWrapper : MonoBehaviour
     void InitApplyList()
     {
         ClearApplyChildren();
-        Logger.Log("AllianceApplyListFrame.applyList.Count" + AllianceApplyListFrame.applyList.Count);
-        foreach (var applyUser in AllianceApplyListFrame.applyList)
+        Logger.Log("AllianceApplyListFrame.applyLists.Count" + AllianceApplyListFrame.applyLists.Count);
+        foreach (var applyUser in AllianceApplyListFrame.applyLists)
         {
             AddApplyItem(applyUser);
         }

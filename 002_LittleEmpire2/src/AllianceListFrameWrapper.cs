@@ -40,7 +40,7 @@ public class AllianceListFrameWrapper : MonoBehaviour
     void RefreshAllianceByRank()
     {
         ClearAllianceChildren();
-        foreach (var alliance in DataSysAlliance.allianceRankingSimple)
+        foreach (var alliance in DataSysAlliance.DataAllianceByRank)
         {
             AddAllianceItem(alliance);
         }
@@ -50,7 +50,7 @@ public class AllianceListFrameWrapper : MonoBehaviour
     {
         ClearAllianceChildren();
 
-        foreach (var alliance in DataSysAlliance.randomAllianceList)
+        foreach (var alliance in DataSysAlliance.DataAllianceByRandom)
         {
             AddAllianceItem(alliance);
         }

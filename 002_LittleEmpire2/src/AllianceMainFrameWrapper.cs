@@ -326,14 +326,14 @@ public class AllianceMainFrameWrapper : MonoBehaviour
             foreach (PBAllianceTechConf conf in dicAT.Values)
             {
                 AllianceItemData allianceItem = new AllianceItemData();
-                allianceItem.descriptionId = conf.gid;
+                allianceItem.id = conf.gid;
                 // -1 marks a tech with no level reported by the server yet; the server lists below
                 // overwrite it.
-                allianceItem.userKeyLevel = -1;
-                allianceItem.allianceKeyLevel = -1;
+                allianceItem.level = -1;
+                allianceItem.count = -1;
 
                 // Add throws if two configs share a gid.
-                haveAllianceItem.Add(allianceItem.descriptionId, allianceItem);
+                haveAllianceItem.Add(allianceItem.id, allianceItem);
             }
             Logger.Log("*** " + dicAT.Count);
 
@@ -343,12 +343,12 @@ public class AllianceMainFrameWrapper : MonoBehaviour
                 // read throws KeyNotFoundException.
                 if (haveAllianceItem.ContainsKey(tech.type))
                 {
-                    haveAllianceItem[tech.type].userKeyLevel = tech.level;
+                    haveAllianceItem[tech.type].level = tech.level;
                     Logger.Log("data.type " + tech.type + " data.level " + tech.level);
                 }
                 else
                 {
-                    haveAllianceItem[tech.type].userKeyLevel = 0;
+                    haveAllianceItem[tech.type].level = 0;
                 }
             }
             Logger.Log("*** " + dataSysUser.alliance.tech.techLevel.Count);
@@ -357,12 +357,12 @@ public class AllianceMainFrameWrapper : MonoBehaviour
             {
                 if (haveAllianceItem.ContainsKey(tech.type))
                 {
-                    haveAllianceItem[tech.type].allianceKeyLevel = tech.level;
+                    haveAllianceItem[tech.type].count = tech.level;
                     Logger.Log("@@@@@@@@@data.type " + tech.type + " data.level " + tech.level);
                 }
                 else
                 {
-                    haveAllianceItem[tech.type].allianceKeyLevel = 0;
+                    haveAllianceItem[tech.type].count = 0;
                 }
             }
             Logger.Log("*** " + dataSysUser.alliance.tech.allianceTechLevel.Count);
@@ -384,14 +384,14 @@ public class AllianceMainFrameWrapper : MonoBehaviour
         {
             if (haveAllianceItem.ContainsKey(tech.type))
             {
-                haveAllianceItem[tech.type].userKeyLevel = tech.level;
+                haveAllianceItem[tech.type].level = tech.level;
             }
         }
         foreach (PBViewUserTech.PBViewTechLevel tech in dataSysUser.alliance.tech.allianceTechLevel)
         {
             if (haveAllianceItem.ContainsKey(tech.type))
             {
-                haveAllianceItem[tech.type].allianceKeyLevel = tech.level;
+                haveAllianceItem[tech.type].count = tech.level;
             }
         }
 
@@ -416,17 +416,17 @@ public class AllianceMainFrameWrapper : MonoBehaviour
                 AllianceItemData itemData = haveAllianceItem[techid];
                     int level = 0;
                     // Levels of 0 or the -1 marker both read levelConf[0], so the panel shows
-                    // costs for the first level. Example: userKeyLevel -1 gives level 0.
-                    if (itemData.userKeyLevel > 0)
+                    // costs for the first level. Example: level -1 gives level 0.
+                    if (itemData.level > 0)
                     {
-                        level = itemData.userKeyLevel;
+                        level = itemData.level;
                     }
                     // Throws if the config has no entry for this level, e.g. past the maximum
                     // level; only the first cost entry of each list is shown.
                     PBAllianceTechLevelConf levelConf = techDeclear.levelConf[level];
                     RefreshAllianceScienceInfo(techDeclear.name,
                         levelConf.descId.ToString(),
-                        itemData.allianceKeyLevel,
+                        itemData.count,
                         levelConf.userResearchCosts[0].count,
                         level,
                         levelConf.allianceResearchCosts[0].count);
@@ -451,13 +451,13 @@ public class AllianceMainFrameWrapper : MonoBehaviour
     void RefreshAllianceListByRank()
     {
         // Only sends the request; the list is redrawn by RefreshAllianceByRank once the reply
-        // fills DataSysAlliance.allianceSimpleList.
+        // fills DataSysAlliance.DataAllianceByRank.
         HttpAllianceSender.SendGetAllianceListByRank();
     }
     void RefreshAllianceByRank()
     {
         this.ClearRankingChildren();
-        foreach (PBViewAllianceSimple alliance in DataSysAlliance.allianceSimpleList)
+        foreach (PBViewAllianceSimple alliance in DataSysAlliance.DataAllianceByRank)
         {
             AddRankingItem(alliance);
         }
@@ -467,7 +467,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
     {
         this.ClearEventChildren();
         DataSysAlliance dataSysAlliance = App.Instance.DataSysMgr.GetDataSys(DataSysID.Alliance) as DataSysAlliance;
-        foreach (PBViewMailTransferContent mail in dataSysAlliance.dicMails.Values)
+        foreach (PBViewMailTransferContent mail in dataSysAlliance.dicAllianceMail.Values)
         {
             AddEventItem(mail);
         }
@@ -483,9 +483,9 @@ public class AllianceMainFrameWrapper : MonoBehaviour
         {
             return ;
         }
-        // Asks for the next alliance level: allianceKeyLevel 2 requests 3; an unresearched -1
+        // Asks for the next alliance level: count 2 requests 3; an unresearched -1
         // requests 0.
-        HttpAllianceSender.SendPBAllianceUpgradeTechMessage(this.upgradingScienceKey, haveAllianceItem[this.upgradingScienceKey].allianceKeyLevel + 1);
+        HttpAllianceSender.SendPBAllianceUpgradeTechMessage(this.upgradingScienceKey, haveAllianceItem[this.upgradingScienceKey].count + 1);
     }
 
     void AllianceScienceUpgrade()
@@ -498,8 +498,8 @@ public class AllianceMainFrameWrapper : MonoBehaviour
         {
             return;
         }
-        // Asks for the member's next personal level from userKeyLevel, in the same way as above.
-        HttpAllianceSender.SendPBAllianceMemberAchieveTechMessage(this.upgradingScienceKey, haveAllianceItem[this.upgradingScienceKey].userKeyLevel + 1);
+        // Asks for the member's next personal level from level, in the same way as above.
+        HttpAllianceSender.SendPBAllianceMemberAchieveTechMessage(this.upgradingScienceKey, haveAllianceItem[this.upgradingScienceKey].level + 1);
     }
 
 

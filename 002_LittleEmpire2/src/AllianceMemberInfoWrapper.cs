@@ -31,9 +31,9 @@ public class AllianceMemberInfoWrapper : MonoBehaviour
         ShowControlPanel(isMember);
         this.Agree.SetActive(!isMember);
         // The name label keeps its previous text when no user is selected.
-        if (null != AllianceMemberInfoFrame.userSimple)
+        if (null != AllianceMemberInfoFrame.SelectedMember)
         {
-            this.Name.GetComponent<UILabel>().text = AllianceMemberInfoFrame.userSimple.name;
+            this.Name.GetComponent<UILabel>().text = AllianceMemberInfoFrame.SelectedMember.name;
         }
     }
 

@@ -87,7 +87,7 @@ public class AllinceInfoItem : MonoBehaviour
 	private void OnClick()
 	{
         // Hands the alliance to frame 503 through a static field before opening it.
-        AllianceInformationFrame.Alliance = m_allianceSimple;
+        AllianceInformationFrame.allianceInfo = m_allianceSimple;
         App.Instance.GUIFrameMgr.Active(503);
 	}
 

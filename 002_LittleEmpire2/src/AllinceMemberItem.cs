@@ -66,9 +66,9 @@ public class AllinceMemberItem : MonoBehaviour {
      //查看成员信息
     private void OnClick()
     {       
-        AllianceMemberInfoFrame.Member = m_member;
-        // true marks the user as a member, so frame 504 shows the member view.
-        AllianceMemberInfoFrame.isAllinaceMemberInfo = true;
+        AllianceMemberInfoFrame.SelectedMember = m_member;
+        // false marks the user as a member, so frame 504 shows the member view.
+        AllianceMemberInfoFrame.IsApplyMode = false;
         App.Instance.GUIFrameMgr.Active(504);
     }
 

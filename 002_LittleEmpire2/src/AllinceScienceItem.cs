@@ -53,17 +53,17 @@ public class AllinceScienceItem : MonoBehaviour
 	{
         m_scienceItem = item;
 		//投放数据
-        SetTechLevel(m_scienceItem.CurLevel);
-        SetAllianceLimit(m_scienceItem.NeedLevel);
-        PBAllianceTechConf allianceTechConf = App.Instance.configMgr.GetAllianceTechConf(item.ItemID);
+        SetTechLevel(m_scienceItem.level);
+        SetAllianceLimit(m_scienceItem.count);
+        PBAllianceTechConf allianceTechConf = App.Instance.configMgr.GetAllianceTechConf(item.id);
         if (null != allianceTechConf)
         {
             // A negative CurLevel shows the level-0 icon; otherwise CurLevel indexes levelConf and
             // must be within it.
             int techIndex = 0;
-            if (m_scienceItem.CurLevel >= 0)
+            if (m_scienceItem.level >= 0)
             {
-                techIndex = m_scienceItem.CurLevel;
+                techIndex = m_scienceItem.level;
             }
             SetPicture(allianceTechConf.levelConf[techIndex].icon);
         }
@@ -75,9 +75,9 @@ public class AllinceScienceItem : MonoBehaviour
     public void UpdateScienceItem()
     {
         // Nothing changes if the tech is no longer in the shared dictionary.
-        if (AllianceMainFrameWrapper.m_AllianceTechDic.ContainsKey(m_scienceItem.ItemID))
+        if (AllianceMainFrameWrapper.haveAllianceItem.ContainsKey(m_scienceItem.id))
         {
-            InitScienceItem(AllianceMainFrameWrapper.m_AllianceTechDic[m_scienceItem.ItemID]);
+            InitScienceItem(AllianceMainFrameWrapper.haveAllianceItem[m_scienceItem.id]);
         }
     }
 
@@ -85,7 +85,7 @@ public class AllinceScienceItem : MonoBehaviour
 	private void OnClick()
 	{
         // Calls RefreshAllianceTech on this object and on every ancestor that has it.
-        gameObject.SendMessageUpwards("RefreshAllianceTech", m_scienceItem.ItemID);
+        gameObject.SendMessageUpwards("RefreshAllianceTech", m_scienceItem.id);
 	}
 	
 }

@@ -150,9 +150,9 @@ public class ArtifactCombiner : MonoBehaviour {
 		artifact.xp = 0;
 		App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactInfo);
 		ArtifactInfoFrame frame1 = (ArtifactInfoFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactInfo);
-		frame1.ArtifactData = artifact;
-		frame1.ArtifactID = 0;
-		frame1.IsEquip = false;
-		frame1.IsGetNew = true;
+		frame1.Artifact = artifact;
+		frame1.TargetHeroID = 0;
+		frame1.RichMode = false;
+		frame1.PreviewMode = true;
 	}
 }

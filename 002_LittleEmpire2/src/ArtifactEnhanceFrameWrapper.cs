@@ -180,7 +180,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
             
             if (totalXP >= maxXP)
             {
-                EXProgressBar.SetProgress(1.0f);
+                EXProgressBar.SetProgress(1.0f, 0);
                 // 开始显示下一个级别的属性
                 var nextLevelConf = App.Instance.configMgr.GetArtifactLevelConfByTotalXP(_viewArtifact.gid, totalXP);
                 var currLevelConf = App.Instance.configMgr.GetArtifactLevelConf(_viewArtifact.gid, 0);
@@ -211,7 +211,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
             {
                 // Below the threshold the bar shows only the XP inside the current level, measured
                 // against that level's span.
-                EXProgressBar.SetProgress((float)(_viewArtifact.xp + totalAbsorbXP) / (float)_viewArtifact.GetConfLevelUpSectionXP());
+                EXProgressBar.SetProgress((float)(_viewArtifact.xp + totalAbsorbXP) / (float)_viewArtifact.GetConfLevelUpSectionXP(), 0);
             }
             XPLabel.text = App.Instance.TextMgr.GetMutiText("text_335") + ": " + totalAbsorbXP;
         }
@@ -359,7 +359,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
     /// </summary>
     public void OnEnhance()
     {
-        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "OnEnhanceInternal"));
+        App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "OnEnhanceInternal", null));
     }
 
     internal void OnEnhanceInternal()
@@ -440,7 +440,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
             {
                 App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ArtifactEnhanceSelection);
                 var frame = (ArtifactEnhanceSelectionFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.ArtifactEnhanceSelection);
-                frame.MultiSelectItemCallback = OnItemSelect;
+                frame.OnSelectionConfirmed = OnItemSelect;
                 frame.SetSelectedIDs(selectedIDs);
                 frame.ClearBlockIDs();
                 frame.AddBlockID(_viewArtifact.id);

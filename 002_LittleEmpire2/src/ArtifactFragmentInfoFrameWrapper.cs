@@ -36,9 +36,9 @@ public class ArtifactFragmentInfoFrameWrapper : MonoBehaviour
     /// </summary>
     void CommonDialogSure()
     {
-        if (ArtifactFragmentInfoFrame.Instance.fragment == null)
+        if (ArtifactFragmentInfoFrame.Instance.Fragment == null)
         {
-            LootListFrame.Instance.HandleFragmentClick(itemGId);
+            LootListFrame.instance.HandleFragmentClick(itemGId);
         }
         App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.ArtifactFragmentInfo);
     }
@@ -50,16 +50,16 @@ public class ArtifactFragmentInfoFrameWrapper : MonoBehaviour
 
     public void RefreshUI()
     {
-        if (ArtifactFragmentInfoFrame.Instance.fragment != null)
+        if (ArtifactFragmentInfoFrame.Instance.Fragment != null)
         {
-            this.itemGId = ArtifactFragmentInfoFrame.Instance.fragment.gid;
-            Num.text = ArtifactFragmentInfoFrame.Instance.fragment.count.ToString();
+            this.itemGId = ArtifactFragmentInfoFrame.Instance.Fragment.gid;
+            Num.text = ArtifactFragmentInfoFrame.Instance.Fragment.count.ToString();
             this.ConfirmButton.SetActive(false);
             this.NumDescObject.SetActive(true);
         }
         else
         {
-            this.itemGId = ArtifactFragmentInfoFrame.Instance.defaultFragmentGid;
+            this.itemGId = ArtifactFragmentInfoFrame.Instance.FragmentNum;
             Num.text = string.Empty;
             this.ConfirmButton.SetActive(true);
             this.NumDescObject.SetActive(false);

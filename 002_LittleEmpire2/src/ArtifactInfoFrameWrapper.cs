@@ -346,7 +346,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 			// 换圣器圣器框
 			ArtifactWearFrame frame = (ArtifactWearFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactWear);
 			// heroId is set before activation so the picker opens for this hero.
-			frame.heroId = targetHeroID;
+			frame.TargetHeroID = targetHeroID;
                 
 			// 当前圣器框
 			App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactWear);
@@ -382,7 +382,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 		// this frame closed.
 		App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactEnhance);
 		ArtifactEnhanceFrame enhanceframe = (ArtifactEnhanceFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactEnhance);
-		enhanceframe.Data = data_;
+		enhanceframe.Artifact = data_;
 		App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Artifact, false);
 	}
 

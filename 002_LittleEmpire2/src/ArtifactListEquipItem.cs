@@ -124,14 +124,14 @@ public class ArtifactListEquipItem : MonoBehaviour
         if (RightButtonLabel != null) {
             var artifactFrame = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Artifact);
             if (artifactFrame != null) {
-                _isEnhanceBtn = artifactFrame._isEnhance;
+                _isEnhanceBtn = artifactFrame.SelectMode;
                 if (_isEnhanceBtn) {
                     RightButtonLabel.text = App.Instance.TextMgr.GetMutiText("text_325");
                 }
                 else {
                     // Outside enhance mode, the blocked hero from the artifact frame replaces the
                     // passed hero ID.
-                    heroID = artifactFrame._blockArtifactHeroID;
+                    heroID = artifactFrame.TargetHeroID;
                     RightButtonLabel.text = App.Instance.TextMgr.GetMutiText("text_349");
                 }
             }
@@ -219,7 +219,7 @@ public class ArtifactListEquipItem : MonoBehaviour
 							
 						} else if (_equip.GetConfQuality() >= HighQualityThreshold && _isConfirmResponded) {
 							App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
-							CommonDialogFrame.instance.Content = App.Instance.TextMgr.GetMutiText("extra_artifact_confirm_high_quality_absorb");
+							CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("extra_artifact_confirm_high_quality_absorb");
 							CommonDialogFrame.instance.ShowCancelButton = true;
 							// Adds a handler on every confirm prompt; a confirm adds the ID and a
 							// cancel turns the toggle back off.

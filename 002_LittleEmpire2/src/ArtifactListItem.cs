@@ -100,15 +100,15 @@ public class ArtifactListItem : MonoBehaviour
 		NameLabel.effectColor = artifact.GetConfQualityColor();
 
 		if(RightButtonLabel != null){
-			GameLogic.UI.LogicFrame.ArtifactFrame frame = (GameLogic.UI.LogicFrame.ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Artifact);
+			LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactFrame frame = (LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Artifact);
 			if(frame != null){
-				mIsEnhance = frame.IsEnhanceMode;
+				mIsEnhance = frame.SelectMode;
 				
 				if(mIsEnhance){
 					RightButtonLabel.text = App.Instance.TextMgr.GetMutiText("text_325");
 				}
 				else{
-					mCurHeroID	= (long)frame.CurHeroID;
+					mCurHeroID	= (long)frame.TargetHeroID;
 					RightButtonLabel.text = App.Instance.TextMgr.GetMutiText("text_349");
 				}
 			}
@@ -178,7 +178,7 @@ public class ArtifactListItem : MonoBehaviour
 	public void OnWearBtn()
 	{
 		Logger.Log("Send PBEquipHeroMessage, ID: " + mArtifact.id + ", position: " + ArtifactEquipPosition + ", hero ID: " + mCurHeroID);
-		GameLogic.HttpMsgSender.Http_HeroManagemnet_Sender.SendPBEquipHeroMessage(mArtifact.id, ArtifactEquipPosition, mCurHeroID);
+		LittleEmpire2.GameLogic.HttpMsgSender.Http_HeroManagemnet_Sender.SendPBEquipHeroMessage(mArtifact.id, ArtifactEquipPosition, mCurHeroID);
 		App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Artifact, false);
 		App.Instance.GUIFrameMgr.DeActive(GUIFrameID.HeroAttrDetail, false);
 	}
@@ -189,11 +189,11 @@ public class ArtifactListItem : MonoBehaviour
 		// Artifacts at the highest level cannot be enhanced and show a toast instead.
 		if(mArtifact != null && !mArtifact.IsHighestLevel()){
 			App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactEnhance);
-			var frame = (GameLogic.UI.LogicFrame.ArtifactEnhanceFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactEnhance);
-			frame.ArtifactData = mArtifact;
+			var frame = (LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactEnhanceFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactEnhance);
+			frame.Artifact = mArtifact;
 		}
 		else{
-			GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_209"));
+			LittleEmpire2.GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_209"));
 		}
 	}
 	
@@ -209,7 +209,7 @@ public class ArtifactListItem : MonoBehaviour
 					if(UIToggle.current.isChecked){
 						if(SelectionContainer.IsFull())
 						{
-							GameLogic.UI.UICommon.ShowMessageBox(
+							LittleEmpire2.GameLogic.UI.UICommon.ShowMessageBox(
 								string.Format(App.Instance.TextMgr.GetMutiText("extra_error_artifact_absort_limit"), EnhanceInputSelectionContainter.SelectionLimit));
 							
 							// A full container rejects the pick, and the toggle is unchecked on
@@ -218,9 +218,9 @@ public class ArtifactListItem : MonoBehaviour
 						}
 						else if (mArtifact.GetConfQuality() >= HighQualityArtifact && mSizeMarked){
 							App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
-							var frame = GameLogic.UI.CommonDialogFrame.Instance;
-							frame.DialogText = App.Instance.TextMgr.GetMutiText("text_328");
-							frame.IsBackable = true;
+							var frame = LittleEmpire2.GameLogic.UI.CommonDialogFrame.instance;
+							frame.message = App.Instance.TextMgr.GetMutiText("text_328");
+							frame.ShowCancelButton = true;
 							// Declining the dialog unchecks the toggle; accepting adds the id
 							// without setting mData.InEquip.
 							frame.OnDialogConfirm += (bool _yes) =>
@@ -255,10 +255,10 @@ public class ArtifactListItem : MonoBehaviour
 	
 	public void OnItemIconClick(){
 		App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactInfo);
-		GameLogic.UI.LogicFrame.ArtifactInfoFrame frame = (GameLogic.UI.LogicFrame.ArtifactInfoFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactInfo);
-		frame.ArtifactData = mArtifact;
-		frame.IsEquip = false;
-		frame.IsGetNew = false;
+		LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactInfoFrame frame = (LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactInfoFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactInfo);
+		frame.Artifact = mArtifact;
+		frame.RichMode = false;
+		frame.PreviewMode = false;
 	}
 	
 	public class ArtifactListItemData

@@ -35,17 +35,17 @@ public class BattleHeroItem : MonoBehaviour {
 		{
 			PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(info.hero.gid, info.hero.star);
 			HeadIcon.spriteName = conf.icon;
-			LevelIcon.spriteName = GameLogic.UI.Utils.UIUtils.GetSpriteNameByQuality(conf.hero.quality);
-			Back2Icon.spriteName = GameLogic.UI.Utils.UIUtils.GetBackgroundNameByQuality(conf.hero.quality);
+			LevelIcon.spriteName = LittleEmpire2.GameLogic.UI.Utils.UIUtils.GetSpriteNameByQuality(conf.hero.quality);
+			Back2Icon.spriteName = LittleEmpire2.GameLogic.UI.Utils.UIUtils.GetBackgroundNameByQuality(conf.hero.quality);
 		}
-		if(info.IsEmpty)
+		if(info.pEmpty)
 		{
 			HeadIcon.spriteName = "icon_add";
 			LevelIcon.spriteName = string.Empty;
 			Back2Icon.spriteName = string.Empty;
 			BackIcon.spriteName = "panel_changtaikuang";
 		}
-		if(info.IsLock)
+		if(info.pEmptyAtRight)
 		{
 			HeadIcon.spriteName = "icon_lock";
 			LevelIcon.spriteName = string.Empty;
@@ -58,7 +58,7 @@ public class BattleHeroItem : MonoBehaviour {
 			LevelIcon.spriteName = string.Empty;
 			BackIcon.spriteName = string.Empty;
 		}
-		if(info.IsSelect)
+		if(info.HeroItemSelected)
 		{
 			SelIcon.spriteName = "panel_pitch_on";
 		}
@@ -69,7 +69,7 @@ public class BattleHeroItem : MonoBehaviour {
 		
 		var scale =	gameObject.GetComponentInChildren<TweenScale>();
 		// An empty slot pulses only while some hero is available to fill it.
-		if(info.IsEmpty && HeroChooseFrame.GetAvailHeroList().Count > 0)
+		if(info.pEmpty && HeroChooseFrame.GetAvailHeroList().Count > 0)
 		{
 			scale.enabled = true;
 		}
@@ -88,19 +88,19 @@ public class BattleHeroItem : MonoBehaviour {
 			App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
 		}
 		// Empty and locked slot actions are skipped while an item is being dragged.
-		if(!HeroToBattleFrame.Instance.IsDragItem)
+		if(!HeroToBattleFrame.strThis.IsDragItem)
 		{
-			if(Info.IsEmpty)
+			if(Info.pEmpty)
 			{
 				ActiveHeroMsg msg = new ActiveHeroMsg("ActiveHeroMsg");
-				msg.TableIndex = Info.TableIndex;
+				msg.iHeroId = Info.pos;
 				App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
 			}
-			if(Info.IsLock)
+			if(Info.pEmptyAtRight)
 			{
 				string str = App.Instance.TextMgr.GetMutiText("text_424");
-				// The lock index is shown 1-based, e.g. LockenIndex 2 prints 3.
-				str = str.Replace("{0}", (Info.LockenIndex+1).ToString());
+				// The unlock level is shown plus one, e.g. unlockLevel 2 prints 3.
+				str = str.Replace("{0}", (Info.unlockLevel+1).ToString());
 				UICommon.ShowToast(str);
 			}
 		}

@@ -56,22 +56,22 @@ public class BattleItem : MonoBehaviour {
 	void Update () {
         // Only the player's own row shows the countdown. Every frame it reads the shared
         // battle-list cooldown, so all own-row instances show the same value.
-        if (Info != null && Info.IsLoadNet)
+        if (Info != null && Info.isSelf)
         {
             var sys = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
-            TimeLabel.text = SysUtil.SecToStr(sys.Cd);
+            TimeLabel.text = SysUtil.SecToStr((long)sys.ArenaRewardLeftTime);
         }
 	}
 
     /// <summary>
     /// Fills the row from i. When IsLoadNet is true, name, level and heroes come from the local
-    /// user data system and only rank and score come from i.NetInfo. Otherwise everything comes
-    /// from i.NetInfo.
+    /// user data system and only rank and score come from i.opponent. Otherwise everything comes
+    /// from i.opponent.
     /// </summary>
     private void InitBattleItemInfo(BattleItemInfo i)
     {
         Info = i;
-        if (i.IsLoadNet)
+        if (i.isSelf)
         {
             var info = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
@@ -79,8 +79,8 @@ public class BattleItem : MonoBehaviour {
             // stored level 9 is shown as "Lv10".
             LevelLabel.text = "Lv" + (info.user.level + 1).ToString();
             NameLabel.text = info.user.userInfo.name;
-            NoLabel.text = (i.NetInfo.pvpRank.rank + 1).ToString();
-            CreditLabel.text = i.NetInfo.pvpRank.score.ToString();
+            NoLabel.text = (i.opponent.pvpRank.rank + 1).ToString();
+            CreditLabel.text = i.opponent.pvpRank.score.ToString();
             BattleBtn.SetActive(false);
             TimeBtn.SetActive(true);
             // This tint marks the row as the player's own. The rival branch never resets it, so a
@@ -157,10 +157,10 @@ public class BattleItem : MonoBehaviour {
         {
             // For a rival, the level and name come from the summary the server sent, not from the
             // local user.
-            LevelLabel.text = "Lv" + (i.NetInfo.userSimple.level + 1).ToString();
-            NameLabel.text = i.NetInfo.userSimple.name;
-            NoLabel.text = (i.NetInfo.pvpRank.rank + 1).ToString();
-            CreditLabel.text = i.NetInfo.pvpRank.score.ToString();
+            LevelLabel.text = "Lv" + (i.opponent.userSimple.level + 1).ToString();
+            NameLabel.text = i.opponent.userSimple.name;
+            NoLabel.text = (i.opponent.pvpRank.rank + 1).ToString();
+            CreditLabel.text = i.opponent.pvpRank.score.ToString();
             BattleBtn.SetActive(true);
             TimeBtn.SetActive(false);
             var index = 0;
@@ -175,7 +175,7 @@ public class BattleItem : MonoBehaviour {
             HeroBIcon4.enabled = false;
             HeroBIcon5.enabled = false;
             // The same five-slot fill as above, but using the rival's hero list.
-            foreach (var hero in i.NetInfo.heros.heros)
+            foreach (var hero in i.opponent.heros.heros)
             {
                 var conf = App.Instance.configMgr.GetHeroConf(hero.gid); 
                 if (index == 0)

@@ -25,12 +25,12 @@ public class BattleItemClk : MonoBehaviour {
     void OnClick()
     {
         // The player's own row cannot be challenged, so the click does nothing there.
-        if (BattleItem.GetComponent<BattleItem>().Info.IsLoadNet == true)
+        if (BattleItem.GetComponent<BattleItem>().Info.isSelf == true)
         {
             return;
         }
         var req = new PvpWithOtherMsg("PvpWithOtherMsg");
-        req.info = BattleItem.GetComponent<BattleItem>().Info;
+        req.BattleItemInfo = BattleItem.GetComponent<BattleItem>().Info;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(req);
     }
 }

@@ -45,7 +45,7 @@ public class BattleListFrameWrapper : MonoBehaviour
 		DataSysBattleList dsBattleList = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
 
 		// Polled every frame so the countdown ticks without events.
-		RewardTime.text = SysUtil.SecToStr(dsBattleList.rewardTime);
+		RewardTime.text = SysUtil.SecToStr((long)dsBattleList.ArenaRewardLeftTime);
 
 		DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
@@ -178,12 +178,12 @@ public class BattleListFrameWrapper : MonoBehaviour
 		Objs.Add(info, go);
 
 		// The player's own row also refreshes the header score and rank.
-		if(info.self)
+		if(info.isSelf)
 		{
-			Score.text = info.data.pvpRank.score.ToString();
-			No.text = (info.data.pvpRank.rank+1).ToString();
+			Score.text = info.opponent.pvpRank.score.ToString();
+			No.text = (info.opponent.pvpRank.rank+1).ToString();
 
-            BattleListFrame.Instance.SelfRank = info.rank;
+            BattleListFrame.Instance.FocusIndex = info.teamIndex;
 		}
 	}
 

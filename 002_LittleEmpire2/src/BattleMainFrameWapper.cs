@@ -6,6 +6,7 @@ using System;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using VALRORIO;
+using VALRORIO.Data;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
 
@@ -176,7 +177,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 
         for(int i = 0; i < spellList.Count; i++)
         {
-            if(0 == (int)spellList[i].SpellData.TapToLaunch)
+            if(0 == (int)spellList[i].ExtTriggerType)
                 return i;
         }
 
@@ -197,7 +198,7 @@ public class BattleMainFrameWapper : MonoBehaviour
         
         foreach (com.zenmera.highlordserver.proto.view.PBViewHero pbHero in heroDic.Values)
         {
-            if ( pbHero.heroState == com.zenmera.highlordserver.proto.@base.PBHeroState.eHeroCarried)
+            if ( pbHero.heroState == (int)com.zenmera.highlordserver.proto.@base.PBHeroState.eHeroCarried)
             {
                 m_carriedHeroIDs.Add(pbHero.id);
                 ++count;
@@ -230,13 +231,13 @@ public class BattleMainFrameWapper : MonoBehaviour
         RefreshPage(0); 
         // Battle reports never move the camera. For instances, the camera move is skipped under
         // the same rank/state condition that makes PrepareBattle reopen the main panel.
-        if (Battle3DState.BattleType != Battle3DState.EBattleType.eBattleReport)
+        if (Battle3DState.battleType != Battle3DState.EBattleType.eBattleReport)
         {
-            if (Battle3DState.BattleType == Battle3DState.EBattleType.eInstance)
+            if (Battle3DState.battleType == Battle3DState.EBattleType.eInstance)
             {
                 DataSysAdventure adventureDataSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
-                int levelRank = adventureDataSys.GetLevelRank(Battle3DState.m_mapInfo.exploreID);
-                if (Battle3DState.levelRank < levelRank || Battle3DState.m_mapInfo.m_state == 0)
+                int levelRank = adventureDataSys.GetLevelRank(Battle3DState.instanceConf.levelId);
+                if (Battle3DState.rank < levelRank || Battle3DState.instanceConf.type == 0)
                 {
                     return;
                 }
@@ -323,10 +324,10 @@ public class BattleMainFrameWapper : MonoBehaviour
                 // two lists the same length.
                 VALRORIO.Spell autoSpellSkill = m_heros[i].Spells[m_tapToLaunchSkill[i]];
                 
-                SkillButtons[i].SetProgress(autoSpellSkill.Progress,0);
+                SkillButtons[i].SetProgress(autoSpellSkill.ExtDelta,0);
              		
                 // A skill counts as ready only when fully charged and with mana left.
-                if(autoSpellSkill.Progress >= 1 && autoSpellSkill.ManaLeft > 0)
+                if(autoSpellSkill.ExtDelta >= 1 && autoSpellSkill.mCaster.Energy > 0)
                 {
                     // The ready pulse is reset and enabled only on the change into the ready
                     // state. This keeps it from restarting every frame while the skill stays
@@ -347,31 +348,31 @@ public class BattleMainFrameWapper : MonoBehaviour
                }
             }
             
-            HerosHP[i].SetProgress(m_heros[i].CurrentHealth,0);
+            HerosHP[i].SetProgress(m_heros[i].HpRate,0);
         }
 
         if (m_leftWall != null)
         {
-            LeftWall.SetProgress(m_leftWall.CurrentHealth,0);
+            LeftWall.SetProgress(m_leftWall.HpRate,0);
             // Ward health can drop below zero, so the shown count is clamped at 0. For example,
             // -35 is shown as "0/500" when the maximum is 500.
-            int count = (int)m_leftWall.WardHealth;
+            int count = (int)m_leftWall.CurrHp;
 
             if(count < 0)
                 count = 0;
 
-            leftWallNum.text = count.ToString() + "/" + m_leftWall.MaxWardHealth.ToString();
+            leftWallNum.text = count.ToString() + "/" + m_leftWall.wholeHp_.ToString();
         }
 
         if (m_rightWall != null)
         {
-            RightWall.SetProgress(m_rightWall.CurrentHealth,0);
-            int count = (int)m_rightWall.WardHealth;
+            RightWall.SetProgress(m_rightWall.HpRate,0);
+            int count = (int)m_rightWall.CurrHp;
 
             if(count < 0)
                 count = 0;
 
-            rightWallNum.text = count.ToString() + "/" + m_rightWall.MaxWardHealth.ToString();
+            rightWallNum.text = count.ToString() + "/" + m_rightWall.wholeHp_.ToString();
         }
     }
 
@@ -400,7 +401,7 @@ public class BattleMainFrameWapper : MonoBehaviour
             if (m_leftWall != null)
             {
                 LeftWall.SetProgress(0,0);
-                leftWallNum.text = 0 + "/" + m_leftWall.MaxWardHealth.ToString();
+                leftWallNum.text = 0 + "/" + m_leftWall.wholeHp_.ToString();
             }
         }
         else
@@ -408,7 +409,7 @@ public class BattleMainFrameWapper : MonoBehaviour
             if (m_rightWall != null)
             {
                 RightWall.SetProgress(0,0);
-                rightWallNum.text = 0 + "/" + m_rightWall.MaxWardHealth.ToString();
+                rightWallNum.text = 0 + "/" + m_rightWall.wholeHp_.ToString();
             }
         }
         ConfirmButton.SetActive(false);
@@ -452,36 +453,36 @@ public class BattleMainFrameWapper : MonoBehaviour
         DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;  
         string userIconPath = UIUtils.GetUserIcon(userDataSys.user.userInfo.icon);
         SetLeftIconAndName(userIconPath, userDataSys.user.userInfo.name, userDataSys.user.level+1);
-        if (Battle3DState.BattleType == Battle3DState.EBattleType.eArena)
+        if (Battle3DState.battleType == Battle3DState.EBattleType.eArena)
         {
-            string enermyIconPath = UIUtils.GetUserIcon(DataSysBattleList.m_attackArena.userSimple.icon);
-            SetRightIconAndName(enermyIconPath, DataSysBattleList.m_attackArena.userSimple.name, DataSysBattleList.m_attackArena.userSimple.level + 1);
+            string enermyIconPath = UIUtils.GetUserIcon(DataSysBattleList.opponentBattleData.userSimple.icon);
+            SetRightIconAndName(enermyIconPath, DataSysBattleList.opponentBattleData.userSimple.name, DataSysBattleList.opponentBattleData.userSimple.level + 1);
         }
-        else if (Battle3DState.BattleType == Battle3DState.EBattleType.eLoot)
+        else if (Battle3DState.battleType == Battle3DState.EBattleType.eLoot)
         {
-            string enermyIconPath = UIUtils.GetUserIcon(DataSysPlayBackData.m_playBackData.userSimple.icon);
-            SetRightIconAndName(enermyIconPath, DataSysPlayBackData.m_playBackData.userSimple.name, DataSysPlayBackData.m_playBackData.userSimple.level + 1);
+            string enermyIconPath = UIUtils.GetUserIcon(DataSysPlayBackData.opponentInfo.userSimple.icon);
+            SetRightIconAndName(enermyIconPath, DataSysPlayBackData.opponentInfo.userSimple.name, DataSysPlayBackData.opponentInfo.userSimple.level + 1);
         }
-        else if (Battle3DState.BattleType == Battle3DState.EBattleType.eBattleReport)
+        else if (Battle3DState.battleType == Battle3DState.EBattleType.eBattleReport)
         {
-            string leftIconPath = UIUtils.GetUserIcon(BattleMainFrame.m_LeftHeadIcon);
-            SetLeftIconAndName(leftIconPath, BattleMainFrame.m_LeftName, BattleMainFrame.m_LeftLevel + 1);
-            string rightIconPath = UIUtils.GetUserIcon(BattleMainFrame.m_RightHeadIcon);
-            SetRightIconAndName(rightIconPath, BattleMainFrame.m_RightName, BattleMainFrame.m_RightLevel + 1);
+            string leftIconPath = UIUtils.GetUserIcon(BattleMainFrame.ExtraValue3);
+            SetLeftIconAndName(leftIconPath, BattleMainFrame.ExtraText2, BattleMainFrame.ExtraValue4 + 1);
+            string rightIconPath = UIUtils.GetUserIcon(BattleMainFrame.ExtraValue1);
+            SetRightIconAndName(rightIconPath, BattleMainFrame.ExtraText1, BattleMainFrame.ExtraValue2 + 1);
         }
-        else if (Battle3DState.BattleType == Battle3DState.EBattleType.eExpand)
+        else if (Battle3DState.battleType == Battle3DState.EBattleType.eExpand)
         {
             com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf enlargeInstanceData = App.Instance.configMgr.GetEnlargeInstanceConf(userDataSys.user.cityLevel + 1, userDataSys.user.enlargeProgress);
             com.zenmera.highlordserver.proto.config.PBWarriorConf enermy = App.Instance.configMgr.GetWarriorConf(enlargeInstanceData.uiMasterId, 0);
             SetRightIconAndName(enermy.icon, App.Instance.TextMgr.GetMutiText(enermy.nameId), -1);
         }
-        else if(Battle3DState.BattleType == Battle3DState.EBattleType.eInstance)
+        else if(Battle3DState.battleType == Battle3DState.EBattleType.eInstance)
         {
-            SetRightIconAndName(Battle3DState.m_mapInfo.m_icon, App.Instance.TextMgr.GetMutiText(Battle3DState.m_mapInfo.m_nameId), -1);
+            SetRightIconAndName(Battle3DState.instanceConf.monsterIcon, App.Instance.TextMgr.GetMutiText(Battle3DState.instanceConf.monsterName), -1);
         }
-        else if(Battle3DState.BattleType == Battle3DState.EBattleType.eRaidInstance)
+        else if(Battle3DState.battleType == Battle3DState.EBattleType.eRaidInstance)
         {
-            SetRightIconAndName(Battle3DState.m_raidData.mapIcon, App.Instance.TextMgr.GetMutiText(Battle3DState.m_raidData.mapNameId), -1);
+            SetRightIconAndName(Battle3DState.raidInstanceConf.monsterIcon, App.Instance.TextMgr.GetMutiText(Battle3DState.raidInstanceConf.monsterName), -1);
         }
         else
         {
@@ -496,7 +497,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 
         // Battle reports only refresh names and portraits. The preparation buttons and panels are
         // left as they are.
-        if (Battle3DState.BattleType == Battle3DState.EBattleType.eBattleReport)
+        if (Battle3DState.battleType == Battle3DState.EBattleType.eBattleReport)
         {
             return;
         }
@@ -522,52 +523,52 @@ public class BattleMainFrameWapper : MonoBehaviour
         // Warrior is registered.
         SetLeftWallHp(userDataSys.user.wallHp);
 
-        if (Battle3DState.BattleType == Battle3DState.EBattleType.eEmbattle)
+        if (Battle3DState.battleType == Battle3DState.EBattleType.eEmbattle)
         {
             SmallControlBoard.SetActive(true);
         }
-        else if (Battle3DState.BattleType == Battle3DState.EBattleType.eArena)
-        {
-            SmallControlBoard.SetActive(true);
-            viewOther.SetActive(false);
-            Challenge.SetActive(false);
-        }
-        else if (Battle3DState.BattleType == Battle3DState.EBattleType.eLoot)
+        else if (Battle3DState.battleType == Battle3DState.EBattleType.eArena)
         {
             SmallControlBoard.SetActive(true);
             viewOther.SetActive(false);
             Challenge.SetActive(false);
         }
-        else if (Battle3DState.BattleType == Battle3DState.EBattleType.eInstance || Battle3DState.BattleType == Battle3DState.EBattleType.eExpand ||
-            Battle3DState.BattleType == Battle3DState.EBattleType.eRaidInstance)
+        else if (Battle3DState.battleType == Battle3DState.EBattleType.eLoot)
+        {
+            SmallControlBoard.SetActive(true);
+            viewOther.SetActive(false);
+            Challenge.SetActive(false);
+        }
+        else if (Battle3DState.battleType == Battle3DState.EBattleType.eInstance || Battle3DState.battleType == Battle3DState.EBattleType.eExpand ||
+            Battle3DState.battleType == Battle3DState.EBattleType.eRaidInstance)
         {
             MainPlane.SetActive(false);
             Challenge.SetActive(true);
             viewOther.SetActive(true);
-            if (Battle3DState.BattleType == Battle3DState.EBattleType.eInstance)
+            if (Battle3DState.battleType == Battle3DState.EBattleType.eInstance)
             {
-                com.zenmera.highlordserver.proto.config.PBInstanceConf mapinfo = App.Instance.configMgr.GetInstancePBConf(DataSysPlayBackData.mapId);
+                com.zenmera.highlordserver.proto.config.PBInstanceConf mapinfo = App.Instance.configMgr.GetInstancePBConf(DataSysPlayBackData.instanceId);
                 SetRightWallHp(mapinfo.wallHp);
                 DataSysAdventure adventureDataSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
-                int levelRank = adventureDataSys.GetLevelRank(Battle3DState.m_mapInfo.exploreID);
+                int levelRank = adventureDataSys.GetLevelRank(Battle3DState.instanceConf.levelId);
                 // The main panel opens under the same condition that makes InitCarriedWarriors
                 // skip the camera move.
-                if (Battle3DState.levelRank < levelRank || Battle3DState.m_mapInfo.m_state == 0)
+                if (Battle3DState.rank < levelRank || Battle3DState.instanceConf.type == 0)
                 {
                     OpenMainPanel();
                 }
             }
-            else if(Battle3DState.BattleType == Battle3DState.EBattleType.eRaidInstance)
+            else if(Battle3DState.battleType == Battle3DState.EBattleType.eRaidInstance)
             {
-                SetRightWallHp(Battle3DState.m_raidData.wallHp);
+                SetRightWallHp(Battle3DState.raidInstanceConf.wallHp);
             }
-            else if (Battle3DState.BattleType == Battle3DState.EBattleType.eExpand)
+            else if (Battle3DState.battleType == Battle3DState.EBattleType.eExpand)
             {
                 com.zenmera.highlordserver.proto.config.PBEnlargeInstanceConf enlargeInstanceData = App.Instance.configMgr.GetEnlargeInstanceConf(userDataSys.user.cityLevel + 1, userDataSys.user.enlargeProgress);
                 SetRightWallHp(enlargeInstanceData.wallHp);
             }
         }
-        else if (Battle3DState.BattleType == Battle3DState.EBattleType.eBattleReport)
+        else if (Battle3DState.battleType == Battle3DState.EBattleType.eBattleReport)
         {
             Challenge.SetActive(false);
             viewOther.SetActive(false);
@@ -620,14 +621,14 @@ public class BattleMainFrameWapper : MonoBehaviour
         EnemyHeadInfoObject.SetActive(true);
         UserHeadInfoObject.SetActive(true);
 
-        if (Battle3DState.BattleType == Battle3DState.EBattleType.eInstance)
+        if (Battle3DState.battleType == Battle3DState.EBattleType.eInstance)
         {
             DataSysAdventure adventureDataSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
-            int levelRank = adventureDataSys.GetLevelRank(Battle3DState.m_mapInfo.exploreID);
+            int levelRank = adventureDataSys.GetLevelRank(Battle3DState.instanceConf.levelId);
             SkipBattleButton.SetActive(false);
         }
-        else if(Battle3DState.BattleType == Battle3DState.EBattleType.eBattleReport || Battle3DState.BattleType == Battle3DState.EBattleType.eArena
-            || Battle3DState.BattleType == Battle3DState.EBattleType.eLoot)
+        else if(Battle3DState.battleType == Battle3DState.EBattleType.eBattleReport || Battle3DState.battleType == Battle3DState.EBattleType.eArena
+            || Battle3DState.battleType == Battle3DState.EBattleType.eLoot)
         {
             SkipBattleButton.SetActive(true);
         }
@@ -638,7 +639,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 
         // Once m_battled is set, the skip button is shown for every battle type, overriding the
         // choice above.
-        if (Battle3DState.m_battled)
+        if (Battle3DState.battleIsOver)
         {
             SkipBattleButton.SetActive(true);
         }
@@ -708,10 +709,10 @@ public class BattleMainFrameWapper : MonoBehaviour
             return;
         }
 
-        // Only one hero per TeamID is shown. A second hero with the same TeamID is dropped.
+        // Only one hero per config id is shown. A second hero with the same id is dropped.
         foreach (var existHero in m_heros)
         {
-            if (hero.TeamID == existHero.TeamID)
+            if (hero.TypeConfigID == existHero.TypeConfigID)
             {
                 return;
             }
@@ -720,14 +721,14 @@ public class BattleMainFrameWapper : MonoBehaviour
         m_tapToLaunchSkill.Add(GetTapToLaunchSkill(hero));
 		HerosIcon[m_heros.Count - 1].gameObject.SetActive(true);
 		HerosIcon[m_heros.Count - 1].color = new Color(1.0f, 1.0f, 1.0f);
-		com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(hero.Info.SpawnId, hero.Info.PromotedLevel); 
+		com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(hero.TypeConfigID, ((HeroInfo)hero.inf_).star); 
         HerosIcon[m_heros.Count - 1].spriteName = conf.icon;
         HeroQualityIcon[m_heros.Count - 1].spriteName = UIUtils.GetSpriteNameByQuality(conf.hero.quality);
         // In battle reports, loot and arena fights, skills are shown locked and cannot be cast by
         // tap.
-        if (Battle3DState.BattleType == Battle3DState.EBattleType.eBattleReport 
-			||Battle3DState.BattleType == Battle3DState.EBattleType.eLoot
-			||Battle3DState.BattleType == Battle3DState.EBattleType.eArena)
+        if (Battle3DState.battleType == Battle3DState.EBattleType.eBattleReport 
+			||Battle3DState.battleType == Battle3DState.EBattleType.eLoot
+			||Battle3DState.battleType == Battle3DState.EBattleType.eArena)
         {
             LockSkill[m_heros.Count - 1].SetActive(true);
         }
@@ -744,12 +745,12 @@ public class BattleMainFrameWapper : MonoBehaviour
             HerosIcon[i].gameObject.SetActive(true);
             
             HerosIcon[m_heros.Count - 1].color = new Color(1.0f, 1.0f, 1.0f);
-            com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(m_heros[i].SpawnId, m_heros[i].Info.PromotedLevel); 
+            com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Instance.configMgr.GetHeroConf(m_heros[i].TypeConfigID, ((HeroInfo)m_heros[i].inf_).star); 
             HerosIcon[i].spriteName = conf.icon;
             HeroQualityIcon[i].spriteName = UIUtils.GetSpriteNameByQuality(conf.hero.quality);
-            if (Battle3DState.BattleType == Battle3DState.EBattleType.eBattleReport
-				||Battle3DState.BattleType == Battle3DState.EBattleType.eLoot
-			     ||Battle3DState.BattleType == Battle3DState.EBattleType.eArena)
+            if (Battle3DState.battleType == Battle3DState.EBattleType.eBattleReport
+				||Battle3DState.battleType == Battle3DState.EBattleType.eLoot
+			     ||Battle3DState.battleType == Battle3DState.EBattleType.eArena)
             {
                 LockSkill[i].SetActive(true);
             }
@@ -811,7 +812,7 @@ public class BattleMainFrameWapper : MonoBehaviour
     public void AutoSpellSkill(int index)
     {
 
-        if (Battle3DState.m_battled)
+        if (Battle3DState.battleIsOver)
         {
             return;
         }
@@ -821,13 +822,13 @@ public class BattleMainFrameWapper : MonoBehaviour
         }
         // The warrior registered in this slot is cast to Hero here.
         Hero hero = (Hero)m_heros[index];
-        if (hero.Spells[m_tapToLaunchSkill[index]].Progress < 1)
+        if (hero.Spells[m_tapToLaunchSkill[index]].ExtDelta < 1)
         {
             return;
         }
 
-        hero.PostTapSpell(hero.Spells[m_tapToLaunchSkill[index]].SpellId);
-        Logger.Log("AutoSpellSkill : " + hero.Spells[m_tapToLaunchSkill[index]].SpellId);
+        hero.PostTapSpell(hero.Spells[m_tapToLaunchSkill[index]].ExtIndex);
+        Logger.Log("AutoSpellSkill : " + hero.Spells[m_tapToLaunchSkill[index]].ExtIndex);
     }
 
     /// <summary>

@@ -68,36 +68,36 @@ public class BattleReportFrameWrapper : MonoBehaviour
         // For defence and lost-grab reports the attacker's heroes go on the right and the
         // defender's on the left, so the player's own side is on the left. Names, avatars, levels
         // and power below stay attacker-left regardless.
-        if (mReportItem.MailType == MailType.DefenceReport || mReportItem.MailType == MailType.GrabLostReport)
+        if (mReportItem.Type == MailType.DefenceReport || mReportItem.Type == MailType.GrabLostReport)
         {
-            RefreshHeroList(mReportItem.AttackerHeroList, this.HeroesOnRight);
-            RefreshHeroList(mReportItem.DefenserHeroList, this.HeroesOnLeft);
+            RefreshHeroList(SysUtil.StringToIntList(mReportItem.leftArmyData), this.HeroesOnRight);
+            RefreshHeroList(SysUtil.StringToIntList(mReportItem.rightArmyData), this.HeroesOnLeft);
         }
         else
         {
-            RefreshHeroList(mReportItem.AttackerHeroList, this.HeroesOnLeft);
-            RefreshHeroList(mReportItem.DefenserHeroList, this.HeroesOnRight);
+            RefreshHeroList(SysUtil.StringToIntList(mReportItem.leftArmyData), this.HeroesOnLeft);
+            RefreshHeroList(SysUtil.StringToIntList(mReportItem.rightArmyData), this.HeroesOnRight);
         }
 
-        NameLeft.text = mReportItem.AttackerName;
-        NameRight.text = mReportItem.DefenserName;
-        AvatarIconLeft.spriteName = GetAvatarSpriteName(mReportItem.AttackerAvatarId);
-        AvatarIconRight.spriteName = GetAvatarSpriteName(mReportItem.DefenserAvatarId);
+        NameLeft.text = mReportItem.attackedUserName;
+        NameRight.text = mReportItem.defenseUserName;
+        AvatarIconLeft.spriteName = GetAvatarSpriteName(mReportItem.attackedUserIcon);
+        AvatarIconRight.spriteName = GetAvatarSpriteName(mReportItem.defenseUserIcon);
         // Stored levels are zero-based, so a stored AttackerLevel of 4 is shown as "level 5" after
         // the localized prefix.
-        LevelLeft.text = App.Instance.TextMgr.GetMutiText("extra_level") + (mReportItem.AttackerLevel + 1).ToString();
-        LevelRight.text = App.Instance.TextMgr.GetMutiText("extra_level") + (mReportItem.DefenserLevel + 1).ToString();
-        PowerRankLeft.text = ((int)mReportItem.AttackerPower).ToString();
-        PowerRankRight.text = ((int)mReportItem.DefenserPower).ToString();
+        LevelLeft.text = App.Instance.TextMgr.GetMutiText("extra_level") + (mReportItem.attackedUserLevel + 1).ToString();
+        LevelRight.text = App.Instance.TextMgr.GetMutiText("extra_level") + (mReportItem.defenseUserLevel + 1).ToString();
+        PowerRankLeft.text = ((int)mReportItem.powerRankAttack).ToString();
+        PowerRankRight.text = ((int)mReportItem.powerRankDefense).ToString();
         XPLabel.text = TryGetRewardCount(GlobalType.PlayerXP).ToString();
         GoldLabel.text = TryGetRewardCount(GlobalType.Gold).ToString();
         // Shows the current point total followed by the arena score reward, e.g. Point 1200 with a
         // reward of 15 gives "1200(+15)".
-        ScoreLabel.text = mReportItem.Point + "(+" + TryGetRewardCount(GlobalType.ArenaScore) + ")";
-        MessageLabel.text = mReportItem.Message;
+        ScoreLabel.text = mReportItem.totalScore + "(+" + TryGetRewardCount(GlobalType.ArenaScore) + ")";
+        MessageLabel.text = mReportItem.playerFragmentName;
         // Both result icons are reparented between the two fixed anchors rather than swapping
         // sprites; ResetLocalTRS snaps each onto its new anchor.
-        if (mReportItem.AttackerWin)
+        if (mReportItem.isAttackingWin)
         {
             ResultIconLeft.transform.parent = ResultLeftTrans;
             ResultIconLeft.transform.ResetLocalTRS();
@@ -115,9 +115,9 @@ public class BattleReportFrameWrapper : MonoBehaviour
         // A favourited report dims the favourite button and disables it, since it can only be set
         // once from here; defaultColor and hover are dimmed too so the button does not restore
         // full alpha on hover.
-        FavoriteIcon.alpha = mReportItem.Favorite ? 0.5f : 1f;
-        FavoriteIcon.GetComponent<UIButton>().enabled = !mReportItem.Favorite;
-        FavoriteIcon.GetComponent<UIButton>().defaultColor = FavoriteIcon.GetComponent<UIButton>().hover = new Color(1, 1, 1, mReportItem.Favorite ? 0.5f : 1f);
+        FavoriteIcon.alpha = mReportItem.IsFavorite ? 0.5f : 1f;
+        FavoriteIcon.GetComponent<UIButton>().enabled = !mReportItem.IsFavorite;
+        FavoriteIcon.GetComponent<UIButton>().defaultColor = FavoriteIcon.GetComponent<UIButton>().hover = new Color(1, 1, 1, mReportItem.IsFavorite ? 0.5f : 1f);
     }
 
     /// <summary>
@@ -129,8 +129,8 @@ public class BattleReportFrameWrapper : MonoBehaviour
     {
         GlobalType t = type;
         int xpCount = 0;
-        var xpReward = mReportItem.Rewards.Find(reward => reward.Type == (int)t);
-        xpCount = xpReward.Count;
+        var xpReward = mReportItem.attackReports.Find(reward => reward.itemId == (int)t);
+        xpCount = xpReward.count;
         return xpCount;
     }
 
@@ -142,7 +142,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
     {
         List<int> indexList = new List<int>();
         var armyInfo = new VALRORIO.Data.ArmyInfo();
-        armyInfo.Initiate(VALRORIO.Data.PlaybackElem.ToIntsInts(heroNodes.ToArray()), mReportItem.BattleVersion);
+        armyInfo.Initiate(VALRORIO.Data.PlaybackElem.ToIntsInts(heroNodes.ToArray()), mReportItem.versionId);
         for (int i = 0; i < armyInfo.GetHeroCount(); i++)
         {
             var heroInfo = armyInfo.GetHero(i);
@@ -150,7 +150,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
             {
                 continue;
             }
-            indexList.Add(heroInfo.id);
+            indexList.Add(heroInfo.libId);
         }
 
         // Extra heroes beyond the number of slots are not shown.
@@ -191,7 +191,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                     BattleReportFrame battleReportFrameInstance = (BattleReportFrame)App.Instance.GUIFrameMgr.GetFrame(54);
                     // A favourite report, or any report opened from the favourites list, is only
                     // unfavourited rather than deleted.
-                    if (mReportItem.Favorite || battleReportFrameInstance.IsShowFavoriteMail)
+                    if (mReportItem.IsFavorite || battleReportFrameInstance.fromFavorites)
                     {
                         HttpMailSender.SendSetFavoriteRequest(idList,
                             false,
@@ -202,7 +202,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                                 if (msg != null)
                                 {
                                     Logger.Log("Mail #" + mReportItem.Id + " unset favorite response callback invoked.");
-                                    MailController.GetInstance().TriggerChangeEvent();
+                                    MailController.Instance.TriggerChangeEvent();
                                     App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BattleReport, false);
                                 }
                             });
@@ -216,7 +216,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                                 if (msg != null)
                                 {
                                     Logger.Log("Mail #" + mReportItem.Id + " removal response callback invoked.");
-                                    MailController.GetInstance().TriggerChangeEvent();
+                                    MailController.Instance.TriggerChangeEvent();
                                     App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BattleReport, false);
                                 }
                             }
@@ -236,7 +236,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
     /// </summary>
     public void OnFavoriteBtn()
     {
-        if (!mReportItem.Favorite)
+        if (!mReportItem.IsFavorite)
         {
             HttpMailSender.SendSetFavoriteRequest(
                 new List<long> { mReportItem.Id },
@@ -247,7 +247,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                     {
                         Logger.Log("Mail #" + mReportItem.Id + " set favorite response callback invoked.");
                         UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_870"));
-                        MailController.GetInstance().TriggerChangeEvent();
+                        MailController.Instance.TriggerChangeEvent();
                         RefreshUI();
                     }
                 });
@@ -264,15 +264,15 @@ public class BattleReportFrameWrapper : MonoBehaviour
         List<com.zenmera.highlordserver.proto.view.PBViewEquip> pbViewEquip = new List<com.zenmera.highlordserver.proto.view.PBViewEquip>();
         List<com.zenmera.highlordserver.proto.view.PBViewHeroArtifact> pbViewHeroArtifact = new List<com.zenmera.highlordserver.proto.view.PBViewHeroArtifact>();
 
-        DataSysBattleList.GetViewHeroListByArmyData(mReportItem.DefenserHeroList, mReportItem.BattleVersion, mReportItem.DefenserHeroTechIds, out pBViewHero, out pbViewEquip, out pbViewHeroArtifact);
-        HeroToBattleFrame.ViewHeroList.Clear();
-        HeroToBattleFrame.ViewHeroList.AddRange(pBViewHero);
-        HeroToBattleFrame.ViewEquipmentList.Clear();
-        HeroToBattleFrame.ViewEquipmentList.AddRange(pbViewEquip);
-        HeroToBattleFrame.ViewHeroArtifactList.Clear();
-        HeroToBattleFrame.ViewHeroArtifactList.AddRange(pbViewHeroArtifact);
-        HeroToBattleFrame.BattleRect = mReportItem.DefenserHeroRectLv;
-        HeroToBattleFrame.IsReplayGodBuff = true;
+        DataSysBattleList.GetViewHeroListByArmyData(SysUtil.StringToIntList(mReportItem.rightArmyData), mReportItem.versionId, new List<int>(), out pBViewHero, out pbViewEquip, out pbViewHeroArtifact);
+        HeroToBattleFrame.strThis.allHeros.Clear();
+        HeroToBattleFrame.strThis.allHeros.AddRange(pBViewHero);
+        HeroToBattleFrame.strThis.allEquips.Clear();
+        HeroToBattleFrame.strThis.allEquips.AddRange(pbViewEquip);
+        HeroToBattleFrame.strThis.allArtifacts.Clear();
+        HeroToBattleFrame.strThis.allArtifacts.AddRange(pbViewHeroArtifact);
+        HeroToBattleFrame.strThis.maxHero = mReportItem.defenseUserLevel;
+        HeroToBattleFrame.strThis.isTrial = true;
         App.Instance.GUIFrameMgr.Active((int)GUIFrameID.HeroToBattle);
     }
 
@@ -281,57 +281,57 @@ public class BattleReportFrameWrapper : MonoBehaviour
         var battleSummaryMessage = new com.zenmera.highlordserver.proto.view.PBBattleSummaryMessage();
         // Defence and lost-grab reports are replayed from the defender's side, so leftWin is the
         // inverse of AttackerWin and the result frame is flagged as a report.
-        if (mReportItem.MailType == MailType.DefenceReport || mReportItem.MailType == MailType.GrabLostReport)
+        if (mReportItem.Type == MailType.DefenceReport || mReportItem.Type == MailType.GrabLostReport)
         {
-            battleSummaryMessage.leftWin = !mReportItem.AttackerWin;
+            battleSummaryMessage.leftWin = !mReportItem.isAttackingWin;
             BattleResultFrame.IsReport = true;
         }
         else
         {
-            battleSummaryMessage.leftWin = mReportItem.AttackerWin;
+            battleSummaryMessage.leftWin = mReportItem.isAttackingWin;
             BattleResultFrame.IsReport = false;
         }
-        battleSummaryMessage.leftWarriorDead.AddRange(SysUtil.StringToIntList(mReportItem.AttackerWarriorsDead));
-        battleSummaryMessage.rightWarriorDead.AddRange(SysUtil.StringToIntList(mReportItem.DefenserWarriorsDead));
-        BattleResultFrame.BattleSummaryMessage = battleSummaryMessage;
-        BattleResultFrame.BattleRewardData.Clear();
+        battleSummaryMessage.leftWarriorDead.AddRange(SysUtil.StringToIntList(mReportItem.attackWarriorDead));
+        battleSummaryMessage.rightWarriorDead.AddRange(SysUtil.StringToIntList(mReportItem.defenseWarriorDead));
+        BattleResultFrame.battleReport = battleSummaryMessage;
+        BattleResultFrame.decompRewards.Clear();
         // Rewards are flattened as triples of type, count and left count, attacker rewards first,
         // then defence rewards; readers must walk the list in steps of three in this order.
-        foreach (var reward in mReportItem.Rewards)
+        foreach (var reward in mReportItem.attackReports)
         {
-            BattleResultFrame.BattleRewardData.Add(reward.Type);
-            BattleResultFrame.BattleRewardData.Add(reward.Count);
-            BattleResultFrame.BattleRewardData.Add(reward.LeftCount);
+            BattleResultFrame.decompRewards.Add(reward.itemId);
+            BattleResultFrame.decompRewards.Add(reward.count);
+            BattleResultFrame.decompRewards.Add(reward.level);
         }
 
-        foreach (var reward in mReportItem.DefenseRewards)
+        foreach (var reward in mReportItem.defenseReports)
         {
-            BattleResultFrame.BattleRewardData.Add(reward.Type);
-            BattleResultFrame.BattleRewardData.Add(reward.Count);
-            BattleResultFrame.BattleRewardData.Add(reward.LeftCount);
+            BattleResultFrame.decompRewards.Add(reward.itemId);
+            BattleResultFrame.decompRewards.Add(reward.count);
+            BattleResultFrame.decompRewards.Add(reward.level);
         }
-        BattleResultFrame.ViewHeroList.Clear();
-        BattleResultFrame.ViewHeroDataList.Clear();
+        BattleResultFrame.m_warrior.Clear();
+        BattleResultFrame.heroLevelUp.Clear();
         // Replay needs the config version, battle version, mode, random seed, both armies and the
         // recorded manipulations to rebuild the same battle.
         VALRORIO.Data.PlaybackData playbackData = new VALRORIO.Data.PlaybackData();
-        playbackData.configVersionId = mReportItem.ConfigVersion;
-        playbackData.leftArmyData.AddRange(SysUtil.StringToIntList(mReportItem.AttackerHeroListData));
-        playbackData.manipulationsData.AddRange(SysUtil.StringToIntList(mReportItem.ManipulationsData));
-        playbackData.mode = mReportItem.BattleMode;
-        playbackData.randomSeed = mReportItem.RandomSeed;
-        playbackData.rightArmyData.AddRange(SysUtil.StringToIntList(mReportItem.DefenserHeroListData));
-        playbackData.versionId = mReportItem.BattleVersion;
-        BattleResultFrame.PlaybackData = playbackData;
-        BattleResultFrame.IsPlayback = true;
-        BattleMainFrame.AttackerName = mReportItem.AttackerName;
+        playbackData.configVersionId = mReportItem.configVersionId;
+        playbackData.leftArmyData.AddRange(SysUtil.StringToIntList(mReportItem.leftArmyData));
+        playbackData.manipulationsData.AddRange(SysUtil.StringToIntList(mReportItem.manipulations));
+        playbackData.mode = mReportItem.mode;
+        playbackData.randomSeed = mReportItem.randomSeed;
+        playbackData.rightArmyData.AddRange(SysUtil.StringToIntList(mReportItem.rightArmyData));
+        playbackData.versionId = mReportItem.versionId;
+        BattleResultFrame.playBackInfo = playbackData;
+        BattleResultFrame.uploadReplay = true;
+        BattleMainFrame.ExtraText1 = mReportItem.attackedUserName;
         // The attacker is passed as the right avatar and the defender as the left one for the
         // playback screen.
-        BattleMainFrame.RightAvatarId = mReportItem.AttackerAvatarId;
-        BattleMainFrame.AtkerLevel = mReportItem.AttackerLevel;
-        BattleMainFrame.DefenserName = mReportItem.DefenserName;
-        BattleMainFrame.LeftAvatarId = mReportItem.DefenserAvatarId;
-        BattleMainFrame.DefLevel = mReportItem.DefenserLevel;
+        BattleMainFrame.ExtraValue1 = mReportItem.attackedUserIcon;
+        BattleMainFrame.ExtraValue2 = mReportItem.attackedUserLevel;
+        BattleMainFrame.ExtraText2 = mReportItem.defenseUserName;
+        BattleMainFrame.ExtraValue3 = mReportItem.defenseUserIcon;
+        BattleMainFrame.ExtraValue4 = mReportItem.defenseUserLevel;
         // All static replay state above must be set before this message is dispatched, since the
         // playback starts from it.
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg("BattleResultPlayPlayBack"));

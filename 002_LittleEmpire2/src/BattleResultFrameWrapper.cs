@@ -208,30 +208,30 @@ public class BattleResultFrameWrapper : MonoBehaviour
         // the opponent's name, icon and power as they were.
         if (Battle3DState.battleType == Battle3DState.EBattleType.eArena)
         {
-            RightUserName.text = DataSysBattleList.instance.userSimple.name;
-            RightUserIcon.spriteName =  UIUtils.GetUserIcon(DataSysBattleList.instance.userSimple.icon);
+            RightUserName.text = DataSysBattleList.opponentBattleData.userSimple.name;
+            RightUserIcon.spriteName =  UIUtils.GetUserIcon(DataSysBattleList.opponentBattleData.userSimple.icon);
 
             ArmyInfo leftArmyData = new ArmyInfo();
-            leftArmyData.Initiate(PlaybackElem.ToIntsInts(DataSysPlayBackData.instance.leftArmyData.ToArray()), DataSysPlayBackData.instance.versionId);
+            leftArmyData.Initiate(PlaybackElem.ToIntsInts(DataSysPlayBackData.CACHE_ArenaInstancePlayBackData.leftArmyData.ToArray()), DataSysPlayBackData.CACHE_ArenaInstancePlayBackData.versionId);
             // Power is truncated to an int for display.
-            LeftUserFightingCap.text = ((int)PowerRankManager.instance.Compute(leftArmyData)).ToString();
+            LeftUserFightingCap.text = ((int)PowerRankManager.Instance.Compute(leftArmyData)).ToString();
 
             ArmyInfo rightArmyData = new ArmyInfo();
-            rightArmyData.Initiate(PlaybackElem.ToIntsInts(DataSysPlayBackData.instance.rightArmyData.ToArray()), DataSysPlayBackData.instance.versionId);
-            RightUserFightingCap.text = ((int) PowerRankManager.instance.Compute(rightArmyData)).ToString();
+            rightArmyData.Initiate(PlaybackElem.ToIntsInts(DataSysPlayBackData.CACHE_ArenaInstancePlayBackData.rightArmyData.ToArray()), DataSysPlayBackData.CACHE_ArenaInstancePlayBackData.versionId);
+            RightUserFightingCap.text = ((int) PowerRankManager.Instance.Compute(rightArmyData)).ToString();
         }
         else if (Battle3DState.battleType == Battle3DState.EBattleType.eLoot)
         {
-            RightUserName.text = DataSysPlayBackData.lootResult.userSimple.name;
-            RightUserIcon.spriteName = UIUtils.GetUserIcon(DataSysPlayBackData.lootResult.userSimple.icon);
+            RightUserName.text = DataSysPlayBackData.opponentInfo.userSimple.name;
+            RightUserIcon.spriteName = UIUtils.GetUserIcon(DataSysPlayBackData.opponentInfo.userSimple.icon);
 
             ArmyInfo leftArmyData = new ArmyInfo();
-            leftArmyData.Initiate(PlaybackElem.ToIntsInts(DataSysPlayBackData.attackResult.leftArmyData.ToArray()), DataSysPlayBackData.attackResult.versionId);
-            LeftUserFightingCap.text = ((int)PowerRankManager.instance.Compute(leftArmyData)).ToString();
+            leftArmyData.Initiate(PlaybackElem.ToIntsInts(DataSysPlayBackData.CACHE_LootInstancePlayBackData.leftArmyData.ToArray()), DataSysPlayBackData.CACHE_LootInstancePlayBackData.versionId);
+            LeftUserFightingCap.text = ((int)PowerRankManager.Instance.Compute(leftArmyData)).ToString();
 
             ArmyInfo rightArmyData = new ArmyInfo();
-            rightArmyData.Initiate(PlaybackElem.ToIntsInts(DataSysPlayBackData.attackResult.rightArmyData.ToArray()), DataSysPlayBackData.attackResult.versionId);
-            RightUserFightingCap.text = ((int)PowerRankManager.instance.Compute(rightArmyData)).ToString();
+            rightArmyData.Initiate(PlaybackElem.ToIntsInts(DataSysPlayBackData.CACHE_LootInstancePlayBackData.rightArmyData.ToArray()), DataSysPlayBackData.CACHE_LootInstancePlayBackData.versionId);
+            RightUserFightingCap.text = ((int)PowerRankManager.Instance.Compute(rightArmyData)).ToString();
         }
     }
 
@@ -300,12 +300,12 @@ public class BattleResultFrameWrapper : MonoBehaviour
         }
         else
         {
-            NoBattleLostHint.SetActive(0 == BattleResultFrame.m_battleResult.leftWarriorDead.Count);
+            NoBattleLostHint.SetActive(0 == BattleResultFrame.battleReport.leftWarriorDead.Count);
             NoBattleLostHint.gameObject.GetComponent<UILabel>().text = App.Instance.TextMgr.GetMutiText("text_708");
         }
 
         // The no-reward hint is driven only by the reward list being empty, for every battle type.
-        NoBattleRewardHint.SetActive(0 == BattleResultFrame.m_rewardItemIDs.Count);
+        NoBattleRewardHint.SetActive(0 == BattleResultFrame.decompRewards.Count);
         if (m_bWin)
         {
             // Hero experience is filled in only on a win. On a loss the hero row stays hidden.
@@ -349,15 +349,15 @@ public class BattleResultFrameWrapper : MonoBehaviour
                     {
                         bool isShenbing = false;
 
-                        if (BattleResultFrame.m_rewardItemIDs.Count > 0)
+                        if (BattleResultFrame.decompRewards.Count > 0)
                         {
                             // The reward list is flat, with three entries per reward, so only
                             // every third entry (0, 3, 6, ...) is read as an item id. For example,
                             // in [id, a, b, id2, c, d] only id and id2 are checked. The list
                             // length is expected to be a multiple of three.
-                            for (int i = 0; i < BattleResultFrame.m_rewardItemIDs.Count; i += 3)
+                            for (int i = 0; i < BattleResultFrame.decompRewards.Count; i += 3)
                             {
-                                int itemid = BattleResultFrame.m_rewardItemIDs[i];
+                                int itemid = BattleResultFrame.decompRewards[i];
                                 if (DataSysUser.IsArtifactFragment(itemid))
                                 {
                                     isShenbing = true;
@@ -469,7 +469,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
     private void ShowInstanceStars()
     {
         StarRoot.SetActive(true);
-        int lockStarCount = Battle3DState.result.lockStarCount;
+        int lockStarCount = Battle3DState.instanceConf.diffCount;
         int showCount = 0;
         if (lockStarCount == 1)
         {
@@ -506,7 +506,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
     {
         // This repeats the check in ShowInstanceStars. When lockStarCount is 2, the filled stars
         // start at slot 1 instead of slot 0.
-        int lockStarCount = Battle3DState.result.lockStarCount;
+        int lockStarCount = Battle3DState.instanceConf.diffCount;
         int showCount = 0;
         if (lockStarCount == 2)
         {
@@ -519,7 +519,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
             // Stars fill slots showCount through showCount + m_starCount - 1, and never go past
             // slot 2. For example, with lockStarCount 2 and m_starCount 1, only Stars[1] appears.
             // With lockStarCount 1 and m_starCount 3, Stars[0..2] appear.
-            if (i < BattleResultFrame.m_starCount + showCount)
+            if (i < BattleResultFrame.successedStars + showCount)
             {
                 Stars[i].SetActive(true);
                 // Scale starts at zero so the star stays invisible until its delayed scale tween
@@ -664,7 +664,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
                 HeroPic[i].SetActive(true);
                 HeroPic[i].GetComponent<UISprite>().spriteName = conf.icon;              
 
-                if (BattleResultFrame.m_levelUpHeroIDs.Contains(hero.id))
+                if (BattleResultFrame.heroLevelUp.Contains(hero.id))
                 {
                     // Heroes that levelled up get a floating marker. It rises from 48 below to 58
                     // above over 1.5s, and it and its first child fade out from 0.5s to 1.0s.
@@ -728,12 +728,12 @@ public class BattleResultFrameWrapper : MonoBehaviour
                 }
                 else if (Battle3DState.battleType == Battle3DState.EBattleType.eInstance)
                 {
-                    expaddValue = Battle3DState.result.heroGetExp;
+                    expaddValue = Battle3DState.instanceConf.heroExp;
                     expValue.text = expaddValue.ToString();
                 }
                 else if (Battle3DState.battleType == Battle3DState.EBattleType.eRaidInstance)
                 {
-                    expaddValue = Battle3DState.m_raidResult.heroGetExp;
+                    expaddValue = Battle3DState.raidInstanceConf.heroExp;
                     expValue.text = expaddValue.ToString();
                 }
                 else if (Battle3DState.battleType == Battle3DState.EBattleType.eExpand)
@@ -775,7 +775,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
                 {
                     expcurrentValue = 0;
                 }
-                HeroExpBar[i].GetComponent<ProgressBarView>().SetProgressWithAnimation(expcurrentValue / totalLevelExp, lastexp);
+                HeroExpBar[i].GetComponent<ProgressBarView>().SetProgressWithAnimation(expcurrentValue / totalLevelExp, lastexp, 0);
 
                 if (expaddValue > 0)
                 {
@@ -799,11 +799,11 @@ public class BattleResultFrameWrapper : MonoBehaviour
         List<PBViewHeroArtifact> pArtifactList = new List<PBViewHeroArtifact>();
         if (Battle3DState.battleType == Battle3DState.EBattleType.eArena)
         {
-            DataSysBattleList.GetViewHeroListByArmyData(DataSysPlayBackData.instance.rightArmyData, DataSysPlayBackData.instance.versionId, DataSysPlayBackData.pbload, out pHeroList, out pEquipList, out pArtifactList);
+            DataSysBattleList.GetViewHeroListByArmyData(DataSysPlayBackData.CACHE_ArenaInstancePlayBackData.rightArmyData, DataSysPlayBackData.CACHE_ArenaInstancePlayBackData.versionId, DataSysPlayBackData.HeroStar, out pHeroList, out pEquipList, out pArtifactList);
         }
         else if (Battle3DState.battleType == Battle3DState.EBattleType.eLoot)
         {
-            DataSysBattleList.GetViewHeroListByArmyData(DataSysPlayBackData.attackResult.rightArmyData, DataSysPlayBackData.attackResult.versionId, DataSysPlayBackData.attackPbload, out pHeroList, out pEquipList, out pArtifactList);
+            DataSysBattleList.GetViewHeroListByArmyData(DataSysPlayBackData.CACHE_LootInstancePlayBackData.rightArmyData, DataSysPlayBackData.CACHE_LootInstancePlayBackData.versionId, DataSysPlayBackData.artifactList, out pHeroList, out pEquipList, out pArtifactList);
         }
         else
         {
@@ -813,31 +813,31 @@ public class BattleResultFrameWrapper : MonoBehaviour
 
         // The shared hero view lists are replaced instead of appended to, so no earlier opponent's
         // heroes leak into this view.
-        HeroToBattleFrame.instance.temporaryUserHeroList.Clear();
-        HeroToBattleFrame.instance.temporaryUserHeroList.AddRange(pHeroList);
+        HeroToBattleFrame.strThis.allHeros.Clear();
+        HeroToBattleFrame.strThis.allHeros.AddRange(pHeroList);
 
-        HeroToBattleFrame.instance.temporaryUserEquipList.Clear();
-        HeroToBattleFrame.instance.temporaryUserEquipList.AddRange(pEquipList);
+        HeroToBattleFrame.strThis.allEquips.Clear();
+        HeroToBattleFrame.strThis.allEquips.AddRange(pEquipList);
 
-        HeroToBattleFrame.instance.temporaryUserArtifactList.Clear();
-        HeroToBattleFrame.instance.temporaryUserArtifactList.AddRange(pArtifactList);
+        HeroToBattleFrame.strThis.allArtifacts.Clear();
+        HeroToBattleFrame.strThis.allArtifacts.AddRange(pArtifactList);
 
         if (Battle3DState.battleType == Battle3DState.EBattleType.eArena)
         {
-            HeroToBattleFrame.instance.intoKeepLevel = DataSysBattleList.instance.userSimple.level;
+            HeroToBattleFrame.strThis.maxHero = DataSysBattleList.opponentBattleData.userSimple.level;
         }
         else if (Battle3DState.battleType == Battle3DState.EBattleType.eLoot)
         {
-            HeroToBattleFrame.instance.intoKeepLevel = DataSysPlayBackData.lootResult.userSimple.level;
+            HeroToBattleFrame.strThis.maxHero = DataSysPlayBackData.opponentInfo.userSimple.level;
         }
         else
         {
-            HeroToBattleFrame.instance.intoKeepLevel = 60;
+            HeroToBattleFrame.strThis.maxHero = 60;
         }
 
         // The flag must be set before activation, so the frame opens in read-only view mode for
         // another player.
-        HeroToBattleFrame.instance.m_isViewOthersHero = true;
+        HeroToBattleFrame.strThis.isTrial = true;
 
         App.Instance.GUIFrameMgr.Active((int)GUIFrameID.HeroToBattle);
     }
@@ -845,7 +845,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
 
     public void OpenEquip()
     {
-        BuildingState.m_nWhichFrame = 216;
+        BuildingState.s_fristID = 216;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
     }
 
@@ -861,9 +861,9 @@ public class BattleResultFrameWrapper : MonoBehaviour
         }
 
         ArtifactFrame pFrame = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Artifact);
-        pFrame.m_bFromBattleReport = true;
-        pFrame.m_bFromHero = false;
-        BuildingState.m_nWhichFrame = 45;
+        pFrame.FromBattleReport = true;
+        pFrame.RichMode = false;
+        BuildingState.s_fristID = 45;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
     }
 
@@ -874,21 +874,21 @@ public class BattleResultFrameWrapper : MonoBehaviour
         // cleared.
         if (BattleResultFrame.m_warrior.Count > 0)
         {
-            BuildingState.m_nWhichFrame = 201;
-            BuildingState.m_frame201Tab = 0;
+            BuildingState.s_fristID = 201;
+            BuildingState.s_secondID = 0;
             DataSysWarrior pWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
             PBViewHero pHero = pWarrior.GetHero(BattleResultFrame.m_warrior[0]);
-            HeroInformationFrame.m_nID = BattleResultFrame.m_warrior[0];
-            HeroInformationFrame.m_pHeroInfo = pHero;
-            HeroInformationFrame.m_nSelectInfo = 1;
+            HeroInformationFrame.curSelectHeroId = BattleResultFrame.m_warrior[0];
+            HeroInformationFrame.curSelectHero = pHero;
+            HeroInformationFrame.curSelectSkillIndex = 1;
         }
         else
         {
-            HeroToBattleFrame.instance.m_isViewOthersHero = false;
-            HeroToBattleFrame.attackTeamInfo = null;
-            HeroToBattleFrame.instance.selectHeroID = -1;
-            BuildingState.m_nWhichFrame = 212;// 进入阵型编辑页面
-            BuildingState.m_frame201Tab = 0;
+            HeroToBattleFrame.strThis.isTrial = false;
+            HeroToBattleFrame.curHero = null;
+            HeroToBattleFrame.strThis.posWillSelected = -1;
+            BuildingState.s_fristID = 212;// 进入阵型编辑页面
+            BuildingState.s_secondID = 0;
         }
 
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
@@ -898,21 +898,21 @@ public class BattleResultFrameWrapper : MonoBehaviour
     {
         if (BattleResultFrame.m_warrior.Count > 0)
         {
-            BuildingState.m_nWhichFrame = 201;
-            BuildingState.m_frame201Tab = 1;
+            BuildingState.s_fristID = 201;
+            BuildingState.s_secondID = 1;
             DataSysWarrior pWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
             PBViewHero pHero = pWarrior.GetHero(BattleResultFrame.m_warrior[0]);
-            HeroInformationFrame.m_nID = BattleResultFrame.m_warrior[0];
-            HeroInformationFrame.m_pHeroInfo = pHero;
-            HeroInformationFrame.m_nSelectInfo = 1;
+            HeroInformationFrame.curSelectHeroId = BattleResultFrame.m_warrior[0];
+            HeroInformationFrame.curSelectHero = pHero;
+            HeroInformationFrame.curSelectSkillIndex = 1;
         }
         else
         {
-            HeroToBattleFrame.instance.m_isViewOthersHero = false;
-            HeroToBattleFrame.attackTeamInfo = null;
-            HeroToBattleFrame.instance.selectHeroID = -1;
-            BuildingState.m_nWhichFrame = 212;// 进入阵型编辑页面
-            BuildingState.m_frame201Tab = 0;
+            HeroToBattleFrame.strThis.isTrial = false;
+            HeroToBattleFrame.curHero = null;
+            HeroToBattleFrame.strThis.posWillSelected = -1;
+            BuildingState.s_fristID = 212;// 进入阵型编辑页面
+            BuildingState.s_secondID = 0;
         }
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
     }
@@ -961,12 +961,12 @@ public class BattleResultFrameWrapper : MonoBehaviour
         int needMojo = dataSys.CalSingleShopItemMojo(50000004);
         if (userData.user.mojo <= needMojo)
         {
-            ShopFrame.m_instance.DealInsufficientMojo(null);
+            ShopFrame.Instance.DealInsufficientMojo(null);
             return;
         }
 
         // The daily purchase limit is checked after the currency check.
-        if (ShopFrame.m_instance.GetMaxBuyNumber(50000004) <= 0)
+        if (ShopFrame.Instance.GetMaxBuyNumber(50000004) <= 0)
         {
             UICommon.ShowToast("can not buy more today!!!");
             return;

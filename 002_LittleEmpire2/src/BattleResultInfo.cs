@@ -11,6 +11,14 @@ public class BattleResultInfo
 
     public int BoxId;
 
+    public int Gid;
+
+    public int Level;
+
+    public int Count;
+
+    public int Quality;
+
     public BattleResultInfo()
     {
         this.DropStar = 0;

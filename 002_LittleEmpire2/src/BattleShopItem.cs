@@ -64,9 +64,9 @@ public class BattleShopItem : MonoBehaviour {
             var int32 = int.Parse(LabelHeroLevel.text);
             if (roleInfo.user.level + 1 >= int32)
             {
-                // The pending gid is stored in a static field before the request goes up, so the
+                // The pending gid is stored on the frame before the request goes up, so the
                 // reply handler can tell which item was bought.
-                BattleListFrame.ShopSendInfo.ItemGid = _gid;
+                BattleListFrame.Instance.SelectedIndex = _gid;
                 App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUISendUpwardsMsg(
                                                                           base.gameObject,
                                                                           "ArenaShopExchangeReq",

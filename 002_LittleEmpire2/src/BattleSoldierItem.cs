@@ -42,9 +42,9 @@ public class BattleSoldierItem : MonoBehaviour {
         UILabel tem1 = (Num.GetComponent<UILabel>()) as UILabel;
         // When the stage has no count entry for this warrior, the label is left blank instead of
         // showing 0.
-        if(BattleMainFrame.StageHeroAirmpCount.ContainsKey(_warriorID) == true)
+        if(BattleMainFrame.CarriedWarrior.ContainsKey(_warriorID) == true)
         {
-            tem1.text = BattleMainFrame.StageHeroAirmpCount[_warriorID].ToString();
+            tem1.text = BattleMainFrame.CarriedWarrior[_warriorID].ToString();
         }
         else
         {
@@ -77,16 +77,16 @@ public class BattleSoldierItem : MonoBehaviour {
         // When the relevant table has no entry for this unit, the label keeps its previous text.
         if (isHeroOr1001 == true)
         {
-            if (BattleMainFrame.StageHeroCount.ContainsKey(_heroID))
+            if (BattleMainFrame.CarriedHero.ContainsKey(_heroID))
             {
-                tem1.text = BattleMainFrame.StageHeroCount[_heroID].ToString();
+                tem1.text = BattleMainFrame.CarriedHero[_heroID].ToString();
             }
         }
         else
         {
-            if (BattleMainFrame.StageHeroAirmpCount.ContainsKey(_warriorID))
+            if (BattleMainFrame.CarriedWarrior.ContainsKey(_warriorID))
             {
-                tem1.text = BattleMainFrame.StageHeroAirmpCount[_warriorID].ToString();
+                tem1.text = BattleMainFrame.CarriedWarrior[_warriorID].ToString();
             }
         }
     }

@@ -31,10 +31,10 @@ public class BistroFrameWapper : MonoBehaviour
 
     private void RefreshUI()
     {
-        FirstLottery.SetActive(DataSysHeroRecruit.guideStep == 0 && true);
-        PBTavernConf conf = App.Instance.configMgr.GetTavernConf(CharacterType.Hero0);
+        FirstLottery.SetActive(DataSysHeroRecruit.LotteryEliteCount == 0 && true);
+        PBTavernConf conf = App.Instance.configMgr.GetTavernConf(0);
         mojoSmall.text = conf.cost.count.ToString();
-        conf = App.Instance.configMgr.GetTavernConf(CharacterType.Hero1);
+        conf = App.Instance.configMgr.GetTavernConf(1);
         mojoMiddle.text = conf.cost.count.ToString();
         mojoTen.text = conf.tenCost.count.ToString();
     }
@@ -61,8 +61,8 @@ public class BistroFrameWapper : MonoBehaviour
     private void StartCounting()
     {
         RefreshUI();
-        PBTavernConf conf = App.Instance.configMgr.GetTavernConf(CharacterType.Hero0);
-        if (DataSysHeroRecruit.smallLastCount >= conf.maxDailyCount)
+        PBTavernConf conf = App.Instance.configMgr.GetTavernConf(0);
+        if (DataSysHeroRecruit.DailyCustomCount >= conf.maxDailyCount)
         {
             StopCDSamllRecruit();
             smallInfo.text = string.Format(App.Instance.TextMgr.GetMutiText("text_293"));
@@ -74,8 +74,8 @@ public class BistroFrameWapper : MonoBehaviour
         leftTimeSmall.text = string.Empty;
         
         // The Hero1 config supplies both the single and the ten-draw prices shown by RefreshUI.
-        conf = App.Instance.configMgr.GetTavernConf(CharacterType.Hero1);
-        if (DataSysHeroRecruit.middleLastCount > conf.maxDailyCount)
+        conf = App.Instance.configMgr.GetTavernConf(1);
+        if (DataSysHeroRecruit.DailyEliteCount > conf.maxDailyCount)
         {
             StopCDMiddleRecruit();
             middleInfo.text = string.Format(App.Instance.TextMgr.GetMutiText("text_293"));
@@ -123,12 +123,12 @@ public class BistroFrameWapper : MonoBehaviour
     /// </summary>
     private void MinusOneSecond_SmallRecruit()
     {
-        if (DataSysHeroRecruit.smallLeftTime <= 0)
+        if (DataSysHeroRecruit.NextCustomRewardTime <= 0)
         {
             CancelInvoke("MinusOneSecond_SmallRecruit");
             
-            PBTavernConf conf = App.Instance.configMgr.GetTavernConf(CharacterType.Hero0);
-            if (DataSysHeroRecruit.smallLastCount >= conf.maxDailyCount)
+            PBTavernConf conf = App.Instance.configMgr.GetTavernConf(0);
+            if (DataSysHeroRecruit.DailyCustomCount >= conf.maxDailyCount)
             {
                 StopCDSamllRecruit();
                 smallInfo.text = string.Format(App.Instance.TextMgr.GetMutiText("text_293"));
@@ -136,15 +136,15 @@ public class BistroFrameWapper : MonoBehaviour
             else
             {
                 // Clamped to 0 so the label never shows a negative count.
-                int leftNumber = conf.maxDailyCount - DataSysHeroRecruit.smallLastCount;
+                int leftNumber = conf.maxDailyCount - DataSysHeroRecruit.DailyCustomCount;
                 smallInfo.text = string.Format(App.Instance.TextMgr.GetMutiText("text_294")) + (leftNumber>0?leftNumber:0) + "/" + conf.maxDailyCount;
                 mojoSmall.text = App.Instance.TextMgr.GetMutiText("Recruit_free");
             }
         }
         else
         {
-            DataSysHeroRecruit.smallLeftTime--;
-            smallInfo.text = ParseTime((int)DataSysHeroRecruit.smallLeftTime);
+            DataSysHeroRecruit.NextCustomRewardTime--;
+            smallInfo.text = ParseTime((int)DataSysHeroRecruit.NextCustomRewardTime);
         }
     }
     
@@ -154,7 +154,7 @@ public class BistroFrameWapper : MonoBehaviour
     /// </summary>
     private void MinusOneSecond_MiddleRecruit()
     {
-        if (DataSysHeroRecruit.middleLeftTime <= 0)
+        if (DataSysHeroRecruit.NextEliteRewardTime <= 0)
         {
             CancelInvoke("MinusOneSecond_MiddleRecruit");
             
@@ -164,8 +164,8 @@ public class BistroFrameWapper : MonoBehaviour
         }
         else
         {
-            DataSysHeroRecruit.middleLeftTime--;
-            middleInfo.text = ParseTime((int)DataSysHeroRecruit.middleLeftTime);
+            DataSysHeroRecruit.NextEliteRewardTime--;
+            middleInfo.text = ParseTime((int)DataSysHeroRecruit.NextEliteRewardTime);
         }
     }
 

@@ -131,7 +131,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         tweenScale.duration = m_totenRootShowTime;
         tweenScale.delay = 0.1f;
 
-        var type = BistroLotteryFrame.mRecruitItems[m_showHeroItemCount].type;
+        var type = BistroLotteryFrame.rewardItems[m_showHeroItemCount].type;
         if (DataSysUser.IsHero(type))
         {
             var warriorconf = App.Instance.configMgr.GetHeroConf(type, 0);
@@ -153,20 +153,20 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         {
             // For a soul entry with fromHero set, quality is taken from the hero the soul
             // recruits, and the text_297 line shows how many souls were given.
-            if (BistroLotteryFrame.mRecruitItems[m_showHeroItemCount].fromHero)
+            if (BistroLotteryFrame.rewardItems[m_showHeroItemCount].fromHero)
             {
                 var soulconf = App.Instance.configMgr.GetSoulConf(type);
                 var warriorconf = App.Instance.configMgr.GetHeroConf(soulconf.recruitHeroId, 0);
                 if (warriorconf.hero.quality >= 4)
                 {
                     m_State = TenRecruitState.eShowHero;
-                    ChangeToSoul.text = string.Format(App.Instance.TextMgr.GetMutiText("text_297"), BistroLotteryFrame.mRecruitItems[m_showHeroItemCount].count);
+                    ChangeToSoul.text = string.Format(App.Instance.TextMgr.GetMutiText("text_297"), BistroLotteryFrame.rewardItems[m_showHeroItemCount].count);
                     ShowHeroInTen();
                 }
                 else
                 {
                     soulDes.gameObject.SetActive(false);
-                    ChangeToSoul.text = string.Format(App.Instance.TextMgr.GetMutiText("text_297"), BistroLotteryFrame.mRecruitItems[m_showHeroItemCount].count);
+                    ChangeToSoul.text = string.Format(App.Instance.TextMgr.GetMutiText("text_297"), BistroLotteryFrame.rewardItems[m_showHeroItemCount].count);
                     CheckNextItemType();
                 }
 
@@ -212,7 +212,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         bool isHero = true;
         PBSoulFragmentConf soulconf = null;
         PBWarriorConf warriorconf = null;
-        var type = BistroLotteryFrame.mRecruitItems[m_showHeroItemCount].type;
+        var type = BistroLotteryFrame.rewardItems[m_showHeroItemCount].type;
         if (DataSysUser.IsHero(type))
         {
             SendGoHeroEvent(type);
@@ -272,8 +272,8 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             return;
         App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BistroLottery, false);
         // Under the guide step "huawen", closing the frame also advances the guide.
-        if (App.Instance.NewbieGuideMgr.EmperorGuiding != null
-            && App.Instance.NewbieGuideMgr.EmperorGuiding.EmperorGuideConf.id == "huawen")
+        if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null
+            && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "huawen")
             App.Instance.NewbieGuideMgr.NextStep();
     }
 
@@ -311,11 +311,11 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         }
         CheckMyHero.SetActive(false);
         // Shows how many draws remain until the next tenth. C# keeps the sign of the dividend:
-        // mFreeTimes 3 gives (2 % 10) and then 10 - 2 = 8; mFreeTimes 1 gives 10; mFreeTimes 0
-        // gives -1 % 10 = -1 and so 11.
-        if (BistroFrame.mState != 0)
+        // LotteryEliteCount 3 gives (2 % 10) and then 10 - 2 = 8; LotteryEliteCount 1 gives 10;
+        // LotteryEliteCount 0 gives -1 % 10 = -1 and so 11.
+        if (BistroFrame.recruitType != 0)
         {
-            var leftTime = DataSysHeroRecruit.mFreeTimes - 1;
+            var leftTime = DataSysHeroRecruit.LotteryEliteCount - 1;
             leftTime = leftTime % 10;
             leftTime = 10 - leftTime;
             GetHeroLeftTime.text = string.Format(App.Instance.TextMgr.GetMutiText("text_296"), leftTime);
@@ -324,27 +324,27 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             GetHeroLeftTime.text = string.Empty;
         int cost = 0;
         PBTavernConf tavernconf;
-        if (BistroFrame.mState == 0)
+        if (BistroFrame.recruitType == 0)
         {
-            tavernconf = App.Instance.configMgr.GetTavernConf((int)VipPrivilege.NormalDraw);
+            tavernconf = App.Instance.configMgr.GetTavernConf(0);
             Mojo.GetComponent<UISprite>().spriteName = "icon_gold";
         }
         else
         {
             Mojo.GetComponent<UISprite>().spriteName = "icon_mojo";
-            tavernconf = App.Instance.configMgr.GetTavernConf((int)VipPrivilege.CrystalDraw);
+            tavernconf = App.Instance.configMgr.GetTavernConf(1);
         }
         // The cost shown is for the next draw, so the ten-draw price applies when tenContinueDraw
         // is set.
-        if (BistroFrame.tenContinueDraw)
+        if (BistroFrame.useCrystall)
             cost = tavernconf.tenCost.count;
         else
             cost = tavernconf.cost.count;
         MojoNum.text = cost.ToString();
         // More than one recruit item means a ten-draw; exactly one means a single reveal. An empty
         // list falls to the single branch, where index 0 throws.
-        m_State = (BistroLotteryFrame.mRecruitItems.Count > 1) ? TenRecruitState.eShowingSwitch : TenRecruitState.eNull;
-        if (BistroLotteryFrame.mRecruitItems.Count > 1)
+        m_State = (BistroLotteryFrame.rewardItems.Count > 1) ? TenRecruitState.eShowingSwitch : TenRecruitState.eNull;
+        if (BistroLotteryFrame.rewardItems.Count > 1)
         {
             //ten
             ContinueLabel.text = App.Instance.TextMgr.GetMutiText("hero_lottery_ten_times");
@@ -363,7 +363,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             Radical.DeactivateChildren(RewardGrid.transform);
             Radical.DestroyChildren(RewardGrid.transform);
             m_tenGameObject.Clear();
-            foreach (var recruit in BistroLotteryFrame.mRecruitItems)
+            foreach (var recruit in BistroLotteryFrame.rewardItems)
             {
                 var item = Instantiate(RewardItem) as GameObject;
                 item.transform.parent = RewardGrid.transform;
@@ -382,7 +382,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         else
         {
             //one
-            var type = BistroLotteryFrame.mRecruitItems[0].type;
+            var type = BistroLotteryFrame.rewardItems[0].type;
             ContinueLabel.text = App.Instance.TextMgr.GetMutiText("hero_lottery_continue");
             soulDes.gameObject.SetActive(DataSysUser.IsSoul(type));
             ArtifactBoarder.SetActive(false);
@@ -391,7 +391,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
                 // In this single-draw path each reward type picks its own atlas and its quality
                 // source. Fragment types take quality from the item they build into.
                 var PBEquipConf = App.Instance.configMgr.GetEquipConf(type);
-                RefreshIcon(ItemAtlas, PBEquipConf.icon, PBEquipConf.quality, false, BistroLotteryFrame.mRecruitItems[0].count);
+                RefreshIcon(ItemAtlas, PBEquipConf.icon, PBEquipConf.quality, false, BistroLotteryFrame.rewardItems[0].count);
                 RewardName.text = App.Instance.TextMgr.GetMutiText(PBEquipConf.nameId);
                 RewardDesc.text = App.Instance.TextMgr.GetMutiText(PBEquipConf.information);
             }
@@ -399,7 +399,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             {
                 var PBEquipConf = App.Instance.configMgr.GetEquipFragmentConf(type);
                 var EquipConf = App.Instance.configMgr.GetEquipConf(PBEquipConf.equipGid);
-                RefreshIcon(ItemAtlas, EquipConf.icon, EquipConf.quality, false, BistroLotteryFrame.mRecruitItems[0].count);
+                RefreshIcon(ItemAtlas, EquipConf.icon, EquipConf.quality, false, BistroLotteryFrame.rewardItems[0].count);
                 RewardName.text = App.Instance.TextMgr.GetMutiText(PBEquipConf.nameId);
                 RewardDesc.text = App.Instance.TextMgr.GetMutiText(PBEquipConf.info);
                 ArtifactBoarder.SetActive(true);
@@ -407,7 +407,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             else if (DataSysUser.IsArtifact(type))
             {
                 var PBArtifactConf = App.Instance.configMgr.GetArtifactConf(type);
-                RefreshIcon(ArtifactAtlas, PBArtifactConf.icon, PBArtifactConf.quality, false, BistroLotteryFrame.mRecruitItems[0].count);
+                RefreshIcon(ArtifactAtlas, PBArtifactConf.icon, PBArtifactConf.quality, false, BistroLotteryFrame.rewardItems[0].count);
                 RewardName.text = App.Instance.TextMgr.GetMutiText(PBArtifactConf.nameId);
                 RewardDesc.text = App.Instance.TextMgr.GetMutiText(PBArtifactConf.info);
                 ArtifactBoarder.SetActive(true);
@@ -416,7 +416,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             {
                 var PBArtifactConf = App.Instance.configMgr.GetArtifactFragmentConf(type);
                 var artifactConf = App.Instance.configMgr.GetArtifactConf(PBArtifactConf.synthesisArtifactGid);
-                RefreshIcon(ArtifactAtlas, PBArtifactConf.icon, artifactConf.quality, false, BistroLotteryFrame.mRecruitItems[0].count);
+                RefreshIcon(ArtifactAtlas, PBArtifactConf.icon, artifactConf.quality, false, BistroLotteryFrame.rewardItems[0].count);
                 RewardName.text = App.Instance.TextMgr.GetMutiText(PBArtifactConf.nameId);
                 RewardDesc.text = App.Instance.TextMgr.GetMutiText(PBArtifactConf.desc);
                 UIUtils.ChangeArtifactIconByIndex(ref Icon, PBArtifactConf.cutId);
@@ -427,16 +427,16 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
                 var PBEquipConf = App.Instance.configMgr.GetGemConf(type);
                 // The recruit level is used as a direct index into the gem's levels, so it must be
                 // within that list.
-                var levelConf = PBEquipConf.levels[BistroLotteryFrame.mRecruitItems[0].level];
+                var levelConf = PBEquipConf.levels[BistroLotteryFrame.rewardItems[0].level];
                 // Gems use a fixed quality of 3 for the frame colour and show no stars.
-                RefreshIcon(ItemAtlas, levelConf.icon, 3, false, BistroLotteryFrame.mRecruitItems[0].count, true);
+                RefreshIcon(ItemAtlas, levelConf.icon, 3, false, BistroLotteryFrame.rewardItems[0].count, true);
                 RewardName.text = App.Instance.TextMgr.GetMutiText(levelConf.nameId);
                 RewardDesc.text = App.Instance.TextMgr.GetMutiText(levelConf.descId);
             }
             else if (DataSysUser.IsItem(type))
             {
                 var PBitemConf = App.Instance.configMgr.GetItemConf(type);
-                RefreshIcon(HighlordAtlas, PBitemConf.icon, PBitemConf.quality, false, BistroLotteryFrame.mRecruitItems[0].count);
+                RefreshIcon(HighlordAtlas, PBitemConf.icon, PBitemConf.quality, false, BistroLotteryFrame.rewardItems[0].count);
                 RewardName.text = App.Instance.TextMgr.GetMutiText(PBitemConf.nameId);
                 RewardDesc.text = App.Instance.TextMgr.GetMutiText(PBitemConf.descId);
             }
@@ -480,7 +480,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
                 m_ModelWarriorConf = warriorconf;
                 // A soul with fromHero set gets the full hero reveal with its model. A plain soul
                 // is shown as an icon with the soul marker and the count owned.
-                if (BistroLotteryFrame.mRecruitItems[0].fromHero)
+                if (BistroLotteryFrame.rewardItems[0].fromHero)
                 {
                     m_showinItem = true;
                     m_ModelQuality = warriorconf.hero.quality;
@@ -500,11 +500,11 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
                     var manager = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                     var soulfragment = manager.GetSoul(soulconf.gid);
                     soulNum.text = soulfragment.count.ToString();
-                    ChangeToSoul.text = string.Format(App.Instance.TextMgr.GetMutiText("text_297"), BistroLotteryFrame.mRecruitItems[0].count);
+                    ChangeToSoul.text = string.Format(App.Instance.TextMgr.GetMutiText("text_297"), BistroLotteryFrame.rewardItems[0].count);
                 }
                 else
                 {
-                    RefreshIcon(HeroAtlas, warriorconf.icon, warriorconf.hero.quality, true, BistroLotteryFrame.mRecruitItems[0].count);
+                    RefreshIcon(HeroAtlas, warriorconf.icon, warriorconf.hero.quality, true, BistroLotteryFrame.rewardItems[0].count);
                     RewardName.text = App.Instance.TextMgr.GetMutiText(warriorconf.nameId);
                     RewardDesc.text = App.Instance.TextMgr.GetMutiText(warriorconf.descId);
                     var manager = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
@@ -522,8 +522,8 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
     /// </summary>
     private static void SendGoHeroEvent(int type)
     {
-        var building = App.Instance.LogicSceneMgr.GetFirstBuildingByType(ConfigDataLogicObjType.ClassHero);
-        var evt = new HarvestSoldierEvent(type, 1, building.Id);
+        var building = App.Instance.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.elfpavilion);
+        var evt = new HarvestSoldierEvent(type, 1, building.DataID);
         evt.isRecruit = true;
         App.Instance.EventMgr.SendEvent(evt);
     }
@@ -735,20 +735,20 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
     public void RecruitAgain()
     {
-        var tavernconf = App.Instance.configMgr.GetTavernConf(BistroFrame.mState);
+        var tavernconf = App.Instance.configMgr.GetTavernConf(BistroFrame.recruitType);
 
-        if (BistroFrame.mState == (int)VipPrivilege.NormalDraw)
+        if (BistroFrame.recruitType == 0)
         {
             // The confirmation tip is skipped when a bell is held or the daily limit is reached.
             // The crystal draw also skips it for ten-draws or when order items are held.
-            BistroFrame.bNeedNoTip = (DataSysHeroRecruit.mHaveBell > 0) || ((DataSysHeroRecruit.m_NormalDrawDailyMaxCount >= tavernconf.maxDailyCount)) || false;
+            BistroFrame.useHeroPointOrCrystal = (DataSysHeroRecruit.CustomCount > 0) || ((DataSysHeroRecruit.DailyCustomCount >= tavernconf.maxDailyCount)) || false;
         }
         else
         {
-            BistroFrame.bNeedNoTip = BistroFrame.tenContinueDraw || (DataSysHeroRecruit.mCurNumberOfOrderItems > 0) || (DataSysHeroRecruit.m_CrystalDrawDailyMaxCount >= tavernconf.maxDailyCount) || false;
+            BistroFrame.useHeroPointOrCrystal = BistroFrame.useCrystall || (DataSysHeroRecruit.LotteryEliteCount > 0) || (DataSysHeroRecruit.DailyEliteCount >= tavernconf.maxDailyCount) || false;
         }
 
-        if(BistroFrame.tenContinueDraw)
+        if(BistroFrame.useCrystall)
             ContinueRecruitButton.SetActive(false);
 
         // The button's collider stays off until RecruitNetMessageBack runs, so repeated taps
@@ -770,12 +770,12 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
         // Only the first recruit item is shown. A hero is looked up by its instance id, and a soul
         // by the hero it belongs to.
-        var type = BistroLotteryFrame.mRecruitItems[0].type;
+        var type = BistroLotteryFrame.rewardItems[0].type;
         var manager = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         PBViewHero herobj;
         if (DataSysUser.IsHero(type))
         {
-            herobj = manager.GetHero(BistroLotteryFrame.mRecruitItems[0].id);
+            herobj = manager.GetHero(BistroLotteryFrame.rewardItems[0].id);
         }
         else
         {

@@ -37,8 +37,8 @@ public class BoxItem : MonoBehaviour {
         }
         // The icon comes from the upgrade conf for the building's current level, and the name
         // comes from the building's base conf.
-        PBBuildingUpgradeConf Bconf = App.Instance.configMgr.GetBuildingUpgradeConf(comp.Data.type, comp.Data.level);
-        PBBuildingConf config = App.Instance.configMgr.GetBuildingConf(comp.Data.type);
+        PBBuildingUpgradeConf Bconf = App.Instance.configMgr.GetBuildingUpgradeConf(comp.erl.type, comp.erl.level);
+        PBBuildingConf config = App.Instance.configMgr.GetBuildingConf(comp.erl.type);
 
         UISprite tem2 = (textureUI.GetComponent<UISprite>()) as UISprite;
         tem2.spriteName = Bconf.icon;
@@ -51,7 +51,7 @@ public class BoxItem : MonoBehaviour {
     {
         // The message carries LObj. If InitBoxItemID was never called, LObj is null.
         DeleteBoxItemMsg msg = new DeleteBoxItemMsg("DeleteBoxItemMsg");
-        msg._Obj = LObj;
+        msg.item = LObj;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

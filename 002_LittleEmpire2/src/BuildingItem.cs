@@ -39,17 +39,17 @@ public class BuildingItem : MonoBehaviour
     private Object mNewTexture;
 
     /// <summary>
-    /// Fills every label and the sprite for one buildable entry; isMaxLevel wins over the shortage
+    /// Fills every label and the sprite for one buildable entry; isLocked wins over the shortage
     /// flags, which win over the normal display.
     /// </summary>
     public void InitBuildItemInfo(BuildingCreateInfo info) 
     {
         // These four create types get the object name "NewGuideBuilding", since the new-player
         // guide issues their build commands itself and the player must not build them from here.
-        if (info.createType == 10000017 || 
-            info.createType == 10000019 || 
-            info.createType == 10000015 ||
-            info.createType == 10000018)
+        if (info.type == 10000017 || 
+            info.type == 10000019 || 
+            info.type == 10000015 ||
+            info.type == 10000018)
         {//这几个建筑是新手引导的，会发送命令建造建筑，因此这里要防止用户建造
             gameObject.name = "NewGuideBuilding";
         }
@@ -57,11 +57,11 @@ public class BuildingItem : MonoBehaviour
 
         //Name
         UILabel nameLable = nameLabel.GetComponent<UILabel>();
-        nameLable.text = mInfo.name;
+        nameLable.text = mInfo.buildingName;
 
         //Desc
         nameLable = DescLabel.GetComponent<UILabel>();
-        nameLable.text = mInfo.resource;
+        nameLable.text = mInfo.buildingDesc;
 
         UISprite sprite = textureUI.GetComponent<UISprite>();
         // The gray atlas is built once, from the first sprite that arrives with an atlas, and
@@ -80,17 +80,17 @@ public class BuildingItem : MonoBehaviour
         }
 
         // At max level the cost, time and count widgets are hidden and only the lock text shows.
-        if (info.isMaxLevel)            //如果不能建造这个建筑物
+        if (info.isLocked)            //如果不能建造这个建筑物
         {
             sprite.atlas = mGrayAtlas;
-            sprite.spriteName = mInfo.spriteName;
+            sprite.spriteName = mInfo.icon;
 
             LockLabel.SetActive(true);
 
             string desc = App.Instance.TextMgr.GetMutiText("text_192");
             // The text's "{0}" gets the next level in one-based terms, so a stored level of 2
             // shows as 3.
-            desc = desc.Replace("{0}", (mInfo.level + 1).ToString());
+            desc = desc.Replace("{0}", (mInfo.unlockLevel + 1).ToString());
             LockLabel.GetComponent<UILabel>().text = desc;
 
             CountLabel.SetActive(false);
@@ -101,10 +101,10 @@ public class BuildingItem : MonoBehaviour
             TimeAttr.SetActive(false);
             Count.SetActive(false);
         }
-        else if (info.isTypeNotEnough || info.isGoldNotEnough || info.isMojoGoldNotEnough)
+        else if (info.notEnough || info.goldNotEnough || info.mojoNotEnough)
         {//灰色显示
             sprite.atlas = mGrayAtlas;
-            sprite.spriteName = mInfo.spriteName;
+            sprite.spriteName = mInfo.icon;
             LockLabel.SetActive(false);
 
             // When both gold and mojo costs are set, the mojo block runs second and overwrites the
@@ -112,12 +112,12 @@ public class BuildingItem : MonoBehaviour
             UISprite goldIcon = GoldIcon.GetComponent<UISprite>();
             //修改贴图
 
-            if (mInfo.createGoldNumber != 0)
+            if (mInfo.goldCost != 0)
             {
                 nameLable = GoldLabel.GetComponent<UILabel>();
-                nameLable.text = mInfo.createGoldNumber.ToString();
+                nameLable.text = mInfo.goldCost.ToString();
 
-                if (info.isGoldNotEnough)
+                if (info.goldNotEnough)
                 {
                     // Orange-red (255, 64, 0) marks whichever resource is short; the color is
                     // reset to white otherwise because list items can be refilled.
@@ -131,12 +131,12 @@ public class BuildingItem : MonoBehaviour
                 goldIcon.spriteName = "icon_gold";
             }
 
-            if (mInfo.createMojoGoldNumber != 0)
+            if (mInfo.mojoCost != 0)
             {
                 nameLable = GoldLabel.GetComponent<UILabel>();
-                nameLable.text = mInfo.createMojoGoldNumber.ToString();
+                nameLable.text = mInfo.mojoCost.ToString();
 
-                if (info.isMojoGoldNotEnough)
+                if (info.mojoNotEnough)
                 {
                     nameLable.color = new Color(255 / 255.0f, 64 / 255.0f, 0 / 255.0f);
                 }
@@ -149,16 +149,16 @@ public class BuildingItem : MonoBehaviour
             }
 
             nameLable = TimeLabel.GetComponent<UILabel>();
-            nameLable.text = SysUtil.SecToStr(mInfo.createTimeTotal);
+            nameLable.text = SysUtil.SecToStr(mInfo.timeleft);
             // A zero build time shows "none" instead of the formatted duration.
-            if (mInfo.createTimeTotal == 0)
+            if (mInfo.timeleft == 0)
             {
                 nameLable.text = "none";
             }
 
             nameLable = CountLabel.GetComponent<UILabel>();
-            nameLable.text = mInfo.currentCount + "/" + mInfo.totalCount;
-            if (info.isTypeNotEnough)
+            nameLable.text = mInfo.currentCount + "/" + mInfo.maxCount;
+            if (info.notEnough)
             {
                 nameLable.color = new Color(255 / 255.0f, 64 / 255.0f, 0 / 255.0f);
             }
@@ -170,35 +170,35 @@ public class BuildingItem : MonoBehaviour
         else
         {//正常显示
             sprite.atlas = mAtlas;
-            sprite.spriteName = mInfo.spriteName;
+            sprite.spriteName = mInfo.icon;
             LockLabel.SetActive(false);
 
             UISprite goldIcon = GoldIcon.GetComponent<UISprite>();
             //修改贴图
 
-            if (mInfo.createGoldNumber != 0)
+            if (mInfo.goldCost != 0)
             {
                 nameLable = GoldLabel.GetComponent<UILabel>();
-                nameLable.text = mInfo.createGoldNumber.ToString();
+                nameLable.text = mInfo.goldCost.ToString();
                 goldIcon.spriteName = "icon_gold";
             }
 
-            if (mInfo.createMojoGoldNumber != 0)
+            if (mInfo.mojoCost != 0)
             {
                 nameLable = GoldLabel.GetComponent<UILabel>();
-                nameLable.text = mInfo.createMojoGoldNumber.ToString();
+                nameLable.text = mInfo.mojoCost.ToString();
                 goldIcon.spriteName = "icon_mojo";
             }
 
             nameLable = TimeLabel.GetComponent<UILabel>();
-            nameLable.text = SysUtil.SecToStr(mInfo.createTimeTotal);
-            if (mInfo.createTimeTotal == 0)
+            nameLable.text = SysUtil.SecToStr(mInfo.timeleft);
+            if (mInfo.timeleft == 0)
             {
                 nameLable.text = "none";
             }
             
             nameLable = CountLabel.GetComponent<UILabel>();
-            nameLable.text = mInfo.currentCount + "/" + mInfo.totalCount;
+            nameLable.text = mInfo.currentCount + "/" + mInfo.maxCount;
         }
     }
 
@@ -206,16 +206,16 @@ public class BuildingItem : MonoBehaviour
     {
         // Max-level and type-limit checks come first so a blocked entry only shows a toast and
         // never sends a create request; a gold shortage alone does not block it here.
-        if (mInfo.isMaxLevel)
+        if (mInfo.isLocked)
         {
             string desc = App.Instance.TextMgr.GetMutiText("text_192");
-            desc = desc.Replace("{0}", (mInfo.level + 1).ToString());
+            desc = desc.Replace("{0}", (mInfo.unlockLevel + 1).ToString());
             UICommon.ShowToast(desc);
 
             return;
         }
 
-        if (mInfo.isTypeNotEnough)
+        if (mInfo.notEnough)
         {
             string desc = App.Instance.TextMgr.GetMutiText("text_523");
             UICommon.ShowToast(desc);
@@ -224,7 +224,7 @@ public class BuildingItem : MonoBehaviour
         }
 
         CreateBuildingMsg msg = new CreateBuildingMsg("CreateBuildingMsg");
-        msg.TargetInfo = mInfo;
+        msg.bci = mInfo;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

@@ -34,11 +34,11 @@ public class BuyShopItemClk : MonoBehaviour {
         // Checks the remaining purchase allowance for this item before asking to buy it.
         DataSysUser userData = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser);
 
-        int gid = ShopItem.GetComponent<ShopItem>().Info.itemCfg.itemGid;
-        int total = ShopItem.GetComponent<ShopItem>().Info.itemCfg.dailyQuantity;
+        int gid = ShopItem.GetComponent<ShopItem>().Info.mShopItemInfo.itemGid;
+        int total = ShopItem.GetComponent<ShopItem>().Info.mShopItemInfo.dailyQuantity;
         // A count of zero or below means the daily limit is used up, so the message box shows and
         // no buy request is sent.
-        int count = ShopFrame.m_userShopData.GetMaxBuyNumber(gid);
+        int count = ShopFrame.Instance.GetMaxBuyNumber(gid);
 
         //显示不可购买的提示信息
         if (count <= 0)
@@ -48,10 +48,9 @@ public class BuyShopItemClk : MonoBehaviour {
         }
 		
         BuyShopItemMsg msg = new BuyShopItemMsg("BuyShopItemMsg");
-        msg.Gid = ShopItem.GetComponent<ShopItem>().Info.itemCfg.itemGid;
-        // The item's position goes with its gid so the receiver can tell which shop slot was
-        // bought.
-        msg.ItemCursor = ShopItem.GetComponent<ShopItem>().Info.currentPos;
+        msg.field_rid = ShopItem.GetComponent<ShopItem>().Info.mShopItemInfo.itemGid;
+        // The item's current price goes with its gid, for the count picker the receiver opens.
+        msg.gold = ShopItem.GetComponent<ShopItem>().Info.mCurPrice;
          
 		App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
 	}

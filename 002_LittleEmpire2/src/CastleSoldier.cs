@@ -92,35 +92,35 @@ public class CastleSoldier : MonoBehaviour {
         { //不是空白部队
             SoldierItemInfoMsg msg = new SoldierItemInfoMsg("SoldierItemInfoMsg");
             SoldierRecruitmentInfo info = new SoldierRecruitmentInfo();
-            info.soldierId = SoldierId;
+            info.mSoldierID = SoldierId;
 
             PBWarriorConf warriorConf = App.Instance.configMgr.GetWarriorConf(SoldierId, 0);
             DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior);
-            info.existNumber = WarriorState.GetSoldierCount(SoldierId);
-            info.level = WarriorState.GetSoldierProductLevel(SoldierId);
-            info.armyCount = warriorConf.population;
-            info.name = App.Instance.TextMgr.GetMutiText(warriorConf.nameId);
+            info.mDraftedCount = WarriorState.GetSoldierCount(SoldierId);
+            info.mSoldierLevel = WarriorState.GetSoldierProductLevel(SoldierId);
+            info.mWorkforce = warriorConf.population;
+            info.mTypeID = App.Instance.TextMgr.GetMutiText(warriorConf.nameId);
 
             // The cost and time are looked up in the warrior camp first and in the mage tower only
-            // if the camp has no entry; if neither has one, useGold and useTime keep their
+            // if the camp has no entry; if neither has one, mGold and mTime keep their
             // defaults.
-            PBBuildingProductionConf conf = App.Instance.configMgr.GetBuildingProductionConf((int)BuildingUIFrame.WARRIOR_CAMP, info.level, SoldierId);
+            PBBuildingProductionConf conf = App.Instance.configMgr.GetBuildingProductionConf((int)GlobalType.Barracks, info.mSoldierLevel, SoldierId);
             if (conf != null)
             {
-                info.useGold = App.Instance.configMgr.GetCostGold(conf);
-                info.useTime = conf.useTime;
+                info.mGold = App.Instance.configMgr.GetCostGold(conf);
+                info.mTime = conf.useTime;
             }
             else
             {
-                conf = App.Instance.configMgr.GetBuildingProductionConf((int)BuildingUIFrame.MAGE_TOWER, info.level, SoldierId);
+                conf = App.Instance.configMgr.GetBuildingProductionConf((int)GlobalType.ElfTreeHouse, info.mSoldierLevel, SoldierId);
                 if (conf != null)
                 {
-                    info.useGold = App.Instance.configMgr.GetCostGold(conf);
-                    info.useTime = conf.useTime;
+                    info.mGold = App.Instance.configMgr.GetCostGold(conf);
+                    info.mTime = conf.useTime;
                 }
             }
 
-            msg.Info = info;
+            msg.Soldierinfo = info;
             App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
         }
     }

@@ -92,7 +92,7 @@ public class ComponentItem : MonoBehaviour
         {//能找到装备信息
             // Artifact bonuses are grayed when they are not active for the currently selected
             // hero.
-            bool isActive = WarriorState.IsActiveCompositeId(HeroInformationFrame.selectedHeroId, _compositeId);
+            bool isActive = WarriorState.IsActiveCompositeId(HeroInformationFrame.curSelectHero, _compositeId);
             if(!isActive)
             {//右侧显示灰色参数信息
                 GroupBack1.color = Color.gray;
@@ -124,7 +124,7 @@ public class ComponentItem : MonoBehaviour
         // its colors and description override those.
         if (teamConf != null)
         {//能找到英雄信息
-            bool isActive = WarriorState.IsActiveTeamId(HeroInformationFrame.selectedHeroId, _compositeId);
+            bool isActive = WarriorState.IsActiveTeamId(HeroInformationFrame.curSelectHero, _compositeId);
             if (!isActive)
             {//灰色显示参数信息
                 GroupBack1.color = Color.gray;

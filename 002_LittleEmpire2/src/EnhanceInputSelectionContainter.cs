@@ -22,6 +22,10 @@ public class EnhanceInputSelectionContainter : MonoBehaviour {
 	public List<long> SelectedAttributeIDs{ get{ return mSelectedArtifactIDs; } }
 	public List<long> SelectedAttributeGIDs { get{ return mSelectedArtifactGIDs; } }
 	
+	// Ids kept out of the selectable list (e.g. the artifact being enhanced).
+	private List<long> mBlockIDs = new List<long>();
+	public List<long> BlockIDs { get{ return mBlockIDs; } }
+	
 	// Use this for initialization
 	void Start () {
 		RefreshUI();

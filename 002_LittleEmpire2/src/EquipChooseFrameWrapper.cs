@@ -78,7 +78,7 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 			
 			// Pages 4 and 5 are the two ornament slots. Skip any ornament already worn on either
 			// side so one item cannot fill both.
-			if((HeroToBattleFrame.page==4|| HeroToBattleFrame.page==5)&& (HeroToBattleFrame.mhero.decorationLeftId==item.Equip.id||HeroToBattleFrame.mhero.decorationRightId==item.Equip.id))
+			if((HeroToBattleFrame.clickedEquipType==4|| HeroToBattleFrame.clickedEquipType==5)&& (HeroToBattleFrame.curHero.decorationLeftId==item.Equip.id||HeroToBattleFrame.curHero.decorationRightId==item.Equip.id))
 			{
 				continue;
 			}
@@ -154,9 +154,9 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 	{
 		// Keep the chosen equip and the current info before sending, so the info frame can show
 		// them when the server answers.
-		EquipInformationFrame.ghelmentEquip = item.Equip;
-		EquipInformationFrame.lastInfo = EquipInformationFrame.heroinfo;
-		Http_HeroManagemnet_Sender.SendPBEquipHeroMessage (item.Equip.id, HeroToBattleFrame.page, HeroToBattleFrame.mhero.id);
+		EquipInformationFrame.viewEquip = item.Equip;
+		EquipInformationFrame.SelectIndex = EquipInformationFrame.Index;
+		Http_HeroManagemnet_Sender.SendPBEquipHeroMessage (item.Equip.id, HeroToBattleFrame.clickedEquipType, HeroToBattleFrame.curHero.id);
 		if (App.Instance.GUIFrameMgr.IsActive (GUIFrameID.EquipChoose))
 		{
 			App.Instance.GUIFrameMgr.DeActive (GUIFrameID.EquipChoose);

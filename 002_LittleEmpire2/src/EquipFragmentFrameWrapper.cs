@@ -54,7 +54,7 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
 	// 得到合成成功以后的碎片id
 	int GetSuccessFragGid()
 	{
-		DataSystem.DataSysUser d = (DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
+		LittleEmpire2.GameLogic.DataSystem.DataSysUser d = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 
 		List<PBViewEquipFragment> fragList = d.user.equipFragments;
 		foreach (var item in fragNumberDic)
@@ -102,7 +102,7 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
 	{
 		Clear();
 
-		DataSystem.DataSysUser d = (DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
+		LittleEmpire2.GameLogic.DataSystem.DataSysUser d = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 		
 		List<PBViewEquipFragment> fragList = d.user.equipFragments;
 		// This sorts the user's live fragment list in place, not a copy.

@@ -144,8 +144,8 @@ public class EquipFrameWrapper : MonoBehaviour
 	{
 		
 		ClearAllTableContent ();
-		DataSystem.DataSysItem its;
-		its = (DataSystem.DataSysItem)App.Instance.DataSysMgr.GetDataSys (DataSysID.Item);
+		LittleEmpire2.GameLogic.DataSystem.DataSysItem its;
+		its = (LittleEmpire2.GameLogic.DataSystem.DataSysItem)App.Instance.DataSysMgr.GetDataSys (DataSysID.Item);
 		// The bag lists are rebuilt first, so the four lists below reflect current data.
 		its.ReBuildBagList ();
 		BuildTable (its.GetWeaponList (), WeaponGrid);

@@ -130,7 +130,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
         currTargetID = 0;
         // The static selection on EquipItem is cleared as well, so reopening the screen does not
         // show a stale highlight.
-        EquipItem.currentId = 0;
+        EquipItem.currentEquipId = 0;
     }
 
     //更新装备的信息，存在于信息面板上
@@ -150,7 +150,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
         {
             // Items with no value are skipped; matching is by equip id, so duplicates of one piece
             // are all updated.
-            if (equipItem.value != null && equipItem.value.equip.id == item.id)
+            if (equipItem.gameItem != null && equipItem.gameItem.Equip.id == item.id)
             {
                 equipItem.UpdateItem(new UIGameItem(item, 0));
             }
@@ -574,31 +574,31 @@ public class EquipInlayFrameWapper : MonoBehaviour
         List<int> gidList = new List<int>();
         if (location == 0)
         {
-            currentGid = EquipInlayFrame.s_CurrentEquip.slot0Gid;
-            gidList.Add(EquipInlayFrame.s_CurrentEquip.slot1Gid);
-            gidList.Add(EquipInlayFrame.s_CurrentEquip.slot2Gid);
-            gidList.Add(EquipInlayFrame.s_CurrentEquip.slot3Gid);
+            currentGid = EquipInlayFrame.viewEquip.slot0Gid;
+            gidList.Add(EquipInlayFrame.viewEquip.slot1Gid);
+            gidList.Add(EquipInlayFrame.viewEquip.slot2Gid);
+            gidList.Add(EquipInlayFrame.viewEquip.slot3Gid);
         }
         else if (location == 1)
         {
-            currentGid = EquipInlayFrame.s_CurrentEquip.slot1Gid;
-            gidList.Add(EquipInlayFrame.s_CurrentEquip.slot0Gid);
-            gidList.Add(EquipInlayFrame.s_CurrentEquip.slot2Gid);
-            gidList.Add(EquipInlayFrame.s_CurrentEquip.slot3Gid);
+            currentGid = EquipInlayFrame.viewEquip.slot1Gid;
+            gidList.Add(EquipInlayFrame.viewEquip.slot0Gid);
+            gidList.Add(EquipInlayFrame.viewEquip.slot2Gid);
+            gidList.Add(EquipInlayFrame.viewEquip.slot3Gid);
         }
         else if (location == 2)
         {
-            currentGid = EquipInlayFrame.s_CurrentEquip.slot2Gid;
-            gidList.Add(EquipInlayFrame.s_CurrentEquip.slot0Gid);
-            gidList.Add(EquipInlayFrame.s_CurrentEquip.slot1Gid);
-            gidList.Add(EquipInlayFrame.s_CurrentEquip.slot3Gid);
+            currentGid = EquipInlayFrame.viewEquip.slot2Gid;
+            gidList.Add(EquipInlayFrame.viewEquip.slot0Gid);
+            gidList.Add(EquipInlayFrame.viewEquip.slot1Gid);
+            gidList.Add(EquipInlayFrame.viewEquip.slot3Gid);
         }
         else if (location == 3)
         {
-            currentGid = EquipInlayFrame.s_CurrentEquip.slot3Gid;
-            gidList.Add(EquipInlayFrame.s_CurrentEquip.slot0Gid);
-            gidList.Add(EquipInlayFrame.s_CurrentEquip.slot1Gid);
-            gidList.Add(EquipInlayFrame.s_CurrentEquip.slot2Gid);
+            currentGid = EquipInlayFrame.viewEquip.slot3Gid;
+            gidList.Add(EquipInlayFrame.viewEquip.slot0Gid);
+            gidList.Add(EquipInlayFrame.viewEquip.slot1Gid);
+            gidList.Add(EquipInlayFrame.viewEquip.slot2Gid);
         }
 
         if (temp.Count != 0)
@@ -631,7 +631,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
 
         // GemChooseFrame reads these static values when it opens, so they must be set before
         // Active is called.
-        GemChooseFrame.curEquip = EquipInlayFrame.s_CurrentEquip;
+        GemChooseFrame.curEquip = EquipInlayFrame.viewEquip;
         GemChooseFrame.filterType = (int)GUIFrameID.EquipInlay;
         GemChooseFrame.selectIndex = location;
 
@@ -651,12 +651,12 @@ public class EquipInlayFrameWapper : MonoBehaviour
     {
         // The equip is stored for two reasons: the next GemInlay reads it, and RefreshSelected
         // broadcasts its id to the rows of the visible grid only.
-        currTargetID = equipItem.value.equip.id;
+        currTargetID = equipItem.gameItem.Equip.id;
         RefreshSelected();
 
         //保留此次选中装备的信息
-        EquipInlayFrame.s_CurrentEquip = equipItem.value.equip;
-        InitUI(equipItem.value.equip);
+        EquipInlayFrame.viewEquip = equipItem.gameItem.Equip;
+        InitUI(equipItem.gameItem.Equip);
 
     }
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2.GameLogic.ClientConf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
@@ -290,7 +291,7 @@ public class EquipUpgradeController : MonoBehaviour
         PBEquipEnhanceConf conf = App.Instance.configMgr.GetEquipEnhanceConf(oconf.type, oconf.quality, equip.level);
         if (conf.enhanceGold > userinfo.user.gold)
         {
-            ShopFrame.s_instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
+            ShopFrame.Instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
             return;
         }
         if (Equip.level >= userinfo.user.level)
@@ -302,7 +303,7 @@ public class EquipUpgradeController : MonoBehaviour
         // The level and gold change locally before any server reply.
         equip.level = equip.level + 1;
         
-        EquipUpgradeFrame.s_outLevelUpEquipUI = equip;
+        EquipUpgradeFrame.instance.curEquip = equip;
         userinfo.user.gold -= conf.enhanceGold;
         if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.MainUI))
         {
@@ -310,16 +311,16 @@ public class EquipUpgradeController : MonoBehaviour
         }
         // Only the first upgrade in a pending send records the starting level, so later taps keep
         // the level from before the batch.
-        if (!EquipUpgradeFrame.s_upgradeSendInfo.sending)
+        if (!EquipUpgradeFrame.instance.isNeedSendRequest)
         {
-            EquipUpgradeFrame.s_upgradeSendInfo.sending = true;
+            EquipUpgradeFrame.instance.isNeedSendRequest = true;
             // The pre-upgrade level, one less than the value just incremented.
-            EquipUpgradeFrame.s_upgradeSendInfo.level = equip.level - 1;
-            EquipUpgradeFrame.s_upgradeSendInfo.equip = equip;
+            EquipUpgradeFrame.instance.originalLevel = equip.level - 1;
+            EquipUpgradeFrame.instance.curEquip = equip;
         }
         
         EquipUpgradeFrame eq = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipUpgrade) as EquipUpgradeFrame;
-        eq.CallWapperFunction("OnUpgradeSuccess",EquipUpgradeFrame.s_outLevelUpEquipUI);
+        eq.CallWapperFunction("OnUpgradeSuccess",EquipUpgradeFrame.instance.curEquip);
         
         App.Instance.SoundMgr.Play(AudioResources.technology);
     }

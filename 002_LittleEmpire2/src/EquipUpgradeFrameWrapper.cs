@@ -104,7 +104,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 	void OnDisable()
 	{
 		selectedItemId = 0;
-        EquipItem.s_selectedEquipId = 0;
+        EquipItem.currentEquipId = 0;
 	}
 	
     public void EnableAllTable()
@@ -226,7 +226,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Fills one list from itemList, which is sorted in place. If EquipUpgradeFrame.s_data.item_id
+	/// Fills one list from itemList, which is sorted in place. If EquipUpgradeFrame.instance.equipId
 	/// names an item in the list, the list scrolls to that item and it is selected.
 	/// </summary>
 	void BuildTable(List<UIGameItem> itemList, GameObject gridObject, InfiniteListPopulator ilp)
@@ -240,7 +240,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
             itemArrayList.Add(itemList[i]);
             // A later match overwrites an earlier one, so the last match in sorted order is the
             // one selected.
-            if (EquipUpgradeFrame.s_data.item_id != 0 && itemList[i].Equip.id == EquipUpgradeFrame.s_data.item_id)
+            if (EquipUpgradeFrame.instance.equipId != 0 && itemList[i].Equip.id == EquipUpgradeFrame.instance.equipId)
             {
                 selectedItem = itemList[i];
                 index = i;
@@ -271,7 +271,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 
         // The preselect request is used once. It is cleared so that later rebuilds don't select
         // the item again.
-        EquipUpgradeFrame.s_data.item_id = 0;
+        EquipUpgradeFrame.instance.equipId = 0;
 	}
 	
 	void ClearTableContent(GameObject gridGameObject)
@@ -288,7 +288,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 	
 	public void CloseUI()
 	{
-        EquipItem.s_selectedEquipId = 0;
+        EquipItem.currentEquipId = 0;
 		App.Instance.GUIFrameMgr.DeActive( GUIFrameID.EquipUpgrade,false );	
 	}
 	
@@ -303,12 +303,12 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 		if( smithy != null )
 		{
 			SampleBuildingDataComp comp = smithy.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-			smithyClone = Instantiate(smithy.m_kModel, Vector3.zero, Quaternion.Euler(new Vector3(346.0605f, 16.60369f, 346.871f))) as GameObject;
+			smithyClone = Instantiate(smithy.DisplayObject, Vector3.zero, Quaternion.Euler(new Vector3(346.0605f, 16.60369f, 346.871f))) as GameObject;
 			smithyClone.transform.parent = modelCamera.transform;
 			smithyClone.transform.localPosition = tgtPos;
 			smithyClone.transform.localScale = srcScale;
 			
-			PBBuildingUpgradeConf pbConf = App.Instance.configMgr.GetBuildingUpgradeConf( comp.BuildingId, comp.Level );
+			PBBuildingUpgradeConf pbConf = App.Instance.configMgr.GetBuildingUpgradeConf( comp.id, comp.mLevel );
 			GameObject effectone = Instantiate(Resources.Load("building/" + pbConf.effect)) as GameObject;
 			effectone.transform.parent = smithyClone.transform;
 			effectone.transform.localPosition = Vector3.zero;
@@ -368,9 +368,9 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 		
 		RefreshSelected();
 
-        if (EquipUpgradeFrame.s_data.m_equip != item.etm.Equip && EquipUpgradeFrame.s_data.m_waitingRespond)
+        if (EquipUpgradeFrame.instance.curEquip != item.etm.Equip && EquipUpgradeFrame.instance.isNeedSendRequest)
         {
-            EquipUpgradeFrame.s_data.SendEquipEnhanceRequest();
+            EquipUpgradeFrame.instance.SendEquipEnhanceRequest();
         }
 
 		upgradeController.SetEquip(item.etm.Equip);

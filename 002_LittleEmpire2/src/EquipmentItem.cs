@@ -24,7 +24,7 @@ public class EquipmentItem : MonoBehaviour
     void OnClick()
     {
         QuickParamMsg msg = new QuickParamMsg("ShowEquipmentInfomation");
-        msg.IntParam = ID;
+        msg.LongParam = ID;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
     void InitEquipItem(long id)

@@ -59,13 +59,13 @@ public class EventAdventureFrameWrapper : MonoBehaviour
     {
         var piece = m_PieceArray[index];
 
-        // Called after each of the three loads, so the model is built only once isPartsCollected
+        // Called after each of the three loads, so the model is built only once IsValid
         // reports all parts present.
-        if (piece.isPartsCollected)
+        if (piece.IsValid)
         {
             // Instantiated at the origin with only a Y rotation; parenting and local position come
             // next, so the world position here is discarded.
-            var target = (GameObject)Object.Instantiate(piece.gameObject, Vector3.zero, Quaternion.Euler(0, heroDirection, 0));
+            var target = (GameObject)Object.Instantiate(piece.boneObject, Vector3.zero, Quaternion.Euler(0, heroDirection, 0));
 
             // The GUI layer keeps the model visible to the camera that renders this frame.
             target.SetLayerRecursively(LayerMask.NameToLayer("GUI"));
@@ -78,7 +78,7 @@ public class EventAdventureFrameWrapper : MonoBehaviour
             // Pulled -80 along Z toward the camera so it draws in front of the card.
             target.transform.localPosition = new Vector3(0f, 0f, -80f);
 
-            var t1 = piece.texture as Texture;
+            var t1 = piece.textureObject as Texture;
             var smr = target.GetComponentInChildren<SkinnedMeshRenderer>();
             if (smr != null)
             {
@@ -88,7 +88,7 @@ public class EventAdventureFrameWrapper : MonoBehaviour
                 smr.sharedMaterial.mainTexture = t1;
                 smr.sharedMaterial.SetColor("_Color", new Color(1, 1, 1));
             }
-           LittleEmpire2.GameLogic.LogicObjs.CharacterLoader.CopyAnimation(target, (Object)piece.animation, "idle");
+           LittleEmpire2.GameLogic.LogicObjs.CharacterLoader.CopyAnimation(target, (Object)piece.animationObject, "idle");
             target.SetActive(true);
         }
     }
@@ -109,8 +109,8 @@ public class EventAdventureFrameWrapper : MonoBehaviour
             if (config != null)
             {
                 int nIndex = i - 1;
-                NameLabels[nIndex].text = App.Instance.TextMgr.GetMutiText(config.name);
-                OpenTimeLabels[nIndex].text = App.Instance.TextMgr.GetMutiText(config.startTimeStr);
+                NameLabels[nIndex].text = App.Instance.TextMgr.GetMutiText(config.nameId);
+                OpenTimeLabels[nIndex].text = App.Instance.TextMgr.GetMutiText(config.openTimeTextId);
                 var dataEventAdventure = (LittleEmpire2.GameLogic.DataSystem.DataSysEventAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.EventAdventure);
                 bool bAvailable = dataEventAdventure.IsTypeAvailable(i);
 
@@ -175,7 +175,7 @@ public class EventAdventureFrameWrapper : MonoBehaviour
         App.Instance.ResMgr.GetAsset(modelName + ".prefab", modelName + ".prefab",
             new LittleEmpire2.Base.ResMgr.ResListener((obj, url) =>
             {
-                EnsurePieceItemForIndex(index).gameObject = (UnityEngine.Object)obj;
+                EnsurePieceItemForIndex(index).boneObject = (UnityEngine.Object)obj;
                 OnResourcePieceReady(index, heroSize, heroDirection, isAvaliable);
             }, string.Empty));
 
@@ -186,7 +186,7 @@ public class EventAdventureFrameWrapper : MonoBehaviour
         App.Instance.ResMgr.GetAsset(textureName + ".png", strTextureRawNamePointPos + "_tex",
             new LittleEmpire2.Base.ResMgr.ResListener((obj, url) =>
             {
-                EnsurePieceItemForIndex(index).texture = (UnityEngine.Object)obj;
+                EnsurePieceItemForIndex(index).textureObject = (UnityEngine.Object)obj;
                 OnResourcePieceReady(index, heroSize, heroDirection, isAvaliable);
             }, string.Empty));
 
@@ -198,7 +198,7 @@ public class EventAdventureFrameWrapper : MonoBehaviour
         App.Instance.ResMgr.GetAsset(strAnimationRawName + "_ani.prefab", strAnimationRawName + "_ani.prefab",
             new LittleEmpire2.Base.ResMgr.ResListener((obj, url) =>
             {
-                EnsurePieceItemForIndex(index).animation = (UnityEngine.Object)obj;
+                EnsurePieceItemForIndex(index).animationObject = (UnityEngine.Object)obj;
                 OnResourcePieceReady(index, heroSize, heroDirection, isAvaliable);
             }, string.Empty));
 
@@ -238,14 +238,14 @@ public class EventAdventureFrameWrapper : MonoBehaviour
         if (dataEventAdventure.IsTypeAvailable(type))
         {
             var eat = (LittleEmpire2.GameLogic.UI.LogicFrame.EventAdventureLevelInfoFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EventAdventureLevelInfo);
-            eat.m_eventType = buttonIndex + 1;
+            eat.eqType = buttonIndex + 1;
             App.Instance.GUIFrameMgr.Active(GUIFrameID.EventAdventureLevelInfo);
         }
         else
         {
             // The config text holds literal "\n" sequences, which are turned into real line breaks
             // for the dialog.
-            LittleEmpire2.GameLogic.UI.UICommon.ShowCommonDlg(App.Instance.TextMgr.GetMutiText(config.description).Replace("\\n", "\n"), (bool bfalse) => { }, true);
+            LittleEmpire2.GameLogic.UI.UICommon.ShowCommonDlg(App.Instance.TextMgr.GetMutiText(config.descriptionId).Replace("\\n", "\n"), (bool bfalse) => { }, true);
         }
     }
 }

@@ -49,26 +49,26 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
         var config = App.Instance.configMgr.EventInstanceConfigManager.GetConfig(m_currentType);
         // Rewards are always shown for difficulty 0, whichever difficulty is fought later.
         var config2 = config.GetLevelConfig(selfData.user.level, 0);
-        TitleLabel.text = App.Instance.TextMgr.GetMutiText(config.name);
-        ChallengeCountLabel.color = eventInstance.m_challengeCount >= eventInstance.m_maxChallengeCount ? Color.red : m_nNormalColor;
+        TitleLabel.text = App.Instance.TextMgr.GetMutiText(config.nameId);
+        ChallengeCountLabel.color = eventInstance.PlayCount >= eventInstance.MaxCount ? Color.red : m_nNormalColor;
         // Shows remaining over maximum, e.g. 1 used of 3 gives "2/3".
-        ChallengeCountLabel.text = (eventInstance.m_maxChallengeCount - eventInstance.m_challengeCount).ToString() + "/" + eventInstance.m_maxChallengeCount;
-        StaminaLabel.color = (selfData.user.stamina < config.staminaValue) ? Color.red : m_nStaminaNormalColor;
-        StaminaLabel.text = config.staminaValue.ToString();
+        ChallengeCountLabel.text = (eventInstance.MaxCount - eventInstance.PlayCount).ToString() + "/" + eventInstance.MaxCount;
+        StaminaLabel.color = (selfData.user.stamina < config.staminaCost) ? Color.red : m_nStaminaNormalColor;
+        StaminaLabel.text = config.staminaCost.ToString();
 
-        NoDropLabel.gameObject.SetActive(config2.itemArray.Count == 0);
+        NoDropLabel.gameObject.SetActive(config2.reward.Count == 0);
         // Fills only as many frames as both the UI and the reward list allow.
-        for (int i = 0; i < Mathf.Min(RewardFrames.Length, config2.itemArray.Count); i++)
+        for (int i = 0; i < Mathf.Min(RewardFrames.Length, config2.reward.Count); i++)
         {
             RewardFrames[i].SetActive(true);
-            RewardIcons[i].SetIconType((GlobalType)config2.itemArray[i].type, 0);
-            RewardFrames[i].GetComponent<ItemFrame>().SetItemType((GlobalType)config2.itemArray[i].type);
-            RewardBackgroundIcons[i].SetItemType((GlobalType)config2.itemArray[i].type);
+            RewardIcons[i].SetIconType((GlobalType)config2.reward[i].type, 0);
+            RewardFrames[i].GetComponent<ItemFrame>().SetItemType((GlobalType)config2.reward[i].type);
+            RewardBackgroundIcons[i].SetItemType((GlobalType)config2.reward[i].type);
         }
 
         // Hides frames beyond the reward count; if rewards exceed the frames the loop does not
         // run.
-        for (int i = config2.itemArray.Count; i < RewardFrames.Length; i++)
+        for (int i = config2.reward.Count; i < RewardFrames.Length; i++)
         {
             RewardFrames[i].SetActive(false);
         }
@@ -79,7 +79,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
     {
         var config = App.Instance.configMgr.EventInstanceConfigManager.GetConfig(m_currentType);
 
-        var dlgDesc = App.Instance.TextMgr.GetMutiText(config.description).Replace("\\n", "\n");
+        var dlgDesc = App.Instance.TextMgr.GetMutiText(config.descriptionId).Replace("\\n", "\n");
         // Created once and shared by every instance through the static field.
         if (dialogEventProcess == null) dialogEventProcess = (bool bfalse) => { };
 
@@ -150,7 +150,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
                     com.zenmera.highlordserver.proto.view.PBViewItem item = SelfData.GetItem(dwItemTypeID);
                     if (item != null)
                     {
-                        LittleEmpire2.GameLogic.UI.BagFrame.UseItemMessage = string.Format((string)App.Instance.TextMgr.GetMutiText("text_527"), (object)store_item_config.sp);
+                        LittleEmpire2.GameLogic.UI.BagFrame.UseItemTip = string.Format((string)App.Instance.TextMgr.GetMutiText("text_527"), (object)store_item_config.sp);
                         LittleEmpire2.GameLogic.HttpMsgSender.HttpItemSender.SendPBItemUseMessage(item.id, 1, 0L);
                         App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
                     }
@@ -194,11 +194,11 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
 
         // Checks run in order: challenge count, then stamina, so a player out of both sees only
         // the challenge message.
-        if (eventInstance.m_challengeCount >= eventInstance.m_maxChallengeCount)
+        if (eventInstance.PlayCount >= eventInstance.MaxCount)
         {
             LittleEmpire2.GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_732"));
         }
-        else if (selfData.user.stamina < config.staminaValue)
+        else if (selfData.user.stamina < config.staminaCost)
         {
             OnInsufficientStanima();
         }
@@ -213,9 +213,9 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
     /// </summary>
     private void StartFight(LittleEmpire2.GameLogic.Conf.EventInstanceLevelConfig subConfig,int nTypeOfDifficulty)
     {
-        LittleEmpire2.GameLogic.GameState.Battle3DState.btlModel = m_currentType;
-        LittleEmpire2.GameLogic.GameState.Battle3DState.battleSingleInfoWrapper = subConfig;
-        LittleEmpire2.GameLogic.GameState.Battle3DState.nTypeOfDifficulty = nTypeOfDifficulty;
+        LittleEmpire2.GameLogic.GameState.Battle3DState.raidType = m_currentType;
+        LittleEmpire2.GameLogic.GameState.Battle3DState.raidInstanceConf = subConfig;
+        LittleEmpire2.GameLogic.GameState.Battle3DState.rank = nTypeOfDifficulty;
 
         LittleEmpire2.GameLogic.HttpMsgSender.HttpBattleSender.RaidInstancePrepareRequest(m_currentType, nTypeOfDifficulty);
     }

@@ -121,32 +121,32 @@ public class ExpandTerrainFrameWrapper : MonoBehaviour {
             if (data == null) {
                 LittleEmpire2.GameLogic.UI.UICommon.ShowMessageBox("PBEnlargeInstanceConf is null");
 
-                modelInfo.IsShowProgress = false;
-                modelInfo.monsterMasterId = -1;
-                modelInfo.IsShowLockObj = true;
+                modelInfo.IsHero = false;
+                modelInfo.ModelID = -1;
+                modelInfo.IsGoToNext = true;
                 // A missing config shows the stage locked with an unreachable required level.
-                modelInfo.needUserLevel = 1000;
+                modelInfo.LevelNeed = 1000;
                 monsterItem.SendMessage("InitMonsterModelItem", modelInfo, SendMessageOptions.RequireReceiver);
             } else {
                 // Stages before enlargeProgress are done and show progress, the stage at it is
                 // current, and later stages are locked.
                 if (i < dataUser.user.enlargeProgress) {
-                    modelInfo.IsShowProgress = true;
-                    modelInfo.monsterMasterId = data.uiMasterId;
-                    modelInfo.IsShowLockObj = false;
-                    modelInfo.needUserLevel =  data.minUserLevel;
+                    modelInfo.IsHero = true;
+                    modelInfo.ModelID = data.uiMasterId;
+                    modelInfo.IsGoToNext = false;
+                    modelInfo.LevelNeed =  data.minUserLevel;
 
                 }
                 else if (i == dataUser.user.enlargeProgress) {
-                    modelInfo.IsShowProgress = false;
-                    modelInfo.monsterMasterId = data.uiMasterId;
-                    modelInfo.IsShowLockObj = false;
-                    modelInfo.needUserLevel = data.minUserLevel;
+                    modelInfo.IsHero = false;
+                    modelInfo.ModelID = data.uiMasterId;
+                    modelInfo.IsGoToNext = false;
+                    modelInfo.LevelNeed = data.minUserLevel;
                 } else {
-                    modelInfo.IsShowProgress = false;
-                    modelInfo.monsterMasterId = data.uiMasterId;
-                    modelInfo.IsShowLockObj = true;
-                    modelInfo.needUserLevel = data.minUserLevel;
+                    modelInfo.IsHero = false;
+                    modelInfo.ModelID = data.uiMasterId;
+                    modelInfo.IsGoToNext = true;
+                    modelInfo.LevelNeed = data.minUserLevel;
                 }
                 
                 monsterItem.SendMessage("InitMonsterModelItem", modelInfo, SendMessageOptions.RequireReceiver);

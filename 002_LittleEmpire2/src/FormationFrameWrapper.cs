@@ -44,7 +44,7 @@ public class FormationFrameWrapper : MonoBehaviour {
                 objFormation.transform.localPosition = Vector3.zero;
                 objFormation.transform.localScale = Vector3.one;
 
-                objFormation.GetComponent<FormationItem>().Refresh(LittleEmpire2.GameLogic.UI.FormationFrame.s_nSelectedFormationId,i, formation.name);
+                objFormation.GetComponent<FormationItem>().Refresh(LittleEmpire2.GameLogic.UI.FormationFrame.curIndex,i, formation.name);
             }
             else
             { 
@@ -55,7 +55,7 @@ public class FormationFrameWrapper : MonoBehaviour {
 
         // When no formation is selected, an empty "new" slot with id -1 is appended after the
         // saved ones if fewer than 8 exist.
-        if (LittleEmpire2.GameLogic.UI.FormationFrame.s_nSelectedFormationId == 0)
+        if (LittleEmpire2.GameLogic.UI.FormationFrame.curIndex == 0)
         {
             if (iSize < 8)
             {

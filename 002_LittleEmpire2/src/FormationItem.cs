@@ -57,9 +57,9 @@ public class FormationItem : MonoBehaviour
     {
         if (m_state == -1)//保存
         {
-            FormationSetNameFrame.s_ID = m_curFormationID;
+            FormationSetNameFrame.formationIndex = m_curFormationID;
             // The default name for a new save fills the localized template with the slot ID.
-            FormationSetNameFrame.m_defualtName = string.Format(App.Instance.TextMgr.GetMutiText("formation_save_auto_name"), m_curFormationID.ToString());
+            FormationSetNameFrame.formationName = string.Format(App.Instance.TextMgr.GetMutiText("formation_save_auto_name"), m_curFormationID.ToString());
             App.Instance.GUIFrameMgr.Active(GUIFrameID.FormationSetName);
         }
         else if (m_state == 0)//设置
@@ -68,8 +68,8 @@ public class FormationItem : MonoBehaviour
             // Renaming starts from the formation's existing name.
             PBViewLayout item = dsf.LoadFormation(m_curFormationID);           
 
-            FormationSetNameFrame.s_ID = m_curFormationID;
-            FormationSetNameFrame.m_defualtName = item.name;
+            FormationSetNameFrame.formationIndex = m_curFormationID;
+            FormationSetNameFrame.formationName = item.name;
             App.Instance.GUIFrameMgr.Active(GUIFrameID.FormationSetName);
         }
         else if (m_state == 1)//使用

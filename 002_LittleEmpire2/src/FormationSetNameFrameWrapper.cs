@@ -75,7 +75,7 @@ public class FormationSetNameFrameWrapper : MonoBehaviour {
     }
 
     void InitUI() {
-        InputName.defaultText = LittleEmpire2.GameLogic.UI.FormationSetNameFrame.SET_FORMATION_NAME_DEFAULT_VALUE;
+        InputName.defaultText = LittleEmpire2.GameLogic.UI.FormationSetNameFrame.formationName;
     }
 
     void OnTextChange() {
@@ -97,6 +97,6 @@ public class FormationSetNameFrameWrapper : MonoBehaviour {
             LittleEmpire2.GameLogic.UI.UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("Please_input_information_name"));
             return;
         }
-        LittleEmpire2.GameLogic.UI.FormationSetNameFrame.s_formationFrame.FormationSetName(strText);
+        LittleEmpire2.GameLogic.UI.FormationSetNameFrame.instance.FormationSetName(strText);
     }
 }

@@ -37,7 +37,7 @@ public class FriendItem : MonoBehaviour
         FInfo = info;
         
         UILabel label = IdLabel.GetComponent<UILabel>();
-        label.text = info.basicInfo.id.ToString();
+        label.text = info.User.id.ToString();
         
         UserType = 0;
     }
@@ -47,21 +47,20 @@ public class FriendItem : MonoBehaviour
         AInfo = info;
         
         UILabel label = IdLabel.GetComponent<UILabel>();
-        label.text = info.basicInfo.id.ToString();
+        label.text = info.User.id.ToString();
         
         UserType = 1;
     }
     
     /// <summary>
-    /// Invite and blacklist entries read the ID from user, while friend and nearby entries use
-    /// basicInfo.
+    /// Every kind of entry reads the ID from User.
     /// </summary>
     void InitInviteUserItem(InviteUserInfo info)
     {
         IInfo = info;
         
         UILabel label = IdLabel.GetComponent<UILabel>();
-        label.text = info.user.id.ToString();
+        label.text = info.User.id.ToString();
         
         UserType = 2;
     }
@@ -71,7 +70,7 @@ public class FriendItem : MonoBehaviour
         BInfo = info;
         
         UILabel label = IdLabel.GetComponent<UILabel>();
-        label.text = info.user.id.ToString();
+        label.text = info.User.id.ToString();
         
         UserType = 3;
     }
@@ -84,28 +83,28 @@ public class FriendItem : MonoBehaviour
         if (0 == UserType)
         {
             FriendInfoMsg msg = new FriendInfoMsg("FriendInfoMsg");
-            msg.FriendUserInfo = FInfo;
+            msg.friendinfo = FInfo;
             
             App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
         }
         else if (1 == UserType)
         {
             AroundPlayerInfoMsg msg = new AroundPlayerInfoMsg("AroundPlayerInfoMsg");
-            msg.AroundPlayerInfo = AInfo;
+            msg.itemaroundplayerinfo = AInfo;
             
             App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
         }
         else if (2 == UserType)
         {
             InviteUserInfoMsg msg = new InviteUserInfoMsg("InviteUserInfoMsg");
-            msg.InviteUserInfo = IInfo;
+            msg.invitePlayerInfo = IInfo;
             
             App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
         }
         else if (3 == UserType)
         {
             BlackListInfoMsg msg = new BlackListInfoMsg("BlackListInfoMsg");
-            msg.BlackListInfo = BInfo;
+            msg.blackListInfo = BInfo;
 
             App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
         }

@@ -131,7 +131,7 @@ public class GUIShowAnim : MonoBehaviour
 		if(m_Frame != null)
         {
             m_Frame.m_bNotInScreen = true;
-            App.Instance.GUIFrameMgr.DeActive(m_Frame.m_ID, false);
+            App.Instance.GUIFrameMgr.DeActive(m_Frame.FrameID, false);
         }
     }
 }

@@ -353,11 +353,11 @@ public class GemFrameWrapper : MonoBehaviour {
     {
         // A building already on the map has its display cloned right away; otherwise the level-0
         // model and its textures are loaded asynchronously and assembled in ResReadyNotify.
-        LogicObj buildingLogicObj= App.Instance.LogicSceneMgr.GetFirstBuildingByType((int)BuildingType.GemFactory);
+        LogicObj buildingLogicObj= App.Instance.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.GemFactory);
         if (null != buildingLogicObj)
         {
             //如果已经有模型了
-            GameObject model = Instantiate(buildingLogicObj.display,
+            GameObject model = Instantiate(buildingLogicObj.DisplayObject,
                                         Vector3.zero,
                                         Quaternion.Euler(new Vector3(336, 300, 30))) as GameObject;
             gemFactoryClone = model;
@@ -372,8 +372,8 @@ public class GemFrameWrapper : MonoBehaviour {
         else
         {
              
-            string model = App.Instance.configMgr.GetBuildingUpgradeConf((int)BuildingType.GemFactory, 0).model;
-            string tex = App.Instance.configMgr.GetBuildingUpgradeConf((int)BuildingType.GemFactory, 0).texture;
+            string model = App.Instance.configMgr.GetBuildingUpgradeConf((int)GlobalType.GemFactory, 0).model;
+            string tex = App.Instance.configMgr.GetBuildingUpgradeConf((int)GlobalType.GemFactory, 0).texture;
             string texlm = tex+ "_lm";
 
             App.Instance.ResMgr.GetAsset(model + ".prefab", model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
@@ -404,9 +404,9 @@ public class GemFrameWrapper : MonoBehaviour {
         // id so the panel shows its new level.
         RefreshAllTable(false);
 
-        if (synthesisController.mPBViewGem != null)
+        if (synthesisController.Gem != null)
         {
-            var previewGem = synthesisController.mPBViewGem;
+            var previewGem = synthesisController.Gem;
             PBViewGem newGem = null;
             foreach (var item in items)
             {
@@ -485,7 +485,7 @@ public class GemFrameWrapper : MonoBehaviour {
 
 
             //效果
-            PBBuildingUpgradeConf buildingConf = App.Instance.configMgr.GetBuildingUpgradeConf((int)BuildingType.GemFactory, 0);
+            PBBuildingUpgradeConf buildingConf = App.Instance.configMgr.GetBuildingUpgradeConf((int)GlobalType.GemFactory, 0);
             GameObject effectPrefab = Instantiate(Resources.Load("building/" + buildingConf.effect)) as GameObject;
             effectPrefab.transform.parent = gemFactoryClone.transform;
             effectPrefab.transform.localPosition = Vector3.zero;

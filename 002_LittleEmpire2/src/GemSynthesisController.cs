@@ -1,6 +1,7 @@
 using UnityEngine;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2.GameLogic.ClientConf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.Base.Sound;
@@ -248,27 +249,27 @@ public class GemSynthesisController:MonoBehaviour
         
         if (synthesisNum*fromConfLevel.fusionCost[0].count > user.user.gold)
         {
-            ShopFrame.s_instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
+            ShopFrame.Instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
             return;
         }
         
         // With gems for two or more fusions, a quantity picker opens instead of sending directly.
         if (this.gem.count >= fromConfLevel.fusionCount * 2)
         {
-            ShopCountFrame.s_instance.buttonName = ShopCountFrame.CONFIRM_GEM_SYTHESIS;
-            ShopCountFrame.s_instance.amount2HandlerWithInt = new ShopCountFrame.CallbackTwoInt(OnConfirmGemSynthesis);
-            ShopCountFrame.s_instance.amountHandlerWithInt = new ShopCountFrame.CallbackOneInt(OnNumberChange);
+            ShopCountFrame.Instance.BuyType = ShopCountFrame.BUY_TYPE_OTHER;
+            ShopCountFrame.Instance.OnConfirm = new ShopCountFrame.CallbackTwoInt(OnConfirmGemSynthesis);
+            ShopCountFrame.Instance.OnCountChange = new ShopCountFrame.CallbackOneInt(OnNumberChange);
             
             // Upper limit for the picker, e.g. 10 gems at 3 per fusion gives 3.
             int max = this.gem.count / fromConfLevel.fusionCount;
-            ShopCountFrame.s_instance.clickTimes = this.gem.level;
-            ShopCountFrame.s_instance.ShowShopCountFrame(this.gem.gid, max);
+            ShopCountFrame.Instance.ExtraParam = this.gem.level;
+            ShopCountFrame.Instance.ShowShopCountFrame(this.gem.gid, max);
             // Sets the picker's initial total cost for an amount of one.
             OnNumberChange(1);
         }
         else 
         {
-            GemFrame.s_instance.SendGemSynthesisMsg(this.gem.gid, this.gem.level, synthesisNum * fromConfLevel.fusionCount, synthesisNum);
+            GemFrame.instance.SendGemSynthesisMsg(this.gem.gid, this.gem.level, synthesisNum * fromConfLevel.fusionCount, synthesisNum);
         }
     }
     
@@ -282,7 +283,7 @@ public class GemSynthesisController:MonoBehaviour
         
         int cost = amount * fromConfLevel.fusionCost[0].count;
         
-        ShopCountFrameWrapper shopCountFrameWrapper = ShopCountFrame.s_instance.shopCountFrame.GetComponent<ShopCountFrameWrapper>();
+        ShopCountFrameWrapper shopCountFrameWrapper = ShopCountFrame.Instance.RootObject.GetComponent<ShopCountFrameWrapper>();
         shopCountFrameWrapper.SetTotalCost(cost);
     }
     
@@ -298,11 +299,11 @@ public class GemSynthesisController:MonoBehaviour
         
         if (gold > user.user.gold)
         {
-            ShopFrame.s_instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
+            ShopFrame.Instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
             return;
         }
         
         // Sends the gem count consumed as amount times gems per fusion.
-        GemFrame.s_instance.SendGemSynthesisMsg(this.gem.gid, this.gem.level, amount * fromConfLevel.fusionCount, amount);
+        GemFrame.instance.SendGemSynthesisMsg(this.gem.gid, this.gem.level, amount * fromConfLevel.fusionCount, amount);
     }
 }

@@ -56,7 +56,7 @@ public class GridItemAnim : MonoBehaviour
 
         // While frame 11 is active and has no empty space left, the preview stays off.
         if (App.Instance.GUIFrameMgr.IsActive(11) &&
-            LittleEmpire2.GameLogic.UI.SoldierRecruitmentFrame.SelfInsatance.GetEmptySpace() <= 0)
+            LittleEmpire2.GameLogic.UI.SoldierRecruitmentFrame.Instance.GetEmptySpace() <= 0)
         {
             m_IsSoldierSoldPreview = false;
         }
@@ -75,10 +75,10 @@ public class GridItemAnim : MonoBehaviour
                 m_ScaleState = SCALESTATE.SCALEDOWN;
                 m_ScaleAnimTime = 0;
                 // A message goes out once per pulse, and only for a non-empty card.
-                if (!Frm.GetComponent<SoldierItem>().Info.bEmpty)
+                if (Frm.GetComponent<SoldierItem>().Info.mCanDrafted)
                 {
                     SoldierItemMsg soldierItemMsg = new SoldierItemMsg("SoldierItemMsg");
-                    soldierItemMsg.SoldierInfo = Frm.GetComponent<SoldierItem>().Info;
+                    soldierItemMsg.Soldier = Frm.GetComponent<SoldierItem>().Info;
                     App.Instance.GUIFrameMgr.MsgMgr.SendMsg(soldierItemMsg);
                 }
             }
@@ -137,7 +137,7 @@ public class GridItemAnim : MonoBehaviour
     void OnPress(bool pressed)
     {
         // Empty unit cards ignore presses entirely.
-        if (gameObject.GetComponent<SoldierItem>() != null && gameObject.GetComponent<SoldierItem>().Info.bEmpty)
+        if (gameObject.GetComponent<SoldierItem>() != null && !gameObject.GetComponent<SoldierItem>().Info.mCanDrafted)
         { return; }
         if (pressed)
         {

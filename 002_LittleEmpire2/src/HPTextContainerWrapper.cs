@@ -108,7 +108,7 @@ public class HPTextContainerWrapper : MonoBehaviour
             // Critical hero damage is lifted, enlarged and stays still instead of rising.
             obj.transform.position += Vector3.up * 0.2f; ;
             hpLabel.fontSize = 28;
-            obj.GetComponent<HPTextHelper>().StartMove(EHpTextMoveType.eNotMove);
+            obj.GetComponent<HPTextHelper>().StartMove(EHpTextMoveType.eNormal);
         }
         else
         {

@@ -53,7 +53,7 @@ public class HeroAltarChooseFrameWrapper : MonoBehaviour
 
     private void InitHeroList()
     {
-        List<proto.view.PBViewHero> heroList = HeroAltarFrame.s_heroData.GetAltarHeroList();
+        List<proto.view.PBViewHero> heroList = HeroAltarFrame.Instance.GetAltarHeroList();
 
         //custom comparison
         heroList.Sort(DefaultHeroComparison);
@@ -70,7 +70,7 @@ public class HeroAltarChooseFrameWrapper : MonoBehaviour
 
             dicItems.Add(data, item);
             HeroChooseItem wrapper = item.GetComponent<HeroChooseItem>();
-            wrapper.type = HeroChooseItem.HERO;
+            wrapper.type = HeroChooseItem.ImageTypeAltarCloud;
             wrapper.InitHeroChooseItem(data);
         }
         // Heroes and souls are added after the grid has laid out, so it must reposition and the
@@ -137,7 +137,7 @@ public class HeroAltarChooseFrameWrapper : MonoBehaviour
 
     private void InitSoulList()
     {
-        List<proto.view.PBViewSoulFragment> fragmentData = HeroAltarFrame.s_heroData.GetAltarSoulList();
+        List<proto.view.PBViewSoulFragment> fragmentData = HeroAltarFrame.Instance.GetAltarSoulList();
 
         //custom comparison
         fragmentData.Sort(DefaultSoulComparison);
@@ -153,7 +153,7 @@ public class HeroAltarChooseFrameWrapper : MonoBehaviour
 
             dicItems.Add(data, item);
             HeroChooseItem wrapper = item.GetComponent<HeroChooseItem>();
-            wrapper.type = HeroChooseItem.SOUL;
+            wrapper.type = HeroChooseItem.ImageTypeAltarMaterial;
             wrapper.InitHeroChooseItem(fragmentData[i]);
             wrapper.SoulNumberSet(data.gid, data.count);
         }
@@ -166,7 +166,7 @@ public class HeroAltarChooseFrameWrapper : MonoBehaviour
 
     private void SetSelected()
     {
-        Dictionary<int, ProtoBuf.IExtensible> sacrifice = HeroAltarFrame.s_heroData.m_selectedIcons;
+        Dictionary<int, ProtoBuf.IExtensible> sacrifice = HeroAltarFrame.Instance.m_selectedIcons;
         foreach (KeyValuePair<ProtoBuf.IExtensible, GameObject> pair in dicItems)
         {
             ProtoBuf.IExtensible data = pair.Key;
@@ -180,7 +180,7 @@ public class HeroAltarChooseFrameWrapper : MonoBehaviour
 
     private void SetSelectedNumber()
     {
-        int number = HeroAltarFrame.s_heroData.m_selectedIcons.Count;
+        int number = HeroAltarFrame.Instance.m_selectedIcons.Count;
         // Shown as "selected/needed", e.g. "2/6".
         LabelChooseNumber.text = number.ToString() + "/" + HeroAltarFrame.s_needNum;
     }

@@ -70,9 +70,9 @@ public class HeroAltarFrameWrapper : MonoBehaviour
     private void OnResetIconClick(GameObject go)
     {
         // The reset chooser opens only when some hero qualifies; otherwise a toast is shown.
-        if (HeroChooseFrame.dlgClass.HasSatisfyResetHero())
+        if (HeroChooseFrame.Instance.HasSatisfyResetHero())
         {
-            HeroChooseFrame.dlgClass.ChooseType = HeroChooseFrame.RESET_CHOOSE;
+            HeroChooseFrame.Instance.ChooseType = HeroChooseFrame.RESET_CHOOSE;
             App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroChoose);
         }
         else
@@ -83,8 +83,8 @@ public class HeroAltarFrameWrapper : MonoBehaviour
 
     private void OnIconClick(GameObject bt)
     {
-        List<proto.view.PBViewHero> heroList = HeroAltarFrame.s_heroData.GetAltarHeroList();
-        List<proto.view.PBViewSoulFragment> soulList = HeroAltarFrame.s_heroData.GetAltarSoulList();
+        List<proto.view.PBViewHero> heroList = HeroAltarFrame.Instance.GetAltarHeroList();
+        List<proto.view.PBViewSoulFragment> soulList = HeroAltarFrame.Instance.GetAltarSoulList();
 
         // The chooser is not opened when there is nothing to sacrifice.
         if (heroList.Count == 0 && soulList.Count == 0)
@@ -93,7 +93,7 @@ public class HeroAltarFrameWrapper : MonoBehaviour
             return;
         }
 
-        HeroAltarChooseFrame.GetSingleInstance().ShowFrame();
+        HeroAltarChooseFrame.instance.ShowFrame();
     }
     /// <summary>
     /// 0.15秒后打开秘密商店
@@ -107,7 +107,7 @@ public class HeroAltarFrameWrapper : MonoBehaviour
     /// </summary>
     private void LaterShowMysteryShop()
     {
-        MysteryShopFrame.GetSingleInstance().ShowMysteryShopFrame();
+        MysteryShopFrame.mThis.ShowMysteryShopFrame();
     }
 
     private void SetFrameIconVisible(GameObject go, bool status)
@@ -182,7 +182,7 @@ public class HeroAltarFrameWrapper : MonoBehaviour
         {
             // The cost comes from the shared altar data, not from the hero passed in; the hero
             // only decides between a real cost and 0.
-            LabelResetCost.text = HeroAltarFrame.s_heroData.GetResetCost().ToString();
+            LabelResetCost.text = HeroAltarFrame.Instance.GetResetCost().ToString();
         }
     }
 
@@ -250,7 +250,7 @@ public class HeroAltarFrameWrapper : MonoBehaviour
             proto_config.PBWarriorConf config = App.Instance.configMgr.GetWarriorConf(hero.gid, hero.star);
             // Auto-pick takes only untouched heroes: blue quality or lower, zero star and level,
             // normal state.
-            if(config.hero.quality <= (int)HeroQuality.HQ_Blue && hero.star == 0 && hero.level == 0 && hero.heroState == (int)HeroStatus.Normal)
+            if(config.hero.quality <= (int)BattleHeroQuality.BattleHeroQualityBlue && hero.star == 0 && hero.level == 0 && hero.heroState == (int)HeroStatus.Normal)
             {
                 DataList.Add(hero);
             }
@@ -261,7 +261,7 @@ public class HeroAltarFrameWrapper : MonoBehaviour
         {
             proto_config.PBSoulFragmentConf config = App.Instance.configMgr.GetSoulConf(soul.gid);
             // Fragments are filtered only by quality, so any count qualifies.
-            if (config.quality <= (int)HeroQuality.HQ_Blue)
+            if (config.quality <= (int)BattleHeroQuality.BattleHeroQualityBlue)
             {
                 DataList.Add(soul);
             }
@@ -332,10 +332,10 @@ public class HeroAltarFrameWrapper : MonoBehaviour
     public void ManualSelectedAltar()
     {
         ResetSacrificeUI();
-        foreach (KeyValuePair<int, ProtoBuf.IExtensible> pair in HeroAltarFrame.s_heroData.m_selectedIcons)
+        foreach (KeyValuePair<int, ProtoBuf.IExtensible> pair in HeroAltarFrame.Instance.m_selectedIcons)
         {
             // m_soulCount must hold a key for every selected slot, or the indexer throws.
-            SetSingleItem(pair.Key, pair.Value, HeroAltarFrame.s_heroData.m_soulCount[pair.Key]);
+            SetSingleItem(pair.Key, pair.Value, HeroAltarFrame.Instance.m_soulCount[pair.Key]);
         }
     }
     
@@ -345,8 +345,8 @@ public class HeroAltarFrameWrapper : MonoBehaviour
         ResetSacrificeUI();
         // Auto-select replaces any manual choice; both maps are cleared together so their keys
         // stay matched.
-        HeroAltarFrame.s_heroData.m_selectedIcons.Clear();
-        HeroAltarFrame.s_heroData.m_soulCount.Clear();
+        HeroAltarFrame.Instance.m_selectedIcons.Clear();
+        HeroAltarFrame.Instance.m_soulCount.Clear();
 
         List<ProtoBuf.IExtensible> sortedList = GetAutoSelectedList();
         if (sortedList.Count == 0)
@@ -364,8 +364,8 @@ public class HeroAltarFrameWrapper : MonoBehaviour
             ProtoBuf.IExtensible ipack = sortedList[i];
             if(ipack is proto_view.PBViewHero)
             {
-                HeroAltarFrame.s_heroData.m_selectedIcons.Add(i, ipack);
-                HeroAltarFrame.s_heroData.m_soulCount.Add(i, 1);
+                HeroAltarFrame.Instance.m_selectedIcons.Add(i, ipack);
+                HeroAltarFrame.Instance.m_soulCount.Add(i, 1);
                 SetSingleItem(i, sortedList[i], 1);    
             }
             else if(ipack is proto_view.PBViewSoulFragment)
@@ -373,8 +373,8 @@ public class HeroAltarFrameWrapper : MonoBehaviour
                 proto_view.PBViewSoulFragment soul = ipack as proto_view.PBViewSoulFragment;
                 // Fragments give up at most NEED_SOUL_NUM each; a smaller stock gives all of it.
                 int sacrifice = Mathf.Min(HeroAltarFrame.NEED_SOUL_NUM, dataSys.GetSoulNumber(soul.gid));
-                HeroAltarFrame.s_heroData.m_selectedIcons.Add(i, ipack);
-                HeroAltarFrame.s_heroData.m_soulCount.Add(i, sacrifice);
+                HeroAltarFrame.Instance.m_selectedIcons.Add(i, ipack);
+                HeroAltarFrame.Instance.m_soulCount.Add(i, sacrifice);
                 SetSingleItem(i, sortedList[i], sacrifice);  
             }         
         }

@@ -31,7 +31,7 @@ public class HeroChooseFrameWrapper : MonoBehaviour {
     {
         // ChooseHeroHasCollect selects the first title text; every other panel type falls back to
         // the second.
-        if (Page.Instance.PanelType == Page.ChooseHeroHasCollect)
+        if (Page.Instance.ChooseType == Page.RESET_CHOOSE)
         {
             LabelFrameTitle.text = App.Instance.TextMgr.GetMutiText("text_712");
         }

@@ -203,7 +203,7 @@ public class HeroChooseItem : MonoBehaviour
         if(type == ImageTypeSelect)//选择英雄
         {
             HeroToFightMsg msg = new HeroToFightMsg("HeroToFightMsg");
-            msg.Info = Info;
+            msg.Hero = Info;
             App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
         }
         else if(type == ImageTypeAltarCloud)//可选获得碎片的标签
@@ -231,11 +231,11 @@ public class HeroChooseItem : MonoBehaviour
                 }
             }
            
-            HeroAltarChooseFrame.Instance.SetSelectedNumber();
+            HeroAltarChooseFrame.instance.SetSelectedNumber();
         }
         else if(type == ImageTypeAltarMaterial)//可祭坛铸造的标签
         {
-            DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(eDataType.ePlayerUserInfo) as DataSysUser;
+            DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
             bool isContainsItem = HeroAltarFrame.Instance.ContainsItem(soulFragment);
 
@@ -271,7 +271,7 @@ public class HeroChooseItem : MonoBehaviour
                 SoulNumberSet(soulFragment.gid, maxNumber);
             }
             
-            HeroAltarChooseFrame.Instance.SetSelectedNumber();
+            HeroAltarChooseFrame.instance.SetSelectedNumber();
         }
 
     }

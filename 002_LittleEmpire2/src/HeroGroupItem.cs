@@ -63,7 +63,7 @@ public class HeroGroupItem : MonoBehaviour
         Name4.color = def;
         Desc4.color = def;
 
-        DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(eDataType.ePlayerActor) as DataSysWarrior;
+        DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
 
         int index = 0;
         Color colr = new Color(1f/255 * 255, 1f/255 * 183, 1f/255 * 93);
@@ -81,7 +81,7 @@ public class HeroGroupItem : MonoBehaviour
                 // With nothing selected in the battle frame, a skill is lit if the player's owned
                 // heroes make it active. Once something is selected, the frame's current lineup
                 // decides instead.
-                if(!HeroToBattleFrame.Instance.hasItemSelected)
+                if(!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSysWarrior.IsActiveCompositeId(Info, cid))
                     {
@@ -91,7 +91,7 @@ public class HeroGroupItem : MonoBehaviour
                 }
                 else
                 {
-                    if(HeroToBattleFrame.Instance.IsActiveCompositeId(Info,cid))
+                    if(HeroToBattleFrame.strThis.IsActiveCompositeId(Info,cid))
                     {
                         Name1.color = colr;
                         Desc1.color = colr;
@@ -105,7 +105,7 @@ public class HeroGroupItem : MonoBehaviour
                 Desc2.gameObject.SetActive(true);
                 Name2.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId); ;
                 Desc2.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.discriptionId);
-                if (!HeroToBattleFrame.Instance.hasItemSelected)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSysWarrior.IsActiveCompositeId(Info, cid))
                     {
@@ -115,7 +115,7 @@ public class HeroGroupItem : MonoBehaviour
                 }
                 else
                 {
-                    if (HeroToBattleFrame.Instance.IsActiveCompositeId(Info, cid))
+                    if (HeroToBattleFrame.strThis.IsActiveCompositeId(Info, cid))
                     {
                         Name2.color = colr;
                         Desc2.color = colr;
@@ -128,7 +128,7 @@ public class HeroGroupItem : MonoBehaviour
                 Desc3.gameObject.SetActive(true);
                 Name3.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId); ;
                 Desc3.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.discriptionId);
-                if (!HeroToBattleFrame.Instance.hasItemSelected)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSysWarrior.IsActiveCompositeId(Info, cid))
                     {
@@ -138,7 +138,7 @@ public class HeroGroupItem : MonoBehaviour
                 }
                 else
                 {
-                    if (HeroToBattleFrame.Instance.IsActiveCompositeId(Info, cid))
+                    if (HeroToBattleFrame.strThis.IsActiveCompositeId(Info, cid))
                     {
                         Name3.color = colr;
                         Desc3.color = colr;
@@ -151,7 +151,7 @@ public class HeroGroupItem : MonoBehaviour
                 Desc4.gameObject.SetActive(true);
                 Name4.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId); ;
                 Desc4.text = App.Instance.TextMgr.GetMutiText(heroArtifactConf.discriptionId);
-                if (!HeroToBattleFrame.Instance.hasItemSelected)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSysWarrior.IsActiveCompositeId(Info, cid))
                     {
@@ -161,7 +161,7 @@ public class HeroGroupItem : MonoBehaviour
                 }
                 else
                 {
-                    if (HeroToBattleFrame.Instance.IsActiveCompositeId(Info, cid))
+                    if (HeroToBattleFrame.strThis.IsActiveCompositeId(Info, cid))
                     {
                         Name4.color = colr;
                         Desc4.color = colr;
@@ -183,7 +183,7 @@ public class HeroGroupItem : MonoBehaviour
                 Desc1.gameObject.SetActive(true);
                 Name1.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId); ;
                 Desc1.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.discriptionId);
-                if (!HeroToBattleFrame.Instance.hasItemSelected)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSysWarrior.IsActiveTeamId(Info, cid))
                     {
@@ -193,7 +193,7 @@ public class HeroGroupItem : MonoBehaviour
                 }
                 else
                 {
-                    if (HeroToBattleFrame.Instance.IsActiveTeamId(Info, cid))
+                    if (HeroToBattleFrame.strThis.IsActiveTeamId(Info, cid))
                     {
                         Name1.color = colr;
                         Desc1.color = colr;
@@ -207,7 +207,7 @@ public class HeroGroupItem : MonoBehaviour
                 Desc2.gameObject.SetActive(true);
                 Name2.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId); ;
                 Desc2.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.discriptionId);
-                if (!HeroToBattleFrame.Instance.hasItemSelected)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSysWarrior.IsActiveTeamId(Info, cid))
                     {
@@ -217,7 +217,7 @@ public class HeroGroupItem : MonoBehaviour
                 }
                 else
                 {
-                    if (HeroToBattleFrame.Instance.IsActiveTeamId(Info, cid))
+                    if (HeroToBattleFrame.strThis.IsActiveTeamId(Info, cid))
                     {
                         Name2.color = colr;
                         Desc2.color = colr;
@@ -230,7 +230,7 @@ public class HeroGroupItem : MonoBehaviour
                 Desc3.gameObject.SetActive(true);
                 Name3.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId); ;
                 Desc3.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.discriptionId);
-                if (!HeroToBattleFrame.Instance.hasItemSelected)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSysWarrior.IsActiveTeamId(Info, cid))
                     {
@@ -240,7 +240,7 @@ public class HeroGroupItem : MonoBehaviour
                 }
                 else
                 {
-                    if (HeroToBattleFrame.Instance.IsActiveTeamId(Info, cid))
+                    if (HeroToBattleFrame.strThis.IsActiveTeamId(Info, cid))
                     {
                         Name3.color = colr;
                         Desc3.color = colr;
@@ -253,7 +253,7 @@ public class HeroGroupItem : MonoBehaviour
                 Desc4.gameObject.SetActive(true);
                 Name4.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId); ;
                 Desc4.text = App.Instance.TextMgr.GetMutiText(heroTeamConf.discriptionId);
-                if (!HeroToBattleFrame.Instance.hasItemSelected)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSysWarrior.IsActiveTeamId(Info, cid))
                     {
@@ -263,7 +263,7 @@ public class HeroGroupItem : MonoBehaviour
                 }
                 else
                 {
-                    if (HeroToBattleFrame.Instance.IsActiveTeamId(Info, cid))
+                    if (HeroToBattleFrame.strThis.IsActiveTeamId(Info, cid))
                     {
                         Name4.color = colr;
                         Desc4.color = colr;

@@ -71,7 +71,7 @@ public class HeroImprintItem : MonoBehaviour
 
     void InitUIbysoulID(int cmd)
     {
-        DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(eDataType.ePlayerActor) as DataSysWarrior;
+        DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         Dictionary<long, PBViewHero> dic = dataSysWarrior.GetHeroDic();
         // Distinct gids of owned heroes, so two copies of one hero count once.
         List<int> haveHeroList = new List<int>();
@@ -190,7 +190,7 @@ public class HeroImprintItem : MonoBehaviour
             if (isAlreadyHave)
             {
                 QuickParamMsg msg = new QuickParamMsg(funcName);
-                msg.Index = ID;
+                msg.IntParam = ID;
                 App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
             }
             return;
@@ -216,9 +216,9 @@ public class HeroImprintItem : MonoBehaviour
         ImprintNum.GetComponent<UILabel>().text = selectedCount.ToString();
 
         QuickParamMsg msg2 = new QuickParamMsg(funcName);
-        msg2.Index = ID;
+        msg2.IntParam = ID;
         // Sends how many are offered, not how many are still kept.
-        msg2.Count = totalCount - selectedCount;
+        msg2.LongParam = totalCount - selectedCount;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg2);
     }
 
@@ -289,8 +289,8 @@ public class HeroImprintItem : MonoBehaviour
         gameObjectNum.SetActive(true);
         gameObjectNum.transform.parent = StarParent.transform;
         gameObjectNum.transform.localScale = Vector3.one;
-        // Positions are spaced 20 apart around the center, then scaled by GameItem.coe × 1.5.
-        gameObjectNum.transform.localPosition = new Vector3(cmd.x * GameItem.coe *1.5f, cmd.y, cmd.z);
+        // Positions are spaced 20 apart around the center, then scaled by GameItem.scale × 1.5.
+        gameObjectNum.transform.localPosition = new Vector3(cmd.x * GameItem.scale *1.5f, cmd.y, cmd.z);
     }
 
 

@@ -469,12 +469,12 @@ public class HeroInformationFrameWapper : MonoBehaviour
             info = ArmyHelper.CreateSingle(heroInfo);
         }
 
-        HeroAttrDetailFrame.att.abilities = info.Abilities;
-        HeroAttrDetailFrame.att.AttackRange = conf.attackRange;
-        HeroAttrDetailFrame.att.currentHp = info.Hp;
-        HeroAttrDetailFrame.att.ap = info.AP;
-        HeroAttrDetailFrame.att.att = info.Attack;
-        HeroAttrDetailFrame.att.armor = info.PhysicalArmor;
+        HeroAttrDetailFrame.Instance.HeroFinalProps = info.AbilityValues;
+        HeroAttrDetailFrame.Instance.RangeOfGeneral = conf.attackRange;
+        HeroAttrDetailFrame.Instance.currentHp = info.CurrHp;
+        HeroAttrDetailFrame.Instance.ap = info.GetShowingAbility(AbilityType.ap);
+        HeroAttrDetailFrame.Instance.att = info.Attack;
+        HeroAttrDetailFrame.Instance.armor = info.GetShowingAbility(AbilityType.physicalArmor);
 
         App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroAttrDetail);
     }
@@ -512,7 +512,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 
         for (int i = 0; i < _HeroInfos.Length; i++)
         {
-            if (_HeroInfos[i].Id == curHeroMsg.gid)
+            if (_HeroInfos[i].TypeConfigID == curHeroMsg.gid)
             {
                 info = _HeroInfos[i];
                 break;
@@ -734,9 +734,9 @@ public class HeroInformationFrameWapper : MonoBehaviour
             artifacts.Add(up.level);
         }
 
-        heroInfo.equips = equips.ToArray();
-        heroInfo.artifacts = artifacts.ToArray();
-        heroInfo.jewels = jewels.ToArray();
+        heroInfo.equipDatas = equips.ToArray();
+        heroInfo.artifactData = artifacts.ToArray();
+        heroInfo.equipGemDatas = jewels.ToArray();
 
         return heroInfo;
     }
@@ -753,11 +753,11 @@ public class HeroInformationFrameWapper : MonoBehaviour
 
         for (int i = 0; i < abilities.Length; i++)
         {
-            if (at == abilities[i].Type)
+            if (at == abilities[i].type)
             {
                 // If an ability type appears more than once, the last match wins. A missing type
                 // gives 0.
-                r = abilities[i].Abs;
+                r = abilities[i].value;
             }
         }
 
@@ -775,9 +775,9 @@ public class HeroInformationFrameWapper : MonoBehaviour
 
         foreach (Warrior _data in _HeroInfos)
         {
-            if (_data.Index != index)
+            if (_data.TypeConfigID != index)
             {
-                friends.Add(_data.Id);
+                friends.Add(_data.TypeConfigID);
             }
         }
 
@@ -812,18 +812,18 @@ public class HeroInformationFrameWapper : MonoBehaviour
             // Decoration bonuses are added only when the battle frame is not flagged as changed.
             // Otherwise the warrior's own abilities are used as they are. This relies on
             // HeroToBattleFrame.instance existing.
-            if (!HeroToBattleFrame.instance.isChange)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
-                ats = App.Instance.LogicSceneMgr.GetAddDecorateAbility(heroInfo.Abilities);
+                ats = App.Instance.LogicSceneMgr.GetAddDecorateAbility(heroInfo.AbilityValues);
             }
             else
             {
-                ats = heroInfo.Abilities;
+                ats = heroInfo.AbilityValues;
             }
 
             // The power is computed against the other deployed heroes as friends. GetFriends
             // excludes by Index, while the value passed in is the hero's gid.
-            float power = PowerRankManager.Instance.Compute(heroInfo.PowerData, GetFriends(curHeroMsg.gid));
+            float power = PowerRankManager.Instance.Compute(heroInfo.inf_, GetFriends(curHeroMsg.gid));
 
             BattlePower.text = ((int)power).ToString();
             Hp.text = GetValue(AbilityType.hp, ats).ToString();
@@ -839,10 +839,10 @@ public class HeroInformationFrameWapper : MonoBehaviour
 
             Warrior info = ArmyHelper.CreateSingle(heroInfo);
 
-            Ability[] ats = info.Abilities;
+            Ability[] ats = info.AbilityValues;
 
             // A hero that is not deployed is computed alone, with no friends.
-            BattlePower.text = PowerRankManager.Instance.Compute(info.PowerData, null).ToString();
+            BattlePower.text = PowerRankManager.Instance.Compute(info.inf_, null).ToString();
             Hp.text = GetValue(AbilityType.hp, ats).ToString();
             Atk.text = GetValue(AbilityType.attack, ats).ToString();
             Def.text = GetValue(AbilityType.physicalArmor, ats).ToString();
@@ -1565,7 +1565,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         // When the camera is not yet moving, the transfer starts after 0.1s and the skill plays
         // after 2s, giving the camera time to arrive. When it is already transferring, the skill
         // plays at once.
-        if (!heroCameraController.isTransfering)
+        if (!heroCameraController.IzOn)
         {
             Invoke("StartTransferInvoke", 0.1f);
             Invoke("ShowSkillWithoutTrans", 2.0f);
@@ -1587,7 +1587,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         // hero model, so a second tap during a skill preview does not stack effects. It also needs
         // _curSkill set and both models loaded, since _curHeroModel and _curTarget are
         // dereferenced here without a null check.
-        if (_curSkill != -1 && heroCameraController.isTransfering && _curHeroModel.GetComponents<StartEffectPlayer>().Length == 0)
+        if (_curSkill != -1 && heroCameraController.IzOn && _curHeroModel.GetComponents<StartEffectPlayer>().Length == 0)
         {
             PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(_curSkill);
 
@@ -1619,7 +1619,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
                 // One StartEffectPlayer is added per effect detail. These components are what the
                 // guard above counts to block an overlapping preview.
                 StartEffectPlayer p = _curHeroModel.AddComponent<StartEffectPlayer>();
-                p.Execute(detailConf);
+                p.Execute(null, detailConf, _curHeroModel, true, App.Instance.configMgr.GetHeroConf(_curHeroMsg.gid, _curHeroMsg.star).shadowY);
             }
         }
     }

@@ -32,7 +32,7 @@ public class HeroInheritItem : MonoBehaviour
     void InitHeroItem(long cmd)
     {
         ID = cmd;
-        DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(eDataType.ePlayerActor) as DataSysWarrior;
+        DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         PBViewHero hero = dataSysWarrior.GetHero(cmd);
         // Uses the star-0 config for name, icon and quality, whatever the hero's actual star.
         PBWarriorConf warriorConf = App.Instance.configMgr.GetWarriorConf(hero.gid, 0);
@@ -69,7 +69,7 @@ public class HeroInheritItem : MonoBehaviour
     {
         // Sends the hero's unique id, not its gid, so duplicate heroes can be told apart.
         QuickParamMsg msg = new QuickParamMsg("SelectHeroInInherit");
-        msg.ID = ID;
+        msg.LongParam = ID;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 

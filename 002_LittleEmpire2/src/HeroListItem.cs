@@ -168,9 +168,9 @@ public class HeroListItem : MonoBehaviour
     {
         if (this.GOExpItem != null)
         {
-            this.GOExpItem.SetActive(HeroListFrame.openModel == HeroListFrameOpenModel.eHeroExp);
+            this.GOExpItem.SetActive(HeroListFrame.model == HeroListFrameOpenModel.eHeroExp);
         }
-        if (HeroListFrame.openModel == HeroListFrameOpenModel.eHeroExp)
+        if (HeroListFrame.model == HeroListFrameOpenModel.eHeroExp)
         {
             this.fTotalTime = 0.0f;
             this.fTotalTime1 = 0.0f;
@@ -178,7 +178,7 @@ public class HeroListItem : MonoBehaviour
             this.heroExp = 0;
             this.tf1 = 0.0f;
             this.IsFullHeroExp = false;
-            PBItemConf itemConf = App.Instance.configMgr.GetItemConf(HeroListFrame.eventData.id);
+            PBItemConf itemConf = App.Instance.configMgr.GetItemConf(HeroListFrame.instance.selectedHeroPos);
             this.heroExp = itemConf.exp;
             LabelUsedNumber.text = string.Empty;
             SetHeroExp();
@@ -289,9 +289,9 @@ public class HeroListItem : MonoBehaviour
         DataSysWarrior heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
         // Items reserved elsewhere in the event are subtracted, so only the free ones can be spent
         // here.
-        int retailCount = HeroListFrame.eventData.GetRetainCount();
+        int retailCount = HeroListFrame.instance.GetRetainCount();
 
-        int itemCount = heroItemDataSys.GetItemCount(HeroListFrame.eventData.id) - retailCount;
+        int itemCount = heroItemDataSys.GetItemCount(HeroListFrame.instance.selectedHeroPos) - retailCount;
         if (itemCount == 0)
         {
             infoMsg = App.Instance.TextMgr.GetMutiText("text_700");
@@ -338,7 +338,7 @@ public class HeroListItem : MonoBehaviour
             }
             // When the event accepts the count the hold stops, so no more items are spent until
             // the next press.
-            if (HeroListFrame.eventData.SetHeroAndCount(this.hero.id, this.heroUsedCount))
+            if (HeroListFrame.instance.SetHeroAndCount(this.hero.id, this.heroUsedCount))
             {
                 this.opState = OperationState.OperationNone;
             }
@@ -354,7 +354,7 @@ public class HeroListItem : MonoBehaviour
     {
         // Once half a second passes in the None state, items keep being used until release or drag
         // resets the state.
-        if (HeroListFrame.openModel == HeroListFrameOpenModel.eHeroExp)
+        if (HeroListFrame.model == HeroListFrameOpenModel.eHeroExp)
         {
             if (this.opState == OperationState.OperationNone)
             {
@@ -414,7 +414,7 @@ public class HeroListItem : MonoBehaviour
         {
             return;
         }
-        if (HeroListFrame.openModel == HeroListFrameOpenModel.eHeroExp)
+        if (HeroListFrame.model == HeroListFrameOpenModel.eHeroExp)
         {
             this.UseItem(1);
 
@@ -427,7 +427,7 @@ public class HeroListItem : MonoBehaviour
             }
 
             QuickParamMsg msg = new QuickParamMsg(OnClickEventName);
-            msg.uniqueID = ID;
+            msg.LongParam = ID;
 
             App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
 

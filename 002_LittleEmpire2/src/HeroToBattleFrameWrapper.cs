@@ -110,7 +110,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     {
         if (flag)
         {
-            HeroToBattleFrame.Instance.ShowGroup = true;
+            HeroToBattleFrame.strThis.isChangeHeroGroup = true;
 
             HeroAttr.transform.localScale = Vector3.zero;
             HeroDesc.transform.localScale = Vector3.zero;
@@ -124,7 +124,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         }
         else
         {
-            HeroToBattleFrame.Instance.ShowGroup = false;
+            HeroToBattleFrame.strThis.isChangeHeroGroup = false;
 
             HeroAttr.transform.localScale = Vector3.one;
             HeroDesc.transform.localScale = Vector3.one;
@@ -246,7 +246,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         foreach (BattleHeroInfo info in this.HeroObjs.Keys)
         {
             info.HeroItemSelected = false;
-            if (pbvHero == info.pbvHero)
+            if (pbvHero == info.hero)
             {
                 info.HeroItemSelected = true;
             }
@@ -262,7 +262,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     private void CreateAllVALRORIOHeroInfos()
     {
         List<HeroInfo> heroInfoList = new List<HeroInfo>();
-        if (!HeroToBattleFrame.Instance.IsGroup)
+        if (!HeroToBattleFrame.strThis.isTrial)
         {
             DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             foreach (PBViewHero hero in dataSys.user.heroes)
@@ -275,7 +275,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         }
         else
         {
-            foreach (PBViewHero hero2 in HeroToBattleFrame.Instance.CurrHeroList)
+            foreach (PBViewHero hero2 in HeroToBattleFrame.strThis.allHeros)
             {
                 if (hero2.heroState == 1)
                 {
@@ -296,7 +296,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         Warrior warrior = null;
         for (int i = 0; i < this.m_Warriors.Length; i++)
         {
-            if (this.m_Warriors[i].ConfId == ehero.gid)
+            if (this.m_Warriors[i].TypeConfigID == ehero.gid)
             {
                 warrior = this.m_Warriors[i];
                 break;
@@ -325,7 +325,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         if (ehero.weaponId != 0L)
         {
             PBViewEquip pbvEquip;
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 pbvEquip = item.GetEquip(ehero.weaponId);
             }
@@ -367,7 +367,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         if (ehero.armetId != 0L)
         {
             PBViewEquip equip2;
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 equip2 = item.GetEquip(ehero.armetId);
             }
@@ -407,7 +407,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         if (ehero.decorationLeftId != 0L)
         {
             PBViewEquip equip3;
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 equip3 = item.GetEquip(ehero.decorationLeftId);
             }
@@ -445,7 +445,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         if (ehero.decorationRightId != 0L)
         {
             PBViewEquip equip4;
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 equip4 = item.GetEquip(ehero.decorationRightId);
             }
@@ -485,7 +485,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         if (ehero.clothId != 0L)
         {
             PBViewEquip equip5;
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 equip5 = item.GetEquip(ehero.clothId);
             }
@@ -527,7 +527,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         if (ehero.artifactId != 0L)
         {
             PBViewHeroArtifact artifact = null;
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 DataSysUser user = 
                     (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
@@ -546,9 +546,9 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
                 list2.Add(artifact.level);
             }
         }
-        heroInfo.Equips = list.ToArray();
-        heroInfo.Artifacts = list2.ToArray();
-        heroInfo.HoleId = list3.ToArray();
+        heroInfo.equipDatas = list.ToArray();
+        heroInfo.artifactData = list2.ToArray();
+        heroInfo.equipGemDatas = list3.ToArray();
         return heroInfo;
     }
 
@@ -560,9 +560,9 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         float num = 0f;
         for (int i = 0; i < abs.Length; i++)
         {
-            if (ID == abs[i].Type)
+            if (ID == abs[i].type)
             {
-                num = abs[i].Number;
+                num = abs[i].value;
             }
         }
         return (int)num;
@@ -586,12 +586,12 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
 
         // Hands the hero's separate ability sets to the detail frame before opening it, so the
         // frame reads them when it becomes active.
-        HeroAttrDetailFrame.Instance.HeroFinalProps = heroById.EquipAbilities;
+        HeroAttrDetailFrame.Instance.HeroFinalProps = heroById.AbilityValues;
         HeroAttrDetailFrame.Instance.RangeOfGeneral = warriorConf.attackRange;
-        HeroAttrDetailFrame.Instance.HeroBaseProps = heroById.Abilities;
-        HeroAttrDetailFrame.Instance.HeroBaseFinalProps = heroById.EquipedAbilities;
-        HeroAttrDetailFrame.Instance.HeroAddProps = heroById.ArtifactAbilities;
-        HeroAttrDetailFrame.Instance.HeroTempProps = heroById.TempAbilities;
+        HeroAttrDetailFrame.Instance.HeroBaseProps = heroById.AbilityValues;
+        HeroAttrDetailFrame.Instance.HeroBaseFinalProps = heroById.AbilityValues;
+        HeroAttrDetailFrame.Instance.HeroAddProps = heroById.AbilityValues;
+        HeroAttrDetailFrame.Instance.HeroTempProps = heroById.AbilityValues;
         App.Instance.GUIFrameMgr.Active(0x33);
     }
 
@@ -604,9 +604,9 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         List<int> list = new List<int>();
         foreach (Warrior warrior in this.m_Warriors)
         {
-            if (warrior.Index != heroId)
+            if (warrior.TypeConfigID != heroId)
             {
-                list.Add(warrior.ConfId);
+                list.Add(warrior.TypeConfigID);
             }
         }
         return list.ToArray();
@@ -619,7 +619,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         {
             // Each warrior's power is computed against its team-mates, so combination bonuses from
             // the rest of the team count toward its score.
-            float num3 = PowerRankManager.Instance.Compute(warrior.FinalAbilities, this.GetFriends(warrior.Index));
+            float num3 = PowerRankManager.Instance.Compute(warrior.inf_, this.GetFriends(warrior.TypeConfigID));
             num += num3;
         }
         DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
@@ -646,18 +646,18 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         Ability[] abilityArray = null;
         // In normal mode decoration bonuses are added to the equip abilities through the formula;
         // in group mode the equip abilities are shown as they are.
-        if (!HeroToBattleFrame.Instance.IsGroup)
+        if (!HeroToBattleFrame.strThis.isTrial)
         {
-            abilityArray = App.Instance.LogicSceneMgr.GetAddDecorateAbility(heroById.EquipAbilities);
+            abilityArray = App.Instance.LogicSceneMgr.GetAddDecorateAbility(heroById.AbilityValues);
         }
         else
         {
-            abilityArray = heroById.EquipAbilities;
+            abilityArray = heroById.AbilityValues;
         }
         this.BattlePowerAll.text = this.GetBattlePowerAll().ToString();
 
         // The hero's own power counts its team-mates, in the same way as the team total.
-        float num2 = PowerRankManager.Instance.Compute(heroById.FinalAbilities, this.GetFriends(ehero.gid));
+        float num2 = PowerRankManager.Instance.Compute(heroById.inf_, this.GetFriends(ehero.gid));
         this.BattlePower.text = ((int)num2).ToString();
         this.Hp.text = this.GetValue(AbilityType.hp, abilityArray).ToString();
         this.Atk.text = this.GetValue(AbilityType.attack, abilityArray).ToString();
@@ -698,14 +698,14 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
                 // Whether a bonus is active comes from the player's warrior data normally and from
                 // HeroToBattleFrame in group mode; active bonuses use the orange activeColor and
                 // inactive ones stay grey.
-                if (!HeroToBattleFrame.Instance.IsGroup)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSys.IsActiveCompositeId(ehero, compId))
                     {
                         this.HeroCom1.color = activeColor;
                     }
                 }
-                else if (HeroToBattleFrame.Instance.IsActiveCompositeId(ehero, compId))
+                else if (HeroToBattleFrame.strThis.IsActiveCompositeId(ehero, compId))
                 {
                     this.HeroCom1.color = activeColor;
                 }
@@ -714,14 +714,14 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             {
                 this.HeroCom2.text = 
                     App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId);
-                if (!HeroToBattleFrame.Instance.IsGroup)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSys.IsActiveCompositeId(ehero, compId))
                     {
                         this.HeroCom2.color = activeColor;
                     }
                 }
-                else if (HeroToBattleFrame.Instance.IsActiveCompositeId(ehero, compId))
+                else if (HeroToBattleFrame.strThis.IsActiveCompositeId(ehero, compId))
                 {
                     this.HeroCom2.color = activeColor;
                 }
@@ -730,14 +730,14 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             {
                 this.HeroCom3.text =
                     App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId);
-                if (!HeroToBattleFrame.Instance.IsGroup)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSys.IsActiveCompositeId(ehero, compId))
                     {
                         this.HeroCom3.color = activeColor;
                     }
                 }
-                else if (HeroToBattleFrame.Instance.IsActiveCompositeId(ehero, compId))
+                else if (HeroToBattleFrame.strThis.IsActiveCompositeId(ehero, compId))
                 {
                     this.HeroCom3.color = activeColor;
                 }
@@ -746,14 +746,14 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             {
                 this.HeroCom4.text =
                     App.Instance.TextMgr.GetMutiText(heroArtifactConf.nameId);
-                if (!HeroToBattleFrame.Instance.IsGroup)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSys.IsActiveCompositeId(ehero, compId))
                     {
                         this.HeroCom4.color = activeColor;
                     }
                 }
-                else if (HeroToBattleFrame.Instance.IsActiveCompositeId(ehero, compId))
+                else if (HeroToBattleFrame.strThis.IsActiveCompositeId(ehero, compId))
                 {
                     this.HeroCom4.color = activeColor;
                 }
@@ -768,14 +768,14 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             {
                 this.HeroCom1.text =
                     App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId);
-                if (!HeroToBattleFrame.Instance.IsGroup)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSys.IsActiveTeamId(ehero, teamId))
                     {
                         this.HeroCom1.color = activeColor;
                     }
                 }
-                else if (HeroToBattleFrame.Instance.IsActiveTeamId(ehero, teamId))
+                else if (HeroToBattleFrame.strThis.IsActiveTeamId(ehero, teamId))
                 {
                     this.HeroCom1.color = activeColor;
                 }
@@ -784,14 +784,14 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             {
                 this.HeroCom2.text = 
                     App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId);
-                if (!HeroToBattleFrame.Instance.IsGroup)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSys.IsActiveTeamId(ehero, teamId))
                     {
                         this.HeroCom2.color = activeColor;
                     }
                 }
-                else if (HeroToBattleFrame.Instance.IsActiveTeamId(ehero, teamId))
+                else if (HeroToBattleFrame.strThis.IsActiveTeamId(ehero, teamId))
                 {
                     this.HeroCom2.color = activeColor;
                 }
@@ -800,14 +800,14 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             {
                 this.HeroCom3.text =
                     App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId);
-                if (!HeroToBattleFrame.Instance.IsGroup)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSys.IsActiveTeamId(ehero, teamId))
                     {
                         this.HeroCom3.color = activeColor;
                     }
                 }
-                else if (HeroToBattleFrame.Instance.IsActiveTeamId(ehero, teamId))
+                else if (HeroToBattleFrame.strThis.IsActiveTeamId(ehero, teamId))
                 {
                     this.HeroCom3.color = activeColor;
                 }
@@ -816,14 +816,14 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             {
                 this.HeroCom4.text =
                     App.Instance.TextMgr.GetMutiText(heroTeamConf.nameId);
-                if (!HeroToBattleFrame.Instance.IsGroup)
+                if (!HeroToBattleFrame.strThis.isTrial)
                 {
                     if (dataSys.IsActiveTeamId(ehero, teamId))
                     {
                         this.HeroCom4.color = activeColor;
                     }
                 }
-                else if (HeroToBattleFrame.Instance.IsActiveTeamId(ehero, teamId))
+                else if (HeroToBattleFrame.strThis.IsActiveTeamId(ehero, teamId))
                 {
                     this.HeroCom4.color = activeColor;
                 }
@@ -927,7 +927,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     private void ShowHeroModel(PBViewHero ehero)
     {
         // Changing the hero is offered only outside group mode.
-        if (HeroToBattleFrame.Instance.IsGroup)
+        if (HeroToBattleFrame.strThis.isTrial)
         {
             ChangeHeroBtn.SetActive(false);
         }
@@ -1064,7 +1064,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     private PBViewEquip GetEquip(long gid)
     {
         PBViewEquip equip = null;
-        foreach (PBViewEquip equip2 in HeroToBattleFrame.Instance.CurrEquipList)
+        foreach (PBViewEquip equip2 in HeroToBattleFrame.strThis.allEquips)
         {
             if (equip2.id == gid)
             {
@@ -1082,7 +1082,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     {
         PBViewHeroArtifact artifact = null;
         foreach (PBViewHeroArtifact artifact2 in
-            HeroToBattleFrame.Instance.CurrArtifactList)
+            HeroToBattleFrame.strThis.allArtifacts)
         {
             if (artifact2.id == gid)
             {
@@ -1181,7 +1181,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         PBViewEquip equip;
         if (ehero.weaponId != 0L)
         {
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 equip = item.GetEquip(ehero.weaponId);
             }
@@ -1235,7 +1235,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             this.WeaponQualityBack.spriteName = string.Empty;
             this.WeaponLv.text = string.Empty;
             this.IconViewWeapon.GetComponent<RichIconView>().SetStarCount(0, false);
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 // HasEquip's type codes: 1 weapon, 2 armor (cloth), 3 helmet (armet), 4 and 5
                 // decoration. The left decoration passes 5 and the right passes 4; both check the
@@ -1248,7 +1248,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         }
         if (ehero.clothId != 0L)
         {
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 equip = item.GetEquip(ehero.clothId);
             }
@@ -1297,7 +1297,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             this.ClothsQualityBack.spriteName = string.Empty;
             this.ClothsLv.text = string.Empty;
             this.IconViewCloths.GetComponent<RichIconView>().SetStarCount(0, false);
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 if (this.HasEquip(2))
                 {
@@ -1307,7 +1307,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         }
         if (ehero.decorationLeftId != 0L)
         {
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 equip = item.GetEquip(ehero.decorationLeftId);
             }
@@ -1354,7 +1354,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             this.DecorationLeftQualityBack.spriteName = string.Empty;
             this.DecorationLeftLv.text = string.Empty;
             this.IconViewDL.GetComponent<RichIconView>().SetStarCount(0, false);
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 if (this.HasEquip(5))
                 {
@@ -1364,7 +1364,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         }
         if (ehero.decorationRightId != 0L)
         {
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 equip = item.GetEquip(ehero.decorationRightId);
             }
@@ -1411,7 +1411,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             this.DecorationRightQualityBack.spriteName = string.Empty;
             this.DecorationRightLv.text = string.Empty;
             this.IconViewDR.GetComponent<RichIconView>().SetStarCount(0, false);
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 if (this.HasEquip(4))
                 {
@@ -1421,7 +1421,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         }
         if (ehero.armetId != 0L)
         {
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 equip = item.GetEquip(ehero.armetId);
             }
@@ -1467,7 +1467,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             this.ArmetQualityBack.spriteName = string.Empty;
             this.ArmetLv.text = string.Empty;
             this.IconViewArmet.GetComponent<RichIconView>().SetStarCount(0, false);
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 if (this.HasEquip(3))
                 {
@@ -1478,7 +1478,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         if (ehero.artifactId != 0L)
         {
             PBViewHeroArtifact info = null;
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 DataSysUser user = 
                     (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
@@ -1535,7 +1535,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             this.ArtifactQualityBack.spriteName = string.Empty;
             this.ArtifactLv.text = string.Empty;
              this.IconViewArt.GetComponent<RichIconView>().SetStarCount(0, false);
-            if (!HeroToBattleFrame.Instance.IsGroup)
+            if (!HeroToBattleFrame.strThis.isTrial)
             {
                 if (this.HasArt())
                 {
@@ -1603,7 +1603,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         item.ReBuildBagList();
         foreach (UIGameItem item2 in list)
         {
-            if ((item2.PBVItemArtifact).heroId <= 0L)
+            if ((item2.Equip).heroId <= 0L)
             {
                 flag = true;
                 break;

@@ -15,6 +15,7 @@ using com.zenmera.highlordserver.proto;
 public class LootFragmentItem : LotteryItem
 {
     public int fragmentCount = 0;
+    public int m_index; // slot of this fragment on the combine ring, set by ArtifactCombiner
     public BoxCollider mySelfCollider;
 
     public UISprite canCombineFlag;
@@ -156,7 +157,7 @@ public class LootFragmentItem : LotteryItem
     {
         // During the newbie guide, clicks are ignored unless the current step is the fragment
         // step.
-        if (App.Instance.NewbieGuideMgr.currentNewbieGuide == null || (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.stepData.stepName == FRAGMENT_GUIDE_STEP))
+        if (App.Instance.NewbieGuideMgr.currentNewbieGuide == null || (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == FRAGMENT_GUIDE_STEP))
         {
             ShowArtifactFragmentInfo();
         }
@@ -190,18 +191,18 @@ public class LootFragmentItem : LotteryItem
             {
                 // The info frame takes either an owned fragment or a bare gid, and the other one
                 // is cleared, so exactly one of the two is set.
-                ArtifactFragmentInfoFrame.Instance.fragment = null;
-                ArtifactFragmentInfoFrame.Instance.gid = myGid;
+                ArtifactFragmentInfoFrame.Instance.Fragment = null;
+                ArtifactFragmentInfoFrame.Instance.FragmentNum = myGid;
             }
             else
             {
-                ArtifactFragmentInfoFrame.Instance.fragment = _fragment;
-                ArtifactFragmentInfoFrame.Instance.gid = 0;
+                ArtifactFragmentInfoFrame.Instance.Fragment = _fragment;
+                ArtifactFragmentInfoFrame.Instance.FragmentNum = 0;
             }
             App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactFragmentInfo);
             // The guide step advances only after the frame is active, so the next step can point
             // at the frame.
-            if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.stepData.stepName == FRAGMENT_GUIDE_STEP)
+            if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == FRAGMENT_GUIDE_STEP)
             {
                 App.Instance.NewbieGuideMgr.NextStep();
             }

@@ -330,7 +330,7 @@ public class LootFrameWrapper : MonoBehaviour
                 // The button stays off until RefreshUIAfterCombine, so the same combine cannot be
                 // sent twice; if the reply is null it stays off.
                 CombineButtonCollider.enabled = false;
-                HttpMsgSender.HttpLootListSender.SendPBSynthesisArtifactRequest(CanSynthesisArtifact[scrollSelectedIndex], (message) =>
+                LittleEmpire2.GameLogic.HttpMsgSender.HttpLootListSender.SendPBSynthesisArtifactRequest(CanSynthesisArtifact[scrollSelectedIndex], (message) =>
                 {
                     if (null != message)
                     {
@@ -397,7 +397,7 @@ public class LootFrameWrapper : MonoBehaviour
             return;
         }
 
-        HttpMsgSender.HttpItemSender.SendBuyItemRequset(warAvoidItemGID, 0, 1);
+        LittleEmpire2.GameLogic.HttpMsgSender.HttpItemSender.SendBuyItemRequset(warAvoidItemGID, 0, 1);
     }
 
     public void UserNoWarItem()

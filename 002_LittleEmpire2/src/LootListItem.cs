@@ -150,7 +150,7 @@ public class LootListItem : MonoBehaviour {
 	public void OnLootClick(GameObject go)
 	{
 	    // Advances the tutorial only when its current step targets this row's icon path.
-	    if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.Target.Path == "Region/Grid/Item(Clone)/icon")
+	    if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "Region/Grid/Item(Clone)/icon")
             App.Instance.NewbieGuideMgr.NextStep();
       App.Instance.GUIFrameMgr.GetFrame(605).ShouldStore = true;
       App.Instance.GUIFrameMgr.DeActive(605);
@@ -160,7 +160,7 @@ public class LootListItem : MonoBehaviour {
 		GameObject parent =  go.transform.parent.gameObject;
 		LootListItem item = parent.GetComponent<LootListItem>();
         // The opponent must be set before EnterBattle, which takes the battle target from it.
-        DataSysPlayBackData.Opponent = item.mOpponent;
+        DataSysPlayBackData.opponentInfo = item.mOpponent;
 		Battle3DState.EnterBattle(Battle3DState.EBattleType.eLoot);
 	}
 }

@@ -84,28 +84,28 @@ public class MailListItem : MonoBehaviour
         if (this.IsMail)
         {
             MailIcon.spriteName = m_Data.IsRead ? "icon_email_4" : "icon_email_2";
-            AttachmentIcon.gameObject.SetActive(m_Data.HasAttachment);
-            StarIcon.gameObject.SetActive(m_Data.IsStared);
+            AttachmentIcon.gameObject.SetActive(m_Data.Attachments.Count > 0);
+            StarIcon.gameObject.SetActive(m_Data.IsFavorite);
             TitleLabel.text = m_Data.Title;
             FromTextLabel.gameObject.SetActive(true);
             // A sender ID of -1 shows a localized fixed name instead of FromName.
-            FromLabel.text = (m_Data.FromID == -1) ? App.Instance.TextMgr.GetMutiText("text_499") : m_Data.FromName;
-            DateTimeLabel.text = m_Data.DateTime.ToStandardDateTimeString();
+            FromLabel.text = (m_Data.SenderId == -1) ? App.Instance.TextMgr.GetMutiText("text_499") : m_Data.SenderName;
+            DateTimeLabel.text = m_Data.SendTime.ToStandardDateTimeString();
             VictoryLabel.gameObject.SetActive(false);
             LoseLabel.gameObject.SetActive(false);
         }
         else
         {
-            TitleLabel.text = m_ReportData.ObjName;
-            StarIcon.gameObject.SetActive(m_ReportData.IsStared);
-            MailIcon.spriteName = m_ReportData.IsRead ? "icon_email_4" : "icon_email_2";
+            TitleLabel.text = m_ReportData.playerFragmentName;
+            StarIcon.gameObject.SetActive(m_ReportData.IsFavorite);
+            MailIcon.spriteName = !m_ReportData.isUnread ? "icon_email_4" : "icon_email_2";
             AttachmentIcon.gameObject.SetActive(false);
             FromTextLabel.gameObject.SetActive(false);
             FromLabel.text = string.Empty;
-            DateTimeLabel.text = m_ReportData.OccurTime.ToStandardDateTimeString();
+            DateTimeLabel.text = m_ReportData.sendTime.ToStandardDateTimeString();
             // Exactly one of the victory and lose labels is shown, based on the attacker's result.
-            VictoryLabel.gameObject.SetActive(m_ReportData.IsAttackerVictory);
-            LoseLabel.gameObject.SetActive(!m_ReportData.IsAttackerVictory);
+            VictoryLabel.gameObject.SetActive(m_ReportData.isAttackingWin);
+            LoseLabel.gameObject.SetActive(!m_ReportData.isAttackingWin);
         }
     }
 
@@ -127,27 +127,27 @@ public class MailListItem : MonoBehaviour
         if (!m_Data.IsRead)
         {
             List<long> archives = new List<long>();
-            archives.Add(m_Data.MailID);
+            archives.Add(m_Data.Id);
             HttpMailSender.SendMarkAsReadRequest(archives, delegate(PBBaseMessage msg)
                 {
-                    MailController.GetInstance().TriggerChangeEvent();
+                    MailController.Instance.TriggerChangeEvent();
                 });
         }
 
         // Only system mail opens a detail frame from this row; other categories are only marked
         // read.
-        if (m_Data.CategoryID == MailCategory.SystemMail)
+        if (m_Data.Category == MailCategory.SystemMail)
         {
 			// The frame's data is set before Active so the frame can read it when it opens.
 			SysMailContentFrame frame = App.Instance.GUIFrameMgr.GetFrame(22) as SysMailContentFrame;
-            frame.dir = m_Data;
-            frame.isFavorite = (itemType == ItemType.InFavoriteFolder);
+            frame.mailItem = m_Data;
+            frame.fromFavorites = (itemType == ItemType.InFavoriteFolder);
 			App.Instance.GUIFrameMgr.Active(22);
             if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null)
             {
                 // Moves the tutorial forward only when the current guide step targets this exact
                 // row path.
-                if (App.Instance.NewbieGuideMgr.currentNewbieGuide.m_trigger.mTarget == "Tab0:SystemMail/Grid/MailItem(Clone)")
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "Tab0:SystemMail/Grid/MailItem(Clone)")
                 {
                     App.Instance.NewbieGuideMgr.NextStep();
                 }
@@ -157,20 +157,20 @@ public class MailListItem : MonoBehaviour
 
     private void OnReportClick()
     {
-        if (!m_ReportData.IsRead)
+        if (m_ReportData.isUnread)
         {
-            List<long> archives = new List<long>() { m_ReportData.MailID };
+            List<long> archives = new List<long>() { m_ReportData.Id };
             HttpMailSender.SendMarkAsReadRequest(archives,
                                         delegate(PBBaseMessage msg)
                                         {
-                                            MailController.GetInstance().TriggerChangeEvent();
+                                            MailController.Instance.TriggerChangeEvent();
                                         });
         }
 
         // Report data and favorite state are set before the report frame is activated.
         BattleReportFrame reportFrame = App.Instance.GUIFrameMgr.GetFrame(54) as BattleReportFrame;
-        reportFrame.ReportItemData = m_ReportData;
-        reportFrame.isFavorite = (itemType == ItemType.InFavoriteFolder);
+        reportFrame.ri = m_ReportData;
+        reportFrame.fromFavorites = (itemType == ItemType.InFavoriteFolder);
         App.Instance.GUIFrameMgr.Active(54);
     }
 }

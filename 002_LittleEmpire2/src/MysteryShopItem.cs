@@ -80,7 +80,7 @@ public class MysteryShopItem : MonoBehaviour
 		}
 
 		////	Send msg
-		MysteryGetExchangingItemMsg.MysteryId = mMachineId;
+		MysteryShopFrame.mThis.mediaDesUniqueID = mMachineId;
 		
 		// The exchange request is sent upward through the frame message center rather than
 		// straight to the server.

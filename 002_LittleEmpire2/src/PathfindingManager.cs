@@ -118,7 +118,7 @@ public class PathfindingManager : MonoBehaviour
         node.collision.heightCheck = false;
         // Colliders on the terrain layer mark nodes as blocked, so both the gap box below and
         // building colliders act as obstacles.
-        node.collision.mask = 1 << NormalCamAI.TerrainLayer;
+        node.collision.mask = 1 << NormalCamAI.CollisionLayer;
 
         //设置坐标
         Vector2 toCenter = totalRect.center;
@@ -131,7 +131,7 @@ public class PathfindingManager : MonoBehaviour
         if (hasTwoRects)
         {
             GameObject colliderObj = new GameObject("GroundForbidden");
-            colliderObj.layer = NormalCamAI.TerrainLayer;
+            colliderObj.layer = NormalCamAI.CollisionLayer;
             float sizeX = differRect.width;
             float sizeZ = differRect.height;
             Vector2 toDiffCenter = differRect.center;

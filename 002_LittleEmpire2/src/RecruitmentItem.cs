@@ -23,24 +23,24 @@ public class RecruitmentItem : MonoBehaviour
         }
         // Refreshes the remaining time every frame, cut down to whole units.
         UILabel leftLabel = LeftTimeLabel.GetComponent< UILabel >();
-        leftLabel.text =  ( (int)Info.time ).ToString();
+        leftLabel.text =  ( (int)Info.mHarvestTime ).ToString();
 	}
 
    void InitRecruitmentItem(SoldierProduceInfo info)
    {
        Info = info;
        UILabel numLabel = NumLabel.GetComponent<UILabel>();
-       numLabel.text = info.num.ToString();
+       numLabel.text = info.mCount.ToString();
 
 
        
        UILabel leftLabel = LeftTimeLabel.GetComponent<UILabel>();
        // Set to the full value here; Update later overwrites it with the whole-number form.
-       leftLabel.text = info.time.ToString();
+       leftLabel.text = info.mHarvestTime.ToString();
 
        UISprite icon = Icon.GetComponent<UISprite>();
        // Looks up the icon with level 0; if no config is found, the previous sprite stays.
-       com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Instance.configMgr.GetWarriorConf(Info.armyID, 0);
+       com.zenmera.highlordserver.proto.config.PBWarriorConf conf = App.Instance.configMgr.GetWarriorConf(Info.mSoldierId, 0);
        if(null != conf)
        {
            icon.spriteName = conf.icon;

@@ -291,13 +291,13 @@ public class ScenarioFrameWrapper : MonoBehaviour
         // Three separate async loads: model, texture and animation. Each callback fills one piece,
         // and only the call that completes the set builds the hero.
         App.Instance.ResMgr.GetAsset(model + ".prefab", model + ".prefab", 
-            new ResListener((obj, url) => { EnsurePieceItemForIndex(which).NPCModel = obj; OnResourcePiecesReady(which, line, conf); }, string.Empty));
+            new ResListener((obj, url) => { EnsurePieceItemForIndex(which).boneObject = obj; OnResourcePiecesReady(which, line, conf); }, string.Empty));
 
         // The texture bundle name is the first 13 characters, so texture names shorter than 13
         // characters throw here.
         string texName = texture.Substring(0, 13);
         App.Instance.ResMgr.GetAsset(texture + ".png", texName + "_tex",
-            new ResListener((obj, url) => { EnsurePieceItemForIndex(which).NPCTexture = obj; OnResourcePiecesReady(which, line, conf); }, string.Empty));
+            new ResListener((obj, url) => { EnsurePieceItemForIndex(which).textureObject = obj; OnResourcePiecesReady(which, line, conf); }, string.Empty));
 
         // The animation prefab shares the model name up to its last underscore. For example,
         // "hero_a_01" loads "hero_a_ani.prefab". A model name without an underscore throws.
@@ -305,7 +305,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
         App.Instance.ResMgr.GetAsset(animationName + "_ani.prefab", animationName + "_ani.prefab",
             new ResListener((asset, url) =>
             {
-                EnsurePieceItemForIndex(which).NPCAnimation = asset;
+                EnsurePieceItemForIndex(which).animationObject = asset;
                 OnResourcePiecesReady(which, line, conf);
             }, string.Empty));
     }
@@ -320,9 +320,9 @@ public class ScenarioFrameWrapper : MonoBehaviour
     private void OnResourcePiecesReady(int which, ScenarioLineConfig line, PBWarriorConf conf)
     {
         ResourcePieces pieces = mPiecesDic[which];
-        if (pieces.IsReady)
+        if (pieces.IsValid)
         {
-            GameObject heroObj = (GameObject)GameObject.Instantiate(pieces.NPCModel);
+            GameObject heroObj = (GameObject)GameObject.Instantiate(pieces.boneObject);
             heroObj.SetLayerRecursively(LayerMask.NameToLayer("GUI"));
 
             Logger.Log("NPC #" + which + ", model: " + line.Model + ", type: " + line.Interlocutor);
@@ -372,7 +372,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
             mNPCObjDic[line.Sequence] = heroObj;       
 
-            Texture converted = (Texture)pieces.NPCTexture;
+            Texture converted = (Texture)pieces.textureObject;
             SkinnedMeshRenderer comp = heroObj.GetComponentInChildren<SkinnedMeshRenderer>();
             if (comp != null)
             {
@@ -391,7 +391,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
             }
 
             // Split animations.
-            Animation modelAni = CharacterLoader.CopyAnimation(heroObj, pieces.NPCAnimation, animationsDic[IDLE_INDEX]);
+            Animation modelAni = CharacterLoader.CopyAnimation(heroObj, pieces.animationObject, animationsDic[IDLE_INDEX]);
             // Clamp holds the last attack frame, so the idle clip queued after it takes over
             // cleanly. "attack01" is the fallback clip name.
             if (modelAni[animationsDic[ATTACK_INDEX]] != null) {
@@ -524,7 +524,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
     {
         float time = 0;
         if (mCurrentAnchorIndex != INVALID_INDEX)
-        time = Mathf.Max((NPCLabelEffects[mCurrentAnchorIndex].WholeDuration * WHOLE_TEXT_WAIT_FACTOR), 1.3f);
+        time = Mathf.Max((NPCLabelEffects[mCurrentAnchorIndex].DoneTime * WHOLE_TEXT_WAIT_FACTOR), 1.3f);
         else
         time = 0;
 

@@ -52,9 +52,9 @@ public class ScienceUpgradeFrameWapper : MonoBehaviour {
 	private void UpdateScienceUpgradeDesc(ScienceUpgradeInfo itemInfo)
 	{
 		UILabel label = Desc.GetComponent<UILabel>();
-		label.text = App.Instance.TextMgr.GetMutiText(itemInfo.currentLvlName);
-		string desc = App.Instance.TextMgr.GetMutiText(itemInfo.currentLvlName);
+		label.text = App.Instance.TextMgr.GetMutiText(itemInfo.mDetail);
+		string desc = App.Instance.TextMgr.GetMutiText(itemInfo.mDetail);
 		label = SpendTime.GetComponent<UILabel>();
-		label.text = itemInfo.spendTime.ToString();
+		label.text = itemInfo.mTime.ToString();
 	}
 }

@@ -36,23 +36,23 @@ public class ScienceUpgradeItem : MonoBehaviour
     {
         Info = info;
         UILabel label = NameLabel.GetComponent<UILabel>();
-        if (Info.locked)
+        if (!Info.mCanResearch)
             label.text = "?";
         else
-            label.text = Info.TempName;
+            label.text = Info.mName;
 
         label = LevelLabel.GetComponent<UILabel>();
         // A level of -1 shows an empty label; any other level is shown one-based, so a stored 0
         // reads as "1".
-        if (Info.Level == -1)
+        if (Info.mLevel == -1)
             label.text = string.Empty;
         else
-            label.text = (Info.Level + 1).ToString();
+            label.text = (Info.mLevel + 1).ToString();
 
         UISprite sprite = textureUI.GetComponent<UISprite>();
-        PBTechConf pbitem = App.Instance.configMgr.GetTechConf(Info.ID);
+        PBTechConf pbitem = App.Instance.configMgr.GetTechConf(Info.mID);
         sprite.spriteName = "icon_technology1";
-        if (!Info.locked)
+        if (Info.mCanResearch)
             sprite.color = Color.white;
         else
             sprite.color = Color.red;
@@ -61,7 +61,7 @@ public class ScienceUpgradeItem : MonoBehaviour
     void OnClick()
     {
         // A locked entry only shows a message box and never sends the detail message.
-        if (Info.locked)
+        if (!Info.mCanResearch)
         {
             UICommon.ShowMessageBox("Locked");
             return;

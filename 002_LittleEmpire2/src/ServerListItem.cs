@@ -14,14 +14,14 @@ public class ServerListItem : MonoBehaviour
     public void Refresh(ServerItem item)
     {
         serverItem = item;
-        serName.text = item.name;
+        serName.text = item.Name;
         state.text = App.Instance.TextMgr.GetMutiText("server_state_0");
     }
 
     void OnClick()
     {
         QuickParamMsg msg = new QuickParamMsg("SelectServer");
-        msg.p1 = serverItem.id;
+        msg.IntParam = serverItem.Id;
         App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
     }
 }

@@ -16,7 +16,7 @@ public class ServerListItemContainer : MonoBehaviour
     void InitiateByData(object data)
     {
         ServerListCombineItem vec = (ServerListCombineItem)data;
-        if (vec.type == 0)
+        if (vec.GroupId == 0)
         {
             Text1.gameObject.SetActive(false);
             Text2.gameObject.SetActive(false);
@@ -24,10 +24,10 @@ public class ServerListItemContainer : MonoBehaviour
             for (int i = 0; i < Items.Length; i++)
             {
                 // Spare slots are hidden when there are fewer servers than slots.
-                if (i < vec.data.Count)
+                if (i < vec.Servers.Count)
                 {
                     Items[i].SetActive(true);
-                    Items[i].GetComponent<ServerListItem>().Refresh(vec.data[i]);
+                    Items[i].GetComponent<ServerListItem>().Refresh(vec.Servers[i]);
                 }
                 else
                 {
@@ -35,7 +35,7 @@ public class ServerListItemContainer : MonoBehaviour
                 }
             }
         }
-        else if (vec.type == 1)
+        else if (vec.GroupId == 1)
         {
             Text1.gameObject.SetActive(true);
             Text2.gameObject.SetActive(true);
@@ -49,7 +49,7 @@ public class ServerListItemContainer : MonoBehaviour
                 Items[i].SetActive(false);
             }
         }
-        else if (vec.type == 2)
+        else if (vec.GroupId == 2)
         {
             Text1.gameObject.SetActive(true);
             Text2.gameObject.SetActive(true);

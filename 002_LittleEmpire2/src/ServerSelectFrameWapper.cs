@@ -28,7 +28,7 @@ public class ServerSelectFrameWapper : MonoBehaviour {
     {
         DataSysLocalAccount ds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.LocalAccount) as DataSysLocalAccount;
 		ArrayList dataList = new ArrayList();
-        var map = ds.serverMap;
+        var map = ds.localSeverlist;
         List<ServerItem> itemList= new List<ServerItem>();
         foreach (int key in map.Keys)
         {
@@ -44,12 +44,12 @@ public class ServerSelectFrameWapper : MonoBehaviour {
             List<ServerItem> items = new List<ServerItem>();
             for (int j = i; j < itemList.Count && j<i+2; j++)
             {
-                if (itemList[j].id == ds.GetLastLoginServerID())
+                if (itemList[j].Id == ds.GetLastLoginServerID())
                     items.Add(itemList[j]);
             }
             if (items.Count > 0)
             {
-                combineItem.items.AddRange(items);
+                combineItem.Servers.AddRange(items);
                 dataList.Add(combineItem);
             }
         }
@@ -68,7 +68,7 @@ public class ServerSelectFrameWapper : MonoBehaviour {
             }
             if(items.Count > 0)
             {
-                combineItem.items.AddRange(items);
+                combineItem.Servers.AddRange(items);
                 dataList.Add(combineItem);
             }
         }

@@ -14,12 +14,12 @@ public class ShakeCamera : MonoBehaviour {
 		// Shakes the view only while the game camera is using the battle observe AI.
 		GameCamera camera = App.Instance.LogicSceneMgr.GameCamera;
 		if (camera != null) {
-			BattleObserveCamAI ai = camera.AI as BattleObserveCamAI;
+			BattleObserveCamAI ai = camera.CurCameraAI as BattleObserveCamAI;
 			if (ai != null) {
              	Hashtable hashlist = new Hashtable();
 				hashlist["time"] = 1.0f;
 				hashlist["amount"] = new Vector3(0.1f, 0.1f, 0.1f);
-				iTween.ShakePosition(camera.ViewBase.gameObject, hashlist);
+				iTween.ShakePosition(camera.UnityCamera.gameObject, hashlist);
 
 				// A second, stronger shake starts at 0.8 s, overlapping the last 0.2 s of the
 				// first one-second shake.
@@ -27,7 +27,7 @@ public class ShakeCamera : MonoBehaviour {
 				hashlist1["time"] = 0.5f;
 				hashlist1["amount"] = new Vector3(0.3f, 0.3f, 0.3f);
 				hashlist1["delay"] = 0.8f;
-				iTween.ShakePosition(camera.ViewBase.gameObject, hashlist1);
+				iTween.ShakePosition(camera.UnityCamera.gameObject, hashlist1);
 			}
 		}
 	}

@@ -29,7 +29,7 @@ public class ShopItem : MonoBehaviour
 
     void OnIconClick(GameObject obj)
     {
-        UIUtils.OnIconClickShowTips(Info.data.itemGid, Info.data.goodsLevel);
+        UIUtils.OnIconClickShowTips(Info.mShopItemInfo.itemGid, Info.mShopItemInfo.goodsLevel);
     }
 
     #region Public
@@ -42,7 +42,7 @@ public class ShopItem : MonoBehaviour
         // The data must be a ShopItemInfo, otherwise this cast throws an InvalidCastException.
         Info = (ShopItemInfo)data;
         UILabel labelGold = GoldLabel.GetComponent<UILabel>();
-        labelGold.text = GetCost(Info.data.itemGid).ToString();
+        labelGold.text = GetCost(Info.mShopItemInfo.itemGid).ToString();
 
         //labelTip 设置每日可购买的个数
         labelGold = BuyCount.GetComponent<UILabel>();
@@ -52,7 +52,7 @@ public class ShopItem : MonoBehaviour
         labelGold = LeftBuyTimes.GetComponent<UILabel>();
         // A dailyQuantity of zero means the goods have no daily limit, so the limit line is hidden
         // and left empty.
-        if (Info.data.dailyQuantity == 0)
+        if (Info.mShopItemInfo.dailyQuantity == 0)
         {
             BuyInfo.gameObject.SetActive(false);
             labelGold.text = string.Empty;
@@ -60,7 +60,7 @@ public class ShopItem : MonoBehaviour
         else
         {
             BuyInfo.gameObject.SetActive(true);
-            labelGold.text = ShopFrame.dim.GetMaxBuyNumber(Info.data.itemGid).ToString();
+            labelGold.text = ShopFrame.Instance.GetMaxBuyNumber(Info.mShopItemInfo.itemGid).ToString();
         }
 
         //设置图片
@@ -71,9 +71,9 @@ public class ShopItem : MonoBehaviour
 
         // The gid is checked as an item, then a gem, then equipment; a gid that matches none of
         // them leaves the icon, name and description unchanged.
-        if (DataSysUser.IsItem(Info.data.itemGid))
+        if (DataSysUser.IsItem(Info.mShopItemInfo.itemGid))
         {
-            PBItemConf item = App.Instance.configMgr.GetItemConf(Info.data.itemGid);
+            PBItemConf item = App.Instance.configMgr.GetItemConf(Info.mShopItemInfo.itemGid);
             texImage.spriteName = item.icon;
             Desc.text = App.Instance.TextMgr.GetMutiText(item.descId);
             labelGold = nameLabel.GetComponent<UILabel>();
@@ -82,19 +82,19 @@ public class ShopItem : MonoBehaviour
             BackIcon.spriteName = UIUtils.GetBackgroundNameByQuality(item.quality);
             FrmIcon.spriteName = UIUtils.GetSpriteNameByQuality(item.quality);
         }
-        else if (DataSysUser.IsGem(Info.data.itemGid))
+        else if (DataSysUser.IsGem(Info.mShopItemInfo.itemGid))
         {
-            PBGemConf gem = App.Instance.configMgr.GetGemConf(Info.data.itemGid);
+            PBGemConf gem = App.Instance.configMgr.GetGemConf(Info.mShopItemInfo.itemGid);
             // Gem icon, name and description are chosen per level, so goodsLevel must be a valid
             // index into gem.levels.
-            texImage.spriteName = gem.levels[Info.data.goodsLevel].icon;
-            Desc.text = App.Instance.TextMgr.GetMutiText(gem.levels[Info.data.goodsLevel].descId);
+            texImage.spriteName = gem.levels[Info.mShopItemInfo.goodsLevel].icon;
+            Desc.text = App.Instance.TextMgr.GetMutiText(gem.levels[Info.mShopItemInfo.goodsLevel].descId);
             labelGold = nameLabel.GetComponent<UILabel>();
-            labelGold.text = App.Instance.TextMgr.GetMutiText(gem.levels[Info.data.goodsLevel].nameId);
+            labelGold.text = App.Instance.TextMgr.GetMutiText(gem.levels[Info.mShopItemInfo.goodsLevel].nameId);
         }
-        else if (DataSysUser.IsEquip(Info.data.itemGid))
+        else if (DataSysUser.IsEquip(Info.mShopItemInfo.itemGid))
         {
-            PBEquipConf equip = App.Instance.configMgr.GetEquipConf(Info.data.itemGid);
+            PBEquipConf equip = App.Instance.configMgr.GetEquipConf(Info.mShopItemInfo.itemGid);
             if (equip != null)
             {
                 texImage.spriteName = equip.icon;

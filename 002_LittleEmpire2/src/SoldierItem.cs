@@ -65,7 +65,7 @@ public class SoldierItem : MonoBehaviour
         if (mPressDown)
         {
             mPressTime += App.Instance.Clock.ElapsedTimeFloat;
-            if (mPressTime > 0.3f && !Info.locked)
+            if (mPressTime > 0.3f && Info.mCanDrafted)
             {
                 mPressTime = 0;
             }
@@ -84,9 +84,9 @@ public class SoldierItem : MonoBehaviour
         Info = data;
 
         UILabel labelName = nameLabel.GetComponent<UILabel>();
-        if (Info.locked)
+        if (!Info.mCanDrafted)
         {
-            labelName.text = Info.warriorName;
+            labelName.text = Info.mDetail;
             nameLabel.GetComponent<UILabel>().color = Color.gray; //For Labels
             nameLabel.GetComponent<UILabel>().effectColor = new Color(0.5647059f,0.5647059f,0.5647059f);
             nameLabel.GetComponent<UILabel>().gradientTop = Color.gray;
@@ -98,7 +98,7 @@ public class SoldierItem : MonoBehaviour
             string content = App.Instance.TextMgr.GetMutiText("text_187");
             // The unlocking building level is stored zero-based; for example, 2 is shown as "3" in
             // the text_187 message.
-            content = content.Replace("{0}", (Info.unlockingBuildingLevel + 1).ToString());
+            content = content.Replace("{0}", (Info.mLockLevel + 1).ToString());
             LockedLabel.GetComponent<UILabel>().text = content;
 
             LevelLabel.SetActive(false);
@@ -114,24 +114,24 @@ public class SoldierItem : MonoBehaviour
         }
         else
         {
-            labelName.text = Info.warriorName;
+            labelName.text = Info.mDetail;
 
             LockedLabel.SetActive(false);
 
             UILabel labelLevel = LevelLabel.GetComponent<UILabel>();
             DataSysWarrior ds = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
-            int level = ds.GetSoldierProductLevel(Info.warriorModelId);
+            int level = ds.GetSoldierProductLevel(Info.mSoldierID);
             // The card's info is given the current production level, so the message sent on click
             // carries it.
-            Info.currentLevel = level;
+            Info.mSoldierLevel = level;
             labelLevel.text = "Lv" + (level + 1);
 
             UILabel labelGold = GoldLabel.GetComponent<UILabel>();
-            labelGold.text = Info.unlockCost.ToString();
+            labelGold.text = Info.mGold.ToString();
             DataSysUser dsu = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
             // The cost is coloured red-orange when the user's gold is below it; for example, 80
             // gold against a cost of 100 turns it red.
-            if (dsu.user.gold < Info.unlockCost)
+            if (dsu.user.gold < Info.mGold)
             {
                 labelGold.color = new Color(1, 0.2509804f, 0.0f); //For Labels
             }
@@ -141,18 +141,18 @@ public class SoldierItem : MonoBehaviour
             }
 
             labelName = timeLabel.GetComponent<UILabel>();
-            labelName.text = SysUtil.SecToStr(Info.productTime);
+            labelName.text = SysUtil.SecToStr((long)Info.mTime);
             labelName = NumLabel.GetComponent<UILabel>();
             string content = App.Instance.TextMgr.GetMutiText("text_524");
-            int SoldierCount = ds.GetSoldierCount(Info.warriorModelId);
+            int SoldierCount = ds.GetSoldierCount(Info.mSoldierID);
             content = content.Replace("{0}", SoldierCount.ToString());
             labelName.text = content;
 
             labelGold = PopulationLabel.GetComponent<UILabel>();
-            labelGold.text = Info.regiment.ToString();
+            labelGold.text = Info.mWorkforce.ToString();
             
             UISprite texImage = Icon.GetComponent<UISprite>();
-            PBWarriorConf warrior = App.Instance.configMgr.GetWarriorConf(Info.warriorModelId, 0);
+            PBWarriorConf warrior = App.Instance.configMgr.GetWarriorConf(Info.mSoldierID, 0);
             texImage.spriteName = warrior.icon;
             texImage.color = Color.white; //For Sprites
 
@@ -166,7 +166,7 @@ public class SoldierItem : MonoBehaviour
         // previous soldier's model.
         DestroyModel();
 
-        PBWarriorConf pbWarrior = App.Instance.configMgr.GetWarriorConf(Info.warriorModelId, 0);
+        PBWarriorConf pbWarrior = App.Instance.configMgr.GetWarriorConf(Info.mSoldierID, 0);
 
         App.Instance.ResMgr.GetAsset(pbWarrior.model + ".prefab", pbWarrior.model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
         // Substring(0, 13) throws if the texture name is shorter than 13 characters.
@@ -200,10 +200,10 @@ public class SoldierItem : MonoBehaviour
 
     void OnClick()
     {
-        if (Info.locked)
+        if (!Info.mCanDrafted)
         {
             string str = App.Instance.TextMgr.GetMutiText("text_187");
-            str = str.Replace("{0}", (Info.unlockingBuildingLevel + 1).ToString());
+            str = str.Replace("{0}", (Info.mLockLevel + 1).ToString());
             UICommon.ShowToast(str);
             return;
         }
@@ -293,7 +293,7 @@ public class SoldierItem : MonoBehaviour
             if ((null != mesh))
             {
                 meshMaterial = mesh.material;
-                if (Info.locked)
+                if (!Info.mCanDrafted)
                 {
                     meshMaterial.shader = Shader.Find("Custom/GrayColor");
                     meshMaterial.mainTexture = tex;
@@ -311,7 +311,7 @@ public class SoldierItem : MonoBehaviour
 
             // The model is moved to the GUI layer so the UI camera renders it.
             mHumanObj.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.layer = LayerMask.NameToLayer("GUI");
-            PBWarriorConf pbWarrior = App.Instance.configMgr.GetWarriorConf(Info.warriorModelId, 0);
+            PBWarriorConf pbWarrior = App.Instance.configMgr.GetWarriorConf(Info.mSoldierID, 0);
 
             Vector3 scale = mHumanObj.transform.localScale;
             scale *= pbWarrior.uiSize;

@@ -49,22 +49,22 @@ public class SoldierUpgradeItem : MonoBehaviour
     void InitSoldierUpgradeItem(SoldierUpgradeInfo info)
     {
         Info = info;
-        PBWarriorConf temp = App.Instance.configMgr.GetWarriorConf(Info.warriorModelId, 0);
-        if (!Info.locked)
+        PBWarriorConf temp = App.Instance.configMgr.GetWarriorConf((int)Info.productionID, 0);
+        if (!Info.isLocked)
         {
             UILabel labelN = nameLabel.GetComponent<UILabel>();
             labelN.text = App.Instance.TextMgr.GetMutiText(temp.nameId);
 
             labelN = LevelLabel.GetComponent<UILabel>();
             DataSysWarrior ds = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
-            int level = ds.GetSoldierProductLevel(Info.warriorModelId);
+            int level = ds.GetSoldierProductLevel((int)Info.productionID);
             labelN.text = "Lv " + (level + 1);
 
             labelN = GoldLabel.GetComponent<UILabel>();
-            labelN.text = Info.consumption.ToString();
+            labelN.text = Info.levelCost.ToString();
             DataSysUser dsu = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
             // When gold is below the consumption cost, the cost label is coloured red-orange.
-            if (dsu.user.gold < Info.consumption)
+            if (dsu.user.gold < Info.levelCost)
             {
                 labelN.color = new Color(1, 0.2509804f, 0.0f); //For Labels
             }
@@ -93,7 +93,7 @@ public class SoldierUpgradeItem : MonoBehaviour
             LockedLabel.GetComponent<UILabel>().color = Color.gray; //For Labels
             LockedLabel.GetComponent<UILabel>().effectColor = new Color(0.5647059f, 0.5647059f, 0.5647059f);
             string content = App.Instance.TextMgr.GetMutiText("text_187");
-            content = content.Replace("{0}", (Info.unlockingBuildingLevel + 1).ToString());
+            content = content.Replace("{0}", (Info.requestBuildingLevel + 1).ToString());
             LockedLabel.GetComponent<UILabel>().text = content;
             LevelLabel.SetActive(false);
             GoldLabel.SetActive(false);
@@ -126,10 +126,10 @@ public class SoldierUpgradeItem : MonoBehaviour
     {
         // A locked card shows the unlock requirement as a toast and never sends the upgrade
         // message.
-        if (Info.locked)
+        if (Info.isLocked)
         {
             string str = App.Instance.TextMgr.GetMutiText("text_187");
-            str = str.Replace("{0}", (Info.unlockingBuildingLevel + 1).ToString());
+            str = str.Replace("{0}", (Info.requestBuildingLevel + 1).ToString());
             UICommon.ShowToast(str);
             return;
         }
@@ -209,7 +209,7 @@ public class SoldierUpgradeItem : MonoBehaviour
             if ((null != mesh))
             {
                 meshMaterial = mesh.material;
-                if (Info.locked)
+                if (Info.isLocked)
                 {
                     meshMaterial.shader = Shader.Find("Custom/GrayColor");
                     meshMaterial.mainTexture = tex;
@@ -228,7 +228,7 @@ public class SoldierUpgradeItem : MonoBehaviour
             // This line assumes the model has a SkinnedMeshRenderer, even though the check above
             // allows for it being null.
             mHumanObj.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.layer = LayerMask.NameToLayer("GUI");
-            PBWarriorConf pbWarrior = App.Instance.configMgr.GetWarriorConf(Info.warriorModelId, 0);
+            PBWarriorConf pbWarrior = App.Instance.configMgr.GetWarriorConf((int)Info.productionID, 0);
 
             Vector3 scale = mHumanObj.transform.localScale;
             scale *= pbWarrior.uiSize;

@@ -63,7 +63,7 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
     /// </summary>
     private void SetTaskCompleteDesc(int index)
     {
-        if (LittleEmpire2.GameLogic.UI.TaskListFrame.TaskListStamp.m_TaskType == 1)
+        if (LittleEmpire2.GameLogic.UI.TaskListFrame.Instance.TabIndex == 1)
         {
             var taskInfo = App.Instance.configMgr.GetTaskConf(index);
             UILabel label = Desc.GetComponent<UILabel>();
@@ -180,7 +180,7 @@ public class TaskCompleteFrameWrapper : MonoBehaviour
 
         // This branch repeats the type 1 layout exactly but reads the daily task config, so a
         // change to one branch should be made to the other as well.
-        if (LittleEmpire2.GameLogic.UI.TaskListFrame.TaskListStamp.m_TaskType == 2)
+        if (LittleEmpire2.GameLogic.UI.TaskListFrame.Instance.TabIndex == 2)
         {
             var taskInfo = App.Instance.configMgr.GetDailyTaskConf(index);
             UILabel label = Desc.GetComponent<UILabel>();

@@ -117,11 +117,11 @@ public class TaskItem : MonoBehaviour
     {
         Info = rInfo;
 
-        if (Info.Type == TaskType.MainTask)
+        if (Info.type == TaskType.MainTask)
         {
             // The config icon is a string that holds a GlobalType number; int.Parse throws if it
             // is empty or not numeric.
-            var taskInfo = (com.zenmera.highlordserver.proto.config.PBTaskConf)App.Instance.configMgr.GetTaskConf(rInfo.TaskInfo.taskGid);
+            var taskInfo = (com.zenmera.highlordserver.proto.config.PBTaskConf)App.Instance.configMgr.GetTaskConf((int)rInfo.mainTask.taskGid);
 
             UILabel Label = nameLabel.GetComponent<UILabel>();
             Label.text = App.Instance.TextMgr.GetMutiText(taskInfo.nameId);
@@ -149,11 +149,11 @@ public class TaskItem : MonoBehaviour
 
             // Progress uses only the first finish entry and the first condition; a task with
             // several conditions shows just the first pair, for example "3/10".
-            if (rInfo.TaskInfo.finishDatas != null && rInfo.TaskInfo.finishDatas.Count > 0 && taskInfo.conditionList != null && taskInfo.conditionList.Count > 0)
+            if (rInfo.mainTask.finishDatas != null && rInfo.mainTask.finishDatas.Count > 0 && taskInfo.conditionList != null && taskInfo.conditionList.Count > 0)
             {
                 Progress.gameObject.SetActive(true);
 
-                Progress.text = rInfo.TaskInfo.finishDatas[0].finishCount.ToString() + "/" + taskInfo.conditionList[0].targetCount.ToString();
+                Progress.text = rInfo.mainTask.finishDatas[0].finishCount.ToString() + "/" + taskInfo.conditionList[0].targetCount.ToString();
             }
             else
             {
@@ -166,13 +166,13 @@ public class TaskItem : MonoBehaviour
 
             // Status 0 is in progress and status 1 is finished; any other value leaves Complete
             // and the background colour as they were before.
-            if (Info.TaskInfo.status == 0)
+            if (Info.mainTask.status == 0)
             {
                 Complete.SetActive(false);
 
                 Back.color = Color.white;
             }
-            else if (Info.TaskInfo.status == 1)
+            else if (Info.mainTask.status == 1)
             {
                 // A finished task hides progress and the link even when the config above switched
                 // them on.
@@ -185,9 +185,9 @@ public class TaskItem : MonoBehaviour
             }
         }
 
-        if (Info.Type == TaskType.DailyTask)
+        if (Info.type == TaskType.DailyTask)
         {
-            var taskInfo = (com.zenmera.highlordserver.proto.config.PBDailyTaskConf)App.Instance.configMgr.GetDailyTaskConf(rInfo.DailyTaskInfo.taskGid);
+            var taskInfo = (com.zenmera.highlordserver.proto.config.PBDailyTaskConf)App.Instance.configMgr.GetDailyTaskConf((int)rInfo.dailyTask.taskGid);
 
             UILabel Label = nameLabel.GetComponent<UILabel>();
             Label.text = App.Instance.TextMgr.GetMutiText(taskInfo.nameId);
@@ -219,7 +219,7 @@ public class TaskItem : MonoBehaviour
             {
                 Progress.gameObject.SetActive(true);
 
-                Progress.text = rInfo.DailyTaskInfo.finishCount.ToString() + "/" + taskInfo.condition.targetCount.ToString();
+                Progress.text = rInfo.dailyTask.finishCount.ToString() + "/" + taskInfo.condition.targetCount.ToString();
             }
             else
             {
@@ -228,13 +228,13 @@ public class TaskItem : MonoBehaviour
 
             UpdateOtherRewards(rInfo);
 
-            if (Info.DailyTaskInfo.status == 0)
+            if (Info.dailyTask.status == 0)
             {
                 Complete.SetActive(false);
 
                 Back.color = Color.white;
             }
-            else if (Info.DailyTaskInfo.status == 1)
+            else if (Info.dailyTask.status == 1)
             {
                 Progress.gameObject.SetActive(false);
                 BtnLink.SetActive(false);
@@ -284,9 +284,9 @@ public class TaskItem : MonoBehaviour
 
         // Slot i takes the i-th config reward, so the config order decides which reward is the
         // first fixed slot and which are the typed slots.
-        if (rInfo.Type == TaskType.MainTask)
+        if (rInfo.type == TaskType.MainTask)
         {
-            var taskInfo = App.Instance.configMgr.GetTaskConf(rInfo.TaskInfo.taskGid);
+            var taskInfo = App.Instance.configMgr.GetTaskConf((int)rInfo.mainTask.taskGid);
             int i = 1;
             // Each zero-count reward in slots 1 or 2 moves the typed slots 100 units left to close
             // the gap; for example, both zero gives −200.
@@ -427,9 +427,9 @@ public class TaskItem : MonoBehaviour
         }
 
         // Same layout rules as the main-task branch, but read from the daily task config.
-        if (rInfo.Type == TaskType.DailyTask)
+        if (rInfo.type == TaskType.DailyTask)
         {
-            var taskInfo = App.Instance.configMgr.GetDailyTaskConf(rInfo.DailyTaskInfo.taskGid);
+            var taskInfo = App.Instance.configMgr.GetDailyTaskConf((int)rInfo.dailyTask.taskGid);
             int i = 1;
             float changeX = 0;
             foreach (var item in taskInfo.rewards)

@@ -34,11 +34,11 @@ public class TaskListFrameWrapper : MonoBehaviour
     /// </summary>
     private void SetTitle()
     {
-        if (LittleEmpire2.GameLogic.UI.TaskListFrame.TaskListStamp.m_TaskType == 1)
+        if (LittleEmpire2.GameLogic.UI.TaskListFrame.Instance.TabIndex == 1)
         {
             Title.text = App.Instance.TextMgr.GetMutiText("text_10");
         }
-        else if (LittleEmpire2.GameLogic.UI.TaskListFrame.TaskListStamp.m_TaskType == 2)
+        else if (LittleEmpire2.GameLogic.UI.TaskListFrame.Instance.TabIndex == 2)
         {
             Title.text = App.Instance.TextMgr.GetMutiText("text_511");
         }

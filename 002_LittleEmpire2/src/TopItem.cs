@@ -35,12 +35,12 @@ public class TopItem : MonoBehaviour
         Info = info;
 
         // Level and rank are stored from zero and shown from one; stored level 4 shows "Lv 5".
-        LevelLabel.text = "Lv " + (info.Info.level + 1).ToString();
-        nameLabel.text = info.Info.name;
-        ScoreLabel.text = info.Info.score.ToString();
+        LevelLabel.text = "Lv " + (info.rankItem.level + 1).ToString();
+        nameLabel.text = info.rankItem.name;
+        ScoreLabel.text = info.rankItem.score.ToString();
 
 
-        if (info.Info.rank == 0)
+        if (info.rankItem.rank == 0)
         {
             NoFirst.spriteName = string.Empty;
 
@@ -50,7 +50,7 @@ public class TopItem : MonoBehaviour
 
             Back.color = new Color(255/255f, 240/255f, 165/255f);
         }
-        else if (info.Info.rank == 1)
+        else if (info.rankItem.rank == 1)
         {
             NoFirst.spriteName = string.Empty;
 
@@ -60,7 +60,7 @@ public class TopItem : MonoBehaviour
 
             Back.color = new Color(230 / 255f, 1, 1);
         }
-        else if (info.Info.rank == 2)
+        else if (info.rankItem.rank == 2)
         {
             NoFirst.spriteName = string.Empty;
 
@@ -72,9 +72,9 @@ public class TopItem : MonoBehaviour
         }
         else
         {
-            NoFirst.spriteName = GetNoFirstIcon(info.Info.rank + 1);
+            NoFirst.spriteName = GetNoFirstIcon(info.rankItem.rank + 1);
 
-            NoSec.spriteName = GetNoSecIcon(info.Info.rank + 1);
+            NoSec.spriteName = GetNoSecIcon(info.rankItem.rank + 1);
             NoSec.width = 40;
             NoSec.height = 54;
 

@@ -23,11 +23,11 @@ public class UnLockUpgradeItem : MonoBehaviour
     private void InitUnLockUpgradeItem(UpgardeInfo rInfo)
     {
         // A missing config gives null, and the next line then throws.
-        var config = App.Instance.configMgr.GetWarriorConf(rInfo.Gid, 0);
+        var config = App.Instance.configMgr.GetWarriorConf(rInfo.id, 0);
 
         Icon.spriteName = config.icon;
 
         // Shows the current level plus 2; CurLv 3 shows "Lv 5".
-        Lv.text = "Lv " + (rInfo.CurLv + 2).ToString();
+        Lv.text = "Lv " + (rInfo.level + 2).ToString();
     }
 }

@@ -28,7 +28,7 @@ namespace LittleEmpire2
 
         public override void InitiateInternal(bool isTick)
         {
-            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(data.skillData.skillId);
+            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(data.Spell.configID);
             
             if (skillConf != null)
             {
@@ -42,8 +42,8 @@ namespace LittleEmpire2
 
                     // The end X comes from the action's start point fields; building attackers
                     // keep their own start Z, so for them Z does not change along the path.
-                    weaponTargetX = data.startPointX;
-                    if (data.attacker != null && data.attacker.isBuilding)
+                    weaponTargetX = data.TargetWorldX;
+                    if (data.Owner != null && data.Owner.Config.isWall)
                     {
                         // Must run before attackerStartPosZ is overwritten below in the non-tick
                         // branch, so a building's first shot reads the previous value of the
@@ -52,19 +52,19 @@ namespace LittleEmpire2
                     }
                     else
                     {
-                        weaponTargetZ = data.startPointZ;
+                        weaponTargetZ = data.TargetWorldZ;
                     }
                 }
                 else
                 {
-                    weaponTargetX = data.startPointX;
-                    if (data.attacker != null && data.attacker.isBuilding)
+                    weaponTargetX = data.TargetWorldX;
+                    if (data.Owner != null && data.Owner.Config.isWall)
                     {
                         weaponTargetZ = attackerStartPosZ;
                     }
                     else
                     {
-                        weaponTargetZ = data.startPointZ;
+                        weaponTargetZ = data.TargetWorldZ;
                     }
 
                     // The start position is only fetched for the first shot; ticks reuse the
@@ -75,21 +75,21 @@ namespace LittleEmpire2
                     attackerStartPosZ = startPos.z;
                 }
 
-                if (data.attacker != null)
+                if (data.Owner != null)
                 {
                     PBWarriorConf warrior;
                     // Heroes are looked up by level; other warriors always use level 0.
-                    if (data.attacker.isHero)
+                    if (data.Owner.IsHero)
                     {
-                        warrior = App.Instance.configMgr.GetHeroConf(data.attacker.baseInfo.protoId, data.attacker.baseInfo.level);
+                        warrior = App.Instance.configMgr.GetHeroConf(data.Owner.TypeID, data.Owner.Level);
                     }
                     else
                     {
-                        warrior = App.Instance.configMgr.GetWarriorConf(data.attacker.baseInfo.protoId, 0);
+                        warrior = App.Instance.configMgr.GetWarriorConf(data.Owner.TypeID, 0);
                     }
                     if (warrior != null)
                     {
-                        LogicObj obj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(data.attacker);
+                        LogicObj obj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(data.Owner);
                         if (obj != null)
                         {
                             EffectComp boneComp = obj.GetComp(LogicObjCompID.Effect) as EffectComp;
@@ -140,7 +140,7 @@ namespace LittleEmpire2
         {
             // flyPercent is used as given, with no clamp, so values outside 0..1 extend the line
             // past its ends.
-            float percent = data.flyPercent;
+            float percent = data.Progress;
 
             float weaponX = attackerStartPosX + percent * (weaponTargetX - attackerStartPosX);
             float weaponZ = attackerStartPosZ + percent * (weaponTargetZ - attackerStartPosZ);

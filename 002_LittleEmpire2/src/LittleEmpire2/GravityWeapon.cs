@@ -32,7 +32,7 @@ namespace LittleEmpire2
 
         public override void InitiateInternal(bool isTick)
         {
-            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(data.skillData.skillId);
+            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(data.Spell.configID);
 
             if (skillConf != null)
             {
@@ -54,14 +54,14 @@ namespace LittleEmpire2
                     attackerStartPosZ = startPos.z;
                 }
 
-                totalTime = data.totalFlyTime;
+                totalTime = data.Duration;
                 // vz is ground speed, for example 10 units over 2 seconds gives 5; a fly time of
                 // zero gives infinity or NaN here, but vz is not used for placement.
                 float dis = Vector2.Distance(new Vector2(attackerStartPosX, attackerStartPosZ), new Vector2(weaponTargetX, weaponTargetZ));
                 vz = dis / totalTime;
-                if (data.attacker != null)
+                if (data.Owner != null)
                 {
-                    if (data.attacker.isBuilding)
+                    if (data.Owner.Config.isWall)
                     {
                         // Shots from buildings end at a fixed height of 0.5.
                         weaponTargetY = 0.5f;
@@ -69,17 +69,17 @@ namespace LittleEmpire2
                     else
                     {
                         PBWarriorConf warrior;
-                        if (data.attacker.isHero)
+                        if (data.Owner.IsHero)
                         {
-                            warrior = App.Instance.configMgr.GetHeroConf(data.attacker.baseInfo.protoId, data.attacker.baseInfo.level);
+                            warrior = App.Instance.configMgr.GetHeroConf(data.Owner.TypeID, data.Owner.Level);
                         }
                         else
                         {
-                            warrior = App.Instance.configMgr.GetWarriorConf(data.attacker.baseInfo.protoId, 0);
+                            warrior = App.Instance.configMgr.GetWarriorConf(data.Owner.TypeID, 0);
                         }
                         if (warrior != null)
                         {
-                            LogicObj obj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(data.attacker);
+                            LogicObj obj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(data.Owner);
                             if (obj != null)
                             {
                                 EffectComp boneComp = obj.GetComp(LogicObjCompID.Effect) as EffectComp;
@@ -141,14 +141,14 @@ namespace LittleEmpire2
 
         private void UpdateWeaponEndPos()
         {
-            weaponTargetX = data.startPointX;
-            if (data.attacker != null && data.attacker.isBuilding)
+            weaponTargetX = data.TargetWorldX;
+            if (data.Owner != null && data.Owner.Config.isWall)
             {
                 weaponTargetZ = attackerStartPosZ;
             }
             else
             {
-                weaponTargetZ = data.startPointZ;
+                weaponTargetZ = data.TargetWorldZ;
             }
         }
 
@@ -158,7 +158,7 @@ namespace LittleEmpire2
             // ground while height still follows the fixed curve.
             this.UpdateWeaponEndPos();
 
-            float percent = data.flyPercent;
+            float percent = data.Progress;
             // Clamped so the shot never goes past its end or before its start.
             if (percent > 1)
                 percent = 1;

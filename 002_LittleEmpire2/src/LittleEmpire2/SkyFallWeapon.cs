@@ -28,10 +28,10 @@ namespace LittleEmpire2
 
         public override void InitiateInternal(bool isTick)
         {
-            weaponTargetX = data.startPointX;
-            weaponTargetZ = data.startPointZ;
+            weaponTargetX = data.TargetWorldX;
+            weaponTargetZ = data.TargetWorldZ;
 
-            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(data.skillData.skillId);
+            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(data.Spell.configID);
             // skillConf is passed on unchecked and may be null if the skill is missing.
             Vector3 startPos = App.Instance.LogicSceneMgr.GetWeaponStartPosition(data, skillConf);
             attackerStartPosX = startPos.x;
@@ -41,7 +41,7 @@ namespace LittleEmpire2
 
         public override Vector3 UpdatePosition()
         {
-            float percent = data.flyPercent;
+            float percent = data.Progress;
 
             float weaponX = attackerStartPosX + percent * (weaponTargetX - attackerStartPosX);
             float weaponZ = attackerStartPosZ + percent * (weaponTargetZ - attackerStartPosZ);

@@ -25,7 +25,7 @@ namespace LittleEmpire2
 
         public override void InitiateInternal(bool isTick)
         {
-            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(data.skillData.skillId);
+            PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(data.Spell.configID);
 
             if (skillConf != null)
             {
@@ -44,9 +44,9 @@ namespace LittleEmpire2
                     attackerStartPosZ = startPos.z;
                 }
 
-                if (data.attacker != null)
+                if (data.Owner != null)
                 {
-                    if (data.attacker.isBuilding)
+                    if (data.Owner.Config.isWall)
                     {
                         // Shots from buildings end at a fixed height of 0.5.
                         weaponTargetY_tick = 0.5f;
@@ -54,17 +54,17 @@ namespace LittleEmpire2
                     else
                     {
                         PBWarriorConf warrior;
-                        if (data.attacker.isHero)
+                        if (data.Owner.IsHero)
                         {
-                            warrior = App.Instance.configMgr.GetHeroConf(data.attacker.baseInfo.protoId, data.attacker.baseInfo.level);
+                            warrior = App.Instance.configMgr.GetHeroConf(data.Owner.TypeID, data.Owner.Level);
                         }
                         else
                         {
-                            warrior = App.Instance.configMgr.GetWarriorConf(data.attacker.baseInfo.protoId, 0);
+                            warrior = App.Instance.configMgr.GetWarriorConf(data.Owner.TypeID, 0);
                         }
                         if (warrior != null)
                         {
-                            LogicObj obj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(data.attacker);
+                            LogicObj obj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(data.Owner);
                             if (obj != null)
                             {
                                 EffectComp boneComp = obj.GetComp(LogicObjCompID.Effect) as EffectComp;
@@ -109,14 +109,14 @@ namespace LittleEmpire2
 
         private void UpdateWeaponEndPos()
         {
-            weaponTargetX = data.startPointX;
-            if (data.attacker != null && data.attacker.isBuilding)
+            weaponTargetX = data.TargetWorldX;
+            if (data.Owner != null && data.Owner.Config.isWall)
             {
                 weaponTargetZ = attackerStartPosZ;
             }
             else
             {
-                weaponTargetZ = data.startPointZ;
+                weaponTargetZ = data.TargetWorldZ;
             }
         }
 
@@ -126,7 +126,7 @@ namespace LittleEmpire2
             // values.
             this.UpdateWeaponEndPos();
 
-            float percent = data.flyPercent;
+            float percent = data.Progress;
             // Clamped to 0..1 so the shot stops at its end instead of overshooting.
             if (percent > 1)
                 percent = 1;

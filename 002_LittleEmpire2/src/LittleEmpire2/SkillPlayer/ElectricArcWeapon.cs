@@ -42,20 +42,20 @@ namespace LittleEmpire2.SkillPlayer
             // flight time depends only on weapon speed.
             deltaX = 6;
             deltaZ = 0;
-            m_orgSpeed = pbskillconf.weaponSpeed;
-            if (m_orgSpeed > 0)
+            flightSpeed = pbskillconf.weaponSpeed;
+            if (flightSpeed > 0)
             {
                 // Time is distance / speed, e.g. 6 / 4 = 1.5 s; with zero or negative speed
                 // m_totalTime stays unchanged.
-                m_totalTime = Length(deltaX, deltaZ)/m_orgSpeed;
+                term = Length(deltaX, deltaZ)/flightSpeed;
             }
             // Flight time is capped at 3 seconds.
-            if (m_totalTime > 3)
+            if (term > 3)
             {
-                m_totalTime = 3;
+                term = 3;
             }
-            m_Vx = deltaX/m_totalTime;
-            m_Vz = deltaZ/m_totalTime;
+            xStep = deltaX/term;
+            yStep = deltaZ/term;
 
             m_resHeight = from.transform.position.y;
 
@@ -81,10 +81,10 @@ namespace LittleEmpire2.SkillPlayer
 
         protected override void InitiateInternal()
         {
-            m_CurPosX = FromGo.transform.position.x;
-            m_CurPosZ = FromGo.transform.position.z;
-            m_TargetPosX = ToGo.transform.position.x;
-            m_targetPosZ = ToGo.transform.position.z;
+            m_CurPosX = target.transform.position.x;
+            m_CurPosZ = target.transform.position.z;
+            m_TargetPosX = targetObj.transform.position.x;
+            m_targetPosZ = targetObj.transform.position.z;
 
         }
 
@@ -97,7 +97,7 @@ namespace LittleEmpire2.SkillPlayer
         {
             m_curTime += tslf;
 
-            m_CurTime = m_curTime / m_totalTime;
+            FlyPosition = m_curTime / term;
 
             return Vector3.zero;
         }

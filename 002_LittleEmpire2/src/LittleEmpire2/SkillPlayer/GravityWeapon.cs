@@ -45,27 +45,27 @@ namespace LittleEmpire2.SkillPlayer
             // Flight time uses a fixed 6-unit distance, not the real gap between the two objects.
             deltaX = 6;
             deltaZ = 0;
-            m_orgSpeed = pbskillconf.weaponSpeed;
+            flightSpeed = pbskillconf.weaponSpeed;
             // The config gives gravity as a positive magnitude; it is negated so the arc pulls
             // downward.
             m_Gravity = -pbskillconf.gravity;
             //实时计算路线，自动根据速度计算过程需要的时间
-            if (m_orgSpeed > 0)
+            if (flightSpeed > 0)
             {
-                m_totalTime = Length(deltaX, deltaZ) / m_orgSpeed;
+                term = Length(deltaX, deltaZ) / flightSpeed;
             }
             // Flight time is clamped to 0.2–3 s, e.g. speed 2 gives 6 / 2 = 3 s and speed 60 gives
             // 0.1 s, raised to 0.2.
-            if (m_totalTime < 0.2f)
+            if (term < 0.2f)
             {
-                m_totalTime = 0.2f;
+                term = 0.2f;
             }
-            else if (m_totalTime > 3)
+            else if (term > 3)
             {
-                m_totalTime = 3;
+                term = 3;
             }
-            m_Vx = deltaX / m_totalTime;
-            m_Vz = deltaZ / m_totalTime;
+            xStep = deltaX / term;
+            yStep = deltaZ / term;
 
             m_resHeight = from.transform.position.y;
 
@@ -89,23 +89,23 @@ namespace LittleEmpire2.SkillPlayer
 
         protected override void InitiateInternal()
         {
-			m_PosX = FromGo.transform.position.x;
-            m_PosZ = FromGo.transform.position.z;
-            m_TargetPosX = ToGo.transform.position.x;
-            m_TargetPosZ = ToGo.transform.position.z;
+			m_PosX = target.transform.position.x;
+            m_PosZ = target.transform.position.z;
+            m_TargetPosX = targetObj.transform.position.x;
+            m_TargetPosZ = targetObj.transform.position.z;
             float length = Vector2.Distance(new Vector2(m_PosX, m_PosZ), new Vector2(m_TargetPosX, m_TargetPosZ));
             // m_height is stored but not used in the position calculation.
-            m_height = length/m_totalTime;
+            m_height = length/term;
             
             // Initial vertical speed chosen so that y(T) = res + Vy·T + ½gT² equals m_OffsetHeight
             // at the end; e.g. res 0.7, target 0.5, g -5, T 1 gives Vy = (0.5 - 0.7 + 2.5) / 1 =
             // 2.3.
-            m_Vy = (m_OffsetHeight - m_resHeight - 0.5f*m_Gravity*m_totalTime*m_totalTime) / m_totalTime;
+            m_Vy = (m_OffsetHeight - m_resHeight - 0.5f*m_Gravity*term*term) / term;
             // Seeding the last position at the launch point gives the first frame a sensible
             // direction.
             m_lastPos = new Vector3(m_PosX, m_resHeight, m_PosZ);
             m_curTime = 0;
-            m_CurTime = 0;
+            FlyPosition = 0;
         }
 
         #region public method
@@ -114,11 +114,11 @@ namespace LittleEmpire2.SkillPlayer
         {
             m_curTime += tslf;
             
-            m_CurTime = m_curTime/m_totalTime;
+            FlyPosition = m_curTime/term;
 
             // Ground position is interpolated over the real from→to distance, while time was set
             // from the fixed 6-unit distance; Lerp clamps past the end.
-            Vector2 target = Vector2.Lerp(new Vector2(m_PosX, m_PosZ), new Vector2(m_TargetPosX, m_TargetPosZ), m_CurTime);
+            Vector2 target = Vector2.Lerp(new Vector2(m_PosX, m_PosZ), new Vector2(m_TargetPosX, m_TargetPosZ), FlyPosition);
 
             float curPosX = target.x;
             float curPosZ = target.y;
@@ -138,7 +138,7 @@ namespace LittleEmpire2.SkillPlayer
         public bool IsHitTarget()
         {   
             // Strictly greater, so the frame that reaches exactly T does not count as a hit yet.
-            return m_curTime > m_totalTime;
+            return m_curTime > term;
         }
 		
 		public override Vector3 GetTargetPosition ()

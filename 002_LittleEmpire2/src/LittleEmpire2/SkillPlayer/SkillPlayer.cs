@@ -113,7 +113,7 @@ namespace LittleEmpire2.SkillPlayer
 				if(!string.IsNullOrEmpty(skill.hitEffect))
 				{
 					HitEffectPlayer hitEffectPlayer = attacker.GetComponent<HitEffectPlayer>();
-					hitEffectPlayer.Execute(this.skill.hitEffect, this.skill.hitBone);
+					hitEffectPlayer.Execute(this.skill.hitEffect, (int)this.skill.hitBone);
 					attacker.GetComponent<WarriorComp>().PlayHurt();
 				}
 				if (!string.IsNullOrEmpty(this.skill.endEffect))

@@ -130,7 +130,7 @@ namespace LittleEmpire2.SkillPlayer
 			}
             HitEffectPlayer hitEffectPlayer = targetObj.GetComponent<HitEffectPlayer>();
             // The target must have HitEffectPlayer and WarriorComp, or these calls throw.
-            hitEffectPlayer.Execute(this.skillConf.hitEffect, this.skillConf.hitBone);
+            hitEffectPlayer.Execute(this.skillConf.hitEffect, (int)this.skillConf.hitBone);
             targetObj.GetComponent<WarriorComp>().PlayHurt();
 			if(!string.IsNullOrEmpty(this.skillConf.endEffect))
 			{

@@ -191,6 +191,14 @@ namespace VALRORIO.Configs
         /// A trace shot jumps on to up to bounceCount more targets within bounceRadius of the
         /// last one, its damage scaled by bouncePower at each jump.
         /// </summary>
+        /// <summary>
+        /// A plain attack: a spell launched by attacking rather than by a tap or passively.
+        /// </summary>
+        public bool IsPing
+        {
+            get { return this.triggerType == TriggerType.attackToLaunch; }
+        }
+
         public int bounceCount;
         public float bouncePower = 1;
         public float bounceRadius;

@@ -28,6 +28,8 @@ namespace VALRORIO.Data
         /// </summary>
         public int killerID;
         public bool isManualLock;
+        /// <summary>The camp the unit's model is shown in; the battle itself does not read it.</summary>
+        public int camp;
         protected WarriorCategory category;
         private WarriorConfig config;
 

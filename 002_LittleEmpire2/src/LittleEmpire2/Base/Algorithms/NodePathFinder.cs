@@ -18,7 +18,7 @@ public static class NodePathFinder
         {
 
             LinkedNode<INode> currentEndNode = closeNodes[i];
-            foreach(INode node in currentEndNode.Value.MapAccessableNodesGenerator)
+            foreach(INode node in currentEndNode.Value.Neighbours)
             {
                 bool isClose = false;
                 for(int j=0;j<i;j++)

@@ -25,6 +25,11 @@ namespace LittleEmpire2.Base.Sound
         private GameObject musicObject = null;
 
         /// <summary>
+        /// 音效对象: sound effects play on their own source, so they do not stop the music
+        /// </summary>
+        private GameObject soundObject = null;
+
+        /// <summary>
         /// 当前播放的音乐
         /// </summary>
         private MusicResources musicResource;
@@ -68,6 +73,11 @@ namespace LittleEmpire2.Base.Sound
 
             // Kept across scene loads, so the music continues through scene changes.
             GameObject.DontDestroyOnLoad(musicObject);
+
+            soundObject = new GameObject();
+            soundObject.AddComponent<AudioSource>();
+            soundObject.name = "soundObject";
+            GameObject.DontDestroyOnLoad(soundObject);
             
         }
 
@@ -79,6 +89,8 @@ namespace LittleEmpire2.Base.Sound
             Clear();
             GameObject.Destroy(musicObject);
             musicObject = null;
+            GameObject.Destroy(soundObject);
+            soundObject = null;
         }
 
         /// <summary>
@@ -291,6 +303,40 @@ namespace LittleEmpire2.Base.Sound
             
             AudioClip clip = GetClip(name);
             PlayClip(name, clip);
+        }
+
+        /// <summary>
+        /// 播放音效: a sound registered by SoundFact.BuildSound, played on the sound source. The
+        /// same sound still playing is left alone unless restart is set.
+        /// </summary>
+        public void Play(string name, bool isLoop, bool restart = false, float soundVolume = 1f)
+        {
+            if (!enable || soundObject == null)
+            {
+                return;
+            }
+            AudioClip clip = GetClip(name);
+            if (clip == null)
+            {
+                return;
+            }
+            AudioSource source = soundObject.GetComponent<AudioSource>();
+            if (!restart && source.isPlaying && source.clip == clip)
+            {
+                return;
+            }
+            source.loop = isLoop;
+            source.volume = soundVolume;
+            source.clip = clip;
+            source.Play();
+        }
+
+        /// <summary>
+        /// 使用sound播放音效; the enum name is the registration key, as in SoundFact.BuildSound.
+        /// </summary>
+        public void Play(AudioResources sound, bool isLoop = false, bool restart = false, float soundVolume = 1f)
+        {
+            Play(Enum.GetName(typeof(AudioResources), sound), isLoop, restart, soundVolume);
         }
 
         /// <summary>

@@ -29,10 +29,10 @@ namespace LittleEmpire2.GameLogic.Adventure
 			{
 				SwitchingStateParam param = new SwitchingStateParam();
 				
-				param.switchState = "zhucheng";
-				param.buildingID = 4;
-				param.buildingState = new BuildingStateParam();
-				param.style = SwitchingStateParam.SwitchingStyle.Normal;
+				param.resName = "zhucheng";
+				param.switchToStateId = 4;
+				param.switchToStateParam = new BuildingStateParam();
+				param.switchingStyle = SwitchingStateParam.SwitchingStyle.Normal;
 				
 				// Switches to the city state focused on building 4; any later click before
 				// re-enable is only logged.

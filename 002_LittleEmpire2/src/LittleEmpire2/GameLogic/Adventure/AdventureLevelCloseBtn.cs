@@ -28,16 +28,16 @@ namespace LittleEmpire2.GameLogic.Adventure
                 LittleEmpire2.GameLogic.DataSystem.DataSysAdventure advData =
                     (LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
 				
-				if (advData.NewlyOpenInstanceID != null)
+				if (advData.newlyOpenInstanceID != null)
 				{
 					foreach (AdventureChapterButton button in containerScript.ChapterButtonSet.transform.GetComponentsInChildren<AdventureChapterButton>())
 					{
-						if (button.InstanceID == advData.NewlyOpenInstanceID.Value)
+						if (button.InstanceID == advData.newlyOpenInstanceID.Value)
 						{
 							// A sub-index above 0 plays the unlock animation in place. Otherwise
 							// the map first moves forward and the animation plays when the move
 							// ends.
-							if (App.Instance.configMgr.InstanceConfigManager.GetIslandSubIndexByID(advData.NewlyOpenInstanceID.Value) > 0)
+							if (App.Instance.configMgr.InstanceConfigManager.GetIslandSubIndexByID(advData.newlyOpenInstanceID.Value) > 0)
 							{
 								button.PlayUnlockAnimation();
 							}

@@ -87,12 +87,12 @@ namespace LittleEmpire2.GameLogic.Camera
             // The first activation stores the base pose; later ones reset to it, since the rolls
             // below are applied as relative rotations on top of that pose.
             if (originalPosition == Vector3.zero) {
-                originalPosition = cam.camera.transform.position;
-                originalRotation = cam.camera.transform.rotation;
+                originalPosition = cam.UnityCamera.transform.position;
+                originalRotation = cam.UnityCamera.transform.rotation;
             }
             else {
-                cam.camera.transform.position = originalPosition;
-                cam.camera.transform.rotation = originalRotation;
+                cam.UnityCamera.transform.position = originalPosition;
+                cam.UnityCamera.transform.rotation = originalRotation;
             }
 
             State = CameraState.Rolling;
@@ -111,15 +111,15 @@ namespace LittleEmpire2.GameLogic.Camera
             currentIslandIndex = targetIslandIndex;
             // The array index throws if the given island index is out of range.
             angleToMoveFromZero = islandAngles[targetIslandIndex];
-            cam.camera.transform.RotateAround(Vector3.zero, Vector3.right, angleToMoveFromZero);
+            cam.UnityCamera.transform.RotateAround(Vector3.zero, Vector3.right, angleToMoveFromZero);
 
             if (needMoveAway) {
                 State = CameraState.ZoomingIn;
 
                 // Remembers the resting spot, then backs the camera off along its view so
                 // ZoomingIn can fly back in.
-                zoomInPosition = cam.camera.transform.position;
-                cam.camera.transform.position = zoomInPosition + cam.camera.transform.forward * -DISTANCE_TO_MOVE_IN_OUT * ANGLE_TO_MOVE_FOR_EACH_ISLAND;
+                zoomInPosition = cam.UnityCamera.transform.position;
+                cam.UnityCamera.transform.position = zoomInPosition + cam.UnityCamera.transform.forward * -DISTANCE_TO_MOVE_IN_OUT * ANGLE_TO_MOVE_FOR_EACH_ISLAND;
             }
             else if (backFromChapter) {
                 State = CameraState.Idle;
@@ -152,18 +152,18 @@ namespace LittleEmpire2.GameLogic.Camera
         public override void LateUpdate()
         {
             if (State == CameraState.ZoomingIn) {
-                cam.camera.transform.position += cam.camera.transform.forward * DISTANCE_TO_MOVE_IN_OUT * App.Instance.Clock.ElapsedTimeFloat;
+                cam.UnityCamera.transform.position += cam.UnityCamera.transform.forward * DISTANCE_TO_MOVE_IN_OUT * App.Instance.Clock.ElapsedTimeFloat;
                 // Arrival is tested by distance from the world origin instead of along the path,
                 // which relies on the resting spot being nearer the origin than the backed-off
                 // start.
-                if (cam.camera.transform.position.sqrMagnitude <= zoomInPosition.sqrMagnitude) {
+                if (cam.UnityCamera.transform.position.sqrMagnitude <= zoomInPosition.sqrMagnitude) {
                     State = CameraState.Rolling;
-                    cam.camera.transform.position = zoomInPosition;
+                    cam.UnityCamera.transform.position = zoomInPosition;
                 }
             }
             else if (State == CameraState.ZoomingOut) {
                 // ZoomingOut has no end condition and keeps moving until the state is changed.
-                cam.camera.transform.position -= cam.camera.transform.forward * DISTANCE_TO_MOVE_IN_OUT * App.Instance.Clock.ElapsedTimeFloat;
+                cam.UnityCamera.transform.position -= cam.UnityCamera.transform.forward * DISTANCE_TO_MOVE_IN_OUT * App.Instance.Clock.ElapsedTimeFloat;
             }
             else if (State == CameraState.Rolling) {
                 // The sign of rollingSpeedScale sets the direction: +1 rolls forward, -1 rolls
@@ -188,7 +188,7 @@ namespace LittleEmpire2.GameLogic.Camera
                 }
 
                 // This runs after the snap as well, so the shortened step is still applied.
-                cam.camera.transform.RotateAround(Vector3.zero, Vector3.right, delta);
+                cam.UnityCamera.transform.RotateAround(Vector3.zero, Vector3.right, delta);
             }
             else if (State == CameraState.EnteringChapter) {
                 UpdateForEnterChapter();
@@ -204,9 +204,9 @@ namespace LittleEmpire2.GameLogic.Camera
             // stop at the end values.
             float t = Mathf.Min((Time.time - timeOfEnterExitFromChapter) / SMOOTH_TIME, 1.0f);
 
-            cam.camera.transform.position = Vector3.Lerp(beforeChapterPosition, chapterPosition, t);
-            cam.camera.transform.rotation = Quaternion.Lerp(beforeChapterRotation, this.chapterRotation, t);
-            cam.camera.fieldOfView = Mathf.Lerp(originalFov, chapterFov, t);
+            cam.UnityCamera.transform.position = Vector3.Lerp(beforeChapterPosition, chapterPosition, t);
+            cam.UnityCamera.transform.rotation = Quaternion.Lerp(beforeChapterRotation, this.chapterRotation, t);
+            cam.UnityCamera.fieldOfView = Mathf.Lerp(originalFov, chapterFov, t);
 
             if (t >= 1.0f) {
                 State = CameraState.InChapter;
@@ -221,9 +221,9 @@ namespace LittleEmpire2.GameLogic.Camera
         {
             float t = Mathf.Min((Time.time - timeOfEnterExitFromChapter) / SMOOTH_TIME, 1.0f);
             
-            cam.camera.transform.position = Vector3.Lerp(chapterPosition, beforeChapterPosition, t);
-            cam.camera.transform.rotation = Quaternion.Lerp(chapterRotation, this.beforeChapterRotation, t);
-            cam.camera.fieldOfView = Mathf.Lerp(chapterFov, originalFov, t);
+            cam.UnityCamera.transform.position = Vector3.Lerp(chapterPosition, beforeChapterPosition, t);
+            cam.UnityCamera.transform.rotation = Quaternion.Lerp(chapterRotation, this.beforeChapterRotation, t);
+            cam.UnityCamera.fieldOfView = Mathf.Lerp(chapterFov, originalFov, t);
             
             if (t >= 1.0f) {
                 State = CameraState.Idle;
@@ -277,8 +277,8 @@ namespace LittleEmpire2.GameLogic.Camera
                     angleToMoveFromZero = islandAngles[islandAngles.Count - 1];
                 }
 
-                if (cam.camera != null) {
-                    cam.camera.transform.RotateAround(Vector3.zero, Vector3.right, angle);
+                if (cam.UnityCamera != null) {
+                    cam.UnityCamera.transform.RotateAround(Vector3.zero, Vector3.right, angle);
                 }
             }
         }
@@ -299,13 +299,13 @@ namespace LittleEmpire2.GameLogic.Camera
                 // The instant path calls the callback without clearing it, unlike the animated
                 // path.
                 if (!shouldAnimating) {
-                    beforeChapterPosition = cam.camera.transform.position;
-                    beforeChapterRotation = cam.camera.transform.rotation;
-                    originalFov = cam.camera.fieldOfView;
+                    beforeChapterPosition = cam.UnityCamera.transform.position;
+                    beforeChapterRotation = cam.UnityCamera.transform.rotation;
+                    originalFov = cam.UnityCamera.fieldOfView;
 
-                    cam.camera.transform.position = chapterPosition;
-                    cam.camera.transform.rotation = chapterRotation;
-                    cam.camera.fieldOfView = this.chapterFov;
+                    cam.UnityCamera.transform.position = chapterPosition;
+                    cam.UnityCamera.transform.rotation = chapterRotation;
+                    cam.UnityCamera.fieldOfView = this.chapterFov;
 
                     State = CameraState.InChapter;
                     if (this.onEnterChapterComplete != null) {
@@ -313,9 +313,9 @@ namespace LittleEmpire2.GameLogic.Camera
                     }
                 }
                 else {
-                    beforeChapterPosition = cam.camera.transform.position;
-                    beforeChapterRotation = cam.camera.transform.rotation;
-                    originalFov = cam.camera.fieldOfView;
+                    beforeChapterPosition = cam.UnityCamera.transform.position;
+                    beforeChapterRotation = cam.UnityCamera.transform.rotation;
+                    originalFov = cam.UnityCamera.fieldOfView;
 
                     timeOfEnterExitFromChapter = Time.time;
                     State = CameraState.EnteringChapter;

@@ -99,8 +99,8 @@ namespace LittleEmpire2.GameLogic.Camera
             NormalCamAIParam param2 = param as NormalCamAIParam;
             // Throws if the param is not a NormalCamAIParam.
             cam.originalFov = param2.originalFov;
-            cam.desireCamOrientation = param2.desireCamOrientation;
-            cam.desireCamRotation = param2.desireCamRotation;
+            cam.Position = param2.desireCamOrientation;
+            cam.Rotaion = param2.desireCamRotation;
             cam.MidFreezing = param2.desireMin;
             cam.Back2Normal = param2.desireMax;
             minFov = param2.minFov;
@@ -112,7 +112,7 @@ namespace LittleEmpire2.GameLogic.Camera
             minViewAngle = param2.minViewAngle;
 
             // The starting height becomes the top of the band that the camera eases back down to.
-            tweenMinHeight = cam.desireCamOrientation.y;
+            tweenMinHeight = cam.Position.y;
             CalculateTanLookDownAngle();
             door = anotherDoor = null;
         }
@@ -144,8 +144,8 @@ namespace LittleEmpire2.GameLogic.Camera
 
         private void CalculateTanLookDownAngle()
         {
-            Vector3 camOriginalZero = cam.camera.transform.position;
-            Ray toZeroPoint = new Ray(camOriginalZero, cam.camera.transform.forward);
+            Vector3 camOriginalZero = cam.UnityCamera.transform.position;
+            Ray toZeroPoint = new Ray(camOriginalZero, cam.UnityCamera.transform.forward);
             desireMorePosi = App.Instance.LogicSceneMgr.GetTerrainInsect(toZeroPoint);
             // Ratio of horizontal ground distance to camera height, i.e. the tangent of the angle
             // from vertical. It is 0 when the camera sits at height 0.
@@ -162,7 +162,7 @@ namespace LittleEmpire2.GameLogic.Camera
 
         public override void LateUpdate()
         { 
-            if (tween != null && tween.hasArrived) {
+            if (tween != null && tween.IsFinish) {
                 Object.Destroy(tween);
                 tween = null;
             }
@@ -170,23 +170,23 @@ namespace LittleEmpire2.GameLogic.Camera
             bool changed = false;
             // Height is only eased back while no finger is on the screen, so drags are not fought.
             if (Input.touchCount == 0) {
-                if (cam.desireCamOrientation.y < DEFAULT_MIN_HEIGHT) {
-                    float moveBackDelta = DEFAULT_MIN_HEIGHT - cam.desireCamOrientation.y;
+                if (cam.Position.y < DEFAULT_MIN_HEIGHT) {
+                    float moveBackDelta = DEFAULT_MIN_HEIGHT - cam.Position.y;
                     //求出碰到高度限制的最大z轴位移值
                     float moveBackMaxZDelta = moveBackDelta * scaleNow;
                     // The speed grows with the distance out of range but never drops below
                     // COOL_DOWN_FACTOR, and the step is capped so it cannot pass the limit.
                     float moveBackScale =  Mathf.Max(COOL_DOWN_FACTOR, moveBackDelta * LOOK_SENSITIVE);
                     float moveBackZDelta = Mathf.Min(App.Instance.Clock.ElapsedTimeFloat * moveBackScale, moveBackMaxZDelta);
-                    moveAtPosi = UpdateCamera(cam.desireCamOrientation.y + moveBackZDelta);
+                    moveAtPosi = UpdateCamera(cam.Position.y + moveBackZDelta);
                     changed = true;
                 }
-                else if (cam.desireCamOrientation.y > tweenMinHeight) {
-                    float delta = cam.desireCamOrientation.y - tweenMinHeight;
+                else if (cam.Position.y > tweenMinHeight) {
+                    float delta = cam.Position.y - tweenMinHeight;
                     float deltaMaxZDelta = delta * scaleNow;
                     float deltaScale = Mathf.Max(COOL_DOWN_FACTOR, delta * DELTA_HEIGHT);
                     float deltaZDelta = Mathf.Min(App.Instance.Clock.ElapsedTimeFloat * deltaScale, deltaMaxZDelta);
-                    moveAtPosi = UpdateCamera(cam.desireCamOrientation.y - deltaZDelta);
+                    moveAtPosi = UpdateCamera(cam.Position.y - deltaZDelta);
                     changed = true;
                 }
 
@@ -212,11 +212,11 @@ namespace LittleEmpire2.GameLogic.Camera
                 }
                 lastRotateInY += angle;
 
-                Ray ray = new Ray(cam.camera.transform.position, cam.camera.transform.forward);
+                Ray ray = new Ray(cam.UnityCamera.transform.position, cam.UnityCamera.transform.forward);
                 pivot = App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
                 // Orbits around the ground point under the view centre so the framed spot stays in
                 // place.
-                cam.camera.transform.RotateAround(pivot, Vector3.up, angle);
+                cam.UnityCamera.transform.RotateAround(pivot, Vector3.up, angle);
                 changed = true;
 
                 if (rotateDelta == 0) {
@@ -238,11 +238,11 @@ namespace LittleEmpire2.GameLogic.Camera
                 }
                 camLookCurrent += thisCamLookScale;
 
-                float deltaY = cam.camera.transform.forward.y * thisCamLookScale * SENSITIVE * cam.desireCamOrientation.y;
+                float deltaY = cam.UnityCamera.transform.forward.y * thisCamLookScale * SENSITIVE * cam.Position.y;
 
-                Vector3 maxZMoveVec = scaleNow * cam.camera.transform.forward;
-                Vector3 minZMoveVec = (cam.desireCamOrientation.y - DEFAULT_MIN_HEIGHT) * maxZMoveVec;
-                Vector3 maxZMoveVec1 = (cam.desireCamOrientation.y - tweenMinHeight) * maxZMoveVec;
+                Vector3 maxZMoveVec = scaleNow * cam.UnityCamera.transform.forward;
+                Vector3 minZMoveVec = (cam.Position.y - DEFAULT_MIN_HEIGHT) * maxZMoveVec;
+                Vector3 maxZMoveVec1 = (cam.Position.y - tweenMinHeight) * maxZMoveVec;
 
                 // Past the height limits the step is damped down to zero instead of being hard
                 // clamped.
@@ -253,7 +253,7 @@ namespace LittleEmpire2.GameLogic.Camera
                     deltaY *= Mathf.Max(0, 1 - (deltaY - maxZMoveVec1.y) * 0.2f);
                 }
 
-                UpdateCamera(cam.desireCamOrientation.y + deltaY);
+                UpdateCamera(cam.Position.y + deltaY);
                 changed = true;
             }
 
@@ -280,18 +280,18 @@ namespace LittleEmpire2.GameLogic.Camera
                 radius = resideAngleInTriangle - Mathf.Sqrt(hypotenuseInTriangle * hypotenuseInTriangle - height * height);
             }
 
-            Vector3 forward = cam.camera.transform.forward;
+            Vector3 forward = cam.UnityCamera.transform.forward;
             forward.y = 0;
             forward.Normalize();
             forward *= radius;
             forward.y = -height;
             // Keeps the horizontal heading and places the camera at the computed radius and height
             // from the fixed ground point, facing that point.
-            cam.camera.transform.position = desireMorePosi - forward;
+            cam.UnityCamera.transform.position = desireMorePosi - forward;
 
             forward.Normalize();
-            cam.camera.transform.forward = forward;
-            return cam.camera.transform.position;
+            cam.UnityCamera.transform.forward = forward;
+            return cam.UnityCamera.transform.position;
         }
     
         private void TestDoors()
@@ -309,8 +309,8 @@ namespace LittleEmpire2.GameLogic.Camera
             }
 
             if (door != null) {
-                rayToDoor.origin = cam.camera.transform.position;
-                rayToDoor.direction = cam.camera.transform.forward;
+                rayToDoor.origin = cam.UnityCamera.transform.position;
+                rayToDoor.direction = cam.UnityCamera.transform.forward;
                 RaycastHit hit;
                 // If the view ray hits one portal within 3 units, that portal is hidden and the
                 // other is shown.

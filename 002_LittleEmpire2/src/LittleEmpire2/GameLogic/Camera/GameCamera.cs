@@ -29,6 +29,12 @@ namespace LittleEmpire2.GameLogic.Camera
 		private Dictionary<int, CameraAI> _registerdCamAIs = new Dictionary<int, CameraAI>();
 		private Vector3 _upVector = Vector3.up;
 		private Vector3 _lookAt = Vector3.zero;
+
+		// Set by the battle-observe and first-person AIs on activation.
+		public bool ShakeCamera;
+		public float originalFov;
+		public float MidFreezing;
+		public float Back2Normal;
 		
 		
 		public GameCamera()
@@ -282,7 +288,7 @@ namespace LittleEmpire2.GameLogic.Camera
 			
 			// Dictionary.Add throws on a duplicate CamAIId; unregister the old AI first to replace
 			// it.
-			this._registerdCamAIs.Add(aiToRegister.CamAIId, aiToRegister);		
+			this._registerdCamAIs.Add(aiToRegister.CameraAiId, aiToRegister);		
 		}
 		
 		/// <summary>

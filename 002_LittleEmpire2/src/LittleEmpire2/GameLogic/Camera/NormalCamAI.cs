@@ -100,6 +100,10 @@ namespace LittleEmpire2.GameLogic.Camera
 		public float OrthographicCamSize;
 		public float CamAngleRate;
 		public float RotateAngleRate;
+		/// <summary>
+		/// -1 while no building is focused; the city sets it when it starts.
+		/// </summary>
+		public int CurFocusBuildingId = -1;
         private GameObject _sceneLightGo;
 
 		public NormalCamAI(int camId,GameCamera gameCamera) : base(camId , gameCamera)
@@ -148,32 +152,32 @@ namespace LittleEmpire2.GameLogic.Camera
 		/// </summary>
 		public override void Active (CameraAIParam p)
 		{		
-			this._gameCamera.Orthographic = false;
+			this.cam.Orthographic = false;
 			NormalCamAIParam camParam = p as NormalCamAIParam;
-			this._gameCamera.OrthographicSize = camParam.OrthSize;
-			this._gameCamera.Position = this._cameraLookFrom = camParam.CamPos;
-			this._gameCamera.Rotaion = camParam.CamRot;
-			this._gameCamera.FarClipPlane = camParam.CamFar;
-			this._gameCamera.NearClipPlane = camParam.CamNear;
+			this.cam.OrthographicSize = camParam.OrthSize;
+			this.cam.Position = this._cameraLookFrom = camParam.CamPos;
+			this.cam.Rotaion = camParam.CamRot;
+			this.cam.FarClipPlane = camParam.CamFar;
+			this.cam.NearClipPlane = camParam.CamNear;
 			this.OrthographicCamSize = camParam.BarrageSize;
 			this.CamAngleRate = camParam.CamAngleRate;
 			this.RotateAngleRate = camParam.OrthSize;
 			this.CamLookScaleOffset = camParam.LookScaleOffset;
 			this.CamMoveSpeed = camParam.CamMoveSpeed;
 			this.ScreenOffsetMoveFactor = camParam.ScreenOffsetMoveFactor;
-			this._cameraMovingLerpTotalTime = camParam.ScaleForce;
+			this._cameraMovingLerpTotalTime = camParam.m_zoomDuration;
 			this._autoMoveIn = camParam.AutoMoveIn;
 			this._autoMoveAway = false;
 			// The main camera stops drawing the Selection layer; the child selection camera, drawn
 			// one depth higher, renders only that layer over it.
-			this._gameCamera.UnityCamera.cullingMask &= ~(1 << (SelectionLayer & 31));
+			this.cam.UnityCamera.cullingMask &= ~(1 << (SelectionLayer & 31));
 
 			if (this._autoMoveIn)
-				this._gameCamera.Position = camParam.CamPos + this._gameCamera.UnityCamera.transform.forward * AutoMoveSpeed * AutoMoveInFactor;
+				this.cam.Position = camParam.CamPos + this.cam.UnityCamera.transform.forward * AutoMoveSpeed * AutoMoveInFactor;
 			
 			this.CalculateTanLookDownAngle();
 			if (null == this._selectionCameraGO) {
-				this._selectionCameraGO = this.CreateCamera("SelectionCamera", this._gameCamera.UnityCamera.depth + 1, 1 << SelectionLayer);
+				this._selectionCameraGO = this.CreateCamera("SelectionCamera", this.cam.UnityCamera.depth + 1, 1 << SelectionLayer);
 			}
 			
 			base.Active(p);
@@ -183,11 +187,11 @@ namespace LittleEmpire2.GameLogic.Camera
 		{
 			GameObject cameraGO = new GameObject(cameraGOName);
 			UnityEngine.Camera camera = cameraGO.AddComponent<UnityEngine.Camera>();
-			camera.CopyFrom(this._gameCamera.UnityCamera);
+			camera.CopyFrom(this.cam.UnityCamera);
 			camera.depth = cameraDepth;
 			camera.clearFlags = CameraClearFlags.Depth;
 			camera.cullingMask = cullingMask;
-			camera.transform.parent = this._gameCamera.UnityCamera.gameObject.transform;
+			camera.transform.parent = this.cam.UnityCamera.gameObject.transform;
 			return cameraGO;
 		}
 
@@ -200,8 +204,8 @@ namespace LittleEmpire2.GameLogic.Camera
 		/// </summary>
 		private void CalculateTanLookDownAngle()
 		{
-			Vector3 cameraPos = this._gameCamera.UnityCamera.transform.position;
-			Ray ray = new Ray(cameraPos, this._gameCamera.UnityCamera.transform.forward);
+			Vector3 cameraPos = this.cam.UnityCamera.transform.position;
+			Ray ray = new Ray(cameraPos, this.cam.UnityCamera.transform.forward);
 			Vector3 cameraLookAt = App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
 			this._tanLookDownAngle = cameraPos.y == 0f ? 0f : (Vector2.Distance(new Vector2(cameraPos.x, cameraPos.z), new Vector2(cameraLookAt.x, cameraLookAt.z)) / cameraPos.y);
 			this._linearizationFactor = Mathf.Sqrt(1f + this._tanLookDownAngle * this._tanLookDownAngle);
@@ -209,7 +213,7 @@ namespace LittleEmpire2.GameLogic.Camera
 
 		private Vector3 GetCameraLookAt()
 		{
-			Ray ray = new Ray(this._gameCamera.Position, this._gameCamera.UnityCamera.transform.forward);
+			Ray ray = new Ray(this.cam.Position, this.cam.UnityCamera.transform.forward);
 			return App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
 		}
 		
@@ -253,7 +257,7 @@ namespace LittleEmpire2.GameLogic.Camera
 					if (deltaScale > 3.0f)
 						deltaScale = 3.0f;
 					_rotateAroundAngle += deltaScale;
-					this._gameCamera.UnityCamera.transform.RotateAround(this._rotateCenter, this._gameCamera.UnityCamera.transform.right, CameraRotateYDir * deltaScale);
+					this.cam.UnityCamera.transform.RotateAround(this._rotateCenter, this.cam.UnityCamera.transform.right, CameraRotateYDir * deltaScale);
 					
 					//rotate constrain
 					this.ConstrainLookAt();
@@ -280,14 +284,14 @@ namespace LittleEmpire2.GameLogic.Camera
 				if (Input.touchCount > 1 && this._camToAutoMove == true)
 				{
 					this._camToAutoMove = false;					
-					this._movingTo = _gameCamera.Position;
+					this._movingTo = cam.Position;
 				}
 				else if (this._camToAutoMove)
 				{
 					if (this._rotateAround)
 						return ;
 					
-	    		    Vector3 dir = this._movingTo - this._gameCamera.Position;
+	    		    Vector3 dir = this._movingTo - this.cam.Position;
 							
                     float curV = dir.magnitude;
 				    // The speed is proportional to the remaining distance (15 per unit) with a
@@ -299,10 +303,10 @@ namespace LittleEmpire2.GameLogic.Camera
 					if (curDis == curV)
 					{
 						this._camToAutoMove = false;
-						this._gameCamera.Position = this._movingTo;				
+						this.cam.Position = this._movingTo;				
 					}
 					else
-						this._gameCamera.Position += dir.normalized * curDis;
+						this.cam.Position += dir.normalized * curDis;
 			    }
 			
 				// With no finger down, the camera is pushed back when its look-at point is outside
@@ -332,22 +336,22 @@ namespace LittleEmpire2.GameLogic.Camera
 					
 					if (xOffset != 0 || zOffset != 0)
 					{
-						Vector3 moveToPos  = this._gameCamera.Position = this._gameCamera.Position + App.Instance.Clock.ElapsedTimeFloat * new Vector3(xOffset ,0 ,zOffset);
+						Vector3 moveToPos  = this.cam.Position = this.cam.Position + App.Instance.Clock.ElapsedTimeFloat * new Vector3(xOffset ,0 ,zOffset);
 						this._movingTo = moveToPos;
 					}
 					
-					Vector3 curPos = this._gameCamera.Position;
+					Vector3 curPos = this.cam.Position;
 					if (curPos.y < LookScaleMinY)
 					{
                         // The camera moves back along the view ray. The step is the overshoot × 6
                         // per second, at least 0.5, and never more than overshoot × linearization
                         // factor, so it cannot pass the 14.14 height limit.
-                        Vector3 moveToPos = this._gameCamera.Position = this._gameCamera.Position - this._gameCamera.UnityCamera.transform.forward * Mathf.Min(App.Instance.Clock.ElapsedTimeFloat * Mathf.Max(MinLookScaleRecoverSpeed, (LookScaleMinY - this._gameCamera.Position.y) * LookScaleMinRecoverFactor), (LookScaleMinY - this._gameCamera.Position.y) * _linearizationFactor);
+                        Vector3 moveToPos = this.cam.Position = this.cam.Position - this.cam.UnityCamera.transform.forward * Mathf.Min(App.Instance.Clock.ElapsedTimeFloat * Mathf.Max(MinLookScaleRecoverSpeed, (LookScaleMinY - this.cam.Position.y) * LookScaleMinRecoverFactor), (LookScaleMinY - this.cam.Position.y) * _linearizationFactor);
 						this._movingTo = moveToPos;
 					}
 					else if (curPos.y > LookScaleMaxY)
 					{
-                        Vector3 moveToPos = this._gameCamera.Position = this._gameCamera.Position + this._gameCamera.UnityCamera.transform.forward * Mathf.Min(App.Instance.Clock.ElapsedTimeFloat * Mathf.Max(MinLookScaleRecoverSpeed, (this._gameCamera.Position.y - LookScaleMaxY) * LookScaleMaxRecoverFactor), (this._gameCamera.Position.y - LookScaleMaxY) * _linearizationFactor);
+                        Vector3 moveToPos = this.cam.Position = this.cam.Position + this.cam.UnityCamera.transform.forward * Mathf.Min(App.Instance.Clock.ElapsedTimeFloat * Mathf.Max(MinLookScaleRecoverSpeed, (this.cam.Position.y - LookScaleMaxY) * LookScaleMaxRecoverFactor), (this.cam.Position.y - LookScaleMaxY) * _linearizationFactor);
 						this._movingTo = moveToPos;
 					}
 					
@@ -377,11 +381,11 @@ namespace LittleEmpire2.GameLogic.Camera
 												
 					_movingAcc +=  angle;
 					
-					Ray ray = new Ray(this._gameCamera.Position, this._gameCamera.UnityCamera.transform.forward);
+					Ray ray = new Ray(this.cam.Position, this.cam.UnityCamera.transform.forward);
 					// The pivot is recomputed every frame as the terrain point at screen centre,
 					// so the camera orbits whatever it is currently looking at.
 					_rotateCenter = App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
-					this._gameCamera.UnityCamera.transform.RotateAround(this._rotateCenter, Vector3.up, angle);
+					this.cam.UnityCamera.transform.RotateAround(this._rotateCenter, Vector3.up, angle);
 
 					if (rotateAngle == 0)
 					{
@@ -404,11 +408,11 @@ namespace LittleEmpire2.GameLogic.Camera
 					}
 					
 					_forceMoveAcc += auxDis;
-					Vector3 AccelerateOffset = (_gameCamera.UnityCamera.transform.forward * auxDis) * CamLookScaleForceFactor;
-					Vector3 cur = AccelerateOffset * _gameCamera.Position.y;
-					Vector3 firstRay = _gameCamera.Position;
-					Vector3 caliberate = (firstRay.y - LookScaleMinY) * _gameCamera.UnityCamera.transform.forward * _linearizationFactor;
-					Vector3 caliberateEx = (firstRay.y - LookScaleMaxY) *  _gameCamera.UnityCamera.transform.forward * _linearizationFactor;
+					Vector3 AccelerateOffset = (cam.UnityCamera.transform.forward * auxDis) * CamLookScaleForceFactor;
+					Vector3 cur = AccelerateOffset * cam.Position.y;
+					Vector3 firstRay = cam.Position;
+					Vector3 caliberate = (firstRay.y - LookScaleMinY) * cam.UnityCamera.transform.forward * _linearizationFactor;
+					Vector3 caliberateEx = (firstRay.y - LookScaleMaxY) *  cam.UnityCamera.transform.forward * _linearizationFactor;
 
 					// Near the height limits the step is damped. Each unit of overshoot past the
 					// computed limit removes 25 % of the step (about 8.3 % past the maximum), down
@@ -424,14 +428,14 @@ namespace LittleEmpire2.GameLogic.Camera
 						cur *=  Mathf.Max(factor, 0);
 					}
 							
-					_gameCamera.Position += cur;
+					cam.Position += cur;
 				}
 		}
 		
 		//plot cam is auto update
 		private void AutoMoveUpdate(bool isAutoMoveAway)
 		{
-			Transform trans = this._gameCamera.UnityCamera.transform;
+			Transform trans = this.cam.UnityCamera.transform;
 			Vector3 pos = trans.position;
 			Vector3 dis = trans.forward * AutoMoveSpeed * App.Instance.Clock.ElapsedTimeFloat;
 
@@ -445,10 +449,10 @@ namespace LittleEmpire2.GameLogic.Camera
 						
 			if(this._autoMoveIn)
 			{				
-				if (_gameCamera.Position.y <= this._cameraLookFrom.y)
+				if (cam.Position.y <= this._cameraLookFrom.y)
 				{
 					this._autoMoveIn = false;
-					this._gameCamera.UnityCamera.transform.position = this._cameraLookFrom;
+					this.cam.UnityCamera.transform.position = this._cameraLookFrom;
 				}				
 			}			
 		}
@@ -456,15 +460,15 @@ namespace LittleEmpire2.GameLogic.Camera
 		//plot cam is auto move
 		private void AutoMoveCamUpdate()
 		{
-			Vector3 diff = _autoMoveDestPosition - _gameCamera.UnityCamera.transform.position;
-			this._gameCamera.UnityCamera.transform.position += diff * 0.05f;
+			Vector3 diff = _autoMoveDestPosition - cam.UnityCamera.transform.position;
+			this.cam.UnityCamera.transform.position += diff * 0.05f;
 			
 			if(_autoMoveCam == true)
 			{
-				if((_autoMoveDestPosition - _gameCamera.UnityCamera.transform.position).magnitude <= 0.2f)
+				if((_autoMoveDestPosition - cam.UnityCamera.transform.position).magnitude <= 0.2f)
 				{
 					_autoMoveCam = false;
-					this._gameCamera.UnityCamera.transform.position = _autoMoveDestPosition;
+					this.cam.UnityCamera.transform.position = _autoMoveDestPosition;
 				}
 			}
 		}
@@ -473,7 +477,7 @@ namespace LittleEmpire2.GameLogic.Camera
 		{
 			this._autoMoveCam = true;
 			this._speedOfAutoMove = speed;
-			this._autoMoveDestPosition = _gameCamera.UnityCamera.transform.position + new Vector3(_speedOfAutoMove.x,0,_speedOfAutoMove.y);			
+			this._autoMoveDestPosition = cam.UnityCamera.transform.position + new Vector3(_speedOfAutoMove.x,0,_speedOfAutoMove.y);			
 		}
 		
 		public void MoveAway()
@@ -493,7 +497,7 @@ namespace LittleEmpire2.GameLogic.Camera
 		public void ChangeView()
 		{
 			if (_rotateAround || _camToAutoMove || this._lerped) return;
-			Ray ray = new Ray(_gameCamera.Position, _gameCamera.UnityCamera.transform.forward);
+			Ray ray = new Ray(cam.Position, cam.UnityCamera.transform.forward);
 			_rotateCenter = App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
 			this._rotateAround = true;
 		}
@@ -544,9 +548,9 @@ namespace LittleEmpire2.GameLogic.Camera
 				
 				factorX = Mathf.Pow(factorX,2);
 				factorZ = Mathf.Pow(factorZ,2);
-				this._movingTo = this._gameCamera.Position + new Vector3(dis.x * factorX ,0, dis.y * factorZ) * this.CamMoveSpeed;
+				this._movingTo = this.cam.Position + new Vector3(dis.x * factorX ,0, dis.y * factorZ) * this.CamMoveSpeed;
 				
-				this._cameraMovingLerpTotalTime = Mathf.Max(Vector3.Distance(this._movingTo,this._gameCamera.Position) * AutoMoveOffsetZ, Rotate180Angle);
+				this._cameraMovingLerpTotalTime = Mathf.Max(Vector3.Distance(this._movingTo,this.cam.Position) * AutoMoveOffsetZ, Rotate180Angle);
 				
 				this._camToAutoMove = true;							
 			}		
@@ -558,13 +562,13 @@ namespace LittleEmpire2.GameLogic.Camera
 
 			Vector3 lookAt =  GetCameraLookAt();
 			
-			float dis =  Vector3.Distance(_gameCamera.Position,lookAt);
+			float dis =  Vector3.Distance(cam.Position,lookAt);
 			
 			
 			lookAt.x = MathUtil.ConstrainValue(_playableArea.xMin, lookAt.x, _playableArea.xMax);
 			lookAt.z = MathUtil.ConstrainValue(_playableArea.yMin, lookAt.z, _playableArea.yMax);
 			
-			this._gameCamera.UnityCamera.transform.position = lookAt - this._gameCamera.UnityCamera.transform.forward * dis;
+			this.cam.UnityCamera.transform.position = lookAt - this.cam.UnityCamera.transform.forward * dis;
 		}
 		
 		public void PrepareLookScale()
@@ -603,7 +607,7 @@ namespace LittleEmpire2.GameLogic.Camera
 				// turn at 60 degrees per second takes 6 seconds, then the camera lerps out
 				// automatically.
 				float deltaDegree = Time.deltaTime * InitSpinSpeed;
-				this._gameCamera.UnityCamera.transform.RotateAround(_surroundingAnchorInWorld, Vector3.up, deltaDegree);
+				this.cam.UnityCamera.transform.RotateAround(_surroundingAnchorInWorld, Vector3.up, deltaDegree);
 				_surroundedDegree += deltaDegree;
 				if (_surroundedDegree >= FullRoundDegree)
 					LerpOut();
@@ -615,8 +619,8 @@ namespace LittleEmpire2.GameLogic.Camera
 					_surroundingState = SurroundState.NotSurrounding;
 					// After lerping out, the exact saved pose is restored so rounding errors
 					// during the lerp are removed.
-					this._gameCamera.Position = _surroundingOriginalPos;
-					this._gameCamera.Rotaion = _surroundingOriginalRot;
+					this.cam.Position = _surroundingOriginalPos;
+					this.cam.Rotaion = _surroundingOriginalRot;
 				}
 			}
 			else if (_surroundingState != SurroundState.Pause)
@@ -637,13 +641,13 @@ namespace LittleEmpire2.GameLogic.Camera
 		public void LerpIn(Vector3 centerPosition, bool pauseAfterLerpIn)
 		{
 			_pauseAfterLerpIn = pauseAfterLerpIn;
-			_surroundingOriginalPos = this._gameCamera.Position;
-			_surroundingOriginalRot = this._gameCamera.Rotaion;
-			_surroundingLerpTargetPos = (this._gameCamera.Position - centerPosition).normalized * MinSurroundingRadius + centerPosition + new Vector3(0, SurroundingHeightOffset, 0);
-			_surroundingLerpTargetRot = Quaternion.LookRotation((centerPosition - this._gameCamera.Position).normalized);
+			_surroundingOriginalPos = this.cam.Position;
+			_surroundingOriginalRot = this.cam.Rotaion;
+			_surroundingLerpTargetPos = (this.cam.Position - centerPosition).normalized * MinSurroundingRadius + centerPosition + new Vector3(0, SurroundingHeightOffset, 0);
+			_surroundingLerpTargetRot = Quaternion.LookRotation((centerPosition - this.cam.Position).normalized);
 			_surroundingAnchorInWorld = new Vector3(centerPosition.x, _surroundingLerpTargetPos.y, centerPosition.z);
 
-			if (_surroundingLerpTargetPos != this._gameCamera.Position)
+			if (_surroundingLerpTargetPos != this.cam.Position)
 				DoSurroundingLerpIn();
 			else if (!_pauseAfterLerpIn)
 				DoSurrounding();
@@ -657,7 +661,7 @@ namespace LittleEmpire2.GameLogic.Camera
 			// 0.04 seconds per unit: a 50-unit approach takes 2 seconds. A zero distance would
 			// make LerpCameraUpdate divide by zero, which is why LerpIn skips the lerp when
 			// already at the target.
-			_surroundingLerpNeedTime = Vector3.Distance(_surroundingLerpTargetPos, this._gameCamera.Position) * SurroundingLerpInTimePerUnit;
+			_surroundingLerpNeedTime = Vector3.Distance(_surroundingLerpTargetPos, this.cam.Position) * SurroundingLerpInTimePerUnit;
 			_surroundingState = SurroundState.LerpIn;
 		}
 
@@ -682,16 +686,16 @@ namespace LittleEmpire2.GameLogic.Camera
 			if (isLerpIn)
 			{
 				t = _lerpInCurve(t);
-				this._gameCamera.Position = Vector3.Lerp(_surroundingOriginalPos, _surroundingLerpTargetPos, t);
+				this.cam.Position = Vector3.Lerp(_surroundingOriginalPos, _surroundingLerpTargetPos, t);
 				if (_surroundingOriginalRot != _surroundingLerpTargetRot)
-					this._gameCamera.Rotaion = Quaternion.Lerp(_surroundingOriginalRot, _surroundingLerpTargetRot, t);
+					this.cam.Rotaion = Quaternion.Lerp(_surroundingOriginalRot, _surroundingLerpTargetRot, t);
 			}
 			else
 			{
 				t = _lerpOutCurve(t);
-				this._gameCamera.Position = Vector3.Lerp(_surroundingLerpTargetPos, _surroundingOriginalPos, t);
+				this.cam.Position = Vector3.Lerp(_surroundingLerpTargetPos, _surroundingOriginalPos, t);
 				if (_surroundingOriginalRot != _surroundingLerpTargetRot)
-					this._gameCamera.Rotaion = Quaternion.Lerp(_surroundingLerpTargetRot, _surroundingOriginalRot, t);
+					this.cam.Rotaion = Quaternion.Lerp(_surroundingLerpTargetRot, _surroundingOriginalRot, t);
 			}
 
 			return t >= 1f;

@@ -20,5 +20,25 @@ namespace LittleEmpire2.GameLogic.Camera
         public float vertialFactor = -0.01f;
         public float minViewAngle = 30;
         public bool causeOrientationDirection = true;
+
+        // Start pose and clip planes of the normal camera AI (NormalCamAI.Active)
+        public Vector3 CamPos;
+        public Quaternion CamRot = Quaternion.identity;
+        public float CamNear;
+        public float CamFar;
+        public float OrthSize;
+        public float BarrageSize;
+        public float CamAngleRate;
+        // Defaults are the values NormalCamAI starts with, so a caller that sets only the pose
+        // keeps the usual pan and zoom speeds.
+        public float LookScaleOffset = 0.1f;
+        public float CamMoveSpeed = 1f;
+        public float ScreenOffsetMoveFactor = 0.04f;
+        public bool AutoMoveIn;
+
+        public float m_zoomDuration;
+        public float focalDis;
+        public float focalRadius;
+        public bool IsShouldRotateAroundFocus;
     }
 }

@@ -62,6 +62,31 @@ namespace LittleEmpire2.GameLogic.Conf
         }
 
         /// <summary>
+        /// Id of the campaign before this one in id order, or 0 for the first campaign.
+        /// </summary>
+        public int PrevInstanceID
+        {
+            get
+            {
+                int index = App.Instance.configMgr.InstanceConfigManager.GetInstanceIndex(gid);
+                return index > 0 ? App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(index - 1).gid : 0;
+            }
+        }
+
+        /// <summary>
+        /// Id of the campaign after this one in id order, or int.MaxValue for the last campaign.
+        /// </summary>
+        public int NextInstanceID
+        {
+            get
+            {
+                int index = App.Instance.configMgr.InstanceConfigManager.GetInstanceIndex(gid);
+                InstanceConfig next = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(index + 1);
+                return next != null ? next.gid : int.MaxValue;
+            }
+        }
+
+        /// <summary>
         /// The unlock level of the stage with the lowest level id, which need not be the lowest
         /// unlock level among all stages.
         /// </summary>

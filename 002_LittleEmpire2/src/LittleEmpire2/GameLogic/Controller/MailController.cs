@@ -49,7 +49,7 @@ namespace LittleEmpire2.GameLogic.Controller
         {
             get
             {
-                return mailCollectionData.MailList;
+                return mailCollectionData.SystemMailList;
             }
         }
 
@@ -81,7 +81,18 @@ namespace LittleEmpire2.GameLogic.Controller
         {
             get
             {
-                return mailCollectionData.ServerMailList;
+                return mailCollectionData.BaseItemList;
+            }
+        }
+
+        /// <summary>
+        /// Every stored mail and report, sorted by id.
+        /// </summary>
+        public List<BaseItem> AllItems
+        {
+            get
+            {
+                return mailCollectionData.BaseItemList;
             }
         }
 
@@ -110,13 +121,13 @@ namespace LittleEmpire2.GameLogic.Controller
         private static void CompareMailList(List<BaseItem> localMailList, List<BaseItem> serverMailList, out List<BaseItem> newItemList, out List<BaseItem> mismatchedItemList, out List<BaseItem> redundantItemList)
         {
             // Find mail item on the server that is not contained locally (match ID). 
-            newItemList = serverMailList.Where(serverItem => !localMailList.Exists(localItem => localItem.ID == serverItem.ID)).ToList();
+            newItemList = serverMailList.Where(serverItem => !localMailList.Exists(localItem => localItem.Id == serverItem.Id)).ToList();
 
             // Find mail item on the server whose timestamp doesn't match the local item (match ID, but not timeStamp)
-            mismatchedItemList = serverMailList.Where(serverItem => localMailList.Exists(local => local.ID == serverItem.ID && !local.timeStamp.Equals(serverItem.timeStamp))).ToList();
+            mismatchedItemList = serverMailList.Where(serverItem => localMailList.Exists(local => local.Id == serverItem.Id && !local.Flags.Equals(serverItem.Flags))).ToList();
 
             // Find mail item contained locally, but not on the server. 
-            redundantItemList = localMailList.Where(localItem => !serverMailList.Exists(server => server.ID == localItem.ID)).ToList();
+            redundantItemList = localMailList.Where(localItem => !serverMailList.Exists(server => server.Id == localItem.Id)).ToList();
         }
         #endregion
 
@@ -126,14 +137,14 @@ namespace LittleEmpire2.GameLogic.Controller
         /// </summary>
         public bool HasUnreadMail()
         {
-            return mailCollectionData.MailList.Exists(item => item.isUnread == false) ||
+            return mailCollectionData.SystemMailList.Exists(item => item.isUnread == false) ||
                 mailCollectionData.AttackReportList.Exists(item => item.isUnread == false) ||
                 mailCollectionData.DefenseReportList.Exists(item => item.isUnread == false);
         }
 
         public int GetUnreadSysMailCount()
         {
-            return mailCollectionData.MailList.Count(item => item.isUnread == false);
+            return mailCollectionData.SystemMailList.Count(item => item.isUnread == false);
         }
 
         public int GetUnreadDefenseReportCount()
@@ -159,7 +170,7 @@ namespace LittleEmpire2.GameLogic.Controller
                     mailCollectionData = new MailCollection();
                 }
 
-                return mailCollectionData.serializableBuffer;
+                return mailCollectionData.Checksum;
             }
         }
 
@@ -170,13 +181,13 @@ namespace LittleEmpire2.GameLogic.Controller
         public void LoadDataFromStorage()
         {
             // Create a new mail collection when the data doesn't exist already
-            if (!File.Exists(StorageConfig.Instance.dataPath))
+            if (!File.Exists(StorageConfig.me.mailCollectionFilePath))
             {
                 mailCollectionData = new MailCollection();
             }
             else
             {
-                mailCollectionData = VersionedLoader.LoadVersionedObjectFromPath<MailCollection>(StorageConfig.Instance.dataPath);
+                mailCollectionData = VersionedLoader.LoadVersionedObjectFromPath<MailCollection>(StorageConfig.me.mailCollectionFilePath);
                 // When deserialization fails, create a new mail collection
                 if (mailCollectionData == null)
                 {
@@ -188,9 +199,9 @@ namespace LittleEmpire2.GameLogic.Controller
         public void StoreData()
         {
             // The user directory must exist before the versioned store writes to dataPath.
-            StorageConfig.Instance.CreateCurrentUserPathIfNone();
+            StorageConfig.me.CreateCurrentUserPathIfNone();
 
-            VersionedLoader.StoreVersionedObjectToPath(mailCollectionData, StorageConfig.Instance.dataPath);
+            VersionedLoader.StoreVersionedObjectToPath(mailCollectionData, StorageConfig.me.mailCollectionFilePath);
         }
 
         public void TriggerChangeEvent()
@@ -221,17 +232,17 @@ namespace LittleEmpire2.GameLogic.Controller
             List<BaseItem> newItemList, mismatchedItemList, unwantedItemList;
             // Compared against the last server list kept locally, not against the downloaded mail
             // items.
-            CompareMailList(mailCollectionData.ServerMailList, serverMailList, out newItemList, out mismatchedItemList, out unwantedItemList);
+            CompareMailList(mailCollectionData.BaseItemList, serverMailList, out newItemList, out mismatchedItemList, out unwantedItemList);
 
             DumpBaseItems("New Items: ", newItemList);
             DumpBaseItems("Unsynced Items: ", mismatchedItemList);
             DumpBaseItems("Unwanted Items: ", unwantedItemList);
             // Pull all new mail info from server
-            if (newItemList.Count > 0 && DataSysUser.Instance != null)
+            if (newItemList.Count > 0 && App.Instance.DataSysMgr.GetDataSys(DataSysID.User) != null)
             {
                 // Nothing changes locally yet, so nothing is stored here. The downloaded items are
                 // saved when OnDownloadMailResponse runs.
-                HttpMailSender.SendMailDownloadRequest(newItemList.Select(item => item.ID).ToList(), null);
+                HttpMailSender.SendMailDownloadRequest(newItemList.Select(item => item.Id).ToList(), null);
                 TriggerChangeEvent();
             }
 
@@ -248,7 +259,7 @@ namespace LittleEmpire2.GameLogic.Controller
             {
                 // IDs the server no longer lists are dropped locally, then the collection is
                 // saved.
-                mailCollectionData.RemoveItemSetOfIDs(unwantedItemList.ConvertAll(item => item.ID).ToList());
+                mailCollectionData.RemoveItemSetOfIDs(unwantedItemList.ConvertAll(item => item.Id).ToList());
                 StoreData();
                 TriggerChangeEvent();
             }
@@ -279,9 +290,9 @@ namespace LittleEmpire2.GameLogic.Controller
             builder.Append(prefix);
             for (int i = 0; i < itemList.Count - 1; i++)
             {
-                builder.Append("(" + itemList[i].ID + ", " + itemList[i].timeStamp + "), ");
+                builder.Append("(" + itemList[i].Id + ", " + itemList[i].Flags + "), ");
             }
-            if (itemList.Count > 0) builder.Append("(" + itemList[itemList.Count - 1].ID + ", " + itemList[itemList.Count - 1].timeStamp + ")");
+            if (itemList.Count > 0) builder.Append("(" + itemList[itemList.Count - 1].Id + ", " + itemList[itemList.Count - 1].Flags + ")");
             else builder.Append("[empty]");
             Logger.Log(builder);
         }

@@ -57,6 +57,24 @@ namespace LittleEmpire2.GameLogic.DataSystem
             m_newlyOpenInstanceID = null;
         }
 
+        /// <summary>
+        /// Id of the last campaign open to play: the one before the first locked campaign.
+        /// </summary>
+        public int maxChapterOpened
+        {
+            get
+            {
+                InstanceConfig conf = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(GetFirstLockedInstanceIndex() - 1);
+                return conf != null ? conf.gid : 0;
+            }
+        }
+
+        /// <summary>
+        /// Lets the campaign after maxChapterOpened open too; nothing sets it yet, since
+        /// maxChapterOpened already counts a newly opened campaign.
+        /// </summary>
+        public bool bNewNormalChapterOpened;
+
         public int sweepCoolDown
         {
             get { return m_sweepCoolDown; }
@@ -222,6 +240,45 @@ namespace LittleEmpire2.GameLogic.DataSystem
             {
                 // Aggregate without a seed throws on an instance with no levels.
                 return inst.Level.Values.Select(x => GetLevelRank(x.levelId)).Aggregate((a, b) => a + b);
+            }
+        }
+
+        /// <summary>
+        /// Id of the last campaign, in id order, whose stages are all finished; 0 while none is.
+        /// </summary>
+        public int CurrentInstanceID
+        {
+            get
+            {
+                // the first level not finished, as in GetFirstLockedInstanceIndex
+                int firstUnfinishedID = (int)lastFinishedLevelID + (lastFinished ? 1 : 0);
+                int ret = 0;
+                for (int i = 0; i < App.Instance.configMgr.InstanceConfigManager.GetInstanceCount(); i++)
+                {
+                    InstanceConfig conf = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(i);
+                    if (conf.maxLevelId >= firstUnfinishedID)
+                        break;
+                    ret = conf.gid;
+                }
+                return ret;
+            }
+        }
+
+        /// <summary>
+        /// True when every star chest of CurrentInstanceID has been withdrawn.
+        /// </summary>
+        public bool HasWithdrawnCurrInstRewards
+        {
+            get
+            {
+                int instanceID = CurrentInstanceID;
+                InstanceChestConfig chestConfig = App.Instance.configMgr.chestConfigManager.chestDict[instanceID];
+                for (int i = 0; i < chestConfig.reward.Count; i++)
+                {
+                    if (!IsStarChestWithdrawn(instanceID, i))
+                        return false;
+                }
+                return true;
             }
         }
 

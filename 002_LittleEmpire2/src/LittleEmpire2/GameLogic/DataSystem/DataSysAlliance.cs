@@ -189,5 +189,15 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         public static string chiefName;
         public static string chiefPicUrl;
+
+        // alliance lists from the last rank / random refresh replies
+        public static List<PBViewAllianceSimple> DataAllianceByRank = new List<PBViewAllianceSimple>();
+        public static List<PBViewAllianceSimple> DataAllianceByRandom = new List<PBViewAllianceSimple>();
+
+        // the alliance being created: name and announcement from the create screen, emblem parts
+        // from the icon screen, sent together in one create request
+        public static string allianceName;
+        public static string announcement;
+        public static List<int> iconID = new List<int>();
     }
 }

@@ -31,6 +31,19 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public static int curBattleCellCol;
 
         public static Vector3 battleOriginPos;
+        /// <summary>
+        /// Corner of the enemy board; its columns run toward +x.
+        /// </summary>
+        public static Vector3 EnemyOrigin;
+
+        /// <summary>
+        /// The usable part of the player's board, read from the user level config when a battle
+        /// starts: columns MIN_COL to MAX_COL-1 and rows MIN_ROW to MAX_ROW-1.
+        /// </summary>
+        public static int MIN_COL = 0;
+        public static int MAX_COL = columnCountToPlace;
+        public static int MIN_ROW = 0;
+        public static int MAX_ROW = rowCountToPlace;
         /// <summary> 战斗场景格子vector信息</summary>
         public static Vector3 vectorPartition;
         public static float deltaPiece_x;

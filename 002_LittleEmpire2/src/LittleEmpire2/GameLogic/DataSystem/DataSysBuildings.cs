@@ -26,6 +26,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         public List<PBViewBuilding> buildingList = new List<PBViewBuilding>();
 
+        /// <summary>
+        /// Buildings of the player being visited; ViewOtherState shows them as remote buildings.
+        /// </summary>
+        public List<PBViewBuilding> mThisBuildings = new List<PBViewBuilding>();
+
         public Dictionary<string, UnityEngine.Vector3> uiPositionMap = new Dictionary<string, UnityEngine.Vector3>();
 
         public List<LogicObj> buildingsToBox = new List<LogicObj>();

@@ -41,6 +41,17 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
 		public Dictionary<long, BlackListInfo> BlackList = new Dictionary<long, BlackListInfo>();
 
+		/// <summary>
+		/// Kind of the user being visited (0, 1 or 2); the visit screen reads it to pick its buttons.
+		/// </summary>
+		public int UserinfoTyep;
+
+		/// <summary>
+		/// Read by the visit screen: while it is not 0, the visited buildings are shown as not
+		/// helpable.
+		/// </summary>
+		public int helpTimesRemain;
+
 		public DataSysFriends(int id)
 			: base(id)
 		{

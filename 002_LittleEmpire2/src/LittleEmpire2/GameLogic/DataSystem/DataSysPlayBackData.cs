@@ -25,6 +25,49 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public static VALRORIO.Data.PlaybackData mAllianceDefanceHistoryPlayback = null;
         public static List<int> mAllianceLevel = new List<int>();
         public static List<long> mAllianceFightTime = new List<long>();
+
+        /// <summary>
+        /// The enemy armies the server sends with a prepare reply (adventure level, raid, terrain
+        /// expansion); a prepare request clears its own before it is sent.
+        /// </summary>
+        public static VALRORIO.Data.PlaybackData AdventureInstancePlayBackData = null;
+        public static VALRORIO.Data.PlaybackData RaidInstancePlayBackData = null;
+        public static VALRORIO.Data.PlaybackData ExpandInstancePlayBackData = null;
+
+        /// <summary>
+        /// The playbacks of the last fights: arena and loot fights as the server played them,
+        /// adventure, raid and expansion fights as played here and sent with the fight request.
+        /// </summary>
+        public static VALRORIO.Data.PlaybackData CACHE_ArenaInstancePlayBackData = null;
+        public static VALRORIO.Data.PlaybackData CACHE_LootInstancePlayBackData = null;
+        public static VALRORIO.Data.PlaybackData CACHE_AdventureInstancePlayBackData = null;
+        public static VALRORIO.Data.PlaybackData CACHE_RaidInstancePlayBackData = null;
+        public static VALRORIO.Data.PlaybackData CACHE_ExpandInstancePlayBackData = null;
+
+        /// <summary>
+        /// The heroes of the last fight, four values each: hero id, item id, x, y.
+        /// </summary>
+        public static List<long> CACHE_PlayBackGFormations = new List<long>();
+
+        /// <summary>
+        /// The adventure level of the current challenge, set when its prepare request is sent.
+        /// </summary>
+        public static int instanceId = 0;
+
+        /// <summary>
+        /// The loot list chosen last (the fragment sent with the loot list and loot requests).
+        /// </summary>
+        public static int cityId = 0;
+
+        /// <summary>
+        /// The hero stars of the last arena fight, as the server sent them.
+        /// </summary>
+        public static List<int> HeroStar = new List<int>();
+
+        /// <summary>
+        /// Artifacts of the last loot fight; cleared when a loot fight reply arrives.
+        /// </summary>
+        public static List<int> artifactList = new List<int>();
         private string mFilePath;
         private com.zenmera.highlord.ProtobufSerializer mSerializer = new com.zenmera.highlord.ProtobufSerializer();
 

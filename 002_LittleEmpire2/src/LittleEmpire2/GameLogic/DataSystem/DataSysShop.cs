@@ -28,6 +28,12 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public float mTime = -100;
 
+        /// <summary>
+        /// Set when the day's refresh count has changed; the mystery shop then asks for an
+        /// automatic refresh when it is opened.
+        /// </summary>
+        public bool refreshTimesChange;
+
         public DataSysShop(int pInID)
             : base(pInID)
         { }

@@ -91,6 +91,15 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// building类型
         /// </summary>
         public int mType;
+        /// <summary>
+        /// 每个兵占用人口
+        /// </summary>
+        public int mUseUnit;
+        /// <summary>
+        /// 每个兵花费金币
+        /// </summary>
+        public int mGoldCost;
+        public float mTrainBillingSeconds;
     }
 
     /// <summary>
@@ -116,6 +125,10 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// 收兵的UUID
         /// </summary>
         public long mSoldierHarvestUUID;
+        /// <summary>
+        /// 当前征召界面的建筑serverId (mDefaultDic的key)
+        /// </summary>
+        public long mCurrBuildingInstanceId;
         public DataSysSoldierRecruitment(int pInID)
             : base(pInID)
         {

@@ -47,6 +47,14 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public bool syncFlag;
         public float recoverTimer;
 
+        /// <summary>
+        /// The city level before the last sync (-1 until the first one) and whether a sync raised
+        /// it; the enlarge progress before the last sync.
+        /// </summary>
+        public int oldCityLevel = -1;
+        public bool isCityLevelUp;
+        public int oldCityEnlargeProgress;
+
         public static int warAvoidLeftTime;
         public DateTime warAvoidSyncTime;
 
@@ -351,7 +359,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 {
                     TaskInfo info = new TaskInfo();
                     info.mainTask = task;
-                    info.trackState = 1;
+                    info.type = 1;
                     // New tasks start with status 1.
                     taskSys.mainTaskList.Add((long)task.taskGid, info);
                 }

@@ -11,6 +11,10 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public PBViewUserTask mainTask;
         public PBViewUserDailyTask dailyTask;
         /// <summary>
+        /// 1 for a main task, 2 for a daily task.
+        /// </summary>
+        public int type;
+        /// <summary>
         /// -1 is the starting track state before any other value is set.
         /// </summary>
         public int trackState = -1;

@@ -12,6 +12,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public bool online;
         /// <summary> 竞技场对手信息</summary>
         public PBViewPVPOpponent opponent;
+        /// <summary> 是否是玩家自己的排名</summary>
+        public bool isSelf;
     }
 
     /// <summary>

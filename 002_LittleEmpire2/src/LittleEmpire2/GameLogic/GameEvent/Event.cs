@@ -54,6 +54,23 @@ namespace LittleEmpire2.GameLogic.GameEvent
         public int Count;
         public int SoldierType;
         public bool Handled;
+        /// <summary>
+        /// True for a hero just recruited at the tavern rather than harvested from a building.
+        /// </summary>
+        public bool isRecruit;
+        /// <summary>
+        /// True when the soldiers were finished at once by a speed-up.
+        /// </summary>
+        public bool isSpeedUp;
+
+        /// <summary>
+        /// True when the soldiers wait at their building until its SoldierGoEvent: a recruit or a
+        /// speed-up harvest.
+        /// </summary>
+        public bool isBuilt
+        {
+            get { return isRecruit || isSpeedUp; }
+        }
 
         public HarvestSoldierEvent(int soldierType, int count, long objId)
             : base("HarvestSoldier")

@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
             if (cityStateParam != null)
             {
-                int ActiveLevelID = cityStateParam.ActiveLevelID;
+                int ActiveLevelID = cityStateParam.section;
                 // Only positive ids are looked up. Zero or a negative id falls through to the
                 // locked-instance fallback.
                 if (ActiveLevelID > 0)
@@ -57,12 +57,12 @@ namespace LittleEmpire2.GameLogic.GameState
 
                     if (instanceCfg != null)
                     {
-                        Logger.Log("Active Instance: " + instanceCfg.activeLevelID);
+                        Logger.Log("Active Instance: " + instanceCfg.instanceId);
                         needJump = false;
                         validInstance = true;
                         // The stored id is the config's activeLevelID, not the id that was passed
                         // in.
-                        instanceId = instanceCfg.activeLevelID;
+                        instanceId = instanceCfg.instanceId;
                     }
                     else
                     {
@@ -94,7 +94,7 @@ namespace LittleEmpire2.GameLogic.GameState
             }
 
             // The flag is cleared before the level info frame is activated.
-            AdventureLevelInfoFrameWrapper.needNewInfoFrame = false;
+            AdventureLevelInfoFrameWrapper.m_BattleFlag = false;
             // Show the level info panel
             App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AdventureLevelInfo);
         }

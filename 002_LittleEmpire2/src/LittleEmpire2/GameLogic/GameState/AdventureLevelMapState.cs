@@ -17,7 +17,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		{
 			// Clears the town operations and town map before the level map takes over.
 			App.Instance.LogicSceneMgr.SetOpMgr(null);
-			App.Instance.LogicSceneMgr.PlayerContext.TownMap = null;
+			App.Instance.LogicSceneMgr.MapCleared = true;
 
 			// First() throws if no LevelNode in the scene is marked as the root, so the map scene
 			// must contain exactly one root to rely on.

@@ -71,6 +71,7 @@ namespace LittleEmpire2.GameLogic.GameState
         public static InstanceLevelConfig instanceConf = null;
         public static int rank = 0;
         public static int chance = 0;
+        public static int raidType = 0;
         public static EventInstanceLevelConfig raidInstanceConf = null;
         // Background objects
         public GameObject freezingAll;
@@ -132,6 +133,14 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public static float battleSpeedUp = 1.0f;
 
+        /// <summary>
+        /// The factor the battle's effect timers scale Time.deltaTime by: the current speed-up.
+        /// </summary>
+        public static float TimeScaleFactor
+        {
+            get { return battleSpeedUp; }
+        }
+
         public static void EnterBattle(EBattleType type, bool bIsNew = false, bool bSkip = false)
         {
             // bIsNew makes loading end with the start movie instead of the battle panel; bSkip is
@@ -166,7 +175,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 DataSysUser datasysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
                 // The expand config is looked up for the next city level and the current enlarge
                 // progress; GetCurrentSceneColorIndex uses the same key.
-                var enlargeConf = App.Instance.configMgr.GetEnlargeInstanceConf((int)datasysUser.userData.cityLevel + 1, (int)datasysUser.userData.enlargeProgress);
+                var enlargeConf = App.Instance.configMgr.GetEnlargeInstanceConf((int)datasysUser.user.cityLevel + 1, (int)datasysUser.user.enlargeProgress);
                 sceneName = enlargeConf.scene;
             }
             else if (battleType == EBattleType.eInstance)
@@ -196,7 +205,7 @@ namespace LittleEmpire2.GameLogic.GameState
             else if (battleType == EBattleType.eExpand)
             {
                 DataSysUser datasysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-                var enlargeConf         = App.Instance.configMgr.GetEnlargeInstanceConf((int)datasysUser.userData.cityLevel + 1, (int)datasysUser.userData.enlargeProgress);
+                var enlargeConf         = App.Instance.configMgr.GetEnlargeInstanceConf((int)datasysUser.user.cityLevel + 1, (int)datasysUser.user.enlargeProgress);
                 index                   = enlargeConf.sceneColor;
             }
             else if (battleType == EBattleType.eInstance)
@@ -252,7 +261,7 @@ namespace LittleEmpire2.GameLogic.GameState
             InitCamera();
 
             Battle3DStateParam battleParam = param as Battle3DStateParam;
-            ChangeColorIndex(battleParam.index);
+            ChangeColorIndex(battleParam.missionID);
 
             OperationMgr op = new EmbattleOperation();
             App.Instance.LogicSceneMgr.SetOpMgr(op);
@@ -268,14 +277,14 @@ namespace LittleEmpire2.GameLogic.GameState
         void LaunchStartMovie()
         {
             ScenarioFrame scenarioFrame     = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Scenario) as ScenarioFrame;
-            scenarioFrame.m_activeScenario  = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.PLAY_BACK_KEY, 1);
+            scenarioFrame.m_config          = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.instanceId, 1);
             m_nextMoveTime                  = 1.0f;
         }
 
         public void LaunchEndMovie()
         {
             ScenarioFrame scenarioFrame     = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Scenario) as ScenarioFrame;
-            scenarioFrame.m_activeScenario  = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.PLAY_BACK_KEY, 2);
+            scenarioFrame.m_config          = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.instanceId, 2);
 
             App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BattleMain, false);
 
@@ -316,12 +325,12 @@ namespace LittleEmpire2.GameLogic.GameState
         public void ReSetBattleAreaSize()
         {
             DataSysUser datasysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-            var userLevelConf = App.Instance.configMgr.GetUserLevelConf((int)datasysUser.userData.level);
+            var userLevelConf = App.Instance.configMgr.GetUserLevelConf((int)datasysUser.user.level);
            
-            DataSysBattleGrid.verticalRectBegin = userLevelConf.battleRightTopY;
-            DataSysBattleGrid.horizontalRectBegin = userLevelConf.battleRightTopX;
-            DataSysBattleGrid.horizontalRectEnd = userLevelConf.battleLeftDownY;
-            DataSysBattleGrid.verticalRectEnd = userLevelConf.battleLeftDownX;
+            DataSysBattleGrid.MIN_ROW = userLevelConf.battleRightTopY;
+            DataSysBattleGrid.MIN_COL = userLevelConf.battleRightTopX;
+            DataSysBattleGrid.MAX_ROW = userLevelConf.battleLeftDownY;
+            DataSysBattleGrid.MAX_COL = userLevelConf.battleLeftDownX;
 
         }
 
@@ -404,7 +413,7 @@ namespace LittleEmpire2.GameLogic.GameState
                         // isPaused holds the bSkip flag from EnterBattle. A win in that mode plays
                         // the end movie, and the result frame opens afterwards from
                         // EndSceneMovieOver.
-                        if (isPaused && manager.result.win)
+                        if (isPaused && manager.result.Win)
                         {
                             battleState = EBattleState.eIdle;
                             LaunchEndMovie();
@@ -484,7 +493,7 @@ namespace LittleEmpire2.GameLogic.GameState
             DataSysCharacter characterDataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Character) as DataSysCharacter;
             characterDataSys.ClearSoldierData();
 
-            foreach (int character_id in BattleMainFrame.carriedDic.Keys)
+            foreach (int character_id in BattleMainFrame.CarriedWarrior.Keys)
             {
                 CharacterData data = new CharacterData(character_id);
                 characterDataSys.AddSoldierData(data);
@@ -534,7 +543,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // origin becomes (-5.58, 0, 1.86); after the half-cell offset the board root is at
             // (-5.89, 0, 1.55).
             anchor.x -= 4.96f;
-            DataSysBattleGrid.MyOrigin = anchor;
+            DataSysBattleGrid.battleOriginPos = anchor;
 
             anchor -= offset;
             backBattleGround.transform.position = anchor;
@@ -564,12 +573,12 @@ namespace LittleEmpire2.GameLogic.GameState
                     // lookups by index stay valid for all 60 cells.
                     DataSysBattleGrid grid = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleGrid) as DataSysBattleGrid;
                     BattleGridData gridData = grid.GetGridData(i, j);
-                    gridData.allyGridObj = clone;
+                    gridData.go = clone;
                     clone.tag = "BattleGrid";
 
                     // Cells outside the rectangle that ReSetBattleAreaSize read from the user
                     // level config are hidden but stay in the grid data.
-                    if (i < DataSysBattleGrid.horizontalRectBegin || i >= DataSysBattleGrid.verticalRectEnd || j < DataSysBattleGrid.verticalRectBegin || j >= DataSysBattleGrid.horizontalRectEnd)
+                    if (i < DataSysBattleGrid.MIN_COL || i >= DataSysBattleGrid.MAX_COL || j < DataSysBattleGrid.MIN_ROW || j >= DataSysBattleGrid.MAX_ROW)
                     {
                         clone.SetActive(false);
                     }
@@ -693,8 +702,8 @@ namespace LittleEmpire2.GameLogic.GameState
             mainCameraComponent.cullingMask ^= 1 << UnityEngine.LayerMask.NameToLayer("GUI");
             mainCameraComponent.cullingMask ^= 1 << UnityEngine.LayerMask.NameToLayer("SceneSwitching");
             mainCameraComponent.cullingMask ^= 1 << UnityEngine.LayerMask.NameToLayer("Newbieguide");
-            mainCameraComponent.cullingMask ^= 1 << BattleObserveCamAI.PostEffectLayerArmy;
-            mainCameraComponent.cullingMask ^= 1 << BattleObserveCamAI.PostEffectLayerEffect;
+            mainCameraComponent.cullingMask ^= 1 << BattleObserveCamAI.freezingLayer;
+            mainCameraComponent.cullingMask ^= 1 << BattleObserveCamAI.freezing2Layer;
             mainCameraComponent.nearClipPlane = 0.3f;
             mainCameraComponent.farClipPlane = 15000;
 
@@ -730,7 +739,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 if (battleType == EBattleType.eInstance)
                 {
                     DataSysAdventure sysAdventure = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
-                    int firstChapterLevelOrder = sysAdventure.GetLevelRank(instanceConf.chapter);
+                    int firstChapterLevelOrder = sysAdventure.GetLevelRank(instanceConf.levelId);
 
                     // Early chapter levels, and instance levels with type 0, open on the player's
                     // army; later ones open on the enemy.
@@ -756,10 +765,10 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 CameraMoveTo(EBattleCameraMoveType.eNormal, false);
                 NormalCamAIParam normalParam    = new NormalCamAIParam();
-                normalParam.m_pos               = mainCamera.transform.position;
-                normalParam.m_rot               = mainCamera.transform.rotation;
-                normalParam.m_near              = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
-                normalParam.m_far               = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
+                normalParam.CamPos              = mainCamera.transform.position;
+                normalParam.CamRot              = mainCamera.transform.rotation;
+                normalParam.CamNear             = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
+                normalParam.CamFar              = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
                 normalParam.m_zoomDuration = 0.1f;
                 App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI((int)CamAID.NormalCamAID, normalParam);
             }
@@ -861,9 +870,9 @@ namespace LittleEmpire2.GameLogic.GameState
             else if (type == EBattleCameraMoveType.eViewMyArmy)
             {
 
-                // EmbattleOperation.change records which side is in view: false for the player's
+                // EmbattleOperation.bShowInfo records which side is in view: false for the player's
                 // army, true for the enemy. SwithViewBattle relies on this flag.
-                LittleEmpire2.GameLogic.Operation.EmbattleOperation.change = false;
+                LittleEmpire2.GameLogic.Operation.EmbattleOperation.bShowInfo = false;
                 if (bMove)
                 {
                     // The side views shift the camera by 4.96 + 3.5 = 8.46 along x, onto the
@@ -878,7 +887,7 @@ namespace LittleEmpire2.GameLogic.GameState
             }
             else if (type == EBattleCameraMoveType.eViewEnemy)
             {
-                LittleEmpire2.GameLogic.Operation.EmbattleOperation.change = true;
+                LittleEmpire2.GameLogic.Operation.EmbattleOperation.bShowInfo = true;
                 if (bMove)
                 {
                     mainCameraPath.MoveTo(cameraOriginalPos + (4.96f + cameraMoveDistance) * Vector3.right, 1.5f, type);
@@ -898,19 +907,19 @@ namespace LittleEmpire2.GameLogic.GameState
             var mainCameraPath = mainCamera.GetComponent<BattleCameraPath>();
             // The camera moves only when the requested side differs from the current one, so
             // repeated presses do nothing.
-            if (EmbattleOperation.change && type == EBattleCameraMoveType.eViewMyArmy)
+            if (EmbattleOperation.bShowInfo && type == EBattleCameraMoveType.eViewMyArmy)
             {
                 
-                    EmbattleOperation.change = false;
+                    EmbattleOperation.bShowInfo = false;
                     mainCameraPath.MoveTo(cameraOriginalPos - (4.96f + cameraMoveDistance) * Vector3.right, 1.5f, type);
-                    BattleMainFrame.BattleMainFrame_Instance.CallWapperFunction("ShowSoldierPanel", true);
+                    BattleMainFrame.BattleMainFrameSelf.CallWapperFunction("ShowSoldierPanel", true);
                 
             }
-            else if (!EmbattleOperation.change && type == EBattleCameraMoveType.eViewEnemy)
+            else if (!EmbattleOperation.bShowInfo && type == EBattleCameraMoveType.eViewEnemy)
             {
-                EmbattleOperation.change = true;
+                EmbattleOperation.bShowInfo = true;
                 mainCameraPath.MoveTo(cameraOriginalPos + (4.96f + cameraMoveDistance) * Vector3.right, 1.5f, type);
-                BattleMainFrame.BattleMainFrame_Instance.CallWapperFunction("ShowSoldierPanel", false);
+                BattleMainFrame.BattleMainFrameSelf.CallWapperFunction("ShowSoldierPanel", false);
 
             }
         }
@@ -935,10 +944,10 @@ namespace LittleEmpire2.GameLogic.GameState
                 // once the run-in timer expires.
                 WarriorRunToTherePosition();
                 NormalCamAIParam normalParam    = new NormalCamAIParam();
-                normalParam.m_pos               = mainCamera.transform.position;
-                normalParam.m_rot               = mainCamera.transform.rotation;
-                normalParam.m_near              = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
-                normalParam.m_far               = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
+                normalParam.CamPos              = mainCamera.transform.position;
+                normalParam.CamRot              = mainCamera.transform.rotation;
+                normalParam.CamNear             = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
+                normalParam.CamFar              = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
                 normalParam.m_zoomDuration      = 0.1f;
                 App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI((int)CamAID.NormalCamAID, normalParam);
             }
@@ -965,26 +974,26 @@ namespace LittleEmpire2.GameLogic.GameState
             foreach (var element in formation)
             {
                 PBWarriorConf warriorConf;
-                if (DataSysUser.IsHero(element.charID.itemID))
+                if (DataSysUser.IsHero(element.CharacterIds.heroId))
                 {
-                    warriorConf = App.Instance.configMgr.GetHeroConf(element.charID.heroGID);
+                    warriorConf = App.Instance.configMgr.GetHeroConf(element.CharacterIds.soldierId);
                 }
                 else
                 {
-                    warriorConf = App.Instance.configMgr.GetWarriorConf(element.charID.itemID, 0);
+                    warriorConf = App.Instance.configMgr.GetWarriorConf(element.CharacterIds.heroId, 0);
                 }
 
                 // HaveThisWarrior reads selectedCharacterIDs, so it is set for each element before
                 // the check and cleared after the loop.
-                DataSysCharacter.selectedCharacterIDs = new SelectCharacterIDs(element.charID);
+                DataSysCharacter.SelectedCharacterId = new SelectCharacterIDs(element.CharacterIds);
                 // Formation entries for warriors the player no longer has are skipped.
-                if (!BattleMainFrame.HaveThisWarrior(DataSysCharacter.selectedCharacterIDs))
+                if (!BattleMainFrame.HaveThisWarrior(DataSysCharacter.SelectedCharacterId))
                 {
                     continue;
                 }
 
                 float showRate = 1f;
-                PBViewHero findHero = warriorSys.GetHero(element.charID.heroGID);
+                PBViewHero findHero = warriorSys.GetHero(element.CharacterIds.soldierId);
                 if (findHero != null)
                 {
                     // Heroes holding this skill in any of the four slots are shown at 1.3 times
@@ -997,10 +1006,10 @@ namespace LittleEmpire2.GameLogic.GameState
                         showRate = 1f;
                     }
                 }
-                (App.Instance.LogicSceneMgr.OpMgr as LittleEmpire2.GameLogic.Operation.EmbattleOperation).PutWarriorOnGrid(element.pos_x, element.pos_y, warriorConf, null, showRate);
+                (App.Instance.LogicSceneMgr.OpMgr as LittleEmpire2.GameLogic.Operation.EmbattleOperation).PutWarriorOnGrid(element.GridX, element.GridY, warriorConf, null, showRate);
             }
 
-            DataSysCharacter.selectedCharacterIDs.Clear();
+            DataSysCharacter.SelectedCharacterId.Clear();
         }
 
         public void LoadRandomFormation()
@@ -1010,16 +1019,16 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public void ClearFormation()
         {
-            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.TempWarrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach(LogicObj obj in warriors)
             {
                 CharacterDataComp charComp  = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                 // Only the player's temp warriors are removed; enemy previews from a playback stay
                 // on the board.
-                if(charComp.isMyArmy)
+                if(charComp.isInBattle)
                 {
                     charComp.SetGridsActive(false);
-                    App.Instance.LogicSceneMgr.DestroyLogicObj(obj.logicId);
+                    App.Instance.LogicSceneMgr.DestroyLogicObj(obj.UnitID);
                 }
             }
             BattleMainFrame.InitCarryedWarroirDic(true);
@@ -1042,7 +1051,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 battleSpeedUp = 1;
             }
 
-            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.WarriorType);
             foreach(LogicObj obj in warriors)
             {
                 AnimationComp animComp  = obj.GetComp((int)LogicObjCompID.Animation) as AnimationComp;
@@ -1062,13 +1071,13 @@ namespace LittleEmpire2.GameLogic.GameState
 
             // Instance fights go back to the chapter map when buildingState is 0; other cases, and
             // every other listed type, go back to the city.
-            if (battleType == EBattleType.eInstance && BuildingState.buildingState == 0)
+            if (battleType == EBattleType.eInstance && BuildingState.s_fristID == 0)
             {
-                App.Instance.GameStateMgr.PushWaitingState((int)GameStateID.AdventureChapter, new AdventureChapterStateParam(instanceConf.chapter));
+                App.Instance.GameStateMgr.PushWaitingState((int)GameStateID.AdventureChapter, new AdventureChapterStateParam(instanceConf.levelId));
                 LoadingStateParam para = new LoadingStateParam("InstanceChapterSelectScene", true);
                 App.Instance.GameStateMgr.SwitchTo((int)GameStateID.Loading, para);
             }
-            else if (BuildingState.buildingState != 0 || battleType == EBattleType.eExpand || battleType == EBattleType.eBattleReport || battleType == EBattleType.eArena || battleType == EBattleType.eLoot||battleType == EBattleType.eRaidInstance)
+            else if (BuildingState.s_fristID != 0 || battleType == EBattleType.eExpand || battleType == EBattleType.eBattleReport || battleType == EBattleType.eArena || battleType == EBattleType.eLoot||battleType == EBattleType.eRaidInstance)
             {
                 App.Instance.GameStateMgr.PushWaitingState((int)GameStateID.Building, new BuildingStateParam());
                 LoadingStateParam para = new LoadingStateParam("zhucheng", true);
@@ -1159,12 +1168,12 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void ClearAllTempWarriors()
         {
-            App.Instance.LogicSceneMgr.ClearLogicObjsByType((int)LogicObjTypeId.TempWarrior, true);
+            App.Instance.LogicSceneMgr.ClearLogicObjsByType(LogicObjTypeID.SoldierType, true);
         }
 
         public void FreezingAllInvokeFunction(bool freezing)
         {
-            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.WarriorType);
             foreach(LogicObj obj in warriors)
             {
                 EffectComp effectComp   = obj.GetComp((int)LogicObjCompID.Effect) as EffectComp;
@@ -1174,7 +1183,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 }
             }
 
-            List<LogicObj> magics   = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.Magic);
+            List<LogicObj> magics   = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.EffectType);
             foreach (LogicObj obj in magics)
             {
                 EffectComp effectComp = obj.GetComp((int)LogicObjCompID.Effect) as EffectComp;
@@ -1231,11 +1240,11 @@ namespace LittleEmpire2.GameLogic.GameState
 
         bool IsOnWallDead()
         {
-            if (leftHero != null && leftHero.ifDead)
+            if (leftHero != null && leftHero.IsDead)
             {
                 return true;
             }
-            else if (rightHero != null && rightHero.ifDead)
+            else if (rightHero != null && rightHero.IsDead)
             {
                 return true;
             }
@@ -1266,11 +1275,11 @@ namespace LittleEmpire2.GameLogic.GameState
             BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
             
 
-            mainFrame.CallWapperFunction("FinishBattle", manager.result.win);
+            mainFrame.CallWapperFunction("FinishBattle", manager.result.Win);
 
             // Animation speed is reset to 1 so the result screen is not played at the battle
             // speed-up.
-            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.WarriorType);
             foreach(LogicObj obj in warriors)
             {
                 AnimationComp animComp  = obj.GetComp((int)LogicObjCompID.Animation) as AnimationComp;
@@ -1301,7 +1310,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     PlaybackData data = PlaybackUtils.Encode(manager.GetPlayback());
                     DataSysPlayBackData.CACHE_ExpandInstancePlayBackData = data;
                     SavePlayBack();
-                    Http_Building_Sender.ExpandTerrainFightRequest(data, manager.result.win);
+                    Http_Building_Sender.ExpandTerrainFightRequest(data, manager.result.Win);
                     // battleIsOver stays false until the server reply sets it; Update shows the
                     // network wait until then.
                     battleIsOver = false;
@@ -1312,7 +1321,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     PlaybackData data = PlaybackUtils.Encode(manager.GetPlayback());
                     DataSysPlayBackData.CACHE_AdventureInstancePlayBackData = data;
                     SavePlayBack();
-                    HttpBattleSender.InstanceFightRequest(data, manager.result.win);
+                    HttpBattleSender.InstanceFightRequest(data, manager.result.Win);
                     battleIsOver = false;
                     battleState = EBattleState.eResult;
                 }
@@ -1321,7 +1330,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     PlaybackData data = PlaybackUtils.Encode(manager.GetPlayback());
                     DataSysPlayBackData.CACHE_RaidInstancePlayBackData = data;
                     SavePlayBack();
-                    HttpBattleSender.RaidInstanceFightRequest(data, manager.result.win);
+                    HttpBattleSender.RaidInstanceFightRequest(data, manager.result.Win);
                     battleIsOver = false;
                     battleState = EBattleState.eResult;
                 }
@@ -1351,7 +1360,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
             // If the left army has passClass, the left door is the one that explodes; otherwise
             // the right one does.
-            if (manager.leftArmy.passClass)
+            if (manager.leftArmy.IsLost)
             {
                 hittedDoor = leftDoor;
                 if (null != hittedleftDoor)
@@ -1389,7 +1398,7 @@ namespace LittleEmpire2.GameLogic.GameState
             prefabSetting.FadeOutSpeed      = 0.5f;
 
             // 爆炸声音
-            App.Instance.SoundMgr.Play("boom", false, false, 1f);
+            App.Instance.SoundMgr.Play("boom", 1f, false);
         }
 
         /// <summary>
@@ -1424,12 +1433,12 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void ClearWeapons()
         {
-            App.Instance.LogicSceneMgr.ClearLogicObjsByType((int)LogicObjTypeId.Magic, true);
+            App.Instance.LogicSceneMgr.ClearLogicObjsByType(LogicObjTypeID.EffectType, true);
         }
 
         bool TryToCreateWarriorByOldRes(VALRORIO.Warrior warrior)
         {
-            List<LogicObj> listObj = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.TempWarrior);
+            List<LogicObj> listObj = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach (LogicObj obj in listObj)
             {
                 CharacterDataComp charComp = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
@@ -1438,9 +1447,9 @@ namespace LittleEmpire2.GameLogic.GameState
                     // A temp warrior on the same side and grid position is reused, so the model
                     // already shown during setup becomes the fighting unit instead of being loaded
                     // again.
-                    if (charComp.isMyArmy == warrior.isVS)
+                    if (charComp.isInBattle == warrior.IsOpposite)
                     {
-                        if (charComp.pos.x == warrior.posPoint.x && charComp.pos.y == warrior.posPoint.y)
+                        if (charComp.gridRect.m_x == warrior.inf_.origineX && charComp.gridRect.m_y == warrior.inf_.origineY)
                         {
                             LogicObjFactory.CreateWarroirByTempWarroir(obj, warrior);
                             return true;
@@ -1455,7 +1464,7 @@ namespace LittleEmpire2.GameLogic.GameState
         public bool WarriorIsLeftSide(VALRORIO.Warrior war)
         {
             // A warrior is on the left when its isVS differs from manager.vs.
-            if((!manager.vs && war.isVS) || (manager.vs && !war.isVS))
+            if((!manager.vs && war.IsOpposite) || (manager.vs && !war.IsOpposite))
             {
                 return true;
             }
@@ -1464,7 +1473,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void OnAddWarrior(VALRORIO.Warrior warrior)
         {
-            if (!warrior.isWall)
+            if (!warrior.IsBase)
             {
                 if (!TryToCreateWarriorByOldRes(warrior))
                 {
@@ -1475,53 +1484,53 @@ namespace LittleEmpire2.GameLogic.GameState
             else
             {
                 // A wall with isVS is placed at the left door, otherwise at the right door.
-                LogicObjFactory.CreateWall(SysUtil.CreateGUID(), warrior, warrior.isVS? leftDoor.transform.position : rightDoor.transform.position);
+                LogicObjFactory.CreateWall(SysUtil.CreateGUID(), warrior, warrior.IsOpposite? leftDoor.transform.position : rightDoor.transform.position);
             }
 
             // Only heroes on the isVS side are added to the battle UI. Depending on whether the UI
             // wrapper exists yet, the call is queued through CallWapperFunction or made directly.
-            if (warrior.isHero)
+            if (warrior.IsHero)
             {
-                if (warrior.isVS)
+                if (warrior.IsOpposite)
                 {
                     BattleMainFrame mainFrame   = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
-                    if (null == mainFrame.gameObjMainWappwer)
+                    if (null == mainFrame.RootObject)
                     {
                         mainFrame.CallWapperFunction("AddHero", warrior);
                     }
                     else
                     {
-                        mainFrame.gameObjMainWappwer.GetComponent<BattleMainFrameWapper>().AddHero(warrior);
+                        mainFrame.RootObject.GetComponent<BattleMainFrameWapper>().AddHero(warrior);
                     }
                 }
             }
-            else if (warrior.isWall)
+            else if (warrior.IsBase)
             {
                 BattleMainFrame mainFrame   = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
-                if (warrior.isVS)
+                if (warrior.IsOpposite)
                 {
                     // leftHero and rightHero hold the wall warriors; IsOnWallDead reads their
                     // ifDead.
                     leftHero                = warrior;
-                    if (null == mainFrame.gameObjMainWappwer)
+                    if (null == mainFrame.RootObject)
                     {
                         mainFrame.CallWapperFunction("InitLeftWall", warrior);
                     }
                     else
                     {
-                        mainFrame.gameObjMainWappwer.GetComponent<BattleMainFrameWapper>().InitLeftWall(warrior);
+                        mainFrame.RootObject.GetComponent<BattleMainFrameWapper>().InitLeftWall(warrior);
                     }
                 }
                 else
                 {
                     rightHero               = warrior;
-                    if (null == mainFrame.gameObjMainWappwer)
+                    if (null == mainFrame.RootObject)
                     {
                         mainFrame.CallWapperFunction("InitRightWall", warrior);
                     }
                     else
                     {
-                        mainFrame.gameObjMainWappwer.GetComponent<BattleMainFrameWapper>().InitRightWall(warrior);
+                        mainFrame.RootObject.GetComponent<BattleMainFrameWapper>().InitRightWall(warrior);
                     }
                 }
             }
@@ -1554,7 +1563,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void TryCancelLaunchedStartEffects()
         {
-            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.WarriorType);
             foreach(LogicObj obj in warriors)
             {
                 EffectComp effComp      = obj.GetComp((int)LogicObjCompID.Effect) as EffectComp;
@@ -1564,7 +1573,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void ClearAllBuffEffects()
         {
-            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.Warrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.WarriorType);
             foreach (LogicObj obj in warriors)
             {
                 EffectComp effComp      = obj.GetComp((int)LogicObjCompID.Effect) as EffectComp;
@@ -1604,7 +1613,7 @@ namespace LittleEmpire2.GameLogic.GameState
             manager.Fight();
             battleState = EBattleState.eFighting;
             BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
-            mainFrame.gameObjMainWappwer.GetComponent<BattleMainFrameWapper>().StartBattle();
+            mainFrame.RootObject.GetComponent<BattleMainFrameWapper>().StartBattle();
 
             InitWallState();
         }
@@ -1627,8 +1636,8 @@ namespace LittleEmpire2.GameLogic.GameState
                 App.Instance.LogicSceneMgr.SpawnWarm(flagEffectConf.effectName);
             }
 
-            PreWarm(manager.leftArmy.armyInfo);
-            PreWarm(manager.rightArmy.armyInfo);
+            PreWarm(manager.leftArmy.Info);
+            PreWarm(manager.rightArmy.Info);
         }
 
         private void PreWarm(ArmyInfo armyInfo)
@@ -1641,12 +1650,12 @@ namespace LittleEmpire2.GameLogic.GameState
             // A HashSet makes each effect prewarm only once, even when many warriors share a
             // spell.
             HashSet<int> effectIds  = new HashSet<int>();
-            foreach(WarriorInfo warriorInfo in armyInfo.warriors)
+            foreach(WarriorInfo warriorInfo in armyInfo.Warriors)
             {
                 SpellConfig[] spCfgs    = warriorInfo.GetSpells();
                 foreach(SpellConfig config in spCfgs)
                 {
-                    effectIds.Add(config.effectID);
+                    effectIds.Add(config.configID);
                 }
             }
 
@@ -1719,8 +1728,8 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             TechSegment tech = null;
             // rank indexes the per-rank scale arrays, so it must be within their length.
-            float hp = instanceConf.hpScale[rank];
-            float attack = instanceConf.attackScale[rank];
+            float hp = instanceConf.revisionHp[rank];
+            float attack = instanceConf.revisionAtk[rank];
             // When both multipliers are zero, no tech is applied and null is returned.
             if (hp != 0 || attack != 0)
             {
@@ -1744,8 +1753,8 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             TechSegment tech = null;
 
-            float hp = raidInstanceConf.attributeBaseMultipleHp;
-            float attack = raidInstanceConf.attributeBaseMultipleAp;
+            float hp = raidInstanceConf.revisionHp;
+            float attack = raidInstanceConf.revisionAtk;
             if (hp != 0 || attack != 0)
             {
                 TechInfo techInfo = new TechInfo();
@@ -1769,7 +1778,7 @@ namespace LittleEmpire2.GameLogic.GameState
             TechSegment tech = null;
             TechInfo techInfo = new TechInfo();
             DataSysBuildings buildingSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
-            foreach (PBViewBuilding pbViewBuilding in buildingSys.firePointBuilding)
+            foreach (PBViewBuilding pbViewBuilding in buildingSys.buildingList)
             {
                 PBBuildingConf pbBuildingConfig = App.Instance.configMgr.GetBuildingConf(pbViewBuilding.type);
                 if (pbBuildingConfig != null && pbBuildingConfig.decoBattleConf != null)
@@ -1802,41 +1811,41 @@ namespace LittleEmpire2.GameLogic.GameState
             rightArmy.SetWallHp(wallHp);
             if (battleType == EBattleType.eInstance)
             {
-                rightArmy.techs = GetCurrInstanceEnemySegments();
+                rightArmy.TechSegments = GetCurrInstanceEnemySegments();
             }else if(battleType == EBattleType.eRaidInstance)
             {
-                rightArmy.techs = GetCurrRaidInstanceEnemySegments();
+                rightArmy.TechSegments = GetCurrRaidInstanceEnemySegments();
             }
 
             // The player's army takes the wall HP from user data plus all on-fight heroes; hero
             // and soldier warriors are then added from the temp warriors placed on the board.
-            leftArmy = new ArmyInfo((int)userSys.userData.wallHp, (TechSegment[])null, warriorSys.GetAllOnFightHeroGid());
+            leftArmy = new ArmyInfo((int)userSys.user.wallHp, (TechSegment[])null, warriorSys.GetAllOnFightHeroGid());
             //加入火源技术
-            leftArmy.techs = GetMyTechSegments();
+            leftArmy.TechSegments = GetMyTechSegments();
             // The formation cache is a flat list of four ints per hero: heroGID, itemID, x, y.
             DataSysPlayBackData.CACHE_PlayBackGFormations.Clear();
-            BattleResultFrame.heroId.Clear();
-            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.TempWarrior);
+            BattleResultFrame.m_warrior.Clear();
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach (LogicObj obj in warriors)
             {
                 CharacterDataComp charComp = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
-                if (null != charComp && charComp.isMyArmy)
+                if (null != charComp && charComp.isInBattle)
                 {
-                    if (DataSysUser.IsHero(charComp.id.itemID))
+                    if (DataSysUser.IsHero(charComp.characterIDs.heroId))
                     {
-                        DataSysPlayBackData.CACHE_PlayBackGFormations.Add(charComp.id.heroGID);
-                        DataSysPlayBackData.CACHE_PlayBackGFormations.Add(charComp.id.itemID);
-                        DataSysPlayBackData.CACHE_PlayBackGFormations.Add(charComp.pos.x);
-                        DataSysPlayBackData.CACHE_PlayBackGFormations.Add(charComp.pos.y);
+                        DataSysPlayBackData.CACHE_PlayBackGFormations.Add(charComp.characterIDs.soldierId);
+                        DataSysPlayBackData.CACHE_PlayBackGFormations.Add(charComp.characterIDs.heroId);
+                        DataSysPlayBackData.CACHE_PlayBackGFormations.Add(charComp.gridRect.m_x);
+                        DataSysPlayBackData.CACHE_PlayBackGFormations.Add(charComp.gridRect.m_y);
 
-                        PBViewHero hero = warriorSys.GetHero(charComp.id.heroGID);
-                        VALRORIO.Data.HeroInfo heroInfo = DataSysBattleList.CreateHeroInfoByViewData(hero, charComp.pos.x, charComp.pos.y);
+                        PBViewHero hero = warriorSys.GetHero(charComp.characterIDs.soldierId);
+                        VALRORIO.Data.HeroInfo heroInfo = DataSysBattleList.CreateHeroInfoByViewData(hero, charComp.gridRect.m_x, charComp.gridRect.m_y);
                         leftArmy.AddWarrior(heroInfo);
-                        BattleResultFrame.heroId.Add(charComp.id.heroGID);
+                        BattleResultFrame.m_warrior.Add(charComp.characterIDs.soldierId);
                     }
                     else
                     {
-                        leftArmy.AddWarrior(VALRORIO.Data.WarriorInfo.Create(charComp.id.itemID, warriorSys.GetSoldierProductLevel(charComp.id.itemID), 0, charComp.pos.x, charComp.pos.y));
+                        leftArmy.AddWarrior(VALRORIO.Data.WarriorInfo.Create(charComp.characterIDs.heroId, warriorSys.GetSoldierProductLevel(charComp.characterIDs.heroId), 0, charComp.gridRect.m_x, charComp.gridRect.m_y));
                     }
                 }
 
@@ -1866,10 +1875,10 @@ namespace LittleEmpire2.GameLogic.GameState
             // CacheCharacterAsset uses. CacheOneAsset finishes loading only when
             // cachePlaybackIndex reaches this total, so the factor must match the number of events
             // each CharacterCacher raises.
-            playbackCacheAssetCount = armyInfo.warriors.Count * 3;
-            foreach (var warrior in armyInfo.warriors)
+            playbackCacheAssetCount = armyInfo.Warriors.Count * 3;
+            foreach (var warrior in armyInfo.Warriors)
             {
-                PBWarriorConf warriorConf           = App.Instance.configMgr.GetWarriorConf(warrior.baseAttribute.libId, warrior.baseAttribute.level);
+                PBWarriorConf warriorConf           = App.Instance.configMgr.GetWarriorConf(warrior.libId, warrior.level);
                 CharacterCacher cacher              = new CharacterCacher(warriorConf.model, warriorConf.texture);
             }
         }
@@ -1899,10 +1908,10 @@ namespace LittleEmpire2.GameLogic.GameState
                 isPlayBacking               = true;
                 ArmyInfo armyInfo           = new ArmyInfo();
                 armyInfo.Initiate(PlaybackElem.ToIntsInts(DataSysPlayBackData.ExpandInstancePlayBackData.rightArmyData.ToArray()), DataSysPlayBackData.ExpandInstancePlayBackData.versionId);
-                playbackCacheAssetCount     += armyInfo.warriors.Count * 3;
-                foreach (var warrior in armyInfo.warriors)
+                playbackCacheAssetCount     += armyInfo.Warriors.Count * 3;
+                foreach (var warrior in armyInfo.Warriors)
                 {
-                    PBWarriorConf warriorConf       = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
+                    PBWarriorConf warriorConf       = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
                     CharacterCacher cacher  = new CharacterCacher(warriorConf.model, warriorConf.texture);
                 }
             }
@@ -1911,10 +1920,10 @@ namespace LittleEmpire2.GameLogic.GameState
                 isPlayBacking               = true;
                 ArmyInfo armyInfo           = new ArmyInfo();
                 armyInfo.Initiate(PlaybackElem.ToIntsInts(DataSysPlayBackData.AdventureInstancePlayBackData.rightArmyData.ToArray()), DataSysPlayBackData.AdventureInstancePlayBackData.versionId);
-                playbackCacheAssetCount     += armyInfo.warriors.Count * 3;
-                foreach (var warrior in armyInfo.warriors)
+                playbackCacheAssetCount     += armyInfo.Warriors.Count * 3;
+                foreach (var warrior in armyInfo.Warriors)
                 {
-                    PBWarriorConf warriorConf   = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
+                    PBWarriorConf warriorConf   = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
                     CharacterCacher cacher      = new CharacterCacher(warriorConf.model, warriorConf.texture);
                 }
             }
@@ -1923,14 +1932,14 @@ namespace LittleEmpire2.GameLogic.GameState
                 isPlayBacking = true;
                 ArmyInfo armyInfo = new ArmyInfo();
                 armyInfo.Initiate(PlaybackElem.ToIntsInts(DataSysPlayBackData.RaidInstancePlayBackData.rightArmyData.ToArray()), DataSysPlayBackData.RaidInstancePlayBackData.versionId);
-                playbackCacheAssetCount += armyInfo.warriors.Count * 3;
-                foreach (var warrior in armyInfo.warriors)
+                playbackCacheAssetCount += armyInfo.Warriors.Count * 3;
+                foreach (var warrior in armyInfo.Warriors)
                 {
-                    PBWarriorConf warriorConf = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
+                    PBWarriorConf warriorConf = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
                     CharacterCacher cacher      = new CharacterCacher(warriorConf.model, warriorConf.texture);
                 }
             }
-            else if (battleType == EBattleType.eBattleReport && null != BattleResultFrame.CACHE_Cmd_PVE_PlayBack)
+            else if (battleType == EBattleType.eBattleReport && null != BattleResultFrame.playBackInfo)
             {
                 // A battle report shows only the recorded armies, so the player's own soldier and
                 // hero caches are dropped and the count restarts from zero.
@@ -1940,25 +1949,25 @@ namespace LittleEmpire2.GameLogic.GameState
                 isPlayBacking                   = true;
                 // An empty side adds nothing to the count. If both sides are empty the count stays
                 // 0, and the early exit below takes over.
-                if (BattleResultFrame.CACHE_Cmd_PVE_PlayBack.rightArmyData.Count > 0)
+                if (BattleResultFrame.playBackInfo.rightArmyData.Count > 0)
                 {
                     ArmyInfo rightArmyInfo  = new ArmyInfo();
-                    rightArmyInfo.Initiate(PlaybackElem.ToIntsInts(BattleResultFrame.CACHE_Cmd_PVE_PlayBack.rightArmyData.ToArray()), BattleResultFrame.CACHE_Cmd_PVE_PlayBack.versionId);
-                    playbackCacheAssetCount         += rightArmyInfo.warriors.Count * 3;
-                    foreach (var warrior in rightArmyInfo.warriors)
+                    rightArmyInfo.Initiate(PlaybackElem.ToIntsInts(BattleResultFrame.playBackInfo.rightArmyData.ToArray()), BattleResultFrame.playBackInfo.versionId);
+                    playbackCacheAssetCount         += rightArmyInfo.Warriors.Count * 3;
+                    foreach (var warrior in rightArmyInfo.Warriors)
                     {
-                        PBWarriorConf warriorConf   = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
+                        PBWarriorConf warriorConf   = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
                         CharacterCacher cacher      = new CharacterCacher(warriorConf.model, warriorConf.texture);
                     }
                 }
-                if (BattleResultFrame.CACHE_Cmd_PVE_PlayBack.leftArmyData.Count > 0)
+                if (BattleResultFrame.playBackInfo.leftArmyData.Count > 0)
                 {
                     ArmyInfo leftArmyInfo   = new ArmyInfo();
-                    leftArmyInfo.Initiate(PlaybackElem.ToIntsInts(BattleResultFrame.CACHE_Cmd_PVE_PlayBack.leftArmyData.ToArray()), BattleResultFrame.CACHE_Cmd_PVE_PlayBack.versionId);
-                    playbackCacheAssetCount += leftArmyInfo.warriors.Count * 3;
-                    foreach (var warrior in leftArmyInfo.warriors)
+                    leftArmyInfo.Initiate(PlaybackElem.ToIntsInts(BattleResultFrame.playBackInfo.leftArmyData.ToArray()), BattleResultFrame.playBackInfo.versionId);
+                    playbackCacheAssetCount += leftArmyInfo.Warriors.Count * 3;
+                    foreach (var warrior in leftArmyInfo.Warriors)
                     {
-                        PBWarriorConf warriorConf = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.baseAttribute.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
+                        PBWarriorConf warriorConf = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
                         CharacterCacher cacher  = new CharacterCacher(warriorConf.model, warriorConf.texture);
                     }
                 }
@@ -2064,7 +2073,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     {
                         backBattleGround.SetActive(false);
                         backBattleGroundEnemy.SetActive(false);
-                        PlayPlayBack(BattleResultFrame.CACHE_Cmd_PVE_PlayBack, BattleResultFrame.isCanReplay);
+                        PlayPlayBack(BattleResultFrame.playBackInfo, BattleResultFrame.isAttackSuccess);
                         App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
                         App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
                     }
@@ -2094,7 +2103,7 @@ namespace LittleEmpire2.GameLogic.GameState
             }
 
             LoadingFrame sc = (LoadingFrame)m_loadingScreen;
-            if (null != sc && sc.m_show)
+            if (null != sc && sc.IsActived)
             {
                 // Progress is the share of load events seen so far. For example, 9 of 18 gives
                 // 0.5.
@@ -2156,18 +2165,18 @@ namespace LittleEmpire2.GameLogic.GameState
                 ArmyInfo rightArmyInfo = new ArmyInfo();
                 rightArmyInfo.Initiate(PlaybackElem.ToIntsInts(data.rightArmyData.ToArray()), data.versionId);
 
-                foreach (VALRORIO.Data.WarriorInfo warriorInfo in rightArmyInfo.warriors)
+                foreach (VALRORIO.Data.WarriorInfo warriorInfo in rightArmyInfo.Warriors)
                 {
-                    if (warriorInfo.isWall)
+                    if (warriorInfo.IsWall)
                     {
                         rightArmyInfo.SetWallHp(warriorInfo.wallHp);
                     }
                     else
                     {
-                        PBWarriorConf conf = App.Instance.configMgr.GetWarriorConf(warriorInfo.baseAttribute.libId, warriorInfo.baseAttribute.level);
+                        PBWarriorConf conf = App.Instance.configMgr.GetWarriorConf(warriorInfo.libId, warriorInfo.level);
                         LogicObj obj = LogicObjFactory.CreateTempWarroir(SysUtil.CreateGUID(), conf.model, conf.texture, conf.shadowX, conf.shadowY);
                         CharacterDataComp charComp = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
-                        charComp.isMyArmy = false;
+                        charComp.isInBattle = false;
                         charComp.campType = warriorInfo.camp;
 
                         GridRect rect = new GridRect(warriorInfo.origineX, warriorInfo.origineY, conf.width, conf.height);
@@ -2175,22 +2184,22 @@ namespace LittleEmpire2.GameLogic.GameState
                         charComp.InitRect(rect);
                         // Models are turned -90 degrees about y for the enemy side; conf.mirror
                         // then flips x scale for models that need it.
-                        obj.modelGameObj.transform.Rotate(Vector3.up, -90);
+                        obj.DisplayObject.transform.Rotate(Vector3.up, -90);
 
                         if (conf.mirror == 1)
                         {
-                            obj.modelGameObj.transform.localScale = new UnityEngine.Vector3(-1f, 1f, 1f);
+                            obj.DisplayObject.transform.localScale = new UnityEngine.Vector3(-1f, 1f, 1f);
                         }
 
                         // The world position is EnemyOrigin plus the grid cell times 0.62, shifted
                         // by half the unit's footprint. For example, origineX 2 and width 2 give
                         // an x offset of 1.24 + 0.62 = 1.86.
-                        obj.modelGameObj.transform.position = DataSysBattleGrid.EnemyOrigin + new Vector3(warriorInfo.origineX * 0.62f, 0f, -warriorInfo.origineY * 0.62f) +
-                            new Vector3(rect.width * 0.5f * 0.62f, 0f, -rect.height * 0.5f * 0.62f);
+                        obj.DisplayObject.transform.position = DataSysBattleGrid.EnemyOrigin + new Vector3(warriorInfo.origineX * 0.62f, 0f, -warriorInfo.origineY * 0.62f) +
+                            new Vector3(rect.m_width * 0.5f * 0.62f, 0f, -rect.m_height * 0.5f * 0.62f);
                         // The prepare rect is the footprint in world x/z, centred on the model
                         // position set above.
-                        charComp.SetPrepareRect(new Rect(obj.modelGameObj.transform.position.x - rect.width * 0.5f * 0.62f, obj.modelGameObj.transform.position.z - rect.height * 0.5f * 0.62f, rect.width * 0.62f, rect.height * 0.62f));
-                        Animation modelAnim = obj.modelGameObj.GetComponent<Animation>();
+                        charComp.SetPrepareRect(new Rect(obj.DisplayObject.transform.position.x - rect.m_width * 0.5f * 0.62f, obj.DisplayObject.transform.position.z - rect.m_height * 0.5f * 0.62f, rect.m_width * 0.62f, rect.m_height * 0.62f));
+                        Animation modelAnim = obj.DisplayObject.GetComponent<Animation>();
                         // A random idle phase keeps enemy units from animating in lockstep.
                         modelAnim["idle"].normalizedTime = UnityEngine.Random.Range(0, 1f);
                         modelAnim.Sample();
@@ -2202,11 +2211,11 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public bool HaveMyWarriorInBattleField()
         {
-            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeId.TempWarrior);
+            List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach(LogicObj obj in warriors)
             {
                 CharacterDataComp comp  = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
-                if (comp.isMyArmy)
+                if (comp.isInBattle)
                 {
                     return true;
                 }

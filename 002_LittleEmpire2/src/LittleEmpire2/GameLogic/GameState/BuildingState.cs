@@ -100,7 +100,7 @@ namespace LittleEmpire2.GameLogic.GameState
                   // that, later updates reach it through GetObjByServerId.
                   logicObj.DataID = v.key; ;
                   var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
-                  dataSys.curBuildingId = logicObj.DataID;
+                  dataSys.mCurrBuildingInstanceId = logicObj.DataID;
 
                   var dataComponent = logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                   dataComponent.erl = v;
@@ -114,11 +114,11 @@ namespace LittleEmpire2.GameLogic.GameState
                   //sound
                   if (v.timeLeft <= 0)
                   {
-                      App.Instance.SoundMgr.Play(AudioResources.build_fall, false, false, 1.0f);
+                      App.Instance.SoundMgr.Play(AudioResources.build_fall.ToString(), 1.0f, false);
                   }
                   else
                   {
-                      App.Instance.SoundMgr.Play(AudioResources.build_up, false, false, 1.0f);
+                      App.Instance.SoundMgr.Play(AudioResources.build_up.ToString(), 1.0f, false);
                   }
                               
               }
@@ -341,7 +341,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     position.y += 3;
                     fx.transform.position =position ;
                     fx.AddComponent<Deleter>();
-                    App.Instance.SoundMgr.Play(AudioResources.addresources, false, false, 1.0f);
+                    App.Instance.SoundMgr.Play(AudioResources.addresources.ToString(), 1.0f, false);
                 }
                       break;
               }
@@ -498,7 +498,7 @@ namespace LittleEmpire2.GameLogic.GameState
           void ShowTerrainExpand()
           {
               var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-              bool needToDisplay = dataSys.IsCityLevelUp;
+              bool needToDisplay = dataSys.isCityLevelUp;
               if (needToDisplay)
               {
                   //to show congratulations 
@@ -513,7 +513,7 @@ namespace LittleEmpire2.GameLogic.GameState
                   }
 
                   // The flag is cleared even when no message is shown.
-                  dataSys.IsCityLevelUp = false;
+                  dataSys.isCityLevelUp = false;
               }
           }
 
@@ -557,7 +557,7 @@ namespace LittleEmpire2.GameLogic.GameState
               LogicObj logicObj = App.Instance.LogicSceneMgr.GetTerrainObj(beginTerrainId + 1);
               if (logicObj != null)
               {
-                  logicObj.StateMgr.ChangeToState((int)Const.TerrainState.TerrainWaitExpandState);
+                  logicObj.StateMgr.ChangeToState(LogicObjStateID.TerrainReady);
               }
           }
 
@@ -589,7 +589,7 @@ namespace LittleEmpire2.GameLogic.GameState
               OpenCachedFrame();
 
               var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-              bool needToShow = user.IsCityLevelUp;
+              bool needToShow = user.isCityLevelUp;
 
               //save badk frames
               if (needToShow)
@@ -676,7 +676,7 @@ namespace LittleEmpire2.GameLogic.GameState
                           spInfo.mSoldierUUID = showBuilding.key;
 
                           var archer = App.Instance.configMgr.GetWarriorConf(spInfo.mSoldierId, 0);
-                          spInfo.peopleCount = archer.population;
+                          spInfo.mUseUnit = archer.population;
 
                           buildingInfo.mProductInfoList.Add(spInfo);
                       }
@@ -723,7 +723,7 @@ namespace LittleEmpire2.GameLogic.GameState
               camera.cullingMask = 1 << LayerMask.NameToLayer("HighLight");
               camera.enabled = false;
               camera.transform.parent = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.gameObject.transform;
-              App.Instance.LogicSceneMgr.highLightCam = camera;
+              App.Instance.LogicSceneMgr.LogicCameraUI = camera;
           }
 
           private void InitCam()
@@ -739,10 +739,10 @@ namespace LittleEmpire2.GameLogic.GameState
               App.Instance.LogicSceneMgr.GameCamera.UnityCamera = cam.GetComponent<UnityEngine.Camera>();
 
               NormalCamAIParam param = new NormalCamAIParam();
-              param.position = cam.transform.localPosition;
-              param.rotation = cam.transform.localRotation;
-              param.nearClip = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
-              param.farClip = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
+              param.CamPos = cam.transform.localPosition;
+              param.CamRot = cam.transform.localRotation;
+              param.CamNear = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
+              param.CamFar = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
               param.focalDis = 30;
               param.focalRadius = 2.5f;
               param.IsShouldRotateAroundFocus = false;
@@ -927,7 +927,7 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
               builds.uiPositionMap.Clear();
-              List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+              List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
               foreach (LogicObj logicObj in lst)
               {
                   builds.uiPositionMap.Add(logicObj.UnitID, logicObj.DisplayObject.transform.position);
@@ -953,7 +953,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
           public void ShowAllBuildingsGrounds()
           {
-              List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+              List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
               foreach (LogicObj logicObj in lst)
               {
                   var dataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
@@ -963,7 +963,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
           public void HideAllBuildingsGrounds()
           {
-              List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+              List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
               foreach (LogicObj logicObj in lst)
               {
                   var dataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
@@ -976,7 +976,7 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               if (App.Instance.LogicSceneMgr.OpMgr is TranslateBuildingOperation)
               {
-                  List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+                  List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
                   foreach (LogicObj logicObj in lst)
                   {
                       // Buildings on their way to the bag keep their state. All others become
@@ -998,7 +998,7 @@ namespace LittleEmpire2.GameLogic.GameState
               {
                   LogicObj baseObj = (App.Instance.LogicSceneMgr.OpMgr as TranslateBuildingOperation).CurLogicObj;
                   var dataC = (baseObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
-                  List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+                  List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
                   foreach (LogicObj logicObj in lst)
                   {
                       if (!(logicObj.StateMgr.CurState is SampleBuildingToBagState))
@@ -1026,7 +1026,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
           private void SaveLocalBuildingData()
           {
-              List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)Const.LogicObjType.BUILDING);
+              List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
               var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
               dataSys.buildingList.Clear();
               foreach (LogicObj logicObj in lst)

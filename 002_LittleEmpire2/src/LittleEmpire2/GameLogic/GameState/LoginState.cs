@@ -37,12 +37,12 @@ namespace LittleEmpire2.GameLogic.GameState
 
             // The first entry uses the data systems as already built and only sets the flag. Every
             // later entry clears and rebuilds them.
-            if (DataSysFact.mFirstBuildDataSystem)
+            if (DataSysFact.IsReady)
             {
                 DataSysFact.Clear(App.Instance.DataSysMgr);
                 DataSysFact.Build(App.Instance.DataSysMgr);
             }
-            DataSysFact.mFirstBuildDataSystem = true;
+            DataSysFact.IsReady = true;
 
 
             _localAccountData = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;

@@ -32,10 +32,10 @@ namespace LittleEmpire2.GameLogic.GameState
             App.Instance.LogicSceneMgr.GameCamera.UnityCamera = cam.GetComponent<UnityEngine.Camera>();
 
             LittleEmpire2.GameLogic.Camera.NormalCamAIParam camPRY = new LittleEmpire2.GameLogic.Camera.NormalCamAIParam();
-            camPRY.localPosition = cam.transform.localPosition;
-            camPRY.localRotation = cam.transform.localRotation;
-            camPRY.nearClipPlane = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
-            camPRY.farClipPlane = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
+            camPRY.CamPos = cam.transform.localPosition;
+            camPRY.CamRot = cam.transform.localRotation;
+            camPRY.CamNear = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
+            camPRY.CamFar = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
             App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI(LittleEmpire2.GameLogic.Camera.CamAID.NormalCamAID, camPRY);
             App.Instance.LogicSceneMgr.GameCamera.UpdateCameraAI(LittleEmpire2.GameLogic.Camera.CamAID.NormalCamAID, camPRY);
         }

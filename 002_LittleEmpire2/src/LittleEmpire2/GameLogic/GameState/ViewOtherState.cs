@@ -43,10 +43,10 @@ namespace LittleEmpire2.GameLogic.GameState
 				LogicObj remote1 = LogicObjFactory.CreateRemoteBuilding(SysUtil.CreateGUID(), building.type, building.level);
 
                 // centerY becomes the world z coordinate, and buildings sit at height 0.
-                remote1.worldObj.transform.position = new UnityEngine.Vector3(building.centerX, 0, building.centerY);
-                remote1.resID = building.key; 
+                remote1.DisplayObject.transform.position = new UnityEngine.Vector3(building.centerX, 0, building.centerY);
+                remote1.DataID = building.key; 
                 RemoteBuildingDataComp comp1 = remote1.GetComp(LogicObjCompID.RemoteBuildingData) as RemoteBuildingDataComp;
-                comp1.viewBuildingData = building;
+                comp1.building = building;
 
                 // A building whose helper list already contains the logged-in account cannot be
                 // helped again.
@@ -68,22 +68,22 @@ namespace LittleEmpire2.GameLogic.GameState
                 // Statuses 1, 2 and 4 use state 16 only while canBeHelp is still true.
                 if (building.status == 0)
                 {
-					remote1.stateMgr.ChangeToState(LogicObj.BuildingOBJState.REMOTE);
+					remote1.StateMgr.ChangeToState(LogicObjStateID.RemoteBuildingNormal);
                 }
                 else if (building.status == 1 && canBeHelp)
                 {
-					remote1.stateMgr.ChangeToState(16);
+					remote1.StateMgr.ChangeToState(16);
                 }
                 else if (building.status == 2 && canBeHelp)
                 {
-					remote1.stateMgr.ChangeToState(16);
+					remote1.StateMgr.ChangeToState(16);
                 }
                 else if (building.status == 4 && canBeHelp)
                 {
-                    remote1.stateMgr.ChangeToState(16);
+                    remote1.StateMgr.ChangeToState(16);
 				}else
 				{
-					remote1.stateMgr.ChangeToState(LogicObj.BuildingOBJState.REMOTE);
+					remote1.StateMgr.ChangeToState(LogicObjStateID.RemoteBuildingNormal);
 				}
             }
         }
@@ -99,10 +99,10 @@ namespace LittleEmpire2.GameLogic.GameState
             App.Instance.LogicSceneMgr.GameCamera.UnityCamera = cam.GetComponent<UnityEngine.Camera>();
 
             LittleEmpire2.GameLogic.Camera.NormalCamAIParam camPRY = new LittleEmpire2.GameLogic.Camera.NormalCamAIParam();
-            camPRY.localPosition = cam.transform.localPosition;
-            camPRY.localRotation = cam.transform.localRotation;
-            camPRY.nearClipPlane = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
-            camPRY.farClipPlane = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
+            camPRY.CamPos = cam.transform.localPosition;
+            camPRY.CamRot = cam.transform.localRotation;
+            camPRY.CamNear = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.nearClipPlane;
+            camPRY.CamFar = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.farClipPlane;
             App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI(LittleEmpire2.GameLogic.Camera.CamAID.NormalCamAID, camPRY);
             App.Instance.LogicSceneMgr.GameCamera.UpdateCameraAI(LittleEmpire2.GameLogic.Camera.CamAID.NormalCamAID, camPRY);
         }

@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             // the second pass below, after updates, deletes, mail IDs and notifications.
             if (commonResponse.city != null)
             {
-                var city = dataSysUser.userData;
+                var city = dataSysUser.user;
                 var rCity = commonResponse.city;
 
                 if (rCity.levelSpecified)
@@ -59,15 +59,15 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     var dsUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                     // The first level seen only marks the user as loaded. Any later level change
                     // sets the upgrade flag for the upgrade frame.
-                    if (!dsUser.isLogic)
+                    if (!dsUser.syncFlag)
                     {
                         city.level = rCity.level;
-                        dsUser.isLogic = true;
+                        dsUser.syncFlag = true;
                     }
                     else
                     {
                         city.level = rCity.level;
-                        LittleEmpire2.GameLogic.UI.PlayerUpgradeFrame.Instance.SetShowUpgradeFlag(true);
+                        LittleEmpire2.GameLogic.UI.PlayerUpgradeFrame.instance.SetShowUpgradeFlag(true);
                     }
                 }
             }
@@ -95,7 +95,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             //--
             if (commonResponse.city != null)
             {
-                var city = dataSysUser.userData;
+                var city = dataSysUser.user;
                 var rCity = commonResponse.city;
 
                 if (rCity.wallHpSpecified)
@@ -146,7 +146,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                     // update battle list countdown date
                     var DSBL = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
-                    DSBL.LeftRefreshTime = rCity.arena.rewardLeftTime;
+                    DSBL.ArenaRewardLeftTime = rCity.arena.rewardLeftTime;
                 }
 
                 if (rCity.army != null)
@@ -180,38 +180,38 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (rCity.inviteUsers != null)
                 {
                     var DSFriend = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
-                    DSFriend.inviteList.Clear();
+                    DSFriend.InviteUsers.Clear();
                     // Dictionary.Add throws on a duplicate user id, which would abort the rest of
                     // this sync. The same applies to the friend and black lists below.
                     foreach (var user in rCity.inviteUsers)
                     {
                         var Invite = new InviteUserInfo();
-                        Invite.mUser = user;
-                        DSFriend.inviteList.Add(Invite.mUser.id, Invite);
+                        Invite.User = user;
+                        DSFriend.InviteUsers.Add(Invite.User.id, Invite);
                     }
                 }
 
                 if (rCity.friends != null)
                 {
                     var DSFriend = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
-                    DSFriend.friendList.Clear();
+                    DSFriend.Friends.Clear();
                     foreach (var user in rCity.friends)
                     {
                         var friend = new FriendInfo();
-                        friend.mUser = user;
-                        DSFriend.friendList.Add(friend.mUser.id, friend);
+                        friend.User = user;
+                        DSFriend.Friends.Add(friend.User.id, friend);
                     }
                 }
 
                 if (rCity.blackList != null)
                 {
                     var DSFriend = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
-                    DSFriend.blackList.Clear();
+                    DSFriend.BlackList.Clear();
                     foreach (var user in rCity.blackList)
                     {
                         var friend = new BlackListInfo();
-                        friend.mUser = user;
-                        DSFriend.blackList.Add(friend.mUser.id, friend);
+                        friend.User = user;
+                        DSFriend.BlackList.Add(friend.User.id, friend);
                     }
                 }
 
@@ -254,41 +254,41 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (rCity.tasks != null && rCity.tasks.Count > 0)
                 {
                     var DSTaskManager = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
-                    DSTaskManager.TaskInfos.Clear();
+                    DSTaskManager.mainTaskList.Clear();
                     foreach (var user in rCity.tasks)
                     {
                         var task = new TaskInfo();
-                        task.viewUserTask = user;
+                        task.mainTask = user;
                         // Type 1 marks a main task and type 2 a daily task, matching which view
                         // field is filled.
                         task.type = 1;
 
-                        if (!DSTaskManager.TaskInfos.ContainsKey(user.taskGid))
+                        if (!DSTaskManager.mainTaskList.ContainsKey(user.taskGid))
                         {
-                            DSTaskManager.TaskInfos.Add(user.taskGid, task);
+                            DSTaskManager.mainTaskList.Add(user.taskGid, task);
                         }
                     }
 
-                    UI.MainUIFrame.Instance.UpdateMainUIValue();
+                    UI.MainUIFrame.mThis.UpdateMainUIValue();
                 }
 
                 if (rCity.dailytasks != null && rCity.dailytasks.Count > 0)
                 {
                     var DSTaskManager = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
-                    DSTaskManager.DailyTaskInfos.Clear();
+                    DSTaskManager.dailyTaskList.Clear();
                     foreach (var user in rCity.dailytasks)
                     {
                         var task = new TaskInfo();
-                        task.viewDailyTask = user;
+                        task.dailyTask = user;
                         task.type = 2;
 
-                        if (!DSTaskManager.DailyTaskInfos.ContainsKey(user.taskGid))
+                        if (!DSTaskManager.dailyTaskList.ContainsKey(user.taskGid))
                         {
-                            DSTaskManager.DailyTaskInfos.Add(user.taskGid, task);
+                            DSTaskManager.dailyTaskList.Add(user.taskGid, task);
                         }
                     }
 
-                    UI.MainUIFrame.Instance.UpdateMainUIValue();
+                    UI.MainUIFrame.mThis.UpdateMainUIValue();
                 }
 
                 if (rCity.helpUserInfo != null)
@@ -304,8 +304,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     city.buildings.AddRange(rCity.buildings);
 
                     var DSBuilding = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
-                    DSBuilding.CacheList.Clear();
-                    DSBuilding.CacheList.AddRange(city.buildings);
+                    DSBuilding.buildingList.Clear();
+                    DSBuilding.buildingList.AddRange(city.buildings);
                 }
 
                 if (rCity.hasHeroesSpecified && rCity.hasHeroes)
@@ -365,10 +365,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     if (city.mysteryItem.leftMysteryRefreshTimeSpecified)
                     {
                         var DSShop = App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
-                        DSShop.leftSecond = city.mysteryItem.leftMysteryRefreshTime;
+                        DSShop.mTime = city.mysteryItem.leftMysteryRefreshTime;
                         // The shop countdown is reset to the new remaining time and has to be
                         // started again.
-                        DSShop.isStartCountDown = false;
+                        DSShop.mIsInitialized = false;
                     }
                 }
 
@@ -446,7 +446,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     if (city.cityLevel > dataSysUser.oldCityLevel)
                     {
                         // Set only here and never cleared in this method.
-                        dataSysUser.IsCityLevelUp = true;
+                        dataSysUser.isCityLevelUp = true;
                     }
                 }
 
@@ -565,27 +565,27 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (rCity.arenaOpps != null && rCity.arenaOpps.Count > 0)
                 {
                     var DSBL = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
-                    DSBL.batleListItem.Clear();
+                    DSBL.BattleDict.Clear();
 
                     var DSUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                     foreach (var item in rCity.arenaOpps)
                     {
                         var info = new BattleItemInfo();
-                        info.mOpp = item;
+                        info.opponent = item;
                         // The user's own id must already be synced above, or the self-check
                         // compares against a stale id.
-                        if (info.mOpp.userSimple.id == DSUser.userData.userInfo.id)
+                        if (info.opponent.userSimple.id == DSUser.user.userInfo.id)
                         {
-                            info.isUserSelf = true;
+                            info.isSelf = true;
                         }
                         else
                         {
-                            info.isUserSelf = false;
+                            info.isSelf = false;
                         }
 
-                        if (!DSBL.batleListItem.ContainsKey(info.mOpp.userSimple.id))
+                        if (!DSBL.BattleDict.ContainsKey(info.opponent.userSimple.id))
                         {
-                            DSBL.batleListItem.Add(info.mOpp.userSimple.id, info);
+                            DSBL.BattleDict.Add(info.opponent.userSimple.id, info);
                         }
                         else
                         {
@@ -607,24 +607,24 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 if (commonResponse.alliance.allianceSimple != null)
                 {
-                    dataSysUser.allianceInfo.allianceSimple = commonResponse.alliance.allianceSimple;
+                    dataSysUser.alliance.allianceSimple = commonResponse.alliance.allianceSimple;
                 }
 
                 if (commonResponse.alliance.tech != null)
                 {
-                    dataSysUser.allianceInfo.tech = commonResponse.alliance.tech;
+                    dataSysUser.alliance.tech = commonResponse.alliance.tech;
                 }
 
                 if (commonResponse.alliance.goldSpecified)
                 {
-                    dataSysUser.allianceInfo.gold = commonResponse.alliance.gold;
+                    dataSysUser.alliance.gold = commonResponse.alliance.gold;
                 }
 
                 // The member list is replaced only when the hasMembers flag is present and true.
                 if (commonResponse.alliance.hasMembersSpecified && commonResponse.alliance.hasMembers)
                 {
-                    dataSysUser.allianceInfo.members.Clear();
-                    dataSysUser.allianceInfo.members.AddRange(commonResponse.alliance.members);
+                    dataSysUser.alliance.members.Clear();
+                    dataSysUser.alliance.members.AddRange(commonResponse.alliance.members);
                 }
             }
 
@@ -639,9 +639,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             // system exists. Otherwise only a log line is written.
             if (commonResponse.hasMailIdSpecified
                 && commonResponse.hasMailId
-                && DataSysUser.instance != null)
+                && App.Instance.DataSysMgr.GetDataSys(DataSysID.User) != null)
             {
-                MailController.instance.ProcessMailIDData(commonResponse.mailIds);
+                MailController.Instance.ProcessMailIDData(commonResponse.mailIds);
                 StringBuilder str = new StringBuilder();
                 str.Append(string.Format("Got {0} Mail ID(s): ", commonResponse.mailIds.Count));
                 foreach (long i in commonResponse.mailIds)
@@ -650,7 +650,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 Logger.Log(str.ToString());
             }
-            else if (DataSysUser.instance != null)
+            else if (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) != null)
             {
                 Logger.Log("[MailSync]Mails up-to-date");
             }

@@ -27,11 +27,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // would leave both frames active for a moment.
                 App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceCreate,false);
                 App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AllianceMain);
-                LittleEmpire2.Logger.Log("Alliance create success");
+                Logger.Log("Alliance create success");
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -49,17 +49,17 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 {
                     // The static result is set before the frame is activated, because the frame
                     // reads ViewAlliance when it is shown.
-                    AllianceInformationFrame.ViewAlliance =  message.response.alliance;
+                    AllianceInformationFrame.allianceInfo =  message.response.alliance;
                     App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AllianceInformation);
                 }
                 else
                 {
-                    LittleEmpire2.Logger.Log("can't find target alliance");
+                    Logger.Log("can't find target alliance");
                 }
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -90,7 +90,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -113,7 +113,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -131,7 +131,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -144,8 +144,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 // The applicant cache is replaced in full before the frame reads it, in both the
                 // refresh branch and the open branch.
-                AllianceApplyListFrame.ApplyUserSimpleInfo.Clear();
-                AllianceApplyListFrame.ApplyUserSimpleInfo.AddRange(message.response.members);
+                AllianceApplyListFrame.applyLists.Clear();
+                AllianceApplyListFrame.applyLists.AddRange(message.response.members);
                 // If the list is already open, it is rebuilt in place. Otherwise it is opened and
                 // reads the cache that was just filled.
                 if (App.Instance.GUIFrameMgr.IsActive((int)GUIFrameID.AllianceApplyList))
@@ -161,7 +161,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -180,7 +180,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -196,7 +196,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -207,18 +207,18 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBAllianceDismissMemberMessage message = ret.allianceDismissMember;
             if (message.commonResponse.success == true)
             {
-                LittleEmpire2.Logger.Log("dismiss success");
+                Logger.Log("dismiss success");
 
                 // The same reply covers dismissing a member and disbanding the alliance. The
                 // isAllianceDismiss flag tells them apart and is reset here, so that later
                 // dismissals do not clear the user's alliance.
-                if (AllianceMainFrame.isAllianceDismiss == true)
+                if (AllianceMainFrame.mQuit == true)
                 {
-                    AllianceMainFrame.isAllianceDismiss = false;
+                    AllianceMainFrame.mQuit = false;
                     DataSysUser datasysuser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
                     // Setting allianceSimple to null marks the local user as no longer in an
                     // alliance.
-                    datasysuser.GetUserInfo().allianceSimple = null;
+                    datasysuser.user.allianceSimple = null;
                 }
 
                 // The main frame closes after both kinds of dismissal, not only after a disband.
@@ -226,7 +226,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -241,7 +241,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -255,7 +255,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -270,7 +270,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -285,7 +285,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -299,7 +299,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -313,7 +313,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -327,7 +327,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -344,7 +344,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -364,7 +364,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -380,7 +380,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }

@@ -21,11 +21,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (message.commonResponse.success == true)
             {
                 CommonResponseHandle.Handle(message.commonResponse);
-                LittleEmpire2.Logger.Log("HandleLayoutArmyMessageResponse");
+                Logger.Log("HandleLayoutArmyMessageResponse");
             }
             else
             {
-                LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                Logger.Log("error code:" + message.commonResponse.error);
 
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(message.commonResponse);
                 // The playback data and hero stars are stored before the battle state caches the
                 // playback asset further down.
-                DataSysPlayBackData.PlayBack = message.response.playback;
+                DataSysPlayBackData.CACHE_ArenaInstancePlayBackData = message.response.playback;
                 DataSysPlayBackData.HeroStar.Clear();
                 DataSysPlayBackData.HeroStar.AddRange(message.response.heroData);
 
@@ -47,13 +47,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // only an error is logged.
                 if (message.response.summary != null)
                 {
-                    BattleResultFrame.BattleSummary.leftWin = message.response.summary.leftWin;
-                    BattleResultFrame.BattleSummary.leftWarriorDead.Clear();
-                    BattleResultFrame.BattleSummary.leftWarriorDead.AddRange(message.response.summary.leftWarriorDead);
+                    BattleResultFrame.battleReport.leftWin = message.response.summary.leftWin;
+                    BattleResultFrame.battleReport.leftWarriorDead.Clear();
+                    BattleResultFrame.battleReport.leftWarriorDead.AddRange(message.response.summary.leftWarriorDead);
 
-                    BattleResultFrame.BattleSummary.rightWarriorDead.Clear();
-                    BattleResultFrame.BattleSummary.rightWarriorDead.AddRange(message.response.summary.rightWarriorDead);
-                    BattleListFrame.battleResultCache.leftWin = message.response.summary.leftWin;
+                    BattleResultFrame.battleReport.rightWarriorDead.Clear();
+                    BattleResultFrame.battleReport.rightWarriorDead.AddRange(message.response.summary.rightWarriorDead);
+                    BattleListFrame.Instance.LastBattleWon = message.response.summary.leftWin;
 
                 }
 
@@ -64,16 +64,16 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 // The cache is marked on even when there is no summary. In that case leftWin keeps
                 // its old value.
-                BattleListFrame.battleResultCache.bIsCacheOn = true;
+                BattleListFrame.Instance.ArenaResultPending = true;
 
-                BattleResultFrame.BattleRewards.Clear();
+                BattleResultFrame.decompRewards.Clear();
                 // Rewards are flattened into triples of type, count and level. For example, two
                 // rewards give six entries, and a reader must step through them three at a time.
                 foreach (PBViewReward viewreward in message.response.reward)
                 {
-                    BattleResultFrame.BattleRewards.Add(viewreward.type);
-                    BattleResultFrame.BattleRewards.Add(viewreward.count);
-                    BattleResultFrame.BattleRewards.Add(viewreward.level);
+                    BattleResultFrame.decompRewards.Add(viewreward.type);
+                    BattleResultFrame.decompRewards.Add(viewreward.count);
+                    BattleResultFrame.decompRewards.Add(viewreward.level);
                 }
 
                 // The active game state must be Battle3DState when this reply arrives. If it is
@@ -81,39 +81,39 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 Battle3DState state = App.Instance.GameStateMgr.CurrentState as Battle3DState;
                 state.CachePlayBackAsset(message.response.playback);
 
-                BattleListFrame.battleResultCache.oppName = message.response.oppName;
+                BattleListFrame.Instance.ArenaMessage = message.response.oppName;
 
                 // An empty opps list leaves the earlier opponent list untouched instead of
                 // clearing it.
                 if(message.response.opps.Count>0)
                 {
                     DataSysBattleList datasysbattlelist = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleList) as DataSysBattleList;
-                    datasysbattlelist.DataBattleListInfo.Clear();
+                    datasysbattlelist.BattleDict.Clear();
                     DataSysUser datasysuser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
                     foreach (PBViewPVPOpponent viewpvpopponent in message.response.opps)
                     {
                         BattleItemInfo iteminfo = new BattleItemInfo();
-                        iteminfo.pvpOpponent = viewpvpopponent;
+                        iteminfo.opponent = viewpvpopponent;
                         // The entry that matches the local user's id is flagged as the player's
                         // own rank row.
-                        if (iteminfo.pvpOpponent.userSimple.id == datasysuser.GetUserInfo().id)
+                        if (iteminfo.opponent.userSimple.id == datasysuser.user.userInfo.id)
                         {
-                            iteminfo.bIsRank = true;
+                            iteminfo.isSelf = true;
                         }
                         else
                         {
-                            iteminfo.bIsRank = false;
+                            iteminfo.isSelf = false;
                         }
 
                         // Opponents are keyed by user id. A repeated id keeps the first entry and
                         // logs a warning.
-                        if (datasysbattlelist.DataBattleListInfo.ContainsKey(iteminfo.pvpOpponent.userSimple.id) == false)
+                        if (datasysbattlelist.BattleDict.ContainsKey(iteminfo.opponent.userSimple.id) == false)
                         {
-                            datasysbattlelist.DataBattleListInfo.Add(iteminfo.pvpOpponent.userSimple.id, iteminfo);
+                            datasysbattlelist.BattleDict.Add(iteminfo.opponent.userSimple.id, iteminfo);
                         }
                         else
                         {
-                            LittleEmpire2.Logger.LogWarning("key exsit!!!");
+                            Logger.LogWarning("key exsit!!!");
                         }
                     }
 
@@ -128,19 +128,19 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // every case.
                 if (message.commonResponse.error == 451)
                 {
-                    LittleEmpire2.Logger.Log("error_arena_not_found_opp");
+                    Logger.Log("error_arena_not_found_opp");
                 }
                 else if(message.commonResponse.error == 452)
                 {
-                    LittleEmpire2.Logger.Log("error_arena_already_attack");
+                    Logger.Log("error_arena_already_attack");
                 }
                 else if(message.commonResponse.error == 453)
                 {
-                    LittleEmpire2.Logger.Log("error_arena_defence_protocted");
+                    Logger.Log("error_arena_defence_protocted");
                 }
                 else
                 {
-                    LittleEmpire2.Logger.Log("error code:" + message.commonResponse.error);
+                    Logger.Log("error code:" + message.commonResponse.error);
                 }
                 UICommon.ShowNetErrorCode(message.commonResponse.error);
             }
@@ -150,15 +150,15 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             // The requesting flag is cleared before the success check, so the level frame accepts
             // new requests after a failure as well.
-            AdventureLevelInfoFrameWrapper.bIsRequesting = false;
+            AdventureLevelInfoFrameWrapper.m_BattleFlag = false;
             PBInstancePrepareMessage message = ret.instancePrepare;
             if (message.commonResponse.success == true)
             {
                 CommonResponseHandle.Handle(message.commonResponse);
-                DataSysPlayBackData.InstancePlayBack = message.response.playback;
-                if(AdventureLevelCanvas.fSelf!=null)
+                DataSysPlayBackData.AdventureInstancePlayBackData = message.response.playback;
+                if(AdventureLevelCanvas.Instance!=null)
                 {
-                    AdventureLevelCanvas.fSelf.gameObject.SetActive(false);
+                    AdventureLevelCanvas.Instance.gameObject.SetActive(false);
                 }
 
                 
@@ -168,19 +168,19 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // Scenario configs are looked up only when GetLevelRank returns 0, which the code
                 // treats as a level not yet ranked. Otherwise both configs stay null and both
                 // scenario flags passed to EnterBattle are false.
-                if (DataSysAdventure.GetLevelRank(DataSysPlayBackData.nuInstanceID) == 0)
+                if (DataSysAdventure.GetLevelRank(DataSysPlayBackData.instanceId) == 0)
                 {
                     // The second argument selects which of the two scenario configs is looked up:
                     // 1 is used for the magic one and 2 for the swordsman one.
-                    scenarioMagicConfig = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.nuInstanceID, 1);
-                     scenarioSwordsmanConfig = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.nuInstanceID, 2);
+                    scenarioMagicConfig = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.instanceId, 1);
+                     scenarioSwordsmanConfig = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.instanceId, 2);
                 }
 
 
                 // The tutorial advances only while it is on this named step, so this reply does
                 // not skip other tutorial steps.
                 if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null
-                                    && App.Instance.NewbieGuideMgr.currentNewbieGuide.StepConfig.strName == "Difficult0/FightButton0")
+                                    && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "Difficult0/FightButton0")
                 {
                     App.Instance.NewbieGuideMgr.NextStep();
                 }
@@ -203,17 +203,17 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 CommonResponseHandle.Handle(message.commonResponse);
 
-                BattleResultFrame.nuScore = message.response.score;
-                BattleResultFrame.StarCount = message.response.star;
+                BattleResultFrame.score = message.response.score;
+                BattleResultFrame.successedStars = message.response.star;
 
                 if (message.response.summary != null)
                 {
-                    BattleResultFrame.BattleSummary.leftWin = message.response.summary.leftWin;
-                    BattleResultFrame.BattleSummary.leftWarriorDead.Clear();
-                    BattleResultFrame.BattleSummary.leftWarriorDead.AddRange(message.response.summary.leftWarriorDead);
+                    BattleResultFrame.battleReport.leftWin = message.response.summary.leftWin;
+                    BattleResultFrame.battleReport.leftWarriorDead.Clear();
+                    BattleResultFrame.battleReport.leftWarriorDead.AddRange(message.response.summary.leftWarriorDead);
 
-                    BattleResultFrame.BattleSummary.rightWarriorDead.Clear();
-                    BattleResultFrame.BattleSummary.rightWarriorDead.AddRange(message.response.summary.rightWarriorDead);
+                    BattleResultFrame.battleReport.rightWarriorDead.Clear();
+                    BattleResultFrame.battleReport.rightWarriorDead.AddRange(message.response.summary.rightWarriorDead);
 
                 }
 
@@ -222,20 +222,20 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     Logger.LogError("No Summary");
                 }
 
-                BattleResultFrame.BattleRewards.Clear();
+                BattleResultFrame.decompRewards.Clear();
                 foreach (PBViewReward viewreward in message.response.reward)
                 {
-                    BattleResultFrame.BattleRewards.Add(viewreward.type);
-                    BattleResultFrame.BattleRewards.Add(viewreward.count);
-                    BattleResultFrame.BattleRewards.Add(viewreward.level);
+                    BattleResultFrame.decompRewards.Add(viewreward.type);
+                    BattleResultFrame.decompRewards.Add(viewreward.count);
+                    BattleResultFrame.decompRewards.Add(viewreward.level);
                 }
 
-                BattleResultFrame.PreLevelUpDataSyncHeroListID.Clear();
-                BattleResultFrame.PreLevelUpDataSyncHeroListID.AddRange(message.response.heroLevelUp);
+                BattleResultFrame.heroLevelUp.Clear();
+                BattleResultFrame.heroLevelUp.AddRange(message.response.heroLevelUp);
 
                 // This flag is set last, after all result caches are filled, so code that waits on
                 // it sees complete data.
-                Battle3DState.bIsUploadDataSyncFinish = true;
+                Battle3DState.battleIsOver = true;
             }
             else
             {
@@ -251,7 +251,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (message.commonResponse.success == true)
             {
                 CommonResponseHandle.Handle(message.commonResponse);
-                DataSysPlayBackData.RaidInstancePlayBack = message.response.playback;
+                DataSysPlayBackData.RaidInstancePlayBackData = message.response.playback;
 
                 // The current frame stack is stored before the raid battle starts, so it can be
                 // restored afterward.
@@ -275,12 +275,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 if (message.response.summary != null)
                 {
-                    BattleResultFrame.BattleSummary.leftWin = message.response.summary.leftWin;
-                    BattleResultFrame.BattleSummary.leftWarriorDead.Clear();
-                    BattleResultFrame.BattleSummary.leftWarriorDead.AddRange(message.response.summary.leftWarriorDead);
+                    BattleResultFrame.battleReport.leftWin = message.response.summary.leftWin;
+                    BattleResultFrame.battleReport.leftWarriorDead.Clear();
+                    BattleResultFrame.battleReport.leftWarriorDead.AddRange(message.response.summary.leftWarriorDead);
 
-                    BattleResultFrame.BattleSummary.rightWarriorDead.Clear();
-                    BattleResultFrame.BattleSummary.rightWarriorDead.AddRange(message.response.summary.rightWarriorDead);
+                    BattleResultFrame.battleReport.rightWarriorDead.Clear();
+                    BattleResultFrame.battleReport.rightWarriorDead.AddRange(message.response.summary.rightWarriorDead);
                 }
 
                 else
@@ -288,20 +288,20 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     Logger.LogError("No Summary");
                 }
 
-                BattleResultFrame.BattleRewards.Clear();
+                BattleResultFrame.decompRewards.Clear();
                 foreach (PBViewReward viewreward in message.response.reward)
                 {
-                    BattleResultFrame.BattleRewards.Add(viewreward.type);
-                    BattleResultFrame.BattleRewards.Add(viewreward.count);
-                    BattleResultFrame.BattleRewards.Add(viewreward.level);
+                    BattleResultFrame.decompRewards.Add(viewreward.type);
+                    BattleResultFrame.decompRewards.Add(viewreward.count);
+                    BattleResultFrame.decompRewards.Add(viewreward.level);
                 }
 
-                BattleResultFrame.PreLevelUpDataSyncHeroListID.Clear();
-                BattleResultFrame.PreLevelUpDataSyncHeroListID.AddRange(message.response.heroLevelUp);
+                BattleResultFrame.heroLevelUp.Clear();
+                BattleResultFrame.heroLevelUp.AddRange(message.response.heroLevelUp);
 
                 // As with instance fights, this is set only after the result caches are written.
                 // It stays unset on failure.
-                Battle3DState.bIsUploadDataSyncFinish = true;
+                Battle3DState.battleIsOver = true;
             }
             else
             {

@@ -75,7 +75,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 			if (synthesisEquipMsg.commonResponse.success)
 			{
 				CommonResponseHandle.Handle(synthesisEquipMsg.commonResponse);
-				EquipFragmentFrame.GetInstance().EquipFragmentSynthesisSuccess();
+				EquipFragmentFrame.instance.EquipFragmentSynthesisSuccess();
 			}
 			else
 			{
@@ -101,22 +101,22 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				{
 					// The static selection is re-fetched after the rebuild so the frames get the
 					// enhanced copy and not the stale object.
-					EquipUpgradeFrame.s_SelectedItem = dsitem.GetEquip(EquipUpgradeFrame.s_SelectedItem.id);
+					EquipUpgradeFrame.viewEquip = dsitem.GetEquip(EquipUpgradeFrame.viewEquip.id);
 					EquipUpgradeFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipUpgrade) as EquipUpgradeFrame;
 					// This passes s_SelectedEquip.currUseCount, while s_SelectedItem is the field
 					// reassigned just above.
-					frame.CallWapperFunction("OnUpgradeFromServer", EquipUpgradeFrame.s_SelectedEquip.currUseCount);
+					frame.CallWapperFunction("OnUpgradeFromServer", EquipUpgradeFrame.viewEquip);
 					if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EquipChoose))
 					{
 						EquipChooseFrame frameChoose = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipChoose) as EquipChooseFrame;
-						frameChoose.CallWapperFunction("UpdateItem", EquipUpgradeFrame.s_SelectedItem);
+						frameChoose.CallWapperFunction("UpdateItem", EquipUpgradeFrame.viewEquip);
 					}
                     // The choose and equip lists are only updated while the upgrade frame is
                     // active, because they read the selection it holds.
                     if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Equip))
                     {
                         EquipFrame frameEquip = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Equip) as EquipFrame;
-                        frameEquip.CallWapperFunction("UpdateItem", EquipUpgradeFrame.s_SelectedItem);
+                        frameEquip.CallWapperFunction("UpdateItem", EquipUpgradeFrame.viewEquip);
                     }
 				}
 
@@ -124,11 +124,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				// open, whichever frame sent the request.
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroInformation))
 				{
-					HeroInformationFrame.GetInstance().Refresh();
+					HeroInformationFrame.instance.Refresh();
 				}
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroToBattle))
 				{
-					HeroToBattleFrame.GetInstance().Refresh();
+					HeroToBattleFrame.strThis.Refresh();
 				}
 
 			}
@@ -180,13 +180,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Gem))
 				{
 					// SynthesisSuccess runs before the wrapper callback, in this order.
-					GemFrame.GetInstance().SynthesisSuccess();
+					GemFrame.instance.SynthesisSuccess();
 
-					GemFrame.GetInstance().CallWapperFunction("OnSynthesisSuccess", null);
+					GemFrame.instance.CallWapperFunction("OnSynthesisSuccess", null);
 				}
 				else
 				{
-					GemFrame.GetInstance().m_attachedObject.GetComponent<GemFrameWrapper>().NeedReloadData();
+					GemFrame.instance.RootObject.GetComponent<GemFrameWrapper>().NeedReloadData();
 				}
 			}
 			else
@@ -209,21 +209,21 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				CommonResponseHandle.Handle(gemInlayMsg.commonResponse);
 
 				DataSysItem dsitem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
-				GemChooseFrame.s_SelectedEquip = dsitem.GetEquip(GemChooseFrame.s_SelectedEquip.id);
+				GemChooseFrame.curEquip = dsitem.GetEquip(GemChooseFrame.curEquip.id);
 
 				// s_PreFrameType records which screen opened gem choosing. Only that screen's
 				// selection and view are refreshed; any other value skips the switch.
-				switch (GemChooseFrame.s_PreFrameType)
+				switch (GemChooseFrame.filterType)
 				{
 					case GUIFrameID.EquipInlay:
-						EquipInlayFrame.s_SelectedEquip = dsitem.GetEquip(EquipInlayFrame.s_SelectedEquip.id);
+						EquipInlayFrame.viewEquip = dsitem.GetEquip(EquipInlayFrame.viewEquip.id);
 						EquipInlayFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipInlay) as EquipInlayFrame;
-						frame.CallWapperFunction("OnInlaySuccess", GemChooseFrame.s_SelectedEquip);
+						frame.CallWapperFunction("OnInlaySuccess", GemChooseFrame.curEquip);
 						break;
 					case GUIFrameID.EquipInformation:
-						EquipInformationFrame.s_SelectedEquip = dsitem.GetEquip(EquipInformationFrame.s_SelectedEquip.id);
+						EquipInformationFrame.viewEquip = dsitem.GetEquip(EquipInformationFrame.viewEquip.id);
 						EquipInformationFrame frame1 = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipInformation) as EquipInformationFrame;
-						frame1.CallWapperFunction("InitUI", GemChooseFrame.s_SelectedEquip);
+						frame1.CallWapperFunction("InitUI", GemChooseFrame.curEquip);
 						break;
 				}
 				// The rebuild comes after the switch here, unlike the other handlers; GetEquip is
@@ -232,18 +232,18 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EquipChoose))
 				{
 					EquipChooseFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipChoose) as EquipChooseFrame;
-					// These list updates pass GemInlayFrame.s_SelectedEquip, which this method
+					// These list updates pass GemInlayFrame.curEquip, which this method
 					// never reassigns.
-					frame.CallWapperFunction("UpdateItem", GemInlayFrame.s_SelectedEquip);
+					frame.CallWapperFunction("UpdateItem", GemInlayFrame.curEquip);
 				}
                 if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Equip))
                 {
                     EquipFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Equip) as EquipFrame;
-                    frame.CallWapperFunction("UpdateItem", GemInlayFrame.s_SelectedEquip);
+                    frame.CallWapperFunction("UpdateItem", GemInlayFrame.curEquip);
                 }
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroToBattle))
 				{
-					HeroToBattleFrame.GetInstance().Refresh();
+					HeroToBattleFrame.strThis.Refresh();
 				}
 			}
 			else
@@ -267,30 +267,30 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				CommonResponseHandle.Handle(gemUnInlayMsg.commonResponse);
 				App.Instance.GUIFrameMgr.DeActive(GUIFrameID.GemChoose, false);
 				DataSysItem dsitem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
-				GemChooseFrame.s_SelectedEquip = dsitem.GetEquip(GemChooseFrame.s_SelectedEquip.id);
+				GemChooseFrame.curEquip = dsitem.GetEquip(GemChooseFrame.curEquip.id);
 
-				switch (GemChooseFrame.s_PreFrameType)
+				switch (GemChooseFrame.filterType)
 				{
 					case GUIFrameID.EquipInlay:
-						EquipInlayFrame.s_SelectedEquip = dsitem.GetEquip(EquipInlayFrame.s_SelectedEquip.id);
+						EquipInlayFrame.viewEquip = dsitem.GetEquip(EquipInlayFrame.viewEquip.id);
 						EquipInlayFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipInlay) as EquipInlayFrame;
-						frame.CallWapperFunction("OnUnInlaySuccess", GemChooseFrame.s_SelectedEquip);
+						frame.CallWapperFunction("OnUnInlaySuccess", GemChooseFrame.curEquip);
 						break;
 					case GUIFrameID.EquipInformation:
-						EquipInformationFrame.s_SelectedEquip = dsitem.GetEquip(EquipInformationFrame.s_SelectedEquip.id);
+						EquipInformationFrame.viewEquip = dsitem.GetEquip(EquipInformationFrame.viewEquip.id);
 						EquipInformationFrame frame1 = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipInformation) as EquipInformationFrame;
-						frame1.CallWapperFunction("InitUI",GemChooseFrame.s_SelectedEquip);
+						frame1.CallWapperFunction("InitUI",GemChooseFrame.curEquip);
 						break;
 				}
 				dsitem.ReBuildBagList();
                 if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Equip))
                 {
                     EquipFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Equip) as EquipFrame;
-                    frame.CallWapperFunction("UpdateItem", GemInlayFrame.s_SelectedEquip);
+                    frame.CallWapperFunction("UpdateItem", GemInlayFrame.curEquip);
                 }
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroToBattle))
 				{
-					HeroToBattleFrame.GetInstance().Refresh();
+					HeroToBattleFrame.strThis.Refresh();
 				}
 				// ReBuildBagList runs a second time here, after the hero screen refresh.
 				dsitem.ReBuildBagList();
@@ -315,16 +315,16 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				CommonResponseHandle.Handle(itemBuyMessageBask.commonResponse);
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Shop))
 				{
-					ShopFrame.GetInstance().Refresh(ShopFrame.GetInstance().m_currentGoodsType, ShopFrame.GetInstance().m_currentShopCategory);
-					ShopCountFrame.GetInstance().ShowBuyResultTips();
+					ShopFrame.Instance.Refresh(ShopFrame.Instance.CurCategory);
+					ShopCountFrame.Instance.ShowBuyResultTips();
 				}
 				else
 				{
 					// A gold purchase returns early, so none of the item count dialogs below are
 					// touched.
-					if (ShopCountFrame.GetInstance().m_buyGoodType == ShopCountFrame.BUY_GOLD)
+					if (ShopCountFrame.Instance.BuyType == ShopCountFrame.BUY_TYPE_GOLD)
 					{
-						ShopCountFrame.GetInstance().ShowBuyGoldTips();
+						ShopCountFrame.Instance.ShowBuyGoldTips();
 						return;
 					}
                     //双倍经验
@@ -378,24 +378,24 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				CommonResponseHandle.Handle(itemPBItemUseMessageBask.commonResponse);
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Bag) || App.Instance.GUIFrameMgr.IsActive(GUIFrameID.ItemConfirm))
 				{
-					if (!string.IsNullOrEmpty(BagFrame.UseItemTipStr))
+					if (!string.IsNullOrEmpty(BagFrame.UseItemTip))
 					{
 						// When the reply carries rewards, the reward frame is shown instead of the
 						// toast.
 						if (itemPBItemUseMessageBask.response.generateRewards.Count > 0)
 						{
-							LogicFrame.ReceiveRewardFrame frame = (LogicFrame.ReceiveRewardFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ReceiveReward);
-							frame.GetRewardList = itemPBItemUseMessageBask.response.generateRewards;
+							UI.LogicFrame.ReceiveRewardFrame frame = (UI.LogicFrame.ReceiveRewardFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ReceiveReward);
+							frame.m_rewards = itemPBItemUseMessageBask.response.generateRewards;
 							App.Instance.GUIFrameMgr.Active(GUIFrameID.ReceiveReward);
 						}
 						else
 						{
-							UICommon.ShowToast(BagFrame.UseItemTipStr);
+							UICommon.ShowToast(BagFrame.UseItemTip);
 						}
 					}
 					// The tip is cleared after one use so a later reply does not show it again.
 					// This runs only on the bag or confirm path, so the else branch leaves it set.
-					BagFrame.UseItemTipStr = string.Empty;
+					BagFrame.UseItemTip = string.Empty;
 					DataSysItem itemsystem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 					itemsystem.ReBuildBagList();
 					if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Bag))
@@ -406,9 +406,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				}
 				else
 				{
-					if (!string.IsNullOrEmpty(BagFrame.UseItemTipStr))
+					if (!string.IsNullOrEmpty(BagFrame.UseItemTip))
 					{
-						UICommon.ShowToast(BagFrame.UseItemTipStr);
+						UICommon.ShowToast(BagFrame.UseItemTip);
 					}
 				}
 				// This toast appears while the gold info frame is open. It is shown in addition to

@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 List<com.zenmera.highlordserver.proto.view.PBViewPVPOpponent> pvpOppList = findListRequestMsg.response.opps;
                 // The list frame singleton must exist when this reply arrives, or this line
                 // throws.
-                UI.LootListFrame.s_instance.HandleLootListMsg(pvpOppList);
+                UI.LootListFrame.instance.HandleLootListMsg(pvpOppList);
             }
             else
             {
@@ -59,22 +59,22 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 #region Build display data
                 // The playback replaces the previous report; only one fight result is held at a
                 // time.
-                DataSysPlayBackData.m_fightReport = fightMsg.response.playback;
+                DataSysPlayBackData.CACHE_LootInstancePlayBackData = fightMsg.response.playback;
                 // Static lists are cleared here so results from an earlier fight do not leak into
                 // this one.
-                DataSysPlayBackData.m_artifieldList.Clear();
-                BattleResultFrame.m_heroLevelUpList.Clear();
+                DataSysPlayBackData.artifactList.Clear();
+                BattleResultFrame.heroLevelUp.Clear();
                 // Clear followed by AddRange keeps the same list instance, so anything holding a
                 // reference to it sees the new contents.
-                BattleResultFrame.m_heroLevelUpList.AddRange(fightMsg.response.heroLevelUp);
+                BattleResultFrame.heroLevelUp.AddRange(fightMsg.response.heroLevelUp);
                 // Without a summary the win flag and casualty lists keep their previous values.
                 if (fightMsg.response.summary != null)
                 {
-                    BattleResultFrame.m_fightSummaryBuilder.leftWin = fightMsg.response.summary.leftWin;
-                    BattleResultFrame.m_fightSummaryBuilder.leftWarriorDead.Clear();
-                    BattleResultFrame.m_fightSummaryBuilder.leftWarriorDead.AddRange(fightMsg.response.summary.leftWarriorDead);
-                    BattleResultFrame.m_fightSummaryBuilder.rightWarriorDead.Clear();
-                    BattleResultFrame.m_fightSummaryBuilder.rightWarriorDead.AddRange(fightMsg.response.summary.rightWarriorDead);
+                    BattleResultFrame.battleReport.leftWin = fightMsg.response.summary.leftWin;
+                    BattleResultFrame.battleReport.leftWarriorDead.Clear();
+                    BattleResultFrame.battleReport.leftWarriorDead.AddRange(fightMsg.response.summary.leftWarriorDead);
+                    BattleResultFrame.battleReport.rightWarriorDead.Clear();
+                    BattleResultFrame.battleReport.rightWarriorDead.AddRange(fightMsg.response.summary.rightWarriorDead);
                 }
                 else
                 {
@@ -82,13 +82,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 // Rewards are flattened three entries per reward in the order type, count, level;
                 // two rewards give six entries, and readers must step by three.
-                BattleResultFrame.m_itemChgList.Clear();
+                BattleResultFrame.decompRewards.Clear();
                 Logger.Log("response.response.reward:" + fightMsg.response.reward.Count);
                 foreach (var reward in fightMsg.response.reward)
                 {
-                    BattleResultFrame.m_itemChgList.Add(reward.type);
-                    BattleResultFrame.m_itemChgList.Add(reward.count);
-                    BattleResultFrame.m_itemChgList.Add(reward.level);
+                    BattleResultFrame.decompRewards.Add(reward.type);
+                    BattleResultFrame.decompRewards.Add(reward.count);
+                    BattleResultFrame.decompRewards.Add(reward.level);
                 }
                 (App.Instance.GameStateMgr.CurrentState as Battle3DState).CachePlayBackAsset(fightMsg.response.playback);
                 #endregion

@@ -50,7 +50,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     }
 
                     //send it to MailController to make it work.
-                    MailController.s_mc.OnDownloadMailResponse(downloadedMails);
+                    MailController.Instance.OnDownloadMailResponse(downloadedMails);
                 }
                 else
                 {

@@ -26,17 +26,17 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(getPVPTopRankMessage.commonResponse);
                 DataSysBattleList dataPvpTop = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
                 // The whole top list is replaced, so entries that are no longer ranked disappear.
-                dataPvpTop.m_topListDic.Clear();//clear first and than set
+                dataPvpTop.TopListDict.Clear();//clear first and than set
                 foreach (var item in getPVPTopRankMessage.response.topRankItems)
                 {
                     TopListItemInfo data = new TopListItemInfo();
-                    data.m_topListViewData = item;
+                    data.rankItem = item;
                     // Dictionary.Add throws on a repeated id, which would stop the rebuild
                     // halfway; the opponent list below checks for this first.
-                    dataPvpTop.m_topListDic.Add(data.m_topListViewData.id, data);
+                    dataPvpTop.TopListDict.Add(data.rankItem.id, data);
                 }
                 // The refresh happens only after the dictionary is fully rebuilt.
-                BattleListFrame.s_instance.Refresh();
+                BattleListFrame.Instance.Refresh();
             }
             else
             {
@@ -68,34 +68,34 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(getFindOppsMessage.commonResponse);
                 DataSysBattleList dataBattleList = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
                 // The previous opponents are dropped before the new reply is filled in.
-                dataBattleList.m_battleListDic.Clear();//clear first and than set
+                dataBattleList.BattleDict.Clear();//clear first and than set
                 DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
                 foreach (var item in getFindOppsMessage.response.opps)
                 {
                     BattleItemInfo data = new BattleItemInfo();
-                    data.m_battleListViewData = item;
+                    data.opponent = item;
                     //if the user is self, then mark it
-                    if (data.m_battleListViewData.userSimple.id == dataUser.m_userData.userInfo.id)
+                    if (data.opponent.userSimple.id == dataUser.user.userInfo.id)
                     {
-                        data.m_isGroupLeader = true;
+                        data.isSelf = true;
                     }
                     else
                     {
-                        data.m_isGroupLeader = false;
+                        data.isSelf = false;
                     }
                     // If an id appears twice, the first entry is kept and later ones are only
                     // logged.
-                    if (!dataBattleList.m_battleListDic.ContainsKey(data.m_battleListViewData.userSimple.id))
+                    if (!dataBattleList.BattleDict.ContainsKey(data.opponent.userSimple.id))
                     {
-                        dataBattleList.m_battleListDic.Add(data.m_battleListViewData.userSimple.id, data);
+                        dataBattleList.BattleDict.Add(data.opponent.userSimple.id, data);
                     }
                     else
                     {
                         Logger.LogWarning("key exsit!!!");
                     }
                 }
-                BattleListFrame.s_instance.Refresh();
+                BattleListFrame.Instance.Refresh();
             }
             else
             {

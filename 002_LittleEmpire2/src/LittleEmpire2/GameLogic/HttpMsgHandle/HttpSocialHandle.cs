@@ -29,13 +29,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // The nearby player list lives in the friends data system and is rebuilt
                 // completely on each reply.
                 DataSysFriends dataFriends = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
-                dataFriends.m_aroundPlayerListDic.Clear();//clear first and than set
+                dataFriends.AroundPlayers.Clear();//clear first and than set
                 foreach (var item in getAroundUserMessage.response.users)
                 {
                     AroundPlayerInfo data = new AroundPlayerInfo();
-                    data.m_aroundPlayerViewData = item;
+                    data.User = item;
                     // Dictionary.Add throws if a user id repeats within one reply.
-                    dataFriends.m_aroundPlayerListDic.Add(data.m_aroundPlayerViewData.id, data);
+                    dataFriends.AroundPlayers.Add(data.User.id, data);
                 }
                 FriendsFrame friendFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Friends) as FriendsFrame;
                 // Page index 1 of the friends frame is refreshed; the frame has to be obtainable
@@ -135,7 +135,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 // The destination depends on the last battle type: a dungeon-type battle returns
                 // to chapter select, anything else goes to the city.
-                if (Battle3DState.s_battleType == Battle3DState.EBattleType.eInstance)
+                if (Battle3DState.battleType == Battle3DState.EBattleType.eInstance)
                 {
                     SwitchingStateParam param = new SwitchingStateParam();
                     param.resName = "InstanceChapterSelectScene";
@@ -232,7 +232,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (getFindUserMessage.response != null && getFindUserMessage.response.user != null)
                 {
                     // The view data is set before UpdateFindUser, which reads it.
-                    userFrame.m_userViewData = getFindUserMessage.response.user;
+                    userFrame.userInfo = getFindUserMessage.response.user;
                     userFrame.UpdateFindUser();
                 }
             }

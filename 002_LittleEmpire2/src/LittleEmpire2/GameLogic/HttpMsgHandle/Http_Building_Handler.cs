@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 Logger.Log("HandleSellBuildResponseHandleSellBuildResponse");
                 CommonResponseHandle.Handle(sellBuildMag.commonResponse);
-                App.Instance.SoundMgr.Play(AudioResources.sell, false, false, 1f);
+                App.Instance.SoundMgr.Play(AudioResources.sell.ToString(), 1f, false);
 
                 // Frame id 5 is cast to MainUIFrame; if that frame is not a MainUIFrame, the cast
                 // yields null and the next line throws.
@@ -88,7 +88,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // object.
                 mainUIFrame.NormalState();
                 BuildingOperationMgr buildOpt = App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr;
-                buildOpt.curSelectTarget = null;
+                buildOpt.selectedBuilding = null;
             }
             else
             {
@@ -178,7 +178,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
                 // Pending move data is dropped only after the server accepts the move. On failure
                 // it stays in place.
-                buildDs.tempBuildData.Clear();
+                buildDs.lastRecord.Clear();
             }
             else
             {
@@ -205,7 +205,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // such plot, so null is checked.
                 LogicObj logicObj = App.Instance.LogicSceneMgr.GetTerrainObj(lvLevel + 1);
                 if(logicObj!= null)
-                    logicObj.logicComponent.ChangeToState((byte)logicObjState.eBuilding);
+                    logicObj.StateMgr.ChangeToState(LogicObjStateID.State_Building);
             }
             else
             {
@@ -223,7 +223,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(pb.commonResponse);
                 // The playback must be stored before EnterBattle so the expand battle has data to
                 // replay.
-                DataSysPlayBackData.playBackResultPB = pb.response.playback;
+                DataSysPlayBackData.ExpandInstancePlayBackData = pb.response.playback;
 
                 // The battle starts only on success; on failure the player stays on the current
                 // screen and sees the error.
@@ -247,13 +247,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // still recorded so the result frame gets what data exists.
                 if (pb.response.summary != null)
                 {
-                    BattleResultFrame.battleResultFrame.leftWin = pb.response.summary.leftWin;
+                    BattleResultFrame.battleReport.leftWin = pb.response.summary.leftWin;
                     // The lists are cleared before refilling so results from an earlier battle do
                     // not add up.
-                    BattleResultFrame.battleResultFrame.leftWarriorDead.Clear();
-                    BattleResultFrame.battleResultFrame.leftWarriorDead.AddRange(pb.response.summary.leftWarriorDead);
-                    BattleResultFrame.battleResultFrame.rightWarriorDead.Clear();
-                    BattleResultFrame.battleResultFrame.rightWarriorDead.AddRange(pb.response.summary.rightWarriorDead);
+                    BattleResultFrame.battleReport.leftWarriorDead.Clear();
+                    BattleResultFrame.battleReport.leftWarriorDead.AddRange(pb.response.summary.leftWarriorDead);
+                    BattleResultFrame.battleReport.rightWarriorDead.Clear();
+                    BattleResultFrame.battleReport.rightWarriorDead.AddRange(pb.response.summary.rightWarriorDead);
                 }
                 else
                 {
@@ -263,12 +263,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // Each reward is flattened into three consecutive entries: type, count, level. Two
                 // rewards give six entries, so readers must step through the list in groups of
                 // three.
-                BattleResultFrame.rewardAll.Clear();
+                BattleResultFrame.decompRewards.Clear();
                 foreach(PBViewReward pbViewReward in pb.response.reward)
                 {
-                    BattleResultFrame.rewardAll.Add(pbViewReward.type);
-                    BattleResultFrame.rewardAll.Add(pbViewReward.count);
-                    BattleResultFrame.rewardAll.Add(pbViewReward.level);
+                    BattleResultFrame.decompRewards.Add(pbViewReward.type);
+                    BattleResultFrame.decompRewards.Add(pbViewReward.count);
+                    BattleResultFrame.decompRewards.Add(pbViewReward.level);
                 }
 
                 BattleResultFrame.heroLevelUp.Clear();
@@ -276,7 +276,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 // This flag tells the battle state to play the fight animation, which uses the
                 // result data set above. The result must be filled in before the flag is set.
-                Battle3DState.isNeedFightAni = true;
+                Battle3DState.battleIsOver = true;
                 return;
             }
             else
@@ -295,11 +295,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // The task list is refreshed only when its frame is active and isNotFrist is set;
                 // otherwise nothing is redrawn here.
                 if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.TaskList)
-                    && TaskListFrame.taskListFrame.isNotFrist)
+                    && TaskListFrame.Instance.isBusy)
                 {
                     // Refresh(1) is used for the normal task reward, and Refresh(2) in the daily
                     // handler.
-                    TaskListFrame.taskListFrame.Refresh(1);
+                    TaskListFrame.Instance.Refresh(1);
                 }
             }
             else
@@ -318,9 +318,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // is refreshed.
                 App.Instance.GUIFrameMgr.Active(GUIFrameID.ReceiveReward);
                 if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.TaskList)
-                    && TaskListFrame.taskListFrame.isNotFrist)
+                    && TaskListFrame.Instance.isBusy)
                 {
-                    TaskListFrame.taskListFrame.Refresh(2);
+                    TaskListFrame.Instance.Refresh(2);
                 }
             }
             else

@@ -23,14 +23,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(ArmyLayeroutMessage.commonResponse);
                 if (ArmyLayeroutMessage.response != null)
                 {
-                    HeroToBattleFrame.HeroList.Clear();
-                    HeroToBattleFrame.HeroList.AddRange(ArmyLayeroutMessage.response.heros);
-                    HeroToBattleFrame.EquipList.Clear();
-                    HeroToBattleFrame.EquipList.AddRange(ArmyLayeroutMessage.response.equips);
-                    HeroToBattleFrame.ArtifactList.Clear();
-                    HeroToBattleFrame.ArtifactList.AddRange(ArmyLayeroutMessage.response.artifacts);
-                    HeroToBattleFrame.HeroMaxNum = ArmyLayeroutMessage.response.user.level;
-                    HeroToBattleFrame.ReflashFlag = true;
+                    HeroToBattleFrame.strThis.allHeros.Clear();
+                    HeroToBattleFrame.strThis.allHeros.AddRange(ArmyLayeroutMessage.response.heros);
+                    HeroToBattleFrame.strThis.allEquips.Clear();
+                    HeroToBattleFrame.strThis.allEquips.AddRange(ArmyLayeroutMessage.response.equips);
+                    HeroToBattleFrame.strThis.allArtifacts.Clear();
+                    HeroToBattleFrame.strThis.allArtifacts.AddRange(ArmyLayeroutMessage.response.artifacts);
+                    HeroToBattleFrame.strThis.maxHero = ArmyLayeroutMessage.response.user.level;
+                    HeroToBattleFrame.strThis.isTrial = true;
                     App.Instance.GUIFrameMgr.Active(212);
                 }
             }
@@ -63,9 +63,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 // RecruitFlag true marks this result as a real recruit; the soul conversion
                 // handler sets it false before reusing the same result screen.
-                BistroLotteryFrame.RecruitFlag = true;
-                BistroLotteryFrame.RecruitRewardList.Clear();
-                BistroLotteryFrame.RecruitRewardList.AddRange(recruitMessage.response.rewards);
+                BistroLotteryFrame.needContinue = true;
+                BistroLotteryFrame.rewardItems.Clear();
+                BistroLotteryFrame.rewardItems.AddRange(recruitMessage.response.rewards);
                 // Frame 200 is closed before frame 214 is shown, so the result screen is not
                 // stacked on the tavern page.
                 if (App.Instance.GUIFrameMgr.IsActive(200))
@@ -73,12 +73,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // If frame 214 is already open it is re-initialised in place rather than activated
                 // again.
                 if (App.Instance.GUIFrameMgr.IsActive(214))
-                    BistroLotteryFrame.m_item.CallWapperFunction("InitUI", null);
+                    BistroLotteryFrame.frame.CallWapperFunction("InitUI", null);
                 else
                     App.Instance.GUIFrameMgr.Active(214);
                 // This runs after frame 214 is activated or re-initialised, so the wrapper sees
                 // the reward list filled above.
-                BistroLotteryFrame.m_item.m_objFrame.GetComponent<BistroLotteryFrameWrapper>().RecruitNetMessageBack();
+                BistroLotteryFrame.frame.RootObject.GetComponent<BistroLotteryFrameWrapper>().RecruitNetMessageBack();
             }
             else
             {
@@ -108,7 +108,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
 
                 if (App.Instance.GUIFrameMgr.IsActive(201))
-                    HeroInformationFrame.HeroInformation.Refresh();
+                    HeroInformationFrame.instance.Refresh();
 
             }
             else
@@ -131,7 +131,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 // The altar screen receives the reset rewards. On failure only a log line is
                 // written and no error code is shown to the player.
-                HeroAltarFrame.m_item.HeroResetSuccess(heroResetMessage.response.rewards);
+                HeroAltarFrame.Instance.HeroResetSuccess(heroResetMessage.response.rewards);
             }
             else
             {
@@ -161,11 +161,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
                     // The sacrifice point is copied from the reply's city altar. This only happens
                     // when the reply carries a city.
-                    userDataSys.CurUserInfo.altar.sacrificePoint = sacrificeHeroMessage.commonResponse.city.altar.sacrificePoint;
+                    userDataSys.user.altar.sacrificePoint = sacrificeHeroMessage.commonResponse.city.altar.sacrificePoint;
                 }
                 // The altar screen is told of success even when no city came back and local data
                 // was left unchanged.
-                HeroAltarFrame.m_item.HeroSacrificeSuccess();
+                HeroAltarFrame.Instance.HeroSacrificeSuccess();
             }
             else
             {
@@ -192,22 +192,22 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
 
                 //刷新英雄信息面板
-                HeroInformationFrame.HeroInformationFrameHeroID = HeroEvolveConformFrame.ChooseHeroId;
+                HeroInformationFrame.curSelectHeroId = HeroEvolveConformFrame.heroId;
                 // The evolved hero is read from local data after CommonResponseHandle has run, so
                 // the panel shows post-evolve values.
-                HeroInformationFrame.HeroInformationFrameHeroFromOtherUser = dataSysWarrior.GetHero(HeroInformationFrame.HeroInformationFrameHeroID);
-                HeroInformationFrame.HeroInformation.Refresh();
+                HeroInformationFrame.curSelectHero = dataSysWarrior.GetHero(HeroInformationFrame.curSelectHeroId);
+                HeroInformationFrame.instance.Refresh();
 
                 //刷新英雄列表
                 if (App.Instance.GUIFrameMgr.IsActive(202))
-                    HeroListFrame.m_item.CallWapperFunction("RefreshCurrentList", null);
+                    HeroListFrame.instance.CallWapperFunction("RefreshCurrentList", null);
 
                 //刷新英雄上阵信息
                 if (App.Instance.GUIFrameMgr.IsActive(212))
-                    HeroToBattleFrame.HeroToBattle.Refresh();
+                    HeroToBattleFrame.strThis.Refresh();
 
                 // 新手引导
-                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.ObjName == "Panel/bg/shuxing/Data/AdvButton")
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "Panel/bg/shuxing/Data/AdvButton")
                     App.Instance.NewbieGuideMgr.NextStep();
             }
             else
@@ -229,12 +229,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(canFightMessage.commonResponse);
 
                 //刷新英雄上阵信息
-                HeroToBattleFrame.HeroToBattle.Refresh();
+                HeroToBattleFrame.strThis.Refresh();
 
                 // GUIDE {
                 // - 指引(序号-3) - 玩家点击"更换"弹出请选择英雄武将
                 // - 选中武将"铁牛"
-                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.ObjName == "Panel/Grid/ChooseHeroItem(Clone)")
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "Panel/Grid/ChooseHeroItem(Clone)")
                     App.Instance.NewbieGuideMgr.NextStep();
                 // } GUIDE
             }
@@ -255,22 +255,22 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (convertSoulToHeroMessage.commonResponse.success)
             {
                 CommonResponseHandle.Handle(convertSoulToHeroMessage.commonResponse);
-                BistroLotteryFrame.RecruitFlag = false;
+                BistroLotteryFrame.needContinue = false;
                 PBViewUserReward item = new PBViewUserReward();
                 DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
                 // The reward shown on the result screen is built locally from the converted config
                 // id, since this reply gives no reward list. It relies on the hero with that id
                 // already being in local data.
-                item.id = dataSysWarrior.GetHeroWithSameGid(BistroLotteryFrame.m_iConvertHeroConfigId).id;
+                item.id = dataSysWarrior.GetHeroWithSameGid(BistroLotteryFrame.curGetHeroId).id;
                 // The type field carries the hero config id here, not a reward type.
-                item.type = BistroLotteryFrame.m_iConvertHeroConfigId;//英雄类型
-                BistroLotteryFrame.RecruitRewardList.Clear();
-                BistroLotteryFrame.RecruitRewardList.Add(item);
+                item.type = BistroLotteryFrame.curGetHeroId;//英雄类型
+                BistroLotteryFrame.rewardItems.Clear();
+                BistroLotteryFrame.rewardItems.Add(item);
                 App.Instance.GUIFrameMgr.Active(214);
-                HeroSoulListFrame.m_item.CallWapperFunction("RefreshCurrentList", null);
+                HeroSoulListFrame.instance.CallWapperFunction("RefreshCurrentList", null);
 
                 // 新手引导
-                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.ObjName == "Panel/GridImprint/SoulItem(Clone)")
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "Panel/GridImprint/SoulItem(Clone)")
                     App.Instance.NewbieGuideMgr.NextStep();
             }
             else
@@ -293,10 +293,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(equipHeroMessage.commonResponse);
 
                 //刷新英雄上阵信息
-                HeroToBattleFrame.HeroToBattle.Refresh();
+                HeroToBattleFrame.strThis.Refresh();
 
                 // GUIDE END
-                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.ObjName == "Panel/Grid/EquipChooseItem(Clone)")
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "Panel/Grid/EquipChooseItem(Clone)")
                     App.Instance.NewbieGuideMgr.NextStep();
 
                 // Frame 46 is closed after a successful equip, and only if it is open.
@@ -322,7 +322,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(unEquipHeroMessage.commonResponse);
 
                 //刷新英雄上阵信息
-                HeroToBattleFrame.HeroToBattle.Refresh();
+                HeroToBattleFrame.strThis.Refresh();
             }
             else
             {
@@ -341,11 +341,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (enhanceHeroSkillMessage.commonResponse.success)
             {
                 CommonResponseHandle.Handle(enhanceHeroSkillMessage.commonResponse);
-                HeroInformationFrame.HeroInformation.Refresh();
+                HeroInformationFrame.instance.Refresh();
 
                 // GUIDE {
                 // - 指引 中序5	-	提升技能
-                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.ObjName == "Panel/bg/jineng/cost/Add")
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "Panel/bg/jineng/cost/Add")
                     App.Instance.NewbieGuideMgr.NextStep();
                 // } GUIDE
             }

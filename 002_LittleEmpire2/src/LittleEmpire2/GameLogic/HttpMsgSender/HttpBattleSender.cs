@@ -54,7 +54,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void InstancePrepareRequest(int levelId)
         {
-            DataSysPlayBackData.challenge = null;
+            DataSysPlayBackData.AdventureInstancePlayBackData = null;
             DataSysPlayBackData.instanceId = levelId;
 
             PBInstancePrepareMessage prepareMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBInstancePrepareMessage>();
@@ -80,17 +80,17 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             fightMessage.request.type = isVictory ? PBResultType.win : PBResultType.lose;
             // fightHeros is assumed to be filled by the time the fight ends; AddRange would throw
             // if it were null.
-            fightMessage.request.heroLayoutData.AddRange(DataSysPlayBackData.fightHeros);
+            fightMessage.request.heroLayoutData.AddRange(DataSysPlayBackData.CACHE_PlayBackGFormations);
             // The difficulty is read from global battle state at send time, so it must still hold
             // the difficulty chosen when the challenge started.
-            fightMessage.request.difficulty = (int)(Battle3DState.GameDifficulty); // 发起挑战请求时选择的难度
+            fightMessage.request.difficulty = (int)(Battle3DState.rank); // 发起挑战请求时选择的难度
 
             PBBaseMessage baseMessage = new PBBaseMessage();
             baseMessage.action = PBBaseMessage.Action.INSTANCE_FIGHT;
             baseMessage.instanceFight = fightMessage;
 
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
-            Logger.Log("DataSysPlayBackData.fightHeros: "+ DataSysPlayBackData.fightHeros.Count);
+            Logger.Log("DataSysPlayBackData.CACHE_PlayBackGFormations: "+ DataSysPlayBackData.CACHE_PlayBackGFormations.Count);
         }
 
         /// <summary>
@@ -98,8 +98,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void RaidInstancePrepareRequest(int type, int difficulty)
         {
-            DataSysPlayBackData.raid = null;
-            Battle3DState.RaidType = type;
+            DataSysPlayBackData.RaidInstancePlayBackData = null;
+            Battle3DState.raidType = type;
             PBRaidInstancePrepareMessage prepareMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBRaidInstancePrepareMessage>();
             prepareMessage.request.type = type;
             prepareMessage.request.difficulty = difficulty;
@@ -119,15 +119,15 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBRaidInstanceFightMessage fightMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBRaidInstanceFightMessage>();
             // The raid type is taken from state set by RaidInstancePrepareRequest, so the prepare
             // request must come before this one.
-            fightMessage.request.type = Battle3DState.RaidType;
+            fightMessage.request.type = Battle3DState.raidType;
             fightMessage.request.playback = playback;
             // This uses the result enum nested in the raid message, not the shared PBResultType
             // used for dungeon fights.
             fightMessage.request.resultType = isVictory ? PBRaidInstanceFightMessage.PBResultType.VICTORY : PBRaidInstanceFightMessage.PBResultType.DEFEAT;
-            fightMessage.request.heroLayoutData.AddRange(DataSysPlayBackData.fightHeros);
-            // Difficulty is read from Battle3DState.RaidDifficulty, not from the difficulty passed
+            fightMessage.request.heroLayoutData.AddRange(DataSysPlayBackData.CACHE_PlayBackGFormations);
+            // Difficulty is read from Battle3DState.rank, not from the difficulty passed
             // to the prepare request; both must refer to the same raid.
-            fightMessage.request.difficulty = (int)Battle3DState.RaidDifficulty;
+            fightMessage.request.difficulty = (int)Battle3DState.rank;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
             baseMessage.action = PBBaseMessage.Action.RAID_INSTANCE_FIGHT;

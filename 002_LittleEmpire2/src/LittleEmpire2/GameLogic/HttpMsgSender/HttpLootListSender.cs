@@ -33,7 +33,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
 		public static void SendPBSynthesisArtifactRequest(int equipGid, HttpLootlistHandler.LootSynthesisArtifactHandler _lootSynthesisArtifactHandler)
 		{
-			HttpLootlistHandler.m_LootSynthesisArtifactHandler = _lootSynthesisArtifactHandler;
+			HttpLootlistHandler.m_onLootSynthesisArtifactHandler_static = _lootSynthesisArtifactHandler;
 
 			PBSynthesisArtifactMessage requestMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBSynthesisArtifactMessage>();
 			requestMessage.request.gid = equipGid;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using com.zenmera.highlordserver.proto.rpc;
+using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2.Base.NetWork;
 using LittleEmpire2.GameLogic.UI;
 
@@ -160,6 +162,60 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             baseMessage.convertSoulToHero = msg;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendPBConvertSoulToHeroMessage soul: " + soulGid);
+        }
+
+        /// <summary>
+        /// Puts the hero into the battle line at the given position.
+        /// </summary>
+        public static void SendHeroCanFightRequest(long heroId, int position)
+        {
+            PBHeroCanFightMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBHeroCanFightMessage>();
+            msg.request.heroId = heroId;
+            msg.request.position = position;
+
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.HERO_CAN_FIGHT;
+            baseMessage.heroCanFight = msg;
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+            Logger.Log("SendHeroCanFightRequest hero: " + heroId + ", position: " + position);
+        }
+
+        /// <summary>
+        /// Sacrifices heroes and soul fragments at the altar; souls maps a soul gid to the count
+        /// given.
+        /// </summary>
+        public static void SendHeroSacrificeRequest(List<long> heroIds, Dictionary<int, int> souls)
+        {
+            PBSacrificeHeroMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBSacrificeHeroMessage>();
+            msg.request.heroIds.AddRange(heroIds);
+            foreach (KeyValuePair<int, int> soul in souls)
+            {
+                PBViewSoulFragment fragment = new PBViewSoulFragment();
+                fragment.gid = soul.Key;
+                fragment.count = soul.Value;
+                msg.request.souls.Add(fragment);
+            }
+
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.SACRIFICE_HERO;
+            baseMessage.sacrificeHero = msg;
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+            Logger.Log("SendHeroSacrificeRequest heroes: " + heroIds.Count + ", souls: " + souls.Count);
+        }
+
+        /// <summary>
+        /// Resets the hero at the altar; the reply carries what it gives back.
+        /// </summary>
+        public static void SendHeroResetRequest(long heroId)
+        {
+            PBHeroResetMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBHeroResetMessage>();
+            msg.request.heroId = heroId;
+
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.HERO_RESET;
+            baseMessage.heroReset = msg;
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+            Logger.Log("SendHeroResetRequest hero: " + heroId);
         }
     }
 }

@@ -33,8 +33,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             InitShadow(clone);
             AddBoxCollider(clone);
 
-            logicObj.mainHolder = clone;
-            logicObj.isReady = true;
+            logicObj.DisplayObject = clone;
+            logicObj.ResReady = true;
         }     
 
         //加载阴影特效

@@ -31,13 +31,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public override void Load(LoaderParam param)
         {
-            if (null == logicObj.mainHolder)
+            if (null == logicObj.DisplayObject)
             {
                 GameObject go = new GameObject();
                 // Zero scale keeps the placeholder holder invisible until the real clone replaces
                 // it.
                 go.transform.localScale = new Vector3(0.0f, 0.0f, 0.0f);
-                logicObj.mainHolder = go;
+                logicObj.DisplayObject = go;
             }
 
             BuildingLoaderParam pa = param as BuildingLoaderParam;
@@ -65,7 +65,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // flags set.
             if (bMeshReady && bClearEffectCreated && bLmTextureReady)
             {
-                GameObject hodler = logicObj.mainHolder;
+                GameObject hodler = logicObj.DisplayObject;
                 GameObject clone = Object.Instantiate(mesh) as GameObject;
                 // The clone takes the placeholder's position; the placeholder is destroyed after
                 // mainHolder is switched to the clone.
@@ -85,21 +85,21 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     if (!isRemote){
                         SampleBuildingDataComp comp = logicObj.GetComp(1)
                             as SampleBuildingDataComp;
-                        id = comp.type;
+                        id = comp.id;
                     }
                     else{
                         RemoteBuildingDataComp comp = logicObj.GetComp(3) 
                             as RemoteBuildingDataComp;
-                        id = comp.Type;
+                        id = comp.BuildingID;
                     }
                     SetMaterial(id,mr,clearTexture,lmTexture);
                     com.zenmera.highlordserver.proto.config.PBBuildingConf buildingCnf = App.Instance.configMgr.GetBuildingConf(id);
                     AddCollider(clone, buildingCnf);
                 }
 
-                logicObj.mainHolder = clone;
+                logicObj.DisplayObject = clone;
 
-                logicObj.isReady = true;
+                logicObj.ResReady = true;
 
                 Object.DestroyImmediate(hodler);
             }

@@ -22,6 +22,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public bool         isInBattle;
 
         /// <summary>
+        /// Camp of an enemy unit shown from a playback, taken from its warrior info.
+        /// </summary>
+        public int          campType;
+
+        /// <summary>
         /// Unread here.
         /// </summary>
         public int prohibitChaneNum;

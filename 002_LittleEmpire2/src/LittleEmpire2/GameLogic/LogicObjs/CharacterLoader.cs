@@ -79,8 +79,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 }
 
                 InitShadow(clone);
-                logicObj.mainHolder = clone;
-                logicObj.isReady = true;
+                logicObj.DisplayObject = clone;
+                logicObj.ResReady = true;
             }
         }
 

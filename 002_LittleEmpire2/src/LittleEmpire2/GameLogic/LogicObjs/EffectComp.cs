@@ -130,7 +130,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			    case (int)EffectPointType.Point_Left:
 				    return mRightBone;
                 case (int)EffectPointType.Point_Feet:
-                    return LogicObj.GameObj.transform;
+                    return Owner.DisplayObject.transform;
             }
             return null;
         }
@@ -141,7 +141,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             // Component id 200 is the character data; without it or its warrior item no bones are
             // resolved and every bone stays null.
-            CharacterDataComp characterDataComp = LogicObj.GetComp(200) as CharacterDataComp;
+            CharacterDataComp characterDataComp = Owner.GetComp(200) as CharacterDataComp;
             if (null != characterDataComp && characterDataComp.warriorItem != null)
             {
                 mWarriorConf = App.Instance.configMgr.GetWarriorConf(characterDataComp.warriorItem.data.gid, characterDataComp.warriorItem.data.quality);
@@ -202,7 +202,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public void OnFlagOn(int pFlagGroupID)
         {
             // Replays spawn no flag effects, so OnFlagOff finds nothing to remove for them.
-            if (Battle3DState.isVideo)
+            if (Battle3DState.isReplaying)
             {
                 return;
             }
@@ -254,13 +254,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                             switch (conf.offsetIgnoreType)
                             {
                                 case (int)OffsetIgnoreType.NONE:
-                                    AddEffectToBone(conf.effectName, LogicObj.GameObj.transform, new Vector3(mWarriorConf.chestPositionX, mWarriorConf.chestPositionY, mWarriorConf.chestPositionZ) + mChestOffset, false, pFlagGroupID);
+                                    AddEffectToBone(conf.effectName, Owner.DisplayObject.transform, new Vector3(mWarriorConf.chestPositionX, mWarriorConf.chestPositionY, mWarriorConf.chestPositionZ) + mChestOffset, false, pFlagGroupID);
                                     break;
                                 case (int)OffsetIgnoreType.Y:
-                                    AddEffectToBone(conf.effectName, LogicObj.GameObj.transform, new Vector3(0.0f, mWarriorConf.chestPositionY, 0.0f) + mChestOffset, false, pFlagGroupID);
+                                    AddEffectToBone(conf.effectName, Owner.DisplayObject.transform, new Vector3(0.0f, mWarriorConf.chestPositionY, 0.0f) + mChestOffset, false, pFlagGroupID);
                                     break;
                                 case (int)OffsetIgnoreType.Z:
-                                    AddEffectToBone(conf.effectName, LogicObj.GameObj.transform, mChestOffset, false, pFlagGroupID);
+                                    AddEffectToBone(conf.effectName, Owner.DisplayObject.transform, mChestOffset, false, pFlagGroupID);
                                     break;
                             }
                         }
@@ -286,13 +286,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                             switch (conf.offsetIgnoreType)
                             {
                                 case (int)OffsetIgnoreType.NONE:
-                                    AddEffectToBone(conf.effectName, LogicObj.GameObj.transform, new Vector3(mWarriorConf.headPositionX, mWarriorConf.headPositionY, mWarriorConf.headPositionZ) + mHeadOffset, false, pFlagGroupID);
+                                    AddEffectToBone(conf.effectName, Owner.DisplayObject.transform, new Vector3(mWarriorConf.headPositionX, mWarriorConf.headPositionY, mWarriorConf.headPositionZ) + mHeadOffset, false, pFlagGroupID);
                                     break;
                                 case (int)OffsetIgnoreType.Y:
-                                    AddEffectToBone(conf.effectName, LogicObj.GameObj.transform, new Vector3(0.0f, mWarriorConf.headPositionY, 0.0f) + mHeadOffset, false, pFlagGroupID);
+                                    AddEffectToBone(conf.effectName, Owner.DisplayObject.transform, new Vector3(0.0f, mWarriorConf.headPositionY, 0.0f) + mHeadOffset, false, pFlagGroupID);
                                     break;
                                 case (int)OffsetIgnoreType.Z:
-                                    AddEffectToBone(conf.effectName, LogicObj.GameObj.transform, mHeadOffset, false, pFlagGroupID);
+                                    AddEffectToBone(conf.effectName, Owner.DisplayObject.transform, mHeadOffset, false, pFlagGroupID);
                                     break;
                             }
                         }
@@ -304,7 +304,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         AddEffectToBone(conf.effectName, mRightBone, Vector3.zero, conf.followBone, pFlagGroupID);
 					    break;
                     case (int)EffectPointType.Point_Right:
-                        AddEffectToBone(conf.effectName, LogicObj.GameObj.transform, new Vector3(0.0f, mWarriorConf.headPositionY, 0.0f) + mHeadOffset, true, pFlagGroupID);
+                        AddEffectToBone(conf.effectName, Owner.DisplayObject.transform, new Vector3(0.0f, mWarriorConf.headPositionY, 0.0f) + mHeadOffset, true, pFlagGroupID);
                         break;
                     default:
                         switch (conf.offsetIgnoreType)
@@ -312,13 +312,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                             case (int)OffsetIgnoreType.NONE:
                                 // Any other mount type, including Point_Feet, is placed from the
                                 // model root using the feet offsets.
-                                AddEffectToBone(conf.effectName, LogicObj.GameObj.transform, new Vector3(mWarriorConf.feetPositionX, mWarriorConf.feetPositionY, mWarriorConf.feetPositionZ), true, pFlagGroupID);
+                                AddEffectToBone(conf.effectName, Owner.DisplayObject.transform, new Vector3(mWarriorConf.feetPositionX, mWarriorConf.feetPositionY, mWarriorConf.feetPositionZ), true, pFlagGroupID);
                                 break;
                             case (int)OffsetIgnoreType.Y:
-                                AddEffectToBone(conf.effectName, LogicObj.GameObj.transform, new Vector3(0.0f, mWarriorConf.feetPositionY, 0.0f), true, pFlagGroupID);
+                                AddEffectToBone(conf.effectName, Owner.DisplayObject.transform, new Vector3(0.0f, mWarriorConf.feetPositionY, 0.0f), true, pFlagGroupID);
                                 break;
                             case (int)OffsetIgnoreType.Z:
-                                AddEffectToBone(conf.effectName, LogicObj.GameObj.transform, Vector3.zero, true, pFlagGroupID);
+                                AddEffectToBone(conf.effectName, Owner.DisplayObject.transform, Vector3.zero, true, pFlagGroupID);
                                 break;
                         }
                         break;
@@ -355,7 +355,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// <param name="pSkillGid">伤害此时的技能源</param>
         public void PlaySkillHitSound(int pSkillGid)
         {
-            if (Battle3DState.isVideo)
+            if (Battle3DState.isReplaying)
             {
                 return;
             }
@@ -378,7 +378,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// <param name="pInvoker">是否为召唤物,如火球等</param>
         public void AddDeltaHpEffect(int pSkillGid, VALRORIO.DamageType pDamageType, bool pIsSkillCritical, bool pIsDecreaseHp, bool pInvoker)
         {
-            if (Battle3DState.isVideo)
+            if (Battle3DState.isReplaying)
             {
                 return;
             }
@@ -417,7 +417,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public void LaunchStartEffects(int pSkillGid)
         {
-            if (Battle3DState.isVideo)
+            if (Battle3DState.isReplaying)
             {
                 return;
             }
@@ -428,33 +428,33 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 foreach (PBSkillEffectDetailConf detailConfig in skillConfig.effectDetailList)
                 {
                     // One StartEffectPlayer is added per effect detail, even when no bone matches.
-                    StartEffectPlayer player = LogicObj.GameObj.AddComponent<StartEffectPlayer>();
+                    StartEffectPlayer player = Owner.DisplayObject.AddComponent<StartEffectPlayer>();
                     // A named bone takes priority; otherwise followPoint chooses "body", then the
                     // chest bone, then the model root.
                     if (mAllBonesList.ContainsKey(detailConfig.boneName))
                     {
                         // mWarriorConf is read here without a null check, so a unit with no
                         // warrior config must not have skills with effect details.
-                        player.Execute(LogicObj, detailConfig, mAllBonesList[detailConfig.boneName], true, mWarriorConf.shadowY);
+                        player.Execute(Owner, detailConfig, mAllBonesList[detailConfig.boneName], true, mWarriorConf.shadowY);
                     }
                     else if (detailConfig.followPoint)
                     {
                         if (detailConfig.boneName.Equals("body"))
                         {
-                            player.Execute(LogicObj, detailConfig, LogicObj.GameObj, true, mWarriorConf.shadowY);
+                            player.Execute(Owner, detailConfig, Owner.DisplayObject, true, mWarriorConf.shadowY);
                         }
                         else if (null != mChestBone)
                         {
-                            player.Execute(LogicObj, detailConfig, mChestBone.gameObject, false, mWarriorConf.shadowY);
+                            player.Execute(Owner, detailConfig, mChestBone.gameObject, false, mWarriorConf.shadowY);
                         }
                         else
                         {
-                            player.Execute(LogicObj, detailConfig, LogicObj.GameObj, true, mWarriorConf.shadowY);
+                            player.Execute(Owner, detailConfig, Owner.DisplayObject, true, mWarriorConf.shadowY);
                         }
                     }
                     else
                     {
-                        player.Execute(LogicObj, detailConfig, LogicObj.GameObj, false, mWarriorConf.shadowY);
+                        player.Execute(Owner, detailConfig, Owner.DisplayObject, false, mWarriorConf.shadowY);
                     }
                 }
 
@@ -462,13 +462,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 if (skillConfig.gid == (int)SpellID.SpellID_MergeHeal || skillConfig.gid == (int)SpellID.SpellID_HealSacrifice)
                 {
                     // Component id 206 is the HP component.
-                    HPComp hpComp = LogicObj.GetComp(206) as HPComp;
+                    HPComp hpComp = Owner.GetComp(206) as HPComp;
                     if (null != hpComp)
                     {
                         hpComp.HideHPProgressBarImmediately();
                     }
 
-                    HideInTime hider = LogicObj.GameObj.AddComponent<HideInTime>();
+                    HideInTime hider = Owner.DisplayObject.AddComponent<HideInTime>();
                     hider.SetHideTime(skillConfig.attackDoTime);
                 }
             }
@@ -477,9 +477,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public void AddThrowToAirScript()
         {
             // 可能已经存在, 不重复
-            if (null == LogicObj.GameObj.GetComponent<ThrowToAir>())
+            if (null == Owner.DisplayObject.GetComponent<ThrowToAir>())
             {
-                LogicObj.GameObj.AddComponent<ThrowToAir>();
+                Owner.DisplayObject.AddComponent<ThrowToAir>();
             }
         }
 
@@ -488,12 +488,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public void TryCancelLaunchedStartEffects()
         {
-            if (Battle3DState.isVideo)
+            if (Battle3DState.isReplaying)
             {
                 return;
             }
 
-            StartEffectPlayer[] players = LogicObj.GameObj.GetComponentsInChildren<StartEffectPlayer>();
+            StartEffectPlayer[] players = Owner.DisplayObject.GetComponentsInChildren<StartEffectPlayer>();
             foreach(StartEffectPlayer player in players){
                 player.StopLaunchStartEffect();
             }
@@ -505,12 +505,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public void TryCancelDelayEffects()
         {
-            if (Battle3DState.isVideo)
+            if (Battle3DState.isReplaying)
             {
                 return;
             }
 
-            DelayEffectPlayer[] players = LogicObj.GameObj.GetComponentsInChildren<DelayEffectPlayer>();
+            DelayEffectPlayer[] players = Owner.DisplayObject.GetComponentsInChildren<DelayEffectPlayer>();
             foreach (DelayEffectPlayer player in players)
             {
                 player.StopDelayEffect();
@@ -564,7 +564,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             float currentTime = skillConfig.attackDoTime;
             for (int i = 0; i < levelConfig.weaponsCount; i++)
             {
-                DelayEffectPlayer player = LogicObj.GameObj.AddComponent<DelayEffectPlayer>();
+                DelayEffectPlayer player = Owner.DisplayObject.AddComponent<DelayEffectPlayer>();
                 player.Execute(pPosition, currentTime, skillConfig.endEffect);
                 currentTime += levelConfig.weaponRepeatDelayTime;
             }
@@ -583,7 +583,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     {
                         delay = config.deadEffectDelay[i];
                     }
-                    DelayEffectPlayer player = LogicObj.GameObj.AddComponent<DelayEffectPlayer>();
+                    DelayEffectPlayer player = Owner.DisplayObject.AddComponent<DelayEffectPlayer>();
                     // Uses the chest bone position, so a model with no chest bone resolved cannot
                     // play dead effects.
                     player.Execute(mChestBone.position, delay, config.deadEffect[i]);
@@ -598,7 +598,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             PBSkillConf skillConfig = App.Instance.configMgr.GetSkillConf(pSkillGid);
 
-            DelayCameraShakePlayer player = LogicObj.GameObj.AddComponent<DelayCameraShakePlayer>();
+            DelayCameraShakePlayer player = Owner.DisplayObject.AddComponent<DelayCameraShakePlayer>();
             player.Execute(skillConfig.attackDoTime, skillConfig.shakeDuration, skillConfig.shakeDelay, SysUtil.ParseStringToVector3(skillConfig.shakePower));
         }
 
@@ -618,7 +618,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // plus offset.
             if (null == pBone)
             {
-                pos = LogicObj.GameObj.transform.TransformPoint(pOffSet);
+                pos = Owner.DisplayObject.transform.TransformPoint(pOffSet);
             }
             else
             {
@@ -636,7 +636,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 if (null == pBone)
                 {
-                    effectObj.AddComponent<FollowParent>().SetParent(LogicObj.GameObj.transform, pOffSet);
+                    effectObj.AddComponent<FollowParent>().SetParent(Owner.DisplayObject.transform, pOffSet);
                 }
                 else
                 {
@@ -682,7 +682,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
             else
             {
-                pos = LogicObj.GameObj.transform.TransformPoint(new Vector3(0,0, pOffsetZ));
+                pos = Owner.DisplayObject.transform.TransformPoint(new Vector3(0,0, pOffsetZ));
             }
 
             GameObject go = App.Instance.LogicSceneMgr.SpawnBattlePrefab(pEffectName, pos, 2f);
@@ -711,7 +711,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// <param name="isFreezing"></param>
         public void FreezingInvoke(bool isFreezing)
         {
-            FreezableBehaviour[] beh = LogicObj.GameObj.GetComponentsInChildren<FreezableBehaviour>();
+            FreezableBehaviour[] beh = Owner.DisplayObject.GetComponentsInChildren<FreezableBehaviour>();
             foreach (FreezableBehaviour item in beh)
             {
                 item.Freezing(isFreezing);
@@ -722,7 +722,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public void PlayWinEffect()
         {
-            CharacterDataComp characterDataComp = LogicObj.GetComp(200) as CharacterDataComp;
+            CharacterDataComp characterDataComp = Owner.GetComp(200) as CharacterDataComp;
             if (null != characterDataComp && characterDataComp.warriorItem != null)
             {
                 // Uses warrior item gid at quality 0, unlike OnResLoaded which reads gid and
@@ -739,7 +739,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// 变羊特效
         /// </summary>
         public void PlaySheepEffect() {
-            AddEffectToBone("anyingsaman_yaoshu_002", LogicObj.GameObj.transform, Vector3.zero, false, -1);
+            AddEffectToBone("anyingsaman_yaoshu_002", Owner.DisplayObject.transform, Vector3.zero, false, -1);
         }
     }
 }

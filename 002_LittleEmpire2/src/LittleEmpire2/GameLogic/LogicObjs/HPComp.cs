@@ -155,18 +155,18 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             mHpTextContainer = hpCollegtor.GetComponent<HPTextContainerWrapper>();
 
-            mCharacterEffectComp = LogicObj.GetComp(203) as EffectComp;
+            mCharacterEffectComp = Owner.GetComp(203) as EffectComp;
 
             mHpProgressBarContainer = hpProgressBarContainer.GetComponent<HPProgressBarContainerWrapper>();
             mHpBarItem = mHpProgressBarContainer.NewHpBarItem();
             // The bar sits above the head effect height plus 0.3, so the effect component must be
             // loaded before this one.
-            mHpBarItem.GetComponent<HPProgressHelper>().SetOwner(mTrackObj.transform, Vector3.up * (mCharacterEffectComp.GetHeadEffectY() + mFHPHeightOffset), mWarrior.isLeft);
+            mHpBarItem.GetComponent<HPProgressHelper>().SetOwner(mTrackObj.transform, Vector3.up * (mCharacterEffectComp.GetHeadEffectY() + mFHPHeightOffset), mWarrior.IsOpposite);
         }
 
         private void OnDeltaHp(VALRORIO.Warrior caster, int skillGid, float deltaHp, DamageType type)
         {
-            if (Battle3DState.isVideo)
+            if (Battle3DState.isReplaying)
             {
                 return;
             }
@@ -175,16 +175,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             EHPShowType showType;
             // 2阶英雄需要应用遮罩, 已经显示, 其他人挨打也要显示血条变化
-            if (mWarrior.isHero)
+            if (mWarrior.IsHero)
             {
                 if (!mWarrior.ignoreMask)
                 {
                     // Hero HP bars update even when the text is suppressed by SHOW_HP_TEXT.
-                    ShowHpChangeInProgressBar((int)Math.Abs(mWarrior.maxHp), absDeltaHpInt, (int)mWarrior.m_lvl, deltaHp > 0);
+                    ShowHpChangeInProgressBar((int)Math.Abs(mWarrior.maxHp), absDeltaHpInt, (int)mWarrior.Level, deltaHp > 0);
                 }
 
                 // 被攻击的不是2阶英雄
-                if (!caster.isHero && !SHOW_HP_TEXT)
+                if (!caster.IsHero && !SHOW_HP_TEXT)
                 {
                     return;
                 }
@@ -196,7 +196,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 VALRORIO.Configs.SpellConfig spellconfig = VALRORIO.Configs.ConfigsManager.Instance.GetSpellConfig(skillGid, 0);
                 // Hero-cast spells with target team 0 still show text when SHOW_HP_TEXT is off;
                 // the empty branch only skips the return.
-                if (caster.isHero && spellconfig != null && spellconfig.m_eModifier_T0_TargetTeam == 0)
+                if (caster.IsHero && spellconfig != null && spellconfig.m_eModifier_T0_TargetTeam == 0)
                 {
 
                 }
@@ -208,18 +208,18 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             if (deltaHp > 0)
             {
-                showType = caster.isHero ? EHPShowType.eIncreaseHpByHero : EHPShowType.eIncreaseHpByMonster; 
+                showType = caster.IsHero ? EHPShowType.eIncreaseHpByHero : EHPShowType.eIncreaseHpByMonster; 
             }
             else
             {
                 // Damage from a teammate is shown with the hero decrease style.
-                if (mWarrior.m_nTeamID == caster.m_nTeamID)
+                if (mWarrior.Army == caster.Army)
                 {
                     showType = EHPShowType.eDecreaseHpByHero;
                 }
                 else
                 {
-                    showType = caster.isHero ? EHPShowType.eDecreaseHpByEnemyHero : EHPShowType.eDecreaseHpByEnemyMonster;
+                    showType = caster.IsHero ? EHPShowType.eDecreaseHpByEnemyHero : EHPShowType.eDecreaseHpByEnemyMonster;
                 }
             }
             ShowHP(absDeltaHpInt, showType, type);
@@ -230,7 +230,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public void ShowMiss()
         {
-            if (Battle3DState.isVideo)
+            if (Battle3DState.isReplaying)
             {
                 return;
             }
@@ -267,15 +267,15 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             if (null == mCharacterEffectComp)
             {
-                mCharacterEffectComp = LogicObj.GetComp(203) as EffectComp;
+                mCharacterEffectComp = Owner.GetComp(203) as EffectComp;
             }
 
             float headEffectY = mCharacterEffectComp.GetHeadEffectY();
             // Random horizontal spread of up to 0.25 either side, and 0.1 in front of the unit
             // along z.
-            mHpTextContainer.ShowHp(new Vector3(LogicObj.GameObj.transform.position.x + (UnityEngine.Random.value - 0.5f) * mHitLabelOffsetXMax
+            mHpTextContainer.ShowHp(new Vector3(Owner.DisplayObject.transform.position.x + (UnityEngine.Random.value - 0.5f) * mHitLabelOffsetXMax
                 , headEffectY + mFHPWidthOffset
-                , LogicObj.GameObj.transform.position.z - 0.1f)
+                , Owner.DisplayObject.transform.position.z - 0.1f)
                 , mCameraMain.transform, hpItem.value, hpItem.showType, hpItem.type);
         }
 
@@ -286,7 +286,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// <param name="buffName"></param>
         public void ShowBuff(string buffName)
         {
-            if (Battle3DState.isVideo)
+            if (Battle3DState.isReplaying)
             {
                 return;
             }
@@ -303,7 +303,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public void ShowSkill(string skillGidStr)
         {
-            if (Battle3DState.isVideo)
+            if (Battle3DState.isReplaying)
             {
                 return;
             }
@@ -320,7 +320,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         private void ShowHP(int deltaHp, EHPShowType type, DamageType pDamageType)
         {
-            if (Battle3DState.isVideo)
+            if (Battle3DState.isReplaying)
             {
                 return;
             }

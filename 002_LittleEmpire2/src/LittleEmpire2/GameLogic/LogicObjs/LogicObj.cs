@@ -200,6 +200,19 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             return stateMgr != null ? stateMgr.GetState(state) : null;
         }
 
+        /// <summary>
+        /// Whether the building data component has something ready to harvest; false for objects
+        /// without one.
+        /// </summary>
+        public bool HasResourceToCollect
+        {
+            get
+            {
+                var data = GetComp(LogicObjCompID.BuildingData) as Building.SampleBuildingDataComp;
+                return data != null && data.HasResourceToCollect;
+            }
+        }
+
         public bool ContainsComp(int compID)
         {
             return comps.ContainsKey(compID);

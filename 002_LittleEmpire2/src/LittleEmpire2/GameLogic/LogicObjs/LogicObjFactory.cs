@@ -24,18 +24,18 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             LogicObjLoader loader = new LevelNodeObjLoader(SysUtil.CreateGUID(), 500);
             loader.Load(new LevelNodeObjLoaderParam(go));
-            App.Instance.LogicSceneMgr.AddLogicObj(loader.LogicObj);
-            return loader.LogicObj;
+            App.Instance.LogicSceneMgr.AddLogicObj(loader.logicObj);
+            return loader.logicObj;
         }
 
         public static LogicObj CreateSampleAvatar(string id, string prefabName)
         {
             var loader = new AvatarLoader(id, 100);
-            var avatar = loader.LogicObj;
+            var avatar = loader.logicObj;
             // The start-state ID handed to the component must match the ID of a state added below.
             avatar.AddComp<AvatarStartStateComp>(LogicObjCompID.AvatarStartState, (obj) =>
             {
-                obj.StartStateID = 102;
+                obj.state = 102;
             }, true);
             avatar.AddComp<WanderWarriorComp>(LogicObjCompID.WanderWarrior, null, true);
             avatar.AddComp<AvatarDataComp>(LogicObjCompID.AvatarData, null, true);
@@ -51,12 +51,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public static LogicObj CreateMonster(string id, string meshName, string textureName, float sceneSize, float shadowX, float shadowY)
         {
             var loader = new MonsterLoader(id, 101);
-            var avatar = loader.LogicObj;
+            var avatar = loader.logicObj;
 
             avatar.AddComp<AvatarDataComp>(LogicObjCompID.AvatarData, null, true);
             avatar.AddComp<AvatarStartStateComp>(LogicObjCompID.AvatarStartState, (obj) =>
             {
-                obj.StartStateID = 103;
+                obj.state = 103;
             }, true);
             avatar.AddCompDisable<AvatarPathComp>(LogicObjCompID.AvatarPath);
 
@@ -81,10 +81,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
 
             var loader = new MonsterLoader(id, 100);
-            var avatar = loader.LogicObj;
+            var avatar = loader.logicObj;
             avatar.AddComp<AvatarStartStateComp>(LogicObjCompID.AvatarStartState, (obj) =>
             {
-                obj.StartStateID = 104;
+                obj.state = 104;
             }, true);
 
             avatar.StateMgr.AddState(new AvatarFadeInState(avatar.StateMgr, startFadeInTime));
@@ -102,10 +102,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             var tmpNode = node;
 
             LogicObjLoader loader = new TerrainLoader(SysUtil.CreateGUID(), 600);
-            var terrain = loader.LogicObj;
+            var terrain = loader.logicObj;
             terrain.AddComp<TerrainDataComp>(LogicObjCompID.TerrainData, (obj) =>
             {
-                obj.Node = tmpNode;
+                obj.type = tmpNode;
             }, true);
 
             LogicObjState normalState = new TerrainNormalState(17, terrain.StateMgr);
@@ -130,7 +130,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public static LogicObj CreateArena(UnityEngine.GameObject gameObject)
         {
             LogicObjLoader loader = new TerrainLoader(SysUtil.CreateGUID(), 3);
-            var arena = loader.LogicObj;
+            var arena = loader.logicObj;
 
             LogicObjState normalState = new ArenaNormalState(20, arena.StateMgr);
             arena.StateMgr.AddState(normalState);
@@ -166,14 +166,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             var tex = GetBuildingTexName(tmpBuildingId, tmpLevel);
             var loader = new BuildingLoader(unitID, 1);
 
-            var building = loader.LogicObj;
+            var building = loader.logicObj;
 
             var data = building.AddComp<SampleBuildingDataComp>(LogicObjCompID.BuildingData, (obj) =>
             {
                 obj.Initiate(tmpBuildingId, tmpLevel);
                 // The ground effect is created inside the data component's handler and stays
                 // disabled until something turns it on.
-                obj.GroundEffectComp = building.AddCompDisable<SampleBuildingGroundEffectComp>(LogicObjCompID.BuildingGroundEffect);
+                obj.mGroundEffect = building.AddCompDisable<SampleBuildingGroundEffectComp>(LogicObjCompID.BuildingGroundEffect);
             }, true);
 
             building.AddCompDisable<SampleBuildingSelectedAnimComp>(LogicObjCompID.BuildingSelectedAnim);
@@ -191,7 +191,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 {
                     // Reads data.BuildingInfo, so the data component must be added before this
                     // one.
-                    obj.Initiate(data.BuildingInfo);
+                    obj.Initiate(data.mCongifErl);
                 }, true);
             }
             if (tmpBuildingId == 10100001 || tmpBuildingId == 10100002)
@@ -245,7 +245,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             var tex = GetBuildingTexName(tmpBuildingId, tmpLevel);
             var loader = new BuildingLoader(unitId, 2);
 
-            var building = loader.LogicObj;
+            var building = loader.logicObj;
             building.AddComp<RemoteBuildingDataComp>(LogicObjCompID.RemoteBuildingData, (comp) =>
             {
                 comp.BuildingID = tmpBuildingId;
@@ -269,7 +269,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public static LogicObj CreateTempWarroir(string unitId, UnityEngine.GameObject prefab)
         {
             var loader = new LogicObjFakeLoader(unitId, 302);
-            var logicObj = loader.LogicObj;
+            var logicObj = loader.logicObj;
             logicObj.AddComp<CharacterDataComp>(LogicObjCompID.CharacterData, null, true);
             loader.Load(new SingleObjectFakeLoaderParam(prefab));
             App.Instance.LogicSceneMgr.AddLogicObj(logicObj);
@@ -279,7 +279,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public static LogicObj CreateTempWarroir(string unitId, string meshName, string textureName, float shadowX, float shadowY)
         {
             var loader = new CharacterLoader(unitId, 302);
-            var logicObj = loader.LogicObj;
+            var logicObj = loader.logicObj;
             logicObj.AddComp<CharacterDataComp>(LogicObjCompID.CharacterData, null, true);
             loader.Load(new CharacterLoaderParam(meshName, textureName, 1, shadowX, shadowY));
             App.Instance.LogicSceneMgr.AddLogicObj(logicObj);
@@ -296,7 +296,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // Assumes the object came from CreateTempWarroir; otherwise the cast yields null and
             // the next line throws.
             var comp = tempWarroir.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
-            comp.Warrior = warrior;
+            comp.monsterWarrior = warrior;
             AddWarriorComps(warrior, tempWarroir);
             return tempWarroir;
         }
@@ -310,29 +310,29 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // config.
             if (tmpWarrior.IsHero)
             {
-                conf = App.Instance.configMgr.GetHeroConf(tmpWarrior.Info.ConfigID, tmpWarrior.Info.Level);
+                conf = App.Instance.configMgr.GetHeroConf(tmpWarrior.TypeID, tmpWarrior.Level);
             }
             else
             {
-                conf = App.Instance.configMgr.GetWarriorConf(tmpWarrior.Info.ConfigID, 0);
+                conf = App.Instance.configMgr.GetWarriorConf(tmpWarrior.TypeID, 0);
             }
             if (conf == null)
             {
-                Logger.LogError("can't find Warrior config, gid: " + (tmpWarrior.Info.ConfigID));
+                Logger.LogError("can't find Warrior config, gid: " + (tmpWarrior.TypeID));
                 return null;
             }
 
             var loader = new CharacterLoader(unitId, 300);
-            var logicObj = loader.LogicObj;
+            var logicObj = loader.logicObj;
             logicObj.AddComp<CharacterDataComp>(LogicObjCompID.CharacterData, (comp) =>
             {
-                comp.Warrior = tmpWarrior;
+                comp.monsterWarrior = tmpWarrior;
             }, true);
 
             AddWarriorComps(tmpWarrior, logicObj);
 
             // The battle position maps warrior X and Y onto the world X and Z axes, with height 0.
-            loader.Load(new CharacterLoaderParam(conf.model, conf.texture, 1, conf.shadowX, conf.shadowY, new UnityEngine.Vector3(tmpWarrior.X, 0, tmpWarrior.Y)));
+            loader.Load(new CharacterLoaderParam(conf.model, conf.texture, 1, conf.shadowX, conf.shadowY, new UnityEngine.Vector3(tmpWarrior.StartXWorld, 0, tmpWarrior.StartZWorld)));
             App.Instance.LogicSceneMgr.AddLogicObj(logicObj);
             return logicObj;
         }
@@ -347,7 +347,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             logicObj.AddComp<AnimationComp>(LogicObjCompID.Animation, (comp) =>
             {
-                comp.Initiate(effectcomp, WarriorComp.GetWalkSpeedScale(tmpWarrior.ConfigID, tmpWarrior.Level));
+                comp.Initiate(effectcomp, WarriorComp.GetWalkSpeedScale(tmpWarrior.TypeID, tmpWarrior.Level));
             }, true);
             logicObj.AddComp<HPComp>(LogicObjCompID.HP, (comp) =>
             {
@@ -362,7 +362,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 comp.Initiate(tmpWarrior);
             }, true);
             // Only attacking heroes get the prespell component.
-            if (!tmpWarrior.Team.IsDefender && tmpWarrior.IsHero)
+            if (tmpWarrior.Army.IsLeft && tmpWarrior.IsHero)
             {
                 logicObj.AddComp<PrespellComp>(LogicObjCompID.Prespell, (comp) =>
                 {
@@ -375,15 +375,15 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             var tmpWarrior = warrior;
 
-            PBWarriorConf conf = App.Instance.configMgr.GetWarriorConf(tmpWarrior.Info.ConfigID, 0);
+            PBWarriorConf conf = App.Instance.configMgr.GetWarriorConf(tmpWarrior.TypeID, 0);
             if (conf == null)
             {
-                Logger.LogError("can't find Warrior config, gid: " + (tmpWarrior.Info.ConfigID));
+                Logger.LogError("can't find Warrior config, gid: " + (tmpWarrior.TypeID));
                 return null;
             }
 
             var loader = new LogicObjFakeLoader(unitId, 300);
-            var logicObj = loader.LogicObj;
+            var logicObj = loader.logicObj;
             logicObj.AddComp<EffectComp>(LogicObjCompID.Effect, null, true);
             logicObj.AddComp<WarriorComp>(LogicObjCompID.Warrior, (comp) =>
             {
@@ -412,26 +412,26 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
 
             var loader = new MonsterLoader(unitId, 100);
-            var avatar = loader.LogicObj;
+            var avatar = loader.logicObj;
             avatar.AddComp<AvatarStartStateComp>(LogicObjCompID.AvatarStartState, (obj) =>
             {
-                obj.StartStateID = 104;
+                obj.state = 104;
             }, true);
             avatar.AddComp<WanderWarriorComp>(LogicObjCompID.WanderWarrior, (comp) =>
             {
-                comp.ConfigID = tmpConfigId;
+                comp.warriorId = tmpConfigId;
             }, true);
 
             var fadeInState = new AvatarFadeInState(avatar.StateMgr, startFadeInTime);
             // After fading in, the hero moves to the idle state with ID 102.
-            fadeInState.NextStateID = 102;
+            fadeInState.TO_STATE = 102;
             avatar.StateMgr.AddState(fadeInState);
 
             var idleState = new AvatarIdleState(102, avatar.StateMgr);
-            idleState.Loop = false;
+            idleState.isActive = false;
             // Idle lasts a random duration of 30 to 119, since integer Random.Range excludes its
             // upper bound.
-            idleState.Duration = UnityEngine.Random.Range(30, 120);
+            idleState.maxDuration = UnityEngine.Random.Range(30, 120);
             avatar.StateMgr.AddState(idleState);
 
             // The fade-in start time is passed where CreateHarvestSoldier passes a building unit
@@ -451,14 +451,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // Falls back to this default image when there is no skill or the skill has no fly
             // effect.
             var imageName = "imageBall";
-            var skillConfig = App.Instance.configMgr.GetSkillConf(tmpAction.Attack.SkillID);
+            var skillConfig = App.Instance.configMgr.GetSkillConf(tmpAction.Spell.configID);
             // A skill ID of 0 means a plain attack: the error is logged but the weapon is still
             // created with the default image.
-            if (tmpAction.Attack.SkillID != 0)
+            if (tmpAction.Spell.configID != 0)
             {
                 if (skillConfig == null)
                 {
-                    Logger.LogError("can't find skill config, gid: " + (tmpAction.Attack.SkillID));
+                    Logger.LogError("can't find skill config, gid: " + (tmpAction.Spell.configID));
                     return null;
                 }
                 if (!string.IsNullOrEmpty(skillConfig.flyEffect))
@@ -468,10 +468,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
             else
             {
-                Logger.LogError("can't find warroir config, gid: " + (tmpAction.Attacker.Info.ConfigID));
+                Logger.LogError("can't find warroir config, gid: " + (tmpAction.Owner.TypeID));
             }
             var loader = new LogicObjSpawnLoader(unitId, 301);
-            var logicObj = loader.LogicObj;
+            var logicObj = loader.logicObj;
             logicObj.AddComp<EffectComp>(LogicObjCompID.Effect, null, true);
             loader.Load(new SingleObjectFakeLoaderParam(App.Instance.LogicSceneMgr.SpawnBattleWeaponPrefab(imageName)));
             App.Instance.LogicSceneMgr.AddLogicObj(logicObj);
@@ -483,7 +483,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }, true);
             comp.UpdatePositionAndRotation();
             // The spawned display object is shown only after its position and rotation are set.
-            loader.LogicObj.DisplayObject.SetActive(true);
+            loader.logicObj.DisplayObject.SetActive(true);
             return logicObj;
         }
     }

@@ -17,8 +17,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public override void Load(LoaderParam param)
         {
             SingleObjectFakeLoaderParam pa = param as SingleObjectFakeLoaderParam;
-            logicObj.mainHolder = pa.fakeObj;
-            logicObj.isReady = true;
+            logicObj.DisplayObject = pa.fakeObj;
+            logicObj.ResReady = true;
         } 
     }
 }

@@ -46,9 +46,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             SingleObjectLoaderParam pa = param as SingleObjectLoaderParam;
 
             Object obj = App.Instance.ResMgr.LoadRes(pa.resName);
-            logicObj.mainHolder = Object.Instantiate(obj) as GameObject;
-            logicObj.mainHolder.transform.position = Vector3.zero;
-            logicObj.isReady = true;
+            logicObj.DisplayObject = Object.Instantiate(obj) as GameObject;
+            logicObj.DisplayObject.transform.position = Vector3.zero;
+            logicObj.ResReady = true;
         }
 
         /// <summary>

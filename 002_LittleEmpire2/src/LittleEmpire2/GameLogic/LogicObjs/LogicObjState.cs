@@ -74,6 +74,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public const int BuildingProduce        = 12;
         public const int BuildingProduceComplete = 13;
 
+        // Remote building and terrain states, with the ids LogicObjFactory adds them under
+        public const int RemoteBuildingNormal   = 15;
+        public const int TerrainReady           = 19;
+
         //物体自身表现动作状态:idle，attack.。。
         public const int ObjState_Idle             = 101;
         public const int ObjState_Born             = 102;

@@ -27,5 +27,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         // 中立单位
         public const int NpcType                        = 500;
         public const int TeemoType                         = 600;
+
+        // The unit types LogicObjFactory gives the avatars (CreateSampleAvatar, CreateHarvestSoldier,
+        // CreateWonderHero) and the terrain pieces (CreateTerrain) it builds
+        public const int AvatarType                     = 100;
+        public const int CityTerrainType                = 600;
+        // Types LogicObjFactory creates sample buildings and battle warriors (and walls) under
+        public const int BuildingType                   = 1;
+        public const int WarriorType                    = 300;
     }
 }

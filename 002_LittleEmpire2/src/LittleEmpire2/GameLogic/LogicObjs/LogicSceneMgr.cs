@@ -151,9 +151,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             if (m_gameCamera == null)
             {
                 m_gameCamera = new GameCamera();
-                m_gameCamera.RegisterAI(new NormalCamAI((int)GameCamera.AIType.NormalCam, m_gameCamera));
-                m_gameCamera.RegisterAI(new BattleCamAI((int)GameCamera.AIType.BattleCam, m_gameCamera));
-                m_gameCamera.RegisterAI(new BattleObserveCamAI((int)GameCamera.AIType.BattleObserveCam, m_gameCamera));
+                m_gameCamera.RegisterAI(new NormalCamAI((int)CamAID.NormalCamAID, m_gameCamera));
+                m_gameCamera.RegisterAI(new BattleCamAI((int)CamAID.BattleCamAID, m_gameCamera));
+                m_gameCamera.RegisterAI(new BattleObserveCamAI((int)CamAID.BattleObserveCamAID, m_gameCamera));
                 m_gameCamera.RegisterAI(new AdventureChapterCameraAI(m_gameCamera));
             }
             // A pool is created on every Start, but the camera is created only once.
@@ -200,16 +200,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public LogicObj SelectMonster(Vector2 screenPos)
         {
             Ray ray = App.Instance.LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
-            List<LogicObj> objs = GetLogicObjsByType((int)GlobalType.GT_AVATAR);
+            List<LogicObj> objs = GetLogicObjsByType(LogicObjTypeID.AvatarType);
             if (objs.Count > 0)
             {
                 // Returns the first avatar whose box collider is hit, in dictionary order, not the
                 // nearest one.
                 foreach (LogicObj obj in objs)
                 {
-                    if (obj != null && obj.MainObject != null)
+                    if (obj != null && obj.DisplayObject != null)
                     {
-                        BoxCollider boxCollider = obj.MainObject.GetComponent<BoxCollider>();
+                        BoxCollider boxCollider = obj.DisplayObject.GetComponent<BoxCollider>();
                         RaycastHit hit;
                         if (boxCollider != null && boxCollider.Raycast(ray, out hit, 10000f))
                         {
@@ -225,15 +225,15 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             LogicObj result = null;
             Ray ray = App.Instance.LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
-            List<LogicObj> objs = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
+            List<LogicObj> objs = GetLogicObjsByType(LogicObjTypeID.BuildingType);
             if (objs.Count > 0)
             {
                 float dis = 0f;
                 foreach (LogicObj obj in objs)
                 {
-                    if (obj != null && obj.MainObject != null)
+                    if (obj != null && obj.DisplayObject != null)
                     {
-                        BoxCollider boxCollider = obj.MainObject.GetComponent<BoxCollider>();
+                        BoxCollider boxCollider = obj.DisplayObject.GetComponent<BoxCollider>();
                         RaycastHit hit;
                         if (boxCollider != null && boxCollider.Raycast(ray, out hit, 10000f))
                         {
@@ -258,7 +258,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             Ray ray = App.Instance.LogicSceneMgr.GameCamera.ScreenPointToRay(screenPos);
             // Only the given object's collider is tested, so other objects in front of it do not
             // block the hit. expected.MainObject must not be null.
-            BoxCollider boxCollider = expected.MainObject.GetComponent<BoxCollider>();
+            BoxCollider boxCollider = expected.DisplayObject.GetComponent<BoxCollider>();
             RaycastHit hit;
             if(boxCollider != null && boxCollider.Raycast(ray, out hit, 10000f))
             {
@@ -280,7 +280,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     // Physics.Raycast returns the nearest collider of any kind. An object counts
                     // as selected only when that nearest collider is its own main object, so
                     // anything in front of it blocks the pick.
-                    if (obj != null && obj.MainObject != null && obj.Type == type && Physics.Raycast(ray, out rayHit) && rayHit.collider.gameObject == obj.MainObject)
+                    if (obj != null && obj.DisplayObject != null && obj.UnitType == type && Physics.Raycast(ray, out rayHit) && rayHit.collider.gameObject == obj.DisplayObject)
                     {
                         selecteObj = obj;
                         break;
@@ -294,7 +294,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             Ray ray = App.Instance.LogicSceneMgr.GameCamera.ScreenPointToRay(normalizedPos);
             // obj and obj.MainObject must not be null.
-            BoxCollider boxCollider = obj.MainObject.GetComponent<BoxCollider>();
+            BoxCollider boxCollider = obj.DisplayObject.GetComponent<BoxCollider>();
             float hitDistance = 1000f;
             RaycastHit rayHit;
             if(boxCollider != null && boxCollider.Raycast(ray, out rayHit, hitDistance))
@@ -333,10 +333,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             // An id that is already present is ignored, so the first object added under an id
             // wins.
-            if (m_logicObjs.ContainsKey(obj.Id))
+            if (m_logicObjs.ContainsKey(obj.UnitID))
                 return;
 
-            m_logicObjs.Add(obj.Id, obj);
+            m_logicObjs.Add(obj.UnitID, obj);
         }
 
         public void RemoveLogicObj(string id)
@@ -376,7 +376,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // This is a linear scan that returns the first object with the matching server id.
             foreach (LogicObj obj in m_logicObjs.Values)
             {
-                if (obj.ServerId == serverId)
+                if (obj.DataID == serverId)
                 {
                     return obj;
                 }
@@ -411,9 +411,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             foreach (LogicObj obj in objs)
             {
                 if (destroy)
-                    DestroyLogicObj(obj.Id);
+                    DestroyLogicObj(obj.UnitID);
                 else
-                    RemoveLogicObj(obj.Id);
+                    RemoveLogicObj(obj.UnitID);
             }
         }
 
@@ -437,9 +437,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             List<LogicObj> result = new List<LogicObj>();
             foreach (LogicObj obj in m_logicObjs.Values)
             {
-                if (obj.StateMachine.CurStage.StageType == state)
+                if (obj.StateMgr.CurState.StageType == state)
                 {
-                    if(!m_destroyIdList.Contains(obj.Id))
+                    if(!m_destroyIdList.Contains(obj.UnitID))
                         result.Add(obj);
                 }
             }
@@ -451,9 +451,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             List<LogicObj> result = new List<LogicObj>();
             foreach (LogicObj obj in m_logicObjs.Values)
             {
-                if (obj.Type == type)
+                if (obj.UnitType == type)
                 {
-                    if(!m_destroyIdList.Contains(obj.Id))
+                    if(!m_destroyIdList.Contains(obj.UnitID))
                         result.Add(obj);
                 }
             }
@@ -469,9 +469,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 foreach (LogicObj obj in m_logicObjs.Values)
                 {
-                    if (obj.Type == type)
+                    if (obj.UnitType == type)
                     {
-                        if(!m_destroyIdList.Contains(obj.Id))
+                        if(!m_destroyIdList.Contains(obj.UnitID))
                             result.Add(obj);
                     }
                 }
@@ -526,7 +526,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             foreach (LogicObj obj in m_logicObjs.Values)
             {
                 SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                if (comp != null && comp.BuildingView.type == buildingType)
+                if (comp != null && comp.erl.type == buildingType)
                 {
                     count += 1;
                 }
@@ -539,7 +539,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             foreach (LogicObj obj in m_logicObjs.Values)
             {
                 SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                if (comp != null && comp.BuildingView.type == type)
+                if (comp != null && comp.erl.type == type)
                 {
                     return obj;
                 }
@@ -555,16 +555,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             foreach (LogicObj obj in m_logicObjs.Values)
             {
                 SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                if (comp != null && comp.BuildingView != null)
+                if (comp != null && comp.erl != null)
                 {
                     // Only the listed population building types count, and only when their status
                     // is not 1. The result is the sum of their configured popCount plus the
                     // initial population from the init config.
-                    if (comp.BuildingView.type == 10000003 || (comp.BuildingView.type >= 10100001 && comp.BuildingView.type <= 10100014))
+                    if (comp.erl.type == 10000003 || (comp.erl.type >= 10100001 && comp.erl.type <= 10100014))
                     {
-                        PBBuildingPopulationConf configDataObject = App.Instance.configMgr.GetBuildingPopulationConf(comp.BuildingView.type, comp.BuildingView.level);
+                        PBBuildingPopulationConf configDataObject = App.Instance.configMgr.GetBuildingPopulationConf(comp.erl.type, comp.erl.level);
 
-                        if (configDataObject != null && comp.BuildingView.status != 1)
+                        if (configDataObject != null && comp.erl.status != 1)
                         {
                             num += configDataObject.popCount;
                         }
@@ -582,9 +582,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 TerrainDataComp comp = obj.GetComp(LogicObjCompID.TerrainData) as TerrainDataComp;
                 // Every terrain piece at the given level is queued for destruction and disappears
                 // on the next Update.
-                if (comp != null && comp.CityLevel == level)
+                if (comp != null && comp.type == level)
                 {
-                    DestroyLogicObj(obj.Id);
+                    DestroyLogicObj(obj.UnitID);
                     Logger.Log("ExpandTerrainExpandTerrain");
                 }
             }
@@ -594,11 +594,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             LogicObj terrain = null;
             // Only birthplace objects are searched. Returns null when no piece has that level.
-            List<LogicObj> objs = GetLogicObjsByType((int)GlobalType.GT_BIRTHPLACE);
+            List<LogicObj> objs = GetLogicObjsByType(LogicObjTypeID.CityTerrainType);
             foreach (LogicObj obj in objs)
             {
                 TerrainDataComp comp = obj.GetComp(LogicObjCompID.TerrainData) as TerrainDataComp;
-                if (comp != null && comp.CityLevel == level)
+                if (comp != null && comp.type == level)
                 {
                     terrain = obj;
                     break;
@@ -642,18 +642,18 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             // An existing building being moved takes priority. A CreateBuildingOperation supplies
             // the new building.
-            if (obj != null && App.Instance.LogicSceneMgr.IsForbidenBuild(obj.MainObject.transform.position, obj))
+            if (obj != null && App.Instance.LogicSceneMgr.IsForbidenBuild(obj.DisplayObject.transform.position, obj))
             {
                 SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 // FromPos of zero is taken to mean there is no earlier position. In that case the
                 // building stays where it is, but it still changes state.
-                if (comp.FromPos != Vector3.zero)
+                if (comp.originalPos != Vector3.zero)
                 {
-                    obj.MainObject.transform.position = comp.FromPos;
+                    obj.DisplayObject.transform.position = comp.originalPos;
                     DataSysBuildings buildingsDS = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
                     buildingsDS.TransformBuilding(obj);
                 }
-                obj.StateMachine.ChangeToState(1);
+                obj.StateMgr.ChangeToState(1);
             }
         }
 
@@ -663,7 +663,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 return;
             DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
 
-            int cityLevel = dsUser.UserData.cityLevel;
+            int cityLevel = dsUser.user.cityLevel;
             UnityEngine.Object prefab = App.Instance.ResMgr.LoadRes("GroundPrefab");
             m_ground = UnityEngine.Object.Instantiate(prefab) as GameObject;
             // This is the centre of the base 24x24 square that spans x -24..0 and z 0..24.
@@ -761,9 +761,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public bool IsForbidenCreateBuild(Vector3 target, int type)
         {
             DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-            int cityLevel = dsUser.UserData.cityLevel;
+            int cityLevel = dsUser.user.cityLevel;
             bool result = false;
-            List<LogicObj> buildings = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
+            List<LogicObj> buildings = GetLogicObjsByType(LogicObjTypeID.BuildingType);
             int width = App.Instance.configMgr.GetBuildingConf(type).width;
             int height = App.Instance.configMgr.GetBuildingConf(type).height;
             if (!InCityTerrain(target, cityLevel, width / 2.0f, height / 2.0f))
@@ -774,11 +774,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             foreach (LogicObj building in buildings)
             {
                 SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                int width_L = comp.Width;
-                int height_L = comp.Height;
+                int width_L = comp.bWidth;
+                int height_L = comp.bHeight;
                 float width_X = width_L / 2.0f + width / 2.0f;
                 float height_Z = height_L / 2.0f + height / 2.0f;
-                Vector2 posDistance = new Vector2(target.x - building.MainObject.transform.position.x, target.z - building.MainObject.transform.position.z);
+                Vector2 posDistance = new Vector2(target.x - building.DisplayObject.transform.position.x, target.z - building.DisplayObject.transform.position.z);
                 // The overlap test uses strict inequalities, so footprints that only touch edges
                 // are allowed. For example, two 4-wide buildings with centres 4 apart give dx = 4,
                 // which is not < 4, so the spot is free.
@@ -844,7 +844,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public Vector3 FindFreeBuildingPos(LogicObj building)
         {
             SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-            int width = comp.Width;
+            int width = comp.bWidth;
 
             Vector3 pos = Vector3.zero;
             Vector3 tmp = Vector3.zero;
@@ -900,12 +900,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public bool IsForbidenBuild(Vector3 target, LogicObj building)
         {
             DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-            int cityLevel = dsUser.UserData.cityLevel;
+            int cityLevel = dsUser.user.cityLevel;
             bool result = false;
-            List<LogicObj> logicObjects = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
+            List<LogicObj> logicObjects = GetLogicObjsByType(LogicObjTypeID.BuildingType);
             SampleBuildingDataComp buildingData = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-            float width1 = buildingData.Width;
-            float height1 = buildingData.Height;
+            float width1 = buildingData.bWidth;
+            float height1 = buildingData.bHeight;
             
             if (!InCityTerrain(target, cityLevel, (width1 / 2.0f), (height1 / 2.0f)))
             {
@@ -919,11 +919,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 if (newbuilding != building)
                 {
                     buildingData = newbuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                    int width2 = buildingData.Width;
-                    int height2 = buildingData.Height;
+                    int width2 = buildingData.bWidth;
+                    int height2 = buildingData.bHeight;
                     float width = (width2 / 2.0f) + (width1 / 2.0f);
                     float height = (height2 / 2.0f) + (height1 / 2.0f);
-                    Vector2 posDistance = new Vector2(target.x - newbuilding.MainObject.transform.position.x, target.z - newbuilding.MainObject.transform.position.z);
+                    Vector2 posDistance = new Vector2(target.x - newbuilding.DisplayObject.transform.position.x, target.z - newbuilding.DisplayObject.transform.position.z);
                     // The edge rule is the same as in IsForbidenCreateBuild: touching footprints
                     // are allowed.
                     if (posDistance.x < width && posDistance.x > -width && posDistance.y < height && posDistance.y > -height)
@@ -940,11 +940,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public LogicObj GetIdleWorker()
         {
             // Returns the last idle avatar in dictionary order, or null if there is none.
-            List<LogicObj> objs = GetLogicObjsByType((int)GlobalType.GT_AVATAR);
+            List<LogicObj> objs = GetLogicObjsByType(LogicObjTypeID.AvatarType);
             LogicObj tObj = null;
             foreach (LogicObj obj in objs)
             {
-                if (obj.StateMachine.CurStage is AvatarIdleState)
+                if (obj.StateMgr.CurState is AvatarIdleState)
                 {
                     tObj = obj;
                 }
@@ -961,13 +961,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // Only times between 1 and 9999 are considered. When several buildings share the same
             // time, the first one found is kept.
             long minTime = 10000;
-            List<LogicObj> objs = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
+            List<LogicObj> objs = GetLogicObjsByType(LogicObjTypeID.BuildingType);
             foreach (LogicObj obj in objs)
             {
                 SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                if(comp.BuildingView.timeLeft > 0 && comp.BuildingView.timeLeft < minTime)
+                if(comp.erl.timeLeft > 0 && comp.erl.timeLeft < minTime)
                 {
-                    minTime = comp.BuildingView.timeLeft;
+                    minTime = comp.erl.timeLeft;
                     building = obj;
                 }
             }
@@ -983,8 +983,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 || conf.pathType == 2
                 || conf.pathType == 4)
             {
-                float x = action.Owner.m_x;
-                float z = action.Owner.m_z;
+                float x = action.Owner.StartXWorld;
+                float z = action.Owner.StartZWorld;
                 float y;
                 float py;
                 // If there is no current weapon or the start-point index is past the list end,
@@ -1020,13 +1020,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
                 //根据人物的旋转计算偏移
                 LogicObj obj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(action.Owner);
-                if(null != obj &&null != obj.MainObject)
+                if(null != obj &&null != obj.DisplayObject)
                 {
                     // The Z-list value goes on the local x axis and the X-list value on the local
                     // z axis. TransformPoint then applies the model's position, rotation and
                     // scale.
                     Vector3 p = new Vector3(py, h, px);
-                    Vector3 v = obj.MainObject.transform.TransformPoint(p);
+                    Vector3 v = obj.DisplayObject.transform.TransformPoint(p);
 
                     x = v.x;
                     z = v.z;
@@ -1036,7 +1036,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 {
                     // Without a scene model, the X offset is mirrored by facing and added to the
                     // owner's logic position without rotation.
-                    x = x +(action.Owner.m_isLeft ? px : -px)  ;
+                    x = x +(action.Owner.IsOpposite ? px : -px)  ;
                     z = z +py;
                     y = h;
                 }
@@ -1200,7 +1200,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public bool HasForbidenBuildling()
         {
             bool hit = false;
-            List<LogicObj> buildings = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
+            List<LogicObj> buildings = GetLogicObjsByType(LogicObjTypeID.BuildingType);
             foreach (LogicObj building in buildings)
             {
                 // True when any building is in the transforming state and reports that it cannot
@@ -1216,7 +1216,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         private bool IsInvalidTransforming(LogicObj building)
         {
-            SampleBuildingTransformingState state = building.StateMachine.CurStage as SampleBuildingTransformingState;
+            SampleBuildingTransformingState state = building.StateMgr.CurState as SampleBuildingTransformingState;
             if(state != null)
             {
                 return !state.CanTransforming;
@@ -1295,12 +1295,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public LogicObj GetFreeBarracks()
         {
             LogicObj obj = null;
-            List<LogicObj> buildings = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
+            List<LogicObj> buildings = GetLogicObjsByType(LogicObjTypeID.BuildingType);
             foreach (LogicObj building in buildings)
             {
                 SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 // Returns the last matching building with status 0, or null if there is none.
-                if (comp.BuildingView.type == 10000008 && comp.BuildingView.status == 0)
+                if (comp.erl.type == 10000008 && comp.erl.status == 0)
                 {
                     obj = building;
                 }
@@ -1314,12 +1314,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public LogicObj GetFreeElfTreeHouse()
         {
             LogicObj obj = null;
-            List<LogicObj> buildings = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
+            List<LogicObj> buildings = GetLogicObjsByType(LogicObjTypeID.BuildingType);
             foreach (LogicObj building in buildings)
             {
                 SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 // Returns the last matching building with status 0, or null if there is none.
-                if (comp.BuildingView.type == 10000010 && comp.BuildingView.status == 0)
+                if (comp.erl.type == 10000010 && comp.erl.status == 0)
                 {
                     obj = building;
                 }
@@ -1331,12 +1331,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public void SurroundHeroTavern()
         {
             LogicObj herotavern = null;
-            List<LogicObj> buildings = GetLogicObjsByType((int)GlobalType.GT_BUILDING);
+            List<LogicObj> buildings = GetLogicObjsByType(LogicObjTypeID.BuildingType);
             foreach (LogicObj building in buildings)
             {
                 SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 // If several buildings match, the last one is used.
-                if (comp.BuildingView.type == 10000006)
+                if (comp.erl.type == 10000006)
                 {
                     herotavern = building;
                 }
@@ -1348,11 +1348,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 NormalCamAI ai = App.Instance.LogicSceneMgr.GameCamera.CurAI as NormalCamAI;
                 if (ai.SState == NormalCamAI.SurroundState.Pause)
                 {
-                    ai.PlaySurroundingEffect(herotavern.MainObject.transform.position);
+                    ai.PlaySurroundingEffect(herotavern.DisplayObject.transform.position);
                 }
                 else
                 {
-                    ai.PlaySurroundingEffect(herotavern.MainObject.transform.position);
+                    ai.PlaySurroundingEffect(herotavern.DisplayObject.transform.position);
                 }
 
                 //effect
@@ -1360,7 +1360,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 if (expEffect != null)
                 {
                     GameObject obj = UnityEngine.Object.Instantiate(expEffect) as GameObject;
-                    obj.transform.position = new Vector3(herotavern.MainObject.transform.position.x, herotavern.MainObject.transform.position.y, herotavern.MainObject.transform.position.z);
+                    obj.transform.position = new Vector3(herotavern.DisplayObject.transform.position.x, herotavern.DisplayObject.transform.position.y, herotavern.DisplayObject.transform.position.z);
                     // Deleter is attached so the effect instance removes itself.
                     obj.AddComponent<Deleter>();
                 }
@@ -1375,11 +1375,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 if (null != obj)
                 {
                     CharacterDataComp cdc = obj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
-                    if (null != cdc && cdc.Warrior != null)
+                    if (null != cdc && cdc.monsterWarrior != null)
                     {
                         // Warriors are matched by mId rather than by reference, so a different
                         // Warrior instance with the same id finds the same object.
-                        if (w.mId == cdc.Warrior.mId)
+                        if (w.Info == cdc.monsterWarrior.Info)
                         {
                             return obj;
                         }

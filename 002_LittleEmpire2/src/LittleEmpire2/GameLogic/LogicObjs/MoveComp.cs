@@ -29,15 +29,15 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 // Outside progress movement the model is snapped to the logic position each frame,
                 // on the ground plane.
-                MoveTo(new Vector3(mWarrior.m_fPosX, 0f, mWarrior.m_fGroundZ));
+                MoveTo(new Vector3(mWarrior.StartXWorld, 0f, mWarrior.StartZWorld));
             }
             // 进度控制状态
             else
             {
                 // 当前位置
-                Vector3 curPos = LogicObj.GameObj.transform.position;
+                Vector3 curPos = Owner.DisplayObject.transform.position;
                 // 移动方向
-                Vector3 moveDir = mWarrior.isLeft ? Vector3.right : -Vector3.right;
+                Vector3 moveDir = mWarrior.IsOpposite ? Vector3.right : -Vector3.right;
                 // 移动目标
                 Vector3 target = curPos + moveDir * Time.deltaTime * 1.5f;
                 // 已经移动的半值
@@ -45,7 +45,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 // Movement is clamped to 4.96 units from the start position recorded at load time.
                 if (halfLengthMoved > 4.96f)
                 {
-                    Vector3 offset = mWarrior.isLeft ? new Vector3(4.96f, 0, 0) : new Vector3(-4.96f, 0, 0);
+                    Vector3 offset = mWarrior.IsOpposite ? new Vector3(4.96f, 0, 0) : new Vector3(-4.96f, 0, 0);
                     MoveTo(mStartPosition + offset);
                 }
                 else
@@ -64,32 +64,32 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public void MoveTo(Vector3 dest)
         {
-            if (null == LogicObj.GameObj)
+            if (null == Owner.DisplayObject)
             {
                 return;
             }
 
-            LogicObj.GameObj.transform.position = dest;
+            Owner.DisplayObject.transform.position = dest;
         }
 
         public void MoveToInTime(Vector3 pDestPos, float pTime)
         {
-            if (null == LogicObj.GameObj)
+            if (null == Owner.DisplayObject)
             {
                 return;
             }
 
-            iTween.MoveTo(LogicObj.GameObj, iTween.Hash("position", pDestPos, "time", pTime, "easetype", iTween.EaseType.linear, "orienttopath", true));
+            iTween.MoveTo(Owner.DisplayObject, iTween.Hash("position", pDestPos, "time", pTime, "easetype", iTween.EaseType.linear, "orienttopath", true));
         }
 
         public void MoveToAtPath(Vector3[] path, float pTime)
         {
-            if (null == LogicObj.GameObj)
+            if (null == Owner.DisplayObject)
             {
                 return;
             }
 
-            iTween.MoveTo(LogicObj.GameObj, iTween.Hash("path", path, "time", pTime, "easetype", iTween.EaseType.linear, "orienttopath", true));
+            iTween.MoveTo(Owner.DisplayObject, iTween.Hash("path", path, "time", pTime, "easetype", iTween.EaseType.linear, "orienttopath", true));
         }
 
         /// <summary>
@@ -98,17 +98,17 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// <param name="pDestPos"></param>
         public void MoveToOnParabola(Vector3 pDestPos, float pTime, float pHeight = 2)
         {
-            if (null == LogicObj.GameObj)
+            if (null == Owner.DisplayObject)
             {
                 return;
             }
 
             // 抛物线最高点
-            Vector3 mid = Vector3.Lerp(LogicObj.GameObj.transform.position, pDestPos, 0.5f);
+            Vector3 mid = Vector3.Lerp(Owner.DisplayObject.transform.position, pDestPos, 0.5f);
             mid += Vector3.up * pHeight;
 
-            Vector3[] path = new Vector3[] { LogicObj.GameObj.transform.position, mid, pDestPos };
-            iTween.MoveTo(LogicObj.GameObj, iTween.Hash("path", path, "time", pTime, "easetype", iTween.EaseType.linear, "orienttopath", true));
+            Vector3[] path = new Vector3[] { Owner.DisplayObject.transform.position, mid, pDestPos };
+            iTween.MoveTo(Owner.DisplayObject, iTween.Hash("path", path, "time", pTime, "easetype", iTween.EaseType.linear, "orienttopath", true));
         }
     }
 }

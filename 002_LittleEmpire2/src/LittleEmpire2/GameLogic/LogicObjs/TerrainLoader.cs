@@ -17,8 +17,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             GameObject terrain = ((TerrainLoaderParam)param).Terrain;
             AddBoxCollider(terrain);
-            logicObj.mainHolder = terrain;
-            logicObj.isReady = true;
+            logicObj.DisplayObject = terrain;
+            logicObj.ResReady = true;
         }
     }
 }

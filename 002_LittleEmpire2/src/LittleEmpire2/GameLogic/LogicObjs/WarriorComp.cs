@@ -97,9 +97,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             WarriorConfig config = VALRORIO.Configs.ConfigsManager.Instance.GetWarriorConfig(id,starLevel);
             PBWarriorConf pb;
             if (config.isHero)
-                pb = App.Instance.configMgr.GetHeroConf(config.heroHeroConfID, config.heroSubID);
+                pb = App.Instance.configMgr.GetHeroConf(config.configID, starLevel);
             else
-                pb = App.Instance.configMgr.GetWarriorConf(config.heroHeroConfID);
+                pb = App.Instance.configMgr.GetWarriorConf(config.configID);
             if (pb != null)
                 return pb.moveActRate;
             return 1f;
@@ -175,7 +175,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         void DestoryWarrior()
         {
-            App.Instance.LogicSceneMgr.DestroyLogicObj(gameLogicObj.guid);
+            App.Instance.LogicSceneMgr.DestroyLogicObj(Owner.guid);
         }
 
         // Use this for initialization
@@ -183,9 +183,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             base.OnResLoaded(go);
 
-            m_anim = gameLogicObj.GetComp(LogicObjCompID.Animation) as AnimationComp;
-            m_effectComp = gameLogicObj.GetComp(LogicObjCompID.Effect) as EffectComp;
-            m_hpComp = gameLogicObj.GetComp(LogicObjCompID.HP) as HPComp;
+            m_anim = Owner.GetComp(LogicObjCompID.Animation) as AnimationComp;
+            m_effectComp = Owner.GetComp(LogicObjCompID.Effect) as EffectComp;
+            m_hpComp = Owner.GetComp(LogicObjCompID.HP) as HPComp;
 
             AddListener();
 
@@ -208,17 +208,17 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             m_weakShader = Shader.Find("Custom/IcedOver");
 
             PBWarriorConf setting;
-            if (m_warrior.isHero)
-                setting = App.Instance.configMgr.GetHeroConf(m_warrior.warriorAttributes.config.heroHeroConfID,
-                    m_warrior.warriorAttributes.config.heroSubID);
+            if (m_warrior.IsHero)
+                setting = App.Instance.configMgr.GetHeroConf(m_warrior.TypeID,
+                    m_warrior.Level);
             else
-                setting = App.Instance.configMgr.GetWarriorConf(m_warrior.warriorAttributes.config.heroHeroConfID);
+                setting = App.Instance.configMgr.GetWarriorConf(m_warrior.TypeID);
 
             // Attackers face +X and defenders face -X. For a defender whose mirror flag is 1,
             // negative X scale flips the model.
             go.transform.localRotation = Quaternion.identity;
             //设置朝向
-            if (m_warrior.isAttacker)
+            if (m_warrior.IsOpposite)
             {
                 go.transform.rotation = Quaternion.Euler(0, 90, 0);
             }
@@ -232,8 +232,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
 
             //如果有破甲状态增大模型
-            foreach (Spell spell in m_warrior.AllSpells)
-                if (spell.m_Info.spellConfigId == 40000223)
+            foreach (Spell spell in m_warrior.Spells)
+                if (spell.mConfig.configID == 40000223)
                 {
                     // This is checked before the scale is cached, so the 1.3x growth becomes part
                     // of the base size that later ScaleWarriorTo calls multiply.
@@ -295,7 +295,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 // The counter advances by m_rotationLerpTime per second, so a turn takes
                 // 1/m_rotationLerpTime seconds: 0.25 s at the default 4. It stops once it reaches
                 // 1, so the last frame can land short of m_toRotation.
-                gameLogicObj.gameObject.transform.rotation = Quaternion.Slerp(m_fromRotation, m_toRotation, (m_lerpStartTimeRotation += m_rotationLerpTime * Time.deltaTime));
+                Owner.gameObject.transform.rotation = Quaternion.Slerp(m_fromRotation, m_toRotation, (m_lerpStartTimeRotation += m_rotationLerpTime * Time.deltaTime));
             }
 
             // 缩放插值
@@ -304,7 +304,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 // The scale counter advances by one per second, so a grow or shrink takes about
                 // one second. Once it passes 1 no further frame is applied, so the final scale may
                 // stop slightly short of m_toScale.
-                gameLogicObj.gameObject.transform.localScale = Vector3.Slerp(m_fromScale, m_toScale, (m_lerpStartTimeScale += Time.deltaTime));
+                Owner.gameObject.transform.localScale = Vector3.Slerp(m_fromScale, m_toScale, (m_lerpStartTimeScale += Time.deltaTime));
             }
 
             // 渐入阶段
@@ -455,7 +455,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             if (action is WeaponAction)
             {
-                if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord)
+                if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying)
                     return;
 
                 // Only weapons with nonzero speed get a flying projectile object.
@@ -487,13 +487,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         private void OnFlagOn(int effectEnum)
         {
-            if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord) return;
+            if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying) return;
 
             var config = App.Instance.configMgr.GetFlagEffectConf(effectEnum);
             if (config == null) return;
 
             // set sp
-            if (!string.IsNullOrEmpty(config.showStringID) && m_warrior.isHero)
+            if (!string.IsNullOrEmpty(config.showStringID) && m_warrior.IsHero)
             {
                 m_hpComp.ShowBuff(App.Instance.TextMgr.GetMutiText(config.showStringID));
             }
@@ -538,7 +538,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         private void OnFlagOff(int effectEnum)
         {
-            if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord) return;
+            if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying) return;
 
 
             var config = App.Instance.configMgr.GetFlagEffectConf(effectEnum);
@@ -572,7 +572,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         void OnAddEffect(int effectId, AbilityType typeEnum)
         {
-            if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord)
+            if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying)
                 return;
 
             if (typeEnum == AbilityType.faint)
@@ -589,7 +589,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         void OnDeltaHp(Warrior warrior, int delta, float damagePre, DamageType damageType)
         {
             // if we don't want to show battle, then return
-            if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord)
+            if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying)
                 return;
 
             // Monsters show a hit prefab at their own X, at height 0.5 and at the warrior's Z. The
@@ -597,7 +597,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             if (m_warrior != null && m_warrior.isMonsterWhichNotLikeAHuman)
             {
                 var barrierFire = App.Instance.LogicSceneMgr.SpawnBattlePrefab("shoujiceshi_melee",
-                    new Vector3(gameLogicObj.gameObject.transform.position.x, 0.5f, warrior.PositionZ));
+                    new Vector3(Owner.gameObject.transform.position.x, 0.5f, warrior.StartZWorld));
 
                 // add pool despawn later
                 PoolDeleter poolDeleter = barrierFire.AddComponent<PoolDeleter>();
@@ -618,7 +618,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 if (null != m_effectComp && m_warrior != null)
                 {
-                    m_effectComp.AddDeltaHpEffect(delta, damageType, m_warrior.HpPercent <= 0, false, m_warrior.isAttacker);
+                    m_effectComp.AddDeltaHpEffect(delta, damageType, m_warrior.HpRate <= 0, false, m_warrior.IsOpposite);
                 }
             }
             else
@@ -627,7 +627,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 {
                     if (null != m_effectComp && m_warrior != null)
                     {
-                        m_effectComp.AddDeltaHpEffect(delta, damageType, m_warrior.HpPercent <= 0, true, m_warrior.isAttacker);
+                        m_effectComp.AddDeltaHpEffect(delta, damageType, m_warrior.HpRate <= 0, true, m_warrior.IsOpposite);
                     }
 
                     if (damagePre < 0 && delta != 0 && warrior != null)
@@ -655,8 +655,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
 
             // 不是战斗状态就不播放动作
-            if (LittleEmpire2.GameLogic.GameState.Battle3DState.State != LittleEmpire2.GameLogic.GameState.Battle3DState.EBattleState.eFighting
-                && LittleEmpire2.GameLogic.GameState.Battle3DState.State != LittleEmpire2.GameLogic.GameState.Battle3DState.EBattleState.eResult)
+            if (LittleEmpire2.GameLogic.GameState.Battle3DState.battleState != LittleEmpire2.GameLogic.GameState.Battle3DState.EBattleState.eFighting
+                && LittleEmpire2.GameLogic.GameState.Battle3DState.battleState != LittleEmpire2.GameLogic.GameState.Battle3DState.EBattleState.eResult)
             {
                 return;
             }
@@ -665,13 +665,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // attacker is remembered, and makes sure the object is active.
             if (state != Warrior.State.spelling)
             {
-                if (m_attackerWarrior == null || m_attackerWarrior.isDead || m_attackerGameObject == null)
+                if (m_attackerWarrior == null || m_attackerWarrior.IsDead || m_attackerGameObject == null)
                 {
                     FaceForward();
                 }
-                if (!gameLogicObj.gameObject.activeSelf)
+                if (!Owner.gameObject.activeSelf)
                 {
-                    gameLogicObj.gameObject.SetActive(true);
+                    Owner.gameObject.SetActive(true);
                 }
             }
 
@@ -688,7 +688,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     }
                     break;
                 case Warrior.State.waiting:
-                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord)
+                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying)
                         break;
 
                     if (m_sheepIdleFlag)
@@ -702,7 +702,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     m_defaultBehaviour = true;
                     break;
                 case Warrior.State.moving:
-                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord)
+                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying)
                         break;
 
                     FaceForward();
@@ -716,7 +716,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     }
                     break;
                 case Warrior.State.attacking:
-                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord)
+                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying)
                         break;
 
                     if (m_warrior.m_action.m_Info.m_skillConfigId != 0)
@@ -725,7 +725,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     }
                     else
                     {
-                        PBSkillConf skill = App.Instance.configMgr.GetSkillConf(m_warrior.skillConfigId);
+                        PBSkillConf skill = App.Instance.configMgr.GetSkillConf(m_warrior.SpellId);
                         if (skill.animations.Count > 0)
                         {
                             m_anim.CrossFadeAnimation(
@@ -733,13 +733,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                                 true
                             );
                         }
-                        m_effectComp.LaunchStartEffects(m_warrior.skillConfigId);
+                        m_effectComp.LaunchStartEffects(m_warrior.SpellId);
                         
-                        if (m_warrior.target != null)
+                        if (m_warrior.TargetWarrior != null)
                         {
                         	// Units attacking a monster keep facing forward rather than turning
                         	// toward it.
-                        	if(m_warrior.target.isMonsterWhichNotLikeAHuman)
+                        	if(m_warrior.TargetWarrior.isMonsterWhichNotLikeAHuman)
 	                            FaceForward();
 	                        else
                             	FaceTarget();
@@ -747,12 +747,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     }
                     break;
                 case Warrior.State.spelling:
-                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord)
+                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying)
                         break;
 
-                    if (m_warrior.isAttacker && LittleEmpire2.GameLogic.GameState.Battle3DState.playRecordWithBigAttack)
+                    if (m_warrior.IsOpposite && LittleEmpire2.GameLogic.GameState.Battle3DState.freezing)
                     {
-                        App.Instance.LogicSceneMgr.AddToFreezingLayer(gameLogicObj.gameObject, gameLogicObj.gameObject, false);
+                        App.Instance.LogicSceneMgr.AddToFreezingLayer(Owner.gameObject, Owner.gameObject, false);
                     }
 
                     if (old == Warrior.State.attacking)
@@ -762,14 +762,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
                     LaunchSkill();
 
-                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.playRecordWithBigAttack)
+                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.freezing)
                     {
-                        StartSpellTween(m_warrior.isAttacker);
+                        StartSpellTween(m_warrior.IsOpposite);
                     }
 
                     break;
                 case Warrior.State.hurting:
-                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord)
+                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying)
                         break;
 
                     if (!m_sheepIdleFlag)
@@ -796,24 +796,24 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         charcterDataCp.HideShadow();
                     
                     // In replay the object is destroyed at once with no death clip or fade.
-                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord)
+                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying)
                     {
                         DestoryWarrior();
-                        if (m_warrior.isHero)
+                        if (m_warrior.IsHero)
                         {
                             m_hpComp.HideHPProgressBarImmediately();
                         }
                     }
                     else
                     {
-                        m_effectComp.CreateDeadEffect(m_warrior.warriorConfigId);
-                        if (m_warrior.isHero)
+                        m_effectComp.CreateDeadEffect(m_warrior.TypeID);
+                        if (m_warrior.IsHero)
                         {
                             m_hpComp.HideHPProgressBarImmediately();
                         }
 
                         // 死亡的时候强制关闭状态栏
-                        var comp = gameLogicObj.gameObject.GetComponent<HideInTime>();
+                        var comp = Owner.gameObject.GetComponent<HideInTime>();
                         if (null != comp)
                         {
                             comp.enabled = false;
@@ -840,7 +840,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         BackFromSheep();
                     }
                     OnBattleEnd();
-                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord)
+                    if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying)
                     {
                         m_anim.PlayWin(kWin);
                     }
@@ -864,7 +864,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     break;
                 case Warrior.State.rushing:
                     {
-                        if (LittleEmpire2.GameLogic.GameState.Battle3DState.inPlayRecord)
+                        if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying)
                         {
                             break;
                         }
@@ -889,7 +889,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			//without this, 
 			//the big attack char on horde's end disappears bug will be triggered if played record "child1"
 			//as this object is added to freezing layer in previous battle state
-			gameLogicObj.gameObject.SetActive(true);
+			Owner.gameObject.SetActive(true);
         }
 
         void StartSpellTween(bool is_my_side)
@@ -905,15 +905,15 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             // launch skill
             int animationIndex = m_warrior.m_action.animationIndex;
-            int skillConfigId = m_warrior.skillConfigId;
+            int skillConfigId = m_warrior.SpellId;
             int direction = m_warrior.m_action.m_deltaIndex;
 
             PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(skillConfigId);
 
             if (skillConf.actTurning != 0)
             {
-                Vector3 myPosition = new Vector3(gameLogicObj.gameObject.transform.position.x, 0, gameLogicObj.gameObject.transform.position.z);
-                Vector3 targetPosition = new Vector3(m_warrior.attackPositionX, 0, m_warrior.attackPositionZ);
+                Vector3 myPosition = new Vector3(Owner.gameObject.transform.position.x, 0, Owner.gameObject.transform.position.z);
+                Vector3 targetPosition = new Vector3(m_warrior.TargetXWorld, 0, m_warrior.TargetZWorld);
                 // Turning is skipped when the target is within 0.01 of the unit, because
                 // LookRotation of a near-zero vector gives no usable direction.
                 if (Vector3.Distance(myPosition, targetPosition) > 0.01f)
@@ -926,9 +926,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 FaceForward();
             }            
 
-            m_anim.LaunchSkill(animationIndex, skillConfigId, direction, new Vector3(m_warrior.attackPositionX, 0, m_warrior.attackPositionZ));
+            m_anim.LaunchSkill(animationIndex, skillConfigId, direction, new Vector3(m_warrior.TargetXWorld, 0, m_warrior.TargetZWorld));
 
-            if (m_warrior.isHero)
+            if (m_warrior.IsHero)
             {
                 m_hpComp.ShowSkill(App.Instance.TextMgr.GetMutiText(skillConf.nameId));
             }
@@ -940,18 +940,18 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         private void FaceTarget()
         {
-            RotateToFace(new Vector3(m_warrior.attackPositionX, gameLogicObj.gameObject.transform.position.y, m_warrior.attackPositionZ));
+            RotateToFace(new Vector3(m_warrior.TargetXWorld, Owner.gameObject.transform.position.y, m_warrior.TargetZWorld));
         }
 
         private void FaceForward()
         {
-            if (m_warrior.isAttacker)
+            if (m_warrior.IsOpposite)
             {
-                RotateToFace(gameLogicObj.gameObject.transform.position + Vector3.right);
+                RotateToFace(Owner.gameObject.transform.position + Vector3.right);
             }
             else
             {
-                RotateToFace(gameLogicObj.gameObject.transform.position + Vector3.left);
+                RotateToFace(Owner.gameObject.transform.position + Vector3.left);
             }
         }
 
@@ -973,8 +973,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         private void RotateToFace(Vector3 targetPoint)
         {
-            m_fromRotation = gameLogicObj.gameObject.transform.localRotation;
-            Vector3 towardToward = targetPoint - gameLogicObj.gameObject.transform.position;
+            m_fromRotation = Owner.gameObject.transform.localRotation;
+            Vector3 towardToward = targetPoint - Owner.gameObject.transform.position;
             m_toRotation = Quaternion.LookRotation(new Vector3(towardToward.x, 0, towardToward.z));
             m_rotationLerpTime = 4f;
             m_lerpStartTimeRotation = 0;
@@ -982,8 +982,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public void RotateToFaceBySpeed(Vector3 targetPoint, float speed)
         {
-            m_fromRotation = gameLogicObj.gameObject.transform.localRotation;
-            Vector3 towardToward = targetPoint - gameLogicObj.gameObject.transform.position;
+            m_fromRotation = Owner.gameObject.transform.localRotation;
+            Vector3 towardToward = targetPoint - Owner.gameObject.transform.position;
             m_toRotation = Quaternion.LookRotation(new Vector3(towardToward.x, 0, towardToward.z));
             m_rotationLerpTime = speed;
             m_lerpStartTimeRotation = 0;
@@ -991,7 +991,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         private void ScaleWarriorTo(float scale)
         {
-            m_fromScale = gameLogicObj.gameObject.transform.localScale;
+            m_fromScale = Owner.gameObject.transform.localScale;
             // The target is based on the cached original scale, so calling this again does not
             // stack: 1.2 then 1 brings the unit back to its base size.
             m_toScale = m_originalScale * scale;
@@ -1010,7 +1010,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             if (null == CustomSheepObject)
             {
                 CustomSheepObject = UnityEngine.Object.Instantiate(m_customSheepProto) as GameObject;
-                CustomSheepObject.transform.parent = gameLogicObj.gameObject.transform;
+                CustomSheepObject.transform.parent = Owner.gameObject.transform;
                 CustomSheepObject.transform.localScale = Vector3.one / 2f;
                 CustomSheepObject.transform.localPosition = Vector3.zero;
                 CustomSheepObject.transform.localRotation = Quaternion.identity;
@@ -1023,7 +1023,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             // The model's children are hidden and then the sheep's children are shown again, since
             // the sheep is a child too and would be hidden along with the rest.
-            Radical.DeactivateChildren(gameLogicObj.gameObject.transform);
+            Radical.DeactivateChildren(Owner.gameObject.transform);
             CustomSheepObject.SetActive(true);
             Radical.ActivateChildren(CustomSheepObject.transform);
             m_sheepIdleFlag = true;
@@ -1050,7 +1050,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         private void BackFromSheep()
         {
-            Radical.ActivateChildren(gameLogicObj.gameObject.transform);
+            Radical.ActivateChildren(Owner.gameObject.transform);
             CustomSheepObject.SetActive(false);
             m_sheepIdleFlag = false;
 

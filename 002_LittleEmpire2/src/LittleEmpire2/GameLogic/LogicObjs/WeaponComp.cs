@@ -139,11 +139,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public void UpdatePositionAndRotation()
         {
-            if(null!=weaponUpdator && null!=logicObject.mainHolder)
+            if(null!=weaponUpdator && null!=Owner.DisplayObject)
             {
-                logicObject.mainHolder.transform.position = weaponUpdator.UpdatePosition();
+                Owner.DisplayObject.transform.position = weaponUpdator.UpdatePosition();
                 Vector3 direction = weaponUpdator.GetDirection();
-                logicObject.mainHolder.transform.LookAt(logicObject.mainHolder.transform.position + direction);
+                Owner.DisplayObject.transform.LookAt(Owner.DisplayObject.transform.position + direction);
             }
         }
 
@@ -167,14 +167,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         private void UpdatePosition()
         {
-            if (null != weaponUpdator && null!=logicObject.mainHolder)
+            if (null != weaponUpdator && null!=Owner.DisplayObject)
             {
-                logicObject.mainHolder.transform.position = weaponUpdator.UpdatePosition();
+                Owner.DisplayObject.transform.position = weaponUpdator.UpdatePosition();
                 // On the first positioned frame the child particles are cleared and restarted so
                 // trails begin at the new position instead of the spawn point.
                 if (!fireEffectSimulated)
                 {
-                    ParticleSystem[] childSystems = logicObject.mainHolder.GetComponentsInChildren<ParticleSystem>();
+                    ParticleSystem[] childSystems = Owner.DisplayObject.GetComponentsInChildren<ParticleSystem>();
                     for (int i = 0; i < childSystems.Length; ++i)
                     {
                         childSystems[i].Clear();
@@ -185,11 +185,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 }
 
                 Vector3 direction = weaponUpdator.GetDirection();
-                logicObject.mainHolder.transform.LookAt(logicObject.mainHolder.transform.position + direction);
+                Owner.DisplayObject.transform.LookAt(Owner.DisplayObject.transform.position + direction);
 
                 // Activation waits until a position has been set, so the effect is never shown
                 // where it was spawned.
-                logicObject.mainHolder.SetActive(true);
+                Owner.DisplayObject.SetActive(true);
             }
         }
 
@@ -223,11 +223,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 // Electric holders are handed to PoolDeleter at once, with no particle cleanup or
                 // delay.
-                logicObject.mainHolder.AddComponent<PoolDeleter>();
+                Owner.DisplayObject.AddComponent<PoolDeleter>();
             }
             else
             {
-                ParticleSystem[] childParticleSystems = logicObject.mainHolder.GetComponentsInChildren<ParticleSystem>();
+                ParticleSystem[] childParticleSystems = Owner.DisplayObject.GetComponentsInChildren<ParticleSystem>();
                 if (childParticleSystems.Length > 0)
                 {
                     foreach (ParticleSystem particle in childParticleSystems)
@@ -241,18 +241,18 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         }
                     }
 
-                    PoolDeleter deleter = logicObject.mainHolder.AddComponent<PoolDeleter>();
+                    PoolDeleter deleter = Owner.DisplayObject.AddComponent<PoolDeleter>();
                     deleter.SetDeleteDelay(1.0f);
                 }
                 else
                 {
-                    App.Instance.efctMgr.RemoveEffect(logicObject.mainHolder);
+                    App.Instance.efctMgr.RemoveEffect(Owner.DisplayObject);
                 }
             }
 
             // The logic object is removed from the manager at once, even while the holder is still
             // fading.
-            App.Instance.LogicSceneMgr.RemoveLogicObj(logicObject.setNo);
+            App.Instance.LogicSceneMgr.RemoveLogicObj(Owner.UnitID);
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             yield return new WaitForSeconds(time);
 
-            ParticleSystem[] childSystems = logicObject.mainHolder.GetComponentsInChildren<ParticleSystem>();
+            ParticleSystem[] childSystems = Owner.DisplayObject.GetComponentsInChildren<ParticleSystem>();
             if (childSystems.Length > 0)
             {
                 foreach (ParticleSystem system in childSystems)
@@ -273,8 +273,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 }
             }
 
-            App.Instance.efctMgr.RemoveEffect(logicObject.mainHolder);
-            App.Instance.LogicSceneMgr.RemoveLogicObj(logicObject.setNo);
+            App.Instance.efctMgr.RemoveEffect(Owner.DisplayObject);
+            App.Instance.LogicSceneMgr.RemoveLogicObj(Owner.UnitID);
         }
 
         private void WeaponFinish()
@@ -318,8 +318,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             base.OnResLoaded(launcher);
             if(skillHasElectric)
             {
-                logicObject.mainHolder.transform.position = weaponUpdator.UpdatePosition();
-                ElectricArcPlayer arcPlayer = logicObject.mainHolder.GetComponent<ElectricArcPlayer>();
+                Owner.DisplayObject.transform.position = weaponUpdator.UpdatePosition();
+                ElectricArcPlayer arcPlayer = Owner.DisplayObject.GetComponent<ElectricArcPlayer>();
                 if(null!=arcPlayer)
                 {
                     arcPlayer.LaunchElectricArc(weaponUpdator.GetTargetPosition());

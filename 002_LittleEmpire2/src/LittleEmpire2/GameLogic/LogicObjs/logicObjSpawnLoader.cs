@@ -17,8 +17,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public override void Load(LoaderParam param)
         {
             SingleObjectFakeLoaderParam pa = param as SingleObjectFakeLoaderParam;
-            logicObj.mainHolder = pa.fakeObj;
-            logicObj.isReady = true;
+            logicObj.DisplayObject = pa.fakeObj;
+            logicObj.ResReady = true;
         }
 
         protected override LogicObj CreateLogicObj(GameObject holder)
@@ -37,7 +37,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             protected override void DestoryGameObject(bool forceDestory)
             {
                 if (forceDestory)
-                    App.Instance.LogicSceneMgr.DespawnBattlePrefab(mainHolder.transform);
+                    App.Instance.LogicSceneMgr.DespawnBattlePrefab(DisplayObject.transform);
             }
         }
     }

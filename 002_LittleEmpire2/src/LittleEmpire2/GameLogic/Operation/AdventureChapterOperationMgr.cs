@@ -155,10 +155,10 @@ namespace LittleEmpire2.GameLogic.Operation
                     // When bNewNormalChapterOpened is set, the chapter with id maxChapterOpened +
                     // 1 is also allowed; e.g. max 3 with the flag lets id 4 open, without it only
                     // ids up to 3.
-                    if (dataSysAdventure.maxChapterOpened >= instanceConfig.id - (dataSysAdventure.bNewNormalChapterOpened ? 1 : 0))
+                    if (dataSysAdventure.maxChapterOpened >= instanceConfig.gid - (dataSysAdventure.bNewNormalChapterOpened ? 1 : 0))
                     {
                         DataSysUser dataSysUser = ((DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User));
-                        if (dataSysUser.userData.level >= instanceConfig.nNeedUserLevel)
+                        if (dataSysUser.user.level >= instanceConfig.minUserLevel)
                         {
                             //active cam AI.
                             var camAI = (AdventureChapterCameraAI)App.Instance.LogicSceneMgr.GameCamera.CurCameraAI;
@@ -172,8 +172,8 @@ namespace LittleEmpire2.GameLogic.Operation
                                     // Runs when the camera push ends, after the close buttons
                                     // below have already been swapped.
                                     AdventureLevelCanvas.Instance.gameObject.SetActive(true);
-                                    AdventureLevelCanvas.Instance.SetChapter((uint)instanceConfig.levelMapID);
-                                    container.ChestInfoBoard.GetComponent<AdventureChestInfoBoard>().SetInstanceID((uint)instanceConfig.levelMapID);
+                                    AdventureLevelCanvas.Instance.SetChapter(instanceConfig.gid);
+                                    container.ChestInfoBoard.GetComponent<AdventureChestInfoBoard>().SetInstanceID(instanceConfig.gid);
                                     container.ChestInfoBoard.SetActive(true);
                                     container.ChapterButtonSet.SetActive(false);
                                 }
@@ -186,7 +186,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
                             // Advances the tutorial only when its current step points at this
                             // exact button path.
-                            if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.m_stepConfig.targetPath == "UI Root/ChapterButtonSet/ChapterButton81000001")
+                            if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "UI Root/ChapterButtonSet/ChapterButton81000001")
                             {
                                 App.Instance.NewbieGuideMgr.NextStep();
                             }
@@ -195,7 +195,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         {
                             // The shown level is nNeedUserLevel + 1 while the check above passes
                             // at nNeedUserLevel itself.
-                            UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_667"),instanceConfig.nNeedUserLevel + 1));
+                            UICommon.ShowToast(string.Format(App.Instance.TextMgr.GetMutiText("text_667"),instanceConfig.minUserLevel + 1));
                         }
                     }
                     else

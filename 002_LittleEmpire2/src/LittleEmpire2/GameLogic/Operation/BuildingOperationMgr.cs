@@ -166,7 +166,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 && dataComp.Owner.StateMgr.CurState is SampleBuildingProduceCompleteState)
                 {
                     HarvestSelectMsg msg = new HarvestSelectMsg("HarvestSelectMsg");
-                    msg.mParam = selectedBuilding;
+                    msg.logicObj = selectedBuilding;
                     App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
                 }
                 else
@@ -242,7 +242,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 && dataComp.Owner.StateMgr.CurState is SampleBuildingProduceCompleteState)
                 {
                     HarvestSelectMsg msg = new HarvestSelectMsg("HarvestSelectMsg");
-                    msg.mParam = selectedBuilding;
+                    msg.logicObj = selectedBuilding;
                     App.Instance.GUIFrameMgr.MsgMgr.SendMsg(msg);
                 }
                 else
@@ -312,7 +312,7 @@ namespace LittleEmpire2.GameLogic.Operation
             NormalCamAI camAI = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
             if (!camAI._autoMoveCam)
             {
-                List<LogicObj> terrains = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)GlobalType.TERRAIN);
+                List<LogicObj> terrains = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.CityTerrainType);
                 if (terrains.Count > 0)
                 {
                     // Only the first terrain object is hit-tested; with no terrain the tap misses.

@@ -98,7 +98,7 @@ namespace LittleEmpire2.GameLogic.Operation
                                     curCharacterDataComp.SetGridsActive(false);
 
                                     DataSysCharacter.Instance = curCharacterDataComp.characterInfo;
-                                    App.Instance.LogicSceneMgr.DestroyLogicObj(actor.id);
+                                    App.Instance.LogicSceneMgr.DestroyLogicObj(actor.UnitID);
 
                                     //通过动态临时数据构建移动模型
                                     bExchange = true;
@@ -147,7 +147,7 @@ namespace LittleEmpire2.GameLogic.Operation
                                 curCharacterDataComp.SetGridsActive(false);
 
                                 DataSysCharacter.Instance = curCharacterDataComp.characterInfo;
-                                App.Instance.LogicSceneMgr.DestroyLogicObj(actor.id);
+                                App.Instance.LogicSceneMgr.DestroyLogicObj(actor.UnitID);
 
                                 dataBattleGrid.ClearGridMark();//清空网格上的占位标记
 
@@ -382,7 +382,7 @@ namespace LittleEmpire2.GameLogic.Operation
         /// </summary>
         private bool TryToExchangeWarriorInRectSuccess(GridRect rect)
         {
-            List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjType.CHARACTER);
+            List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach (LogicObj logicObj in curWarriors)
             {
                 CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
@@ -391,7 +391,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     characterDataComp.InitRect(this.cachedDragRect);
                     // The swapped unit is repositioned by the grid's centre formula, so its model
                     // stays aligned with its new rectangle.
-                    logicObj.srcGo.transform.position = GetWarriorCenterPosition(this.cachedDragRect.placeCol, this.cachedDragRect.placeRow,
+                    logicObj.DisplayObject.transform.position = GetWarriorCenterPosition(this.cachedDragRect.placeCol, this.cachedDragRect.placeRow,
                         this.cachedDragRect.widthInCol, this.cachedDragRect.heightInRow);
                     return true;
                 }
@@ -419,7 +419,7 @@ namespace LittleEmpire2.GameLogic.Operation
         /// <param name="rect"></param>
         private void RemoveAllWarriorOverLappedThisRectArea(GridRect rect)
         {
-            List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjType.CHARACTER);
+            List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach (LogicObj logicObj in curWarriors)
             {
                 CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
@@ -430,7 +430,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 {
                     BattleMainFrame.BackOneWarrior(characterDataComp.characterInfo);
                     characterDataComp.SetGridsActive(false);
-                    App.Instance.LogicSceneMgr.DestroyLogicObj(logicObj.id);
+                    App.Instance.LogicSceneMgr.DestroyLogicObj(logicObj.UnitID);
                 }
             }
         }
@@ -491,14 +491,14 @@ namespace LittleEmpire2.GameLogic.Operation
                 charactersOnScene = LogicObjFactory.CreateTempWarroir(SysUtil.CreateGUID(),
                     warriorConf.model, warriorConf.texture, warriorConf.shadowX, warriorConf.shadowY);
 
-                charactersOnScene.srcGo.transform.localScale *= scale;
-                charactersOnScene.srcGo.transform.Rotate(Vector3.up, 90.0f);
-                charactersOnScene.srcGo.GetComponent<Animation>()["idle"].wrapMode = WrapMode.Loop;
-                charactersOnScene.srcGo.GetComponent<Animation>()["idle"].normalizedTime = UnityEngine.Random.Range(0.0f, 1.0f);
-                charactersOnScene.srcGo.GetComponent<Animation>().Sample();
-                charactersOnScene.srcGo.GetComponent<Animation>().Play("idle");
+                charactersOnScene.DisplayObject.transform.localScale *= scale;
+                charactersOnScene.DisplayObject.transform.Rotate(Vector3.up, 90.0f);
+                charactersOnScene.DisplayObject.GetComponent<Animation>()["idle"].wrapMode = WrapMode.Loop;
+                charactersOnScene.DisplayObject.GetComponent<Animation>()["idle"].normalizedTime = UnityEngine.Random.Range(0.0f, 1.0f);
+                charactersOnScene.DisplayObject.GetComponent<Animation>().Sample();
+                charactersOnScene.DisplayObject.GetComponent<Animation>().Play("idle");
             }
-            charactersOnScene.srcGo.transform.position = GetWarriorCenterPosition(curCol, curRow, warriorConf.width, warriorConf.height);
+            charactersOnScene.DisplayObject.transform.position = GetWarriorCenterPosition(curCol, curRow, warriorConf.width, warriorConf.height);
             App.Instance.LogicSceneMgr.AddLogicObj(charactersOnScene);
             CharacterDataComp characterDataComp = charactersOnScene.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
             characterDataComp.SetCharacterInfo(DataSysCharacter.Instance, true);
@@ -541,14 +541,14 @@ namespace LittleEmpire2.GameLogic.Operation
             charactersOnScene = LogicObjFactory.CreateTempWarroir(SysUtil.CreateGUID(),
                 warriorConf.model, warriorConf.texture, warriorConf.shadowX, warriorConf.shadowY);
 
-            charactersOnScene.srcGo.transform.localScale *= scale;
-            charactersOnScene.srcGo.transform.Rotate(Vector3.up, 90.0f);
-            charactersOnScene.srcGo.GetComponent<Animation>()["idle"].wrapMode = WrapMode.Loop;
-            charactersOnScene.srcGo.GetComponent<Animation>()["idle"].normalizedTime = UnityEngine.Random.Range(0.0f, 1.0f);
-            charactersOnScene.srcGo.GetComponent<Animation>().Sample();
-            charactersOnScene.srcGo.GetComponent<Animation>().Play("idle");
+            charactersOnScene.DisplayObject.transform.localScale *= scale;
+            charactersOnScene.DisplayObject.transform.Rotate(Vector3.up, 90.0f);
+            charactersOnScene.DisplayObject.GetComponent<Animation>()["idle"].wrapMode = WrapMode.Loop;
+            charactersOnScene.DisplayObject.GetComponent<Animation>()["idle"].normalizedTime = UnityEngine.Random.Range(0.0f, 1.0f);
+            charactersOnScene.DisplayObject.GetComponent<Animation>().Sample();
+            charactersOnScene.DisplayObject.GetComponent<Animation>().Play("idle");
 
-            charactersOnScene.srcGo.transform.position = GetWarriorCenterPosition(startCol, startRow, warriorConf.width, warriorConf.height);
+            charactersOnScene.DisplayObject.transform.position = GetWarriorCenterPosition(startCol, startRow, warriorConf.width, warriorConf.height);
             App.Instance.LogicSceneMgr.AddLogicObj(charactersOnScene);
             CharacterDataComp characterDataComp = charactersOnScene.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
             characterDataComp.SetCharacterInfo(info, true);
@@ -978,7 +978,7 @@ namespace LittleEmpire2.GameLogic.Operation
             Vector3 worldPosition = GetWarriorWorldPos(position, Vector2.zero);
             Vector2 pos = new Vector2(worldPosition.x, worldPosition.z);
 
-            List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjType.CHARACTER);
+            List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach (LogicObj logicObj in curWarriors)
             {
                 CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
@@ -1025,7 +1025,7 @@ namespace LittleEmpire2.GameLogic.Operation
             shortDistanceHero.Clear();
             longDistanceHero.Clear();
 
-            List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType((int)LogicObjType.CHARACTER);
+            List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             List<CharacterDataComp> list = new List<CharacterDataComp>();
             foreach (LogicObj logicObj in curWarriors)
             {

@@ -58,13 +58,13 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             // The credentials are stored before the request so the server-list reply can be
-            // matched to this switched account through userState.
+            // matched to this switched account through loginState.
             DataSysLocalAccount dataAccount = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
-            dataAccount.username = loginMsg.name ; 
-            dataAccount.password = loginMsg.pwd ;
-            DataSysLocalAccount.userState = UserLoginState.eAskingServerListForSwitchedAccount;
+            dataAccount.tempEmail = loginMsg.Account ; 
+            dataAccount.tempPassword = loginMsg.Password ;
+            DataSysLocalAccount.loginState = UserLoginState.eAskingServerListForSwitchedAccount;
 
-            Http_Login_Sender.SendGetServerListRequest(loginMsg.name, loginMsg.pwd); 
+            Http_Login_Sender.SendGetServerListRequest(loginMsg.Account, loginMsg.Password); 
 
             // The frame closes right after sending, without waiting for the reply.
             App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AccountLogin); 
@@ -77,7 +77,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleCloseAccountLogin(GUIMsg msg)
         {
             DataSysLocalAccount dataAccount = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
-            dataAccount.selectedServerId = dataAccount.GetLastLoginServerID() ;
+            dataAccount.currentLoginedServerId = dataAccount.GetLastLoginServerID() ;
 
 			// show server list frame  
 			App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ServerSelect); 

@@ -52,9 +52,9 @@ namespace LittleEmpire2.GameLogic.UI
             com.zenmera.highlordserver.proto.view.PBViewUserAccount selectedUser = dataAccount.GetLastLoginUserAccount() ; 
             // Only the password is stored locally; the name is passed straight through to the
             // request.
-            dataAccount.password = loginMsg.pwd ;
+            dataAccount.tempPassword = loginMsg.Password ;
 
-            Http_Login_Sender.SendCompleteRegisterRequest(loginMsg.name, loginMsg.pwd, selectedUser.lastServerId);
+            Http_Login_Sender.SendCompleteRegisterRequest(loginMsg.Account, loginMsg.Password, selectedUser.lastServerId);
 		}
 
 		void HandleCloseRegisterAccount(GUIMsg msg)

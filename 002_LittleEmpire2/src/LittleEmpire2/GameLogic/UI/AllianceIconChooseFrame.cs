@@ -54,12 +54,12 @@ namespace LittleEmpire2.GameLogic.UI
             // Clearing first keeps exactly four entries even if confirm is pressed more than once.
             DataSysAlliance.iconID.Clear();
 
-            DataSysAlliance.iconID.Add(AllianceIconChooseFrameWrapper.mIcon1);
-            DataSysAlliance.iconID.Add(AllianceIconChooseFrameWrapper.mIcon2);
-            DataSysAlliance.iconID.Add(AllianceIconChooseFrameWrapper.mIcon3);
-            DataSysAlliance.iconID.Add(AllianceIconChooseFrameWrapper.mIcon4); 
+            DataSysAlliance.iconID.Add(AllianceIconChooseFrameWrapper.iIconIndex);
+            DataSysAlliance.iconID.Add(AllianceIconChooseFrameWrapper.ic1);
+            DataSysAlliance.iconID.Add(AllianceIconChooseFrameWrapper.ic2);
+            DataSysAlliance.iconID.Add(AllianceIconChooseFrameWrapper.ic3); 
 
-            HttpAllianceSender.SendAllianceCreateRequset(DataSysAlliance.mName,DataSysAlliance.mPicture,DataSysAlliance.iconID);
+            HttpAllianceSender.SendAllianceCreateRequset(DataSysAlliance.allianceName,DataSysAlliance.announcement,DataSysAlliance.iconID);
         
         } 
     

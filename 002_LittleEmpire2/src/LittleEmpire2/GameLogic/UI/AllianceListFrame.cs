@@ -77,7 +77,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleFindMessage(GUIMsg msg)
         {
-            HttpAllianceSender.SendAllianceSearchNameRequset(AllianceListFrameWrapper.mFind);        
+            HttpAllianceSender.SendAllianceSearchNameRequset(AllianceListFrameWrapper.strName);        
         }
     }
 }

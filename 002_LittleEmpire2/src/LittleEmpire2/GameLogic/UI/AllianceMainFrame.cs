@@ -162,7 +162,7 @@ namespace LittleEmpire2.GameLogic.UI
             mQuit = true;
             DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
-            HttpAllianceSender.SendPBAllianceDismissMemberMessage(data.userView.userInfo.id);
+            HttpAllianceSender.SendPBAllianceDismissMemberMessage(data.user.userInfo.id);
             App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialog);
         }
     }

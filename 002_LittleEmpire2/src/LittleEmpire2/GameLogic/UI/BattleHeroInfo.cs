@@ -23,5 +23,17 @@ namespace LittleEmpire2.GameLogic.UI
         public bool canFight = true;
         public int pos = -1;
         public int pkValidReason = 0;
+        /// <summary>
+        /// Slot flags for the hero-to-battle list: an empty slot, the locked slot at the right
+        /// (with the user level that unlocks it), and the extra slot at the bottom.
+        /// </summary>
+        public bool pEmpty = false;
+        public bool pEmptyModel = false;
+        public bool pEmptyAtBottom = false;
+        public bool pEmptyAtRight = false;
+        public int unlockLevel = 0;
+        public bool HeroItemSelected = false;
+        public bool WarriorIsProtected = false;
+        public bool NewbieGuideAutoBattle = false;
     }
 }

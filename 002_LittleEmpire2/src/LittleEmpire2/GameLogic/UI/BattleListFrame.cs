@@ -81,7 +81,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             // Challenges are treated as used up at power 1 or below, not only at 0. The dialog
             // then offers to buy or use the stamina item instead of starting a battle.
-            if ((user.UserInfo.power <= 1)) 
+            if ((user.user.power <= 1)) 
             {
                 // 没有挑战次数，提示购买或使用道具获得次数
                 PBItemConf itemconf = App.Instance.configMgr.GetItemConf(PowerItemId);
@@ -105,7 +105,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // runs.
                 App.Instance.GUIFrameMgr.PushStoreFrame();
                 App.Instance.GUIFrameMgr.DeActive(BattleListFrameId, true);
-                DataSysBattleList.CurrentOpponent = (msg as PvpWithOtherMsg).Battle.Opponent;
+                DataSysBattleList.opponentBattleData = (msg as PvpWithOtherMsg).BattleItemInfo.opponent;
                 Battle3DState.EnterBattle(Battle3DState.EBattleType.eArena, false, false);
             }
         }
@@ -118,7 +118,7 @@ namespace LittleEmpire2.GameLogic.UI
             int priceToBuy = dsh.CalSingleShopItemMojo(PowerItemId);
             // The purchase goes ahead only when mojo is strictly greater than the price. Mojo
             // exactly equal to the price still takes the insufficient-mojo path.
-            if (user.UserInfo.mojo <= priceToBuy)
+            if (user.user.mojo <= priceToBuy)
             {
                 ShopFrame.Instance.DealInsufficientMojo(null);
             }
@@ -158,7 +158,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             ViewHerosMsg vhmsg = msg as ViewHerosMsg;
 
-            HttpMsgSender.Http_HeroManagemnet_Sender.VisitArmyLayout(vhmsg.Item.Player.id);
+            HttpMsgSender.Http_HeroManagemnet_Sender.VisitArmyLayout(vhmsg.topListItemInfo.rankItem.id);
         }
 
         void HandlePvpMsg(GUIMsg GUIMsg)
@@ -233,9 +233,9 @@ namespace LittleEmpire2.GameLogic.UI
                 // arena.score without this null check.
                 int rank = 0;
                 
-                if (du.UserInfo.arena != null) 
+                if (du.user.arena != null) 
                 {
-                    rank = du.UserInfo.arena.rank;
+                    rank = du.user.arena.rank;
                 }
                 CallWapperFunction("SetSelfInfo", null);
                 CallWapperFunction("ClearBattleList", null);
@@ -243,10 +243,10 @@ namespace LittleEmpire2.GameLogic.UI
                 int i = 0;
                 // Index follows the dictionary's enumeration order, so wrapper entries line up
                 // with their position in BattleItems.
-                foreach (long l in dsbl.BattleItems.Keys)
+                foreach (long l in dsbl.BattleDict.Keys)
                 {
-                    dsbl.BattleItems[l].Index = i;
-                    CallWapperFunction("AddBattleItem", dsbl.BattleItems[l]);
+                    dsbl.BattleDict[l].teamIndex = i;
+                    CallWapperFunction("AddBattleItem", dsbl.BattleDict[l]);
                     ++i;
                 }
                 CallWapperFunction("ResetBattleItem", null);
@@ -271,9 +271,9 @@ namespace LittleEmpire2.GameLogic.UI
                 SpringPanel.Begin(tm.gameObject, new Vector3(0, n_foc_count * 130, 0), 10);
                 
                 // 确定战斗数值
-                if (du.UserInfo.arena != null && LastScore == -1)
+                if (du.user.arena != null && LastScore == -1)
                 {
-                    LastScore = du.UserInfo.arena.score;
+                    LastScore = du.user.arena.score;
                 }
                 if (LastRank == -1) 
                 {
@@ -287,11 +287,11 @@ namespace LittleEmpire2.GameLogic.UI
                 {
                     string text = App.Instance.TextMgr.GetMutiText("text_443");
                     text = text.Replace("{0}", rank.ToString());
-                    text = text.Replace("{1}", (du.UserInfo.arena.score - LastScore).ToString());
+                    text = text.Replace("{1}", (du.user.arena.score - LastScore).ToString());
                     UICommon.ShowToast(text);
                     
                     LastRank = rank;
-                    LastScore = du.UserInfo.arena.score;
+                    LastScore = du.user.arena.score;
                     ArenaResultPending = false;
                 }
                 else if (ArenaResultPending) 
@@ -299,9 +299,9 @@ namespace LittleEmpire2.GameLogic.UI
                     if (LastBattleWon)
                     {
                         string text = App.Instance.TextMgr.GetMutiText("text_611");
-                        text = text.Replace("{0}", (du.UserInfo.arena.score - LastScore).ToString());
+                        text = text.Replace("{0}", (du.user.arena.score - LastScore).ToString());
                         UICommon.ShowToast(text);
-                        LastScore = du.UserInfo.arena.score;
+                        LastScore = du.user.arena.score;
                     }
                     else
                     {
@@ -315,9 +315,9 @@ namespace LittleEmpire2.GameLogic.UI
             else if (CurrentTab == 1)
             {
                 CallWapperFunction("ClearTopList", null);
-                foreach (long l in dsbl.TopItems.Keys)
+                foreach (long l in dsbl.TopListDict.Keys)
                 {
-                    CallWapperFunction("AddTopItem", dsbl.TopItems[l]);
+                    CallWapperFunction("AddTopItem", dsbl.TopListDict[l]);
                 }
                 CallWapperFunction("ResetTopItem", null);
                 needRequestTopList = false;

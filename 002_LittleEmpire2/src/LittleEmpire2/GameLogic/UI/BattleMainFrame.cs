@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.UI
         public static bool EnoughHerosInBattle()
         {
             DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-            int warriorMaxInBattle = App.Instance.configMgr.GetUserLevelConf(userData.ViewUser.level).battleCount;
+            int warriorMaxInBattle = App.Instance.configMgr.GetUserLevelConf(userData.user.level).battleCount;
 
             int heroNotInBattled = 0;
             foreach (var x in CarriedHero.Values)
@@ -97,11 +97,11 @@ namespace LittleEmpire2.GameLogic.UI
             if (warriorId.IsHeroData())
             {
                 // The key check comes first, so an unknown UID gives false instead of throwing.
-                return CarriedHero.ContainsKey(warriorId.UID) && CarriedHero[warriorId.UID] > 0;
+                return CarriedHero.ContainsKey(warriorId.soldierId) && CarriedHero[warriorId.soldierId] > 0;
             }
             else
             {
-                if (CarriedWarrior.ContainsKey(warriorId.SoldierID) && CarriedWarrior[warriorId.SoldierID] > 0)
+                if (CarriedWarrior.ContainsKey(warriorId.heroId) && CarriedWarrior[warriorId.heroId] > 0)
                 {
                     return true;
                 }
@@ -119,16 +119,16 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (warriorId.IsHeroData())
             {
-                if (CarriedHero.ContainsKey(warriorId.UID))
+                if (CarriedHero.ContainsKey(warriorId.soldierId))
                 {
-                    CarriedHero[warriorId.UID] = 0;
+                    CarriedHero[warriorId.soldierId] = 0;
                 }
             }
             else
             {
-                if (CarriedWarrior.ContainsKey(warriorId.SoldierID))
+                if (CarriedWarrior.ContainsKey(warriorId.heroId))
                 {
-                    CarriedWarrior[warriorId.SoldierID]--;
+                    CarriedWarrior[warriorId.heroId]--;
                 }
             }
             
@@ -146,16 +146,16 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (warriorId.IsHeroData())
             {
-                if (CarriedHero.ContainsKey(warriorId.UID))
+                if (CarriedHero.ContainsKey(warriorId.soldierId))
                 {
-                    CarriedHero[warriorId.UID] = 1;
+                    CarriedHero[warriorId.soldierId] = 1;
                 }
             }
             else
             {
-                if (CarriedWarrior.ContainsKey(warriorId.SoldierID))
+                if (CarriedWarrior.ContainsKey(warriorId.heroId))
                 {
-                    CarriedWarrior[warriorId.SoldierID]++;
+                    CarriedWarrior[warriorId.heroId]++;
                 }
             }
 
@@ -179,7 +179,7 @@ namespace LittleEmpire2.GameLogic.UI
             Dictionary<long, PBViewHero> heroDic = warriorData.GetHeroDic();
             foreach (PBViewHero viewHero in heroDic.Values)
             {
-                if (viewHero.heroState == (int)eHeroState.HEROSTATE_LOCKED)
+                if (viewHero.heroState == (int)HeroStatus.Locked)
                 {
                     // Add throws on a duplicate key. This relies on the hero dictionary having
                     // unique ids and on the Clear above.
@@ -187,7 +187,7 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
 
-            foreach (PBViewArmy.PBViewArmySoldierCount armySoldier in userData.ViewUser.army.soldiers)
+            foreach (PBViewArmy.PBViewArmySoldierCount armySoldier in userData.user.army.soldiers)
             {
                 // Types with a count of zero are left out, so HaveThisWarrior reports them as
                 // unavailable.
@@ -289,13 +289,13 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         void HandleSaveFormation(GUIMsg msg)
         {
-            List<LogicObj> logicObjs = App.Instance.LogicSceneMgr.GetLogicObjsByType(logicCategory.LO_WARRIOR_ALLY);
+            List<LogicObj> logicObjs = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach (var i in logicObjs)
             {
                 CharacterDataComp characterDataComp = i.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
-                if (null != characterDataComp && characterDataComp.cdataSelectID != null && characterDataComp.inFormation)
+                if (null != characterDataComp && characterDataComp.characterIDs != null && characterDataComp.isInBattle)
                 {
-                    FormationFrame.flag = 0;
+                    FormationFrame.curIndex = 0;
                     App.Instance.GUIFrameMgr.Active ((int)GUIFrameID.Formation);
                     return;
                 }
@@ -306,7 +306,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleLoadFormation(GUIMsg msg)
         {
             // Loading opens the same frame in read-only mode.
-            FormationFrame.flag = FormationFrame.eFormationFrameFlag.OnlyRead;
+            FormationFrame.curIndex = (int)FormationFrame.eFormationFrameFlag.OnlyRead;
             App.Instance.GUIFrameMgr.Active((int)GUIFrameID.Formation);
         }
 
@@ -318,7 +318,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleBattleSpeedUp(GUIMsg msg)
         {
             (App.Instance.GameStateMgr.CurrentState as Battle3DState).BattleSpeedUp();
-            CallWapperFunction("ChangeSpeedUpText", Battle3DState.m_battleSpeed);
+            CallWapperFunction("ChangeSpeedUpText", Battle3DState.battleSpeedUp);
         }
 
         void HandleBattleQuit(GUIMsg msg)
@@ -357,73 +357,72 @@ namespace LittleEmpire2.GameLogic.UI
 
             // Embattle saves the layout locally and sends it to the server. No fight is started
             // here.
-            if (Battle3DState.m_battleType == Battle3DState.EBattleType.eEmbattle)
+            if (Battle3DState.battleType == Battle3DState.EBattleType.eEmbattle)
             {
                 PBViewLayout viewLayout = dataSysFormation.GenerateFormantionByActorList();
                 dataSysFormation.SaveFormationToDisk(0, viewLayout, string.Empty);
                 HttpBattleSender.SendLayoutArmyMessageRequset(viewLayout);
             }
-            else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eArena)
+            else if (Battle3DState.battleType == Battle3DState.EBattleType.eArena)
             {
-                BattleResultFrame.viewAlly.Clear();
+                BattleResultFrame.m_warrior.Clear();
                 DataSysFormantion dataSysFormantion = App.Instance.DataSysMgr.GetDataSys(DataSysID.Formation) as DataSysFormantion;
                 PBViewLayout viewLayout = dataSysFormantion.GenerateFormantionByActorList();
                 // Takes every fourth entry of heroLayoutData starting at index 0, so an 8-entry
-                // list adds entries 0 and 4 to viewAlly.
+                // list adds entries 0 and 4 to BattleResultFrame.m_warrior.
                 for (int i = 0; i < viewLayout.heroLayoutData.Count; i += 4)
                 {
-                    BattleResultFrame.viewAlly.Add(viewLayout.heroLayoutData[i]);
+                    BattleResultFrame.m_warrior.Add(viewLayout.heroLayoutData[i]);
                 }
                 // Saves slot 0 and sends the arena challenge against the stored opponent. The UI
                 // is then disabled so no second request can go out before the reply.
                 dataSysFormation.SaveFormationToDisk(0, viewLayout, string.Empty);
-                HttpBattleSender.SendArenaPVPFightMessageRequset(DataSysBattleList.ChallengeOppentData.userSimple.id, viewLayout);
+                HttpBattleSender.SendArenaPVPFightMessageRequset(DataSysBattleList.opponentBattleData.userSimple.id, viewLayout);
                 BattleMainFrame battleMainFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
                 // Same as the arena branch, but sends a loot request against the stored loot
                 // target, together with its playback GUID.
                 battleMainFrame.CallWapperFunction("EnableAllUI", false);
-            } else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eLoot)
+            } else if (Battle3DState.battleType == Battle3DState.EBattleType.eLoot)
             {
-                BattleResultFrame.viewAlly.Clear();
+                BattleResultFrame.m_warrior.Clear();
                 DataSysFormantion dataSysFormantion = App.Instance.DataSysMgr.GetDataSys(DataSysID.Formation) as DataSysFormantion;
                 PBViewLayout viewLayout = dataSysFormantion.GenerateFormantionByActorList();
                 for (int i = 0; i < viewLayout.heroLayoutData.Count; i += 4)
                 {
-                    BattleResultFrame.viewAlly.Add(viewLayout.heroLayoutData[i]);
+                    BattleResultFrame.m_warrior.Add(viewLayout.heroLayoutData[i]);
                 }
                 dataSysFormation.SaveFormationToDisk(0, viewLayout, string.Empty);
-                HttpLootListSender.SendLootRequest(DataSysPlayBackData.viewLootList.userSimple.id, viewLayout, DataSysPlayBackData.LootPlayBackGUID);
+                HttpLootListSender.SendLootRequest(DataSysPlayBackData.opponentInfo.userSimple.id, viewLayout, DataSysPlayBackData.cityId);
                 BattleMainFrame battleMainFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
                 battleMainFrame.CallWapperFunction("EnableAllUI", false);
             }
-            else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eInstance)
+            else if (Battle3DState.battleType == Battle3DState.EBattleType.eInstance)
             {
                 // Instance types fight locally. The save passes a null layout, and the wall HP
                 // comes from the instance config.
-                PBInstanceConf instanceConf = App.Instance.configMgr.GetInstancePBConf(DataSysPlayBackData.instanceIndex);
+                PBInstanceConf instanceConf = App.Instance.configMgr.GetInstancePBConf(DataSysPlayBackData.instanceId);
                 dataSysFormation.SaveFormationToDisk(0, null, string.Empty);
-                (App.Instance.GameStateMgr.CurrentState as Battle3DState).StartInstanceFight(DataSysPlayBackData.toFight, instanceConf.wallHp);
-			} else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eRaidInstance)
+                (App.Instance.GameStateMgr.CurrentState as Battle3DState).StartInstanceFight(DataSysPlayBackData.AdventureInstancePlayBackData, instanceConf.wallHp);
+			} else if (Battle3DState.battleType == Battle3DState.EBattleType.eRaidInstance)
 			{
-				// Raid passes the raid boss monster count in the same argument slot that other
-				// types use for wall HP.
+				// Raid takes the wall HP from the raid level config.
 				dataSysFormation.SaveFormationToDisk(0, null, string.Empty);
-				(App.Instance.GameStateMgr.CurrentState as Battle3DState).StartInstanceFight(DataSysPlayBackData.raitToFight, Battle3DState.InstanceMonsterCauldron.RaidBossMonsterCount);
+				(App.Instance.GameStateMgr.CurrentState as Battle3DState).StartInstanceFight(DataSysPlayBackData.RaidInstancePlayBackData, Battle3DState.raidInstanceConf.wallHp);
             }
-            else if (Battle3DState.m_battleType == Battle3DState.EBattleType.eExpand)
+            else if (Battle3DState.battleType == Battle3DState.EBattleType.eExpand)
             {
                 DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-                PBEnlargeInstanceConf enlargeExpandConf = App.Instance.configMgr.GetEnlargeInstanceConf(userData.ViewUser.cityLevel + 1, userData.ViewUser.enlargeProgress);
+                PBEnlargeInstanceConf enlargeExpandConf = App.Instance.configMgr.GetEnlargeInstanceConf(userData.user.cityLevel + 1, userData.user.enlargeProgress);
                 // A missing expand config is only logged. The wallHp read below then throws on
                 // null.
                 if (null == enlargeExpandConf)
                 {
-                    Logger.LogError("UserData.ViewUser.cityLevel+1 " + (userData.ViewUser.cityLevel + 1) + "  UserData.ViewUser.enlargeProgress " + userData.ViewUser.enlargeProgress);
+                    Logger.LogError("UserData.ViewUser.cityLevel+1 " + (userData.user.cityLevel + 1) + "  UserData.ViewUser.enlargeProgress " + userData.user.enlargeProgress);
                 }
 
                 dataSysFormation.SaveFormationToDisk(0, null, string.Empty);
 
-                (App.Instance.GameStateMgr.CurrentState as Battle3DState).StartInstanceFight(DataSysPlayBackData.toExpand, enlargeExpandConf.wallHp);
+                (App.Instance.GameStateMgr.CurrentState as Battle3DState).StartInstanceFight(DataSysPlayBackData.ExpandInstancePlayBackData, enlargeExpandConf.wallHp);
             }
         }
     }

@@ -17,7 +17,7 @@ namespace LittleEmpire2.GameLogic.UI
     {
         public static PBBattleSummaryMessage battleReport = new PBBattleSummaryMessage();
         /// <summary>
-        /// Flat triples of (id, level, star count), read three at a time in Active. A count that is
+        /// Flat triples of (id, count, level), read three at a time in Active. A count that is
         /// not a multiple of three makes the last read go out of range.
         /// </summary>
         public static List<int> decompRewards = new List<int>();
@@ -40,6 +40,29 @@ namespace LittleEmpire2.GameLogic.UI
 
         public static int successedStars = 0;
         public static int totalStars = 0;
+        public static int score = 0;
+
+        /// <summary>
+        /// Ids of the heroes that levelled up in the last fight, as the server sent them.
+        /// </summary>
+        public static List<long> heroLevelUp = new List<long>();
+
+        /// <summary>
+        /// Ids of the player's heroes that fought, in placing order; Battle3DState fills it when
+        /// the fight starts.
+        /// </summary>
+        public static List<long> m_warrior = new List<long>();
+
+        /// <summary>
+        /// Cleared when the battle state is left.
+        /// </summary>
+        public static bool isShown = false;
+
+        /// <summary>
+        /// True while a defence or lost-grab report is replayed, which is shown from the defender's
+        /// side; set by the report screen before the replay starts.
+        /// </summary>
+        public static bool IsReport = false;
 
         /// <summary>
         /// Every construction replaces the static frame reference with the newest instance.
@@ -82,15 +105,15 @@ namespace LittleEmpire2.GameLogic.UI
                 // listed only once the player has reached the rookie protection end level.
                 if (Battle3DState.battleType != Battle3DState.EBattleType.eArena && Battle3DState.battleType != Battle3DState.EBattleType.eLoot)
                 {
-                    if (userData.userInfo.level >= App.Instance.configMgr._gameConfig.globalConf.rookieProtectEndLevel)
+                    if (userData.user.level >= App.Instance.configMgr._gameConfig.globalConf.rookieProtectEndLevel)
                     {
-                        // Entries come in (id, level) pairs, so an odd count throws on the last
+                        // Entries come in (id, count) pairs, so an odd count throws on the last
                         // pair.
                         for (int i = 0; i < battleReport.leftWarriorDead.Count; i += 2)
                         {
                             BattleResultInfo resultInfo = new BattleResultInfo();
-                            resultInfo.uId = battleReport.leftWarriorDead[i];
-                            resultInfo.level = battleReport.leftWarriorDead[i + 1];
+                            resultInfo.Gid = battleReport.leftWarriorDead[i];
+                            resultInfo.Count = battleReport.leftWarriorDead[i + 1];
                             CallWapperFunction("AddMyDeadWarriorItem", resultInfo);
                         }
                     }
@@ -99,8 +122,8 @@ namespace LittleEmpire2.GameLogic.UI
                 for (int i = 0; i < battleReport.rightWarriorDead.Count; i += 2)
                 {
                     BattleResultInfo resultInfo = new BattleResultInfo();
-                    resultInfo.uId = battleReport.rightWarriorDead[i];
-                    resultInfo.level = battleReport.rightWarriorDead[i + 1];
+                    resultInfo.Gid = battleReport.rightWarriorDead[i];
+                    resultInfo.Count = battleReport.rightWarriorDead[i + 1];
                     CallWapperFunction("AddEnemyDeadWarriorItem", resultInfo);
                 }
 
@@ -121,50 +144,50 @@ namespace LittleEmpire2.GameLogic.UI
                 for (int i = 0; i < decompRewards.Count; i+=3)
                 {
                     BattleResultInfo resultInfo = new BattleResultInfo();
-                    resultInfo.uId = decompRewards[i];
-                    resultInfo.level = decompRewards[i + 1];
-                    resultInfo.starCount = decompRewards[i + 2];
+                    resultInfo.Gid = decompRewards[i];
+                    resultInfo.Count = decompRewards[i + 1];
+                    resultInfo.Level = decompRewards[i + 2];
 
                     // Gold and the 98000001 id keep quality 0 and are never sorted; they are shown
                     // ahead of all other rewards.
-                    if (resultInfo.uId == 98000005)
+                    if (resultInfo.Gid == 98000005)
                     {
                         goldReward.Add(resultInfo);
                     }
-                    else if(resultInfo.uId == 98000001)
+                    else if(resultInfo.Gid == 98000001)
                     {
                         rmbReward.Add(resultInfo);
                     }
-                    else if (DataSysUser.IsSoul(resultInfo.uId))
+                    else if (DataSysUser.IsSoul(resultInfo.Gid))
                     {
-                        resultInfo.quality = App.Instance.configMgr.GetSoulConf(resultInfo.uId).quality;
+                        resultInfo.Quality = App.Instance.configMgr.GetSoulConf(resultInfo.Gid).quality;
                         soulReward.Add(resultInfo);
                     }
-                    else if (DataSysUser.IsArtifact(resultInfo.uId))
+                    else if (DataSysUser.IsArtifact(resultInfo.Gid))
                     {
-                        resultInfo.quality = App.Instance.configMgr.GetArtifactConf(resultInfo.uId).quality;
+                        resultInfo.Quality = App.Instance.configMgr.GetArtifactConf(resultInfo.Gid).quality;
                         artifactReward.Add(resultInfo);
                     }
-                    else if (DataSysUser.IsArtifactFragment(resultInfo.uId))
+                    else if (DataSysUser.IsArtifactFragment(resultInfo.Gid))
                     {
-                        resultInfo.quality = App.Instance.configMgr.GetArtifactConf(App.Instance.configMgr.GetArtifactFragmentConf(resultInfo.uId).synthesisArtifactGid).quality;
+                        resultInfo.Quality = App.Instance.configMgr.GetArtifactConf(App.Instance.configMgr.GetArtifactFragmentConf(resultInfo.Gid).synthesisArtifactGid).quality;
                         fragmentReward.Add(resultInfo);
                     }
-                    else if (DataSysUser.IsEquip(resultInfo.uId))
+                    else if (DataSysUser.IsEquip(resultInfo.Gid))
                     {
-                        resultInfo.quality = App.Instance.configMgr.GetEquipConf(resultInfo.uId).quality;
+                        resultInfo.Quality = App.Instance.configMgr.GetEquipConf(resultInfo.Gid).quality;
                         equipReward.Add(resultInfo);
                     }
-                    else if (DataSysUser.IsGem(resultInfo.uId))
+                    else if (DataSysUser.IsGem(resultInfo.Gid))
                     {
                         // Gems have no config lookup, so the star count stands in as the sort key.
-                        resultInfo.quality = resultInfo.starCount;
+                        resultInfo.Quality = resultInfo.Level;
                         gemReward.Add(resultInfo);
                     }
-                    else if (DataSysUser.IsItem(resultInfo.uId))
+                    else if (DataSysUser.IsItem(resultInfo.Gid))
                     {
                         // Items sort on the config showId rather than on a quality value.
-                        resultInfo.quality = App.Instance.configMgr.GetItemConf(resultInfo.uId).showId;
+                        resultInfo.Quality = App.Instance.configMgr.GetItemConf(resultInfo.Gid).showId;
                         itemReward.Add(resultInfo);
                     }
                     else
@@ -231,13 +254,13 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         int DefaultComparator(BattleResultInfo a,BattleResultInfo b)
         {
-            if (a.quality == b.quality)
+            if (a.Quality == b.Quality)
             {
                 return 0;
             }
             else
             {
-                return a.quality < b.quality ? 1 : -1;
+                return a.Quality < b.Quality ? 1 : -1;
             }
         }
         
@@ -312,23 +335,23 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eExpand)
                 {
-                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.expandBackupData, false);
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.CACHE_ExpandInstancePlayBackData, false);
                 }
                 else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eArena)
                 {
-                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.arenaBackupData, false);
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.CACHE_ArenaInstancePlayBackData, false);
                 }
                 else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eInstance)
                 {
-                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.instanceBackupData, false);
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.CACHE_AdventureInstancePlayBackData, false);
                 }
                 else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eRaidInstance)
                 {
-                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.riaidInstanceBackupData, false);
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.CACHE_RaidInstancePlayBackData, false);
                 }
                 else if (GameState.Battle3DState.battleType == GameState.Battle3DState.EBattleType.eLoot)
                 {
-                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.lootBackupData, false);
+                    (App.Instance.GameStateMgr.CurrentState as GameState.Battle3DState).PlayPlayBack(DataSysPlayBackData.CACHE_LootInstancePlayBackData, false);
                 }
             }
         }

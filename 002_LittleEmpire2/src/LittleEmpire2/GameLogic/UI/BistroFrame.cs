@@ -87,7 +87,7 @@ namespace LittleEmpire2.GameLogic.UI
             // event signals that the building's soldier can go again when the frame closes.
             LogicObj building = App.Instance.LogicSceneMgr.GetFirstBuildingByType(10000006);
 
-            SoldierGoEvent evt = new SoldierGoEvent(building.gId, true);
+            SoldierGoEvent evt = new SoldierGoEvent(building.DataID, true);
             App.Instance.EventMgr.SendEvent(evt);
 
             heroRecruitType = -1;
@@ -172,7 +172,7 @@ namespace LittleEmpire2.GameLogic.UI
             // 获得抽卡配置表
             PBTavernConf currentTable = App.Instance.configMgr.GetTavernConf(0);
             // 在英雄免费次数未用完和游卡币不足时，作为使用英雄点
-            useHeroPointOrCrystal = (DataSysHeroRecruit.smallRecruitFreeCountUsed > 0 || DataSysHeroRecruit.smallRecruitDailyUsedCount >= currentTable.maxDailyCount) ? true : false;
+            useHeroPointOrCrystal = (DataSysHeroRecruit.NextCustomRewardTime > 0 || DataSysHeroRecruit.DailyCustomCount >= currentTable.maxDailyCount) ? true : false;
             // 作为使用英雄点和夜明珠是的共公参数
             useCrystall = false;
             HttpMsgSender.Http_HeroManagemnet_Sender.SendHeroRecruitRequest();
@@ -185,7 +185,7 @@ namespace LittleEmpire2.GameLogic.UI
             // 获得抽卡配置表
             PBTavernConf currentTable = App.Instance.configMgr.GetTavernConf(1);
             // 在英雄免费次数未用完和游卡币不足时，作为使用英雄点
-            useHeroPointOrCrystal = (DataSysHeroRecruit.middelRecruitFreeCountUsed > 0 || DataSysHeroRecruit.middelRecruitDailyUsedCount >= currentTable.maxDailyCount) ? true : false;
+            useHeroPointOrCrystal = (DataSysHeroRecruit.NextEliteRewardTime > 0 || DataSysHeroRecruit.DailyEliteCount >= currentTable.maxDailyCount) ? true : false;
             // 作为使用英雄点和夜明珠是的共公参数
             useCrystall = false;
 

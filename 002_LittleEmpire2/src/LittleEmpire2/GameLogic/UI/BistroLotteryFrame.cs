@@ -13,6 +13,15 @@ namespace LittleEmpire2.GameLogic.UI
     {
         public static BistroLotteryFrame frame = null;
         public static List<PBViewUserReward> rewardItems = new List<PBViewUserReward>();
+        /// <summary>
+        /// True for the results of a real recruit, which offer another draw; false for a hero
+        /// converted from souls.
+        /// </summary>
+        public static bool needContinue = false;
+        /// <summary>
+        /// Config id of the hero a soul conversion recruits, set before the request is sent.
+        /// </summary>
+        public static int curGetHeroId = 0;
 
         public BistroLotteryFrame(int assetId):base(assetId)
         {

@@ -107,27 +107,27 @@ namespace LittleEmpire2.GameLogic.UI
 
             DataSysItem dataItem = App.Instance.DataSysMgr.GetDataSys((int)(DataSysID.Item)) as DataSysItem;
 
-            if (type == 1 && dataItem.GetEquip(HeroToBattleFrame.pbHero.weaponId) != null)
+            if (type == 1 && dataItem.GetEquip(HeroToBattleFrame.curHero.weaponId) != null)
             {
                 return true;
             }
-            else if (type == 2 && dataItem.GetEquip(HeroToBattleFrame.pbHero.clothId) != null)
+            else if (type == 2 && dataItem.GetEquip(HeroToBattleFrame.curHero.clothId) != null)
             {
                 return true;
             }
-            else if (type == 3 && dataItem.GetEquip(HeroToBattleFrame.pbHero.armetId) != null)
+            else if (type == 3 && dataItem.GetEquip(HeroToBattleFrame.curHero.armetId) != null)
             {
                 return true;
             }
-            else if (type == 4 && dataItem.GetEquip(HeroToBattleFrame.pbHero.decorationLeftId) != null)
+            else if (type == 4 && dataItem.GetEquip(HeroToBattleFrame.curHero.decorationLeftId) != null)
             {
                 return true;
             }
-            else if (type == 5 && dataItem.GetEquip(HeroToBattleFrame.pbHero.decorationRightId) != null)
+            else if (type == 5 && dataItem.GetEquip(HeroToBattleFrame.curHero.decorationRightId) != null)
             {
                 return true;
             }
-            else if (type == 6 && dataItem.GetEquip(HeroToBattleFrame.pbHero.artifactId) != null)
+            else if (type == 6 && dataItem.GetEquip(HeroToBattleFrame.curHero.artifactId) != null)
             {
                 return true;
             }
@@ -141,7 +141,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleEquipInfo_Change(GUIMsg pMsg)
         {
             DataSysItem dataItem = App.Instance.DataSysMgr.GetDataSys((int)(DataSysID.Item)) as DataSysItem;
-            PBEquipConf equipConf = Config.GetEquipConf(viewEquip.gid);
+            PBEquipConf equipConf = App.Instance.configMgr.GetEquipConf(viewEquip.gid);
 
             // The bag list is rebuilt before counting so the count reflects the latest items.
             dataItem.ReBuildBagList();
@@ -164,11 +164,11 @@ namespace LittleEmpire2.GameLogic.UI
             {//右边饰品
                 // The currently worn decoration is passed so it is left out of the count along
                 // with the shown item.
-                num = GetCanUseEquipNum(viewEquip.id, dataItem.GetDecorationList(), HeroToBattleFrame.pbHero.decorationRightId);
+                num = GetCanUseEquipNum(viewEquip.id, dataItem.GetDecorationList(), HeroToBattleFrame.curHero.decorationRightId);
             }
             else if (Index == 5)
             {//左边饰品
-                num = GetCanUseEquipNum(viewEquip.id, dataItem.GetDecorationList(), HeroToBattleFrame.pbHero.decorationLeftId);
+                num = GetCanUseEquipNum(viewEquip.id, dataItem.GetDecorationList(), HeroToBattleFrame.curHero.decorationLeftId);
             }
             else if (Index == 6)
             {//神器
@@ -199,8 +199,8 @@ namespace LittleEmpire2.GameLogic.UI
             int num = 0;
             foreach (UIGameItem item in equipList)
             {
-                Logger.Log("item.ViewEquip.id: " + item.boo.id);
-                if (key == item.boo.id || equipment == item.boo.id)
+                Logger.Log("item.ViewEquip.id: " + item.Equip.id);
+                if (key == item.Equip.id || equipment == item.Equip.id)
                 {
                 }
                 else
@@ -214,8 +214,8 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleEquipInfo_TakeOff(GUIMsg pMsg)
         {
-            // Uses the slot from HeroToBattleFrame.equipIndex, not this frame's Index.
-            if (!HaveEquip(HeroToBattleFrame.equipIndex))
+            // Uses the slot from HeroToBattleFrame.clickedEquipType, not this frame's Index.
+            if (!HaveEquip(HeroToBattleFrame.clickedEquipType))
             {
                 UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("equip_wear_no_equip_to_unload"));
             }
@@ -223,7 +223,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 // The request is sent and the screens close at once, without waiting for the
                 // server reply.
-                Http_HeroManagemnet_Sender.SendPBUnEquipHeroMessage(HeroToBattleFrame.equipIndex, HeroToBattleFrame.pbHero.id);
+                Http_HeroManagemnet_Sender.SendPBUnEquipHeroMessage(HeroToBattleFrame.clickedEquipType, HeroToBattleFrame.curHero.id);
 
                 App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipInformation, false);
                 if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EquipChoose))
@@ -245,7 +245,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleEquipInfo_GemInlay(GUIMsg pMsg)
         {
-            GemInlayFrame.pbViewEquip = viewEquip;
+            GemInlayFrame.curEquip = viewEquip;
             App.Instance.GUIFrameMgr.Active(GUIFrameID.GemInlay);
             App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipInformation, false);            
         }

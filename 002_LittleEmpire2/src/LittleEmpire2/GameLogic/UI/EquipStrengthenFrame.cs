@@ -54,22 +54,22 @@ namespace LittleEmpire2.GameLogic.UI {
 
         void HandleEquipStrengtheng(GUIMsg pMsg) {
             DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-            PBEquipConf equipConf = Config.GetEquipConf(viewEquip.gid);
+            PBEquipConf equipConf = App.Instance.configMgr.GetEquipConf(viewEquip.gid);
             // The cost is looked up for the equip's current level, so it is the price of the next
             // step.
-            PBEquipEnhanceConf equipEnhanceConf = Config.GetEquipEnhanceConf(equipConf.type, equipConf.quality, viewEquip.level);
+            PBEquipEnhanceConf equipEnhanceConf = App.Instance.configMgr.GetEquipEnhanceConf(equipConf.type, equipConf.quality, viewEquip.level);
 
             // Gold is checked first, so a player short on gold who is also level-capped is sent to
             // the shop prompt.
-            if (equipEnhanceConf.enhanceGold > userData.userData.gold) {
+            if (equipEnhanceConf.enhanceGold > userData.user.gold) {
                 ShopFrame.Instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
                 return;
             }
-            else if (viewEquip.level >= userData.userData.level) {
+            else if (viewEquip.level >= userData.user.level) {
                 UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_209"));
                 return;
             } else {
-                Logger.Log(" viewEquip.level " + viewEquip.level + "   userdata.ViewUser.level" + userData.userData.level);
+                Logger.Log(" viewEquip.level " + viewEquip.level + "   userdata.ViewUser.level" + userData.user.level);
                 // Asks for exactly one level above the current one.
                 HttpItemSender.SendEquipEnhanceRequset(viewEquip.id, viewEquip.level + 1, 0);
             }
@@ -77,21 +77,21 @@ namespace LittleEmpire2.GameLogic.UI {
 
         void HandleOneKeyEquipStrengtheng(GUIMsg pMsg) {
             DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-            PBEquipConf equipConf = Config.GetEquipConf(viewEquip.gid);
-            PBEquipEnhanceConf equipEnhanceConf = Config.GetEquipEnhanceConf(equipConf.type, equipConf.quality, viewEquip.level);
+            PBEquipConf equipConf = App.Instance.configMgr.GetEquipConf(viewEquip.gid);
+            PBEquipEnhanceConf equipEnhanceConf = App.Instance.configMgr.GetEquipEnhanceConf(equipConf.type, equipConf.quality, viewEquip.level);
 
 
             // Only one step's cost is checked here, even though the request may cover several
             // levels.
-            if (equipEnhanceConf.enhanceGold > userData.userData.gold) {
+            if (equipEnhanceConf.enhanceGold > userData.user.gold) {
                 ShopFrame.Instance.DealInsufficientGold(App.Instance.TextMgr.GetMutiText("text_210"));
                 return;
             }
-            else if (viewEquip.level >= userData.userData.level) {
+            else if (viewEquip.level >= userData.user.level) {
                 UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_209"));
                 return;
             } else {
-                Logger.Log(" viewEquip.level " + viewEquip.level + "   userdata.ViewUser.level" + userData.userData.level);
+                Logger.Log(" viewEquip.level " + viewEquip.level + "   userdata.ViewUser.level" + userData.user.level);
                 // A target level of -1 is sent for the one-key case.
                 HttpItemSender.SendEquipEnhanceRequset(viewEquip.id, -1, 0);
             }

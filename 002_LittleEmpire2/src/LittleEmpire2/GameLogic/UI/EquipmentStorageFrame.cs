@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
             // Only the detail screen is opened; its static fields must already be set by whoever
             // raised the message.
             App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipInformation);
-            Logger.Log("ShowEquipmentInfomation - index: " + quickMsg.param);
+            Logger.Log("ShowEquipmentInfomation - index: " + quickMsg.IntParam);
         }
         
     }

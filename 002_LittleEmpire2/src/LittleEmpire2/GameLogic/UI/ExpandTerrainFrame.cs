@@ -73,7 +73,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
             // The configuration is keyed on the next city level and the current expansion
             // progress.
-            PBEnlargeInstanceConf enlarageInstanceConf = Config.GetEnlargeInstanceConf(dataUser.userData.cityLevel + 1, dataUser.userData.enlargeProgress);
+            PBEnlargeInstanceConf enlarageInstanceConf = App.Instance.configMgr.GetEnlargeInstanceConf(dataUser.user.cityLevel + 1, dataUser.user.enlargeProgress);
 
             if (enlarageInstanceConf == null)
             {
@@ -85,7 +85,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The player must be at least minUserLevel. For example, minUserLevel 12 blocks a
             // player at level 11.
-            if (dataUser.userData.level < enlarageInstanceConf.minUserLevel)
+            if (dataUser.user.level < enlarageInstanceConf.minUserLevel)
             {
                 string str = App.Instance.TextMgr.GetMutiText("text_430");
                 UICommon.ShowToast(str);

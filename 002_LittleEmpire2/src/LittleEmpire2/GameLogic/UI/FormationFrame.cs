@@ -36,6 +36,14 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static int curIndex = 0;
 
+        /// <summary>
+        /// Values of curIndex: 0 opens the list for saving, OnlyRead for loading.
+        /// </summary>
+        public enum eFormationFrameFlag
+        {
+            OnlyRead = 1
+        }
+
         internal override void RegisterHandlers(GUIMsgMgr ingmsg)
         {
             base.RegisterHandlers(ingmsg);

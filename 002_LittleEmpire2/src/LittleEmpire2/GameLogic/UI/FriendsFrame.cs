@@ -118,28 +118,28 @@ namespace LittleEmpire2.GameLogic.UI
 			CallWapperFunction ("ClearBlackList");
             if (index == 0)
             {
-                foreach (var info in pDataSys.mFriends.Values)
+                foreach (var info in pDataSys.Friends.Values)
                 {
 					CallWapperFunction ("AddFriendItem",info);
                 }
             }
             else if (index == 1)
             {
-                foreach (var info in pDataSys.mAroundPlayers.Values)
+                foreach (var info in pDataSys.AroundPlayers.Values)
                 {
 					CallWapperFunction ("AddAroundPlayerItem",info);
                 }
             }
             else if (index == 2)
             {
-                foreach (var info in pDataSys.mInviteUsers.Values)
+                foreach (var info in pDataSys.InviteUsers.Values)
                 {
 					CallWapperFunction ("AddInviteUserItem",info);
                 }
             }
             else if (index == 3)
             {
-                foreach (var info in pDataSys.mBlackList.Values)
+                foreach (var info in pDataSys.BlackList.Values)
                 {
 					CallWapperFunction ("AddBlackListItem",info);
                 }
@@ -176,9 +176,9 @@ namespace LittleEmpire2.GameLogic.UI
             // chosen player.
             PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
-            PlayerInteractionframe.mPlayerId = renmsg.mInfo.mView.id;
-            PlayerInteractionframe.mPlayerType = PlayerInteractionType.FRIEND;
-            PlayerInteractionframe.mPlayerName = renmsg.mInfo.mView.name;
+            PlayerInteractionframe.userId = renmsg.friendinfo.User.id;
+            PlayerInteractionframe.type = PlayerInteractionType.FRIEND;
+            PlayerInteractionframe.userName = renmsg.friendinfo.User.name;
             App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
         }
 
@@ -188,9 +188,9 @@ namespace LittleEmpire2.GameLogic.UI
             var renmsg = ingmsg as AroundPlayerInfoMsg;
             PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
-            PlayerInteractionframe.mPlayerId = renmsg.mInfo.mView.id;
-            PlayerInteractionframe.mPlayerType = PlayerInteractionType.AROUND;
-            PlayerInteractionframe.mPlayerName = renmsg.mInfo.mView.name;
+            PlayerInteractionframe.userId = renmsg.itemaroundplayerinfo.User.id;
+            PlayerInteractionframe.type = PlayerInteractionType.AROUND;
+            PlayerInteractionframe.userName = renmsg.itemaroundplayerinfo.User.name;
             App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
         }
 
@@ -200,9 +200,9 @@ namespace LittleEmpire2.GameLogic.UI
             var renmsg = ingmsg as InviteUserInfoMsg;
             PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
-            PlayerInteractionframe.mPlayerId = renmsg.mInfo.snsUserPublicInfoView.id;
-            PlayerInteractionframe.mPlayerType = PlayerInteractionType.INVITE_USER;
-            PlayerInteractionframe.mPlayerName = renmsg.mInfo.snsUserPublicInfoView.name;
+            PlayerInteractionframe.userId = renmsg.invitePlayerInfo.User.id;
+            PlayerInteractionframe.type = PlayerInteractionType.INVITE_USER;
+            PlayerInteractionframe.userName = renmsg.invitePlayerInfo.User.name;
             App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
         }
 
@@ -214,9 +214,9 @@ namespace LittleEmpire2.GameLogic.UI
             var renmsg = ingmsg as InviteUserInfoMsg;
             PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
-            PlayerInteractionframe.mPlayerId = renmsg.mInfo.snsUserPublicInfoView.id;
-            PlayerInteractionframe.mPlayerType = PlayerInteractionType.BLACK_USER;
-            PlayerInteractionframe.mPlayerName = renmsg.mInfo.snsUserPublicInfoView.name;
+            PlayerInteractionframe.userId = renmsg.invitePlayerInfo.User.id;
+            PlayerInteractionframe.type = PlayerInteractionType.BLACK_USER;
+            PlayerInteractionframe.userName = renmsg.invitePlayerInfo.User.name;
             App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
         }
 

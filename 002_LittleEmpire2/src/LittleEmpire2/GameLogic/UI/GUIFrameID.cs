@@ -391,5 +391,11 @@ namespace LittleEmpire2.GameLogic.UI
 
         /** 输入名称界面 **/
         public const int CreateName = 753;
+
+        /** 建筑倒计时 **/
+        public const int CountDown = 754;
+
+        /** 建筑信息 **/
+        public const int CommonBuildingInfo = 755;
     }
 }

@@ -257,7 +257,7 @@ namespace LittleEmpire2.GameLogic.UI
             // Data system 14 is cast to DataSysUser; if it is anything else the cast gives null
             // and the next line throws.
             DataSysUser dSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
-            frsInfo.userId = dSysUser.UserData.userInfo.id;
+            frsInfo.userId = dSysUser.user.userInfo.id;
         
             storedFrameStack.Push(frsInfo);
         }
@@ -284,7 +284,7 @@ namespace LittleEmpire2.GameLogic.UI
             // 判断当前ID的界面信息是否存在，如果不存在，则维持原来状态不变
             foreach (var info in storedFrameStack)
             {
-                if (info.userId == user.UserData.userInfo.id)
+                if (info.userId == user.user.userInfo.id)
                 {
                     hasID = true;
                 }
@@ -301,7 +301,7 @@ namespace LittleEmpire2.GameLogic.UI
                 frsInfo = storedFrameStack.Pop();
 
                 // storedFrameStack不为空，且栈顶数据属于当前ID
-                if (frsInfo == null || frsInfo.userId == user.UserData.userInfo.id)
+                if (frsInfo == null || frsInfo.userId == user.user.userInfo.id)
                 {
                     break;
                 }
@@ -426,8 +426,8 @@ namespace LittleEmpire2.GameLogic.UI
 
             if (eID == GUIFrameID.PlayerUpgrade || eID == GUIFrameID.Loot || eID == GUIFrameID.BattleList || eID == GUIFrameID.ExpandTerrain)
             {
-                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.Config.FrameID != eID && App.Instance.NewbieGuideMgr.IsGuiding &&
-                    App.Instance.NewbieGuideMgr.currentNewbieGuide.SceneType == App.Instance.GameStateMgr.CurrentState.ID)
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.CanvasType != eID && !App.Instance.NewbieGuideMgr.completed &&
+                    App.Instance.NewbieGuideMgr.currentNewbieGuide.mScenarioIndex == App.Instance.GameStateMgr.CurrentState.ID)
                 {
                     isForbiden = true;
                 }

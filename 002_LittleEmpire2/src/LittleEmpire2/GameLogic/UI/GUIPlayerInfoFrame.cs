@@ -84,13 +84,13 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The flag is set before the login state is pushed, so that state can read it when it
             // runs.
-            GameLogic.GameState.LoginState.ShowLogin = true;
+            GameLogic.GameState.LoginState.bUse3366 = true;
             // Login is queued as the waiting state and the Loading state runs first. The "Login"
             // parameter names the scene to load before login resumes.
             App.Instance.GameStateMgr.PushWaitingState(3, new GameLogic.GameState.LoginStateParam());
 
             GameLogic.GameState.LoadingStateParam param = new GameLogic.GameState.LoadingStateParam("Login", true);
-            App.Instance.GameStateMgr.SwitchTo((int)GameLogic.GameState.GameStateType.Loading, param);
+            App.Instance.GameStateMgr.SwitchTo((int)GameLogic.GameState.GameStateID.Loading, param);
         }
         public override void Active()
         {
@@ -100,7 +100,7 @@ namespace LittleEmpire2.GameLogic.UI
             Refresh();
             // Whatever this holds is treated as unchanged. Edits made before this point would
             // never be sent.
-            canceledSign = this.RootObject.GetComponent<PlayerInfoFrameWrapper>().Sign.CurrentText;
+            canceledSign = this.RootObject.GetComponent<PlayerInfoFrameWrapper>().Sign.text;
         }
         public void Refresh()
         {
@@ -111,7 +111,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             App.Instance.GUIFrameMgr.DeActive(49);
 
-            string newSign = this.RootObject.GetComponent<PlayerInfoFrameWrapper>().Sign.CurrentText;
+            string newSign = this.RootObject.GetComponent<PlayerInfoFrameWrapper>().Sign.text;
             // Ordinal comparison, so any change counts, including case or whitespace. A null on
             // both sides compares equal and sends nothing.
             if (String.Compare(newSign,canceledSign)!= 0)
@@ -119,7 +119,7 @@ namespace LittleEmpire2.GameLogic.UI
                 DataSysUser dUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
                 // The local user data is updated before the request, which suggests the sender
                 // reads the sign from this field rather than taking an argument.
-                dUser.UserInfo.userInfo.sign = newSign;
+                dUser.user.userInfo.sign = newSign;
 
                 HttpSocialSender.SendChangeSignRequset();
             }
@@ -178,9 +178,9 @@ namespace LittleEmpire2.GameLogic.UI
             // compose frame addresses this player as if replying.
             var frame = App.Instance.GUIFrameMgr.GetFrame(24) as LogicFrame.MailComposeFrame;
 
-            frame.replyItem = new GameLogic.Storage.Data.Mail.v0.MailItem();
-            frame.replyItem.SenderId = userId;
-            frame.replyItem.SenderName = userName;
+            frame.originMail = new GameLogic.Storage.Data.Mail.v0.MailItem();
+            frame.originMail.SenderId = userId;
+            frame.originMail.SenderName = userName;
         }
 
         private void HandleClosePlayerInteractionMsg(GUIMsg msg)
@@ -230,7 +230,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysFriends dataSysFriends = (DataSysFriends)App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends);
             // The relation type is stored before the visit request so the visited view knows how
             // it was reached.
-            dataSysFriends.currentReqType = type;
+            dataSysFriends.UserinfoTyep = type;
 
             HttpSocialSender.SendVisitUserRequset(userId);
             App.Instance.GUIFrameMgr.PushStoreFrame();

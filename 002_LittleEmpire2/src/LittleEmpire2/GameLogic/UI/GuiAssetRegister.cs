@@ -134,9 +134,9 @@ namespace LittleEmpire2.GameLogic.UI
 
             RegisterCommonFrame(GUIFrameID.ChangeHead, "ChangeHeadUI");
 
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_COUNTDOWN, "CountDownUI");
+            RegisterCommonFrame(GUIFrameID.CountDown, "CountDownUI");
             RegisterCommonFrame(GUIFrameID.NetWait, "NetWaitUI");
-            RegisterCommonFrame(GUIFrameTypeID.GUI_FRAME_TYPE_COMMON_BUILDING_INFO, "BuildingInfoUI");
+            RegisterCommonFrame(GUIFrameID.CommonBuildingInfo, "BuildingInfoUI");
 
             RegisterCommonFrame(GUIFrameID.RecruitHero, "RecruitHero");
             RegisterCommonFrame(GUIFrameID.RecruitSoul, "RecruitSoul");
@@ -232,9 +232,8 @@ namespace LittleEmpire2.GameLogic.UI
             // The message must be an IntStringParamsMsg; any other type makes the cast null and
             // the next line throws.
             IntStringParamsMsg strCfgMsg = msg as IntStringParamsMsg;
-            // P1 is passed as an unsigned id, so a negative value wraps to a large unsigned
-            // number.
-            HttpMsgSender.Http_Login_Sender.SendChangePasswordRequest((uint)strCfgMsg.P1, strCfgMsg.S1, strCfgMsg.Reserve_S);
+            // The three string slots carry the account email, the old password and the new one.
+            HttpMsgSender.Http_Login_Sender.SendChangePasswordRequest(strCfgMsg.StrParam1, strCfgMsg.StrParam2, strCfgMsg.StrParam3);
         }
 
         private void HandleCloseChangePassword(GUIMsg msg)

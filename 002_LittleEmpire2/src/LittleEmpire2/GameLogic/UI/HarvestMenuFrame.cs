@@ -46,22 +46,22 @@ namespace LittleEmpire2.GameLogic.UI
             // nothing is harvested.
             if (!(App.Instance.LogicSceneMgr.OpMgr is BuildingOperationMgr)) return;
 
-            (App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).selectedObj = (App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).lastSelectedObj;
+            (App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).selectedBuilding = (App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).lastSelectedBuilding;
             // The last selected building is restored as the current selection before harvesting.
-            LogicObj obj = (App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).selectedObj;
+            LogicObj obj = (App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).selectedBuilding;
             if (obj != null)
             {
                 // Switching to state 1 first, then any building standing on a blocked spot is
                 // moved back to its last saved position.
-                obj.condition.ChangeToState(1);
-                if (App.Instance.LogicSceneMgr.IsForbidenBuild(obj.gameObj.transform.position, obj))
+                obj.StateMgr.ChangeToState(1);
+                if (App.Instance.LogicSceneMgr.IsForbidenBuild(obj.DisplayObject.transform.position, obj))
                 {
                     var data_comp = obj.GetComp(1) as SampleBuildingDataComp;
                     // A zero last position means none was saved, so the building is left where it
                     // is.
-                    if (data_comp.lastPosition != Vector3.zero)
+                    if (data_comp.originalPos != Vector3.zero)
                     {
-                        obj.gameObj.transform.position = data_comp.lastPosition;
+                        obj.DisplayObject.transform.position = data_comp.originalPos;
                         var data_buildings = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
                         // The moved building is reported to the building data so its stored
                         // position follows the transform.
@@ -71,7 +71,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             // The request is sent even when no building was selected.
-            Http_Building_Sender.BuildingHarvestRequest(renmsg.mParam.id);
+            Http_Building_Sender.BuildingHarvestRequest(renmsg.logicObj.DataID);
             UICommon.ShowNetWait();
         }
 
@@ -80,7 +80,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             var renmsg = ingmsg as HarvestSelectMsg;
 
-            Http_Building_Sender.BuildingHarvestRequest(renmsg.mParam.id);
+            Http_Building_Sender.BuildingHarvestRequest(renmsg.logicObj.DataID);
             UICommon.ShowNetWait();
         }
     }

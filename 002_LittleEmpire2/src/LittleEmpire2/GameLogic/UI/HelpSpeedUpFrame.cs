@@ -50,10 +50,10 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 // The building is put in state 15 before the request is sent, without waiting for
                 // the reply.
-                obj.condition.ChangeToState(15);
+                obj.StateMgr.ChangeToState(15);
 
                 var data_user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-                HttpSocialSender.SendHelpSpeedUpRequset(data_user.user.userInfo.id, obj.id);
+                HttpSocialSender.SendHelpSpeedUpRequset(data_user.user.userInfo.id, obj.DataID);
             }
         }
     }

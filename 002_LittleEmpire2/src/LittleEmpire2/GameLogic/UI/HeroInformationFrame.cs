@@ -51,6 +51,17 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static int curSelectTab = 0;// 当前选中的功能
 
+        /// <summary>
+        /// Opens the detail screen on the given hero and tab (0 attributes, 1 skills, 2 group).
+        /// </summary>
+        public static void EnterFrame(PBViewHero hero, int tab)
+        {
+            curSelectHeroId = hero.id;
+            curSelectHero = hero;
+            curSelectTab = tab;
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroInformation);
+        }
+
         #region 
         /// <summary>
         /// Every handler registered here must be removed in UnRegisterHandlers with the same hash
@@ -247,7 +258,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 float costGold = skillConf.levelConfs[skillLevel].costGold;//所需要的银币数量
                 var dataSysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-                if (dataSysUser.userInfo.gold < costGold)
+                if (dataSysUser.user.gold < costGold)
                 {
                     //消耗金币不足
                     skillLevelUpIfReady = 4;
@@ -283,10 +294,10 @@ namespace LittleEmpire2.GameLogic.UI
 
             // These statics must be set before Active(215), because that frame reads them on
             // activation.
-            SkillLevelUpFrame.m_hero = curSelectHero;
-            SkillLevelUpFrame.m_gid = curSelectHero.skill2Gid;
-            SkillLevelUpFrame.m_level = curSelectHero.skill2Level;
-            SkillLevelUpFrame.m_index = 2;
+            SkillLevelUpFrame.mHero = curSelectHero;
+            SkillLevelUpFrame.mSkillGid = curSelectHero.skill2Gid;
+            SkillLevelUpFrame.mSkillLevel = curSelectHero.skill2Level;
+            SkillLevelUpFrame.mSkillKey = 2;
 
             App.Instance.GUIFrameMgr.Active(215);
         }
@@ -295,10 +306,10 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (curSelectHero.skill3Level == -1) return;
 
-            SkillLevelUpFrame.m_hero = curSelectHero;
-            SkillLevelUpFrame.m_gid = curSelectHero.skill3Gid;
-            SkillLevelUpFrame.m_level = curSelectHero.skill3Level;
-            SkillLevelUpFrame.m_index = 3;
+            SkillLevelUpFrame.mHero = curSelectHero;
+            SkillLevelUpFrame.mSkillGid = curSelectHero.skill3Gid;
+            SkillLevelUpFrame.mSkillLevel = curSelectHero.skill3Level;
+            SkillLevelUpFrame.mSkillKey = 3;
 
             App.Instance.GUIFrameMgr.Active(215);
         }
@@ -307,10 +318,10 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (curSelectHero.skill4Level == -1) return;
 
-            SkillLevelUpFrame.m_hero = curSelectHero;
-            SkillLevelUpFrame.m_gid = curSelectHero.skill4Gid;
-            SkillLevelUpFrame.m_level = curSelectHero.skill4Level;
-            SkillLevelUpFrame.m_index = 4;
+            SkillLevelUpFrame.mHero = curSelectHero;
+            SkillLevelUpFrame.mSkillGid = curSelectHero.skill4Gid;
+            SkillLevelUpFrame.mSkillLevel = curSelectHero.skill4Level;
+            SkillLevelUpFrame.mSkillKey = 4;
 
             App.Instance.GUIFrameMgr.Active(215);
         }

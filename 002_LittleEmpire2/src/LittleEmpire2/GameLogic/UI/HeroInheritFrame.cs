@@ -62,12 +62,12 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleSelectHeroInInherit(GUIMsg msg)
         {
             QuickParamMsg qMsg = msg as QuickParamMsg;
-            Logger.Log("select hero in inherit list - index: " + qMsg.index);
+            Logger.Log("select hero in inherit list - index: " + qMsg.LongParam);
 
             // The message's index field carries the hero's unique id here, not a list position.
-            sacrificeHeroId = qMsg.index;
+            sacrificeHeroId = qMsg.LongParam;
 
-            CallWapperFunction("InitInheritHero", qMsg.index);
+            CallWapperFunction("InitInheritHero", qMsg.LongParam);
         }
 
         void HandleStartHeroInherit(GUIMsg msg)

@@ -152,10 +152,10 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleHeroListInherit(GUIMsg msg)
         {
             QuickParamMsg qMsg = msg as QuickParamMsg;
-            Logger.Log("Click hero inherit - index: " + qMsg.index);
+            Logger.Log("Click hero inherit - index: " + qMsg.LongParam);
 
-            // index carries the hero's unique id.
-            HeroInheritFrame.curHeroId = qMsg.index;
+            // LongParam carries the hero's unique id.
+            HeroInheritFrame.curHeroId = qMsg.LongParam;
             
             // The inherit frame is activated before this list is deactivated.
             App.Instance.GUIFrameMgr.Active(203);
@@ -165,11 +165,11 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleSelectHeroInList(GUIMsg msg)
         {
             QuickParamMsg qMsg = msg as QuickParamMsg;
-            Logger.Log("select hero in hero list - index: " + qMsg.index);
+            Logger.Log("select hero in hero list - index: " + qMsg.LongParam);
 
             DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
-            PBViewHero hero = dataWarrior.GetHero(qMsg.index);
-            HeroInformationFrame.curSelectHeroId = qMsg.index;
+            PBViewHero hero = dataWarrior.GetHero(qMsg.LongParam);
+            HeroInformationFrame.curSelectHeroId = qMsg.LongParam;
             HeroInformationFrame.curSelectHero = hero;
             // 1 selects the skill position for the detail screen's "ShowChooseHero" call.
             HeroInformationFrame.chooseHeroType = 1;
@@ -184,7 +184,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
 
             // Returns quietly when no hero owns this soul id.
-            PBViewHero hero = dataWarrior.GetHeroBySoulID(qMsg.playerId);
+            PBViewHero hero = dataWarrior.GetHeroBySoulID(qMsg.IntParam);
             if (hero == null)
             {
                 return;

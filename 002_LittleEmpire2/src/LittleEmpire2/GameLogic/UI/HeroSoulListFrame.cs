@@ -72,11 +72,11 @@ namespace LittleEmpire2.GameLogic.UI
         {
             QuickParamMsg qMsg = msg as QuickParamMsg;
 
-            PBSoulFragmentConf soulConf = App.Instance.configMgr.GetSoulConf(qMsg.playerId);
+            PBSoulFragmentConf soulConf = App.Instance.configMgr.GetSoulConf(qMsg.IntParam);
 
             BistroLotteryFrame.curGetHeroId = soulConf.recruitHeroId;
 
-            Http_HeroManagemnet_Sender.SendPBConvertSoulToHeroMessage(qMsg.playerId);
+            Http_HeroManagemnet_Sender.SendPBConvertSoulToHeroMessage(qMsg.IntParam);
         }
     }
 }

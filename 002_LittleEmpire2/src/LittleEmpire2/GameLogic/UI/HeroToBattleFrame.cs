@@ -48,6 +48,19 @@ namespace LittleEmpire2.GameLogic.UI
         public bool isChangeHeroGroup = false;
 
         /// <summary>
+        /// State of an automatic add or a targeted battle; MainUIFrame resets it before opening
+        /// the frame from the main screen.
+        /// </summary>
+        public bool autoAddheroState = false;
+        public static object heroActionInfo = null;
+        public int targetBattleType = -1;
+
+        /// <summary>
+        /// True while an item of the lineup is being dragged; the slots ignore clicks meanwhile.
+        /// </summary>
+        public bool IsDragItem = false;
+
+        /// <summary>
         /// Equipment slot code shared with the equipment frames: 1 weapon, 2 armor, 3 helmet, 4
         /// left decoration, 5 right decoration, 6 artifact.
         /// </summary>
@@ -149,7 +162,7 @@ namespace LittleEmpire2.GameLogic.UI
             // Clearing the preselection keeps the chooser from reusing a filter set by an earlier
             // caller.
             HeroChooseFrame.needSelectHeroIds = null;
-            HeroChooseFrame.location = ahmsg.pos;
+            HeroChooseFrame.location = ahmsg.iHeroId;
             App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroChoose);
         }
 
@@ -294,17 +307,17 @@ namespace LittleEmpire2.GameLogic.UI
                 // The detail frame's fields are set after Active, so they must be read after
                 // activation, not during it.
                 ArtifactInfoFrame f = (ArtifactInfoFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactInfo);
-                f.artifactPos = artifact;
-                f.artifactLocation = curHero.id;
-                f.fromHeroInfo = true;
-                f.isFromUnWeapon = false;
+                f.Artifact = artifact;
+                f.TargetHeroID = curHero.id;
+                f.RichMode = true;
+                f.PreviewMode = false;
             }
             else
             {
                 if (dataSysUser.user.artifacts.Count > 0)
                 {
                     ArtifactWearFrame frame = (ArtifactWearFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactWear);
-                    frame.selectedId = curHero.id;
+                    frame.TargetHeroID = curHero.id;
                     App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactWear);
                 }
                 else
@@ -363,9 +376,9 @@ namespace LittleEmpire2.GameLogic.UI
             // usable item exists.
             if (equip != null)
             {
-                EquipInformationFrame.equipInfo = equip;
-                EquipInformationFrame.clickedEquipType = clickedEquipType;//1代表武器，2代表盔甲，3代表头盔,4左边的饰品,5右边的饰品
-                EquipInformationFrame.type = EquipInformationFrame.DETAIL_EQUIP_FROM_CHOOSE_EQUIP;
+                EquipInformationFrame.viewEquip = equip;
+                EquipInformationFrame.Index = clickedEquipType;//1代表武器，2代表盔甲，3代表头盔,4左边的饰品,5右边的饰品
+                EquipInformationFrame.FromWhere = EquipInformationFrame.EquipTakeoff;
 
                 App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipInformation);//进入装备详细信息界面
             }
@@ -422,7 +435,7 @@ namespace LittleEmpire2.GameLogic.UI
             foreach (UIGameItem item in itemList)
             {
                 // A default of 0 excludes any item whose id is 0, too.
-                if (selectedId == item.viewEquip.id || StynergyItemId == item.viewEquip.id)
+                if (selectedId == item.Equip.id || StynergyItemId == item.Equip.id)
                 {
                     continue;
                 }
@@ -608,24 +621,24 @@ namespace LittleEmpire2.GameLogic.UI
                     if (hero != null && hero.heroState == 1)
                     {
                         BattleHeroInfo argBHeroInfo = new BattleHeroInfo();
-                        argBHeroInfo.pHero = hero;
+                        argBHeroInfo.hero = hero;
                         argBHeroInfo.pEmpty = false;
                         argBHeroInfo.pEmptyModel = false;
                         argBHeroInfo.pEmptyAtBottom = false;
                         argBHeroInfo.pEmptyAtRight = false;
-                        argBHeroInfo.curHeroPos = i;
+                        argBHeroInfo.pos = i;
                         CallWapperFunction("AddHeroObjs", argBHeroInfo);
                         showModelHeros.Add(hero);
                     }
                     else
                     {
                         BattleHeroInfo argBHeroInfo = new BattleHeroInfo();
-                        argBHeroInfo.pHero = null;
+                        argBHeroInfo.hero = null;
                         argBHeroInfo.pEmpty = true;
                         argBHeroInfo.pEmptyModel = false;
                         argBHeroInfo.pEmptyAtBottom = false;
                         argBHeroInfo.pEmptyAtRight = false;
-                        argBHeroInfo.curHeroPos = i;
+                        argBHeroInfo.pos = i;
                         CallWapperFunction("AddHeroObjs", argBHeroInfo);
                     }
                 }
@@ -634,7 +647,7 @@ namespace LittleEmpire2.GameLogic.UI
                 if (allHeroCount < heroMaxCount)
                 {
                     BattleHeroInfo argBHeroInfo = new BattleHeroInfo();
-                    argBHeroInfo.pHero = null;
+                    argBHeroInfo.hero = null;
                     argBHeroInfo.pEmpty = false;
                     argBHeroInfo.pEmptyAtBottom = false;
                     argBHeroInfo.pEmptyAtRight = true;
@@ -652,24 +665,24 @@ namespace LittleEmpire2.GameLogic.UI
                     if (hero != null && hero.heroState == 1)
                     {
                         BattleHeroInfo argBHeroInfo = new BattleHeroInfo();
-                        argBHeroInfo.pHero = hero;
+                        argBHeroInfo.hero = hero;
                         argBHeroInfo.pEmpty = false;
                         argBHeroInfo.pEmptyModel = false;
                         argBHeroInfo.pEmptyAtBottom = false;
                         argBHeroInfo.pEmptyAtRight = false;
-                        argBHeroInfo.curHeroPos = i;
+                        argBHeroInfo.pos = i;
                         CallWapperFunction("AddHeroObjs", argBHeroInfo);
                         showModelHeros.Add(hero);
                     }
                     else
                     {
                         BattleHeroInfo argBHeroInfo = new BattleHeroInfo();
-                        argBHeroInfo.pHero = null;
+                        argBHeroInfo.hero = null;
                         argBHeroInfo.pEmpty = true;
                         argBHeroInfo.pEmptyModel = false;
                         argBHeroInfo.pEmptyAtBottom = false;
                         argBHeroInfo.pEmptyAtRight = false;
-                        argBHeroInfo.curHeroPos = i;
+                        argBHeroInfo.pos = i;
                         CallWapperFunction("AddHeroObjs", argBHeroInfo);
                     }
                 }
@@ -690,7 +703,7 @@ namespace LittleEmpire2.GameLogic.UI
                 if (hero.heroState == 1)
                 {
                     BattleHeroInfo argBHeroInfo = new BattleHeroInfo();
-                    argBHeroInfo.pHero = hero;
+                    argBHeroInfo.hero = hero;
                     argBHeroInfo.pEmpty = false;
                     argBHeroInfo.pEmptyModel = false;
                     argBHeroInfo.pEmptyAtBottom = false;
@@ -706,7 +719,7 @@ namespace LittleEmpire2.GameLogic.UI
             for (int i = 0; i < allHeroCount - sHeroCount; i++)
             {
                 BattleHeroInfo argBHeroInfo = new BattleHeroInfo();
-                argBHeroInfo.pHero = null;
+                argBHeroInfo.hero = null;
                 argBHeroInfo.pEmpty = true;
                 argBHeroInfo.pEmptyModel = false;
                 argBHeroInfo.pEmptyAtBottom = false;
@@ -715,13 +728,13 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             BattleHeroInfo argBHeroInfo2 = new BattleHeroInfo();
-            argBHeroInfo2.pHero = null;
+            argBHeroInfo2.hero = null;
             argBHeroInfo2.pEmpty = false;
             argBHeroInfo2.pEmptyAtBottom = false;
             argBHeroInfo2.pEmptyAtRight = true;
             CallWapperFunction("AddHeroObjs", argBHeroInfo2);
             argBHeroInfo2 = new BattleHeroInfo();
-            argBHeroInfo2.pHero = null;
+            argBHeroInfo2.hero = null;
             argBHeroInfo2.pEmpty = false;
             argBHeroInfo2.pEmptyAtBottom = true;
             argBHeroInfo2.pEmptyAtRight = false;
@@ -798,12 +811,12 @@ namespace LittleEmpire2.GameLogic.UI
             CallWapperFunction("ShowGroup", false);
 
             BattleHeroItemMsg bhmsg = _msg as BattleHeroItemMsg;
-            curHero = bhmsg.pHero;
+            curHero = bhmsg.Hero;
             curSelectModelIndex = GetCurHeroIndex();
-            CallWapperFunction("SetHeroData", bhmsg.pHero);
-            CallWapperFunction("ShowHeroModel", bhmsg.pHero);
-            CallWapperFunction("SetHeroEquip", bhmsg.pHero);
-            CallWapperFunction("SetHeroSelected", bhmsg.pHero);
+            CallWapperFunction("SetHeroData", bhmsg.Hero);
+            CallWapperFunction("ShowHeroModel", bhmsg.Hero);
+            CallWapperFunction("SetHeroEquip", bhmsg.Hero);
+            CallWapperFunction("SetHeroSelected", bhmsg.Hero);
             SetCurModel();
         }
 
@@ -824,8 +837,8 @@ namespace LittleEmpire2.GameLogic.UI
 
             if (curHero != null)
             {
-                HeroInformationFrame.itemid = curHero;
-                HeroInformationFrame.type = 2;
+                HeroInformationFrame.curSelectHero = curHero;
+                HeroInformationFrame.curSelectTab = 2;
                 App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroInformation);//进入到英雄详细信息界面
             }
         }
@@ -857,7 +870,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
             DragHeroToBattleMsg dhmsg = _msg as DragHeroToBattleMsg;
-            if (dhmsg.direct)
+            if (dhmsg.direction)
             {
                 // Swiping stops at the last of the sHeroCount heroes and at index 0.
                 if (curSelectModelIndex >= sHeroCount - 1)

@@ -43,11 +43,11 @@ namespace LittleEmpire2.GameLogic.UI
             // The cast gives null if data system 13 is of another type, and the next line would
             // then throw.
             DataSysLocalAccount dataSysLocalAccount = App.Instance.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
-            dataSysLocalAccount.Email = account.email;
-            dataSysLocalAccount.Password = account.password;
+            dataSysLocalAccount.tempEmail = account.email;
+            dataSysLocalAccount.tempPassword = account.password;
             // The state is set before the request is sent, so the reply is handled as an account
             // switch.
-            LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount.LoginState = LittleEmpire2.GameLogic.DataSystem.UserLoginState.eAskingServerListForSwitchedAccount;
+            LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount.loginState = LittleEmpire2.GameLogic.DataSystem.UserLoginState.eAskingServerListForSwitchedAccount;
             LittleEmpire2.GameLogic.HttpMsgSender.Http_Login_Sender.SendGetServerListRequest(account.email, account.password);
             // The screen closes right after sending the request, without waiting for the reply.
             App.Instance.GUIFrameMgr.DeActive(105);

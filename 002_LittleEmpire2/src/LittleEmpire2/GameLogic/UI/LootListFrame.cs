@@ -28,11 +28,11 @@ namespace LittleEmpire2.GameLogic.UI
             base.Active();
             // This shows the last stored list, which is null if none has been received yet.
             CallWapperFunction("RefreshLootListUsers", playerList);
-            // Activating the list moves a running tutorial on, but only on a step whose
-            // ControlType is "Button".
+            // Activating the list moves a running tutorial on, but only on a step whose hand
+            // points at a frame button (arrow type 1).
             if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null)
             {
-                if (App.Instance.NewbieGuideMgr.currentNewbieGuide.step.ControlType == "Button")
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowType == 1)
                 {
                     App.Instance.NewbieGuideMgr.NextStep();
                 }

@@ -100,16 +100,16 @@ namespace LittleEmpire2.GameLogic.UI
         }
 		
 		/// <summary>
-		/// True while the camera is surrounding: the surround state is anything other than Idle or
-		/// Pause, or the mIsSurrounding flag is set. The &amp;&amp; binds tighter than ||, so the
-		/// flag alone is enough.
+		/// True while the camera is surrounding: the surround state is anything other than
+		/// NotSurrounding or Pause, or the camera is rotating around (_rotateAround). The &amp;&amp;
+		/// binds tighter than ||, so the flag alone is enough.
 		/// </summary>
 		private bool CamSourounding()
 		{
 			NormalCamAI mCamAi = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
             // Assumes the camera AI is a NormalCamAI; with any other type the cast gives null and
             // this line throws.
-            if(mCamAi.mSurroundState != NormalCamAI.SurroundState.Idle && mCamAi.mSurroundState != NormalCamAI.SurroundState.Pause || mCamAi.mIsSurrounding)
+            if(mCamAi.CurrentSurroundingState != NormalCamAI.SurroundState.NotSurrounding && mCamAi.CurrentSurroundingState != NormalCamAI.SurroundState.Pause || mCamAi._rotateAround)
             {
 				return true;
             }
@@ -126,18 +126,18 @@ namespace LittleEmpire2.GameLogic.UI
 			NormalCamAI mCamAi = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
             // Already guaranteed false by the CamSourounding check above, so this branch always
             // runs here.
-            if(mCamAi.mIsSurrounding == false)
+            if(mCamAi._rotateAround == false)
             {
 				App.Instance.SoundMgr.Play(AudioResources.build_placing);
 				GameState.SwitchingStateParam p = new GameState.SwitchingStateParam();
-				p.toLoadSceneName = "InstanceChapterSelectScene";
-				// The switch target passed to SwitchTo is Instance, while toStateID inside the
-				// parameters is Task; both are read by the state manager.
-				p.toStateID = GameStateType.Task;
+				p.resName = "InstanceChapterSelectScene";
+				// SwitchTo enters the switching state, which loads the scene and then goes on to
+				// the adventure chapter state given in the parameters.
+				p.switchToStateId = GameState.GameStateID.AdventureChapter;
 
-				p.toStateParam = new GameState.AdventureChapterStateParam(0);
+				p.switchToStateParam = new GameState.AdventureChapterStateParam(0);
 				p.switchingStyle = GameState.SwitchingStateParam.SwitchingStyle.Normal;
-				App.Instance.GameStateMgr.SwitchTo(GameStateType.Instance, p);
+				App.Instance.GameStateMgr.SwitchTo(GameState.GameStateID.SwitchRole, p);
 			}
 		}
 		
@@ -152,7 +152,7 @@ namespace LittleEmpire2.GameLogic.UI
 			int level = App.Instance.configMgr._gameConfig.globalConf.grabOpenLevel;
 			// Unlock rule is level >= grabOpenLevel, yet the toast shows level+1. With
 			// grabOpenLevel 5, a level-4 player is told 6 while level 5 already opens the screen.
-			if(mDataSysUser.userPvp.level >= level)
+			if(mDataSysUser.user.level >= level)
 			{
 				App.Instance.GUIFrameMgr.Active(601);			
 				App.Instance.SoundMgr.Play(AudioResources.clickbutton);
@@ -279,10 +279,10 @@ namespace LittleEmpire2.GameLogic.UI
 			// Resets shared state on the hero frame before it opens, so a previous auto-add or
 			// targeted battle does not carry over. Needs the hero frame to have been constructed
 			// already.
-			HeroToBattleFrame.mThis.autoAddheroState = false;
+			HeroToBattleFrame.strThis.autoAddheroState = false;
 			HeroToBattleFrame.heroActionInfo = null;
 
-			HeroToBattleFrame.mThis.targetBattleType = -1;
+			HeroToBattleFrame.strThis.targetBattleType = -1;
 			
 			App.Instance.GUIFrameMgr.Active(212);	
 			
@@ -304,7 +304,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			NormalCamAI mCamAi = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
 			// Stricter than CamSourounding: a paused surround also blocks opening this frame.
-			if (mCamAi.mSurroundState != NormalCamAI.SurroundState.Idle || mCamAi.mIsSurrounding)
+			if (mCamAi.CurrentSurroundingState != NormalCamAI.SurroundState.NotSurrounding || mCamAi._rotateAround)
 			{
 				return;
 			}
@@ -340,7 +340,7 @@ namespace LittleEmpire2.GameLogic.UI
 			
 			// Type 1 selects the normal task list and type 2 the daily list; the type must be set
 			// before Active so the frame opens on that list.
-			TaskListFrame.mThis.curType = 1;
+			TaskListFrame.Instance.TabIndex = 1;
 			App.Instance.GUIFrameMgr.Active(35);	
 			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 		}
@@ -354,9 +354,9 @@ namespace LittleEmpire2.GameLogic.UI
 			
 			DataSysUser mDataSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
 			int level = App.Instance.configMgr._gameConfig.globalConf.dailyTaskOpenLevel;
-			if( mDataSysUser.userPvp.level >= level )
+			if( mDataSysUser.user.level >= level )
 			{
-				TaskListFrame.mThis.curType = 2;
+				TaskListFrame.Instance.TabIndex = 2;
 				App.Instance.GUIFrameMgr.Active(35);	
 				App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 			}
@@ -378,7 +378,7 @@ namespace LittleEmpire2.GameLogic.UI
 			DataSysUser mDataSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
 			// Same unlock rule and level+1 toast text as the loot screen, using pvpLevel.
 			int level = App.Instance.configMgr._gameConfig.globalConf.pvpLevel;
-			if(mDataSysUser.userPvp.level >= level)
+			if(mDataSysUser.user.level >= level)
 			{
 				App.Instance.GUIFrameMgr.Active(33);	
 				App.Instance.SoundMgr.Play(AudioResources.clickbutton);

@@ -95,7 +95,7 @@ namespace LittleEmpire2.GameLogic.UI
 			int refreshCountItemCount = mDataItem.GetItemCount(App.Instance.configMgr._gameConfig.globalConf.mysteryItemGid);
 			// Either a free refresh count or at least one mysteryItemGid item lets the request go
 			// out with no cost prompt.
-			if(mDataUser.userPvp.mysteryItem.refreshCount > 0 || refreshCountItemCount > 0)//如有刷新次数
+			if(mDataUser.user.mysteryItem.refreshCount > 0 || refreshCountItemCount > 0)//如有刷新次数
 			{
 				HttpShopSender.MysteryShopRefreshRequest();
 			}
@@ -108,7 +108,7 @@ namespace LittleEmpire2.GameLogic.UI
 				                       {
 					if (comfirm)//确认
 					{				
-						if (ShopFrame.mThis.HasEnoughMojo(mojoCost, null))
+						if (ShopFrame.Instance.HasEnoughMojo(mojoCost, null))
 						{
 							HttpShopSender.MysteryShopRefreshRequest();
 						}

@@ -55,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             DataSysUser dSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 
-            InitUI(dSysUser.UserInfo.level);
+            InitUI(dSysUser.user.level);
         }
 
         public void InitUI(int newLevel)
@@ -105,16 +105,17 @@ namespace LittleEmpire2.GameLogic.UI
             // Already in the city, so no scene switch is needed.
             if (!(App.Instance.GameStateMgr.CurrentState is BuildingState))
             {
-                // Only a link type of 4 leads to the city; other link types do nothing here.
-                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.m_nLinkType == 4)
+                // Only a guide step of scenario 4 (the city state) leads to the city; other steps do
+                // nothing here.
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mScenarioIndex == 4)
                 {
                     // The Building state is queued before the switch, so it runs after loading the
                     // "zhucheng" scene.
-                    App.Instance.GameStateMgr.PushWaitingState((int)GameLogic.GameState.GameStateType.Building, new GameLogic.GameState.BuildingStateParam());
+                    App.Instance.GameStateMgr.PushWaitingState((int)GameLogic.GameState.GameStateID.Building, new GameLogic.GameState.BuildingStateParam());
 
                     //切到城市场景
                     GameLogic.GameState.LoadingStateParam param = new GameLogic.GameState.LoadingStateParam("zhucheng", true);
-                    App.Instance.GameStateMgr.SwitchTo((int)GameLogic.GameState.GameStateType.Loading, param);
+                    App.Instance.GameStateMgr.SwitchTo((int)GameLogic.GameState.GameStateID.Loading, param);
                 }
             }
         }

@@ -7,7 +7,7 @@ using LittleEmpire2.GameLogic.DataSystem;
 namespace LittleEmpire2.GameLogic.UI
 {
     /// <summary>
-    /// The login screen for a saved account. The static catchedLoginState decides which account
+    /// The login screen for a saved account. The static loginState decides which account
     /// details are shown and how the login request is sent. Active moves it forward to the matching
     /// login state.
     /// </summary>
@@ -56,15 +56,15 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);        
             // The state is set by Active. If the captured account was shown there, the login uses
             // its email with the temporary password and server.
-            if (DataSysLocalAccount.catchedLoginState == UserLoginState.eLoginWithCatchedData)
+            if (DataSysLocalAccount.loginState == UserLoginState.eLoginWithCatchedData)
             {
-                Http_Login_Sender.SendLoginRequest(DataSysLocalAccount.catchedAccountEmail, dataSysAccount.tempPwd, dataSysAccount.tempSelectServerID);
+                Http_Login_Sender.SendLoginRequest(DataSysLocalAccount.loginedEmail, dataSysAccount.tempPassword, dataSysAccount.currentLoginedServerId);
             }
-            else if (DataSysLocalAccount.catchedLoginState == UserLoginState.eLoginOldAccountWithSwitchedServer)
+            else if (DataSysLocalAccount.loginState == UserLoginState.eLoginOldAccountWithSwitchedServer)
             {
                 // A saved account is logging into a server the user picked, not the last server
                 // used.
-                Http_Login_Sender.SendLoginRequestByLocalData_ServerIDSwitched(dataSysAccount.tempSelectServerID);
+                Http_Login_Sender.SendLoginRequestByLocalData_ServerIDSwitched(dataSysAccount.currentLoginedServerId);
             }
             else
             {
@@ -90,7 +90,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);    
             // The state must be set before the request is sent, so the server-list response is
             // handled as a switched account.
-            DataSysLocalAccount.catchedLoginState = UserLoginState.eAskingServerListForSwitchedAccount;
+            DataSysLocalAccount.loginState = UserLoginState.eAskingServerListForSwitchedAccount;
             Http_Login_Sender.SendNewUserGetServerListRequest();
 
             App.Instance.GUIFrameMgr.DeActive(100);            
@@ -105,27 +105,27 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);
             // After an account switch, or when a new server list was needed, the captured account
             // info is shown. The state then moves on so that HandleQuickLogin uses it.
-            if (DataSysLocalAccount.catchedLoginState == UserLoginState.eSwitchedAccountHaveLocalRecord 
-                || DataSysLocalAccount.catchedLoginState == UserLoginState.eHaveToSetNewAccountServerList)
+            if (DataSysLocalAccount.loginState == UserLoginState.eSwitchedAccountHaveLocalRecord 
+                || DataSysLocalAccount.loginState == UserLoginState.eHaveToSetNewAccountServerList)
             {
                 // With no captured info, the state is left unchanged and the labels keep their
                 // previous values.
-                if (dataSysAccount.catchedAccountInfo != null)
+                if (dataSysAccount.tempLocalAccountInfo != null)
                 {
                     InitUIWithCatchedAccountData();
-                    DataSysLocalAccount.catchedLoginState = UserLoginState.eLoginWithCatchedData;
+                    DataSysLocalAccount.loginState = UserLoginState.eLoginWithCatchedData;
                 }
                 else
                 {
-                    Logger.LogError("DataSysLocalAccount.catchedAccountInfo is null!!!");
+                    Logger.LogError("DataSysLocalAccount.tempLocalAccountInfo is null!!!");
                 }
             }
-            else if(DataSysLocalAccount.catchedLoginState == UserLoginState.eLocalAccountSwitchServer)
+            else if(DataSysLocalAccount.loginState == UserLoginState.eLocalAccountSwitchServer)
             {
                 InitUIWithNewServerID();
                 // The state moves on only here, so reopening the frame would not run
                 // InitUIWithNewServerID again.
-                DataSysLocalAccount.catchedLoginState = UserLoginState.eLoginOldAccountWithSwitchedServer;
+                DataSysLocalAccount.loginState = UserLoginState.eLoginOldAccountWithSwitchedServer;
             }
             else
             {
@@ -141,20 +141,20 @@ namespace LittleEmpire2.GameLogic.UI
         private void InitUIWithNewServerID()
         {
             DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);
-            PBViewUserServerInfo userInfo = dataSysAccount.GetServerUserInfoByServerID(dataSysAccount.tempSelectServerID);
+            PBViewUserServerInfo userInfo = dataSysAccount.GetServerUserInfoByServerID(dataSysAccount.currentLoginedServerId);
             if (userInfo != null)
             {                
                 // The account field is always blank when switching servers. The user name stays
                 // empty if this server has no character.
                 CallWapperFunction("SetUserAccount", string.Empty);
                 CallWapperFunction("SetUserName", userInfo.userName);
-                CallWapperFunction("SetServerName", GetServerNameByID(dataSysAccount.tempSelectServerID));
+                CallWapperFunction("SetServerName", GetServerNameByID(dataSysAccount.currentLoginedServerId));
             }
             else
             {               
                 CallWapperFunction("SetUserAccount", string.Empty);
                 CallWapperFunction("SetUserName", string.Empty);
-                CallWapperFunction("SetServerName", GetServerNameByID(dataSysAccount.tempSelectServerID));
+                CallWapperFunction("SetServerName", GetServerNameByID(dataSysAccount.currentLoginedServerId));
             }
         }
 
@@ -163,8 +163,8 @@ namespace LittleEmpire2.GameLogic.UI
         {
             DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);
             PBViewUserAccount userAccount = dataSysAccount.GetLastLoginUserAccount();
-            PBViewUserServerInfo userInfo = dataSysAccount.GetServerUserInfoByServerID(dataSysAccount.tempSelectServerID);
-            // The user name is looked up by tempSelectServerID, but the server name comes from
+            PBViewUserServerInfo userInfo = dataSysAccount.GetServerUserInfoByServerID(dataSysAccount.currentLoginedServerId);
+            // The user name is looked up by currentLoginedServerId, but the server name comes from
             // lastServerId. These can differ.
             if (userAccount != null)
             {
@@ -209,10 +209,10 @@ namespace LittleEmpire2.GameLogic.UI
         private void InitUIWithCatchedAccountData()
         {
             DataSysLocalAccount dataSysAccount = (DataSysLocalAccount)App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount);
-            CallWapperFunction("SetUserAccount", dataSysAccount.catchedAccountInfo.email);
-            CallWapperFunction("SetUserName", dataSysAccount.catchedAccountInfo.accountName);
+            CallWapperFunction("SetUserAccount", dataSysAccount.tempLocalAccountInfo.email);
+            CallWapperFunction("SetUserName", dataSysAccount.tempLocalAccountInfo.accountName);
 
-            CallWapperFunction("SetServerName", GetServerNameByID(dataSysAccount.catchedAccountInfo.lastServerId));
+            CallWapperFunction("SetServerName", GetServerNameByID(dataSysAccount.tempLocalAccountInfo.lastServerId));
         }
 
         private string GetServerNameByID(int serverId)

@@ -58,8 +58,8 @@ namespace LittleEmpire2.GameLogic.UI
 			DataSysScienceUpgrade dataSys = (DataSysScienceUpgrade)App.Instance.DataSysMgr.GetDataSys(DataSysID.ScienceUpgrade);
 			// Rebuild the upgrade infos for this building before iterating, so the list matches
 			// m_curObj.
-			dataSys.InitScienceUpgradeInfo(this.m_curObj.LogicId);
-			foreach (ScienceUpgradeInfo current in dataSys.ScienceUpgradeInfos)
+			dataSys.InitScienceUpgradeInfo(this.m_curObj.DataID);
+			foreach (ScienceUpgradeInfo current in dataSys.mList)
 			{
 				CallWapperFunction("AddScienceUpgradeItem", current);
 			}
@@ -75,8 +75,8 @@ namespace LittleEmpire2.GameLogic.UI
 			ScienceUpgradeItemInfoMsg scienceUpgradeItemInfoMsg = msg as ScienceUpgradeItemInfoMsg;
 			// Kept so that BeginResearch knows what to send; it stays set until another item is
 			// picked.
-			this.m_selectedInfo = scienceUpgradeItemInfoMsg.Info;
-			CallWapperFunction("UpdateScienceUpgradeDesc", scienceUpgradeItemInfoMsg.Info);
+			this.m_selectedInfo = scienceUpgradeItemInfoMsg.scienceitem;
+			CallWapperFunction("UpdateScienceUpgradeDesc", scienceUpgradeItemInfoMsg.scienceitem);
 		}
 		
 		private void HandleBeginResearchMsg(GUIMsg msg)
@@ -89,7 +89,7 @@ namespace LittleEmpire2.GameLogic.UI
 			}
 			DataSysScienceUpgrade dataSys = (DataSysScienceUpgrade)App.Instance.DataSysMgr.GetDataSys(DataSysID.ScienceUpgrade);
 			// The data system must hold the chosen research before the request is sent.
-			dataSys.CurResearchInfo = this.m_selectedInfo;
+			dataSys.mCurScienceUpgradeInfo = this.m_selectedInfo;
 			Http_Building_Sender.BuildingUpgradeScienceRequest(this.m_curObj);
 		}
 	}

@@ -30,6 +30,10 @@ namespace LittleEmpire2.GameLogic.UI
 	/// </summary>
 	public class ServerListCombineItem
 	{
+		public const int TYPE_TWIN = 0;
+		public const int TYPE_TITLE = 1;
+		public const int TYPE_TITLE2 = 2;
+
 		public int GroupId;
 		public List<ServerItem> Servers = new List<ServerItem>();
 		
@@ -71,10 +75,10 @@ namespace LittleEmpire2.GameLogic.UI
 			// The selected server id arrives in IntParam; the message is expected to be a
 			// QuickParamMsg.
 			QuickParamMsg quickParamMsg = msg as QuickParamMsg;
-			dataSys.SelectedServerId = quickParamMsg.IntParam;
+			dataSys.currentLoginedServerId = quickParamMsg.IntParam;
 			// Marks the login as a server switch, so the login screen, opened next, acts on
-			// SelectedServerId.
-			DataSysLocalAccount.LoginState = UserLoginState.eLocalAccountSwitchServer;
+			// currentLoginedServerId.
+			DataSysLocalAccount.loginState = UserLoginState.eLocalAccountSwitchServer;
 			App.Instance.GUIFrameMgr.Active((int) GUIFrameID.QuickLogin);
 			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.ServerSelect, false);
 		}

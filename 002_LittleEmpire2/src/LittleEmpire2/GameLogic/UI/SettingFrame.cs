@@ -61,7 +61,7 @@ namespace LittleEmpire2.GameLogic.UI
 			
 			// File layout: three bools in the order music, sound, send; LoadLocalSetting reads
 			// them back in that same order.
-			string path =BundleMgr.PersistentPath + "record/Setting";
+			string path =BundleMgr.m_strLocalBundlePath + "record/Setting";
 			System.IO.FileStream fileStream;
 			if (System.IO.File.Exists(path))
 			{
@@ -75,9 +75,9 @@ namespace LittleEmpire2.GameLogic.UI
 			}
 			
 			System.IO.BinaryWriter binaryWriter = new System.IO.BinaryWriter(fileStream);
-			binaryWriter.Write(_DataSysUser.IsMusicOn);
-			binaryWriter.Write(_DataSysUser.IsSoundOn);
-			binaryWriter.Write(_DataSysUser.IsSendOn);
+			binaryWriter.Write(_DataSysUser.musicOn);
+			binaryWriter.Write(_DataSysUser.soundOn);
+			binaryWriter.Write(_DataSysUser.notifyOn);
 			binaryWriter.Close();
 			fileStream.Close();
 		}
@@ -85,23 +85,23 @@ namespace LittleEmpire2.GameLogic.UI
 		public void LoadLocalSetting()
 		{
 			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
-			string text = BundleMgr.PersistentPath + "record/Setting";
+			string text = BundleMgr.m_strLocalBundlePath + "record/Setting";
 			// With no file, the current in-memory flags are applied unchanged.
 			if (System.IO.File.Exists(text))
 			{
 				System.IO.FileStream fileStream = new System.IO.FileStream(text, System.IO.FileMode.Open);
 				System.IO.BinaryReader binaryReader = new System.IO.BinaryReader(fileStream);
 				// Reads must keep the write order of SaveSettingToDisk, or the flags swap.
-				dataSys.IsMusicOn = binaryReader.ReadBoolean();
-				dataSys.IsSoundOn = binaryReader.ReadBoolean();
-				dataSys.IsSendOn = binaryReader.ReadBoolean();
+				dataSys.musicOn = binaryReader.ReadBoolean();
+				dataSys.soundOn = binaryReader.ReadBoolean();
+				dataSys.notifyOn = binaryReader.ReadBoolean();
 				binaryReader.Close();
 				fileStream.Close();
 			}
 			// Applied even when no file exists, so the sound and music players always match the
 			// data system after loading.
-			this.SetSound(dataSys.IsSoundOn);
-			this.SetMusic(dataSys.IsMusicOn);
+			this.SetSound(dataSys.soundOn);
+			this.SetMusic(dataSys.musicOn);
 		}
 		private void SetSound(bool isOn)
 		{
@@ -125,7 +125,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleMusicOpenMsg(GUIMsg msg)
 		{
 			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
-			dataSys.IsMusicOn = true;
+			dataSys.musicOn = true;
 			this.SetMusic(true);
 			CallWapperFunction("SetSettingInfo", null);
 		}
@@ -133,7 +133,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleMusicCloseMsg(GUIMsg msg)
 		{
 			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
-			dataSys.IsMusicOn = false;
+			dataSys.musicOn = false;
 			this.SetMusic(false);
 			CallWapperFunction("SetSettingInfo", null);
 		}
@@ -141,7 +141,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleSoundOpenMsg(GUIMsg msg)
 		{
 			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
-			dataSys.IsSoundOn = true;
+			dataSys.soundOn = true;
 			this.SetSound(true);
 			CallWapperFunction("SetSettingInfo", null);
 		}
@@ -149,7 +149,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleSoundCloseMsg(GUIMsg msg)
 		{
 			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
-			dataSys.IsSoundOn = false;
+			dataSys.soundOn = false;
 			this.SetSound(false);
 			CallWapperFunction("SetSettingInfo", null);
 		}
@@ -160,14 +160,14 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleSendOpenMsg(GUIMsg msg)
 		{
 			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
-			dataSys.IsSendOn = true;
+			dataSys.notifyOn = true;
 			CallWapperFunction("SetSettingInfo", null);
 		}
 		
 		private void HandleSendCloseMsg(GUIMsg msg)
 		{
 			DataSysUser dataSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
-			dataSys.IsSendOn = false;
+			dataSys.notifyOn = false;
 			CallWapperFunction("SetSettingInfo", null);
 		}
 		

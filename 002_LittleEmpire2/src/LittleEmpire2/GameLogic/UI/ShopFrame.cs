@@ -121,7 +121,7 @@ namespace LittleEmpire2.GameLogic.UI
         public bool HasEnoughMojo(int cost,string tips = null)
         {
             DataSysUser _DataSysUser =(DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
-            if (_DataSysUser.UserData.mojo >= cost)
+            if (_DataSysUser.user.mojo >= cost)
             {
                 return true;
             }
@@ -133,7 +133,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public bool HasEnoughGold(int cost,string tips)
         {
             DataSysUser _DataSysUser =(DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
-            if (_DataSysUser.UserData.gold >= cost)
+            if (_DataSysUser.user.gold >= cost)
             {
                 return true;
             }
@@ -179,11 +179,11 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleShopBuyMsg(GUIMsg msg)
         {
             BuyShopItemMsg _BuyShopItemMsg = (BuyShopItemMsg)msg;
-            int maxBuyNumber = GetMaxBuyNumber(_BuyShopItemMsg.ItemId);
+            int maxBuyNumber = GetMaxBuyNumber(_BuyShopItemMsg.field_rid);
 
             if (maxBuyNumber > 0)
             {
-                ShowCountFrame(ShopCountFrame.BUY_TYPE_ITEM, _BuyShopItemMsg.ItemId, _BuyShopItemMsg.Price, maxBuyNumber);
+                ShowCountFrame(ShopCountFrame.BUY_TYPE_ITEM, _BuyShopItemMsg.field_rid, _BuyShopItemMsg.gold, maxBuyNumber);
             }
             else
             {

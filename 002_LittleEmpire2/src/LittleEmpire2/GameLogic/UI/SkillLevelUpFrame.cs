@@ -19,6 +19,9 @@ namespace LittleEmpire2.GameLogic.UI
         public static SkillLevelUpFrame Instance = null;
         public static PBViewHero mHero;
         public static int mSkillKey;
+        //技能gid和当前等级
+        public static int mSkillGid;
+        public static int mSkillLevel;
         
         //升级前使用的魔法石
         public static int mNeedGem;

@@ -78,8 +78,8 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             // The snapshot must be taken before any queue edit, because the edits change
             // usedPopulation directly.
-            mOldUsePalaceUser = dataSysUser.UserInfo.usedPopulation;
-            mOldUseGold = dataSysUser.UserInfo.gold;
+            mOldUsePalaceUser = dataSysUser.user.usedPopulation;
+            mOldUseGold = dataSysUser.user.gold;
 
             RefreshSoldier();
             // The queue list is cleared before RefreshRecruitment because that method only appends
@@ -99,8 +99,8 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The current building id must already be a key in the dictionary, or the indexer
             // throws KeyNotFoundException.
-            SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
-            foreach (SoldierRecruitmentInfo info in soldierRecruitmentUnit.mSoldierRecruitmentInfoList)
+            SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mDefaultDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
+            foreach (SoldierRecruitmentInfo info in soldierRecruitmentUnit.mInfoList)
             {
                 Logger.LogWarning("RefreshSoldierRefreshSoldierRefreshSoldier");
                 CallWapperFunction("AddSoldierItem", info);
@@ -112,8 +112,8 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysSoldierRecruitment dataSysSoldierRecruitment =
                  (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
 
-            SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
-            foreach (SoldierProduceInfo produceInfo in soldierRecruitmentUnit.mSoldierProduceInfoList)
+            SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mDefaultDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
+            foreach (SoldierProduceInfo produceInfo in soldierRecruitmentUnit.mProductInfoList)
             {
                 CallWapperFunction("AddRecruitmentItem", produceInfo);
             }
@@ -131,14 +131,14 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysSoldierRecruitment dataSysSoldierRecruitment =
               (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
 
-            SampleBuildingDataComp dataComp = mBuilding.GetComp(DataComp.SampleBuilding) as SampleBuildingDataComp;
-            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.mPBBuilding.type, dataComp.mPBBuilding.level);
+            SampleBuildingDataComp dataComp = mBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.erl.type, dataComp.erl.level);
 
             EmptySpace = conf.produceSoldierCount;
-            SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
-            foreach (SoldierProduceInfo info in soldierRecruitmentUnit.mSoldierProduceInfoList)
+            SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mDefaultDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
+            foreach (SoldierProduceInfo info in soldierRecruitmentUnit.mProductInfoList)
             {
-                EmptySpace -= info.mNum;
+                EmptySpace -= info.mCount;
             }
             return EmptySpace;
         }
@@ -152,7 +152,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The checks run in this order: gold, then population, then queue space. Only the
             // first failing check shows its prompt.
-            if (dataSysUser.UserInfo.gold < soldierItemMsg.mSoldierRecruitmentInfo.mGoldCost)
+            if (dataSysUser.user.gold < soldierItemMsg.Soldier.mGold)
             {
                 ShopFrame.Instance.DealInsufficientGold(string.Empty);
                 return;
@@ -160,7 +160,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // Free population is the maximum minus used, and it must cover this soldier's
             // mUseUnit.
-            if (dataSysUser.GetMaxPopulation() - dataSysUser.UserInfo.usedPopulation < soldierItemMsg.mSoldierRecruitmentInfo.mUseUnit)
+            if (dataSysUser.GetMaxPopulation() - dataSysUser.user.usedPopulation < soldierItemMsg.Soldier.mWorkforce)
             {
                 string toastContent = App.Instance.TextMgr.GetMutiText("text_186");
                 UICommon.ShowToast(toastContent);
@@ -175,26 +175,26 @@ namespace LittleEmpire2.GameLogic.UI
             }
             DataSysSoldierRecruitment dataSysSoldierRecruitment =
                  (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
-            SampleBuildingDataComp dataComp = mBuilding.GetComp(DataComp.SampleBuilding) as SampleBuildingDataComp;
-            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.mPBBuilding.type, dataComp.mPBBuilding.level);
+            SampleBuildingDataComp dataComp = mBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.erl.type, dataComp.erl.level);
 
-            SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
+            SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mDefaultDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
 
             // Population is reserved locally as soon as the soldier is queued, so later clicks see
             // the reduced headroom. Cancelling an item or closing the frame gives it back.
-            dataSysUser.UserInfo.usedPopulation += soldierItemMsg.mSoldierRecruitmentInfo.mUseUnit;
+            dataSysUser.user.usedPopulation += soldierItemMsg.Soldier.mWorkforce;
             bool isNotNew = false;
 
             // Queue entries are keyed by army id plus level. The same soldier at the same level
             // joins the existing entry, adding one to its count and one training time to the
             // total.
-            foreach (SoldierProduceInfo info in soldierRecruitmentUnit.mSoldierProduceInfoList)
+            foreach (SoldierProduceInfo info in soldierRecruitmentUnit.mProductInfoList)
             {
-                if (soldierItemMsg.mSoldierRecruitmentInfo.mArmyId == info.mArmyID && soldierItemMsg.mSoldierRecruitmentInfo.mLevel == info.mLevel)
+                if (soldierItemMsg.Soldier.mSoldierID == info.mSoldierId && soldierItemMsg.Soldier.mSoldierLevel == info.mSoldierLevel)
                 {
                     isNotNew = true;
-                    info.mNum++;
-                    info.mTotaltimeLeft += soldierItemMsg.mSoldierRecruitmentInfo.mNeedSeconds;
+                    info.mCount++;
+                    info.mHarvestTime += soldierItemMsg.Soldier.mTime;
                 }
             }
             // A new entry starts with count 1, and its remaining and total times both equal one
@@ -202,17 +202,17 @@ namespace LittleEmpire2.GameLogic.UI
             if (isNotNew == false)
             {
                 SoldierProduceInfo info = new SoldierProduceInfo();
-                info.mArmyID = soldierItemMsg.mSoldierRecruitmentInfo.mArmyId;
-                info.mLevel = soldierItemMsg.mSoldierRecruitmentInfo.mLevel;
-                info.mTotaltimeLeft = soldierItemMsg.mSoldierRecruitmentInfo.mNeedSeconds;
-                info.mTimeLeft = soldierItemMsg.mSoldierRecruitmentInfo.mNeedSeconds;
-                info.mTime = soldierItemMsg.mSoldierRecruitmentInfo.mNeedSeconds;
-                info.mTrainBillingSeconds = soldierItemMsg.mSoldierRecruitmentInfo.mTrainBillingSeconds;
-                info.mNum = 1;
-                info.mBeginTimsSec = mBuilding.ID;
-                info.mUseUnit = soldierItemMsg.mSoldierRecruitmentInfo.mUseUnit;
-                info.mGodlCost = soldierItemMsg.mSoldierRecruitmentInfo.mGoldCost;
-                soldierRecruitmentUnit.mSoldierProduceInfoList.Add(info);
+                info.mSoldierId = soldierItemMsg.Soldier.mSoldierID;
+                info.mSoldierLevel = soldierItemMsg.Soldier.mSoldierLevel;
+                info.mHarvestTime = soldierItemMsg.Soldier.mTime;
+                info.mCreaterInterTime = soldierItemMsg.Soldier.mTime;
+                info.mInterTime = soldierItemMsg.Soldier.mTime;
+                info.mTrainBillingSeconds = soldierItemMsg.Soldier.mTime;
+                info.mCount = 1;
+                info.mSoldierUUID = mBuilding.DataID;
+                info.mUseUnit = soldierItemMsg.Soldier.mWorkforce;
+                info.mGoldCost = soldierItemMsg.Soldier.mGold;
+                soldierRecruitmentUnit.mProductInfoList.Add(info);
             }
 
             // RefreshRecruitment appends without clearing, so the queue list is not cleared first
@@ -233,21 +233,21 @@ namespace LittleEmpire2.GameLogic.UI
             RecruitmentItemMsg recruitmentItemMsg = msg as RecruitmentItemMsg;
 
             // Gives back the population reserved for one soldier of this entry.
-            dataSysUser.UserInfo.usedPopulation -= recruitmentItemMsg.mSoldierProduceInfo.mUseUnit;
-            SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
+            dataSysUser.user.usedPopulation -= recruitmentItemMsg.soldierproduceinfo.mUseUnit;
+            SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mDefaultDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
 
             SoldierProduceInfo info2 = null;
-            foreach (SoldierProduceInfo info in soldierRecruitmentUnit.mSoldierProduceInfoList)
+            foreach (SoldierProduceInfo info in soldierRecruitmentUnit.mProductInfoList)
             {
-                if (recruitmentItemMsg.mSoldierProduceInfo.mArmyID == info.mArmyID && recruitmentItemMsg.mSoldierProduceInfo.mLevel == info.mLevel)
+                if (recruitmentItemMsg.soldierproduceinfo.mSoldierId == info.mSoldierId && recruitmentItemMsg.soldierproduceinfo.mSoldierLevel == info.mSoldierLevel)
                 {
                     // One soldier is removed from the matching entry, and one soldier's time is
                     // subtracted from the entry's total.
-                    info.mNum--;
-                    info.mTotaltimeLeft -= recruitmentItemMsg.mSoldierProduceInfo.mTime;
+                    info.mCount--;
+                    info.mHarvestTime -= recruitmentItemMsg.soldierproduceinfo.mInterTime;
                     // The entry is only recorded here and removed after the loop, because removing
                     // it inside the foreach would invalidate the enumerator.
-                    if (info.mNum == 0)
+                    if (info.mCount == 0)
                     {
                         info2 = info;
                     }
@@ -256,7 +256,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             if (info2 != null)
             {
-                soldierRecruitmentUnit.mSoldierProduceInfoList.Remove(info2);
+                soldierRecruitmentUnit.mProductInfoList.Remove(info2);
                 // The list is only cleared when an entry disappears. When only a count changes,
                 // the existing items stay and RefreshRecruitment appends to them.
                 CallWapperFunction("RecruitmentItemClear", null);
@@ -269,7 +269,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // When the queue is empty the group is switched off again, matching its initial state
             // in Active.
-            if (soldierRecruitmentUnit.mSoldierProduceInfoList.Count == 0)
+            if (soldierRecruitmentUnit.mProductInfoList.Count == 0)
             {
                 CallWapperFunction("SetGroup", false);
             }
@@ -285,19 +285,19 @@ namespace LittleEmpire2.GameLogic.UI
                 DataSysSoldierRecruitment dataSysSoldierRecruitment =
                     (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
                 //将之前生产栏的东西都清空
-                foreach (long key in dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic.Keys)
+                foreach (long key in dataSysSoldierRecruitment.mDefaultDic.Keys)
                 {
                     // Only the queue of the building currently shown is emptied. Queues of other
                     // buildings in the dictionary are kept.
                     if (key == dataSysSoldierRecruitment.mCurrBuildingInstanceId)
-                        dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic[key].mSoldierProduceInfoList.Clear();
+                        dataSysSoldierRecruitment.mDefaultDic[key].mProductInfoList.Clear();
                 }
 
                 DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
                 // Restores the values captured in Active, undoing every population change made
                 // while the frame was open.
-                dataSysUser.UserInfo.usedPopulation = mOldUsePalaceUser;
-                dataSysUser.UserInfo.gold = mOldUseGold;
+                dataSysUser.user.usedPopulation = mOldUsePalaceUser;
+                dataSysUser.user.gold = mOldUseGold;
 
                 App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierRecruitment, false);
                 mIsOk = true;
@@ -325,7 +325,7 @@ namespace LittleEmpire2.GameLogic.UI
                  (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
             // Picks the first key that differs from the current building. With two buildings this
             // toggles between them; with only one, the id stays the same.
-            foreach (long key in dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic.Keys)
+            foreach (long key in dataSysSoldierRecruitment.mDefaultDic.Keys)
             {
                 if (key != dataSysSoldierRecruitment.mCurrBuildingInstanceId)
                 {
@@ -345,7 +345,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysSoldierRecruitment dataSysSoldierRecruitment =
                  (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
             // Same selection rule as HandlePreRecruitMsg: the first other key in dictionary order.
-            foreach (long key in dataSysSoldierRecruitment.mSoldierRecruitmentUnitDic.Keys)
+            foreach (long key in dataSysSoldierRecruitment.mDefaultDic.Keys)
             {
                 if (key != dataSysSoldierRecruitment.mCurrBuildingInstanceId)
                 {
@@ -364,7 +364,7 @@ namespace LittleEmpire2.GameLogic.UI
             // The info has to be assigned before Active, because the information frame reads it
             // there.
             SoldierInformationFrame frame = (SoldierInformationFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.SoldierInformation) as SoldierInformationFrame;
-            frame.mSoldierRecruitmentInfo = soldierItemInfoMsg.mSoldierRecruitmentInfo;
+            frame.mSoldierRecruitmentInfo = soldierItemInfoMsg.Soldierinfo;
             App.Instance.GUIFrameMgr.Active((int)GUIFrameID.SoldierInformation);
         }
     }

@@ -50,9 +50,9 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysSoldierUpgrade dataSysSoldierUpgrade = (DataSysSoldierUpgrade)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierUpgrade);
             // Rebuilds mSoldierUpgradeInfoList from this building's id before the items are added.
             // The UI list is cleared first, so repeated opens do not duplicate items.
-            dataSysSoldierUpgrade.InitSoldierUpgradeInfo(mBuilding.ID);
+            dataSysSoldierUpgrade.InitSoldierUpgradeInfo(mBuilding.DataID);
 
-            foreach (SoldierUpgradeInfo info in dataSysSoldierUpgrade.mSoldierUpgradeInfoList)
+            foreach (SoldierUpgradeInfo info in dataSysSoldierUpgrade.allUpgradeInfo)
             {
                 CallWapperFunction("AddSoldierUpgradeItem", info);
             }
@@ -70,7 +70,7 @@ namespace LittleEmpire2.GameLogic.UI
             SoldierUpgradeInformationFrame frame = (SoldierUpgradeInformationFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.SoldierUpgradeInformation) as SoldierUpgradeInformationFrame;
             // Store the selection before activating, since the information frame's Active passes
             // mSoldierUpgradeInfo to its init wrapper.
-            frame.mSoldierUpgradeInfo = soldierUpgradeItemInfoMsg.mSoldierUpgradeInfo;
+            frame.mSoldierUpgradeInfo = soldierUpgradeItemInfoMsg.soldierupgradeinfo;
             App.Instance.GUIFrameMgr.Active((int)GUIFrameID.SoldierUpgradeInformation);
         }
     }

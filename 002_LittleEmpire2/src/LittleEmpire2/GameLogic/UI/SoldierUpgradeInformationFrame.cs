@@ -54,13 +54,13 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysSoldierUpgrade dataSysSoldierUpgrade = (DataSysSoldierUpgrade)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierUpgrade);
             // The selection is stored in the data system before the gold check, so it is set even
             // when the request is not sent.
-            dataSysSoldierUpgrade.soldierUpgradeInfo = mSoldierUpgradeInfo;
+            dataSysSoldierUpgrade.currentUpgradeInfo = mSoldierUpgradeInfo;
 
             //进行判断，如果金币不足的话，就进行相应处理
             DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             // When gold is short, the shop prompt is shown, both frames stay open and no request
             // is made.
-            if (dataSysUser.UserInfo.gold < mSoldierUpgradeInfo.mNeedGold)
+            if (dataSysUser.user.gold < mSoldierUpgradeInfo.levelCost)
             {
                 ShopFrame.Instance.DealInsufficientGold(string.Empty);
                 return;

@@ -50,17 +50,17 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             // A building in its normal state is not upgrading, so there is nothing to speed up.
-            if (building.FSM.CurrentState is SampleBuildingNormalState)
+            if (building.StateMgr.CurState is SampleBuildingNormalState)
             {
                 return;
             }
-            SampleBuildingDataComp dataComp = building.GetComp(DataComp.SampleBuilding) as SampleBuildingDataComp;
+            SampleBuildingDataComp dataComp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
             float mojoNeeds = 0;
             // timeLeft is in seconds, so the cost is computed from fractional hours. Examples:
             // 0.25 h costs 1.5, 1 h costs 4*1+1 = 5, 6 h costs 3*6+3 = 21, 20 h costs 2*20+15 =
             // 55, and 30 h costs 30+19 = 49.
-            float needHours = dataComp.mPBBuilding.timeLeft/3600.0f;
+            float needHours = dataComp.erl.timeLeft/3600.0f;
             if (needHours < 0.5)
             {
                 mojoNeeds = 6*needHours;
@@ -85,7 +85,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             // The comparison is against the fractional cost, so any shortfall, even less than one
             // unit, opens the shop prompt instead of sending the request.
-            if (dataSysUser.UserInfo.mojo < mojoNeeds)//不足
+            if (dataSysUser.user.mojo < mojoNeeds)//不足
             {
                 ShopFrame.Instance.DealInsufficientMojo(null);
                 return;

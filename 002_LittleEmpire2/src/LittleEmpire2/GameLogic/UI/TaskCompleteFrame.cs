@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             Refresh();
 
-            if (App.Instance.NewbieGuideMgr.CurrentGuide != null && (App.Instance.NewbieGuideMgr.CurrentGuide.CurrentStep.TargetPath == "Panel/Grid/item0"))
+            if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && (App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "Panel/Grid/item0"))
                 App.Instance.NewbieGuideMgr.NextStep();
         }
 
@@ -59,11 +59,11 @@ namespace LittleEmpire2.GameLogic.UI
         {
             App.Instance.GUIFrameMgr.DeActive(GUIFrameID.TaskComplete);
             var currTasklist = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
-            if (currTasklist.CompletedTasks.Count > 0)
+            if (currTasklist.batchMainTaskStack.Count > 0)
             {
-                var viewTask = currTasklist.CompletedTasks.Pop();
+                var viewTask = currTasklist.batchMainTaskStack.Pop();
                 TaskCompleteFrame taskCompleteFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.TaskComplete) as TaskCompleteFrame;
-                taskCompleteFrame.TaskGid = viewTask.taskGid;
+                taskCompleteFrame.TaskGid = (int)viewTask.taskGid;
                 App.Instance.GUIFrameMgr.Active(GUIFrameID.TaskComplete);
             }
         }

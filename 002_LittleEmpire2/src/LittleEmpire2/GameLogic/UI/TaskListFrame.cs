@@ -23,7 +23,7 @@ namespace LittleEmpire2.GameLogic.UI
         public TaskInfo SelectedTask;
 
         public int TabIndex = 1;
-        private bool isBusy;
+        public bool isBusy;
         private InfiniteListPopulator listPopulator;
 
         public TaskListFrame(int frameID) : base(frameID)
@@ -60,15 +60,15 @@ namespace LittleEmpire2.GameLogic.UI
             isBusy = true;
             App.Instance.GUIFrameMgr.DeActive(35, true);
             TaskLinkClkMsg msg = guiMsg as TaskLinkClkMsg;
-            if (msg.TaskInfo.Type == 1)
+            if (msg.TaskInfo.type == 1)
             {
-                var confTask = App.Instance.configMgr.GetTaskConf(msg.TaskInfo.UserTask.taskGid);
+                var confTask = App.Instance.configMgr.GetTaskConf((int)msg.TaskInfo.mainTask.taskGid);
                 DoTaskLink(confTask.taskLink);
             }
 
-            if (msg.TaskInfo.Type == 2)
+            if (msg.TaskInfo.type == 2)
             {
-                var dailyTask = App.Instance.configMgr.GetDailyTaskConf(msg.TaskInfo.UserDailyTask.taskGid);
+                var dailyTask = App.Instance.configMgr.GetDailyTaskConf((int)msg.TaskInfo.dailyTask.taskGid);
                 DoTaskLink(dailyTask.taskLink);
             }
         }
@@ -81,7 +81,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (taskLink > 1000)
             {
-                if (App.Instance.NewbieGuideMgr.CurrentGuide != null)
+                if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null)
                 {
                     // The guide moves on only at steps 10, 12 or 16 when this link is followed.
                     if (App.Instance.NewbieGuideMgr.currentNewbieStep == 10 || App.Instance.NewbieGuideMgr.currentNewbieStep == 12 || App.Instance.NewbieGuideMgr.currentNewbieStep == 16)
@@ -89,10 +89,10 @@ namespace LittleEmpire2.GameLogic.UI
                 }
 
                 var stateParam = new SwitchingStateParam();
-                stateParam.SceneName = "InstanceChapterSelectScene";
+                stateParam.resName = "InstanceChapterSelectScene";
                 stateParam.TargetFrameID = 11;
-                stateParam.StateParam = new AdventureChapterStateParam(taskLink);
-                stateParam.Style = SwitchingStateParam.SwitchingStyle.Normal;
+                stateParam.switchToStateParam = new AdventureChapterStateParam(taskLink);
+                stateParam.switchingStyle = SwitchingStateParam.SwitchingStyle.Normal;
                 App.Instance.GameStateMgr.SwitchTo(12, stateParam);
                 return;
             }
@@ -106,7 +106,7 @@ namespace LittleEmpire2.GameLogic.UI
                     var userInfo = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                     // A missing user record, missing alliance or alliance key 0 counts as having
                     // no alliance, and opens frame 501 instead of 500.
-                    if (userInfo.UserData == null || userInfo.UserData.allianceSimple == null || userInfo.UserData.allianceSimple.key == 0L)
+                    if (userInfo.user == null || userInfo.user.allianceSimple == null || userInfo.user.allianceSimple.key == 0L)
                     {
                         //创建/加入 部落
                         App.Instance.GUIFrameMgr.Active(501);
@@ -139,9 +139,9 @@ namespace LittleEmpire2.GameLogic.UI
                     if (sr != null)
                     {
                         SoldierRecruitmentFrame srf = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.SoldierRecruitment) as SoldierRecruitmentFrame;
-                        srf.Building = sr;
+                        srf.mBuilding = sr;
                         DataSysSoldierRecruitment soldierRecruitmentData = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
-                        soldierRecruitmentData.CurrentBuildingId = sr.ObjectId;
+                        soldierRecruitmentData.mCurrBuildingInstanceId = sr.DataID;
                         App.Instance.GUIFrameMgr.Active(GUIFrameID.SoldierRecruitment);
                     }
                     else
@@ -154,9 +154,9 @@ namespace LittleEmpire2.GameLogic.UI
                     if (elfTree != null)
                     {
                         SoldierRecruitmentFrame srf = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.SoldierRecruitment) as SoldierRecruitmentFrame;
-                        srf.Building = elfTree;
+                        srf.mBuilding = elfTree;
                         DataSysSoldierRecruitment soldierRecruitmentData = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
-                        soldierRecruitmentData.CurrentBuildingId = elfTree.ObjectId;
+                        soldierRecruitmentData.mCurrBuildingInstanceId = elfTree.DataID;
                         App.Instance.GUIFrameMgr.Active(GUIFrameID.SoldierRecruitment);
                     }
                     else
@@ -188,11 +188,11 @@ namespace LittleEmpire2.GameLogic.UI
                     break;
                 case 19:
                     SwitchingStateParam stateParam = new SwitchingStateParam();
-                    stateParam.SceneName = "InstanceChapterSelectScene";
+                    stateParam.resName = "InstanceChapterSelectScene";
                     stateParam.TargetFrameID = 11;
                     // Same scene switch as links above 1000, but with chapter 0.
-                    stateParam.StateParam = new AdventureChapterStateParam(0);
-                    stateParam.Style = SwitchingStateParam.SwitchingStyle.Normal;
+                    stateParam.switchToStateParam = new AdventureChapterStateParam(0);
+                    stateParam.switchingStyle = SwitchingStateParam.SwitchingStyle.Normal;
                     App.Instance.GameStateMgr.SwitchTo(12, stateParam);
                     break;
                 case 20:
@@ -224,10 +224,10 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private int TaskComparator(TaskInfo left, TaskInfo right)
         {
-            if (left.UserTask.status == right.UserTask.status)
+            if (left.mainTask.status == right.mainTask.status)
                 return 0;
 
-            if (left.UserTask.status < right.UserTask.status || ((left.UserTask.status == right.UserTask.status) && (left.UserTask.completeTime < right.UserTask.completeTime)))
+            if (left.mainTask.status < right.mainTask.status || ((left.mainTask.status == right.mainTask.status) && (left.mainTask.completeTime < right.mainTask.completeTime)))
                 return 1;
 
             return -1;
@@ -238,10 +238,10 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private int DailyTaskComparator(TaskInfo left, TaskInfo right)
         {
-            if (left.UserDailyTask.status == right.UserDailyTask.status)
+            if (left.dailyTask.status == right.dailyTask.status)
                 return 0;
 
-            if (left.UserDailyTask.status < right.UserDailyTask.status)
+            if (left.dailyTask.status < right.dailyTask.status)
                 return 1;
 
             return -1;
@@ -259,10 +259,10 @@ namespace LittleEmpire2.GameLogic.UI
                 SelectedTask = null;
                 DataSysTaskList taskData = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
                 List<TaskInfo> dailyTasks = new List<TaskInfo>();
-                foreach (var task in taskData.Tasks.Values)
+                foreach (var task in taskData.mainTaskList.Values)
                 {
 
-                    if (task.Type == 1)
+                    if (task.type == 1)
                         dailyTasks.Add(task);
                 }
                 dailyTasks.Sort(TaskComparator);
@@ -270,9 +270,9 @@ namespace LittleEmpire2.GameLogic.UI
 
                 foreach (var task in dailyTasks)
                 {
-                    if (task.Type == 1)
+                    if (task.type == 1)
                     {
-                        var confTask = App.Instance.configMgr.GetTaskConf(task.UserTask.taskGid);
+                        var confTask = App.Instance.configMgr.GetTaskConf((int)task.mainTask.taskGid);
 
                         if (SelectedTask == null)
                             SelectedTask = task;
@@ -291,10 +291,10 @@ namespace LittleEmpire2.GameLogic.UI
                 SelectedTask = null;
                 DataSysTaskList taskData = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
                 List<TaskInfo> dailyTasks = new List<TaskInfo>();
-                foreach (var task in taskData.DailyTasks.Values)
+                foreach (var task in taskData.dailyTaskList.Values)
                 {
                     // Daily tasks with status 2 are left out of the list.
-                    if (task.Type == 2 && task.UserDailyTask.status != 2)
+                    if (task.type == 2 && task.dailyTask.status != 2)
                         dailyTasks.Add(task);
                 }
                 dailyTasks.Sort(DailyTaskComparator);
@@ -302,9 +302,9 @@ namespace LittleEmpire2.GameLogic.UI
 
                 foreach (var task in dailyTasks)
                 {
-                    if (task.Type == 2)
+                    if (task.type == 2)
                     {
-                        var dailyTaskConf = App.Instance.configMgr.GetDailyTaskConf(task.UserDailyTask.taskGid);
+                        var dailyTaskConf = App.Instance.configMgr.GetDailyTaskConf((int)task.dailyTask.taskGid);
                         if (SelectedTask == null)
                             SelectedTask = task;
 
@@ -335,17 +335,17 @@ namespace LittleEmpire2.GameLogic.UI
 
             TaskDetailMsg msg = guiMsg as TaskDetailMsg;
             SelectedTask = msg.TaskInfo;
-            if (SelectedTask.Type == 1 && SelectedTask.UserTask.status == 1)
+            if (SelectedTask.type == 1 && SelectedTask.mainTask.status == 1)
             {
-                Http_Building_Sender.CompleteTaskRequest(SelectedTask.UserTask.taskId);
+                Http_Building_Sender.CompleteTaskRequest(SelectedTask.mainTask.taskGid);
                 isBusy = true;
             }
-            if (SelectedTask.Type == 2 && SelectedTask.UserDailyTask.status == 1)
+            if (SelectedTask.type == 2 && SelectedTask.dailyTask.status == 1)
             {
                 // Daily tasks set TaskGid on the completion frame before the request. Main tasks
                 // do not set it here.
-                TaskCompleteFrame.Instance.TaskGid = SelectedTask.UserDailyTask.taskGid;
-                Http_Building_Sender.CompleteDailyTaskRequest(SelectedTask.UserDailyTask.taskGid);
+                TaskCompleteFrame.Instance.TaskGid = (int)SelectedTask.dailyTask.taskGid;
+                Http_Building_Sender.CompleteDailyTaskRequest(SelectedTask.dailyTask.taskGid);
                 isBusy = true;
             }
         }

@@ -27,7 +27,7 @@ namespace LittleEmpire2.GameLogic.UI
 			{
 				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("ToastUI"));
 				mToastView = gameObject.GetComponent<ToastView>();
-				Camera componentInChildren = gameObject.GetComponentInChildren<Camera>();
+				UnityEngine.Camera componentInChildren = gameObject.GetComponentInChildren<UnityEngine.Camera>();
 				componentInChildren.depth = 1000f;
 			}
 			mToastView.ShowMessage(message);

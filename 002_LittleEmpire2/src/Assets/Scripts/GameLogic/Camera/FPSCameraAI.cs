@@ -25,15 +25,15 @@ namespace Assets.Scripts.GameLogic.Camera
             cam.Back2Normal = param2.desireMax;
             // Throws if no object of that type exists.
             List<LittleEmpire2.GameLogic.LogicObjs.LogicObj> all = App.Instance.LogicSceneMgr.GetLogicObjsByType(100);
-            ft = all[0].All.transform;
+            ft = all[0].DisplayObject.transform;
         }
 
         public override void LateUpdate()
         {
             // Stays 1.6 units up and 1.8 units behind the target's facing, looking the same way
             // the target faces.
-            cam.camera.transform.position = ft.position + new Vector3(0, 1.6f, 0) + ft.forward * -1.8f;
-            cam.camera.transform.forward = ft.forward;
+            cam.UnityCamera.transform.position = ft.position + new Vector3(0, 1.6f, 0) + ft.forward * -1.8f;
+            cam.UnityCamera.transform.forward = ft.forward;
         }
     }
 }

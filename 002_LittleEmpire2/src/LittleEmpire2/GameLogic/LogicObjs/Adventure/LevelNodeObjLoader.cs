@@ -17,8 +17,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Adventure
         public override void Load(LoaderParam param)
         {
             // Throws if param is not a LevelNodeObjLoaderParam.
-            logicObj.GameObj = ((LevelNodeObjLoaderParam)param).Model;
-            logicObj.IsReady = true;
+            logicObj.DisplayObject = ((LevelNodeObjLoaderParam)param).Model;
+            logicObj.ResReady = true;
         }
     }
 

@@ -13,13 +13,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 
         public override void Enter()
         {
-			LogicObjComp comp = stateMgr.owner.GetComp (102);
+			LogicObjComp comp = stateMgr.logicObj.GetComp (102);
             if (null != comp)
             {
                 comp.enabled = true;
             }
 
-			comp = stateMgr.owner.GetComp (103);
+			comp = stateMgr.logicObj.GetComp (103);
             if (null != comp)
             {
                 comp.enabled = true;
@@ -28,13 +28,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 
         public override void Exit()
         {
-			LogicObjComp comp = stateMgr.owner.GetComp (102);
+			LogicObjComp comp = stateMgr.logicObj.GetComp (102);
             if (null != comp)
             {
                 comp.enabled = false;
             }
 
-			comp = stateMgr.owner.GetComp (103);
+			comp = stateMgr.logicObj.GetComp (103);
             if (null != comp)
             {
                 comp.enabled = false;

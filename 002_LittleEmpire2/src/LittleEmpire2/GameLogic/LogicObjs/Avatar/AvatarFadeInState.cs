@@ -31,11 +31,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 				return;
 			}
 			
-			stateMgr.owner.GameObj.transform.position = to.GameObj.transform.position;
+			stateMgr.logicObj.DisplayObject.transform.position = to.DisplayObject.transform.position;
 			
 			if (null == skinnedMeshRenderer)
 			{
-				skinnedMeshRenderer = stateMgr.owner.GameObj.GetComponentInChildren<SkinnedMeshRenderer>();
+				skinnedMeshRenderer = stateMgr.logicObj.DisplayObject.GetComponentInChildren<SkinnedMeshRenderer>();
 				
 				sharedMaterial = skinnedMeshRenderer.sharedMaterial;
 				// Reading .material makes a per-instance copy; the shared one is kept so it can be
@@ -43,8 +43,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 				material = skinnedMeshRenderer.material;
 			}
 			
-			stateMgr.owner.GameObj.animation.Play("walk");
-			stateMgr.owner.GameObj.animation.wrapMode = WrapMode.Loop;
+			stateMgr.logicObj.DisplayObject.animation.Play("walk");
+			stateMgr.logicObj.DisplayObject.animation.wrapMode = WrapMode.Loop;
 			
 			time = 0.5f;
 			tClear =0;
@@ -56,7 +56,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 
         public override void Update()
         {			
-			if (null == stateMgr.owner.GameObj || null == skinnedMeshRenderer) {
+			if (null == stateMgr.logicObj.DisplayObject || null == skinnedMeshRenderer) {
 				return;
 			}
 			
@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 			}
 			
 			// Moves 3 units per second along +z through the whole state.
-			stateMgr.owner.GameObj.transform.position += new Vector3 (0, 0, Time.deltaTime * 3);
+			stateMgr.logicObj.DisplayObject.transform.position += new Vector3 (0, 0, Time.deltaTime * 3);
         }
     }
 }

@@ -31,14 +31,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         {
 			if (null == skinnedMeshRenderer)
 			{
-				skinnedMeshRenderer = stateMgr.owner.GameObj.GetComponentInChildren<SkinnedMeshRenderer>();
+				skinnedMeshRenderer = stateMgr.logicObj.DisplayObject.GetComponentInChildren<SkinnedMeshRenderer>();
 				
 				sharedMaterial = skinnedMeshRenderer.sharedMaterial;
 				material = skinnedMeshRenderer.material;
 			}
 			
 			pathFollower = new PathFollower();
-			pathFollower.mSelf = stateMgr.owner.GameObj;
+			pathFollower.mSelf = stateMgr.logicObj.DisplayObject;
 			pathFollower.mMoveSpeed = 2.5f;
 			pathFollower.OnEnable();
 
@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 
         public override void Update()
         {
-			if (null == stateMgr.owner.GameObj) {
+			if (null == stateMgr.logicObj.DisplayObject) {
 				return;
 			}
 			
@@ -85,7 +85,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 				material = null;
 				skinnedMeshRenderer.enabled = false;
 				
-				App.Instance.LogicSceneMgr.DestroyLogicObj(stateMgr.owner.logicObj);
+				App.Instance.LogicSceneMgr.DestroyLogicObj(stateMgr.logicObj.UnitID);
 			}
         }
     }

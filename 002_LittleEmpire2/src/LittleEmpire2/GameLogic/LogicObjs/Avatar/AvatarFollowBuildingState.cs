@@ -31,9 +31,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 			if( avatarAI == null)
 			{
 				// The components are added only on the first Enter; later entries reuse them.
-				stateMgr.owner.GameObj.AddComponent<Seeker>();
-				avatarAI = stateMgr.owner.GameObj.AddComponent<AvatarAI>();
-				avatarAI.mSelf = stateMgr.owner.GameObj;
+				stateMgr.logicObj.DisplayObject.AddComponent<Seeker>();
+				avatarAI = stateMgr.logicObj.DisplayObject.AddComponent<AvatarAI>();
+				avatarAI.AgentObject = stateMgr.logicObj.DisplayObject;
 			}
 			
 			avatarAI.enabled = true;
@@ -41,20 +41,20 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 			LogicObj to = App.Instance.LogicSceneMgr.GetObjByServerId(mFollowTargetLogicId);
 			// Throws if the building object is not found, since the result is used without a
 			// check.
-			followTarget = to.GameObj;
+			followTarget = to.DisplayObject;
 			
-			stateMgr.owner.GameObj.animation.Play("walk");
-			stateMgr.owner.GameObj.animation.wrapMode = WrapMode.Loop;
+			stateMgr.logicObj.DisplayObject.animation.Play("walk");
+			stateMgr.logicObj.DisplayObject.animation.wrapMode = WrapMode.Loop;
 			
 			SearchPath();
 		}
         public override void Update()
         {
-			if (null == stateMgr.owner.GameObj) {
+			if (null == stateMgr.logicObj.DisplayObject) {
 				return;
 			}
 			
-			if (avatarAI.enabled && avatarAI.reachedDestination && avatarAI.pathCompleted) {
+			if (avatarAI.enabled && avatarAI.PathFollower.mFinish && avatarAI.CanSearchPath) {
 				// If the building moved while the avatar walked, it searches again instead of
 				// finishing.
 				if (followTargetPosition != followTarget.transform.position) {
@@ -80,7 +80,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 		public void Resume() {
 			avatarAI.enabled = true;
 			
-			stateMgr.owner.GameObj.animation.Play("walk");
+			stateMgr.logicObj.DisplayObject.animation.Play("walk");
 			
 			SearchPath();
 		}

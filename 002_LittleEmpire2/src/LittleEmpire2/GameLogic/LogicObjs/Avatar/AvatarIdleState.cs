@@ -31,9 +31,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         {
 			if( avatarAI == null)
 			{
-				stateMgr.owner.GameObj.AddComponent<Seeker>();
-				avatarAI = stateMgr.owner.GameObj.AddComponent<AvatarAI>();
-				avatarAI.mSelf = stateMgr.owner.GameObj;
+				stateMgr.logicObj.DisplayObject.AddComponent<Seeker>();
+				avatarAI = stateMgr.logicObj.DisplayObject.AddComponent<AvatarAI>();
+				avatarAI.AgentObject = stateMgr.logicObj.DisplayObject;
 				
 				GameObject temp = GameObject.Find("APath");
 				manager = temp.GetComponent<PathfindingManager>();
@@ -42,12 +42,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 				{
 					// The random start position is applied only on first Enter, and only when
 					// isActive is set.
-					avatarAI.mSelf.transform.position = manager.GetRandomTarget();
+					avatarAI.AgentObject.transform.position = manager.GetRandomTarget();
 				}
 			}
 			
 			// Comp 105 must be a WanderWarriorComp, or the next line throws.
-			wanderComp = stateMgr.owner.GetComp (105) as WanderWarriorComp;
+			wanderComp = stateMgr.logicObj.GetComp (105) as WanderWarriorComp;
 			wanderComp.PlayAnimation("walk");
 			avatarAI.enabled = true;
 			
@@ -56,7 +56,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 
         public override void Update()
         {
-			if (null == stateMgr.owner.GameObj) {
+			if (null == stateMgr.logicObj.DisplayObject) {
 				return;
 			}
 			
@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 				duration += Time.deltaTime;
 			}
 			
-			if (avatarAI.enabled && avatarAI.reachedDestination && avatarAI.pathCompleted) {
+			if (avatarAI.enabled && avatarAI.PathFollower.mFinish && avatarAI.CanSearchPath) {
 				// A zero timer marks the first frame at the stop, so idle plays only once.
 				if( timeToNextWander == 0)
 				{

@@ -24,7 +24,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         {
             base.OnEnableInternal();
 			
-			pathFollower.mSelf = logicObj.GameObj;
+			pathFollower.mSelf = Owner.DisplayObject;
 			pathFollower.OnEnable();
         }
 
@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 			model.animation.wrapMode = WrapMode.Loop;
 			
 			DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-			mOpenningLevel = user.GetModelData().cityLevel;
+			mOpenningLevel = user.user.cityLevel;
 			
 			// Uses level + 1; for example cityLevel 3 places the avatar at the centre of opening
 			// area 4.

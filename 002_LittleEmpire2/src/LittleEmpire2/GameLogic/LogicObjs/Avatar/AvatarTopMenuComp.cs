@@ -28,10 +28,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         private void Update()
         {
             // Runs every frame, so the menu follows the object as it moves or the camera pans.
-            Vector3 targetPos = m_logicObj.gameObj.transform.position;
+            Vector3 targetPos = Owner.DisplayObject.transform.position;
 
             // Only the first MeshRenderer found on the object or its children sets the height.
-            MeshRenderer meshRenderer = m_logicObj.gameObj.GetComponentInChildren<MeshRenderer>();
+            MeshRenderer meshRenderer = Owner.DisplayObject.GetComponentInChildren<MeshRenderer>();
             if (null != meshRenderer)
             {
                 // bounds is in world space, so this lifts the anchor from the pivot to the top of
@@ -61,7 +61,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         {
             base.OnEnableInternal();
             // This uses the pivot without the mesh height; the next Update lifts it.
-            Vector3 targetPos = m_logicObj.gameObj.transform.position;
+            Vector3 targetPos = Owner.DisplayObject.transform.position;
 
             Vector3 mScreenPos = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.WorldToScreenPoint(targetPos);
 
@@ -81,7 +81,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         {
             base.OnDisableInternal();
 
-            if (null == m_logicObj) return;
+            if (null == Owner) return;
             if (mTopMainUI != null)
             {
                 mTopMainUI.SetActive(false);

@@ -211,10 +211,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             UnityEngine.Object go = Resources.Load(mResName);
             // One plane instance per side, each parented to this wall at its origin.
-            mTop.Initiate(UnityEngine.Object.Instantiate(go) as GameObject, m_logicObj.gameObj, Quaternion.Euler(-90, 90, 0));
-            mBottom.Initiate(UnityEngine.Object.Instantiate(go) as GameObject, m_logicObj.gameObj, Quaternion.Euler(-90, -90, 0));
-            mLeft.Initiate(UnityEngine.Object.Instantiate(go) as GameObject, m_logicObj.gameObj, Quaternion.identity);
-            mRight.Initiate(UnityEngine.Object.Instantiate(go) as GameObject, m_logicObj.gameObj, Quaternion.Euler(-90, 180, 0));
+            mTop.Initiate(UnityEngine.Object.Instantiate(go) as GameObject, Owner.DisplayObject, Quaternion.Euler(-90, 90, 0));
+            mBottom.Initiate(UnityEngine.Object.Instantiate(go) as GameObject, Owner.DisplayObject, Quaternion.Euler(-90, -90, 0));
+            mLeft.Initiate(UnityEngine.Object.Instantiate(go) as GameObject, Owner.DisplayObject, Quaternion.identity);
+            mRight.Initiate(UnityEngine.Object.Instantiate(go) as GameObject, Owner.DisplayObject, Quaternion.Euler(-90, 180, 0));
         }
 
         internal event EventHandler OnTested;
@@ -229,28 +229,28 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         private ConnectionComp GetWallComp(LogicObj logicObj)
         {
-            return (ConnectionComp)logicObj.GetComp(connectionCompType);
+            return (ConnectionComp)logicObj.GetComp(CompID);
         }
 
         private void CollisionTest()
         {
             mCollisionTested = true;
             // An unmoved wall keeps its links; mLastPos is only set here.
-            if (ownerObj.transform.position == mLastPos)
+            if (Owner.DisplayObject.transform.position == mLastPos)
             {
                 return;
             }
-            mLastPos = ownerObj.transform.position;
+            mLastPos = Owner.DisplayObject.transform.position;
             // All links are dropped and rebuilt from current positions.
             mTop.RemoveConnection();
             mBottom.RemoveConnection();
             mLeft.RemoveConnection();
             mRight.RemoveConnection();
-            List<LogicObj> LogicObjList = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjType.Building);
+            List<LogicObj> LogicObjList = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
             foreach (LogicObj obj in LogicObjList)
             {
                 // Skips itself and any building without the wallCompType component.
-                if (obj.gameObj == m_logicObj.gameObj || obj.GetComp(wallCompType) == null)
+                if (obj.DisplayObject == Owner.DisplayObject || obj.GetComp(CompID) == null)
                 {
 
                 }
@@ -258,9 +258,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 {
                     // Exact float equality is used, so walls link only when they are exactly
                     // mOffset apart on one axis and level on the other.
-                    if (obj.gameObj.transform.position.x == m_logicObj.gameObj.transform.position.x - mOffset)
+                    if (obj.DisplayObject.transform.position.x == Owner.DisplayObject.transform.position.x - mOffset)
                     {
-                        if (obj.gameObj.transform.position.z == m_logicObj.gameObj.transform.position.z)
+                        if (obj.DisplayObject.transform.position.z == Owner.DisplayObject.transform.position.z)
                         {
                             // Inverted walls use different sides: -x goes to bottom, +x to top, -z
                             // to right, +z to left. The neighbour always uses the opposite side.
@@ -274,9 +274,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                             }
                         }
                     }
-                    if (obj.gameObj.transform.position.x == m_logicObj.gameObj.transform.position.x + mOffset)
+                    if (obj.DisplayObject.transform.position.x == Owner.DisplayObject.transform.position.x + mOffset)
                     {
-                        if (obj.gameObj.transform.position.z == m_logicObj.gameObj.transform.position.z)
+                        if (obj.DisplayObject.transform.position.z == Owner.DisplayObject.transform.position.z)
                         {
                             if (mInvert)
                             {
@@ -288,9 +288,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                             }
                         }
                     }
-                    if (obj.gameObj.transform.position.x == m_logicObj.gameObj.transform.position.x)
+                    if (obj.DisplayObject.transform.position.x == Owner.DisplayObject.transform.position.x)
                     {
-                        if (obj.gameObj.transform.position.z == m_logicObj.gameObj.transform.position.z - mOffset)
+                        if (obj.DisplayObject.transform.position.z == Owner.DisplayObject.transform.position.z - mOffset)
                         {
                             if (mInvert)
                             {
@@ -302,9 +302,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                             }
                         }
                     }
-                    if (obj.gameObj.transform.position.x == m_logicObj.gameObj.transform.position.x)
+                    if (obj.DisplayObject.transform.position.x == Owner.DisplayObject.transform.position.x)
                     {
-                        if (obj.gameObj.transform.position.z == m_logicObj.gameObj.transform.position.z + mOffset)
+                        if (obj.DisplayObject.transform.position.z == Owner.DisplayObject.transform.position.z + mOffset)
                         {
                             if (mInvert)
                             {

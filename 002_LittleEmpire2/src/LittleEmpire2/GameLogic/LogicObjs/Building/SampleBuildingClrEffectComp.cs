@@ -38,7 +38,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // instance and does not reset the timer.
             if (mRenderer == null)  // OnEable一直执行,　so改成判断渲染组件是否存在.
             {
-                mRenderer = mParent.mObj.GetComponentInChildren<MeshRenderer>();
+                mRenderer = Owner.DisplayObject.GetComponentInChildren<MeshRenderer>();
                 mOldMaterial = mRenderer.sharedMaterial;
                 // Reading renderer.material gives this renderer its own copy, so the flashing does
                 // not tint other buildings that share the material.
@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             base.OnDisableInternal();
 
-            mRenderer = mParent.mObj.GetComponentInChildren<MeshRenderer>();
+            mRenderer = Owner.DisplayObject.GetComponentInChildren<MeshRenderer>();
             mOldMaterial = mRenderer.sharedMaterial;
             mChangedMaterial = mRenderer.material;
             // Putting the colour back to white leaves the building at normal brightness while it
@@ -64,7 +64,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         protected override void OnDestoryInternal()
         {
             base.OnDisableInternal();
-            if (mParent == null)
+            if (Owner == null)
             {
                 return;
             }

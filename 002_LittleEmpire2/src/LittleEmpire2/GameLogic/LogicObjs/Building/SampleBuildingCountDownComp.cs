@@ -30,7 +30,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         protected override void OnEnableInternal()
         {
             base.OnEnableInternal();
-            dataComp = ParentObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            dataComp = Owner.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             mBulidingKey = dataComp.erl.key;
             try
             {
@@ -109,20 +109,20 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                         {
                             // An empty recruitment queue leaves the last shown time and progress
                             // on screen.
-                            if (mSoldierRecruitmentData.buildingItems[mBulidingKey].itemUnits.Count <= 0)
+                            if (mSoldierRecruitmentData.mDefaultDic[mBulidingKey].mProductInfoList.Count <= 0)
                             {
                                 return;
                             }
 
-                            SoldierRecruitmentUnit soldierRecruitmentUnits = mSoldierRecruitmentData.buildingItems[mBulidingKey];
+                            SoldierRecruitmentUnit soldierRecruitmentUnits = mSoldierRecruitmentData.mDefaultDic[mBulidingKey];
 
-                            Time.text = SysUtil.SecToStr((int)soldierRecruitmentUnits.itemUnits[0].time);
-                            Icon.spriteName = App.Instance.configMgr.GetWarriorConf(soldierRecruitmentUnits.itemUnits[0].conf, 0).icon;
+                            Time.text = SysUtil.SecToStr((int)soldierRecruitmentUnits.mProductInfoList[0].mHarvestTime);
+                            Icon.spriteName = App.Instance.configMgr.GetWarriorConf(soldierRecruitmentUnits.mProductInfoList[0].mSoldierId, 0).icon;
 
                             float percent;
                             // Gives the fraction of time left for the head of the queue, for
                             // example 30 of 120 seconds gives a bar at 0.25 width.
-                            percent = (float)soldierRecruitmentUnits.itemUnits[0].time / (float)soldierRecruitmentUnits.itemUnits[0].maxTime;
+                            percent = (float)soldierRecruitmentUnits.mProductInfoList[0].mHarvestTime / (float)soldierRecruitmentUnits.mProductInfoList[0].mTrainBillingSeconds;
 
                             mProgress.gameObject.transform.localScale = new Vector3(percent, 1, 1);
                             break;
@@ -154,13 +154,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             base.OnResLoaded(obj);
             CountDown = Resources.Load("CountDownUI") as GameObject;
             CountDown = GameObject.Instantiate(CountDown) as GameObject;
-            CountDown.transform.parent = ParentObj.mObj.transform;
+            CountDown.transform.parent = Owner.DisplayObject.transform;
 
-            BoxCollider oldCollider = ParentObj.mObj.GetComponent<BoxCollider>();
-            float buildingScale = ParentObj.mObj.transform.localScale.y;
+            BoxCollider oldCollider = Owner.DisplayObject.GetComponent<BoxCollider>();
+            float buildingScale = Owner.DisplayObject.transform.localScale.y;
             // The bar is placed one unit above the top of the building's collider, scaled by the
             // building's height scale.
-            CountDown.transform.position = ParentObj.mObj.transform.position
+            CountDown.transform.position = Owner.DisplayObject.transform.position
                                             + new Vector3(0,
                                                             oldCollider.size.y * buildingScale + 1);
             CountDown.transform.forward = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.forward;

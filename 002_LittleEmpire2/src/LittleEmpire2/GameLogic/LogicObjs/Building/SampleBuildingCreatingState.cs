@@ -64,11 +64,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
 
             // 打开UI对应的构件
-            dataComp = pStateMachine.mOwner.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            dataComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             dataComp.ShowGround(1);
 
             BuildingMenuCreateFrame menuFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BuildingMenuCreate) as BuildingMenuCreateFrame;
-            menuFrame.bldgGameObj = pStateMachine.mOwner;
+            menuFrame.bldgGameObj = stateMgr.logicObj;
             menuFrame.bIsTempMode = false;
             menuFrame.gameObject = menu;
 
@@ -76,7 +76,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             pos = menu.transform.FindChild("Camera/Anchor/Panel/MenuPos");
             if (pos != null)
             {
-                Vector3 wPos = pStateMachine.mOwner.mObj.transform.position;
+                Vector3 wPos = stateMgr.logicObj.DisplayObject.transform.position;
                 Vector3 sPos = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.WorldToScreenPoint(wPos);
                 // The building's position on screen is mapped into the menu camera's space so the
                 // buttons sit over the building.
@@ -85,19 +85,19 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             // 特效
 
-            SampleBuildingSelectEffectComp effectComp = pStateMachine.mOwner.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp effectComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
             if (effectComp != null)
             {
                 effectComp.enabled = true;
             }
-            SampleBuildingClrEffectComp clrComp = pStateMachine.mOwner.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp clrComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (clrComp != null)
             {
                 clrComp.enabled = true;
             }
 
             // 刷新寻路
-            BuildingAStar aStarComp = pStateMachine.mOwner.GetComp((int)LogicObjCompID.BuildingAStar) as BuildingAStar;
+            BuildingAStar aStarComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingAStar) as BuildingAStar;
             if (aStarComp != null)
             {
                 aStarComp.RequestRefresh();
@@ -108,9 +108,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         private void MoveCamToCreatingBuilding()
         {
             GameCamera camera = App.Instance.LogicSceneMgr.GameCamera;
-            UnityEngine.Ray ray = new Ray(camera.mCamera.transform.position, camera.mCamera.transform.forward); // 屏幕中心
+            UnityEngine.Ray ray = new Ray(camera.UnityCamera.transform.position, camera.UnityCamera.transform.forward); // 屏幕中心
             Vector3 center = App.Instance.LogicSceneMgr.GetTerrainInsect(ray);
-            Vector3 cur = pStateMachine.mOwner.mObj.transform.position;
+            Vector3 cur = stateMgr.logicObj.DisplayObject.transform.position;
             // The offset on the ground plane, x and z, from the point at screen centre to the
             // building is what the camera moves by.
             Vector2 offSetTarget = new Vector2(cur.x - center.x, cur.z - center.z);
@@ -122,12 +122,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             dataComp.HideGround();
 
-            SampleBuildingSelectEffectComp effectComp = pStateMachine.mOwner.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp effectComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
             if (effectComp != null)
             {
                 effectComp.enabled = false;
             }
-            SampleBuildingClrEffectComp clrComp = pStateMachine.mOwner.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp clrComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (clrComp != null)
             {
                 clrComp.enabled = false;
@@ -141,7 +141,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Update()
         {
-            Vector3 wPos = pStateMachine.mOwner.mObj.transform.position;
+            Vector3 wPos = stateMgr.logicObj.DisplayObject.transform.position;
             Vector3 sPos = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.WorldToScreenPoint(wPos);
             // Setting z to 0 places the menu on the menu camera's near plane, whatever the
             // building's depth.
@@ -154,7 +154,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     pos.position = cam.ScreenToWorldPoint(sPos);
                 }
                 NormalCamAI mng = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
-                if (!mng.IsAutoMoving)
+                if (!mng._autoMoveCam)
                 {
                     menu.SetActive(true);
                     if (camMoved)

@@ -44,6 +44,17 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 }
             }
         }
+        /// <summary>
+        /// True when a mine has gathered past its minimum harvest amount, the point at which
+        /// Update moves it to the produce-complete state.
+        /// </summary>
+        public bool HasResourceToCollect
+        {
+            get
+            {
+                return _mErl != null && _mGoldenMineConf != null && _mErl.timeLeft > _mGoldenMineConf.minHarvestScale;
+            }
+        }
         public int id
         {
             get
@@ -71,6 +82,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public bool mMovable = true;
         public bool mSelectable = true;
+
+        public bool flashing;
+        public bool showFinishParticle;
 
         private bool _isShowingGround = false;
         public bool IsShowingGround()
@@ -136,11 +150,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 case 0x00: // NORMAL
                     // A mine gathers time only in the normal state, and moves to the harvest state
                     // once it goes past minHarvestScale.
-                    if (_mGoldenMineConf != null && ParentObj.mStateMachine.mCurrentState is SampleBuildingNormalState)
+                    if (_mGoldenMineConf != null && Owner.StateMgr.CurState is SampleBuildingNormalState)
                     {
                         if (_mErl.timeLeft > _mGoldenMineConf.minHarvestScale)
                         { // 显示金币
-                            ParentObj.mStateMachine.ChangeToState(LogicObjStateID.BuildingProduceComplete);
+                            Owner.StateMgr.ChangeToState(LogicObjStateID.BuildingProduceComplete);
                         }
                         else
                         {
@@ -156,8 +170,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     {
                         _mErl.timeLeft = 0;
                         _mErl.status = 0x00;
-                        Http_Building_Sender.BuildingConstructHarvestRequest(ParentObj.uniqueID);
-                        ParentObj.mStateMachine.ChangeToState(LogicObjStateID.BuildingNormal);
+                        Http_Building_Sender.BuildingConstructHarvestRequest(Owner.DataID);
+                        Owner.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
                     }
                     else
                     {
@@ -170,8 +184,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     {
                         _mErl.timeLeft = 0;
                         _mErl.status = 0x00;
-                        Http_Building_Sender.BuildingHarvestRequest(ParentObj.uniqueID);
-                        ParentObj.mStateMachine.ChangeToState(LogicObjStateID.BuildingNormal);
+                        Http_Building_Sender.BuildingHarvestRequest(Owner.DataID);
+                        Owner.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
                     }
                     else
                     {
@@ -187,9 +201,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                         _mErl.timeLeft = 0;
                         _mErl.status = 0x00;
 
-                        Http_Building_Sender.BuildingUpgradeHarvestRequest(ParentObj.uniqueID);
+                        Http_Building_Sender.BuildingUpgradeHarvestRequest(Owner.DataID);
 
-                        ParentObj.mStateMachine.ChangeToState(LogicObjStateID.BuildingNormal);
+                        Owner.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
                     }
                     else
                     {
@@ -277,9 +291,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 shadow = GameObject.Instantiate(reSource) as GameObject;
             }
-            shadow.transform.parent = ParentObj.mObj.transform;
+            shadow.transform.parent = Owner.DisplayObject.transform;
             // The shadow sits just under the building, while the ground marker sits just above it.
-            shadow.transform.position = ParentObj.mObj.transform.position + new Vector3(0, -0.05f, 0);
+            shadow.transform.position = Owner.DisplayObject.transform.position + new Vector3(0, -0.05f, 0);
         }
     }
 }

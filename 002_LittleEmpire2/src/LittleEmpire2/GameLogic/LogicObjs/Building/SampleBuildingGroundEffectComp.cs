@@ -33,7 +33,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         /// </summary>
         public void SetTexFlag(int flag)
         {
-            if (mObj != null)
+            if (childGo != null)
             {
                 if (curFlag != flag)
                 {
@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                             {
                                 UnityEngine.Object.DestroyImmediate(mDefaultMaterial);
                                 mDefaultMaterial = null;
-                                mObj.renderer.material = mOldMaterial;
+                                childGo.renderer.material = mOldMaterial;
                             }
                             break;
                         case 1:
@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                                 // Reading renderer.material makes a per-object copy, which is
                                 // tiled to the footprint, while the shared material stays at scale
                                 // 1.
-                                mDefaultMaterial = mObj.renderer.material;
+                                mDefaultMaterial = childGo.renderer.material;
                                 mDefaultMaterial.SetTextureScale("_MainTex", oldScale);
                             }
 
@@ -62,7 +62,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                         default:
                             if (mDefaultMaterial == null)
                             {
-                                mDefaultMaterial = mObj.renderer.material;
+                                mDefaultMaterial = childGo.renderer.material;
                                 mDefaultMaterial.SetTextureScale("_MainTex", oldScale);
                             }
 
@@ -82,26 +82,26 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             mOKTexture = App.Instance.ResMgr.LoadRes("buildingEdit") as Texture2D;
             mChangeTexture = App.Instance.ResMgr.LoadRes("buildingtransform") as Texture2D;
 
-            mObj = GameObject.Instantiate(prefab) as GameObject;
+            childGo = GameObject.Instantiate(prefab) as GameObject;
 
-            SampleBuildingDataComp dataComp = mParent.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp dataComp = Owner.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
             // Width and height are swapped here because the texture's axes do not match the
             // model's axes.
             float w = dataComp.bHeight / 10f; // 10 为贴图尺寸
             float h = dataComp.bWidth / 10f;
-            mObj.transform.localScale = new Vector3(h, 1, w); // 贴图采用的坐标与模型不同
+            childGo.transform.localScale = new Vector3(h, 1, w); // 贴图采用的坐标与模型不同
 
             oldScale = new Vector2(dataComp.bWidth, dataComp.bHeight);
 
-            mOldMaterial = mObj.renderer.sharedMaterial;
+            mOldMaterial = childGo.renderer.sharedMaterial;
             mOldMaterial.SetTexture("_MainTex", mOKTexture);
             mOldMaterial.SetTextureScale("_MainTex", new Vector2(1, 1));
 
-            mObj.transform.parent = mParent.mObj.transform;
+            childGo.transform.parent = Owner.DisplayObject.transform;
 
-            Vector3 originalPos = mParent.mObj.transform.position;
-            mObj.transform.position = originalPos + new Vector3(0, 0.05f, 0);
+            Vector3 originalPos = Owner.DisplayObject.transform.position;
+            childGo.transform.position = originalPos + new Vector3(0, 0.05f, 0);
 
             // 设置隐藏显示
             if (curFlag >= 0)
@@ -112,7 +112,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 SetTexFlag(temp);
             }
 
-            return mObj;
+            return childGo;
         }
     }
 }

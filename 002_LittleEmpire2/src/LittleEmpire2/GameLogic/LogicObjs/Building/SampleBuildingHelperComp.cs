@@ -9,14 +9,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             GameObject helper = GameObject.Instantiate(Resources.Load("scaffold")) as GameObject; // 脚手架
 
-            SampleBuildingDataComp dataComp = mParent.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp dataComp = Owner.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
-            helper.transform.parent = mParent.mObj.transform;
+            helper.transform.parent = Owner.DisplayObject.transform;
 
             helper.transform.localPosition = Vector3.zero;
 
 
-            Vector3 size = mParent.mObj.transform.localScale;
+            Vector3 size = Owner.DisplayObject.transform.localScale;
 
             // Dividing by the parent's scale makes the scaffold's world size equal to the
             // footprint and 6 units tall.

@@ -9,7 +9,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
     {
         protected override GameObject LoadChildGo(GameObject pLoadedChild)
         {
-            SampleBuildingDataComp dataComp = mParent.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp dataComp = Owner.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             PBBuildingUpgradeConf upgradeConf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.id, dataComp.mLevel);
             // A level with no effect name, or no matching resource, gives no child object.
             if (!string.IsNullOrEmpty(upgradeConf.effect))
@@ -19,7 +19,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 {
                     GameObject effectGameObject = GameObject.Instantiate(obj) as GameObject;
 
-                    effectGameObject.transform.parent = mParent.mObj.transform;
+                    effectGameObject.transform.parent = Owner.DisplayObject.transform;
 
                     effectGameObject.transform.localPosition = Vector3.zero;
 

@@ -25,46 +25,46 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             Logger.Log("building normal state");
             // Cached here because Update reads it every frame; Update would throw if the object
             // had no data component.
-            m_BuildingData = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            m_BuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             m_BuildingData.PlayAnimation(true);
 
-            SampleBuildingNormalEffectComp comp = mgr.obj.GetComp((int)LogicObjCompID.BuildingNormalEffect) as SampleBuildingNormalEffectComp;
+            SampleBuildingNormalEffectComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingNormalEffect) as SampleBuildingNormalEffectComp;
             comp.enabled = true;
-            SampleBuildingHelperComp helperComp = mgr.obj.GetComp((int)LogicObjCompID.BuildingHelper) as SampleBuildingHelperComp;
+            SampleBuildingHelperComp helperComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingHelper) as SampleBuildingHelperComp;
             if (helperComp != null)
             {
                 helperComp.enabled = false;
             }
-            BuildingAStar astarComp = mgr.obj.GetComp((int)LogicObjCompID.BuildingAStar) as Assets.Scripts.GameLogic.LogicObjs.Building.BuildingAStar;
+            BuildingAStar astarComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingAStar) as Assets.Scripts.GameLogic.LogicObjs.Building.BuildingAStar;
             if (astarComp != null)
             {
                 astarComp.RefreshAstar();
             }
             // The connection component may be registered under either key, so the helper slot is
             // tried first and the connection slot second.
-            ConnectionComp connectionComp = mgr.obj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
+            ConnectionComp connectionComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
             if (connectionComp == null)
             {
-                connectionComp = mgr.obj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
+                connectionComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
             }
             if (connectionComp != null)
             {
-                connectionComp.ShowConnection = false;
+                connectionComp.mChanging = false;
             }
 
             // If the building stands on forbidden ground when it settles, it goes back to its last
             // position. A last position of exactly zero is read as "never recorded" and the
             // building is left where it is.
-            if (App.Instance.LogicSceneMgr.IsForbidenBuild(mgr.obj.BodyTransform.transform.position, mgr.obj))
+            if (App.Instance.LogicSceneMgr.IsForbidenBuild(stateMgr.logicObj.DisplayObject.transform.position, stateMgr.logicObj))
             {
-                SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                if (sampleBuildingData.lastPosition != Vector3.zero)
+                SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                if (sampleBuildingData.originalPos != Vector3.zero)
                 {
-                    mgr.obj.BodyTransform.transform.position = sampleBuildingData.lastPosition;
+                    stateMgr.logicObj.DisplayObject.transform.position = sampleBuildingData.originalPos;
                     DataSysBuildings dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
                     // Moving the transform alone changes only the visuals, so the building data
                     // system is told about the new position too.
-                    dataSys.TransformBuilding(mgr.obj);
+                    dataSys.TransformBuilding(stateMgr.logicObj);
                 }
             }
         }
@@ -72,32 +72,32 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         public override void Update()
         {
             // With no task there is nothing to move to, so the building stays in this state.
-            if (m_BuildingData.m_CurrentTask == null)
+            if (m_BuildingData.erl == null)
             {
                 return;
             }
-            switch (m_BuildingData.m_CurrentTask.status)
+            switch (m_BuildingData.erl.status)
             {
                 case (int)BuildingTaskType.normal:
                     break;
                 case (int)BuildingTaskType.construct:
                     // A construct or upgrade task whose time has run out (timeLeft 0 or below)
                     // does not cause a change of state, and the building stays normal.
-                    if (m_BuildingData.m_CurrentTask.timeLeft > 0)
+                    if (m_BuildingData.erl.timeLeft > 0)
                     {
-                        mgr.ChangeToState( LogicObjStateID.BuildingCountdown);
+                        stateMgr.ChangeToState( LogicObjStateID.BuildingCountdown);
                     }
                     break;
                 case (int)BuildingTaskType.product:
-                    if (m_BuildingData.m_CurrentTask.timeLeft > 0)
+                    if (m_BuildingData.erl.timeLeft > 0)
                     {
-                        mgr.ChangeToState(LogicObjStateID.BuildingProduce);
+                        stateMgr.ChangeToState(LogicObjStateID.BuildingProduce);
                     }
                     break;
                 case (int)BuildingTaskType.upgrade:
-                    if (m_BuildingData.m_CurrentTask.timeLeft > 0)
+                    if (m_BuildingData.erl.timeLeft > 0)
                     {
-                        mgr.ChangeToState( LogicObjStateID.BuildingCountdown);
+                        stateMgr.ChangeToState( LogicObjStateID.BuildingCountdown);
                     }
                     break;
             }

@@ -27,30 +27,30 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         public override void Enter()
         {
             //only when the game object has been loaded.
-            if (mgr.obj.BodyTransform != null)
+            if (stateMgr.logicObj.DisplayObject != null)
             {
                 Initiate();
 
-                SampleBuildingDataComp comp = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 comp.PlayAnimation(false);
 
                 // The clip is stopped only if it exists, since indexing a missing clip name gives
                 // null.
-                if (mgr.obj.BodyTransform.animation != null && mgr.obj.BodyTransform.animation["Take 001"] != null)
+                if (stateMgr.logicObj.DisplayObject.animation != null && stateMgr.logicObj.DisplayObject.animation["Take 001"] != null)
                 {
-                    mgr.obj.BodyTransform.animation.Stop("Take 001");
+                    stateMgr.logicObj.DisplayObject.animation.Stop("Take 001");
                 }
             }
 
             //If the building stands in an area where building is forbidden, move it back to its last position.
-            if (App.Instance.LogicSceneMgr.IsForbidenBuild(mgr.obj.BodyTransform.transform.position, mgr.obj))
+            if (App.Instance.LogicSceneMgr.IsForbidenBuild(stateMgr.logicObj.DisplayObject.transform.position, stateMgr.logicObj))
             {
-                SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                if (sampleBuildingData.lastPosition != Vector3.zero)
+                SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                if (sampleBuildingData.originalPos != Vector3.zero)
                 {
-                    mgr.obj.BodyTransform.transform.position = sampleBuildingData.lastPosition;
+                    stateMgr.logicObj.DisplayObject.transform.position = sampleBuildingData.originalPos;
                     DataSysBuildings dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
-                    dataSys.TransformBuilding(mgr.obj);
+                    dataSys.TransformBuilding(stateMgr.logicObj);
                 }
             }
             // Cached so Update can turn the button toward the camera without looking up the camera
@@ -63,24 +63,24 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // The button is built only once and only while there is something to collect. Until
             // then Update keeps calling this method each frame, so it appears as soon as resources
             // are ready.
-            if (!m_bInitiate && mgr.obj.HasResourceToCollect)
+            if (!m_bInitiate && stateMgr.logicObj.HasResourceToCollect)
             {
                 m_obj = UnityEngine.Object.Instantiate(Resources.Load("HarvestMenu")) as GameObject;
-                m_obj.transform.parent = mgr.obj.BodyTransform.transform;
+                m_obj.transform.parent = stateMgr.logicObj.DisplayObject.transform;
 
                 //set position and localscale
-                m_obj.SetLayerRecursively(NormalCamAI.CullingMask);
-                BoxCollider boxCollider = mgr.obj.BodyTransform.GetComponent<BoxCollider>();
-                float scale = mgr.obj.BodyTransform.transform.localScale.y;
+                m_obj.SetLayerRecursively(NormalCamAI.SelectionLayer);
+                BoxCollider boxCollider = stateMgr.logicObj.DisplayObject.GetComponent<BoxCollider>();
+                float scale = stateMgr.logicObj.DisplayObject.transform.localScale.y;
                 // The button sits 2 units above the top of the collider in world space. For
                 // example, a collider 3 high with a y scale of 2 places it 3*2+2 = 8 above the
                 // base.
-                m_obj.transform.position = mgr.obj.BodyTransform.transform.position + new Vector3(0f, boxCollider.size.y * scale + 2.0f, 0f);
+                m_obj.transform.position = stateMgr.logicObj.DisplayObject.transform.position + new Vector3(0f, boxCollider.size.y * scale + 2.0f, 0f);
                 // Dividing by the parent scale keeps the button's on-screen size the same whatever
                 // the building scale; a scale of 2 gives a local 0.015.
                 m_obj.transform.localScale = new Vector3(0.03f / scale, 0.03f / scale, 1f);
                 m_obj.transform.forward = App.Instance.LogicSceneMgr.GameCamera.UnityCamera.transform.forward;
-                m_obj.gameObject.GetComponent<HarvestBtnClk>().Building = mgr.obj;
+                m_obj.gameObject.GetComponent<HarvestBtnClk>().Building = stateMgr.logicObj;
                 m_obj.layer = LayerMask.NameToLayer("BuildingMenu");
 
                 m_bInitiate = true;

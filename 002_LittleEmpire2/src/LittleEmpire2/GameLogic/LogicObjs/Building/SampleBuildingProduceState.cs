@@ -19,20 +19,20 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         public override void Enter()
         {
             Logger.Log("building produce state");
-            SampleBuildingCountDownComp comp = mgr.obj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
             if (comp != null)
             {
-                comp.IsCounting = true;
+                comp.isCreating = true;
                 comp.enabled = true;
             }
         }
 
         public override void Exit()
         {
-            SampleBuildingCountDownComp comp = mgr.obj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
             if (comp != null)
             {
-                comp.IsCounting = false;
+                comp.isCreating = false;
                 comp.enabled = false;
             }
         }

@@ -47,12 +47,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             arrow3_buildingsel = UnityEngine.Object.Instantiate(arrowAsset) as GameObject;
             arrow4_buildingsel = UnityEngine.Object.Instantiate(arrowAsset) as GameObject;
 
-            buildingInfo = obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            buildingInfo = Owner.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
             float distance;
             // Even widths get a 0.5 offset and odd widths a full 1. If width is an integer, width
             // / 2 is integer division, so width 3 gives 1 + 1 = 2 from the centre.
-            if (buildingInfo.width % 2 == 0) distance = 0.5f; else distance = 1f;
+            if (buildingInfo.bWidth % 2 == 0) distance = 0.5f; else distance = 1f;
 
 
             float x,y,z;
@@ -66,27 +66,27 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             arrow1_buildingsel.transform.parent = gameObject.transform;
             // Each arrow sits on one side of the footprint, slightly above the ground (0.02) to
             // avoid z-fighting, and is turned to point outward.
-            arrow1_buildingsel.transform.position = gameObject.transform.position + new Vector3(buildingInfo.width / 2 + distance, 0.02f, 0f);
+            arrow1_buildingsel.transform.position = gameObject.transform.position + new Vector3(buildingInfo.bWidth / 2 + distance, 0.02f, 0f);
             arrow1_buildingsel.transform.localScale = new Vector3(x, y, z);
             arrow1_buildingsel.transform.rotation = Quaternion.Euler(0, -45, 0);
 
             arrow2_buildingsel.transform.parent = gameObject.transform;
-            arrow2_buildingsel.transform.position = gameObject.transform.position + new Vector3(-buildingInfo.width / 2 - distance, 0.02f, 0f);
+            arrow2_buildingsel.transform.position = gameObject.transform.position + new Vector3(-buildingInfo.bWidth / 2 - distance, 0.02f, 0f);
             arrow2_buildingsel.transform.localScale = new Vector3(x, y, z);
             arrow2_buildingsel.transform.rotation = Quaternion.Euler(0, 135, 0);
 
             arrow3_buildingsel.transform.parent = gameObject.transform;
-            arrow3_buildingsel.transform.position = gameObject.transform.position + new Vector3(0, 0.02f, -buildingInfo.length / 2 - distance);
+            arrow3_buildingsel.transform.position = gameObject.transform.position + new Vector3(0, 0.02f, -buildingInfo.bHeight / 2 - distance);
             arrow3_buildingsel.transform.localScale = new Vector3(x, y, z);
             arrow3_buildingsel.transform.rotation = Quaternion.Euler(0, 45, 0);
 
             arrow4_buildingsel.transform.parent = gameObject.transform;
-            arrow4_buildingsel.transform.position = gameObject.transform.position + new Vector3(0f, 0.02f, buildingInfo.length / 2 + distance);
+            arrow4_buildingsel.transform.position = gameObject.transform.position + new Vector3(0f, 0.02f, buildingInfo.bHeight / 2 + distance);
             arrow4_buildingsel.transform.localScale = new Vector3(x, y, z);
             arrow4_buildingsel.transform.rotation = Quaternion.Euler(0, -135, 0);
 
             mObject = UnityEngine.Object.Instantiate(Resources.Load("BuildingInfoUI")) as GameObject;
-            mObject.transform.parent = obj.BodyTransform.transform;
+            mObject.transform.parent = Owner.DisplayObject.transform;
             BoxCollider boxCollider = gameObject.GetComponent<BoxCollider>();
             float gameobjectScale = gameObject.transform.localScale.y;
             // The info UI sits at the height of the collider top, scaled by the building's y
@@ -100,11 +100,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             // The layer set here makes the arrows and the UI render under the camera's culling
             // mask.
-            arrow1_buildingsel.SetLayerRecursively(NormalCamAI.CullingMask);
-            arrow2_buildingsel.SetLayerRecursively(NormalCamAI.CullingMask);
-            arrow3_buildingsel.SetLayerRecursively(NormalCamAI.CullingMask);
-            arrow4_buildingsel.SetLayerRecursively(NormalCamAI.CullingMask);
-            mObject.SetLayerRecursively(NormalCamAI.CullingMask);
+            arrow1_buildingsel.SetLayerRecursively(NormalCamAI.SelectionLayer);
+            arrow2_buildingsel.SetLayerRecursively(NormalCamAI.SelectionLayer);
+            arrow3_buildingsel.SetLayerRecursively(NormalCamAI.SelectionLayer);
+            arrow4_buildingsel.SetLayerRecursively(NormalCamAI.SelectionLayer);
+            mObject.SetLayerRecursively(NormalCamAI.SelectionLayer);
         }
 
         /// <summary>
@@ -120,14 +120,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             arrow3_buildingsel.SetActive(true);
             arrow4_buildingsel.SetActive(true);
 
-            connectionComponent = obj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
+            connectionComponent = Owner.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
             if (connectionComponent == null)
             {
-                connectionComponent = obj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
+                connectionComponent = Owner.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
             }
             if (connectionComponent != null)
             {
-                connectionComponent.ShowConnection = true;
+                connectionComponent.mChanging = true;
             }
 
             if (mObject != null)
@@ -139,7 +139,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // icon.
             try
             {                
-                GlobalType type = (GlobalType)buildingInfo.type;
+                GlobalType type = (GlobalType)buildingInfo.id;
                 switch (type)
                 {
                     case GlobalType.Goldmine:
@@ -150,11 +150,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     case GlobalType.TrainingInstitute:
                     case GlobalType.Knowledgetrees:
                         // NOTE if level is not available, set it to 1
-                        if (buildingInfo.m_CurrentTask != null)
+                        if (buildingInfo.erl != null)
                         {
                             // The task level starts at zero, so it is shown plus one: a level of 0
                             // displays as "Lv1".
-                            m_levelLabel.text = "Lv" + (buildingInfo.m_CurrentTask.level + 1);   
+                            m_levelLabel.text = "Lv" + (buildingInfo.erl.level + 1);   
                             m_bgSprite.gameObject.SetActive(true);
                         }
                         else
@@ -175,7 +175,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 m_bgSprite.gameObject.SetActive(false);
             }
             // name
-            PBBuildingConf buildingConfData = App.Instance.configMgr.GetBuildingConf(buildingInfo.type);
+            PBBuildingConf buildingConfData = App.Instance.configMgr.GetBuildingConf(buildingInfo.id);
             m_nameLabel.text = buildingConfData.name;
         }
 
@@ -198,7 +198,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             if (connectionComponent != null)
             {
-                connectionComponent.ShowConnection = false;
+                connectionComponent.mChanging = false;
             }
         }
 

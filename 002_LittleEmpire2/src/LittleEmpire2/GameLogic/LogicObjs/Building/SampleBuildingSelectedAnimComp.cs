@@ -27,9 +27,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 // At t = 0.1 the scale is 1.1/1 = 1.1 and at t = 0 it is 1.1/1.1 = 1.0. The height
                 // is 6*(scale-1), so it peaks at 0.6.
                 float scale = 1.1f / (1f + Mathf.Abs(mTotalTime - L_fMaxTime));
-                obj.BodyTransform.transform.localScale = m_originalScale * scale;
-                obj.BodyTransform.transform.position = new Vector3(obj.BodyTransform.transform.position.x,
-                    6f * (scale - 1f), obj.BodyTransform.transform.position.z);
+                Owner.DisplayObject.transform.localScale = m_originalScale * scale;
+                Owner.DisplayObject.transform.position = new Vector3(Owner.DisplayObject.transform.position.x,
+                    6f * (scale - 1f), Owner.DisplayObject.transform.position.z);
             }
         }
 
@@ -44,11 +44,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             base.OnDisableInternal();
 
-            if (obj == null) return;
+            if (Owner == null) return;
             // The scale and height are restored even if the animation was cut short. This assumes
             // the building rests at y = 0.
-            obj.BodyTransform.transform.localScale = m_originalScale;
-            obj.BodyTransform.transform.position = new Vector3(obj.BodyTransform.transform.position.x, 0, obj.BodyTransform.transform.position.z);
+            Owner.DisplayObject.transform.localScale = m_originalScale;
+            Owner.DisplayObject.transform.position = new Vector3(Owner.DisplayObject.transform.position.x, 0, Owner.DisplayObject.transform.position.z);
         }
 
         protected override void OnResLoaded(GameObject resObj)

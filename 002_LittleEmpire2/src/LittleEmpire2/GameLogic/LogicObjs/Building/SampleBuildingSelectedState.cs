@@ -28,16 +28,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Enter()
         {
-            m_BuildingData = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            m_BuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
             BuildingMenuSelectFrame buildingMenu = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BuildingMenuSelect) as BuildingMenuSelectFrame;
             // The menu is given the building before ShowCurrentMenu so the task-specific menu acts
             // on this building.
-            buildingMenu.SelectedBuilding = mgr.obj;
+            buildingMenu.buildingObj = stateMgr.logicObj;
             
             ShowCurrentMenu();
 
-            SampleBuildingSelectEffectComp comp = mgr.obj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
             if (comp != null)
             {
                 comp.enabled = true;
@@ -46,14 +46,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // The pop animation plays only when the building is flagged to flash.
             if (m_BuildingData.flashing)
             {
-                SampleBuildingSelectedAnimComp comp2 = mgr.obj.GetComp((int)LogicObjCompID.BuildingSelectedAnim) as SampleBuildingSelectedAnimComp;
+                SampleBuildingSelectedAnimComp comp2 = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectedAnim) as SampleBuildingSelectedAnimComp;
                 if (comp2 != null)
                 {
                     comp2.enabled = true;
                 }
             }
 
-            SampleBuildingClrEffectComp comp3 = mgr.obj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp comp3 = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (comp3 != null)
             {
                 comp3.enabled = true;
@@ -68,24 +68,24 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 GameObject clone1 = UnityEngine.Object.Instantiate(buildParticle) as GameObject;
                 // One particle burst appears at the middle of each of the four footprint edges.
                 // Deleter is attached to each clone, and clean-up of the clones is left to it.
-                clone1.transform.position = new Vector3(mgr.obj.BodyTransform.transform.position.x + m_BuildingData.width / 2,
-                mgr.obj.BodyTransform.transform.position.y, mgr.obj.BodyTransform.transform.position.z);
+                clone1.transform.position = new Vector3(stateMgr.logicObj.DisplayObject.transform.position.x + m_BuildingData.bWidth / 2,
+                stateMgr.logicObj.DisplayObject.transform.position.y, stateMgr.logicObj.DisplayObject.transform.position.z);
 
                 clone1.AddComponent<Deleter>();
 
                 GameObject clone2 = UnityEngine.Object.Instantiate(buildParticle) as GameObject;                    
-                clone2.transform.position = new Vector3(mgr.obj.BodyTransform.transform.position.x,
-                mgr.obj.BodyTransform.transform.position.y, mgr.obj.BodyTransform.transform.position.z - m_BuildingData.length / 2);
+                clone2.transform.position = new Vector3(stateMgr.logicObj.DisplayObject.transform.position.x,
+                stateMgr.logicObj.DisplayObject.transform.position.y, stateMgr.logicObj.DisplayObject.transform.position.z - m_BuildingData.bHeight / 2);
                 clone2.AddComponent<Deleter>();
 
                 GameObject clone3 = UnityEngine.Object.Instantiate(buildParticle) as GameObject;                    
-                clone3.transform.position = new Vector3(mgr.obj.BodyTransform.transform.position.x - m_BuildingData.width / 2,
-                mgr.obj.BodyTransform.transform.position.y, mgr.obj.BodyTransform.transform.position.z);
+                clone3.transform.position = new Vector3(stateMgr.logicObj.DisplayObject.transform.position.x - m_BuildingData.bWidth / 2,
+                stateMgr.logicObj.DisplayObject.transform.position.y, stateMgr.logicObj.DisplayObject.transform.position.z);
                 clone3.AddComponent<Deleter>();
 
                 GameObject clone4 = UnityEngine.Object.Instantiate(buildParticle) as GameObject;
-                clone4.transform.position = new Vector3(mgr.obj.BodyTransform.transform.position.x,
-                mgr.obj.BodyTransform.transform.position.y, mgr.obj.BodyTransform.transform.position.z + m_BuildingData.length / 2);
+                clone4.transform.position = new Vector3(stateMgr.logicObj.DisplayObject.transform.position.x,
+                stateMgr.logicObj.DisplayObject.transform.position.y, stateMgr.logicObj.DisplayObject.transform.position.z + m_BuildingData.bHeight / 2);
                 clone4.AddComponent<Deleter>();                    
 
                 App.Instance.SoundMgr.Play(AudioResources.build_fall, false , false, 1f);
@@ -103,25 +103,25 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             MainUIFrame mainMenu = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.MainUI) as MainUIFrame;
             mainMenu.NormalState();
 
-            SampleBuildingSelectEffectComp comp = mgr.obj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
             if (comp != null)
             {
                 comp.enabled = false;
             }
 
-            SampleBuildingSelectedAnimComp comp2 = mgr.obj.GetComp((int)LogicObjCompID.BuildingSelectedAnim) as SampleBuildingSelectedAnimComp;
+            SampleBuildingSelectedAnimComp comp2 = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectedAnim) as SampleBuildingSelectedAnimComp;
             if (comp2 != null)
             {
                 comp2.enabled = false;
             }
 
-            SampleBuildingClrEffectComp comp3 = mgr.obj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp comp3 = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (comp3 != null)
             {
                 comp3.enabled = false;
             }
 
-            SampleBuildingCountDownComp comp4 = mgr.obj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp comp4 = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
             if (comp4 != null)
             {
                 // The countdown is disabled here even though this state never enabled it.
@@ -138,7 +138,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             BuildingListFrame m_BuildingListFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BuildingList) as BuildingListFrame;
             // The building list is closed so it does not stay open on top of the selection menu.
-            if (m_BuildingListFrame.IsFrameActive)
+            if (m_BuildingListFrame.IsActived)
             {
                 App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BuildingList, false);
             }
@@ -147,7 +147,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             BuildingMenuSelectFrame buildingMenu = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BuildingMenuSelect) as BuildingMenuSelectFrame;
             // A task status outside the four known ones leaves the menu without a task-specific
             // layout.
-            switch (m_BuildingData.m_CurrentTask.status)
+            switch (m_BuildingData.erl.status)
             {
                 case (int)BuildingTaskType.normal: buildingMenu.ShowNormalSelect();
                     break;
@@ -167,13 +167,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         public void ToTranslateOperation()
         {
             BuildingState bs = App.Instance.GameStateMgr.CurrentState as BuildingState;
-            bs.buildingMode = BuildingState.BuildingMode.translate;
+            bs.mode = BuildingState.BuildingMode.translate;
             bs.StoreAllBuildingPos();
             bs.ShowAllBuildingsGrounds();
 
-            TranslateBuildingOperation operation = new TranslateBuildingOperation(mgr.obj);
+            TranslateBuildingOperation operation = new TranslateBuildingOperation(stateMgr.logicObj);
             App.Instance.LogicSceneMgr.SetOpMgr(operation);
-            mgr.obj.stateMachine.ChangeToState(LogicObjStateID.BuildingTransforming);
+            stateMgr.logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingTransforming);
         }
     }
 }

@@ -21,25 +21,25 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         public override void Enter()
         {
             Logger.Log("building to bag state");
-            MeshRenderer[] renderers = mgr.obj.BodyTransform.GetComponentsInChildren<MeshRenderer>();
+            MeshRenderer[] renderers = stateMgr.logicObj.DisplayObject.GetComponentsInChildren<MeshRenderer>();
             foreach (MeshRenderer r in renderers)
             {
                 r.enabled = false;
             }
 
-            SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             // Connection visuals are turned off only for these two building types.
-            if (sampleBuildingData.type == 10100001 || sampleBuildingData.type == 10100002)
+            if (sampleBuildingData.id == 10100001 || sampleBuildingData.id == 10100002)
             {
-                ConnectionComp connectionComp = mgr.obj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
+                ConnectionComp connectionComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
                 connectionComp.enabled = false;
             }
 
             // Removing the dynamic block frees the tiles so other buildings can be placed there
             // while this one is stored.
-            App.Instance.LogicSceneMgr.RemoveLogicObj(mgr.obj.DynBlock);
+            App.Instance.LogicSceneMgr.RemoveLogicObj(stateMgr.logicObj.UnitID);
 
-            BuildingAStar buildingAStar = mgr.obj.GetComp((int)LogicObjCompID.BuildingAStar) as BuildingAStar;
+            BuildingAStar buildingAStar = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingAStar) as BuildingAStar;
             if (buildingAStar != null)
             {
                 buildingAStar.enabled = false;
@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Exit()
         {
-            MeshRenderer[] renderers = mgr.obj.BodyTransform.GetComponentsInChildren<MeshRenderer>();
+            MeshRenderer[] renderers = stateMgr.logicObj.DisplayObject.GetComponentsInChildren<MeshRenderer>();
             foreach (MeshRenderer r in renderers)
             {
                 r.enabled = true;
@@ -56,21 +56,21 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             // It is added back before a free position is searched for, so the map knows about the
             // object again.
-            App.Instance.LogicSceneMgr.AddLogicObj(mgr.obj);
+            App.Instance.LogicSceneMgr.AddLogicObj(stateMgr.logicObj);
 
-            SampleBuildingDataComp sampleBuildingData = mgr.obj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-            if (sampleBuildingData.m_CurrentTask.type == 10100001 || sampleBuildingData.m_CurrentTask.type == 10100002)
+            SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            if (sampleBuildingData.erl.type == 10100001 || sampleBuildingData.erl.type == 10100002)
             {
-                ConnectionComp connectionComp = mgr.obj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
+                ConnectionComp connectionComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
                 connectionComp.enabled = true;
             }
 
             // The building is placed at a free spot rather than at its old position, which may
             // since have been taken.
-            Vector3 vPos = App.Instance.LogicSceneMgr.FindFreeBuildingPos(mgr.obj);
-            mgr.obj.BodyTransform.transform.position = vPos;
+            Vector3 vPos = App.Instance.LogicSceneMgr.FindFreeBuildingPos(stateMgr.logicObj);
+            stateMgr.logicObj.DisplayObject.transform.position = vPos;
 
-            BuildingAStar buildingAStar = mgr.obj.GetComp((int)LogicObjCompID.BuildingAStar) as BuildingAStar;
+            BuildingAStar buildingAStar = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingAStar) as BuildingAStar;
             if (buildingAStar != null)
             {
                 buildingAStar.enabled = true;

@@ -7,6 +7,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
     {
         public com.zenmera.highlordserver.proto.view.PBViewBuilding building;
 
+        // Building type id and level, set when the object is created, before the view arrives
+        public int BuildingID;
+        public int Level;
+
         public int helpedNum;
         public int currentHelpTimes;
     }

@@ -33,12 +33,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
 
             // The owner is looked up again on every entry, so the marker follows the building's
             // current position.
-            Vector3 pos = belongToMgr.GetOwner().transform.position;
+            Vector3 pos = stateMgr.logicObj.transform.position;
 
             HelpSpeedUpFrame ui = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.HelpSpeedUp) as HelpSpeedUpFrame;
 
             // The frame is told which building to speed up before the marker becomes visible.
-            ui.building = belongToMgr.GetOwner() as LogicBuilding;
+            ui.obj = stateMgr.logicObj;
             prefab.transform.position = pos;
             // Facing along the camera's forward keeps the marker flat to the view, like a
             // billboard set once on entry.

@@ -41,14 +41,14 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
                 Logger.Log("ERROR: Null mail item in mail compose frame wrapper.");
                 return;
             }            
-            HttpMailSender.SendMailSendingRequest(originMail.SenderID, TitleLabel.text, ContentLabel.text,
+            HttpMailSender.SendMailSendingRequest(originMail.SenderId, TitleLabel.text, ContentLabel.text,
                 (PBBaseMessage msg) =>
                 {
                     // Runs on any reply from the sender, with no check of the message, and assumes
                     // a non-null callback.
                     onSuccessCB();
                 });
-            Logger.Log("Send button pressed with receiver ID: " + originMail.SenderID);
+            Logger.Log("Send button pressed with receiver ID: " + originMail.SenderId);
         }
     }
 }

@@ -24,9 +24,9 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
         public void SetData(LittleEmpire2.GameLogic.Storage.Data.Mail.v0.MailItem mailItem)
         {
             Logger.Log("PlayerMailContentFrameWrapper.SetData(...) invoked.");
-            TitleLabel.text = mailItem.title;
-            SenderLabel.text = mailItem.sender;
-            ContentLabel.text = mailItem.content;
+            TitleLabel.text = mailItem.Title;
+            SenderLabel.text = mailItem.SenderName;
+            ContentLabel.text = mailItem.Content;
         }
     }
 }

@@ -23,9 +23,9 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
 		void SetSettingInfo()
 		{
             DataSysUser settingdata = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-			bool isMusicOn = settingdata.isMusicOn;
-			bool isEffectOn = settingdata.isEffectOn;
-			bool recvPush = settingdata.recvPush;
+			bool isMusicOn = settingdata.musicOn;
+			bool isEffectOn = settingdata.soundOn;
+			bool recvPush = settingdata.notifyOn;
 			if(isMusicOn)
 			{
 				MusicOpen.spriteName = "icon_ok";
@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
 				SendClose.spriteName = "icon_ok";
 			}
 			// Needs accountInfo.userInfo to be set, or this line throws.
-			Mail.text = settingdata.accountInfo.userInfo.email;
+			Mail.text = settingdata.user.userInfo.email;
 		}
         void Update()
 		{

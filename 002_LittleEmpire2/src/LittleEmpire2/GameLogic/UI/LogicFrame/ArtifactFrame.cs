@@ -20,6 +20,12 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
 		public bool RichMode;
 
+		public bool FromTask;
+
+		public bool FromBuildingMenu;
+
+		public bool FromBattleReport;
+
 		public ArtifactFrame(int frameId) : base(frameId)
 		{
 			this.isLogicFrame = true;

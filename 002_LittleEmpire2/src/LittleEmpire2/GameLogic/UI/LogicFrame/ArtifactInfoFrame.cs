@@ -23,6 +23,8 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
 		public bool PreviewMode;
 
+		public bool needRefresh;
+
 		public ArtifactInfoFrame(int frameId) : base(frameId)
 		{
 			this.isLogicFrame = true;
@@ -45,7 +47,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 			}
 			// When the current tutorial step targets the confirm button, opening this frame moves
 			// the tutorial on.
-			if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.guideData.uiPath == "ConfirmButton")
+			if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "ConfirmButton")
 			{
 				App.Instance.NewbieGuideMgr.NextStep();
 			}

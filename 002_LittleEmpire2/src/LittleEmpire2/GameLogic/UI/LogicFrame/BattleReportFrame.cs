@@ -14,6 +14,10 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
     {
         public ReportItem ri;
         /// <summary>
+        /// True when the report was opened from the favourites folder.
+        /// </summary>
+        public bool fromFavorites;
+        /// <summary>
         /// Set by outside code. This frame never reads it.
         /// </summary>
         public bool bHaveBattleReportDetailInfo = false;

@@ -43,7 +43,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             // With no origin mail, or a mailId of -1, the click does nothing.
             if (this.originMail != null)
             {
-                if (this.originMail.mailId != -1)
+                if (this.originMail.Id != -1)
                 {
                     // The screen closes only through the success callback, so a failed send leaves
                     // it open.

@@ -99,13 +99,13 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             {
                 Logger.Log("Mail removal confirmed.");
                 HttpMailSender.SendMailDeleteRequest(
-                    new List<long> { curMailItem.id },
+                    new List<long> { curMailItem.Id },
                     (PBBaseMessage msg) =>
                     {
                         if (msg != null)
                         {
-                            Logger.Log("Mail #" + curMailItem.id + " remove response callback invoked.");
-                            MailController.instance.TriggerChangeEvent();
+                            Logger.Log("Mail #" + curMailItem.Id + " remove response callback invoked.");
+                            MailController.Instance.TriggerChangeEvent();
                         }
                         // Frame 23 closes whether or not the response is null, so it closes even
                         // when the delete fails.
@@ -167,14 +167,14 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             if (result)
             {
                 HttpMailSender.SendSetFavoriteRequest(
-                    new List<long> { curMailItem.id },
+                    new List<long> { curMailItem.Id },
                     !curMailItem.IsFavorite,
                     (PBBaseMessage msg) =>
                     {
                         if (msg != null)
                         {
-                            Logger.Log("Mail #" + curMailItem.id + " set favorite response callback invoked.");
-                            MailController.instance.TriggerChangeEvent();
+                            Logger.Log("Mail #" + curMailItem.Id + " set favorite response callback invoked.");
+                            MailController.Instance.TriggerChangeEvent();
                         }
                         return;
                     });
@@ -194,7 +194,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             App.Instance.GUIFrameMgr.Active(24);
             var dialogFrame = (MailComposeFrame)App.Instance.GUIFrameMgr.GetFrame(24);
             Logger.Log("Setting Mail Item: " + curMailItem.SenderName);
-            dialogFrame.replyItem = curMailItem;
+            dialogFrame.originMail = curMailItem;
         }
     }
 }

@@ -85,17 +85,17 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             if (confirm)
             {
                 Logger.Log("Mail removal confirmed.");
-                var list = new List<long>(); list.Add(mailItem.MailId);
+                var list = new List<long>(); list.Add(mailItem.Id);
 
                 // A favourited mail, or one opened from the favourites list, is removed by
                 // clearing its favourite flag rather than by a delete request.
-                if (mailItem.Favorite || fromFavorites)
+                if (mailItem.IsFavorite || fromFavorites)
                 {
                     HttpMailSender.SendSetFavoriteRequest(list, false, pbBaseMessage =>
                     {
                         if (pbBaseMessage != null)
                         {
-                            Logger.Log("Mail #" + mailItem.MailId + " remove response callback invoked.");
+                            Logger.Log("Mail #" + mailItem.Id + " remove response callback invoked.");
                             MailController.Instance.TriggerChangeEvent();
                         }
                         // The frame is closed even when the response is null, so a failed request
@@ -109,7 +109,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                     {
                         if (pbBaseMessage != null)
                         {
-                            Logger.Log("Mail #" + mailItem.MailId + " remove response callback invoked.");
+                            Logger.Log("Mail #" + mailItem.Id + " remove response callback invoked.");
                             MailController.Instance.TriggerChangeEvent();
                         }
                         App.Instance.GUIFrameMgr.DeActive(22, false);
@@ -131,7 +131,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         private void OnUIFavoriteBtn(GUIMsg guiMsg)
         {
             // OnSMUIFavoriteBtn
-            if (!mailItem.IsFavorited)
+            if (!mailItem.IsFavorite)
                 OnConfirmFavorite(true);
         }
 
@@ -143,13 +143,13 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                 // The flag sent is the inverse of the current state; coming from OnUIFavoriteBtn
                 // it is always true.
                 HttpMailSender.SendSetFavoriteRequest(
-                    new List<long>() {mailItem.MailId},
-                    !mailItem.IsFavorited,
+                    new List<long>() {mailItem.Id},
+                    !mailItem.IsFavorite,
                     pbBaseMessage =>
                     {
                         if (pbBaseMessage != null)
                         {
-                            Logger.Log("Mail #" + mailItem.MailId + " set favorite response callback invoked.");
+                            Logger.Log("Mail #" + mailItem.Id + " set favorite response callback invoked.");
                             MailController.Instance.TriggerChangeEvent();
                             UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("text_870"));
                             CallWapperFunction("RefreshUI", null);
@@ -169,9 +169,9 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         private void OnUIGetAttachmentBtn(GUIMsg guiMsg)
         {
             // Without an attachment the player gets a toast and no request is sent.
-            if (mailItem.Attachment)
+            if (mailItem.HasAttachment)
             {
-                HttpMailSender.SendGetPropertyRequest(mailItem.MailId, pbBaseMessage =>
+                HttpMailSender.SendGetPropertyRequest(mailItem.Id, pbBaseMessage =>
                 {
                     if (pbBaseMessage != null)
                     {
@@ -183,7 +183,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                         ReceiveRewardFrame receiveRewardFrame = (ReceiveRewardFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ReceiveReward);
                         // Rewards are built from the local mailItem attachments, not from the
                         // server response.
-                        receiveRewardFrame.Rewards = mailItem.Attachments.Select(item => item.ToViewReward()).ToList();
+                        receiveRewardFrame.m_rewards = mailItem.Attachments.Select(item => item.ToViewReward()).ToList();
                         App.Instance.GUIFrameMgr.Active(GUIFrameID.ReceiveReward);
                     }
                 });

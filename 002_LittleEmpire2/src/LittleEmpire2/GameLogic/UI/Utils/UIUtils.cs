@@ -18,6 +18,11 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         public static UIAtlas ArtifactAtlas;
 
         /// <summary>
+        /// Cyan tint of an empty, unlocked slot.
+        /// </summary>
+        public static readonly Color CavanShine = Color.cyan;
+
+        /// <summary>
         /// Only the first call has an effect, since HeroAtlas is the guard. Later calls are ignored
         /// even when they pass different atlases.
         /// </summary>
@@ -193,8 +198,8 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 gid = equipFragment.equipGid;
             }
             PBViewEquip equip = CreatePBViewEquipByGid(gid);
-            EquipInformationFrame.EquipInfoFrameShowType = EquipInformationFrame.InformationFrameShowType1;
-            EquipInformationFrame.PBViewEquip = equip;
+            EquipInformationFrame.FromWhere = EquipInformationFrame.EquipWear;
+            EquipInformationFrame.viewEquip = equip;
             EquipInformationFrame frame = App.Instance.GUIFrameMgr.GetFrame(206) as EquipInformationFrame;
             App.Instance.GUIFrameMgr.Active(206);	
         }
@@ -209,14 +214,14 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             if (DataSysUser.IsSoul(gid))
             {
                 PBViewHero pbHero = CreatePBViewHeroBySoulGid(gid);
-                HeroInformationFrame.pbHero = pbHero;
-                HeroInformationFrame.HeroInfoFrameShowType = 0;
+                HeroInformationFrame.curSelectHero = pbHero;
+                HeroInformationFrame.curSelectTab = 0;
             }
             else if (GlobalTypeExtension.IsHero((GlobalType)gid))
             {
                 PBViewHero pbHero = CreatePBViewHeroByHeroGid(gid);
-                HeroInformationFrame.pbHero = pbHero;
-                HeroInformationFrame.HeroInfoFrameShowType = 0;
+                HeroInformationFrame.curSelectHero = pbHero;
+                HeroInformationFrame.curSelectTab = 0;
             }
             else if (GlobalTypeExtension.IsArtifact((GlobalType)gid))
             {
@@ -226,8 +231,8 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 // redraw with this artifact.
                 App.Instance.GUIFrameMgr.Active(46);
                 ArtifactInfoFrame frame = App.Instance.GUIFrameMgr.GetFrame(46) as ArtifactInfoFrame;
-                frame.frameViewArtifact = artifact;
-                frame.isInteraction = false;
+                frame.Artifact = artifact;
+                frame.RichMode = false;
                 frame.needRefresh = true;
             }
             else if (DataSysUser.IsEquip(gid) || GlobalTypeExtension.IsEquipFragment((GlobalType)gid))
@@ -236,7 +241,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
             else if(GlobalTypeExtension.IsGem((GlobalType)gid) || GlobalTypeExtension.IsItem((GlobalType)gid) || GlobalTypeExtension.IsArtifactFragment((GlobalType)gid))
             {
-                ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(gid);
+                ItemInteractionUIFrame.ItemInteractionUIFrameInstance.ShowItemInteractionUIFrame(gid);
             }
             Logger.Log("\t\tItemGid = " + gid);
         }

@@ -4,7 +4,7 @@ namespace com.zenmera.highlordserver.proto.config
   public class PBDailyTaskConf : global::ProtoBuf.IExtensible
   {
     [global::ProtoBuf.ProtoMember(1, Name=@"condition")]
-    public global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.config.PBCondition> condition { get; } = new global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.config.PBCondition>();
+    public com.zenmera.highlordserver.proto.config.PBTaskConditionConf condition { get; set; }
     [global::ProtoBuf.ProtoMember(2, Name=@"gid")]
     public int gid { get; set; }
     [global::ProtoBuf.ProtoMember(3, Name=@"nameId")]

@@ -41,6 +41,8 @@ namespace com.zenmera.highlordserver.proto.config
     public int type { get; set; }
     [global::ProtoBuf.ProtoMember(19, Name=@"useLevel")]
     public int useLevel { get; set; }
+    [global::ProtoBuf.ProtoMember(20, Name=@"showId")]
+    public int showId { get; set; }
     [global::ProtoBuf.ProtoContract(Name=@"PBConfItemType")]
     public enum PBConfItemType
     {

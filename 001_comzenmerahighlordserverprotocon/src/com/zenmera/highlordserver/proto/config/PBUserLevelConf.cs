@@ -37,6 +37,8 @@ namespace com.zenmera.highlordserver.proto.config
     public int battleLeftDownY { get; set; }
     [global::ProtoBuf.ProtoMember(17, Name=@"battleLeftDownX")]
     public int battleLeftDownX { get; set; }
+    [global::ProtoBuf.ProtoMember(18, Name=@"xp")]
+    public int xp { get; set; }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
     { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -24,7 +24,7 @@ namespace com.zenmera.highlordserver.proto.rpc
     public class PBResponse : global::ProtoBuf.IExtensible
     {
       [global::ProtoBuf.ProtoMember(1, Name=@"alliance")]
-      public com.zenmera.highlordserver.proto.view.PBViewAlliance alliance { get; set; }
+      public com.zenmera.highlordserver.proto.view.PBViewAllianceSimple alliance { get; set; }
       private global::ProtoBuf.IExtension extensionObject;
       global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

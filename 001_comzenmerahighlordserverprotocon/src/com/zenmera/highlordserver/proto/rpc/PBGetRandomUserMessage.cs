@@ -22,7 +22,7 @@ namespace com.zenmera.highlordserver.proto.rpc
     public class PBResponse : global::ProtoBuf.IExtensible
     {
       [global::ProtoBuf.ProtoMember(1, Name=@"users")]
-      public global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewUser> users { get; } = new global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewUser>();
+      public global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewUserSimple> users { get; } = new global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewUserSimple>();
       private global::ProtoBuf.IExtension extensionObject;
       global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

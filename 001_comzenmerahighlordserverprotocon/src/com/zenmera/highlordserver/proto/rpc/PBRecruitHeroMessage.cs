@@ -29,7 +29,7 @@ namespace com.zenmera.highlordserver.proto.rpc
     public class PBResponse : global::ProtoBuf.IExtensible
     {
       [global::ProtoBuf.ProtoMember(1, Name=@"rewards")]
-      public global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewReward> rewards { get; } = new global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewReward>();
+      public global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewUserReward> rewards { get; } = new global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewUserReward>();
       private global::ProtoBuf.IExtension extensionObject;
       global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

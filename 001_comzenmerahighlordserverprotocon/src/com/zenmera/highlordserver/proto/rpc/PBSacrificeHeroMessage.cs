@@ -14,6 +14,11 @@ namespace com.zenmera.highlordserver.proto.rpc
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBRequest")]
     public class PBRequest : global::ProtoBuf.IExtensible
     {
+      [global::ProtoBuf.ProtoMember(1, Name=@"heroIds")]
+      public global::System.Collections.Generic.List<long> heroIds { get; } = new global::System.Collections.Generic.List<long>();
+      [global::ProtoBuf.ProtoMember(2, Name=@"souls")]
+      public global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewSoulFragment> souls { get; } = new global::System.Collections.Generic.List<com.zenmera.highlordserver.proto.view.PBViewSoulFragment>();
+
       private global::ProtoBuf.IExtension extensionObject;
       global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -9,6 +9,8 @@ namespace com.zenmera.highlordserver.proto.view
     public com.zenmera.highlordserver.proto.view.PBViewUserHerosSimple heros { get; set; }
     [global::ProtoBuf.ProtoMember(3, Name=@"userSimple")]
     public com.zenmera.highlordserver.proto.view.PBViewUserSimple userSimple { get; set; }
+    [global::ProtoBuf.ProtoMember(4, Name=@"pvpRank")]
+    public com.zenmera.highlordserver.proto.view.PBViewPVPRankItem pvpRank { get; set; }
     [global::ProtoBuf.ProtoContract(Name=@"PBGrabProb")]
     public enum PBGrabProb
     {

@@ -9,6 +9,8 @@ namespace com.zenmera.highlordserver.proto.view
     public int serverId { get; set; }
     [global::ProtoBuf.ProtoMember(3, Name=@"url")]
     public string url { get; set; }
+    [global::ProtoBuf.ProtoMember(4, Name=@"status")]
+    public int status { get; set; }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
     { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -11,6 +11,8 @@ namespace com.zenmera.highlordserver.proto.view
     public int level { get; set; }
     [global::ProtoBuf.ProtoMember(4, Name=@"type")]
     public int type { get; set; }
+    [global::ProtoBuf.ProtoMember(5, Name=@"fromHero")]
+    public bool fromHero { get; set; }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
     { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -123,6 +123,8 @@ namespace com.zenmera.highlordserver.proto.view
     public bool vipSpecified { get { return _vip != null; } set { if (value == (_vip == null)) _vip = value ? this.vip : (bool?)null; } }
     private bool ShouldSerializevip() { return vipSpecified; }
     private void Resetvip() { vipSpecified = false; }
+    [global::ProtoBuf.ProtoMember(21, Name=@"vipLevel")]
+    public int vipLevel { get; set; }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
     { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -17,9 +17,9 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Avatar
 		
         void Update()
         {
-			logicObj.stateMgr.ChangeToState(state);
+			Owner.StateMgr.ChangeToState(state);
 			
-			logicObj.RemoveComp(index);
+			Owner.RemoveComp(CompID);
         }
     }
 }

@@ -74,7 +74,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             {
                 if (null == mConnectionComp)
                 {
-                    mConnectionComp = m_logicObj.GetComp(LogicObjCompID.RoadConnection) as ConnectionComp;
+                    mConnectionComp = Owner.GetComp(LogicObjCompID.RoadConnection) as ConnectionComp;
                     if (null != mConnectionComp)
                     {
                         // Any link change to a neighbouring wall resizes this obstacle.
@@ -85,8 +85,8 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
                 GameObject colliderObj = new GameObject("Building"+mPbBuildingConf.gId);
                 mCollider = colliderObj.AddComponent<BoxCollider>();
                 // This is the layer the grid treats as an obstacle.
-                colliderObj.layer = NormalCamAI.TerrainLayer;
-                colliderObj.transform.parent = m_logicObj.gameObj.transform;
+                colliderObj.layer = NormalCamAI.CollisionLayer;
+                colliderObj.transform.parent = Owner.DisplayObject.transform;
                 colliderObj.transform.localPosition = Vector3.zero;
                 // If a refresh is already pending, Update sizes the box and pushes it to the graph
                 // instead.

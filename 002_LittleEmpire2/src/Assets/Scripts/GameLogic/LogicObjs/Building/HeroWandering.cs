@@ -46,7 +46,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             App.Instance.EventMgr.RegisterHandler("ArriveHome", BackHome);
 
             var firstBuilding = App.Instance.LogicSceneMgr.GetFirstBuildingByType(10000014);
-            curBuildingId = firstBuilding.uniqueID;
+            curBuildingId = firstBuilding.DataID;
 
             heroIDs.Clear();
 
@@ -61,7 +61,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             wanderIDs.Clear();
 
             DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-            int cityLevel = user.userInfo.cityLevel;
+            int cityLevel = user.user.cityLevel;
             
             // Integer division sets the cap: city level 1 allows 1 hero, level 4 allows 3, level 5
             // allows 3.
@@ -103,7 +103,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         private void BackHome(LittleEmpire2.GameLogic.GameEvent.Event ev)
         {
             ArriveHomeEvent evt = ev as ArriveHomeEvent;
-            wanderIDs.Remove(evt.id);
+            wanderIDs.Remove(evt.ObjType);
             WaitNext();
         }
     }

@@ -47,10 +47,10 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         {
             SoldierGoEvent e = (SoldierGoEvent)evt;
             // When triggerHarvested is false the parked soldiers are discarded, not released.
-            if (e.triggerHarvested)
+            if (e.Flag)
             {
                 List<HarvestSoldierEvent> evs;
-                batchingSoldiers.TryGetValue(e.harvestBuildingId, out evs);
+                batchingSoldiers.TryGetValue(e.ObjId, out evs);
                 if (evs != null)
                 {
                     foreach (HarvestSoldierEvent ev in evs)
@@ -61,7 +61,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
                 }
             }
 
-            batchingSoldiers.Remove(e.harvestBuildingId);
+            batchingSoldiers.Remove(e.ObjId);
         }
 
         void HarvestSoldier(LittleEmpire2.GameLogic.GameEvent.Event evt)
@@ -70,13 +70,13 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             // Built-building harvests are parked instead of released at once.
             if (e.isBuilt)
             {
-                if (batchingSoldiers.ContainsKey(e.goHomeBuildingId))
+                if (batchingSoldiers.ContainsKey(e.ObjId))
                 {
-                    batchingSoldiers[e.goHomeBuildingId].Add(e);
+                    batchingSoldiers[e.ObjId].Add(e);
                 }
                 else
                 {
-                    batchingSoldiers[e.goHomeBuildingId] = new List<HarvestSoldierEvent>(){e};
+                    batchingSoldiers[e.ObjId] = new List<HarvestSoldierEvent>(){e};
                 }
 
 
@@ -88,9 +88,9 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         void Batch(HarvestSoldierEvent e)
         {
-            int heroId = e.heroId;
-            int count = e.count;
-            long buildingId = e.goHomeBuildingId;
+            int heroId = e.SoldierType;
+            int count = e.Count;
+            long buildingId = e.ObjId;
 
             int type;
             if (DataSysUser.IsHero(heroId))

@@ -36,7 +36,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
         {
             _warrior = warrior;
             // 查找技能列表中第一个巨技能
-            foreach (var spell in warrior.spellList)
+            foreach (var spell in warrior.Spells)
             {
                 // _bigSpell is reassigned on each pass, so it stays null if no spell in the list
                 // is a BigSpell.
@@ -83,7 +83,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
 
                 UnityEngine.Object hintObj = Resources.Load("PreSpell");
                 _hintObj = (GameObject)Instantiate(hintObj);
-                _hintObj.transform.parent = this.cachedGameObject.transform;
+                _hintObj.transform.parent = this.gameObject.transform;
                 _hintObj.transform.localPosition = Vector3.zero;
                 // The hint starts hidden even though the new object was never activated; _isActive
                 // is still false here.
@@ -110,7 +110,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
         private void Update()
         {
             // The warrior is disabled or has no big spell, so nothing is shown or timed.
-            if (!_warrior.enabled || _bigSpell == null)
+            if (!_warrior.IsAlive || _bigSpell == null)
             {
                 return;
             }
@@ -125,7 +125,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
             }
             else // cd剩余0.5到2秒之间且技能可用时进入提示
             {
-                float cd = _bigSpell.CDLeft;
+                float cd = _bigSpell.ExtRemainingTime;
                 // The hint time is the remaining cooldown, for example 1.2 seconds left shows the
                 // hint for 1.2 seconds.
                 if (cd < 2 && cd > 0.5f && _bigSpell.IsReady)

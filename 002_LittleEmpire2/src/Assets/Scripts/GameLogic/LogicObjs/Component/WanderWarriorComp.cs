@@ -23,7 +23,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
         private void Update()
         {
             // The one-shot action has finished, so the paused state continues.
-            if (_isPlaying && !_animationComp.isPlaying)
+            if (_isPlaying && !_animationComp.isPlay)
             {
                 ResumeState();
             }
@@ -32,10 +32,10 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
     protected override void OnResLoaded(GameObject go)
     {
         base.OnResLoaded(go);
-        EffectComp effectComp = logicObj.AddComp<EffectComp>(203, null, true);
+        EffectComp effectComp = Owner.AddComp<EffectComp>(203, null, true);
         // The animation component is initialised with the effect component added just above, so
         // the effect must be added first.
-        _animationComp = logicObj.AddComp<AnimationComp>(204, (AnimationComp animationComp) =>
+        _animationComp = Owner.AddComp<AnimationComp>(204, (AnimationComp animationComp) =>
         {
             animationComp.Initiate(effectComp, 1f);
         }, true);
@@ -63,7 +63,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
         {
             // Only idle and follow-building states can be paused; in any other state nothing is
             // played.
-            LogicObjState curState = logicObj.stateMachine.curState;
+            LogicObjState curState = Owner.StateMgr.CurState;
             if (curState is AvatarIdleState)
             {
                 ((AvatarIdleState)curState).Pause();
@@ -111,7 +111,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
             // Uses the config at level 0 and launches the first slot whose spell IsPing, aimed 10
             // units straight ahead of the warrior.
             WarriorConfig warriorConfig = ConfigsManager.Instance.GetWarriorConfig(warriorId, (ushort) 0);
-            int[] ints = warriorConfig.SpellSlots;
+            int[] ints = warriorConfig.skillDatas;
             if (ints != null)
             {
                 int length = ints.Length;
@@ -122,7 +122,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
                         int spellId = ints[i];
                         if (ConfigsManager.Instance.GetSpellConfig(spellId, 0).IsPing)
                         {
-                            _animationComp.LaunchSkill(0, spellId, 0, logicObj.monobj.transform.forward * 10 + logicObj.monobj.transform.position);
+                            _animationComp.LaunchSkill(0, spellId, 0, Owner.DisplayObject.transform.forward * 10 + Owner.DisplayObject.transform.position);
                             return true;
                         }
                     }
@@ -136,7 +136,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
 
         private void ResumeState()
         {
-            LogicObjState curState = logicObj.stateMachine.curState;
+            LogicObjState curState = Owner.StateMgr.CurState;
             if (curState is AvatarIdleState)
             {
                 ((AvatarIdleState)curState).Resume();

@@ -154,13 +154,13 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
             // Without the artifact frame, no hero is blocked and all equipped artifacts pass the
             // block filter.
             if (artifactFrame != null) {
-                blockEquip = artifactFrame._isBlockedEquipArtifact;
-                blockWornID = artifactFrame._blockArtifactHeroID;
+                blockEquip = artifactFrame.SelectMode;
+                blockWornID = artifactFrame.TargetHeroID;
                 Logger.Log("Block equip worn ID: " +blockWornID);
             }
 
             DataSysUser bagUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
-            _rawData = bagUser.britishIsles.artifacts;
+            _rawData = bagUser.user.artifacts;
 
             var listData = _rawData.Where(
                 a =>
@@ -168,7 +168,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
                     a.GetConfQuality() <= QualityHighBound &&
                     (!HideEquipped || a.heroId == 0) &&
                     (!blockEquip || a.heroId == 0 || a.heroId != blockWornID) &&
-                    (selectionContainer == null || !selectionContainer.SelectedIDs.Contains(a.id))
+                    (selectionContainer == null || !selectionContainer.BlockIDs.Contains(a.id))
                 ).ToList();
             if (SortMode == SortModeEnum.Default)
                 listData.Sort(DefaultComparator);
@@ -185,7 +185,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
                         _dataSource.Add(
                             ArtifactListItem.ArtifactListItemData.Make(
                                 a,
-                                selectionContainer != null && selectionContainer.SelectionSet.Contains(a.id))));
+                                selectionContainer != null && selectionContainer.SelectedAttributeIDs.Contains(a.id))));
             }
             else
             {
@@ -203,7 +203,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
                         {
                             itemData[j] = ArtifactListItem.ArtifactListItemData.Make(
                                 listData[indexInList],
-                                selectionContainer != null && selectionContainer.SelectionSet.Contains(listData[indexInList].id));
+                                selectionContainer != null && selectionContainer.SelectedAttributeIDs.Contains(listData[indexInList].id));
                         }
                         else
                         {

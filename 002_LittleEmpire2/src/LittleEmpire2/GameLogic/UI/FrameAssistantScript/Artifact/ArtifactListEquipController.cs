@@ -127,14 +127,14 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
         public void RefreshData()
         {
             DataSysUser bagUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
-            _rawData = bagUser.britishIsles.equips;
+            _rawData = bagUser.user.equips;
             
             var listData = _rawData.Where(
                 a =>
                     a.GetConfQuality() >= QualityLowBound &&
                     a.GetConfQuality() <= QualityHighBound &&
                     (!HideEquipped || a.heroId == 0) &&
-                    (selectionContainer == null || !selectionContainer.SelectedIDs.Contains(a.id))
+                    (selectionContainer == null || !selectionContainer.BlockIDs.Contains(a.id))
                 ).ToList();
             if (SortMode == SortModeEnum.Default)
                 listData.Sort(DefaultComparator);
@@ -148,7 +148,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
                         _dataSource.Add(
                             ArtifactListEquipItem.ArtifactListEquipItemData.Make(
                                 a,
-                                selectionContainer != null && selectionContainer.SelectionSet.Contains(a.id),
+                                selectionContainer != null && selectionContainer.SelectedAttributeIDs.Contains(a.id),
                                 0)));
             }
             else
@@ -167,7 +167,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
                         {
                             itemData[j] = ArtifactListEquipItem.ArtifactListEquipItemData.Make(
                                 listData[indexInList],
-                                selectionContainer != null && selectionContainer.SelectionSet.Contains(listData[indexInList].id),
+                                selectionContainer != null && selectionContainer.SelectedAttributeIDs.Contains(listData[indexInList].id),
                                 0);
                         }
                         else

@@ -19,7 +19,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
             // The stored item type is cast straight to GlobalType, so it must hold a valid
             // GlobalType value.
             var myGlobalType = (GlobalType) item.Type;
-            Icon.SetIconType(myGlobalType, item.Id);
+            Icon.SetIconType(myGlobalType, item.Level);
             // The soul indicator is optional on the prefab.
             if (SoulIndicatorObj != null)
             {

@@ -11,15 +11,15 @@ using LittleEmpire2.GameLogic.Controller;
 namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 {
     /// <summary>
-    /// Lists battle reports, either read or unread depending on Mode, newest first, and rebuilds
-    /// whenever the mail data changes.
+    /// Lists battle reports, either attack or defence reports depending on Mode, newest first,
+    /// and rebuilds whenever the mail data changes.
     /// </summary>
     public class BattleReportController : MonoBehaviour
     {
         public GameObject ItemObject;
         public GameObject NoMailIndicator;
         public UIGrid ItemGrid;
-        public FilterMode Mode = FilterMode.Read;
+        public FilterMode Mode = FilterMode.AttackBattle;
 
         private void Awake()
         {
@@ -43,12 +43,12 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
         {
             switch (Mode)
             {
-                case FilterMode.Read:
-                    return MailController.Instance.ReadReports;
-                case FilterMode.Unread:
-                // Any mode other than Read falls back to the unread reports.
+                case FilterMode.AttackBattle:
+                    return MailController.Instance.AttackReportList;
+                case FilterMode.DefenceBattle:
+                // Any mode other than AttackBattle falls back to the defence reports.
                 default:
-                    return MailController.Instance.UnreadReports;
+                    return MailController.Instance.DefenseReportList;
             }
         }
 
@@ -64,8 +64,9 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
             int archivedCount = 0;
             foreach (var item in displayItems)
             {
-                // Archived reports are skipped but counted so the empty indicator ignores them.
-                if (item.IsArchived)
+                // Reports kept in the favourites are skipped but counted so the empty indicator
+                // ignores them.
+                if (item.IsFavorite)
                 {
                     archivedCount++;
                     continue;
@@ -117,8 +118,9 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 
         private void OnEnable()
         {
-            // Same rule as RefreshData: the list counts as empty when every report is archived.
-            NoMailIndicator.SetActive(GetReportItems().FindAll(item => !item.IsArchived).Count() == 0);
+            // Same rule as RefreshData: the list counts as empty when every report is in the
+            // favourites.
+            NoMailIndicator.SetActive(GetReportItems().FindAll(item => !item.IsFavorite).Count() == 0);
             if (gameObject.activeInHierarchy)
             {
                 StartCoroutine(ResetScrollPosition());

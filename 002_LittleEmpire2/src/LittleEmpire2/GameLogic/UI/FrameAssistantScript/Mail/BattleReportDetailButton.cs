@@ -21,41 +21,41 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
             {
                 Logger.Log("Battle report check button clicked: " + Item.Time);
                 PBBattleSummaryMessage summary = new PBBattleSummaryMessage();
-                summary.leftWarriorDead.AddRange(SysUtil.StringToIntList(Item.LeftWarriorDead));
-                summary.leftWin = Item.LeftWin;
-                summary.rightWarriorDead.AddRange(SysUtil.StringToIntList(Item.RightWarriorDead));
-                BattleResultFrame.Summary = summary;
-                // RewardData is shared static state, cleared so rewards from a previous report do
+                summary.leftWarriorDead.AddRange(SysUtil.StringToIntList(Item.attackWarriorDead));
+                summary.leftWin = Item.leftWin;
+                summary.rightWarriorDead.AddRange(SysUtil.StringToIntList(Item.defenseWarriorDead));
+                BattleResultFrame.battleReport = summary;
+                // decompRewards is shared static state, cleared so rewards from a previous report do
                 // not carry over.
-                BattleResultFrame.RewardData.Clear();
-                foreach (var reward in Item.Rewards)
+                BattleResultFrame.decompRewards.Clear();
+                foreach (var reward in Item.attackReports)
                 {
-                    // Each reward is stored flat as three entries: type, id, count. Two rewards
-                    // give six entries.
-                    BattleResultFrame.RewardData.Add(reward.Type);
-                    BattleResultFrame.RewardData.Add(reward.Id);
-                    BattleResultFrame.RewardData.Add(reward.Count);
+                    // Each reward is stored flat as three entries: type, count, level, as the
+                    // battle reply fills it. Two rewards give six entries.
+                    BattleResultFrame.decompRewards.Add(reward.itemId);
+                    BattleResultFrame.decompRewards.Add(reward.count);
+                    BattleResultFrame.decompRewards.Add(reward.level);
                 }
-                foreach (var item in Item.ExtraRewards)
+                foreach (var item in Item.defenseReports)
                 {
-                    BattleResultFrame.RewardData.Add(item.Type);
-                    BattleResultFrame.RewardData.Add(item.Id);
-                    BattleResultFrame.RewardData.Add(item.Count);
+                    BattleResultFrame.decompRewards.Add(item.itemId);
+                    BattleResultFrame.decompRewards.Add(item.count);
+                    BattleResultFrame.decompRewards.Add(item.level);
                 }
                 PlaybackData playbackData = new PlaybackData();
-                playbackData.configVersionId = Item.ConfigVersionId;
-                playbackData.leftArmyData.AddRange(SysUtil.StringToIntList(Item.LeftArmyData));
-                playbackData.manipulationsData.AddRange(SysUtil.StringToIntList(Item.ManipulationsData));
-                playbackData.mode = Item.Mode;
-                playbackData.randomSeed = Item.RandomSeed;
-                playbackData.rightArmyData.AddRange(SysUtil.StringToIntList(Item.RightArmyData));
-                playbackData.versionId = Item.VersionId;
+                playbackData.configVersionId = Item.configVersionId;
+                playbackData.leftArmyData.AddRange(SysUtil.StringToIntList(Item.leftArmyData));
+                playbackData.manipulationsData.AddRange(SysUtil.StringToIntList(Item.manipulations));
+                playbackData.mode = Item.mode;
+                playbackData.randomSeed = Item.randomSeed;
+                playbackData.rightArmyData.AddRange(SysUtil.StringToIntList(Item.rightArmyData));
+                playbackData.versionId = Item.versionId;
                 // Hero and drop results are cleared because the replay shows only the stored
                 // summary and rewards.
-                BattleResultFrame.HeroResults.Clear();
-                BattleResultFrame.DropResults.Clear();
-                BattleResultFrame.Playback = playbackData;
-                BattleResultFrame.IsReplay = true;
+                BattleResultFrame.heroLevelUp.Clear();
+                BattleResultFrame.decompCounts.Clear();
+                BattleResultFrame.playBackInfo = playbackData;
+                BattleResultFrame.uploadReplay = true;
                 // All static frame data must be set before frame 301 is activated.
                 App.Instance.GUIFrameMgr.Active(301);
             }

@@ -32,10 +32,10 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 
         private void RefreshData()
         {
-            LevelLabel.text = mReportItem.Level.ToString();
-            NameLabel.text = mReportItem.PlayerName;
-            AllianceLabel.text = mReportItem.AllianceName;
-            ResultIcon.spriteName = mReportItem.IsWin ? WinIcon : LossIcon;
+            LevelLabel.text = mReportItem.defenseUserLevel.ToString();
+            NameLabel.text = mReportItem.defenseUserName;
+            AllianceLabel.text = mReportItem.defenseAllianceNick;
+            ResultIcon.spriteName = mReportItem.isAttackingWin ? WinIcon : LossIcon;
             ResultIcon.MarkAsChanged();
             // Time is converted to local time and shown as short date followed by short time.
             DateTimeLabel.text = mReportItem.Time.ToLocalTime().ToShortDateString() + " " + mReportItem.Time.ToLocalTime().ToShortTimeString();

@@ -23,7 +23,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
             RefreshData();
             // The handler added here is removed in OnDestroy, so a destroyed list is never
             // refreshed by the controller.
-            MailController.GetInstance().Changed += OnMailChanged;
+            MailController.Instance.Changed += OnMailChanged;
         }
 
         void OnMailChanged(object sender, EventArgs e)
@@ -49,7 +49,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
             }
 
             items = null;
-            foreach (MailItem data in MailController.GetInstance().PlayerMails)
+            foreach (MailItem data in MailController.Instance.MailList)
             {
                 GameObject item = Instantiate(ItemObject) as GameObject;
                 item.SetActive(true);
@@ -105,7 +105,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 
         void OnDestroy()
         {
-            MailController.GetInstance().Changed -= OnMailChanged;
+            MailController.Instance.Changed -= OnMailChanged;
         }
     }
 }

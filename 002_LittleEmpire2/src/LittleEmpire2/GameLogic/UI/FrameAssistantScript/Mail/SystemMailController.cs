@@ -22,7 +22,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
         {
             // Subscribes in Awake rather than Start, so changes are caught even if Start has not
             // run yet.
-            MailController.GetInstance().Changed += OnMailChanged;
+            MailController.Instance.Changed += OnMailChanged;
         }
 
 		// Use this for initialization
@@ -33,7 +33,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 
         void OnDestroy()
         {
-            MailController.GetInstance().Changed -= OnMailChanged;
+            MailController.Instance.Changed -= OnMailChanged;
         }
 
         void OnMailChanged(object sender, EventArgs e)
@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
         void RefreshData()
         {
             MailListItem[] items = ItemGrid.GetComponentsInChildren<MailListItem>(true);
-            Logger.Log(items.Length + " old item(s) to remove, system mail list count: " + MailController.GetInstance().sysMails.Count);
+            Logger.Log(items.Length + " old item(s) to remove, system mail list count: " + MailController.Instance.MailList.Count);
             foreach (MailListItem item in items)
             {
                 if (item.gameObject != ItemObject)
@@ -57,17 +57,17 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 
             List<MailItem> mails = new List<MailItem>();
             // The list is copied so sorting does not reorder the controller's own list.
-            mails.AddRange(MailController.GetInstance().sysMails);
+            mails.AddRange(MailController.Instance.MailList);
 
             // Sort by mail ID, newest first.
             mails.Sort(delegate(MailItem a, MailItem b)
             {
                 // Descending order by ID, e.g. IDs 3, 7, 5 come out as 7, 5, 3.
-                if (a.MailID < b.MailID)
+                if (a.Id < b.Id)
                 {
                     return 1;
                 }
-                else if (a.MailID == b.MailID)
+                else if (a.Id == b.Id)
                 {
                     return 0;
                 }
@@ -142,7 +142,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
         {
             // Recomputes the empty state on its own, because RefreshData only sets it while the
             // object is active.
-            NoMailIndicator.SetActive(MailController.GetInstance().sysMails.FindAll(delegate(MailItem item) { return !item.IsFavorite; }).Count == 0);
+            NoMailIndicator.SetActive(MailController.Instance.MailList.FindAll(delegate(MailItem item) { return !item.IsFavorite; }).Count == 0);
             if (gameObject.activeInHierarchy)
             {
                 StartCoroutine(ResetScrollPosition());

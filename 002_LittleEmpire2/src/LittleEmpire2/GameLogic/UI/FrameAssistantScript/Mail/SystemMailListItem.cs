@@ -23,7 +23,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 
         MailItem m_Data;
 
-        public bool IsSystemMail { get { return m_Data.CategoryID == MailCategory.SystemMail; } }
+        public bool IsSystemMail { get { return m_Data.Category == MailCategory.SystemMail; } }
 
         void Start()
         {
@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 
             if (!IsSystemMail)
             {
-                string iconName = App.Instance.configMgr.GetAvatarIconName(data.FromAvatarID);
+                string iconName = App.Instance.configMgr.GetAvatarIconName(data.SenderIcon);
                 // If the avatar has no icon name, the read/unread sprite stays in place.
                 if (iconName != null)
                 {
@@ -51,10 +51,10 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
             }
 
             AttachmentIcon.gameObject.SetActive(data.HasAttachment);
-            FavoriteIcon.gameObject.SetActive(data.IsStared);
-            TitleLabel.text = data.Subject;
-            SenderLabel.text = data.FromName;
-            DateTimeLabel.text = data.DateTime.ToStandardDateTimeString();
+            FavoriteIcon.gameObject.SetActive(data.IsFavorite);
+            TitleLabel.text = data.Title;
+            SenderLabel.text = data.SenderName;
+            DateTimeLabel.text = data.SendTime.ToStandardDateTimeString();
             UISprite mySprite = GetComponent<UISprite>();
             // The row's background sprite also reflects the read state.
             mySprite.spriteName = data.IsRead ? "panel_Press" : "panel_selected";
@@ -69,7 +69,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
         void OnClick()
         {
             List<long> archives = new List<long>();
-            archives.Add(m_Data.MailID);
+            archives.Add(m_Data.Id);
 
             // The list is built every click, but the request goes out only for unread mail.
             if (!m_Data.IsRead)
@@ -77,7 +77,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
                 HttpMailSender.SendMarkAsReadRequest(archives,
                                 delegate(PBBaseMessage msg)
                                 {
-                                    MailController.GetInstance().TriggerChangeEvent();
+                                    MailController.Instance.TriggerChangeEvent();
                                 }
                             );
             }
@@ -90,14 +90,14 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
                 // MailListItem.
                 App.Instance.GUIFrameMgr.Active(22);
                 SysMailContentFrame frame = App.Instance.GUIFrameMgr.GetFrame(22) as SysMailContentFrame;
-                frame.dir = m_Data;
+                frame.mailItem = m_Data;
             }
             else
             {
                 Logger.Log("Initiating PlayerMailContentFrame.");
                 App.Instance.GUIFrameMgr.Active(23);
                 PlayerMailContentFrame frame = App.Instance.GUIFrameMgr.GetFrame(23) as PlayerMailContentFrame;
-                frame.mMail = m_Data;
+                frame.curMailItem = m_Data;
             }
         }
     }

@@ -28,6 +28,14 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
             set { playerMailList = value; }
         }
 
+        /// <summary>
+        /// The system mails not read yet.
+        /// </summary>
+        public List<MailItem> UnreadMailList
+        {
+            get { return systemMailList.FindAll(item => item.isUnread); }
+        }
+
         private List<ReportItem> defenseReportList;
         public List<ReportItem> DefenseReportList
         {

@@ -155,6 +155,11 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
             set { attachments = value; }
         }
 
+        public bool HasAttachment
+        {
+            get { return Attachments.Count > 0; }
+        }
+
         public bool IsRead
         {
             // Bit 0 of Flags marks the mail as read, e.g. flags 3 reads as read and flags 2 does

@@ -41,6 +41,7 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0 {
     private int _adventureMaxHP;
     private string _fightInfo;
     private int _uid;
+    private bool _isFriend;
     private string _goldCost;
     private System.Collections.Generic.List<ReportReward> _adventureWin;
     private System.Collections.Generic.List<ReportReward> _adventureMajorWin;
@@ -201,6 +202,14 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0 {
     public bool isAttackingWin {
       get { return _isAttackingWin; }
       set { _isAttackingWin = value;	}
+    }
+
+    /// <summary>
+    /// Whether the opponent is a friend; shown as a marker on the report row.
+    /// </summary>
+    public bool IsFriend {
+      get { return _isFriend; }
+      set { _isFriend = value; }
     }
 
     public System.DateTime sendTime {
