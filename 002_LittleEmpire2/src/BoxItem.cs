@@ -37,8 +37,8 @@ public class BoxItem : MonoBehaviour {
         }
         // The icon comes from the upgrade conf for the building's current level, and the name
         // comes from the building's base conf.
-        PBBuildingUpgradeConf Bconf = App.Instance.configMgr.GetBuildingUpgradeConf(comp.erl.type, comp.erl.level);
-        PBBuildingConf config = App.Instance.configMgr.GetBuildingConf(comp.erl.type);
+        PBBuildingUpgradeConf Bconf = App.Instance.configMgr.GetBuildingUpgradeConf(comp.viewData.type, comp.viewData.level);
+        PBBuildingConf config = App.Instance.configMgr.GetBuildingConf(comp.viewData.type);
 
         UISprite tem2 = (textureUI.GetComponent<UISprite>()) as UISprite;
         tem2.spriteName = Bconf.icon;

@@ -293,6 +293,15 @@ namespace UnityEngine
             m_queue.Clear();
         }
 
+        public void Stop(string name)
+        {
+            AnimationState target = Lookup(name);
+            if (target != null)
+            {
+                target.Stop();
+            }
+        }
+
         // Poses are not computed: nothing is drawn.
         public void Sample()
         {

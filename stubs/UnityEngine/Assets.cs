@@ -36,6 +36,12 @@ namespace UnityEngine
         {
             get { return m_bytes; }
         }
+
+        // As the engine's: a text asset's string is its text.
+        public override string ToString()
+        {
+            return text;
+        }
     }
 
     public sealed class Resources

@@ -26,6 +26,12 @@ namespace LittleEmpire2
         /// </summary>
         public static float SPEED = 5;
 
+        /// <summary>
+        /// Height the strike starts falling from, the same 3 units the skill previewer's sky fall
+        /// uses.
+        /// </summary>
+        public const float SKYFALL_HEIGHT = 3f;
+
         public override void InitiateInternal(bool isTick)
         {
             weaponTargetX = data.TargetWorldX;

@@ -35,6 +35,7 @@ namespace VALRORIO
         public float ExtPlayTime { get { return this.mAttackTimes[this.mIndex].animationTime; } }
         public float ExtTime { get { return this.mAttackTimes[this.mIndex].attackTime; } }
         public int ExtTargetAmount { get { return this.mAttackTimes[this.mIndex].type; } }
+        public int ExtIndex { get { return this.mIndex; } }
 
         /// <summary>
         /// Weighted pick: chances 1, 3 with roll 2.5 gives 2.5-1=1.5, 1.5-3&lt;=0, so index 1. If

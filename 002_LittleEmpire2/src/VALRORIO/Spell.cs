@@ -148,6 +148,14 @@ namespace VALRORIO
             get { return this.mAttack.ExtTime; }
         }
 
+        /// <summary>
+        /// Which of the spell's attack timings (and attack clips) this cast picked.
+        /// </summary>
+        public int ExtAttackIndex
+        {
+            get { return this.mAttack.ExtIndex; }
+        }
+
         public Warrior[] ExtTargets
         {
             get { return mTargets; }

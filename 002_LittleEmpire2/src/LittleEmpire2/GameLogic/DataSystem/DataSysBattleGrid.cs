@@ -23,6 +23,14 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public const float divisionOffsetY = 1.5f;
         public const float divisionOffsetZ = 1.5f;
 
+        /// <summary>
+        /// How far a dragged unit is lifted above the finger, as fractions of the screen height: a
+        /// base part plus a part per cell of the unit's height. The tuned values are not in this
+        /// tree; left at 0 the unit stays under the finger.
+        /// </summary>
+        public static float MIN_OFFSET_RATIOT_BY_SCREEN_HEIGHT;
+        public static float OFFSET_RATIO_BY_FINGER;
+
         public static int emb_rowCount = 6;
         public static int emb_columnCount = 10;
         public static float emb_maxDis = 0.23f;

@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             mList.Clear();
             LogicObj tObj = App.Instance.LogicSceneMgr.GetObjByServerId(pInServerId);
             var tDataComp = tObj.GetComp(1) as SampleBuildingDataComp;
-            PBBuildingConf tBuildInfo = App.Instance.configMgr.GetBuildingConf(tDataComp.erl.type);
+            PBBuildingConf tBuildInfo = App.Instance.configMgr.GetBuildingConf(tDataComp.viewData.type);
             DataSysWarrior tSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
             DataSysUser tUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
             foreach (PBBuildingProductionConf tTemp in tBuildInfo.productionConf)
@@ -74,7 +74,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
              
                     // mCanResearch is false when the building level is at or above the entry's
                     // buildingLevel.
-                    if (tDataComp.erl.level >= tTemp.buildingLevel)
+                    if (tDataComp.viewData.level >= tTemp.buildingLevel)
                     {
                         tInfo.mCanResearch = false;
                     }

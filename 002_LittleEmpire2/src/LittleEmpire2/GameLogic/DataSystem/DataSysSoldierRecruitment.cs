@@ -167,7 +167,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             SoldierRecruitmentUnit tUnit = new SoldierRecruitmentUnit();
             LogicObj tObj = App.Instance.LogicSceneMgr.GetObjByServerId(pInServerId);
             var tDataComp = tObj.GetComp(1) as SampleBuildingDataComp;
-            PBBuildingConf tBuildInfo = App.Instance.configMgr.GetBuildingConf(tDataComp.erl.type);
+            PBBuildingConf tBuildInfo = App.Instance.configMgr.GetBuildingConf(tDataComp.viewData.type);
             DataSysWarrior tSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
 
             //保存files.proto无序处理后按照等级排序后的List
@@ -217,7 +217,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     
                     // mCanDrafted is false when the building level is at or above the entry's
                     // buildingLevel. The lock level is recorded in both branches.
-                    if (tDataComp.erl.level >= tTemp.buildingLevel)
+                    if (tDataComp.viewData.level >= tTemp.buildingLevel)
                     {
                         tInfo.mCanDrafted = false;
                         tInfo.mLockLevel = tTemp.buildingLevel;

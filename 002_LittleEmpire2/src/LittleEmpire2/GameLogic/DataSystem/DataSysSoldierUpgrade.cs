@@ -66,7 +66,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             allUpgradeInfo.Clear();
             var buildingObj = App.Instance.LogicSceneMgr.GetObjByServerId(serverId);
             var dataComp = buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-            var buildingConfig = App.Instance.configMgr.GetBuildingConf(dataComp.erl.type);
+            var buildingConfig = App.Instance.configMgr.GetBuildingConf(dataComp.viewData.type);
             var dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             List<PBBuildingProductionConf> sortList = new List<PBBuildingProductionConf>();
             List<PBBuildingProductionConf> originList = new List<PBBuildingProductionConf>();
@@ -109,7 +109,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     info.totalTime = config.useTime;
                     // requestBuildingLevel is set in both branches, so a locked entry can still
                     // show the level it needs.
-                    if(dataComp.erl.level >= config.buildingLevel)
+                    if(dataComp.viewData.level >= config.buildingLevel)
                     {
                         info.isLocked = false;
                         info.requestBuildingLevel = config.buildingLevel;

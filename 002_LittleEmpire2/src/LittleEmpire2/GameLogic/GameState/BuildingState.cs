@@ -103,7 +103,7 @@ namespace LittleEmpire2.GameLogic.GameState
                   dataSys.mCurrBuildingInstanceId = logicObj.DataID;
 
                   var dataComponent = logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                  dataComponent.erl = v;
+                  dataComponent.viewData = v;
                   logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingCountdown);
 
                   if (v.type == 10000008 || v.type == 10000010)
@@ -282,7 +282,7 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               LogicObj logicObj =App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
               var p= (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
-              p.erl = v;
+              p.viewData = v;
               logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingProduce);
 
           // The recruitment unit has to exist already, as added by CreateBuilding or
@@ -299,7 +299,7 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               LogicObj logicObj =App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
               var p= (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
-              p.erl = v;
+              p.viewData = v;
               logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingCountdown);
           }
 
@@ -312,29 +312,29 @@ namespace LittleEmpire2.GameLogic.GameState
               // always has status 0 here. Each branch replaces sampleBuilding with the new view
               // before calling the helper. The 2 and default branches read it right after, so the
               // replacement has to come first.
-              switch (p.erl.status)
+              switch (p.viewData.status)
               {
                   case 4:
-                      p.erl = v;
+                      p.viewData = v;
                       // The upgrade path destroys the old object and creates a new one. logicObj
                       // is reassigned so the final state change applies to the new object, not the
                       // destroyed one.
                       logicObj = HarvestUpgradeResponse(v);
                       break;
                   case 1:
-                      p.erl = v;
+                      p.viewData = v;
                       HarvestConstructResponse(v);
                       break;
                   case 2:
-                      p.erl = v;
+                      p.viewData = v;
                       HarvestProduceResponse(v);
                       break;
                   default:
-                      p.erl = v;
+                      p.viewData = v;
                 // Checks the previous FSM state before the final change to BuildingCreatedState
                 // below. Moving that change above this check would stop the effect from ever
                 // playing.
-                if (p.erl.type == 10000002 && logicObj.StateMgr.CurState is SampleBuildingProduceCompleteState)
+                if (p.viewData.type == 10000002 && logicObj.StateMgr.CurState is SampleBuildingProduceCompleteState)
                 {
                     var fx = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("fxs010")) as GameObject;
                     var position = logicObj.DisplayObject.transform.position;
@@ -636,7 +636,7 @@ namespace LittleEmpire2.GameLogic.GameState
               logicObj.DataID = showBuilding.key;
 
               var p = (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
-              p.erl = showBuilding;
+              p.viewData = showBuilding;
               p.originalPos = pos;
 
               if (showBuilding.type == 10000008 || showBuilding.type == 10000010)
@@ -1010,7 +1010,7 @@ namespace LittleEmpire2.GameLogic.GameState
                           if (baseObj.DisplayObject.transform.position.x == logicObj.DisplayObject.transform.position.x ||
                                       baseObj.DisplayObject.transform.position.z == logicObj.DisplayObject.transform.position.z)
                           {
-                              if (dataC.erl.type == logicdataC.erl.type)
+                              if (dataC.viewData.type == logicdataC.viewData.type)
                               {
                                   logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingTransforming);
                               }
@@ -1034,9 +1034,9 @@ namespace LittleEmpire2.GameLogic.GameState
                   var dataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
                   // The scene position is written back into the view data, with world Z stored as
                   // centerY, matching CreateBuilding.
-                  dataC.erl.centerX = logicObj.DisplayObject.transform.position.x;
-                  dataC.erl.centerY = logicObj.DisplayObject.transform.position.z;
-                  dataSys.buildingList.Add(dataC.erl);
+                  dataC.viewData.centerX = logicObj.DisplayObject.transform.position.x;
+                  dataC.viewData.centerY = logicObj.DisplayObject.transform.position.z;
+                  dataSys.buildingList.Add(dataC.viewData);
               }
           }
     }

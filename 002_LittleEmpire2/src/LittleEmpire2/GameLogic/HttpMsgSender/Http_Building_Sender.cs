@@ -287,7 +287,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         private static long GetBuildingKey(LogicObj building)
         {
             SampleBuildingDataComp dataComp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-            return dataComp.erl.key;
+            return dataComp.viewData.key;
         }
     }
 }

@@ -15,6 +15,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
     {
         public float attackSpeedRate = 1f;
         public string currentPlay;
+        /// <summary>
+        /// Weight of the unit's own look against a status look; WarriorComp lowers it while the
+        /// stone effect fades in.
+        /// </summary>
+        public float m_myAlphaWeight = 1f;
 
         private const float blendDuration = 0.2f;
         private float aniSpeedRate = 1f;

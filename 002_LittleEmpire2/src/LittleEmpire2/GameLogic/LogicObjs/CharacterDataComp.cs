@@ -35,8 +35,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public void SetCharacterInfo(SelectCharacterIDs characterIDs, bool inBattle)
         {
-            this.characterIDs.team = characterIDs.team;
-            this.characterIDs.character = characterIDs.character;
+            this.characterIDs.soldierId = characterIDs.soldierId;
+            this.characterIDs.heroId = characterIDs.heroId;
             isInBattle = inBattle;
         }
 
@@ -56,9 +56,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 return false;
 
             // Walks rows x down to x-z+1 and columns y to y+w-1, the same cells as Contains.
-            for (int rg = rect.x; rg > rect.x - rect.z; rg--)
+            for (int rg = rect.m_x; rg > rect.m_x - rect.m_width; rg--)
             {
-                for (int cl = rect.y; cl < rect.y + rect.w; cl++)
+                for (int cl = rect.m_y; cl < rect.m_y + rect.m_height; cl++)
                 {
                     if (Contains(rg, cl))
                         return true;
@@ -73,8 +73,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         private bool Contains(int row, int col)
         {
-            if (row <= this.gridRect.x && row >= this.gridRect.x - this.gridRect.z + 1
-                && col >= this.gridRect.y && col <= this.gridRect.y + this.gridRect.w - 1)
+            if (row <= this.gridRect.m_x && row >= this.gridRect.m_x - this.gridRect.m_width + 1
+                && col >= this.gridRect.m_y && col <= this.gridRect.m_y + this.gridRect.m_height - 1)
                 return true;
             return false;
         }
@@ -86,18 +86,18 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             DataSysBattleGrid sys = App.Instance.DataSysMgr.GetDataSys(10) as DataSysBattleGrid;
 
-            for (int rg = gridRect.x; rg > gridRect.x - gridRect.z; rg--)
+            for (int rg = gridRect.m_x; rg > gridRect.m_x - gridRect.m_width; rg--)
             {
-                for (int cl = gridRect.y; cl < gridRect.y + gridRect.w; cl++)
+                for (int cl = gridRect.m_y; cl < gridRect.m_y + gridRect.m_height; cl++)
                 {
                     BattleGridData data = sys.GetGridData(rg, cl);
                     // Each cell gets its own copy of the ids, even when the cell is being
                     // released.
-                    data.comInfo = new SelectCharacterIDs(characterIDs);
-                    data.isActive = active;
+                    data.characterInfo = new SelectCharacterIDs(characterIDs);
+                    data.putSoldier = active;
                     // Releasing clears the holder, but comInfo is still overwritten with this
                     // character.
-                    data.holder = active ? Owner : null;
+                    data.lastTarget = active ? Owner : null;
                 }
             }
         }

@@ -142,9 +142,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // Component id 200 is the character data; without it or its warrior item no bones are
             // resolved and every bone stays null.
             CharacterDataComp characterDataComp = Owner.GetComp(200) as CharacterDataComp;
-            if (null != characterDataComp && characterDataComp.warriorItem != null)
+            if (null != characterDataComp && characterDataComp.monsterWarrior != null)
             {
-                mWarriorConf = App.Instance.configMgr.GetWarriorConf(characterDataComp.warriorItem.data.gid, characterDataComp.warriorItem.data.quality);
+                mWarriorConf = App.Instance.configMgr.GetWarriorConf(characterDataComp.monsterWarrior.TypeID, characterDataComp.monsterWarrior.Level);
                 if (mWarriorConf != null)
                 {
                     Transform[] bones = go.GetComponentsInChildren<Transform>(true);
@@ -393,20 +393,20 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 {
                     if (skillConfig.gid == (int)SpellID.SpellID_MergeHeal)
                     {
-                        AddBeAttackedEffect(hitEffect, skillConfig.hitBone, BeAttackedEffectRotateType.CAN_NOT_TOTATION, skillConfig.hitEffectOffset);
+                        AddBeAttackedEffect(hitEffect, (int)skillConfig.hitBone, BeAttackedEffectRotateType.CAN_NOT_TOTATION, skillConfig.hitEffectOffset);
                     }
                     else
                     {
                         // Summoned attackers such as fireballs get the RANDOM rotate type, direct
                         // attackers face the attack direction.
-                        AddBeAttackedEffect(hitEffect, skillConfig.hitBone, pInvoker ? BeAttackedEffectRotateType.RANDOM : BeAttackedEffectRotateType.ATTACK_DIRECTION, skillConfig.hitEffectOffset);
+                        AddBeAttackedEffect(hitEffect, (int)skillConfig.hitBone, pInvoker ? BeAttackedEffectRotateType.RANDOM : BeAttackedEffectRotateType.ATTACK_DIRECTION, skillConfig.hitEffectOffset);
                     }
                 }
                 else if (pIsDecreaseHp)
                 {
                     if (pDamageType == VALRORIO.DamageType.Critical || pIsSkillCritical)
                     {
-                        AddBeAttackedEffect("shoujiceshi_melee", skillConfig.hitBone, BeAttackedEffectRotateType.CAN_NOT_TOTATION, skillConfig.hitEffectOffset);
+                        AddBeAttackedEffect("shoujiceshi_melee", (int)skillConfig.hitBone, BeAttackedEffectRotateType.CAN_NOT_TOTATION, skillConfig.hitEffectOffset);
                     }
                 }
             }
@@ -530,7 +530,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     Vector3 generatePos;
                     // Weapon indices of 12 and up spawn the end effect at z 0; lower indices keep
                     // the target's z.
-                    if (pAction.weaponIndex != null && pAction.weaponIndex.curIndex >= 12)
+                    if (pAction.Tag >= 12)
                     {
                         generatePos = new Vector3(pPosition.x, 0, 0);
                     }
@@ -541,7 +541,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
                     float time = 2f;
                     // 持续性技能特效长一点
-                    if ((int)Enum.Parse(typeof(VALRORIO.Configs.SpellConfig.TriggerType), skillConfig.triggerTypeEnum.ToString(), true) == (int)VALRORIO.Configs.SpellConfig.TriggerType.Persist)
+                    if ((int)Enum.Parse(typeof(VALRORIO.Configs.SpellConfig.TriggerType), skillConfig.triggerTypeEnum.ToString(), true) == (int)VALRORIO.Configs.SpellConfig.TriggerType.passive)
                     {
                         time = 5f;
                     }
@@ -723,11 +723,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public void PlayWinEffect()
         {
             CharacterDataComp characterDataComp = Owner.GetComp(200) as CharacterDataComp;
-            if (null != characterDataComp && characterDataComp.warriorItem != null)
+            if (null != characterDataComp && characterDataComp.monsterWarrior != null)
             {
                 // Uses warrior item gid at quality 0, unlike OnResLoaded which reads gid and
                 // quality from the item data.
-                PBWarriorConf config = App.Instance.configMgr.GetWarriorConf(characterDataComp.warriorItem.gid, 0);
+                PBWarriorConf config = App.Instance.configMgr.GetWarriorConf(characterDataComp.monsterWarrior.TypeID, 0);
                 if (!string.IsNullOrEmpty(config.playEffect))
                 {
                     characterDataComp.HideShadow();//隐藏阴影

@@ -139,7 +139,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             base.OnResLoaded(go);
 
             // Dummy warriors never subscribe, so they show no HP changes from damage events.
-            if (!mWarrior.isDummy)
+            if (!mWarrior.IsBase)
             {
                 mWarrior.OnDeltaHp += OnDeltaHp;
             }
@@ -161,7 +161,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             mHpBarItem = mHpProgressBarContainer.NewHpBarItem();
             // The bar sits above the head effect height plus 0.3, so the effect component must be
             // loaded before this one.
-            mHpBarItem.GetComponent<HPProgressHelper>().SetOwner(mTrackObj.transform, Vector3.up * (mCharacterEffectComp.GetHeadEffectY() + mFHPHeightOffset), mWarrior.IsOpposite);
+            mHpBarItem.GetComponent<HPProgressHelper>().SetOwner(Owner.DisplayObject.transform, Vector3.up * (mCharacterEffectComp.GetHeadEffectY() + mFHPHeightOffset), mWarrior.IsOpposite);
         }
 
         private void OnDeltaHp(VALRORIO.Warrior caster, int skillGid, float deltaHp, DamageType type)
@@ -177,10 +177,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // 2阶英雄需要应用遮罩, 已经显示, 其他人挨打也要显示血条变化
             if (mWarrior.IsHero)
             {
-                if (!mWarrior.ignoreMask)
+                if (!mWarrior.IsBase)
                 {
                     // Hero HP bars update even when the text is suppressed by SHOW_HP_TEXT.
-                    ShowHpChangeInProgressBar((int)Math.Abs(mWarrior.maxHp), absDeltaHpInt, (int)mWarrior.Level, deltaHp > 0);
+                    ShowHpChangeInProgressBar((int)Math.Abs(mWarrior.wholeHp_), absDeltaHpInt, (int)mWarrior.Level, deltaHp > 0);
                 }
 
                 // 被攻击的不是2阶英雄
@@ -196,7 +196,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 VALRORIO.Configs.SpellConfig spellconfig = VALRORIO.Configs.ConfigsManager.Instance.GetSpellConfig(skillGid, 0);
                 // Hero-cast spells with target team 0 still show text when SHOW_HP_TEXT is off;
                 // the empty branch only skips the return.
-                if (caster.IsHero && spellconfig != null && spellconfig.m_eModifier_T0_TargetTeam == 0)
+                if (caster.IsHero && spellconfig != null && spellconfig.target == 0)
                 {
 
                 }
@@ -208,7 +208,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             if (deltaHp > 0)
             {
-                showType = caster.IsHero ? EHPShowType.eIncreaseHpByHero : EHPShowType.eIncreaseHpByMonster; 
+                showType = caster.IsHero ? EHPShowType.eIncreaseHpByHero : EHPShowType.eIncreaseHpByWarrior; 
             }
             else
             {
@@ -219,7 +219,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 }
                 else
                 {
-                    showType = caster.IsHero ? EHPShowType.eDecreaseHpByEnemyHero : EHPShowType.eDecreaseHpByEnemyMonster;
+                    showType = caster.IsHero ? EHPShowType.eDecreaseHpByHero : EHPShowType.eDecreaseHpByWarrior;
                 }
             }
             ShowHP(absDeltaHpInt, showType, type);

@@ -437,7 +437,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             List<LogicObj> result = new List<LogicObj>();
             foreach (LogicObj obj in m_logicObjs.Values)
             {
-                if (obj.StateMgr.CurState.StageType == state)
+                if (obj.StateMgr.CurState.id == state)
                 {
                     if(!m_destroyIdList.Contains(obj.UnitID))
                         result.Add(obj);
@@ -526,7 +526,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             foreach (LogicObj obj in m_logicObjs.Values)
             {
                 SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                if (comp != null && comp.erl.type == buildingType)
+                if (comp != null && comp.viewData.type == buildingType)
                 {
                     count += 1;
                 }
@@ -539,7 +539,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             foreach (LogicObj obj in m_logicObjs.Values)
             {
                 SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                if (comp != null && comp.erl.type == type)
+                if (comp != null && comp.viewData.type == type)
                 {
                     return obj;
                 }
@@ -555,16 +555,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             foreach (LogicObj obj in m_logicObjs.Values)
             {
                 SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                if (comp != null && comp.erl != null)
+                if (comp != null && comp.viewData != null)
                 {
                     // Only the listed population building types count, and only when their status
                     // is not 1. The result is the sum of their configured popCount plus the
                     // initial population from the init config.
-                    if (comp.erl.type == 10000003 || (comp.erl.type >= 10100001 && comp.erl.type <= 10100014))
+                    if (comp.viewData.type == 10000003 || (comp.viewData.type >= 10100001 && comp.viewData.type <= 10100014))
                     {
-                        PBBuildingPopulationConf configDataObject = App.Instance.configMgr.GetBuildingPopulationConf(comp.erl.type, comp.erl.level);
+                        PBBuildingPopulationConf configDataObject = App.Instance.configMgr.GetBuildingPopulationConf(comp.viewData.type, comp.viewData.level);
 
-                        if (configDataObject != null && comp.erl.status != 1)
+                        if (configDataObject != null && comp.viewData.status != 1)
                         {
                             num += configDataObject.popCount;
                         }
@@ -633,11 +633,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             LogicObj obj = null;
             if (App.Instance.LogicSceneMgr.OpMgr is BuildingOperationMgr)
             {
-                obj = (App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).CurBuilding;
+                obj = (App.Instance.LogicSceneMgr.OpMgr as BuildingOperationMgr).selectedBuilding;
             }
             if(App.Instance.LogicSceneMgr.OpMgr is CreateBuildingOperation)
             {
-                obj = (App.Instance.LogicSceneMgr.OpMgr as CreateBuildingOperation).NewObj;
+                obj = (App.Instance.LogicSceneMgr.OpMgr as CreateBuildingOperation).createdBuilding;
             }
 
             // An existing building being moved takes priority. A CreateBuildingOperation supplies
@@ -965,9 +965,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             foreach (LogicObj obj in objs)
             {
                 SampleBuildingDataComp comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                if(comp.erl.timeLeft > 0 && comp.erl.timeLeft < minTime)
+                if(comp.viewData.timeLeft > 0 && comp.viewData.timeLeft < minTime)
                 {
-                    minTime = comp.erl.timeLeft;
+                    minTime = comp.viewData.timeLeft;
                     building = obj;
                 }
             }
@@ -989,33 +989,33 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 float py;
                 // If there is no current weapon or the start-point index is past the list end,
                 // element 0 is used. Each position list must therefore hold at least one entry.
-                if(action.Owner.CurWeapon ==null|| action.Owner.CurWeapon.m_startPointIndex >= conf.weaponStartPositionZs.Count)
+                if(action.Owner.CurrSpell ==null|| action.Owner.CurrSpell.ExtAttackIndex >= conf.weaponStartPositionZs.Count)
                 {
                     py = conf.weaponStartPositionZs[0];
                 }
                 else
                 {
-                    py = conf.weaponStartPositionZs[action.Owner.CurWeapon.m_startPointIndex];
+                    py = conf.weaponStartPositionZs[action.Owner.CurrSpell.ExtAttackIndex];
                 }
 
                 float px;
-                if (action.Owner.CurWeapon == null || action.Owner.CurWeapon.m_startPointIndex >= conf.weaponStartPositionXs.Count)
+                if (action.Owner.CurrSpell == null || action.Owner.CurrSpell.ExtAttackIndex >= conf.weaponStartPositionXs.Count)
                 {
                     px = conf.weaponStartPositionXs[0];
                 }
                 else
                 {
-                    px = conf.weaponStartPositionXs[action.Owner.CurWeapon.m_startPointIndex];
+                    px = conf.weaponStartPositionXs[action.Owner.CurrSpell.ExtAttackIndex];
                 }
 
                 float h;
-                if (action.Owner.CurWeapon == null || action.Owner.CurWeapon.m_startPointIndex >= conf.weaponStartPositionYs.Count)
+                if (action.Owner.CurrSpell == null || action.Owner.CurrSpell.ExtAttackIndex >= conf.weaponStartPositionYs.Count)
                 {
                     h = conf.weaponStartPositionYs[0];
                 }
                 else
                 {
-                    h = conf.weaponStartPositionYs[action.Owner.CurWeapon.m_startPointIndex];
+                    h = conf.weaponStartPositionYs[action.Owner.CurrSpell.ExtAttackIndex];
                 }
 
                 //根据人物的旋转计算偏移
@@ -1046,7 +1046,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
             else if (conf.pathType == 3)
             {
-                return new Vector3(action.m_targetX, SkyFallWeapon.SKYFALL_HEIGHT, action.m_targetZ);
+                return new Vector3(action.TargetWorldX, SkyFallWeapon.SKYFALL_HEIGHT, action.TargetWorldZ);
             }
             else
             {
@@ -1072,7 +1072,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             
             GameObject go = m_battlePrefabPool.Spawn(refstr).gameObject;
 
-            App.Instance.LogicSceneMgr.LogicCameraUI.AddEffect(go);
+            App.Instance.efctMgr.AddEffect(go);
             // The instance is handed back inactive. The caller activates it when the weapon is
             // fired.
             go.SetActive(false);
@@ -1118,7 +1118,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             
             GameObject go = m_battlePrefabPool.Spawn(refstr).gameObject;
             go.transform.position = position;
-            App.Instance.LogicSceneMgr.LogicCameraUI.AddEffect(go);
+            App.Instance.efctMgr.AddEffect(go);
             return go;
         }
 
@@ -1219,7 +1219,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             SampleBuildingTransformingState state = building.StateMgr.CurState as SampleBuildingTransformingState;
             if(state != null)
             {
-                return !state.CanTransforming;
+                return !state.CanSetBuilding;
             }
             return false;
         }
@@ -1250,7 +1250,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 // if is sel group, any change will be seen  
                 if (isSelfGroup)
                 {
-                    layerPiece.SetLayerRecursively(BattleObserveCamAI.FreezeShowingLayer);
+                    layerPiece.SetLayerRecursively(BattleObserveCamAI.freezingLayer);
                     // freeze other groups, invisible
                     foreach (KeyValuePair<GameObject, List<GameObject>> kv in m_freezingObjects)
                     {
@@ -1259,7 +1259,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                             foreach (GameObject obj in kv.Value)
                             {
                                 if (obj != null)
-                                    obj.SetLayerRecursively(BattleObserveCamAI.FreezeLayer);
+                                    obj.SetLayerRecursively(BattleObserveCamAI.freezing2Layer);
                             }
                         }
 
@@ -1267,7 +1267,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 }
                 else
                 {
-                    layerPiece.SetLayerRecursively(BattleObserveCamAI.FreezeLayer);
+                    layerPiece.SetLayerRecursively(BattleObserveCamAI.freezing2Layer);
                 }
             }
             collections.Add(layerPiece);
@@ -1286,7 +1286,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 foreach (GameObject obj in objs)
                 {
                     if(obj != null)
-                        obj.SetLayerRecursively(BattleObserveCamAI.FreezingLayer);
+                        obj.SetLayerRecursively(BattleObserveCamAI.defaultLayer);
                 }
             }
             m_freezingObjects.Clear();
@@ -1300,7 +1300,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 // Returns the last matching building with status 0, or null if there is none.
-                if (comp.erl.type == 10000008 && comp.erl.status == 0)
+                if (comp.viewData.type == 10000008 && comp.viewData.status == 0)
                 {
                     obj = building;
                 }
@@ -1319,7 +1319,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 // Returns the last matching building with status 0, or null if there is none.
-                if (comp.erl.type == 10000010 && comp.erl.status == 0)
+                if (comp.viewData.type == 10000010 && comp.viewData.status == 0)
                 {
                     obj = building;
                 }
@@ -1336,7 +1336,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 // If several buildings match, the last one is used.
-                if (comp.erl.type == 10000006)
+                if (comp.viewData.type == 10000006)
                 {
                     herotavern = building;
                 }
@@ -1345,8 +1345,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             if (herotavern != null)
             {
                 // The current camera AI is expected to be a NormalCamAI.
-                NormalCamAI ai = App.Instance.LogicSceneMgr.GameCamera.CurAI as NormalCamAI;
-                if (ai.SState == NormalCamAI.SurroundState.Pause)
+                NormalCamAI ai = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
+                if (ai.CurrentSurroundingState == NormalCamAI.SurroundState.Pause)
                 {
                     ai.PlaySurroundingEffect(herotavern.DisplayObject.transform.position);
                 }
@@ -1400,7 +1400,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             Ability[] newAbilities = new Ability[abilities.Length];
             for (int i = 0; i < abilities.Length; i++)
             {
-                newAbilities[i] = new Ability(abilities[i].ability, abilities[i].ability_value);
+                newAbilities[i] = new Ability(abilities[i].type, abilities[i].value);
             }
             return newAbilities;
         }
@@ -1413,7 +1413,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             Ability[] result = CloneAbility(abiities);
 
             DataSysBuildings dsBuilding = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
-            foreach (var buildingView in dsBuilding.buildingsView)
+            foreach (var buildingView in dsBuilding.buildingList)
             {
                 // Each decoration building adds its bonus once per instance. abilityValues must
                 // run in parallel with abilities.
@@ -1425,10 +1425,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         continue;
                     for (int i = 0; i < decoBattleConf.abilities.Count; i++)
                     {
-                        int index = Radical.FindIndex(result, x => (int)x.ability == decoBattleConf.abilities[i]);
+                        int index = Radical.FindIndex(result, x => (int)x.type == decoBattleConf.abilities[i]);
                         if(index != -1)
                         {
-                            result[index].ability_value += decoBattleConf.abilityValues[i];
+                            result[index].value += decoBattleConf.abilityValues[i];
                         }
                     }
                 }

@@ -25,7 +25,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         void Update()
         {
             // 巡逻状态
-            if (!mWarrior.isProgressMove)
+            if (LittleEmpire2.GameLogic.GameState.Battle3DState.battleState != LittleEmpire2.GameLogic.GameState.Battle3DState.EBattleState.eRunToPosition)
             {
                 // Outside progress movement the model is snapped to the logic position each frame,
                 // on the ground plane.

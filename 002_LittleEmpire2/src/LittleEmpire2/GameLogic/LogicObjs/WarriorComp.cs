@@ -126,7 +126,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             m_warrior.OnDeltaHp += OnDeltaHp;
 
-            if (!m_warrior.isMonsterWhichNotLikeAHuman)
+            if (!m_warrior.IsBase)
             {
                 m_warrior.OnStartAction += OnStartAction;
                 m_warrior.OnAddEffect += OnAddEffect;
@@ -151,7 +151,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             m_warrior.OnDeltaHp -= OnDeltaHp;
 
-            if (!m_warrior.isMonsterWhichNotLikeAHuman)
+            if (!m_warrior.IsBase)
             {
                 m_warrior.OnStartAction -= OnStartAction;
                 m_warrior.OnAddEffect -= OnAddEffect;
@@ -175,7 +175,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         void DestoryWarrior()
         {
-            App.Instance.LogicSceneMgr.DestroyLogicObj(Owner.guid);
+            App.Instance.LogicSceneMgr.DestroyLogicObj(Owner.UnitID);
         }
 
         // Use this for initialization
@@ -191,7 +191,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             // Monster units stay hidden and never get a material. Any code that touches
             // m_materialInstance relies on monsters' handlers not being subscribed.
-            if (m_warrior.isMonsterWhichNotLikeAHuman)
+            if (m_warrior.IsBase)
             {
                 go.SetActive(false);
                 return;
@@ -277,7 +277,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         void Update()
         {
-            if (m_warrior.entireWarriorHasGone)
+            if (m_warrior.Army == null)
             {
                 return;
             }
@@ -287,7 +287,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 return;
             }
 
-            m_anim.UpdateSpeed(m_warrior.animationSpeed);
+            m_anim.UpdateSpeed(m_warrior.BuffSpeedScale);
 
             // 旋转插值
             if (m_lerpStartTimeRotation < 1)
@@ -310,7 +310,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // 渐入阶段
             if (!m_defaultBehaviour)
             {
-                float transparency = m_warrior.transparency;
+                float transparency = m_warrior.WalkingProcess;
                 if (transparency >= 1)
                 {
                     transparency = 1;
@@ -353,7 +353,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 else
                 {
                     // 等待死亡动作完成，开始透明
-                    if (!m_anim.anyAnimationFiresOneTimeFinishEvent)
+                    if (!m_anim.isPlay)
                     {
                         if (m_hpComp != null)
                         {
@@ -459,17 +459,17 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     return;
 
                 // Only weapons with nonzero speed get a flying projectile object.
-                if (action.m_speed != 0)
+                if (((WeaponAction)action).speed != 0)
                     LogicObjFactory.CreateWeapon(SysUtil.CreateGUID(), (WeaponAction)action);
 
                 // The attacker is remembered so OnStateChanged can tell whether it still exists
                 // before facing forward.
-                if (action.m_attacker != null && !action.m_attacker.isMonsterWhichNotLikeAHuman && !action.m_weapon.hasHitObjectBulletId)
+                if (action.Owner != null && !action.Owner.IsBase && ((WeaponAction)action).Bullet.defender == null)
                 {
-                    LogicObj obj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(action.m_attacker);
+                    LogicObj obj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(action.Owner);
                     if (null != obj && null != obj.gameObject)
                     {
-                        m_attackerWarrior = action.m_attacker;
+                        m_attackerWarrior = action.Owner;
                         m_attackerGameObject = obj.gameObject;
                     }
                 }
@@ -594,7 +594,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             // Monsters show a hit prefab at their own X, at height 0.5 and at the warrior's Z. The
             // prefab is removed after one second, and no numbers are shown.
-            if (m_warrior != null && m_warrior.isMonsterWhichNotLikeAHuman)
+            if (m_warrior != null && m_warrior.IsBase)
             {
                 var barrierFire = App.Instance.LogicSceneMgr.SpawnBattlePrefab("shoujiceshi_melee",
                     new Vector3(Owner.gameObject.transform.position.x, 0.5f, warrior.StartZWorld));
@@ -649,7 +649,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         void OnStateChanged(Warrior.State state, Warrior.State old)
         {
-            if (!can_act)
+            if (!enabled)
             {
                 return;
             }
@@ -695,7 +695,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     {
                         PlaySheepIdle();
                     }
-                    else if (!state.Equals(old) || !kIdling.Equals(m_anim.nowPlayingAnimationName))
+                    else if (!state.Equals(old) || !kIdling.Equals(m_anim.currentPlay))
                     {
                         m_anim.CrossFadeAnimation(kIdling, false);
                     }
@@ -710,7 +710,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     {
                         PlaySheepWalk();
                     }
-                    else if (!state.Equals(old) || !kMoving.Equals(m_anim.nowPlayingAnimationName))
+                    else if (!state.Equals(old) || !kMoving.Equals(m_anim.currentPlay))
                     {
                         m_anim.CrossFadeAnimation(kMoving, false);
                     }
@@ -719,7 +719,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     if (LittleEmpire2.GameLogic.GameState.Battle3DState.isReplaying)
                         break;
 
-                    if (m_warrior.m_action.m_Info.m_skillConfigId != 0)
+                    if (m_warrior.SpellId != 0)
                     {
                         LaunchSkill();
                     }
@@ -729,7 +729,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         if (skill.animations.Count > 0)
                         {
                             m_anim.CrossFadeAnimation(
-                                m_warrior.m_action.animationIndex >= skill.animations.Count ? skill.animations[0] : skill.animations[m_warrior.m_action.animationIndex], 
+                                m_warrior.CurrSpell.ExtAttackIndex >= skill.animations.Count ? skill.animations[0] : skill.animations[m_warrior.CurrSpell.ExtAttackIndex], 
                                 true
                             );
                         }
@@ -739,7 +739,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         {
                         	// Units attacking a monster keep facing forward rather than turning
                         	// toward it.
-                        	if(m_warrior.TargetWarrior.isMonsterWhichNotLikeAHuman)
+                        	if(m_warrior.TargetWarrior.IsBase)
 	                            FaceForward();
 	                        else
                             	FaceTarget();
@@ -791,7 +791,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
 
                     //取消阴影显示
-                    CharacterDataComp charcterDataCp = this.gameLogicObj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
+                    CharacterDataComp charcterDataCp = this.Owner.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                     if(charcterDataCp != null)
                         charcterDataCp.HideShadow();
                     
@@ -897,16 +897,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             BattleObserveCamAI ai = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as BattleObserveCamAI;
             if (ai != null)
             {
-                ai.TweenSpell(started_by, m_warrior.m_action.m_attackingTimeStamp, is_my_side);
+                ai.TweenSpell(Owner.DisplayObject, m_warrior.CurrSpell.ExtPlayTime, is_my_side);
             }
         }
 
         private void LaunchSkill()
         {
             // launch skill
-            int animationIndex = m_warrior.m_action.animationIndex;
+            int animationIndex = m_warrior.CurrSpell.ExtAttackIndex;
             int skillConfigId = m_warrior.SpellId;
-            int direction = m_warrior.m_action.m_deltaIndex;
+            int direction = m_warrior.CurrSpell.mConfig.level;
 
             PBSkillConf skillConf = App.Instance.configMgr.GetSkillConf(skillConfigId);
 
@@ -1055,7 +1055,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             m_sheepIdleFlag = false;
 
             // 如果正在死亡动画，那么这个动画就不要播放了
-            if (!m_anim.anyAnimationFiresOneTimeFinishEvent)
+            if (!m_anim.isPlay)
             {
                 m_anim.CrossFadeAnimation(kIdling, false);
             }

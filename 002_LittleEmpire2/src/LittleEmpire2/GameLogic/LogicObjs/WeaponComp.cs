@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public void Initiate(WeaponAction weaponAction)
         {
             this.action = weaponAction;
-            skillId = action.weaponInfo.skillId;    
+            skillId = action.Spell.configID;    
             if(skillId!=0)
             {
                 skillConf = App.Instance.configMgr.GetSkillConf(skillId);
@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 weaponUpdator = new GravityWeapon();
             }
 
-            switch (action.execute)
+            switch (action.ExecutionType)
             {
                 case ExecuteType.PerSecond:
                     break;
@@ -112,9 +112,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             skillConf = App.Instance.configMgr.GetSkillConf(skillId);
             // Only attacks after the first (actIdx above 0) turn the attacker toward the target,
             // and only when the skill config enables turning.
-            if(skillConf != null && skillConf.actTurning !=0 && action.actIdx > 0)
+            if(skillConf != null && skillConf.actTurning !=0 && action.Tag > 0)
             {
-                LogicObj atkerLogicObj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(action.atker);
+                LogicObj atkerLogicObj = App.Instance.LogicSceneMgr.GetLogicObjectByWarrior(action.Owner);
                 if(null!=atkerLogicObj)
                 {
                     // 205 is the component key used here to fetch the attacker's WarriorComp.
@@ -154,7 +154,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             if (weaponFinish)
                 return;
 
-            if (action.hitFinished)
+            if (action.IsFinished)
             {    
                 WeaponFinish();
             }
@@ -203,7 +203,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 // Electric restarts spawn a fresh arc prefab at the current start position rather
                 // than reusing the holder.
                 GameObject obj=App.Instance.LogicSceneMgr.SpawnBattlePrefab(skillConf.flyEffect, weaponUpdator.UpdatePosition(),2);
-                ElectricArcPlayer arcPlayer = obj.GetComponent<ElectricArcPlayer>();
+                SkillPlayer.ElectricArcPlayer arcPlayer = obj.GetComponent<SkillPlayer.ElectricArcPlayer>();
                 if(null!=arcPlayer)
                 {
                     arcPlayer.LaunchElectricArc(weaponUpdator.GetTargetPosition());
@@ -293,7 +293,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         //显示飞行结束特效
         private void CheckFinishEffect()
         {
-            if (Battle3DState.skipEffect)
+            if (Battle3DState.isReplaying)
             {
                 return;
             }
@@ -319,7 +319,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             if(skillHasElectric)
             {
                 Owner.DisplayObject.transform.position = weaponUpdator.UpdatePosition();
-                ElectricArcPlayer arcPlayer = Owner.DisplayObject.GetComponent<ElectricArcPlayer>();
+                SkillPlayer.ElectricArcPlayer arcPlayer = Owner.DisplayObject.GetComponent<SkillPlayer.ElectricArcPlayer>();
                 if(null!=arcPlayer)
                 {
                     arcPlayer.LaunchElectricArc(weaponUpdator.GetTargetPosition());

@@ -126,7 +126,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     SampleBuildingDataComp dataComp = lastSelectedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                     dataComp.mSelectable = true;
                     dataComp.mMovable = false;
-                    soundMgr.PlaySelectionSound((GlobalType)dataComp.erl.type);
+                    soundMgr.PlaySelectionSound((GlobalType)dataComp.viewData.type);
                     lastSelectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingSelected);
                 }
                 
@@ -162,7 +162,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
                 // A material collector with finished production is harvested by message instead of
                 // entering the selected state, so no selection sound plays.
-                if (dataComp.erl.type == (int)GlobalType.BUILDING_MATERIALCOLLETE
+                if (dataComp.viewData.type == (int)GlobalType.BUILDING_MATERIALCOLLETE
                 && dataComp.Owner.StateMgr.CurState is SampleBuildingProduceCompleteState)
                 {
                     HarvestSelectMsg msg = new HarvestSelectMsg("HarvestSelectMsg");
@@ -172,7 +172,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 else
                 {
                     selectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingSelected);
-                    soundMgr.PlaySelectionSound((GlobalType)dataComp.erl.type);
+                    soundMgr.PlaySelectionSound((GlobalType)dataComp.viewData.type);
                 }
 
                 pressedBuilding = null;
@@ -207,7 +207,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     SampleBuildingDataComp dataComp = lastSelectedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                     dataComp.mSelectable = true;
                     dataComp.mMovable = false;
-                    soundMgr.PlaySelectionSound((GlobalType)dataComp.erl.type);
+                    soundMgr.PlaySelectionSound((GlobalType)dataComp.viewData.type);
                     lastSelectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingSelected);
                 }
                 
@@ -238,7 +238,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 dataComp.mSelectable = true;
                 dataComp.mMovable = false;
 
-                if (dataComp.erl.type == (int)GlobalType.BUILDING_MATERIALCOLLETE
+                if (dataComp.viewData.type == (int)GlobalType.BUILDING_MATERIALCOLLETE
                 && dataComp.Owner.StateMgr.CurState is SampleBuildingProduceCompleteState)
                 {
                     HarvestSelectMsg msg = new HarvestSelectMsg("HarvestSelectMsg");
@@ -248,7 +248,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 else
                 {
                     selectedBuilding.StateMgr.ChangeToState(LogicObjStateID.BuildingSelected);
-                    soundMgr.PlaySelectionSound((GlobalType)dataComp.erl.type);
+                    soundMgr.PlaySelectionSound((GlobalType)dataComp.viewData.type);
                 }
 
                 pressedBuilding = null;

@@ -70,7 +70,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
         protected override void CaptureInputAction(InputAction curInputAction)
         {
-            switch (curInputAction.actionType)
+            switch (curInputAction.ActionID)
             {
                 case InputActionID.ActionInputOnePointDrag:
                     {
@@ -87,17 +87,17 @@ namespace LittleEmpire2.GameLogic.Operation
                             // up. Its cells are freed, it becomes the current selection, and its
                             // scene object is destroyed and replaced by a drag model. bExchange
                             // marks it as already counted.
-                            if (DataSysCharacter.Instance.HaveNoData())
+                            if (DataSysCharacter.SelectedCharacterId.HaveNoData())
                             {
                                 LogicObj actor = GetActorByScreenPosition(curAction.position);
                                 if (null != actor)
                                 {
                                     //拖拽出战位引发其他位置变化
                                     CharacterDataComp curCharacterDataComp = actor.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
-                                    cachedDragRect = curCharacterDataComp.placeRect;
+                                    cachedDragRect = curCharacterDataComp.gridRect;
                                     curCharacterDataComp.SetGridsActive(false);
 
-                                    DataSysCharacter.Instance = curCharacterDataComp.characterInfo;
+                                    DataSysCharacter.SelectedCharacterId = curCharacterDataComp.characterIDs;
                                     App.Instance.LogicSceneMgr.DestroyLogicObj(actor.UnitID);
 
                                     //通过动态临时数据构建移动模型
@@ -136,23 +136,23 @@ namespace LittleEmpire2.GameLogic.Operation
                             return;
                         }
 
-                        if (DataSysCharacter.Instance.HaveNoData())
+                        if (DataSysCharacter.SelectedCharacterId.HaveNoData())
                         {
-                            LogicObj actor = GetActorByScreenPosition(curAction.position);
+                            LogicObj actor = GetActorByScreenPosition(curAction.startPosition);
                             if (null != actor)
                             {
                                 //拖拽出战位引发其他位置变化
                                 CharacterDataComp curCharacterDataComp = actor.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
-                                cachedDragRect = curCharacterDataComp.placeRect;
+                                cachedDragRect = curCharacterDataComp.gridRect;
                                 curCharacterDataComp.SetGridsActive(false);
 
-                                DataSysCharacter.Instance = curCharacterDataComp.characterInfo;
+                                DataSysCharacter.SelectedCharacterId = curCharacterDataComp.characterIDs;
                                 App.Instance.LogicSceneMgr.DestroyLogicObj(actor.UnitID);
 
                                 dataBattleGrid.ClearGridMark();//清空网格上的占位标记
 
                                 //通过动态临时数据构建移动模型
-                                UpdateCurrentInputAction(curAction.position, InputActionID.ActionInputOnePointDrag);
+                                UpdateCurrentInputAction(curAction.startPosition, InputActionID.ActionInputOnePointDrag);
                                 bExchange = true;
                                 InputMgr.bCanDragScene = true;
                                 this.dragOnScreen = false;
@@ -162,7 +162,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         {
                             dataBattleGrid.ClearGridMark();
                             //拖拽出战之外的位置
-                            UpdateCurrentInputAction(curAction.position, InputActionID.ActionInputOnePointDrag);
+                            UpdateCurrentInputAction(curAction.startPosition, InputActionID.ActionInputOnePointDrag);
                             InputMgr.bCanDragScene = true;
                             StopWarriorSelectedByClick();
                         }
@@ -175,7 +175,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         // resolved first, and then the grid visuals, selection and temporary
                         // models are reset in that order, because the drop logic reads all of
                         // them.
-                        if (DataSysCharacter.Instance.HaveNoData())
+                        if (DataSysCharacter.SelectedCharacterId.HaveNoData())
                         {
                             return;
                         }
@@ -183,7 +183,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         IA_OnePointDragExit curAction = curInputAction as IA_OnePointDragExit;
                         UpdateCurrentInputAction(curAction.position, InputActionID.ActionInputOnePointDragExit);
                         this.RefreshBattleGrids();
-                        DataSysCharacter.Instance.Clear();
+                        DataSysCharacter.SelectedCharacterId.Clear();
                         this.bExchange = false;
                         InputMgr.bCanDragScene = false;
                         ClearModelRes();//清除锚点模型等
@@ -200,22 +200,22 @@ namespace LittleEmpire2.GameLogic.Operation
                             TryShowEnemyInfo(curAction.position);
                             return;
                         }
-                        else if (DataSysCharacter.Instance.HaveNoData())
+                        else if (DataSysCharacter.SelectedCharacterId.HaveNoData())
                         {
                             StopWarriorSelectedByClick();
                             return;
                         }
                         int gid;
-                        if (DataSysCharacter.Instance.IsHeroData())
+                        if (DataSysCharacter.SelectedCharacterId.IsHeroData())
                         {
-                            gid = dataWarrior.GetHero(DataSysCharacter.Instance.heroUserGid).gid;
+                            gid = dataWarrior.GetHero(DataSysCharacter.SelectedCharacterId.soldierId).gid;
                         }
                         else
                         {
-                            gid = DataSysCharacter.Instance.gid;
+                            gid = DataSysCharacter.SelectedCharacterId.heroId;
                         }
                         PBWarriorConf warriorConf = DataSysUser.IsHero(gid) ?
-                            App.Instance.configMgr.GetHeroConf(DataSysCharacter.Instance.heroUserGid) : App.Instance.configMgr.GetWarriorConf(gid);
+                            App.Instance.configMgr.GetHeroConf(DataSysCharacter.SelectedCharacterId.soldierId) : App.Instance.configMgr.GetWarriorConf(gid);
                         UpdateDataByWorldPosition(GetWarriorWorldPos(curAction.position, Vector2.zero), warriorConf, InputActionID.ActionInputOnePointDragExit);
 
                         // A tap-drop of a moved unit keeps the selection. For a new unit, the
@@ -224,10 +224,10 @@ namespace LittleEmpire2.GameLogic.Operation
                         {
                             this.bExchange = false;
                         }
-                        else if (!BattleMainFrame.HaveThisWarrior(DataSysCharacter.Instance))
+                        else if (!BattleMainFrame.HaveThisWarrior(DataSysCharacter.SelectedCharacterId))
                         {
                             StopWarriorSelectedByClick();
-                            DataSysCharacter.Instance.Clear();
+                            DataSysCharacter.SelectedCharacterId.Clear();
                         }
                         InputMgr.bCanDragScene = false;
                         ClearModelRes();
@@ -261,23 +261,23 @@ namespace LittleEmpire2.GameLogic.Operation
         private void UpdateCurrentInputAction(Vector2 position, int type)
         {
             int gid;
-            if (DataSysCharacter.Instance.IsHeroData())
+            if (DataSysCharacter.SelectedCharacterId.IsHeroData())
             {
-                gid = dataWarrior.GetHero(DataSysCharacter.Instance.heroUserGid).gid;
+                gid = dataWarrior.GetHero(DataSysCharacter.SelectedCharacterId.soldierId).gid;
             }
             else
             {
-                gid = DataSysCharacter.Instance.gid;
+                gid = DataSysCharacter.SelectedCharacterId.heroId;
             }
             PBWarriorConf warriorConf = DataSysUser.IsHero(gid) ?
-                App.Instance.configMgr.GetHeroConf(DataSysCharacter.Instance.heroUserGid) : App.Instance.configMgr.GetWarriorConf(gid); ;
+                App.Instance.configMgr.GetHeroConf(DataSysCharacter.SelectedCharacterId.soldierId) : App.Instance.configMgr.GetWarriorConf(gid); ;
 
 
             if (type == InputActionID.ActionInputOnePointDrag)
             {
                 //强制性准备
                 float scale = 1.0f;
-                PBViewHero hero = dataWarrior.GetHero(DataSysCharacter.Instance.heroUserGid);
+                PBViewHero hero = dataWarrior.GetHero(DataSysCharacter.SelectedCharacterId.soldierId);
                 if (hero != null)
                 {
                     // Heroes with this skill are shown at 1.3 times size. PutShortDistanceHero
@@ -386,13 +386,13 @@ namespace LittleEmpire2.GameLogic.Operation
             foreach (LogicObj logicObj in curWarriors)
             {
                 CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
-                if (characterDataComp.bAlreadyPutOnScene && characterDataComp.placeRect.IsPerfectMatch(rect))
+                if (characterDataComp.isInBattle && characterDataComp.gridRect.IsPerfectMatch(rect))
                 {
                     characterDataComp.InitRect(this.cachedDragRect);
                     // The swapped unit is repositioned by the grid's centre formula, so its model
                     // stays aligned with its new rectangle.
-                    logicObj.DisplayObject.transform.position = GetWarriorCenterPosition(this.cachedDragRect.placeCol, this.cachedDragRect.placeRow,
-                        this.cachedDragRect.widthInCol, this.cachedDragRect.heightInRow);
+                    logicObj.DisplayObject.transform.position = GetWarriorCenterPosition(this.cachedDragRect.m_y, this.cachedDragRect.m_x,
+                        this.cachedDragRect.m_height, this.cachedDragRect.m_width);
                     return true;
                 }
             }
@@ -426,9 +426,9 @@ namespace LittleEmpire2.GameLogic.Operation
                 // Every placed unit whose rectangle meets this area goes back to the selection
                 // frame before its object is destroyed, so counts in BattleMainFrame stay
                 // consistent with the grid.
-                if (characterDataComp.bAlreadyPutOnScene && characterDataComp.ContainsRect(rect))
+                if (characterDataComp.isInBattle && characterDataComp.ContainsRect(rect))
                 {
-                    BattleMainFrame.BackOneWarrior(characterDataComp.characterInfo);
+                    BattleMainFrame.BackOneWarrior(characterDataComp.characterIDs);
                     characterDataComp.SetGridsActive(false);
                     App.Instance.LogicSceneMgr.DestroyLogicObj(logicObj.UnitID);
                 }
@@ -447,9 +447,9 @@ namespace LittleEmpire2.GameLogic.Operation
             // A new placement needs a unit still available in the frame. Otherwise the anchor
             // model is destroyed and nothing is placed. A unit being moved (bExchange) skips this
             // check, because it was already counted when first placed.
-            if (!this.bExchange && !BattleMainFrame.HaveThisWarrior(DataSysCharacter.Instance))
+            if (!this.bExchange && !BattleMainFrame.HaveThisWarrior(DataSysCharacter.SelectedCharacterId))
             {
-                if (!BattleMainFrame.HaveThisWarrior(DataSysCharacter.Instance))
+                if (!BattleMainFrame.HaveThisWarrior(DataSysCharacter.SelectedCharacterId))
                 {
                     GameObject.Destroy(obj);
                 }
@@ -501,7 +501,7 @@ namespace LittleEmpire2.GameLogic.Operation
             charactersOnScene.DisplayObject.transform.position = GetWarriorCenterPosition(curCol, curRow, warriorConf.width, warriorConf.height);
             App.Instance.LogicSceneMgr.AddLogicObj(charactersOnScene);
             CharacterDataComp characterDataComp = charactersOnScene.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
-            characterDataComp.SetCharacterInfo(DataSysCharacter.Instance, true);
+            characterDataComp.SetCharacterInfo(DataSysCharacter.SelectedCharacterId, true);
             characterDataComp.InitRect(rect);
 
             // A moved unit was already counted on its first placement, so only new placements use
@@ -509,7 +509,7 @@ namespace LittleEmpire2.GameLogic.Operation
             // normally.
             if (!this.bExchange)
             {
-                BattleMainFrame.UseOneWarrior(DataSysCharacter.Instance);
+                BattleMainFrame.UseOneWarrior(DataSysCharacter.SelectedCharacterId);
             }
             else
             {
@@ -517,10 +517,10 @@ namespace LittleEmpire2.GameLogic.Operation
             }
 
             // This advances the tutorial step once the first hero is on the field.
-            if (App.Instance.NewbieGuideMgr.currentGuideTable != null &&
-                App.Instance.NewbieGuideMgr.currentGuideTable.id == 3 &&
+            if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null &&
+                App.Instance.NewbieGuideMgr.currentNewbieGuide.mGuideId == 3 &&
                 BattleMainFrame.CurrentHeroInBattleCount() == 1 &&
-                App.Instance.NewbieGuideMgr.currentStep == 1)
+                App.Instance.NewbieGuideMgr.currentNewbieStep == 1)
             {
                 App.Instance.NewbieGuideMgr.NextStep();
             }
@@ -595,7 +595,7 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             this.bExchange = false;
             StopWarriorSelectedByClick();
-            DataSysCharacter.Instance.Clear();
+            DataSysCharacter.SelectedCharacterId.Clear();
             ClearModelRes();
         }
 
@@ -680,10 +680,10 @@ namespace LittleEmpire2.GameLogic.Operation
             // reference point. A unit spanning several cells is shifted by half of its extra span.
             // For example, curCol 2 with width 2 gives x = ref.x - 0.31 - 1.24 + 0.31 = ref.x -
             // 1.24, the midpoint of columns 1 and 2.
-            return new Vector3(DataSysBattleGrid.ALIGN_REF_POINT.x - 0.31f - curCol * 0.62f
+            return new Vector3(DataSysBattleGrid.battleOriginPos.x - 0.31f - curCol * 0.62f
                                 + (widthInCol - 1) * 0.62f * 0.5f,
                                 0,
-                                DataSysBattleGrid.ALIGN_REF_POINT.z - 0.31f - curRow * 0.62f - (heightInRow - 1) * 0.62f * 0.5f);
+                                DataSysBattleGrid.battleOriginPos.z - 0.31f - curRow * 0.62f - (heightInRow - 1) * 0.62f * 0.5f);
         }
 
         private void UpdateDargModalAndClearTempData(Vector3 modelPos)
@@ -743,8 +743,8 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             Vector3 actorWorldPosition = GetWarriorWorldPos(position, Vector2.zero);
 
-            if (actorWorldPosition.x > DataSysBattleGrid.ALIGN_REF_POINT.x ||
-                actorWorldPosition.z > DataSysBattleGrid.ALIGN_REF_POINT.z)
+            if (actorWorldPosition.x > DataSysBattleGrid.battleOriginPos.x ||
+                actorWorldPosition.z > DataSysBattleGrid.battleOriginPos.z)
             {
                 return null;
             }
@@ -752,15 +752,15 @@ namespace LittleEmpire2.GameLogic.Operation
             // This inverts the cell-centre formula, and the +0.5 rounds to the nearest cell.
             // Positions beyond the reference point on either axis were rejected just above, so the
             // cast only sees values of -0.5 or more here.
-            int curCol = (int)((DataSysBattleGrid.ALIGN_REF_POINT.x - 0.31f - actorWorldPosition.x) / 0.62f + 0.5f);
-            int curRow = (int)((DataSysBattleGrid.ALIGN_REF_POINT.z - 0.31f - actorWorldPosition.z) / 0.62f + 0.5f);
+            int curCol = (int)((DataSysBattleGrid.battleOriginPos.x - 0.31f - actorWorldPosition.x) / 0.62f + 0.5f);
+            int curRow = (int)((DataSysBattleGrid.battleOriginPos.z - 0.31f - actorWorldPosition.z) / 0.62f + 0.5f);
 
             //only check these cached grids
             if (curCol >= 0 && curRow >= 0 && curCol < DataSysBattleGrid.MAX_COL && curRow < DataSysBattleGrid.MAX_ROW)
             {
                 DataSysBattleGrid sysBattleGrid = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleGrid) as DataSysBattleGrid;
                 BattleGridData bgData = sysBattleGrid.GetGridData(curCol, curRow);
-                return bgData.actor;
+                return bgData.lastTarget;
             }
 
             return null;
@@ -773,16 +773,16 @@ namespace LittleEmpire2.GameLogic.Operation
             // and not by its middle.
             float originPositionX = worldPosition.x - (warriorConf.width - 1) * 0.62f * 0.5f;
             float originPositionZ = worldPosition.z + (warriorConf.height - 1) * 0.62f * 0.5f;
-            int gridCol = (int)((DataSysBattleGrid.ALIGN_REF_POINT.x - 0.31f - originPositionX) / 0.62f + 0.5f);
-            int gridRow = (int)((DataSysBattleGrid.ALIGN_REF_POINT.z - 0.31f - originPositionZ) / 0.62f + 0.5f);
+            int gridCol = (int)((DataSysBattleGrid.battleOriginPos.x - 0.31f - originPositionX) / 0.62f + 0.5f);
+            int gridRow = (int)((DataSysBattleGrid.battleOriginPos.z - 0.31f - originPositionZ) / 0.62f + 0.5f);
 
             bool bJobDone = false;
             // curLeftX and curLeftZ mark the edge of the placeable area, MIN_COL or MIN_ROW cells
             // in from the reference point. A point beyond that edge on one axis only means the
             // finger is in the band before the first row or first column. That band fills a whole
             // line of soldiers, and a point beyond it on both axes does nothing.
-            float curLeftX = DataSysBattleGrid.ALIGN_REF_POINT.x - DataSysBattleGrid.MIN_COL * 0.62f;
-            float curLeftZ = DataSysBattleGrid.ALIGN_REF_POINT.z - DataSysBattleGrid.MIN_ROW * 0.62f;
+            float curLeftX = DataSysBattleGrid.battleOriginPos.x - DataSysBattleGrid.MIN_COL * 0.62f;
+            float curLeftZ = DataSysBattleGrid.battleOriginPos.z - DataSysBattleGrid.MIN_ROW * 0.62f;
             if (originPositionX > curLeftX && originPositionZ > curLeftZ)
             {
             }
@@ -810,9 +810,9 @@ namespace LittleEmpire2.GameLogic.Operation
                     // copies than remain.
                     int maxCount = 100;
 
-                    if (BattleMainFrame.dicAllWarriors.ContainsKey(DataSysCharacter.Instance.gid))
+                    if (BattleMainFrame.CarriedWarrior.ContainsKey(DataSysCharacter.SelectedCharacterId.heroId))
                     {
-                        maxCount = BattleMainFrame.dicAllWarriors[DataSysCharacter.Instance.gid];
+                        maxCount = BattleMainFrame.CarriedWarrior[DataSysCharacter.SelectedCharacterId.heroId];
                     }
                     // During a drag, the copies are only previewed through the pooled group
                     // models. On drag exit, each preview model is handed to PutWarriorOnGrid as
@@ -870,9 +870,9 @@ namespace LittleEmpire2.GameLogic.Operation
                     int showedCount = 0;
                     int maxCount = 100;
 
-                    if (BattleMainFrame.dicAllWarriors.ContainsKey(DataSysCharacter.Instance.gid))
+                    if (BattleMainFrame.CarriedWarrior.ContainsKey(DataSysCharacter.SelectedCharacterId.heroId))
                     {
-                        maxCount = BattleMainFrame.dicAllWarriors[DataSysCharacter.Instance.gid];
+                        maxCount = BattleMainFrame.CarriedWarrior[DataSysCharacter.SelectedCharacterId.heroId];
                     }
 
                     while (curRow < DataSysBattleGrid.MAX_ROW && showedCount < maxCount)
@@ -924,7 +924,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         // The drag model snaps to the cell centre only when it is within
                         // SNAP_DISTANCE. Otherwise it follows the finger, so small overshoots
                         // still look aligned.
-                        if (dis < DataSysBattleGrid.SNAP_DISTANCE)
+                        if (dis < DataSysBattleGrid.emb_maxDis)
                         {
                             pos = adjustPosition;
                         }
@@ -960,7 +960,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 //移除原有的战士
                 if (this.bExchange)
                 {
-                    BattleMainFrame.BackOneWarrior(DataSysCharacter.Instance);
+                    BattleMainFrame.BackOneWarrior(DataSysCharacter.SelectedCharacterId);
                 }
                 if (null != this.cachedDragModel)
                 {
@@ -984,11 +984,11 @@ namespace LittleEmpire2.GameLogic.Operation
                 CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
                 // Only units not placed by the player, meaning enemies, are checked for a hit
                 // under the tap.
-                if (null != characterDataComp && !characterDataComp.bAlreadyPutOnScene)
+                if (null != characterDataComp && !characterDataComp.isInBattle)
                 {
                     if (characterDataComp.IsInMyPrepareRect(pos))
                     {
-                        ShowWarriorInfo(characterDataComp.characterInfo, characterDataComp.allyOrEnemyID);
+                        ShowWarriorInfo(characterDataComp.characterIDs, characterDataComp.campType);
                         break;
                     }
                 }
@@ -1030,15 +1030,15 @@ namespace LittleEmpire2.GameLogic.Operation
             foreach (LogicObj logicObj in curWarriors)
             {
                 CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
-                if (characterDataComp.bAlreadyPutOnScene)
+                if (characterDataComp.isInBattle)
                 {
-                    cachedWarriorPosRects.Add(characterDataComp.placeRect);
+                    cachedWarriorPosRects.Add(characterDataComp.gridRect);
                 }
             }
 
-            foreach (long key in BattleMainFrame.dicAllHeroSold.Keys)
+            foreach (long key in BattleMainFrame.CarriedHero.Keys)
             {
-                if (BattleMainFrame.dicAllHeroSold[key] == 0)
+                if (BattleMainFrame.CarriedHero[key] == 0)
                 {
                     continue;
                 }
@@ -1055,9 +1055,9 @@ namespace LittleEmpire2.GameLogic.Operation
 
             this.shortDistanceWarrior.Clear();
             this.longDistanceWarrior.Clear();
-            foreach (int key in BattleMainFrame.dicAllWarriors.Keys)
+            foreach (int key in BattleMainFrame.CarriedWarrior.Keys)
             {
-                if (BattleMainFrame.dicAllWarriors[key] == 0)
+                if (BattleMainFrame.CarriedWarrior[key] == 0)
                 {
                     continue;
                 }
@@ -1088,10 +1088,10 @@ namespace LittleEmpire2.GameLogic.Operation
         public GridRect GetFirstEmptyCell(int sizeInCol, int sizeInRow)
         {
             GridRect rect = new GridRect();
-            rect.placeCol = 0;
-            rect.placeRow = 0;
-            rect.widthInCol = sizeInCol;
-            rect.heightInRow = sizeInRow;
+            rect.m_y = 0;
+            rect.m_x = 0;
+            rect.m_height = sizeInCol;
+            rect.m_width = sizeInRow;
             // Columns are scanned from the first one whose anchor leaves room for the width, and
             // rows down to the last one that still fits the height. The first free spot in this
             // column-major order is returned, or null when nothing fits.
@@ -1099,8 +1099,8 @@ namespace LittleEmpire2.GameLogic.Operation
             {
                 for (int row = DataSysBattleGrid.MIN_ROW; row < DataSysBattleGrid.MAX_ROW - sizeInRow + 1; row++)
                 {
-                    rect.placeCol = col;
-                    rect.placeRow = row;
+                    rect.m_y = col;
+                    rect.m_x = row;
                     if (IsEmptyCell(rect))
                     {
                         return rect;
@@ -1151,7 +1151,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     }
                 }
 
-                AutoPutOneWarrior(rect.placeCol, rect.placeRow, warriorConf,
+                AutoPutOneWarrior(rect.m_y, rect.m_x, warriorConf,
                     new SelectCharacterIDs(warriorId, warriorConf.gid), scale);
                 curHeroCount++;
                 PutShortDistanceHero();
@@ -1169,7 +1169,7 @@ namespace LittleEmpire2.GameLogic.Operation
             if (rect != null)
             {
                 PBWarriorConf warriorConf = App.Instance.configMgr.GetHeroConf(warriorId);
-                AutoPutOneWarrior(rect.placeCol, rect.placeRow, warriorConf,
+                AutoPutOneWarrior(rect.m_y, rect.m_x, warriorConf,
                     new SelectCharacterIDs(warriorId, warriorConf.gid));
                 curHeroCount++;
                 PutLongDistanceHero();
@@ -1190,9 +1190,9 @@ namespace LittleEmpire2.GameLogic.Operation
             GridRect rect = GetFirstEmptyCell(warriorConf.width, warriorConf.height);
             if (rect != null)
             {
-                AutoPutOneWarrior(rect.placeCol, rect.placeRow, warriorConf, 
+                AutoPutOneWarrior(rect.m_y, rect.m_x, warriorConf, 
                     new SelectCharacterIDs(0, warriorConf.gid));
-                if (BattleMainFrame.dicAllWarriors[gid] <= 0)
+                if (BattleMainFrame.CarriedWarrior[gid] <= 0)
                 {
                     shortDistanceWarrior.Dequeue();
                 }
@@ -1211,9 +1211,9 @@ namespace LittleEmpire2.GameLogic.Operation
             GridRect rect = GetFirstEmptyCell(warriorConf.width, warriorConf.height);
             if (rect != null)
             {
-                AutoPutOneWarrior(rect.placeCol, rect.placeRow, warriorConf,
+                AutoPutOneWarrior(rect.m_y, rect.m_x, warriorConf,
                     new SelectCharacterIDs(0, warriorConf.gid));
-                if (BattleMainFrame.dicAllWarriors[gid] <= 0)
+                if (BattleMainFrame.CarriedWarrior[gid] <= 0)
                 {
                     longDistanceWarrior.Dequeue();
                 }

@@ -105,13 +105,13 @@ namespace LittleEmpire2.GameLogic.UI
                 SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
 
                         
-                PBBuildingConf clickBuildingConf = App.Instance.configMgr.GetBuildingConf(data.erl.type);
+                PBBuildingConf clickBuildingConf = App.Instance.configMgr.GetBuildingConf(data.viewData.type);
 
                 // Only these kinds show a level after the name. Level is stored zero-based and
                 // shown one-based, so a stored level of 0 reads "Lv1".
-                if (data.erl.type == 10000002 || data.erl.type == 10000003 || data.erl.type == 10000004 || data.erl.type == 10000011 || data.erl.type == 10000013 || data.erl.type == 10000008 || data.erl.type == 10000010)
+                if (data.viewData.type == 10000002 || data.viewData.type == 10000003 || data.viewData.type == 10000004 || data.viewData.type == 10000011 || data.viewData.type == 10000013 || data.viewData.type == 10000008 || data.viewData.type == 10000010)
                 {
-                    label.text = App.Instance.TextMgr.GetMutiText(clickBuildingConf.nameId) + "   Lv" + (data.erl.level + 1).ToString();
+                    label.text = App.Instance.TextMgr.GetMutiText(clickBuildingConf.nameId) + "   Lv" + (data.viewData.level + 1).ToString();
                 }
                 else
                 {
@@ -409,21 +409,21 @@ namespace LittleEmpire2.GameLogic.UI
             bool isMax = false;
             // Upgrade is offered only if a config exists for level + 1. A missing next-level
             // config is taken to mean the building is at max level.
-            PBBuildingUpgradeConf nextLevelConf = App.Instance.configMgr.GetBuildingUpgradeConf(data.erl.type, data.erl.level + 1);
+            PBBuildingUpgradeConf nextLevelConf = App.Instance.configMgr.GetBuildingUpgradeConf(data.viewData.type, data.viewData.level + 1);
             if (nextLevelConf == null)
             {
                 isMax = true;
             }
 
             //主城
-            if (data.erl.type == 10000001)
+            if (data.viewData.type == 10000001)
             {
                 ShowBuildingFeature(1, 1);
                 SetFeatureIcon("icon_allsoldier");
                 SetFeatureText(App.Instance.TextMgr.GetMutiText("text_564"));
             }
             //兵营
-            else if (data.erl.type == 10000002)
+            else if (data.viewData.type == 10000002)
             {
                 // At max level the upgrade button is dropped and every remaining button moves up
                 // one position, with a total one smaller, so the row stays centred.
@@ -444,7 +444,7 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
             //马厩
-            else if (data.erl.type == 10000003)
+            else if (data.viewData.type == 10000003)
             {
                 if (!isMax)
                 {
@@ -463,7 +463,7 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
             //军械库
-            else if (data.erl.type == 10000004)
+            else if (data.viewData.type == 10000004)
             {
                 // No feature button in either branch, so at max level the sell button alone sits
                 // at x = 0.
@@ -478,7 +478,7 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
             //装备
-            else if (data.erl.type == 10000005)
+            else if (data.viewData.type == 10000005)
             {
                 // Three feature slots are used with no upgrade or sell. The feature handlers for
                 // this kind open the screen that matches each slot.
@@ -495,7 +495,7 @@ namespace LittleEmpire2.GameLogic.UI
                 SetFeature3Text(App.Instance.TextMgr.GetMutiText("text_836"));
             }
             //采集资源
-            else if (data.erl.type == 10000006)
+            else if (data.viewData.type == 10000006)
             {
 
                 ShowBuildingFeature(1, 1);
@@ -503,7 +503,7 @@ namespace LittleEmpire2.GameLogic.UI
                 SetFeatureText(App.Instance.TextMgr.GetMutiText("text_565"));
             }
             //攻城器械
-            else if (data.erl.type == 10000011)
+            else if (data.viewData.type == 10000011)
             {
                 if (!isMax)
                 {
@@ -528,7 +528,7 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
             //箭塔
-            else if (data.erl.type == 10000013)
+            else if (data.viewData.type == 10000013)
             {
                 if (!isMax)
                 {
@@ -553,7 +553,7 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
             //神殿
-            else if (data.erl.type == 10000014)
+            else if (data.viewData.type == 10000014)
             {
                 // This is the only branch that uses all four feature slots.
                 // HandleBuildingFeature4Msg has an action for this kind.
@@ -571,17 +571,17 @@ namespace LittleEmpire2.GameLogic.UI
                 SetFeature4Text(App.Instance.TextMgr.GetMutiText("text_135"));
             }
             //符文祭台
-            else if (data.erl.type == 10000015)
+            else if (data.viewData.type == 10000015)
             {
                 ShowBuildingFeature(1, 1);
                 SetFeatureIcon("icon_item_14");
                 SetFeatureText(App.Instance.TextMgr.GetMutiText("text_153"));
             }
-            else if (data.erl.type == 10000016)
+            else if (data.viewData.type == 10000016)
             {
             }
             //高级军营
-            else if (data.erl.type == 10000008)
+            else if (data.viewData.type == 10000008)
             {
                 if (!isMax)
                 {
@@ -607,7 +607,7 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
             //高级马厩
-            else if (data.erl.type == 10000010)
+            else if (data.viewData.type == 10000010)
             {
                 if (!isMax)
                 {
@@ -632,7 +632,7 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
             //遗迹
-            else if (data.erl.type == 10000017)
+            else if (data.viewData.type == 10000017)
             {
                 ShowBuildingFeature(1, 2);
                 SetFeatureIcon("icon_loot");
@@ -643,14 +643,14 @@ namespace LittleEmpire2.GameLogic.UI
                 SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_341"));
             }
             //Ashland
-            else if (data.erl.type == 10000018)
+            else if (data.viewData.type == 10000018)
             {
                 ShowBuildingFeature(1, 1);
                 SetFeatureIcon("icon_item_22");
                 SetFeatureText(App.Instance.TextMgr.GetMutiText("text_739"));
             }
             //Honor Arena
-            else if (data.erl.type == 10000019)
+            else if (data.viewData.type == 10000019)
             {
                 ShowBuildingFeature(1, 2);
                 SetFeatureIcon("icon_honorshop");
@@ -661,7 +661,7 @@ namespace LittleEmpire2.GameLogic.UI
                 SetFeature2Text(App.Instance.TextMgr.GetMutiText("text_447"));
             }
             //内政建筑
-            else if (GlobalTypeExtension.IsDecoBuilding((GlobalType)data.erl.type))
+            else if (GlobalTypeExtension.IsDecoBuilding((GlobalType)data.viewData.type))
             {
                 ShowSell(1, 2);
 
@@ -692,7 +692,7 @@ namespace LittleEmpire2.GameLogic.UI
             HideAll();
             SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
 
-            if (data.erl.type == 10000011 || data.erl.type == 10000013 || data.erl.type == 10000008 || data.erl.type == 10000010)
+            if (data.viewData.type == 10000011 || data.viewData.type == 10000013 || data.viewData.type == 10000008 || data.viewData.type == 10000010)
             {
                 ShowSpeedUp(1, 2);
                 ShowBuildingFeature(2, 2);
@@ -749,13 +749,13 @@ namespace LittleEmpire2.GameLogic.UI
 
             string info = App.Instance.TextMgr.GetMutiText("text_522");
             SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
-            PBBuildingConf clickBuildingConf = App.Instance.configMgr.GetBuildingConf(data.erl.type);
+            PBBuildingConf clickBuildingConf = App.Instance.configMgr.GetBuildingConf(data.viewData.type);
             string s = App.Instance.TextMgr.GetMutiText(clickBuildingConf.nameId);
 
             info = info.Replace("{0}", s);
             // upgradeConf is indexed by the zero-based level, so level n reads entry n. A level
             // past the end of the list throws.
-            string str2 = clickBuildingConf.upgradeConf[data.erl.level].sellGold.ToString();
+            string str2 = clickBuildingConf.upgradeConf[data.viewData.level].sellGold.ToString();
             info = info.Replace("{1}", str2);
 
             // Sell is subscribed to the shared dialog's confirm event. The dialog decides when the
@@ -816,12 +816,12 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
            
             // conf and userDataSys are looked up but not used in this handler.
-            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(data.erl.type, data.erl.level + 1);
+            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(data.viewData.type, data.viewData.level + 1);
             BuildingUpgradeInfoFrame frame = (App.Instance.GUIFrameMgr.GetFrame(20) as BuildingUpgradeInfoFrame);
 
             BuildingUpgradeInfoData cpt = new BuildingUpgradeInfoData();
-            cpt.buildingId = data.erl.type;
-            cpt.buildingLevel = data.erl.level;
+            cpt.buildingId = data.viewData.type;
+            cpt.buildingLevel = data.viewData.level;
             frame.buildingObj = buildingObj;
             frame.infoData = cpt;
            
@@ -848,7 +848,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             float cost = 0;
             // timeLeft is in seconds. For example, 5400 s gives 1.5 h.
-            float hour = (data.erl.timeLeft / 3600f);
+            float hour = (data.viewData.timeLeft / 3600f);
             // The cost rises piecewise with hours left, at a lower rate per hour for longer waits.
             // The pieces meet at 0.5 h (3), 2 h (9) and 12 h (39). At 24 h the third piece gives
             // 63; just above 24 h the last piece gives about 43.
@@ -918,11 +918,11 @@ namespace LittleEmpire2.GameLogic.UI
 
                 // Uses the productions as currently cached on the building. Other production types
                 // raise no event.
-                foreach (PBViewBuilding.PBViewBuildingProduction production in data.erl.productions)
+                foreach (PBViewBuilding.PBViewBuildingProduction production in data.viewData.productions)
                 {
                     if (production.productionType == 1)
                     {
-                        HarvestSoldierEvent ev = new HarvestSoldierEvent(production.production, production.productionCount, data.erl.key);
+                        HarvestSoldierEvent ev = new HarvestSoldierEvent(production.production, production.productionCount, data.viewData.key);
                         ev.isSpeedUp = true;
                         App.Instance.EventMgr.SendEvent(ev);
                     }
@@ -947,77 +947,77 @@ namespace LittleEmpire2.GameLogic.UI
             SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
 
             //主城
-            if (data.erl.type == 10000001)
+            if (data.viewData.type == 10000001)
             {
                 // This branch opens frame 37 directly, without passing the building.
                 App.Instance.GUIFrameMgr.Active(37);
             }
             //兵营
-            else if (data.erl.type == 10000002)
+            else if (data.viewData.type == 10000002)
             {
                 ShowInfo();
             }
             //马厩
-            else if (data.erl.type == 10000003)
+            else if (data.viewData.type == 10000003)
             {
                 ShowInfo();
             }
             //训练场
-            else if (data.erl.type == 10000016)
+            else if (data.viewData.type == 10000016)
             {
                 App.Instance.GUIFrameMgr.Active(19);
             }
             //军械库
-            else if (data.erl.type == 10000004)
+            else if (data.viewData.type == 10000004)
             {
 
             }
             //装备
-            else if (data.erl.type == 10000005)
+            else if (data.viewData.type == 10000005)
             {
                 App.Instance.GUIFrameMgr.Active(216);
             }
-            else if (data.erl.type == 10000006)
+            else if (data.viewData.type == 10000006)
             {
                 App.Instance.GUIFrameMgr.Active(200);
             }
             //神殿
-            else if (data.erl.type == 10000014)
+            else if (data.viewData.type == 10000014)
             {
                 App.Instance.GUIFrameMgr.Active(720);
             }
             //符文祭台
-            else if (data.erl.type == 10000015)
+            else if (data.viewData.type == 10000015)
             {
                 App.Instance.GUIFrameMgr.Active(407);
             }
             //高级军营
-            else if (data.erl.type == 10000008 || data.erl.type == 10000010)
+            else if (data.viewData.type == 10000008 || data.viewData.type == 10000010)
             {
                 ShowInfo();
             }
             //攻城器械
-            else if (data.erl.type == 10000011 || data.erl.type == 10000013)
+            else if (data.viewData.type == 10000011 || data.viewData.type == 10000013)
             {
                 ShowInfo();
             }
             //Ashland
-            else if (data.erl.type == 10000018)
+            else if (data.viewData.type == 10000018)
             {
                 App.Instance.GUIFrameMgr.Active(60);
             }
             //Honor Arena
-            else if (data.erl.type == 10000019)
+            else if (data.viewData.type == 10000019)
             {
                 App.Instance.GUIFrameMgr.Active(752);
             }
             //遗迹
-            else if (data.erl.type == 10000017)
+            else if (data.viewData.type == 10000017)
             {
                 App.Instance.GUIFrameMgr.Active(601);
             }
             //内政建筑
-            else if (GlobalTypeExtension.IsDecoBuilding((GlobalType)data.erl.type))
+            else if (GlobalTypeExtension.IsDecoBuilding((GlobalType)data.viewData.type))
             {
                 ShowInfo();
             }
@@ -1054,45 +1054,45 @@ namespace LittleEmpire2.GameLogic.UI
             SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
 
             //主城
-            if (data.erl.type == 10000001)
+            if (data.viewData.type == 10000001)
             {
             }
             //兵营
-            else if (data.erl.type == 10000002)
+            else if (data.viewData.type == 10000002)
             {
                
             }
             //马厩
-            else if (data.erl.type == 10000003)
+            else if (data.viewData.type == 10000003)
             {
                
             }
             //军械库
-            else if (data.erl.type == 10000004)
+            else if (data.viewData.type == 10000004)
             {
                
             }
             //装备
-            else if (data.erl.type == 10000005)
+            else if (data.viewData.type == 10000005)
             {
                 App.Instance.GUIFrameMgr.Active(217);                
             }
-            else if (data.erl.type == 10000006)
+            else if (data.viewData.type == 10000006)
             {
                
             }
             //神殿
-            else if (data.erl.type == 10000014)
+            else if (data.viewData.type == 10000014)
             {
                 MysteryShopFrame.mThis.ShowMysteryShopFrame();
             }
             //符文祭台
-            else if (data.erl.type == 10000015)
+            else if (data.viewData.type == 10000015)
             {
                 App.Instance.GUIFrameMgr.Active(216);
             }
             //高级军营
-            else if (data.erl.type == 10000008 || data.erl.type == 10000010)
+            else if (data.viewData.type == 10000008 || data.viewData.type == 10000010)
             {
 
                 // The recruitment screen and its data system both need the building: the frame
@@ -1104,19 +1104,19 @@ namespace LittleEmpire2.GameLogic.UI
                 App.Instance.GUIFrameMgr.Active(11);
             }
             //攻城器械
-            else if (data.erl.type == 10000011 || data.erl.type == 10000013)
+            else if (data.viewData.type == 10000011 || data.viewData.type == 10000013)
             {
                 SoldierUpgradeFrame frame = (App.Instance.GUIFrameMgr.GetFrame(13) as SoldierUpgradeFrame);
                 frame.mBuilding = buildingObj;
                 App.Instance.GUIFrameMgr.Active(13);
             }
             //Honor Arena
-            else if (data.erl.type == 10000019)
+            else if (data.viewData.type == 10000019)
             {
                 App.Instance.GUIFrameMgr.Active(33);
             }
             //遗迹
-            else if (data.erl.type == 10000017)
+            else if (data.viewData.type == 10000017)
             {
                 // Marks the frame as opened from this menu before activating it.
                 ArtifactFrame artFrame = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(45);
@@ -1145,56 +1145,56 @@ namespace LittleEmpire2.GameLogic.UI
             SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
 
             //主城
-            if (data.erl.type == 10000001)
+            if (data.viewData.type == 10000001)
             {
             }
             //兵营
-            else if (data.erl.type == 10000002)
+            else if (data.viewData.type == 10000002)
             {
                
             }
             //马厩
-            else if (data.erl.type == 10000003)
+            else if (data.viewData.type == 10000003)
             {
                 
             }
             //军械库
-            else if (data.erl.type == 10000004)
+            else if (data.viewData.type == 10000004)
             {
                 
             }
             //装备
-            else if (data.erl.type == 10000005)
+            else if (data.viewData.type == 10000005)
             {
                 EquipFragmentFrame.instance.ShowEquipFragmentFrame();
             }
-            else if (data.erl.type == 10000006)
+            else if (data.viewData.type == 10000006)
             {
                 
             }
             //神殿
-            else if (data.erl.type == 10000014)
+            else if (data.viewData.type == 10000014)
             {
                 App.Instance.GUIFrameMgr.Active(202);
             }
             //符文祭台
-            else if (data.erl.type == 10000015)
+            else if (data.viewData.type == 10000015)
             {   
                 
             }
             //高级军营
-            else if (data.erl.type == 10000008 || data.erl.type == 10000010)
+            else if (data.viewData.type == 10000008 || data.viewData.type == 10000010)
             {
 
                
             }
             //攻城器械
-            else if (data.erl.type == 10000011 || data.erl.type == 10000013)
+            else if (data.viewData.type == 10000011 || data.viewData.type == 10000013)
             {
                 
             }
             //内政建筑
-            else if (GlobalTypeExtension.IsDecoBuilding((GlobalType)data.erl.type))
+            else if (GlobalTypeExtension.IsDecoBuilding((GlobalType)data.viewData.type))
             {
 
             }
@@ -1220,54 +1220,54 @@ namespace LittleEmpire2.GameLogic.UI
             SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
 
             //主城
-            if (data.erl.type == 10000001)
+            if (data.viewData.type == 10000001)
             {
             }
             //兵营
-            else if (data.erl.type == 10000002)
+            else if (data.viewData.type == 10000002)
             {
                 
             }
             //马厩
-            else if (data.erl.type == 10000003)
+            else if (data.viewData.type == 10000003)
             {
                
             }
             //军械库
-            else if (data.erl.type == 10000004)
+            else if (data.viewData.type == 10000004)
             {
                 
             }
             //装备
-            else if (data.erl.type == 10000005)
+            else if (data.viewData.type == 10000005)
             {
                 
             }
-            else if (data.erl.type == 10000006)
+            else if (data.viewData.type == 10000006)
             {
                 
             }
             //神殿
-            else if (data.erl.type == 10000014)
+            else if (data.viewData.type == 10000014)
             {
                 App.Instance.GUIFrameMgr.Active(218);
             }
             //符文祭台
-            else if (data.erl.type == 10000015)
+            else if (data.viewData.type == 10000015)
             {
 
             }
             //高级军营
-            else if (data.erl.type == 10000008 || data.erl.type == 10000010)
+            else if (data.viewData.type == 10000008 || data.viewData.type == 10000010)
             {
 
             }
             //攻城器械
-            else if (data.erl.type == 10000011 || data.erl.type == 10000013)
+            else if (data.viewData.type == 10000011 || data.viewData.type == 10000013)
             {
             }
             //内政建筑
-            else if (GlobalTypeExtension.IsDecoBuilding((GlobalType)data.erl.type))
+            else if (GlobalTypeExtension.IsDecoBuilding((GlobalType)data.viewData.type))
             {
             }
 

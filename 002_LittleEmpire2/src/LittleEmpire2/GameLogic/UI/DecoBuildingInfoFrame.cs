@@ -40,9 +40,9 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
             SampleBuildingDataComp data = buildingObj.GetComp(1) as SampleBuildingDataComp;
-            PBBuildingConf conf = App.Instance.configMgr.GetBuildingConf(data.erl.type);
+            PBBuildingConf conf = App.Instance.configMgr.GetBuildingConf(data.viewData.type);
             CallWapperFunction("InitDecoBuildingInfo", conf);
-            CallWapperFunction("SetDecoBuildingLevel", data.erl.level);
+            CallWapperFunction("SetDecoBuildingLevel", data.viewData.level);
         }
 
         private void HandleCloseMsg(GUIMsg msg)

@@ -13,7 +13,7 @@ namespace LittleEmpire2.GameLogic.UI
     /// Values of the static itemConfirmType; they start at 1, so a default of zero matches neither
     /// member.
     /// </summary>
-    enum EItemConfirmFrameType
+    enum EItemConfirmType
     {
         ChangeUnitType = 1,
 
@@ -25,7 +25,7 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     class ItemConfirmFrame : GUIFrame
     {
-        public static EItemConfirmFrameType itemConfirmType;
+        public static EItemConfirmType itemConfirmType;
         public static int selectid = 1;
 
         /// <summary>

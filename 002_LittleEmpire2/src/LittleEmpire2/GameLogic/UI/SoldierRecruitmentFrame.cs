@@ -132,7 +132,7 @@ namespace LittleEmpire2.GameLogic.UI
               (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
 
             SampleBuildingDataComp dataComp = mBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.erl.type, dataComp.erl.level);
+            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.viewData.type, dataComp.viewData.level);
 
             EmptySpace = conf.produceSoldierCount;
             SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mDefaultDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
@@ -176,7 +176,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysSoldierRecruitment dataSysSoldierRecruitment =
                  (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
             SampleBuildingDataComp dataComp = mBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.erl.type, dataComp.erl.level);
+            PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.viewData.type, dataComp.viewData.level);
 
             SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mDefaultDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
 

@@ -31,11 +31,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             base.OnEnableInternal();
             dataComp = Owner.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-            mBulidingKey = dataComp.erl.key;
+            mBulidingKey = dataComp.viewData.key;
             try
             {
                 // If the casted type has no matching case, the Update switch simply shows nothing.
-                mGlobalType = (GlobalType)dataComp.erl.type;
+                mGlobalType = (GlobalType)dataComp.viewData.type;
             }
             catch (Exception)
             {
@@ -50,14 +50,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
                 // Only the first production entry is read, so a building that is creating must
                 // have at least one production.
-                int level = dataSysWarrior.GetSoldierProductLevel(dataComp.erl.productions[0].production);
+                int level = dataSysWarrior.GetSoldierProductLevel(dataComp.viewData.productions[0].production);
 
                 if (level == -1)
                 {
                     level = 0; // 没有产物则用1级的
                 }
 
-                var conf = App.Instance.configMgr.GetBuildingProductionConf(dataComp.erl.type, level, dataComp.erl.productions[0].production);
+                var conf = App.Instance.configMgr.GetBuildingProductionConf(dataComp.viewData.type, level, dataComp.viewData.productions[0].production);
 
                 dataComp.mMaxTime = conf.useTime;
 
@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 // The upgrade time comes from the configuration for level + 1, because the
                 // countdown is for reaching the next level.
-                var conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.erl.type, dataComp.erl.level + 1); // 注意使用的是下一等级的时间
+                var conf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.viewData.type, dataComp.viewData.level + 1); // 注意使用的是下一等级的时间
 
                 dataComp.mMaxTime = conf.useTime;
 
@@ -130,20 +130,20 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     case GlobalType.TrainingInstitute: // 训练所
                     case GlobalType.Knowledgetrees: // 知识树
                         {
-                            Icon.spriteName = App.Instance.configMgr.GetWarriorConf(dataComp.erl.productions[0].production, 0).icon;
+                            Icon.spriteName = App.Instance.configMgr.GetWarriorConf(dataComp.viewData.productions[0].production, 0).icon;
 
-                            Time.text = SysUtil.SecToStr(dataComp.erl.timeLeft);         
+                            Time.text = SysUtil.SecToStr(dataComp.viewData.timeLeft);         
                         }
                         break;
                 }
             }
             else
             {
-                Time.text = SysUtil.SecToStr(dataComp.erl.timeLeft);
+                Time.text = SysUtil.SecToStr(dataComp.viewData.timeLeft);
 
                 // mMaxTime is set in OnEnableInternal; its default of 1 would make the bar far
                 // wider than full.
-                float percent = (float)dataComp.erl.timeLeft / dataComp.mMaxTime;
+                float percent = (float)dataComp.viewData.timeLeft / dataComp.mMaxTime;
 
                 mProgress.gameObject.transform.localScale = new Vector3(percent, 1, 1);
             }

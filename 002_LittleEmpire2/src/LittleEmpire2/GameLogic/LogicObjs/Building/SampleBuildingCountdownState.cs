@@ -15,7 +15,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             Logger.Log("building count down state");
             SampleBuildingDataComp dataComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             // When no time is left, neither the countdown nor the scaffolding is enabled.
-            if (dataComp.erl.timeLeft <= 0)
+            if (dataComp.viewData.timeLeft <= 0)
             {
                 return;
             }

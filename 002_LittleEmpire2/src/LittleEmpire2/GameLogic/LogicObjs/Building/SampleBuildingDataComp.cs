@@ -24,11 +24,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         private bool mAnimationPlaying = false;
 
         /// <summary>
-        /// This is rebuilt whenever erl is set, because mine settings depend on the building's
+        /// This is rebuilt whenever viewData is set, because mine settings depend on the building's
         /// level.
         /// </summary>
         private PBGoldenMineConf _mGoldenMineConf = null; // 等级改变时重新初始化
-        public PBViewBuilding erl
+        public PBViewBuilding viewData
         {
             get
             {
@@ -264,7 +264,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         private void LoadShadow(GameObject theOb)
         {
             string modelName;
-            if (erl != null)
+            if (viewData != null)
             {
                 PBBuildingUpgradeConf upgradeConf = App.Instance.configMgr.GetBuildingUpgradeConf(id, mLevel);
                 modelName = upgradeConf.model;

@@ -72,30 +72,30 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         public override void Update()
         {
             // With no task there is nothing to move to, so the building stays in this state.
-            if (m_BuildingData.erl == null)
+            if (m_BuildingData.viewData == null)
             {
                 return;
             }
-            switch (m_BuildingData.erl.status)
+            switch (m_BuildingData.viewData.status)
             {
                 case (int)BuildingTaskType.normal:
                     break;
                 case (int)BuildingTaskType.construct:
                     // A construct or upgrade task whose time has run out (timeLeft 0 or below)
                     // does not cause a change of state, and the building stays normal.
-                    if (m_BuildingData.erl.timeLeft > 0)
+                    if (m_BuildingData.viewData.timeLeft > 0)
                     {
                         stateMgr.ChangeToState( LogicObjStateID.BuildingCountdown);
                     }
                     break;
                 case (int)BuildingTaskType.product:
-                    if (m_BuildingData.erl.timeLeft > 0)
+                    if (m_BuildingData.viewData.timeLeft > 0)
                     {
                         stateMgr.ChangeToState(LogicObjStateID.BuildingProduce);
                     }
                     break;
                 case (int)BuildingTaskType.upgrade:
-                    if (m_BuildingData.erl.timeLeft > 0)
+                    if (m_BuildingData.viewData.timeLeft > 0)
                     {
                         stateMgr.ChangeToState( LogicObjStateID.BuildingCountdown);
                     }

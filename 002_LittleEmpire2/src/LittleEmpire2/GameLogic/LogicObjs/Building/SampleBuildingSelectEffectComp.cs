@@ -150,11 +150,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     case GlobalType.TrainingInstitute:
                     case GlobalType.Knowledgetrees:
                         // NOTE if level is not available, set it to 1
-                        if (buildingInfo.erl != null)
+                        if (buildingInfo.viewData != null)
                         {
                             // The task level starts at zero, so it is shown plus one: a level of 0
                             // displays as "Lv1".
-                            m_levelLabel.text = "Lv" + (buildingInfo.erl.level + 1);   
+                            m_levelLabel.text = "Lv" + (buildingInfo.viewData.level + 1);   
                             m_bgSprite.gameObject.SetActive(true);
                         }
                         else

@@ -147,7 +147,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             BuildingMenuSelectFrame buildingMenu = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BuildingMenuSelect) as BuildingMenuSelectFrame;
             // A task status outside the four known ones leaves the menu without a task-specific
             // layout.
-            switch (m_BuildingData.erl.status)
+            switch (m_BuildingData.viewData.status)
             {
                 case (int)BuildingTaskType.normal: buildingMenu.ShowNormalSelect();
                     break;

@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             App.Instance.LogicSceneMgr.AddLogicObj(stateMgr.logicObj);
 
             SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-            if (sampleBuildingData.erl.type == 10100001 || sampleBuildingData.erl.type == 10100002)
+            if (sampleBuildingData.viewData.type == 10100001 || sampleBuildingData.viewData.type == 10100002)
             {
                 ConnectionComp connectionComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
                 connectionComp.enabled = true;
