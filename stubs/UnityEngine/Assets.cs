@@ -1,11 +1,13 @@
 // Stands in for the engine's asset loading: Resources (files under LE2_RESOURCES_DIR, else a blank
 // placeholder of the asked type), TextAsset, AssetBundle (its bytes read as a zip archive of assets),
-// AssetBundleRequest, AsyncOperation, ScriptableObject.
+// AssetBundleRequest, AsyncOperation, ScriptableObject. A prefab is a .prefab text file: JSON of a
+// GameObject tree, {"name", "components": [type names], "children": [...]}.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -241,6 +243,13 @@ namespace UnityEngine
             {
                 asset = AudioClip.FromFile(bytes, extension);
             }
+            else if (extension == ".prefab")
+            {
+                using (JsonDocument doc = JsonDocument.Parse(bytes))
+                {
+                    asset = BuildPrefab(doc.RootElement, null);
+                }
+            }
             else
             {
                 return null;
@@ -273,6 +282,47 @@ namespace UnityEngine
             Object asset = (Object)Activator.CreateInstance(type, true);
             asset.name = name;
             return asset;
+        }
+
+        // One node of a prefab file and its children, as a (not running) asset GameObject tree.
+        static GameObject BuildPrefab(JsonElement node, Transform parent)
+        {
+            JsonElement value;
+            GameObject go = new GameObject(node.TryGetProperty("name", out value) ? value.GetString() : "GameObject", true);
+            if (parent != null)
+            {
+                go.transform.parent = parent;
+            }
+            if (node.TryGetProperty("components", out value))
+            {
+                foreach (JsonElement typeName in value.EnumerateArray())
+                {
+                    go.AttachNew(FindComponentType(typeName.GetString()));
+                }
+            }
+            if (node.TryGetProperty("children", out value))
+            {
+                foreach (JsonElement child in value.EnumerateArray())
+                {
+                    BuildPrefab(child, go.transform);
+                }
+            }
+            return go;
+        }
+
+        static Type FindComponentType(string name)
+        {
+            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                foreach (Type type in assembly.GetTypes())
+                {
+                    if ((type.FullName == name || type.Name == name) && typeof(Component).IsAssignableFrom(type))
+                    {
+                        return type;
+                    }
+                }
+            }
+            throw new ArgumentException("No component type " + name);
         }
 
         internal static string DecodeText(byte[] bytes)
