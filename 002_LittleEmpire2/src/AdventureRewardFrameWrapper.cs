@@ -26,7 +26,7 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
     public UISprite[] ChestIcons;
     public GameObject[] ItemGroups;
     public GameObject[] BackgroundGroups;
-    public ChestRewardItem RewardItem;
+    public AdventureSweepRewardItem RewardItem;
     public UIGrid[] Grid;
 
 
@@ -106,7 +106,7 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
                 item.SetActive(true);
                 item.transform.parent = Grid[i].transform;
                 item.transform.ResetLocalTRS();
-                ChestRewardItem rewardItem = item.GetComponent<ChestRewardItem>();
+                AdventureSweepRewardItem rewardItem = item.GetComponent<AdventureSweepRewardItem>();
                 rewardItem.SetData(instanceConfig.reward[i][subIndex]);
             }
             Grid[i].repositionNow = true;

@@ -14,7 +14,7 @@ public class ReceiveRewardFrameWrapper : MonoBehaviour
 {
     public UILabel LabelTitle;
     public UIGrid Grid;
-    public ChestRewardItem RewardItem;
+    public AdventureSweepRewardItem RewardItem;
     public UISprite BgSprite;
     public GameObject PanelContent;
     public Transform ItemGroupTrans;
@@ -55,7 +55,7 @@ public class ReceiveRewardFrameWrapper : MonoBehaviour
             item.SetActive(true);
             item.transform.parent = Grid.transform;
             item.transform.ResetLocalTRS();
-            item.GetComponent<ChestRewardItem>().SetData(m_rewardList[i]);
+            item.GetComponent<AdventureSweepRewardItem>().SetData(m_rewardList[i]);
         }
 
         Grid.repositionNow = true;
