@@ -474,6 +474,7 @@ namespace LittleEmpire2.GameLogic.UI
                         {
                             _.SetDepth(depth);
                         }
+                        Logger.Log("Active frame: " + _.GetType().Name + " (" + i + ")");
                         frames[i].Active();
                     }
                     flag = true;
