@@ -21,15 +21,23 @@ namespace GameServerStandIn
         public const int ErrorUnknownAccount = 5;
         public const int ErrorNotLoggedIn = 1;
 
+        /// <summary>
+        /// The password of an account made without one: the one the client keeps for an account it got
+        /// from the account screen (a CD key) or as a new user (Http_Login_Sender).
+        /// </summary>
+        public const string DefaultPassword = "123456";
+
         class Account
         {
             public PBViewUserAccount view;
+            public string password;
             public PBViewUser city;
             public string token;
         }
 
         private readonly ProtobufSerializer serializer = new ProtobufSerializer();
         private readonly Dictionary<string, Account> accountsByEmail = new Dictionary<string, Account>();
+        private readonly Dictionary<long, Account> accountsById = new Dictionary<long, Account>();
         private readonly Dictionary<string, Account> accountsByToken = new Dictionary<string, Account>();
         private readonly Dictionary<string, Func<object, object, PBCommonResponse, bool>> handlers;
         private readonly string dataDir;
@@ -107,9 +115,9 @@ namespace GameServerStandIn
             }
             else if (!accountsByEmail.TryGetValue(request.email ?? "", out account))
             {
-                account = CreateAccount(request.email, request.password);
+                account = CreateAccount(request.email, request.password ?? DefaultPassword);
             }
-            else if (account.view.password != request.password)
+            else if (request.password != null && account.password != request.password)
             {
                 common.error = ErrorWrongPassword;
                 return false;
@@ -124,12 +132,12 @@ namespace GameServerStandIn
         private bool Login(PBLoginMessage.PBRequest request, PBLoginMessage.PBResponse response, PBCommonResponse common)
         {
             Account account;
-            if (!accountsByEmail.TryGetValue(request.email ?? "", out account))
+            if (!accountsById.TryGetValue(request.id, out account))
             {
                 common.error = ErrorUnknownAccount;
                 return false;
             }
-            if (account.view.password != request.password)
+            if (account.password != request.password)
             {
                 common.error = ErrorWrongPassword;
                 return false;
@@ -157,10 +165,12 @@ namespace GameServerStandIn
         {
             Account account = new Account();
             long id = nextId++;
-            account.view = new PBViewUserAccount { id = id, email = email, password = password, lastServerId = 1 };
+            account.view = new PBViewUserAccount { id = id, email = email, lastServerId = 1 };
+            account.password = password;
             account.city = JsonConvert.DeserializeObject<PBViewUser>(File.ReadAllText(Path.Combine(dataDir, "city.json")));
             account.city.userInfo.id = (int)id;
             accountsByEmail[email] = account;
+            accountsById[id] = account;
             return account;
         }
     }

@@ -1,12 +1,20 @@
 // Stands in for the UI kit's EventDelegate: a callback kept in a list that a control runs when its
-// event happens.
+// event happens; one set in a layout names a method of a script there (its target), called by name.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     private readonly Callback mCallback;
+
+    [SerializeField] private MonoBehaviour mTarget;
+
+    [SerializeField] private string mMethodName;
 
     /// <summary>When set, the delegate is removed from its list after it has run once.</summary>
     public bool oneShot;
@@ -21,6 +29,10 @@ public class EventDelegate
         if (mCallback != null)
         {
             mCallback();
+        }
+        else if (mTarget != null)
+        {
+            mTarget.GetType().GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(mTarget, null);
         }
     }
 

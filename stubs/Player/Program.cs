@@ -3,6 +3,10 @@
 // second through UnityEngine.Internal.PlayerLoop, and takes typed commands from standard input:
 //   click <functionName> [int] [long] [float] [string]   a QuickParamButton with these inspector values
 //                                                         gets OnClick, as a button of a screen would
+//   type <objectPath> <text>   the text typed into the field at that path (its UIInput's label, or its
+//                              UILabel), as the player types into a shown screen
+//   press <objectPath>         the object at that path gets OnClick, as the UI camera sends it to the
+//                              object under the pointer
 //   frames N      run N frames before the next command
 //   wait S        run S seconds before the next command
 //   quit          stop (OnApplicationQuit, OnDestroy) and exit
@@ -127,6 +131,12 @@ namespace Player
                     case "click":
                         Click(words, line);
                         break;
+                    case "type":
+                        TypeText(words, line);
+                        break;
+                    case "press":
+                        Press(words);
+                        break;
                     case "frames":
                         if (words.Length > 1 && int.TryParse(words[1], out int n))
                         {
@@ -142,7 +152,7 @@ namespace Player
                     case "quit":
                         return false;
                     default:
-                        Console.Out.WriteLine("unknown command: " + words[0] + " (click, frames, wait, quit)");
+                        Console.Out.WriteLine("unknown command: " + words[0] + " (click, type, press, frames, wait, quit)");
                         break;
                 }
             }
@@ -182,6 +192,37 @@ namespace Player
             SetField(button, "_float", floatValue);
             SetField(button, "_string", words.Length > 5 ? RestOfLine(line, 5) : null);
             button.SendMessage("OnClick", null, SendMessageOptions.RequireReceiver);
+        }
+
+        // type <objectPath> <text>: the shown object at that path gets the text in its field.
+        static void TypeText(string[] words, string line)
+        {
+            GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+            if (target == null)
+            {
+                Console.Out.WriteLine(words.Length > 1 ? "error: no shown object " + words[1] + "." : "usage: type <objectPath> <text>");
+                return;
+            }
+            UIInput input = target.GetComponent<UIInput>();
+            UILabel label = input != null ? input.label : target.GetComponent<UILabel>();
+            if (label == null)
+            {
+                Console.Out.WriteLine("error: " + words[1] + " has no text field.");
+                return;
+            }
+            label.text = RestOfLine(line, 2);
+        }
+
+        // press <objectPath>: OnClick to the shown object at that path.
+        static void Press(string[] words)
+        {
+            GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+            if (target == null)
+            {
+                Console.Out.WriteLine(words.Length > 1 ? "error: no shown object " + words[1] + "." : "usage: press <objectPath>");
+                return;
+            }
+            target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
         }
 
         // The line from its n-th word on (so the string value may hold spaces).

@@ -113,6 +113,12 @@ namespace UnityEngine
             PlayerLoop.RequestLoadLevel(name);
         }
 
+        // A level asked for is loading until the end of the frame.
+        public static bool isLoadingLevel
+        {
+            get { return PlayerLoop.LoadingLevel; }
+        }
+
         public static void OpenURL(string url)
         {
             Debug.Log("OpenURL: " + url);

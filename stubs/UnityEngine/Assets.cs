@@ -1,7 +1,10 @@
 // Stands in for the engine's asset loading: Resources (files under LE2_RESOURCES_DIR, else a blank
 // placeholder of the asked type), TextAsset, AssetBundle (its bytes read as a zip archive of assets),
 // AssetBundleRequest, AsyncOperation, ScriptableObject. A prefab is a .prefab text file: JSON of a
-// GameObject tree, {"name", "components": [type names], "children": [...]}.
+// GameObject tree, {"name", "components": [...], "children": [...]}; a component is its type name, or
+// {"type": name, "fields": {field: value}} with the values its inspector would hold: a reference to an
+// object (or to a component of the field's type) is the path of that object from the root ("" is the
+// root), a list is an array, a plain class (such as an EventDelegate) an object of its fields.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -247,7 +250,13 @@ namespace UnityEngine
             {
                 using (JsonDocument doc = JsonDocument.Parse(bytes))
                 {
-                    asset = BuildPrefab(doc.RootElement, null);
+                    List<KeyValuePair<Component, JsonElement>> fields = new List<KeyValuePair<Component, JsonElement>>();
+                    GameObject root = BuildPrefab(doc.RootElement, null, fields);
+                    foreach (KeyValuePair<Component, JsonElement> pair in fields)
+                    {
+                        SetFields(pair.Key, pair.Value, root.transform);
+                    }
+                    asset = root;
                 }
             }
             else
@@ -284,8 +293,9 @@ namespace UnityEngine
             return asset;
         }
 
-        // One node of a prefab file and its children, as a (not running) asset GameObject tree.
-        static GameObject BuildPrefab(JsonElement node, Transform parent)
+        // One node of a prefab file and its children, as a (not running) asset GameObject tree; the
+        // components' field values are set once the whole tree is there (they may point anywhere in it).
+        static GameObject BuildPrefab(JsonElement node, Transform parent, List<KeyValuePair<Component, JsonElement>> fields)
         {
             JsonElement value;
             GameObject go = new GameObject(node.TryGetProperty("name", out value) ? value.GetString() : "GameObject", true);
@@ -295,19 +305,89 @@ namespace UnityEngine
             }
             if (node.TryGetProperty("components", out value))
             {
-                foreach (JsonElement typeName in value.EnumerateArray())
+                foreach (JsonElement component in value.EnumerateArray())
                 {
-                    go.AttachNew(FindComponentType(typeName.GetString()));
+                    if (component.ValueKind == JsonValueKind.String)
+                    {
+                        go.AttachNew(FindComponentType(component.GetString()));
+                        continue;
+                    }
+                    Component c = go.AttachNew(FindComponentType(component.GetProperty("type").GetString()));
+                    if (component.TryGetProperty("fields", out JsonElement values))
+                    {
+                        fields.Add(new KeyValuePair<Component, JsonElement>(c, values));
+                    }
                 }
             }
             if (node.TryGetProperty("children", out value))
             {
                 foreach (JsonElement child in value.EnumerateArray())
                 {
-                    BuildPrefab(child, go.transform);
+                    BuildPrefab(child, go.transform, fields);
                 }
             }
             return go;
+        }
+
+        static void SetFields(object target, JsonElement values, Transform root)
+        {
+            foreach (JsonProperty property in values.EnumerateObject())
+            {
+                System.Reflection.FieldInfo field = null;
+                for (Type t = target.GetType(); field == null && t != null; t = t.BaseType)
+                {
+                    field = t.GetField(property.Name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                }
+                if (field == null)
+                {
+                    throw new ArgumentException(target.GetType().Name + " has no field " + property.Name);
+                }
+                field.SetValue(target, FieldValue(property.Value, field.FieldType, root));
+            }
+        }
+
+        static object FieldValue(JsonElement value, Type type, Transform root)
+        {
+            if (value.ValueKind == JsonValueKind.Null)
+            {
+                return null;
+            }
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                Transform found = root.Find(value.GetString());
+                if ((object)found == null)
+                {
+                    throw new ArgumentException("No object " + value.GetString() + " in prefab " + root.name);
+                }
+                return type == typeof(GameObject) ? found.gameObject : found.gameObject.GetComponent(type);
+            }
+            if (value.ValueKind == JsonValueKind.Array)
+            {
+                Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                System.Collections.IList items = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+                foreach (JsonElement item in value.EnumerateArray())
+                {
+                    items.Add(FieldValue(item, element, root));
+                }
+                if (!type.IsArray)
+                {
+                    return items;
+                }
+                Array array = Array.CreateInstance(element, items.Count);
+                items.CopyTo(array, 0);
+                return array;
+            }
+            if (value.ValueKind == JsonValueKind.Object)
+            {
+                object instance = typeof(Object).IsAssignableFrom(type) ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+                SetFields(instance, value, root);
+                return instance;
+            }
+            if (type.IsEnum)
+            {
+                return value.ValueKind == JsonValueKind.String ? Enum.Parse(type, value.GetString()) : Enum.ToObject(type, value.GetInt64());
+            }
+            return JsonSerializer.Deserialize(value.GetRawText(), type);
         }
 
         static Type FindComponentType(string name)

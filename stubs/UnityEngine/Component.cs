@@ -132,7 +132,7 @@ namespace UnityEngine
                     return;
                 }
                 m_enabled = value;
-                if (this is MonoBehaviour mb && !m_destroyed && m_gameObject.activeInHierarchy)
+                if (this is MonoBehaviour mb && !m_destroyed && (object)m_gameObject != null && m_gameObject.activeInHierarchy)
                 {
                     mb.SetEnabledState(value);
                 }

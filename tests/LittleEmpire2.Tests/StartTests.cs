@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.GameState;
 using UnityEngine;
@@ -21,7 +24,8 @@ namespace LittleEmpire2.Tests
         private static bool s_started;
 
         /// <summary>
-        /// Starts Main on a GameObject, as the engine starts the first scene's script, and runs
+        /// Starts the game server stand-in on a free 127.0.0.1 port (LE2_SERVER_URL points at it)
+        /// and Main on a GameObject, as the engine starts the first scene's script, and runs
         /// frames until the program is in the Login state (or gives up).
         /// </summary>
         public static void StartToLogin()
@@ -37,11 +41,42 @@ namespace LittleEmpire2.Tests
                 Environment.SetEnvironmentVariable("LE2_DATA_DIR", Path.Combine(Path.GetTempPath(), "le2-tests-" + Guid.NewGuid().ToString("N")));
                 Environment.SetEnvironmentVariable("LE2_RESOURCES_DIR", Path.Combine(root, "002_LittleEmpire2", "Resources"));
                 Environment.SetEnvironmentVariable("LE2_BUNDLE_URL", new Uri(Path.Combine(root, "002_LittleEmpire2", "Bundles") + "/").AbsoluteUri);
+                StartServer();
                 new GameObject("Main").AddComponent(typeof(App).Assembly.GetType("Main"));
             }
             for (int frame = 0; frame < 100 && !(App.Instance?.GameStateMgr?.CurrentState is LoginState); frame++)
             {
                 PlayerLoop.Step(1f / 30f);
+            }
+        }
+
+        private static void StartServer()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Environment.SetEnvironmentVariable("LE2_SERVER_URL", "http://127.0.0.1:" + port + "/");
+            new Thread(() => GameServerStandIn.Program.Main(new[] { "--port", port.ToString() })) { IsBackground = true }.Start();
+            for (int i = 0; i < 100 && !Listening(port); i++)
+            {
+                Thread.Sleep(50);
+            }
+        }
+
+        private static bool Listening(int port)
+        {
+            try
+            {
+                using (TcpClient client = new TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, port);
+                    return true;
+                }
+            }
+            catch (SocketException)
+            {
+                return false;
             }
         }
     }

@@ -14,6 +14,10 @@ namespace UnityEngine.Internal
         static readonly List<Invocation> s_invokes = new List<Invocation>();
         static readonly List<KeyValuePair<Object, float>> s_destroys = new List<KeyValuePair<Object, float>>();
         static string s_levelToLoad;
+        internal static bool LoadingLevel
+        {
+            get { return s_levelToLoad != null; }
+        }
 
         // Application.Quit was called; the host stops after this frame.
         public static bool QuitRequested { get; private set; }

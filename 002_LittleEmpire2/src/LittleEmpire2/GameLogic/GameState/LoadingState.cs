@@ -1,4 +1,5 @@
 using LittleEmpire2.GameLogic.UI;
+using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.GameState
 {
@@ -25,7 +26,8 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public override void Update()
         {
-            if (m_Loaded)
+            // The level is there from the end of the frame that asked for it.
+            if (m_Loaded && !Application.isLoadingLevel)
             {
                 m_Loaded = false;
                 Mgr.SwitchToWaitingState();
