@@ -181,9 +181,14 @@ namespace LittleEmpire2.Tests
             public static void Enter()
             {
                 Program.StartToLogin();
-                if (App.Instance.GameStateMgr.CurrentState is BuildingState)
+                if (App.Instance.GameStateMgr.CurrentState is BuildingState && App.Instance.LogicSceneMgr.GetObjByServerId(3) != null)
                 {
                     return;
+                }
+                if (App.Instance.GameStateMgr.CurrentState is BuildingState)
+                {
+                    // Another test's city: back to login as the client goes (UICommon.OnLogin).
+                    typeof(App).Assembly.GetType("LittleEmpire2.GameLogic.UI.UICommon").GetMethod("OnLogin").Invoke(null, new object[] { true });
                 }
                 // The bundle list is read from disk in the background: frames go on until it is in.
                 for (int i = 0; i < 300 && !(App.Instance.GameStateMgr.CurrentState is LoginState); i++)
@@ -265,7 +270,7 @@ namespace LittleEmpire2.Tests
 
             static void Dispatch(string actionType, string positionField, Vector2 position)
             {
-                Type type = typeof(InputMgr).Assembly.GetType("LittleEmpire2.Base.InputManager." + actionType) ?? typeof(InputMgr).Assembly.GetType(actionType);
+                Type type = typeof(InputMgr).Assembly.GetType("LittleEmpire2.Base.InputManager." + actionType);
                 object action = Activator.CreateInstance(type, true);
                 type.GetField(positionField).SetValue(action, position);
                 Call(App.Instance.InputMgr, "Dispatch", action);

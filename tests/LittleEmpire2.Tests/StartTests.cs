@@ -44,9 +44,11 @@ namespace LittleEmpire2.Tests
                 StartServer();
                 new GameObject("Main").AddComponent(typeof(App).Assembly.GetType("Main"));
             }
-            for (int frame = 0; frame < 100 && !(App.Instance?.GameStateMgr?.CurrentState is LoginState); frame++)
+            // The bundle list is read in the background, so frames take real time, as the Player's do.
+            for (int frame = 0; frame < 500 && !(App.Instance?.GameStateMgr?.CurrentState is LoginState); frame++)
             {
                 PlayerLoop.Step(1f / 30f);
+                System.Threading.Thread.Sleep(10);
             }
         }
 
