@@ -31,7 +31,7 @@ public class DelayCameraShakePlayer : FreezableBehaviour
         {
             return;
         }
-        mTimer += Time.deltaTime * Battle3DState.TimeScaleFactor;
+        mTimer += Time.deltaTime * Battle3DState.battleSpeedUp;
         if (mTimer < mDelay)
         {
             return;

@@ -42,7 +42,7 @@ public class DelayEffectPlayer : FreezableBehaviour
         {
             return;
         }
-        mTimer += Time.deltaTime * Battle3DState.TimeScaleFactor;
+        mTimer += Time.deltaTime * Battle3DState.battleSpeedUp;
         if (mTimer < mDelay)
         {
             return;

@@ -49,7 +49,7 @@ public class StartEffectPlayer : FreezableBehaviour
         {
             return;
         }
-        // Scaled time, so a TimeScaleFactor of 2 halves both the launch delay and the effect's
+        // Scaled time, so a battle speed-up of 2 halves both the launch delay and the effect's
         // lifetime.
         mTimer += Time.deltaTime * Battle3DState.battleSpeedUp;
         if (mTimer > mDelay)

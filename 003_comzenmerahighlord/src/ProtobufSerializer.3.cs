@@ -38,7 +38,7 @@ namespace com.zenmera.highlord
 				case 497: Write((com.zenmera.highlordserver.proto.view.PBViewMailTransferContent)value, dest); return;
 				case 498: Write((com.zenmera.highlordserver.proto.view.PBViewMailTransferContent.Pair)value, dest); return;
 				case 499: Write((com.zenmera.highlordserver.proto.view.PBViewMailTransferContent.StorageContent)value, dest); return;
-				default: WriteByModel(value, dest); return;
+				default: Write(value, dest); return;
 			}
 		}
 
@@ -69,48 +69,26 @@ namespace com.zenmera.highlord
 			return types[key];
 		}
 
-		// The four types the mail layout names directly go through the runtime model as well.
-		private static void Write(com.zenmera.highlordserver.proto.view.PBViewUserSimple value, ProtoWriter writer) { WriteByModel(value, writer); }
-		private static void Write(com.zenmera.highlordserver.proto.view.PBViewReward value, ProtoWriter writer) { WriteByModel(value, writer); }
-		private static void Write(com.zenmera.highlordserver.proto.view.PBBattleSummaryMessage value, ProtoWriter writer) { WriteByModel(value, writer); }
-		private static void Write(VALRORIO.Data.PlaybackData value, ProtoWriter writer) { WriteByModel(value, writer); }
-		private static com.zenmera.highlordserver.proto.view.PBViewUserSimple Read(com.zenmera.highlordserver.proto.view.PBViewUserSimple value, ProtoReader reader)
+		// The four types the mail layout names without a Read of their own (PBViewUserSimple,
+		// PBViewReward, PBBattleSummaryMessage, PlaybackData) go through the runtime model as well.
+		private static T Read<T>(T value, ProtoReader reader) where T : class
 		{
-			return (com.zenmera.highlordserver.proto.view.PBViewUserSimple)ReadByModel(typeof(com.zenmera.highlordserver.proto.view.PBViewUserSimple), value, reader);
-		}
-		private static com.zenmera.highlordserver.proto.view.PBViewReward Read(com.zenmera.highlordserver.proto.view.PBViewReward value, ProtoReader reader)
-		{
-			return (com.zenmera.highlordserver.proto.view.PBViewReward)ReadByModel(typeof(com.zenmera.highlordserver.proto.view.PBViewReward), value, reader);
-		}
-		private static com.zenmera.highlordserver.proto.view.PBBattleSummaryMessage Read(com.zenmera.highlordserver.proto.view.PBBattleSummaryMessage value, ProtoReader reader)
-		{
-			return (com.zenmera.highlordserver.proto.view.PBBattleSummaryMessage)ReadByModel(typeof(com.zenmera.highlordserver.proto.view.PBBattleSummaryMessage), value, reader);
-		}
-		private static VALRORIO.Data.PlaybackData Read(VALRORIO.Data.PlaybackData value, ProtoReader reader)
-		{
-			return (VALRORIO.Data.PlaybackData)ReadByModel(typeof(VALRORIO.Data.PlaybackData), value, reader);
+			return (T)ReadByModel(typeof(T), value, reader);
 		}
 
 		/// <summary>
 		/// The runtime model cannot write into a writer it did not open (it throws "The writer is in
 		/// an incomplete state"), so the value is written to its own buffer and the bytes are copied
 		/// in as extension data: they are the message's fields, with no length or header of their own.
+		/// The types without a Write of their own, the mail layout's included, come here.
 		/// </summary>
-		private static void WriteByModel(object value, ProtoWriter writer)
+		private static void Write(object value, ProtoWriter writer)
 		{
 			FieldBuffer buffer = new FieldBuffer();
 			IExtension extension = ((IExtensible)buffer).GetExtensionObject(true);
 			Stream stream = extension.BeginAppend();
-			bool written = false;
-			try
-			{
-				RuntimeTypeModel.Default.Serialize(stream, value);
-				written = true;
-			}
-			finally
-			{
-				extension.EndAppend(stream, written);
-			}
+			RuntimeTypeModel.Default.Serialize(stream, value);
+			extension.EndAppend(stream, true);
 			ProtoWriter.AppendExtensionData(buffer, writer);
 		}
 
@@ -125,25 +103,14 @@ namespace com.zenmera.highlord
 				reader.AppendExtensionData(buffer);
 			IExtension extension = ((IExtensible)buffer).GetExtensionObject(true);
 			Stream stream = extension.BeginQuery();
-			try
-			{
-				value = RuntimeTypeModel.Default.Deserialize(stream, value, type);
-			}
-			finally
-			{
-				extension.EndQuery(stream);
-			}
-			return value ?? Activator.CreateInstance(type);
+			value = RuntimeTypeModel.Default.Deserialize(stream, value, type);
+			extension.EndQuery(stream);
+			return value;
 		}
 
 		/// <summary>Holds raw field bytes on their way between this model and the runtime one.</summary>
-		private sealed class FieldBuffer : IExtensible
+		private sealed class FieldBuffer : Extensible
 		{
-			private IExtension extensionObject;
-			IExtension IExtensible.GetExtensionObject(bool createIfMissing)
-			{
-				return Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
-			}
 		}
 	}
 }

@@ -59,20 +59,4 @@ public static class NGUITools
         sprite.type = (border.x != 0f || border.y != 0f || border.z != 0f || border.w != 0f) ? UIBasicSprite.Type.Sliced : UIBasicSprite.Type.Simple;
         return sprite;
     }
-
-    /// <summary>
-    /// The first T on go or on the objects above it.
-    /// </summary>
-    internal static T FindInParents<T>(GameObject go) where T : Component
-    {
-        for (Transform t = go.transform; t != null; t = t.parent)
-        {
-            T found = t.GetComponent<T>();
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return null;
-    }
 }

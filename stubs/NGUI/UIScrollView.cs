@@ -1,5 +1,6 @@
 // Stands in for the UI kit's UIScrollView (with the project's modified member dragEffect): content
-// moved by drags, put back by ResetPosition, telling onDragFinished when a drag ends.
+// put back by ResetPosition. There is no pointer to drag it, so dragEffect stays zero and
+// onDragFinished is not called.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
@@ -13,7 +14,6 @@ public class UIScrollView : MonoBehaviour
     public Vector3 dragEffect;
 
     private Vector3 mStartPosition;
-    private bool mPressed;
 
     private void Awake()
     {
@@ -32,34 +32,5 @@ public class UIScrollView : MonoBehaviour
         }
         transform.localPosition = mStartPosition;
         dragEffect = Vector3.zero;
-    }
-
-    /// <summary>
-    /// The pointer over the content went down or up.
-    /// </summary>
-    public void Press(bool pressed)
-    {
-        mPressed = pressed;
-        if (!pressed)
-        {
-            dragEffect = Vector3.zero;
-            if (onDragFinished != null)
-            {
-                onDragFinished();
-            }
-        }
-    }
-
-    /// <summary>
-    /// Moves the content by the pointer's movement while it is pressed.
-    /// </summary>
-    public void Drag(Vector2 delta)
-    {
-        if (!mPressed)
-        {
-            return;
-        }
-        dragEffect = new Vector3(delta.x, delta.y, 0f);
-        transform.localPosition = transform.localPosition + dragEffect;
     }
 }

@@ -6,10 +6,6 @@ public class UISprite : UIBasicSprite
 {
     private UIAtlas mAtlas;
     private string mSpriteName;
-    private int mOffsetLeft;
-    private int mOffsetBottom;
-    private int mOffsetRight;
-    private int mOffsetTop;
 
     public UIAtlas atlas
     {
@@ -52,14 +48,10 @@ public class UISprite : UIBasicSprite
     }
 
     /// <summary>
-    /// Shows only part of the sprite: the given number of pixels are cut from the left, bottom,
-    /// right and top of its rectangle.
+    /// Shows only part of the sprite (pixels cut from its left, bottom, right and top). Nothing is
+    /// drawn, so there is no rectangle to cut.
     /// </summary>
     public void ChangeUVRectOffset(int left, int bottom, int right, int top)
     {
-        mOffsetLeft = left;
-        mOffsetBottom = bottom;
-        mOffsetRight = right;
-        mOffsetTop = top;
     }
 }

@@ -9,8 +9,6 @@ namespace Pathfinding
         /// <summary>Graph types that AddGraph can create.</summary>
         public static readonly Type[] graphTypes = { typeof(GridGraph) };
 
-        public AstarPath active;
-
         public NavGraph[] graphs = new NavGraph[0];
 
         /// <summary>
@@ -25,8 +23,6 @@ namespace Pathfinding
                 return null;
             }
             NavGraph graph = (NavGraph)Activator.CreateInstance(type);
-            graph.active = active;
-            graph.graphIndex = graphs.Length;
             Array.Resize(ref graphs, graphs.Length + 1);
             graphs[graphs.Length - 1] = graph;
             return graph;

@@ -21,7 +21,6 @@ public class AstarPath : MonoBehaviour
     private void Awake()
     {
         active = this;
-        astarData.active = this;
     }
 
     private void OnDestroy()

@@ -3,10 +3,5 @@ namespace Pathfinding
 {
     public enum ConnectionType
     {
-        /// <summary>Links the nodes at the two ends.</summary>
-        Connection,
-
-        /// <summary>Changes the nodes at the ends (walkability, cost).</summary>
-        ModifyNode
     }
 }

@@ -5,11 +5,6 @@ namespace Pathfinding
 {
     public abstract class NavGraph
     {
-        public AstarPath active;
-
-        /// <summary>Index of the graph in AstarData.graphs.</summary>
-        public int graphIndex;
-
         /// <summary>
         /// Builds the graph's nodes from the scene.
         /// </summary>

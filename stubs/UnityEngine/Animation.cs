@@ -9,7 +9,6 @@ namespace UnityEngine
 {
     public enum WrapMode
     {
-        Default = 0,
         Once = 1,
         Clamp = 1,
         Loop = 2,
@@ -363,14 +362,6 @@ namespace UnityEngine
         public float inTangent;
         public float outTangent;
 
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-            inTangent = 0f;
-            outTangent = 0f;
-        }
-
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {
             this.time = time;
@@ -388,10 +379,6 @@ namespace UnityEngine
         public AnimationCurve(params Keyframe[] keys)
         {
             this.keys = keys ?? new Keyframe[0];
-        }
-
-        public AnimationCurve() : this(new Keyframe[0])
-        {
         }
 
         // Hermite interpolation between the keys around t; clamped outside them.

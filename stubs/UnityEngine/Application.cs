@@ -25,7 +25,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2
     }
 
@@ -82,11 +81,6 @@ namespace UnityEngine
         public static string persistentDataPath
         {
             get { return DataDir; }
-        }
-
-        public static bool isPlaying
-        {
-            get { return true; }
         }
 
         public static int targetFrameRate { get; set; } = -1;
@@ -185,7 +179,6 @@ namespace UnityEngine
 
     public sealed class SleepTimeout
     {
-        public const int NeverSleep = -1;
         public const int SystemSetting = -2;
     }
 }

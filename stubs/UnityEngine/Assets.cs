@@ -16,11 +16,10 @@ namespace UnityEngine
 {
     public class AsyncOperation : YieldInstruction
     {
-        internal bool m_done = true;
-
+        // Loads and unloads here finish when they are asked for.
         public bool isDone
         {
-            get { return m_done; }
+            get { return true; }
         }
     }
 
@@ -35,11 +34,6 @@ namespace UnityEngine
         public string text
         {
             get { return AssetFiles.DecodeText(m_bytes); }
-        }
-
-        public byte[] bytes
-        {
-            get { return m_bytes; }
         }
 
         // As the engine's: a text asset's string is its text.

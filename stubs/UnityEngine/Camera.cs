@@ -8,9 +8,7 @@ namespace UnityEngine
     public enum CameraClearFlags
     {
         Skybox = 1,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
+        Depth = 3
     }
 
     public class Camera : Behaviour

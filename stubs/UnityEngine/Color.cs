@@ -1,7 +1,4 @@
 // Stands in for the engine's colour types UnityEngine.Color (floats 0..1) and Color32 (bytes).
-using System;
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Color
@@ -53,34 +50,9 @@ namespace UnityEngine
             get { return new Color(1f, 0f, 1f, 1f); }
         }
 
-        public static bool operator ==(Color a, Color b)
-        {
-            return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a;
-        }
-
-        public static bool operator !=(Color a, Color b)
-        {
-            return !(a == b);
-        }
-
         public static implicit operator Color(Color32 c)
         {
             return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Color c && this == c;
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(r, g, b, a);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
         }
     }
 
@@ -97,21 +69,6 @@ namespace UnityEngine
             this.g = g;
             this.b = b;
             this.a = a;
-        }
-
-        public static implicit operator Color32(Color c)
-        {
-            return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-        }
-
-        static byte ToByte(float f)
-        {
-            return (byte)Math.Round(Mathf.Clamp01(f) * 255f);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);
         }
     }
 }

@@ -41,11 +41,6 @@ namespace UnityEngine
             get { return m_gameObject.camera; }
         }
 
-        public Renderer renderer
-        {
-            get { return m_gameObject.renderer; }
-        }
-
         public Collider collider
         {
             get { return m_gameObject.collider; }
@@ -54,11 +49,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return m_gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
         }
 
         public T[] GetComponents<T>()
@@ -81,16 +71,6 @@ namespace UnityEngine
             return m_gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public void SendMessage(string methodName)
-        {
-            m_gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_gameObject.SendMessage(methodName, value);
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             m_gameObject.SendMessage(methodName, value, options);
@@ -104,11 +84,6 @@ namespace UnityEngine
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
         {
             m_gameObject.SendMessageUpwards(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, object value)
-        {
-            m_gameObject.BroadcastMessage(methodName, value);
         }
 
         // Instantiate copies the serialized fields; an engine component whose state is not in plain

@@ -242,12 +242,9 @@ namespace UnityEngine
             }
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                if ((object)GetComponent(require.m_Type0) == null)
                 {
-                    if (needed != null && (object)GetComponent(needed) == null)
-                    {
-                        AddComponent(needed);
-                    }
+                    AddComponent(require.m_Type0);
                 }
             }
             Component c = AttachNew(componentType);

@@ -1,6 +1,5 @@
 // Stands in for the engine's geometry value types: Rect, Bounds, Ray, Plane and Matrix4x4.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -47,13 +46,11 @@ namespace UnityEngine
         public float width
         {
             get { return m_width; }
-            set { m_width = value; }
         }
 
         public float height
         {
             get { return m_height; }
-            set { m_height = value; }
         }
 
         public float xMin
@@ -85,11 +82,6 @@ namespace UnityEngine
         {
             return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
         }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_x, m_y, m_width, m_height);
-        }
     }
 
     public struct Bounds
@@ -101,12 +93,6 @@ namespace UnityEngine
         {
             m_center = center;
             m_extents = size * 0.5f;
-        }
-
-        public Vector3 center
-        {
-            get { return m_center; }
-            set { m_center = value; }
         }
 
         public Vector3 size
@@ -248,7 +234,7 @@ namespace UnityEngine
         public float m00, m01, m02, m03;
         public float m10, m11, m12, m13;
         public float m20, m21, m22, m23;
-        public float m30, m31, m32, m33;
+        public float m32, m33;
 
         // A rigid move: rotation r then translation t, the z axis scaled by zScale first.
         internal static Matrix4x4 Rigid(Quaternion r, Vector3 t, float zScale)
@@ -280,13 +266,6 @@ namespace UnityEngine
                 m20 = -x.z, m21 = -y.z, m22 = -z.z, m23 = -p.z,
                 m33 = 1f
             };
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture,
-                "{0:F5}\t{1:F5}\t{2:F5}\t{3:F5}\n{4:F5}\t{5:F5}\t{6:F5}\t{7:F5}\n{8:F5}\t{9:F5}\t{10:F5}\t{11:F5}\n{12:F5}\t{13:F5}\t{14:F5}\t{15:F5}\n",
-                m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33);
         }
     }
 }

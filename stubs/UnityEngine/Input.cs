@@ -4,18 +4,15 @@ namespace UnityEngine
 {
     public enum TouchPhase
     {
-        Began = 0,
-        Moved = 1,
-        Stationary = 2,
         Ended = 3,
         Canceled = 4
     }
 
     public struct Touch
     {
-        public Vector2 position { get; internal set; }
+        public Vector2 position { get; }
 
-        public TouchPhase phase { get; internal set; }
+        public TouchPhase phase { get; }
     }
 
     public sealed class Input
@@ -23,7 +20,7 @@ namespace UnityEngine
         static readonly Touch[] s_touches = new Touch[0];
         static readonly bool[] s_mouseButtons = new bool[3];
 
-        public static Vector3 mousePosition { get; internal set; } = Vector3.zero;
+        public static Vector3 mousePosition { get; }
 
         public static int touchCount
         {

@@ -34,11 +34,6 @@ namespace UnityEngine
             return Math.Abs(f);
         }
 
-        public static int Abs(int value)
-        {
-            return Math.Abs(value);
-        }
-
         public static float Sign(float f)
         {
             return f >= 0f ? 1f : -1f;

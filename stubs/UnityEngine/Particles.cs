@@ -6,8 +6,7 @@ namespace UnityEngine
 {
     public enum ParticleSystemSimulationSpace
     {
-        Local = 0,
-        World = 1
+        Local = 0
     }
 
     public sealed class ParticleSystem : Component

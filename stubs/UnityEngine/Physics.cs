@@ -24,7 +24,7 @@ namespace UnityEngine
             }
             if (bounds.IntersectRay(ray, out float hit) && hit <= distance)
             {
-                hitInfo = new RaycastHit { m_collider = this, m_distance = hit, m_point = ray.GetPoint(hit) };
+                hitInfo = new RaycastHit { m_collider = this, m_distance = hit };
                 return true;
             }
             return false;
@@ -70,7 +70,6 @@ namespace UnityEngine
     {
         internal Collider m_collider;
         internal float m_distance;
-        internal Vector3 m_point;
 
         public Collider collider
         {
@@ -80,11 +79,6 @@ namespace UnityEngine
         public float distance
         {
             get { return m_distance; }
-        }
-
-        public Vector3 point
-        {
-            get { return m_point; }
         }
     }
 
@@ -115,12 +109,6 @@ namespace UnityEngine
         };
 
         int m_mask;
-
-        public int value
-        {
-            get { return m_mask; }
-            set { m_mask = value; }
-        }
 
         public static implicit operator int(LayerMask mask)
         {

@@ -29,7 +29,6 @@ namespace UnityEngine
         public Material[] sharedMaterials
         {
             get { return (Material[])m_materials.Clone(); }
-            set { m_materials = (Material[])value.Clone(); }
         }
 
         // The first use makes this renderer its own copies of the shared materials, as in the engine.
@@ -292,16 +291,12 @@ namespace UnityEngine
 
     public enum LightRenderMode
     {
-        Auto = 0,
-        ForcePixel = 1,
         ForceVertex = 2
     }
 
     public enum LightShadows
     {
-        None = 0,
-        Hard = 1,
-        Soft = 2
+        None = 0
     }
 
     public sealed class Light : Behaviour

@@ -59,7 +59,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get { return m_localRotation.eulerAngles; }
-            set { m_localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 lossyScale
@@ -219,11 +218,6 @@ namespace UnityEngine
             {
                 rotation = Quaternion.LookRotation(direction, worldUp);
             }
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
         }
 
         public void Rotate(Vector3 axis, float angle)

@@ -1,6 +1,6 @@
 // Stands in for the engine's UnityEngine.WWW: a download started by the constructor, from a file
 // (file://) or over real HTTP (System.Net.Http), polled with isDone/progress, usable as a coroutine
-// yield; error, bytes, text and assetBundle when done.
+// yield; error, bytes and assetBundle when done.
 using System;
 using System.IO;
 using System.Net;
@@ -10,12 +10,11 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient s_http = new HttpClient();
 
         readonly string m_url;
-        readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
         volatile bool m_done;
         long m_received;
         long m_total = -1;
@@ -26,7 +25,7 @@ namespace UnityEngine
         public WWW(string url)
         {
             m_url = url;
-            Task.Run(() => Download(m_cancel.Token));
+            Task.Run(Download);
         }
 
         public string url
@@ -67,15 +66,6 @@ namespace UnityEngine
             }
         }
 
-        public string text
-        {
-            get
-            {
-                CheckDone();
-                return m_bytes == null ? "" : AssetFiles.DecodeText(m_bytes);
-            }
-        }
-
         public AssetBundle assetBundle
         {
             get
@@ -94,11 +84,6 @@ namespace UnityEngine
             return WebUtility.UrlEncode(s);
         }
 
-        public void Dispose()
-        {
-            m_cancel.Cancel();
-        }
-
         void CheckDone()
         {
             if (!m_done)
@@ -107,7 +92,7 @@ namespace UnityEngine
             }
         }
 
-        async Task Download(CancellationToken cancel)
+        async Task Download()
         {
             try
             {
@@ -118,20 +103,20 @@ namespace UnityEngine
                 }
                 else if (uri.IsFile)
                 {
-                    m_bytes = await File.ReadAllBytesAsync(uri.LocalPath, cancel);
+                    m_bytes = await File.ReadAllBytesAsync(uri.LocalPath);
                     Interlocked.Exchange(ref m_received, m_bytes.Length);
                 }
                 else
                 {
-                    using (HttpResponseMessage response = await s_http.GetAsync(uri, HttpCompletionOption.ResponseHeadersRead, cancel))
+                    using (HttpResponseMessage response = await s_http.GetAsync(uri, HttpCompletionOption.ResponseHeadersRead))
                     {
                         Interlocked.Exchange(ref m_total, response.Content.Headers.ContentLength ?? -1);
                         MemoryStream body = new MemoryStream();
-                        using (Stream stream = await response.Content.ReadAsStreamAsync(cancel))
+                        using (Stream stream = await response.Content.ReadAsStreamAsync())
                         {
                             byte[] buffer = new byte[16384];
                             int n;
-                            while ((n = await stream.ReadAsync(buffer, 0, buffer.Length, cancel)) > 0)
+                            while ((n = await stream.ReadAsync(buffer, 0, buffer.Length)) > 0)
                             {
                                 body.Write(buffer, 0, n);
                                 Interlocked.Add(ref m_received, n);

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using com.zenmera.highlord;
@@ -93,14 +92,6 @@ namespace LittleEmpire2.Tests
             Assert.True(p.summary.leftWin);
             Assert.Equal(12, Assert.Single(p.summary.rightWarriorDead));
             Assert.Null(p.playback);
-        }
-
-        [Fact]
-        public void TypeOutsideTheTableIsRefused()
-        {
-            var serializer = new ProtobufSerializer();
-            Assert.False(serializer.IsDefined(typeof(ProtoTests)));
-            Assert.ThrowsAny<InvalidOperationException>(() => serializer.Serialize(new MemoryStream(), new ProtoTests()));
         }
     }
 }

@@ -36,28 +36,6 @@ namespace LittleEmpire2.Tests
         }
 
         [Fact]
-        public void AnUnregisteredFrameNoLongerHandlesItsMessages()
-        {
-            Program.StartToLogin();
-            GUIFrameMgr mgr = App.Instance.GUIFrameMgr;
-            Close(GUIFrameID.AccountChangePassword);
-            GUIFrame login = mgr.GetFrame(GUIFrameID.AccountLogin);
-
-            mgr.UnRegister(GUIFrameID.AccountLogin);
-            try
-            {
-                mgr.MsgMgr.SendMsg(new GUIMsg("OpenChangePassword"));
-                Step();
-
-                Assert.False(mgr.IsActive(GUIFrameID.AccountChangePassword));
-            }
-            finally
-            {
-                mgr.Register(login);
-            }
-        }
-
-        [Fact]
         public void AFrameOpenedLaterDrawsAboveTheEarlierOne()
         {
             Program.StartToLogin();

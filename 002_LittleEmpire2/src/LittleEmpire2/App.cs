@@ -57,7 +57,6 @@ namespace LittleEmpire2
         public DataSysMgr DataSysMgr { get { return m_Game.DataSysMgr; } }
         public EventMgr EventMgr { get { return m_Game.EventMgr; } }
         public ConfigureMgr configMgr { get { return m_Game.configMgr; } }
-        public CacheMgr cacheMgr { get { return m_Game.cacheMgr; } }
         public NewbieGuideMgr NewbieGuideMgr { get { return m_Game.NewbieGuideMgr; } }
         public EffectMgr efctMgr { get { return m_Game.efctMgr; } }
         public UserNameMgr userNameMgr { get { return m_Game.userNameMgr; } }

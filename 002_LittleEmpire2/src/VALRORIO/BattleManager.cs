@@ -314,7 +314,7 @@ namespace VALRORIO
 
         public float EngineToWorldX(float x)
         {
-            return (x - this.centerX + this.offsetX) * this.scale;
+            return this.EngineToScreenX(x);
         }
 
         /// <summary>
@@ -322,7 +322,7 @@ namespace VALRORIO
         /// </summary>
         public float EngineToWorldZ(float y)
         {
-            return -(y - this.rowCount * 0.5f + this.offsetY) * this.scale;
+            return -this.EngineToScreenY(y);
         }
 
         /// <summary>

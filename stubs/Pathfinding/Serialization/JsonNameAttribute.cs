@@ -7,11 +7,9 @@ namespace Pathfinding.Serialization.JsonFx
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
     public class JsonNameAttribute : Attribute
     {
-        public readonly string Name;
-
+        // Graph settings are not serialized here, so the name is not kept.
         public JsonNameAttribute(string name)
         {
-            Name = name;
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stands in for the iTween animation plugin: each tween is an iTween component on the animated
 // GameObject that moves the value, position, scale or rotation over frames (after an optional delay,
 // with easing), sends "onupdate"/"oncomplete" messages by name, and removes itself when done. Also
-// the Catmull-Rom path helpers (PointOnPath, PutOnPath, DrawPath).
+// the Catmull-Rom path helpers (PointOnPath, PutOnPath) and DrawPath (nothing is drawn).
 using System;
 using System.Collections;
 using UnityEngine;
@@ -339,26 +339,14 @@ public class iTween : MonoBehaviour
         target.transform.position = PointOnPath(path, percent);
     }
 
+    // Editor drawing: nothing is drawn.
     public static void DrawPath(Vector3[] path)
     {
-        if (path.Length < 2)
-        {
-            return;
-        }
-        int steps = path.Length * 20;
-        Vector3 prev = PointOnPath(path, 0f);
-        for (int i = 1; i <= steps; i++)
-        {
-            Vector3 next = PointOnPath(path, (float)i / steps);
-            Gizmos.DrawLine(prev, next);
-            prev = next;
-        }
     }
 
     public static void DrawPath(Transform[] path, Color color)
     {
         Gizmos.color = color;
-        DrawPath(Positions(path));
     }
 
     private static Vector3[] Positions(Transform[] path)

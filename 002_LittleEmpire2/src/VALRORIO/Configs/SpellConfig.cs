@@ -188,10 +188,6 @@ namespace VALRORIO.Configs
         /// </summary>
         public float initialCD;
         /// <summary>
-        /// A trace shot jumps on to up to bounceCount more targets within bounceRadius of the
-        /// last one, its damage scaled by bouncePower at each jump.
-        /// </summary>
-        /// <summary>
         /// A plain attack: a spell launched by attacking rather than by a tap or passively.
         /// </summary>
         public bool IsPing
@@ -199,6 +195,10 @@ namespace VALRORIO.Configs
             get { return this.triggerType == TriggerType.attackToLaunch; }
         }
 
+        /// <summary>
+        /// A trace shot jumps on to up to bounceCount more targets within bounceRadius of the
+        /// last one, its damage scaled by bouncePower at each jump.
+        /// </summary>
         public int bounceCount;
         public float bouncePower = 1;
         public float bounceRadius;

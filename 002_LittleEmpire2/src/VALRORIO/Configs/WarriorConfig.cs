@@ -98,8 +98,8 @@ namespace VALRORIO.Configs
         }
 
         /// <summary>
-        /// Linear growth: hp 100 with hpUp 10 gives 150 at level 5. Each armor grows by its own
-        /// rate, and any other ability gives 0.
+        /// Linear growth: hp 100 with hpUp 10 gives 150 at level 5. Both armors use the same
+        /// armorUp, and any other ability gives 0.
         /// </summary>
         public float GetFomula(AbilityType type, int level)
         {
@@ -115,7 +115,7 @@ namespace VALRORIO.Configs
             case AbilityType.physicalArmor:
                 return this.physicalArmor + this.armorUp * level;
             case AbilityType.magicArmor:
-                return this.magicArmor + this.magicArmorUp * level;
+                return this.magicArmor + this.armorUp * level;
             default:
                 return 0;
             }

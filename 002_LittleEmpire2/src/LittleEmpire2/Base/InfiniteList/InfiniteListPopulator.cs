@@ -9,7 +9,7 @@ namespace LittleEmpire2.Base.InfiniteList
     /// a row that scrolls out of view at one end is moved to the other end and given the next
     /// entry. Rows stand cellHeight apart, top to bottom, under table. A row with an
     /// InfiniteSectionBehavior gets its entry through SetData; any other row gets it through the
-    /// message named dataMessage, with the entry as argument.
+    /// message InitiateByData, with the entry as argument.
     /// </summary>
     public class InfiniteListPopulator : MonoBehaviour
     {
@@ -17,17 +17,10 @@ namespace LittleEmpire2.Base.InfiniteList
         public GameObject table;
         public GameObject itemPrefab;
 
-        /// <summary>
-        /// Row used for the entries listed as section starts; itemPrefab when not set.
-        /// </summary>
-        public GameObject sectionPrefab;
-
         public float cellHeight = 100f;
         public int poolSize = 10;
-        public string dataMessage = "InitiateByData";
 
         private ArrayList dataList = new ArrayList();
-        private List<int> sectionIndices = new List<int>();
 
         /// <summary>
         /// Live rows by pool slot, with the entry each shows.
@@ -37,14 +30,13 @@ namespace LittleEmpire2.Base.InfiniteList
 
         /// <summary>
         /// Builds the rows for a new data list, the first shown row being the entry at
-        /// inStartIndex (moved back so that a full pool still fits). sectionIndices lists the
-        /// entries that start a section; null means none.
+        /// inStartIndex (moved back so that a full pool still fits). Every caller passes null for
+        /// inSectionsIndices: all rows are itemPrefab rows.
         /// </summary>
         public void InitTableView(ArrayList inDataList, List<int> inSectionsIndices = null, int inStartIndex = 0)
         {
             ClearRows();
             dataList = inDataList != null ? inDataList : new ArrayList();
-            sectionIndices = inSectionsIndices != null ? inSectionsIndices : new List<int>();
 
             int count = Mathf.Min(poolSize, dataList.Count);
             int start = Mathf.Max(0, Mathf.Min(inStartIndex, dataList.Count - count));
@@ -103,22 +95,14 @@ namespace LittleEmpire2.Base.InfiniteList
         }
 
         /// <summary>
-        /// Puts entry dataIndex in the row of pool slot itemNumber, building the row, or
-        /// rebuilding it when the entry needs the other kind of row.
+        /// Puts entry dataIndex in the row of pool slot itemNumber, building the row first.
         /// </summary>
         private void ShowData(int itemNumber, int dataIndex)
         {
-            GameObject prefab = IsSection(dataIndex) && sectionPrefab != null ? sectionPrefab : itemPrefab;
             GameObject row = rows[itemNumber];
-            if (row != null && row.name != prefab.name)
-            {
-                Destroy(row);
-                row = null;
-            }
             if (row == null)
             {
-                row = Instantiate(prefab) as GameObject;
-                row.name = prefab.name;
+                row = Instantiate(itemPrefab) as GameObject;
                 row.transform.parent = table.transform;
                 row.transform.localScale = Vector3.one;
                 row.SetActive(true);
@@ -140,13 +124,8 @@ namespace LittleEmpire2.Base.InfiniteList
             }
             else
             {
-                row.SendMessage(dataMessage, dataList[dataIndex], SendMessageOptions.DontRequireReceiver);
+                row.SendMessage("InitiateByData", dataList[dataIndex], SendMessageOptions.DontRequireReceiver);
             }
-        }
-
-        private bool IsSection(int dataIndex)
-        {
-            return sectionIndices.Contains(dataIndex);
         }
 
         /// <summary>

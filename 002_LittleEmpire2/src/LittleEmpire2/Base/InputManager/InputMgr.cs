@@ -21,10 +21,6 @@ public class InputMgr
     /// Pixels a point must move from where it went down before the gesture counts as a drag.
     /// </summary>
     private const float DragThreshold = 10.0f;
-    /// <summary>
-    /// Seconds between two clicks that make a double click.
-    /// </summary>
-    private const float DoubleClickTime = 0.3f;
 
     private List<InputActionListener> m_listeners = new List<InputActionListener>();
     private List<InputActionListener> m_dispatchList = new List<InputActionListener>();
@@ -35,8 +31,6 @@ public class InputMgr
     private Vector2 m_onePointStartPos;
     private Vector2 m_onePointLastPos;
     private float m_onePointStartTime;
-    private float m_lastClickTime = -1.0f;
-    private Vector2 m_lastClickPos;
 
     private bool m_twoPointDown = false;
     private bool m_twoPointDragging = false;
@@ -44,24 +38,14 @@ public class InputMgr
     private Vector2 m_twoPointStartPos1;
     private Vector2 m_twoPointLastPos0;
     private Vector2 m_twoPointLastPos1;
-    private float m_lastTwoPointClickTime = -1.0f;
 
     /// <summary>
     /// After a two-point gesture, the finger left down starts nothing until every point is up.
     /// </summary>
     private bool m_waitAllUp = false;
 
-    public InputMgr()
-    {
-    }
-
     public void Start()
     {
-    }
-
-    public void Shutdown()
-    {
-        m_listeners.Clear();
     }
 
     /// <summary>
@@ -199,20 +183,6 @@ public class InputMgr
         IA_OnePointClick click = new IA_OnePointClick();
         click.position = m_onePointLastPos;
         Dispatch(click);
-
-        if (m_lastClickTime >= 0 && Time.time - m_lastClickTime <= DoubleClickTime
-            && Vector2.Distance(m_lastClickPos, m_onePointLastPos) < DragThreshold)
-        {
-            m_lastClickTime = -1.0f;
-            IA_OnePointDoubleClick doubleClick = new IA_OnePointDoubleClick();
-            doubleClick.position = m_onePointLastPos;
-            Dispatch(doubleClick);
-        }
-        else
-        {
-            m_lastClickTime = Time.time;
-            m_lastClickPos = m_onePointLastPos;
-        }
     }
 
     private void UpdateTwoPoint(Vector2 pos0, Vector2 pos1)
@@ -271,19 +241,6 @@ public class InputMgr
         click.position0 = m_twoPointLastPos0;
         click.position1 = m_twoPointLastPos1;
         Dispatch(click);
-
-        if (m_lastTwoPointClickTime >= 0 && Time.time - m_lastTwoPointClickTime <= DoubleClickTime)
-        {
-            m_lastTwoPointClickTime = -1.0f;
-            IA_TwoPointDoubleClick doubleClick = new IA_TwoPointDoubleClick();
-            doubleClick.position0 = m_twoPointLastPos0;
-            doubleClick.position1 = m_twoPointLastPos1;
-            Dispatch(doubleClick);
-        }
-        else
-        {
-            m_lastTwoPointClickTime = Time.time;
-        }
     }
 
     /// <summary>

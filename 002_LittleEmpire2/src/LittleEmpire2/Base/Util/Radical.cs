@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
+using LittleEmpire2.UnityEx;
 
 /// <summary>
 /// Child and component helpers, callable as Radical.X(transform) or as transform.X().
@@ -14,25 +14,25 @@ public static class Radical
     /// </summary>
     public static void DestroyChildren(this Transform parent)
     {
-        foreach (Transform child in GetChildren(parent))
+        foreach (GameObject child in parent.gameObject.GetAllChildren())
         {
-            UnityEngine.Object.Destroy(child.gameObject);
+            UnityEngine.Object.Destroy(child);
         }
     }
 
     public static void DeactivateChildren(this Transform parent)
     {
-        foreach (Transform child in GetChildren(parent))
+        foreach (GameObject child in parent.gameObject.GetAllChildren())
         {
-            child.gameObject.SetActive(false);
+            child.SetActive(false);
         }
     }
 
     public static void ActivateChildren(this Transform parent)
     {
-        foreach (Transform child in GetChildren(parent))
+        foreach (GameObject child in parent.gameObject.GetAllChildren())
         {
-            child.gameObject.SetActive(true);
+            child.SetActive(true);
         }
     }
 
@@ -59,18 +59,5 @@ public static class Radical
     public static int FindIndex<T>(T[] array, Predicate<T> match)
     {
         return Array.FindIndex(array, match);
-    }
-
-    /// <summary>
-    /// The children are copied first, so destroying or moving them does not disturb the walk.
-    /// </summary>
-    private static List<Transform> GetChildren(Transform parent)
-    {
-        List<Transform> children = new List<Transform>();
-        foreach (Transform child in parent)
-        {
-            children.Add(child);
-        }
-        return children;
     }
 }

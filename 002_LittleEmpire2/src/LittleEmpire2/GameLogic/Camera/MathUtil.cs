@@ -8,18 +8,6 @@ namespace LittleEmpire2.GameLogic.Camera
 	public static class MathUtil
 	{
 		/// <summary>
-		/// value limited to [min, max]; the arguments go in that order: min, value, max.
-		/// </summary>
-		public static float ConstrainValue(float min, float value, float max)
-		{
-			if (value < min)
-				return min;
-			if (value > max)
-				return max;
-			return value;
-		}
-		
-		/// <summary>
 		/// True for bounds that describe no box: a NaN or infinite coordinate, or a max below the min.
 		/// </summary>
 		public static bool IsBoundsInvalide(Bounds bounds)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using LittleEmpire2.Base.Util;
+using VALRORIO.Utils;
 
 namespace LittleEmpire2.GameLogic.Camera
 {
@@ -565,8 +566,8 @@ namespace LittleEmpire2.GameLogic.Camera
 			float dis =  Vector3.Distance(cam.Position,lookAt);
 			
 			
-			lookAt.x = MathUtil.ConstrainValue(_playableArea.xMin, lookAt.x, _playableArea.xMax);
-			lookAt.z = MathUtil.ConstrainValue(_playableArea.yMin, lookAt.z, _playableArea.yMax);
+			lookAt.x = BattleMath.Constrain(lookAt.x, _playableArea.xMin, _playableArea.xMax);
+			lookAt.z = BattleMath.Constrain(lookAt.z, _playableArea.yMin, _playableArea.yMax);
 			
 			this.cam.UnityCamera.transform.position = lookAt - this.cam.UnityCamera.transform.forward * dis;
 		}

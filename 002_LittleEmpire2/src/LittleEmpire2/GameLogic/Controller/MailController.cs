@@ -86,17 +86,6 @@ namespace LittleEmpire2.GameLogic.Controller
         }
 
         /// <summary>
-        /// Every stored mail and report, sorted by id.
-        /// </summary>
-        public List<BaseItem> AllItems
-        {
-            get
-            {
-                return mailCollectionData.BaseItemList;
-            }
-        }
-
-        /// <summary>
         /// Created on first access. The constructor loads the stored collection, so the first call
         /// does file I/O.
         /// </summary>

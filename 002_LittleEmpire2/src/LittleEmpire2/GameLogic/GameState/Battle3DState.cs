@@ -133,14 +133,6 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public static float battleSpeedUp = 1.0f;
 
-        /// <summary>
-        /// The factor the battle's effect timers scale Time.deltaTime by: the current speed-up.
-        /// </summary>
-        public static float TimeScaleFactor
-        {
-            get { return battleSpeedUp; }
-        }
-
         public static void EnterBattle(EBattleType type, bool bIsNew = false, bool bSkip = false)
         {
             // bIsNew makes loading end with the start movie instead of the battle panel; bSkip is
@@ -1398,7 +1390,7 @@ namespace LittleEmpire2.GameLogic.GameState
             prefabSetting.FadeOutSpeed      = 0.5f;
 
             // 爆炸声音
-            App.Instance.SoundMgr.Play("boom", 1f, false);
+            App.Instance.SoundMgr.Play("boom", false, false, 1f);
         }
 
         /// <summary>

@@ -6,8 +6,8 @@ namespace LittleEmpire2.GameLogic.GameState
 {
     /// <summary>
     /// First state: registers the frames' common assets, builds the frames needed before the
-    /// bundles are in, loads the texts, the newbie guide and the data systems, then goes on to
-    /// the bundle check.
+    /// bundles are in, loads the texts and the data systems, then goes on to the bundle check.
+    /// The newbie guide is built by ConfigureMgr once the config is in.
     /// </summary>
     public class BootState : GameState
     {
@@ -22,7 +22,6 @@ namespace LittleEmpire2.GameLogic.GameState
             GUIFrameFact.BuildUndeadGUI();
             GUIFrameFact.BuildBundleGUI();
             App.Instance.TextMgr.InitMultiConf();
-            App.Instance.NewbieGuideMgr.Init();
             DataSysFact.Build(App.Instance.DataSysMgr);
             Mgr.SwitchTo(GameStateID.BundleDownLoad, new BundleDownLoadStateParam());
         }

@@ -114,11 +114,11 @@ namespace LittleEmpire2.GameLogic.GameState
                   //sound
                   if (v.timeLeft <= 0)
                   {
-                      App.Instance.SoundMgr.Play(AudioResources.build_fall.ToString(), 1.0f, false);
+                      App.Instance.SoundMgr.Play(AudioResources.build_fall, false, false, 1.0f);
                   }
                   else
                   {
-                      App.Instance.SoundMgr.Play(AudioResources.build_up.ToString(), 1.0f, false);
+                      App.Instance.SoundMgr.Play(AudioResources.build_up, false, false, 1.0f);
                   }
                               
               }
@@ -341,7 +341,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     position.y += 3;
                     fx.transform.position =position ;
                     fx.AddComponent<Deleter>();
-                    App.Instance.SoundMgr.Play(AudioResources.addresources.ToString(), 1.0f, false);
+                    App.Instance.SoundMgr.Play(AudioResources.addresources, false, false, 1.0f);
                 }
                       break;
               }

@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 Logger.Log("HandleSellBuildResponseHandleSellBuildResponse");
                 CommonResponseHandle.Handle(sellBuildMag.commonResponse);
-                App.Instance.SoundMgr.Play(AudioResources.sell.ToString(), 1f, false);
+                App.Instance.SoundMgr.Play(AudioResources.sell, false, false, 1f);
 
                 // Frame id 5 is cast to MainUIFrame; if that frame is not a MainUIFrame, the cast
                 // yields null and the next line throws.

@@ -70,7 +70,6 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public const int BuildingCreating       = 3;
         public const int BuildingTransforming   = 4;
         public const int BuildingCountdown      = 9;
-        public const int BuildingToBag          = 11;
         public const int BuildingProduce        = 12;
         public const int BuildingProduceComplete = 13;
 

@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
         }
 
-        private void ExecuteMoveCam()
+        internal static void ExecuteMoveCam(Vector2 lastDragPos, Vector2 currentDragPos)
         {
             // Both drag points are projected onto the terrain, so panning follows world distance
             // rather than screen pixels.
@@ -77,6 +77,81 @@ namespace LittleEmpire2.GameLogic.Operation
             // ground appears to stay under it.
             Vector2 v = new Vector2(lastPoint.x - currentPoint.x, lastPoint.z - currentPoint.z);
             (App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI).CamMove(v);
+        }
+
+        internal static void StepDrag(ref Vector2 lastDragPos, ref Vector2 currentDragPos, Vector2 position)
+        {
+            // A zero lastDragPos marks the start of a drag; the first event seeds both
+            // points so the first pan delta is zero.
+            if (lastDragPos == Vector2.zero)
+            {
+                lastDragPos = currentDragPos = position;
+            }
+            else
+            {
+                lastDragPos = currentDragPos;
+                currentDragPos = position;
+            }
+        }
+
+        internal static Vector3 SnapToGrid(Vector3 v2, SampleBuildingDataComp dataComp)
+        {
+            int gridWidth = dataComp.bWidth;
+            int gridHeight = dataComp.bHeight;
+
+            float disX;
+            float disZ;
+
+            // Buildings with an odd grid size snap to half cells so their footprint lines up
+            // with the cell edges. For example, a 3x2 building at x=4.7 goes to 3.5, and z=2.3
+            // goes to 2.
+            if (gridWidth % 2 == 0)
+            {
+                disX = 0.0f;
+            }
+            else
+            {
+                disX = 0.5f;
+            }
+
+            if (gridHeight % 2 == 0)
+            {
+                disZ = 0.0f;
+            }
+            else
+            {
+                disZ = 0.5f;
+            }
+
+            // The (int) cast truncates toward zero, so on negative coordinates it rounds up
+            // rather than down.
+            return new Vector3((int)v2.x - disX, v2.y, (int)v2.z - disZ);
+        }
+
+        internal static float TwoPointTurnAngle(float currentTwoPointAngle, float lastTwoPointAngle)
+        {
+            float angle;
+            // Radians to degrees. The delta is wrapped to (-180,180] and then
+            // folded into [-90,90], so a swap of the two touch points reads as a
+            // small turn. For example, 170° becomes -10°.
+            angle = (currentTwoPointAngle - lastTwoPointAngle) * 57.2957795f;
+            if (angle > 180)
+            {
+                angle -= 360;
+            }
+            else if (angle < -180)
+            {
+                angle += 360;
+            }
+            if (angle > 90)
+            {
+                angle -= 180;
+            }
+            else if (angle < -90)
+            {
+                angle += 180;
+            }
+            return angle;
         }
 
         /// <summary>
@@ -334,36 +409,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 App.Instance.LogicSceneMgr.BuildGround();
                 Vector3 v2 = App.Instance.LogicSceneMgr.GetTerrainInsect(currentDragPos);
                 SampleBuildingDataComp dataComp = selectedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                int gridWidth = dataComp.bWidth;
-                int gridHeight = dataComp.bHeight;
-
-                float disX;
-                float disZ;
-
-                // Buildings with an odd grid size snap to half cells so their footprint lines up
-                // with the cell edges. For example, a 3x2 building at x=4.7 goes to 3.5, and z=2.3
-                // goes to 2.
-                if (gridWidth % 2 == 0)
-                {
-                    disX = 0.0f;
-                }
-                else
-                {
-                    disX = 0.5f;
-                }
-
-                if (gridHeight % 2 == 0)
-                {
-                    disZ = 0.0f;
-                }
-                else
-                {
-                    disZ = 0.5f;
-                }
-
-                // The (int) cast truncates toward zero, so on negative coordinates it rounds up
-                // rather than down.
-                Vector3 v3 = new Vector3((int)v2.x - disX, v2.y, (int)v2.z - disZ);
+                Vector3 v3 = SnapToGrid(v2, dataComp);
 
                 // Move sounds play only when the snapped cell changes, and at most once every
                 // MoveSoundInterval seconds.
@@ -447,17 +493,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         this.currentTwoPointAngle = this.lastTwoPointAngle = 0;
                         camAI.PrepareLookScale();
                         IA_OnePointDrag drag = inputAction as IA_OnePointDrag;
-                        // A zero lastDragPos marks the start of a drag; the first event seeds both
-                        // points so the first pan delta is zero.
-                        if (lastDragPos == Vector2.zero)
-                        {
-                            lastDragPos = currentDragPos = drag.position;
-                        }
-                        else
-                        {
-                            lastDragPos = currentDragPos;
-                            currentDragPos = drag.position;
-                        }
+                        StepDrag(ref lastDragPos, ref currentDragPos, drag.position);
                         // The building moves only if the drag began on it while it was already
                         // selected; otherwise the drag pans the camera.
                         if (selectedBuilding != null && pressedBuilding == selectedBuilding)
@@ -466,7 +502,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         }
                         else
                         {
-                            ExecuteMoveCam();
+                            ExecuteMoveCam(lastDragPos, currentDragPos);
                         }
                     }
                     break;
@@ -583,29 +619,7 @@ namespace LittleEmpire2.GameLogic.Operation
                             Vector2 v = twoPointDrag.position1 - twoPointDrag.position0;
                             lastTwoPointAngle = currentTwoPointAngle;
                             currentTwoPointAngle = Mathf.Atan2(v.y, v.x);
-
-                            float angle;
-                            // Radians to degrees. The delta is wrapped to (-180,180] and then
-                            // folded into [-90,90], so a swap of the two touch points reads as a
-                            // small turn. For example, 170° becomes -10°.
-                            angle = (currentTwoPointAngle - lastTwoPointAngle) * 57.2957795f;
-                            if (angle > 180)
-                            {
-                                angle -= 360;
-                            }
-                            else if (angle < -180)
-                            {
-                                angle += 360;
-                            }
-                            if (angle > 90)
-                            {
-                                angle -= 180;
-                            }
-                            else if (angle < -90)
-                            {
-                                angle += 180;
-                            }
-                            camAI.RotateCam(angle);
+                            camAI.RotateCam(TwoPointTurnAngle(currentTwoPointAngle, lastTwoPointAngle));
                         }
                     }
                     break;

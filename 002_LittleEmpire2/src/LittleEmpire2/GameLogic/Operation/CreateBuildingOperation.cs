@@ -57,31 +57,7 @@ namespace LittleEmpire2.GameLogic.Operation
             {
                 Vector3 v2 = App.Instance.LogicSceneMgr.GetTerrainInsect(currentDragPos);
                 SampleBuildingDataComp dataComp = pressedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-                int gridWidth = dataComp.bWidth;
-                int gridHeight = dataComp.bHeight;
-
-                float disX = 0.0f;
-                float disZ = 0.0f;
-
-                if (gridWidth % 2 == 0)
-                {
-                    disX = 0.0f;
-                }
-                else
-                {
-                    disX = 0.5f;
-                }
-
-                if (gridHeight % 2 == 0)
-                {
-                    disZ = 0.0f;
-                }
-                else
-                {
-                    disZ = 0.5f;
-                }
-
-                Vector3 v3 = new Vector3((int)v2.x - disX, v2.y, (int)v2.z - disZ);
+                Vector3 v3 = BuildingOperationMgr.SnapToGrid(v2, dataComp);
                 createdBuilding.DisplayObject.transform.position = v3;
 
                 // The cast assumes the BuildingUpgrading state is a SampleBuildingCreatingState;
@@ -121,6 +97,22 @@ namespace LittleEmpire2.GameLogic.Operation
             (App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI).CamMove(v);
         }
 
+        internal static void RotateCam(NormalCamAI camAI, Vector2 lastTwoPointDir, Vector2 currentTwoPointDir)
+        {
+            // Vector2.Angle has no sign, so the z sign of the cross product gives
+            // the turn direction: positive means counter-clockwise on screen.
+            float angle = Vector2.Angle(lastTwoPointDir, currentTwoPointDir);
+            Vector3 cross = Vector3.Cross(new Vector3(lastTwoPointDir.x, lastTwoPointDir.y, 0), new Vector3(currentTwoPointDir.x, currentTwoPointDir.y, 0));
+
+            if (cross.z > 0)
+            {
+                camAI.RotateCam(angle);
+            }
+            else
+            {
+                camAI.RotateCam(-angle);
+            }
+        }
 
         protected override void CaptureInputAction(InputAction inputAction)
         {
@@ -218,19 +210,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         {
                             lastTwoPointDir = currentTwoPointDir;
                             currentTwoPointDir = twoPointDrag.position1 - twoPointDrag.position0;
-                            // Vector2.Angle has no sign, so the z sign of the cross product gives
-                            // the turn direction: positive means counter-clockwise on screen.
-                            float angle = Vector2.Angle(lastTwoPointDir, currentTwoPointDir);
-                            Vector3 cross = Vector3.Cross(new Vector3(lastTwoPointDir.x, lastTwoPointDir.y, 0), new Vector3(currentTwoPointDir.x, currentTwoPointDir.y, 0));
-
-                            if (cross.z > 0)
-                            {
-                                camAI.RotateCam(angle);
-                            }
-                            else
-                            {
-                                camAI.RotateCam(-angle);
-                            }
+                            RotateCam(camAI, lastTwoPointDir, currentTwoPointDir);
                         }
                     }
                     break;

@@ -24,16 +24,6 @@ namespace LittleEmpire2.GameLogic.Operation
             App.Instance.InputMgr.RegisterListener(m_inputListener);
         }
 
-        private void ExecuteMoveCam(NormalCamAI camAI)
-        {
-            // As in BuildingOperationMgr, the camera moves against the finger so the ground stays
-            // under it.
-            Vector3 lastPoint = App.Instance.LogicSceneMgr.GetTerrainInsect(lastDragPos);
-            Vector3 currentPoint = App.Instance.LogicSceneMgr.GetTerrainInsect(currentDragPos);
-            Vector2 v = new Vector2(lastPoint.x - currentPoint.x, lastPoint.z - currentPoint.z);
-            camAI.CamMove(v);
-        }
-
         protected override void CaptureInputAction(InputAction inputAction)
         {
             NormalCamAI camAI = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
@@ -48,18 +38,8 @@ namespace LittleEmpire2.GameLogic.Operation
                     {
                         this.currentTwoPointAngle = this.lastTwoPointAngle = 0;
                         IA_OnePointDrag drag = inputAction as IA_OnePointDrag;
-                        // A zero lastDragPos marks the start of a drag, so the first pan delta is
-                        // zero.
-                        if (lastDragPos == Vector2.zero)
-                        {
-                            lastDragPos = currentDragPos = drag.position;
-                        }
-                        else
-                        {
-                            lastDragPos = currentDragPos;
-                            currentDragPos = drag.position;
-                        }
-                        ExecuteMoveCam(camAI);
+                        BuildingOperationMgr.StepDrag(ref lastDragPos, ref currentDragPos, drag.position);
+                        BuildingOperationMgr.ExecuteMoveCam(lastDragPos, currentDragPos);
                     }
                     break;
                 case InputActionID.ActionInputOnePointPress:
@@ -89,27 +69,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         {
                             lastTwoPointAngle = currentTwoPointAngle;
                             currentTwoPointAngle = Mathf.Atan2(v.y, v.x);
-
-                            // Radians to degrees, wrapped to (-180,180] and folded into [-90,90]
-                            // so swapping the two fingers reads as a small turn.
-                            float angle = (currentTwoPointAngle - lastTwoPointAngle) * 57.2957795f;
-                            if (angle > 180)
-                            {
-                                angle -= 360;
-                            }
-                            else if (angle < -180)
-                            {
-                                angle += 360;
-                            }
-                            if (angle > 90)
-                            {
-                                angle -= 180;
-                            }
-                            else if (angle < -90)
-                            {
-                                angle += 180;
-                            }
-                            camAI.RotateCam(angle);
+                            camAI.RotateCam(BuildingOperationMgr.TwoPointTurnAngle(currentTwoPointAngle, lastTwoPointAngle));
                         }
                     }
                     break;

@@ -6,9 +6,5 @@ namespace LittleEmpire2.GameLogic.Operation
     /// </summary>
     class TestBattleOperation : OtherViewOperationMgr
     {
-        public TestBattleOperation()
-            : base()
-        {
-        }
     }
 }

@@ -96,12 +96,7 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             Vector3 v2 = App.Instance.LogicSceneMgr.GetTerrainInsect(currentDragPos);
             SampleBuildingDataComp dataComp = pressedBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
-
-            // As in BuildingOperationMgr, odd sizes snap to half cells so the footprint lines up
-            // with the cell edges.
-            float disX = dataComp.bWidth % 2 == 0 ? 0.0f : 0.5f;
-            float disZ = dataComp.bHeight % 2 == 0 ? 0.0f : 0.5f;
-            Vector3 target = new Vector3((int)v2.x - disX, v2.y, (int)v2.z - disZ);
+            Vector3 target = BuildingOperationMgr.SnapToGrid(v2, dataComp);
 
             Vector3 current = pressedBuilding.DisplayObject.transform.position;
             Vector3 delta = new Vector3(target.x - current.x, 0, target.z - current.z);
@@ -131,14 +126,6 @@ namespace LittleEmpire2.GameLogic.Operation
             }
         }
 
-        private void ExecuteMoveCam()
-        {
-            Vector3 lastPoint = App.Instance.LogicSceneMgr.GetTerrainInsect(lastDragPos);
-            Vector3 currentPoint = App.Instance.LogicSceneMgr.GetTerrainInsect(currentDragPos);
-            Vector2 v = new Vector2(lastPoint.x - currentPoint.x, lastPoint.z - currentPoint.z);
-            (App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI).CamMove(v);
-        }
-
         protected override void CaptureInputAction(InputAction inputAction)
         {
             NormalCamAI camAI = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
@@ -157,15 +144,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 case InputActionID.ActionInputOnePointDrag:
                     {
                         IA_OnePointDrag drag = inputAction as IA_OnePointDrag;
-                        if (lastDragPos == Vector2.zero)
-                        {
-                            lastDragPos = currentDragPos = drag.position;
-                        }
-                        else
-                        {
-                            lastDragPos = currentDragPos;
-                            currentDragPos = drag.position;
-                        }
+                        BuildingOperationMgr.StepDrag(ref lastDragPos, ref currentDragPos, drag.position);
 
                         if (pressedBuilding != null && IsMoving(pressedBuilding))
                         {
@@ -173,7 +152,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         }
                         else
                         {
-                            ExecuteMoveCam();
+                            BuildingOperationMgr.ExecuteMoveCam(lastDragPos, currentDragPos);
                         }
                     }
                     break;
@@ -212,11 +191,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         {
                             lastTwoPointDir = currentTwoPointDir;
                             currentTwoPointDir = twoPointDrag.position1 - twoPointDrag.position0;
-                            // Vector2.Angle has no sign; the z of the cross product gives the turn
-                            // direction, positive for counter-clockwise on screen.
-                            float angle = Vector2.Angle(lastTwoPointDir, currentTwoPointDir);
-                            Vector3 cross = Vector3.Cross(new Vector3(lastTwoPointDir.x, lastTwoPointDir.y, 0), new Vector3(currentTwoPointDir.x, currentTwoPointDir.y, 0));
-                            camAI.RotateCam(cross.z > 0 ? angle : -angle);
+                            CreateBuildingOperation.RotateCam(camAI, lastTwoPointDir, currentTwoPointDir);
                         }
                     }
                     break;

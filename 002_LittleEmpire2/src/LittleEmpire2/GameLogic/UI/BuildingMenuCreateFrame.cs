@@ -12,8 +12,6 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     class BuildingMenuCreateFrame : GUIFrame
     {
-        public static BuildingMenuCreateFrame Instance = null;
-
         /// <summary>
         /// The new building being placed.
         /// </summary>
@@ -31,7 +29,6 @@ namespace LittleEmpire2.GameLogic.UI
 
         public BuildingMenuCreateFrame(int frameID) : base(frameID)
         {
-            Instance = this;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)

@@ -11,14 +11,11 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     class BuildingUpgradeInfoFrame : GUIFrame
     {
-        public static BuildingUpgradeInfoFrame Instance = null;
-
         public LogicObj buildingObj;
         public BuildingUpgradeInfoData infoData;
 
         public BuildingUpgradeInfoFrame(int frameID) : base(frameID)
         {
-            Instance = this;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)

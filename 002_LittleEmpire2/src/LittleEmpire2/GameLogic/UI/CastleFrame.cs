@@ -11,11 +11,8 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     class CastleFrame : GUIFrame
     {
-        public static CastleFrame Instance = null;
-
         public CastleFrame(int frameID) : base(frameID)
         {
-            Instance = this;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)

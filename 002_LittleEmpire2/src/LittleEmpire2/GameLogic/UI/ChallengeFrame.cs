@@ -9,11 +9,8 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     class ChallengeFrame : GUIFrame
     {
-        public static ChallengeFrame Instance = null;
-
         public ChallengeFrame(int frameID) : base(frameID)
         {
-            Instance = this;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)

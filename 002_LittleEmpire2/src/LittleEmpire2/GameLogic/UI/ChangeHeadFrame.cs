@@ -10,11 +10,8 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     class ChangeHeadFrame : GUIFrame
     {
-        public static ChangeHeadFrame Instance = null;
-
         public ChangeHeadFrame(int frameID) : base(frameID)
         {
-            Instance = this;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)

@@ -15,8 +15,6 @@ namespace LittleEmpire2.GameLogic.UI
         private const string STATE_ALL_TRANSFORM = "ToAllTransformState";
         private const string STATE_SELECT_ROW = "ToSelectRowState";
 
-        public static CityMainUIFrame Instance = null;
-
         /// <summary>
         /// Wrapper method that shows the bar's current state; kept so the bar shows it again when
         /// it is opened after the state was set.
@@ -25,7 +23,6 @@ namespace LittleEmpire2.GameLogic.UI
 
         public CityMainUIFrame(int frameID) : base(frameID)
         {
-            Instance = this;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)

@@ -52,7 +52,6 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void SetCommonDialogInfo(string content, bool button_ok_show, string button_ok_string, string button_cancel_string, string button_f1_string, string button_f2_string, string custom_button1_string, string custom_button2_string, string custom_button3_string, DialogEventHandler OnOk, DialogFeature1EventHandler OnFeature1, DialogFeature2EventHandler OnFeature2)
         {
-            ResetDialog();
             message = content;
             ShowOkButton = button_ok_show;
             ConfirmText = button_ok_string;

@@ -11,13 +11,10 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     class DecoBuildingInfoFrame : GUIFrame
     {
-        public static DecoBuildingInfoFrame Instance = null;
-
         public LogicObj buildingObj;
 
         public DecoBuildingInfoFrame(int frameID) : base(frameID)
         {
-            Instance = this;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)

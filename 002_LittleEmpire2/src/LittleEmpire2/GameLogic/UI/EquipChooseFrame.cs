@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 
 namespace LittleEmpire2.GameLogic.UI
@@ -29,18 +28,6 @@ namespace LittleEmpire2.GameLogic.UI
 
         public EquipChooseFrame(int frameID) : base(frameID)
         {
-        }
-
-        internal override void RegisterHandlers(GUIMsgMgr msgMgr)
-        {
-            base.RegisterHandlers(msgMgr);
-            msgMgr.RegisterHandler(SysUtil.StringToHash("CloseEquipChooseMsg"), HandleCloseEquipChooseMsg);
-        }
-
-        internal override void UnRegisterHandlers(GUIMsgMgr msgMgr)
-        {
-            base.UnRegisterHandlers(msgMgr);
-            msgMgr.UnRegisterHandler(SysUtil.StringToHash("CloseEquipChooseMsg"), HandleCloseEquipChooseMsg);
         }
 
         public override void Active()
@@ -79,11 +66,6 @@ namespace LittleEmpire2.GameLogic.UI
                 default:
                     return itemSys.GetEquipList();
             }
-        }
-
-        private void HandleCloseEquipChooseMsg(GUIMsg msg)
-        {
-            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipChoose, false);
         }
     }
 }

@@ -16,11 +16,6 @@ namespace LittleEmpire2.GameLogic.UI
         public const int NORMAL_CHOOSE = 0;
         public const int RESET_CHOOSE = 1;
 
-        /// <summary>
-        /// heroState of a hero placed in the battle line.
-        /// </summary>
-        private const int HERO_STATE_IN_LINE = 1;
-
         public static HeroChooseFrame Instance = null;
 
         /// <summary>
@@ -83,7 +78,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             foreach (PBViewHero hero in warriorSys.GetHeroDic().Values)
             {
-                if (hero.heroState == HERO_STATE_IN_LINE)
+                if (hero.heroState == (int)HeroStatus.Locked)
                 {
                     continue;
                 }
@@ -114,7 +109,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             foreach (PBViewHero hero in warriorSys.GetHeroDic().Values)
             {
-                if (hero.heroState != HERO_STATE_IN_LINE && (hero.level > 0 || hero.star > 0))
+                if (hero.heroState != (int)HeroStatus.Locked && (hero.level > 0 || hero.star > 0))
                 {
                     heroes.Add(hero);
                 }

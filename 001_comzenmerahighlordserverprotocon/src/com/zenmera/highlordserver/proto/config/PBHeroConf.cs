@@ -3,8 +3,6 @@ namespace com.zenmera.highlordserver.proto.config
   [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBHeroConf")]
   public class PBHeroConf : global::ProtoBuf.IExtensible
   {
-    [global::ProtoBuf.ProtoMember(1, Name=@"nameId")]
-    public string nameId { get; set; }
     [global::ProtoBuf.ProtoMember(2, Name=@"quality")]
     public int quality { get; set; }
     [global::ProtoBuf.ProtoMember(3, Name=@"upgrade")]

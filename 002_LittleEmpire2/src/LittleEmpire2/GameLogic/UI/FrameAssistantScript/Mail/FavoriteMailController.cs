@@ -37,7 +37,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 
         private List<BaseItem> GetItems()
         {
-            return MailController.Instance.AllItems.Where(item => item.IsFavorite).ToList();
+            return MailController.Instance.ServerMailList.Where(item => item.IsFavorite).ToList();
         }
 
         private void RefreshData()
