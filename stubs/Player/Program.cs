@@ -7,6 +7,9 @@
 //                              UILabel), as the player types into a shown screen
 //   press <objectPath>         the object at that path gets OnClick, as the UI camera sends it to the
 //                              object under the pointer
+//   show [objectPath]          the shown objects under that path (every shown screen without one) as
+//                              an indented tree of names, each with its label text, sprite, input
+//                              value, toggle, button functionName / onClick methods, a model's place
 //   frames N      run N frames before the next command
 //   wait S        run S seconds before the next command
 //   quit          stop (OnApplicationQuit, OnDestroy) and exit
@@ -137,6 +140,9 @@ namespace Player
                     case "press":
                         Press(words);
                         break;
+                    case "show":
+                        Show(words);
+                        break;
                     case "frames":
                         if (words.Length > 1 && int.TryParse(words[1], out int n))
                         {
@@ -152,7 +158,7 @@ namespace Player
                     case "quit":
                         return false;
                     default:
-                        Console.Out.WriteLine("unknown command: " + words[0] + " (click, type, press, frames, wait, quit)");
+                        Console.Out.WriteLine("unknown command: " + words[0] + " (click, type, press, show, frames, wait, quit)");
                         break;
                 }
             }
@@ -223,6 +229,87 @@ namespace Player
                 return;
             }
             target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        }
+
+        // show [objectPath]: the shown object at that path, or every shown root but the player's button,
+        // with the descendants that show something; the names of a line's ancestors make its path.
+        static void Show(string[] words)
+        {
+            if (words.Length > 1)
+            {
+                GameObject target = GameObject.Find(words[1]);
+                Console.Out.Write(target == null ? "error: no shown object " + words[1] + ".\n" : ShowTree(target.transform, words[1], 0, true));
+                return;
+            }
+            foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>())
+            {
+                if (root.parent == null && root.name != ButtonObjectName)
+                {
+                    Console.Out.Write(ShowTree(root, root.name, 0, false));
+                }
+            }
+        }
+
+        // The object's line and its shown children's, indented; empty when none shows anything (unless always).
+        static string ShowTree(Transform t, string name, int depth, bool always)
+        {
+            string below = "";
+            foreach (Transform child in t)
+            {
+                below += child.gameObject.activeInHierarchy ? ShowTree(child, child.name, depth + 1, false) : "";
+            }
+            string shows = Shows(t.gameObject);
+            return shows.Length > 0 || below.Length > 0 || always ? new string(' ', 2 * depth) + name + shows + "\n" + below : "";
+        }
+
+        // What the object's enabled components show: label text, sprite, input, toggle, a model's place,
+        // button function.
+        static string Shows(GameObject go)
+        {
+            string shows = "";
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                FieldInfo function = c.GetType().GetField("functionName", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (c is Behaviour b && !b.enabled)
+                {
+                    continue;
+                }
+                if (c is UILabel label)
+                {
+                    shows += " text \"" + (label.text ?? "").Replace("\n", "\\n") + "\"";
+                }
+                else if (c is UISprite sprite)
+                {
+                    shows += " sprite " + sprite.spriteName;
+                }
+                else if (c is UIInput input)
+                {
+                    shows += " input \"" + (input.label != null ? input.label.text : "") + "\"";
+                }
+                else if (c is UIToggle toggle)
+                {
+                    shows += " toggle " + (toggle.value ? "on" : "off");
+                }
+                else if (c is UIButton button && button.onClick.Count > 0)
+                {
+                    // The delegates' methods, from the kit's private fields (as its inspector shows them).
+                    shows += " onClick";
+                    foreach (EventDelegate del in button.onClick)
+                    {
+                        Delegate call = typeof(EventDelegate).GetField("mCallback", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(del) as Delegate;
+                        shows += " " + (call?.Method.Name ?? typeof(EventDelegate).GetField("mMethodName", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(del));
+                    }
+                }
+                else if (c is Renderer)
+                {
+                    shows += " model at " + go.transform.position;
+                }
+                else if (function != null && function.FieldType == typeof(string))
+                {
+                    shows += " button " + function.GetValue(c);
+                }
+            }
+            return shows;
         }
 
         // The line from its n-th word on (so the string value may hold spaces).

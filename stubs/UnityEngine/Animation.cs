@@ -161,9 +161,21 @@ namespace UnityEngine
             }
         }
 
+        // A blank model's animation (missing art): every clip asked for is there, blank.
+        [NonSerialized] internal bool m_blank;
+
         public AnimationState this[string name]
         {
-            get { return m_states.Find(s => s.name == name); }
+            get
+            {
+                AnimationState state = m_states.Find(s => s.name == name);
+                if (state == null && m_blank)
+                {
+                    AddClip(new AnimationClip { name = name }, name);
+                    state = m_states[m_states.Count - 1];
+                }
+                return state;
+            }
         }
 
         public bool isPlaying
@@ -348,6 +360,7 @@ namespace UnityEngine
         internal override void CopyStateFrom(Component source)
         {
             m_states = new List<AnimationState>();
+            m_blank = ((Animation)source).m_blank;
             foreach (AnimationState s in ((Animation)source).m_states)
             {
                 m_states.Add(new AnimationState(s.clip, s.name, s.wrapMode) { speed = s.speed });

@@ -1,7 +1,9 @@
 // Stands in for the engine's asset loading: Resources (files under LE2_RESOURCES_DIR, else a blank
 // placeholder of the asked type), TextAsset, AssetBundle (its bytes read as a zip archive of assets),
-// AssetBundleRequest, AsyncOperation, ScriptableObject. A prefab is a .prefab text file: JSON of a
-// GameObject tree, {"name", "components": [...], "children": [...]}; a component is its type name, or
+// AssetBundleRequest, AsyncOperation, ScriptableObject; a missing prefab or model is a blank one (a
+// MeshRenderer with a blank material, an Animation of blank clips). Levels (LoadLevel) are .prefab files too. A prefab is a .prefab text file: JSON of a
+// GameObject tree, {"name", "position": {x, y, z}, "rotation": {x, y, z} (Euler angles), "components": [...],
+// "children": [...]}; a component is its type name, or
 // {"type": name, "fields": {field: value}} with the values its inspector would hold: a reference to an
 // object (or to a component of the field's type) is the path of that object from the root ("" is the
 // root), a list is an array, a plain class (such as an EventDelegate) an object of its fields.
@@ -48,7 +50,7 @@ namespace UnityEngine
         static readonly Dictionary<(string, Type), Object> s_loaded = new Dictionary<(string, Type), Object>();
 
         // LE2_RESOURCES_DIR, else the Resources folder in the data folder.
-        static string Root
+        internal static string Root
         {
             get
             {
@@ -265,13 +267,17 @@ namespace UnityEngine
             return asset;
         }
 
-        // A blank asset of the asked type: a new (asset) GameObject for a prefab, otherwise an empty
+        // A blank asset of the asked type: a new (asset) GameObject for a prefab (a blank model: a renderer
+        // with a blank material, an Animation that plays any clip), otherwise an empty
         // object of that type.
         internal static Object Placeholder(string name, Type type)
         {
             if (type == typeof(Object) || type == typeof(GameObject))
             {
-                return new GameObject(name, true);
+                GameObject model = new GameObject(name, true);
+                ((Animation)model.AttachNew(typeof(Animation))).m_blank = true;
+                ((MeshRenderer)model.AttachNew(typeof(MeshRenderer))).sharedMaterial = new Material();
+                return model;
             }
             if (typeof(Component).IsAssignableFrom(type))
             {
@@ -296,6 +302,14 @@ namespace UnityEngine
             if (parent != null)
             {
                 go.transform.parent = parent;
+            }
+            if (node.TryGetProperty("position", out value))
+            {
+                go.transform.localPosition = JsonSerializer.Deserialize<Vector3>(value.GetRawText(), s_fieldsJson);
+            }
+            if (node.TryGetProperty("rotation", out value))
+            {
+                go.transform.localRotation = Quaternion.Euler(JsonSerializer.Deserialize<Vector3>(value.GetRawText(), s_fieldsJson));
             }
             if (node.TryGetProperty("components", out value))
             {
@@ -381,22 +395,60 @@ namespace UnityEngine
             {
                 return value.ValueKind == JsonValueKind.String ? Enum.Parse(type, value.GetString()) : Enum.ToObject(type, value.GetInt64());
             }
-            return JsonSerializer.Deserialize(value.GetRawText(), type);
+            return JsonSerializer.Deserialize(value.GetRawText(), type, s_fieldsJson);
         }
 
+        static readonly JsonSerializerOptions s_fieldsJson = new JsonSerializerOptions { IncludeFields = true };
+
+        // A component type of the loaded assemblies, else of the assemblies they reference (loaded then),
+        // as the engine knows every script of the build.
         static Type FindComponentType(string name)
         {
-            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            for (int pass = 0; pass < 2; pass++)
             {
-                foreach (Type type in assembly.GetTypes())
+                foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
                 {
-                    if ((type.FullName == name || type.Name == name) && typeof(Component).IsAssignableFrom(type))
+                    foreach (Type type in assembly.GetTypes())
                     {
-                        return type;
+                        if ((type.FullName == name || type.Name == name) && typeof(Component).IsAssignableFrom(type))
+                        {
+                            return type;
+                        }
+                    }
+                    if (pass == 1)
+                    {
+                        continue;
+                    }
+                    foreach (System.Reflection.AssemblyName reference in assembly.GetReferencedAssemblies())
+                    {
+                        try
+                        {
+                            System.Reflection.Assembly.Load(reference);
+                        }
+                        catch (IOException)
+                        {
+                        }
                     }
                 }
             }
             throw new ArgumentException("No component type " + name);
+        }
+
+        // A level is a .prefab file of its name in the Levels folder beside the Resources folder: its
+        // root's children become the scene's root objects. Gives how many there are (0: no such file).
+        internal static int LoadLevel(string name)
+        {
+            string file = FindFile(Path.Combine(Resources.Root, "..", "Levels"), name);
+            GameObject level = file == null ? null : FromBytes(name, ".prefab", File.ReadAllBytes(file), typeof(GameObject)) as GameObject;
+            if (level == null)
+            {
+                return 0;
+            }
+            foreach (Transform child in level.transform.m_children.ToArray())
+            {
+                Object.Instantiate(child.gameObject).name = child.name;
+            }
+            return level.transform.m_children.Count;
         }
 
         internal static string DecodeText(byte[] bytes)

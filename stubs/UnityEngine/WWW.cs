@@ -1,6 +1,6 @@
 // Stands in for the engine's UnityEngine.WWW: a download started by the constructor, from a file
-// (file://) or over real HTTP (System.Net.Http), polled with isDone/progress, usable as a coroutine
-// yield; error, bytes and assetBundle when done.
+// (file://; a missing .bundle file is a blank bundle) or over real HTTP (System.Net.Http), polled with
+// isDone/progress, usable as a coroutine yield; error, bytes and assetBundle when done.
 using System;
 using System.IO;
 using System.Net;
@@ -100,6 +100,11 @@ namespace UnityEngine
                 if (!Uri.TryCreate(m_url, UriKind.Absolute, out uri))
                 {
                     m_error = "Invalid URL: " + m_url;
+                }
+                else if (uri.IsFile && !File.Exists(uri.LocalPath) && uri.LocalPath.EndsWith(".bundle"))
+                {
+                    // Missing art: a blank bundle, whose loads give placeholders.
+                    m_bytes = Array.Empty<byte>();
                 }
                 else if (uri.IsFile)
                 {

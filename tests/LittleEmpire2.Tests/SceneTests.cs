@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
-using com.zenmera.highlordserver.proto.config;
-using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
 using Assets.Scripts.GameLogic.LogicObjs.Avatar;
 using LittleEmpire2;
@@ -24,9 +20,7 @@ namespace LittleEmpire2.Tests
     [Collection("Program")]
     public class SceneTests
     {
-        const int Castle = 10000001;
         const int Goldmine = 10000002;
-        const int Temple = 10000014;
 
         [Fact]
         public void BuildingStateCreatesALogicObjectForEachBuildingAtItsPlace()
@@ -35,7 +29,7 @@ namespace LittleEmpire2.Tests
 
             List<LogicObj> objs = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
             DataSysBuildings builds = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
-            Assert.Equal(3, builds.buildingList.Count);
+            Assert.Equal(4, builds.buildingList.Count);
             Assert.Equal(builds.buildingList.Count, objs.Count);
             foreach (PBViewBuilding v in builds.buildingList)
             {
@@ -128,7 +122,7 @@ namespace LittleEmpire2.Tests
             state.ToNormalOperation();
             App.Instance.LogicSceneMgr.DestroyLogicObj(created.UnitID);
             City.Frames(2);
-            Assert.Equal(3, App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType).Count);
+            Assert.Equal(4, App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType).Count);
         }
 
         [Fact]
@@ -173,62 +167,17 @@ namespace LittleEmpire2.Tests
         }
 
         /// <summary>
-        /// A city of level 1 with a castle, a gold mine and a temple; its art as the bundle download
-        /// leaves it, and the objects of the city scene.
+        /// A new account's city (the stand-in's data/city.json: castle, gold mine, residence and
+        /// temple), entered through the login as the player does, with the shipped level and config.
         /// </summary>
         static class City
         {
             public static void Enter()
             {
-                Program.StartToLogin();
-                if (App.Instance.GameStateMgr.CurrentState is BuildingState && App.Instance.LogicSceneMgr.GetObjByServerId(3) != null)
+                if (!(App.Instance?.GameStateMgr?.CurrentState is BuildingState) || App.Instance.LogicSceneMgr.GetObjByServerId(4) == null)
                 {
-                    return;
+                    Program.ToCity();
                 }
-                if (App.Instance.GameStateMgr.CurrentState is BuildingState)
-                {
-                    // Another test's city: back to login as the client goes (UICommon.OnLogin).
-                    typeof(App).Assembly.GetType("LittleEmpire2.GameLogic.UI.UICommon").GetMethod("OnLogin").Invoke(null, new object[] { true });
-                }
-                // The bundle list is read from disk in the background: frames go on until it is in.
-                for (int i = 0; i < 300 && !(App.Instance.GameStateMgr.CurrentState is LoginState); i++)
-                {
-                    System.Threading.Thread.Sleep(10);
-                    PlayerLoop.Step(1f / 30f);
-                }
-                PBConf conf = new PBConf { version = 7, attrMapping = new PBAttrMappingConf(), powerRankConf = new PBPowerRankConf(), initConf = new PBUserInitConf { population = 10 } };
-                conf.buildingConf.Add(Building(Castle, 4));
-                conf.buildingConf.Add(Building(Goldmine, 2));
-                conf.buildingConf.Add(Building(Temple, 4));
-                conf.buildingConf.Add(Building(10000008, 4));
-                conf.buildingConf.Add(Building(10000010, 4));
-                PBViewUser city = new PBViewUser { level = 1, cityLevel = 1, gold = 1000, hasBuildings = true };
-                city.buildings.Add(new PBViewBuilding { key = 1, type = Castle, level = 1, centerX = -10, centerY = 10 });
-                city.buildings.Add(new PBViewBuilding { key = 2, type = Goldmine, level = 1, centerX = -4, centerY = 4 });
-                city.buildings.Add(new PBViewBuilding { key = 3, type = Temple, level = 1, centerX = -20, centerY = 4 });
-
-                // The login reply, handled inside a frame as HttpMgr does; the scene loads at its end.
-                InFrame(() =>
-                {
-                    typeof(App).Assembly.GetType("LittleEmpire2.GameLogic.HttpMsgHandle.CommonResponseHandle").GetMethod("Handle")
-                        .Invoke(null, new object[] { new PBCommonResponse { success = true, conf = conf, city = city } });
-                    ((LoginState)App.Instance.GameStateMgr.CurrentState).EnterBuildingState();
-                });
-
-                // The "zhucheng" scene's objects.
-                GameObject cam = new GameObject("Main Camera");
-                cam.AddComponent<UnityEngine.Camera>();
-                cam.transform.position = new Vector3(-18f, 30f, -14f);
-                cam.transform.rotation = Quaternion.Euler(50f, 0, 0);
-                new GameObject("APath").AddComponent<AstarPath>();
-                for (int i = 1; i <= 12; i++)
-                {
-                    new GameObject("m" + i);
-                }
-                new GameObject("Commandpost");
-                new GameObject("CityCG");
-                new GameObject("GlobalPanel");
-
                 Frames(10);
                 Assert.IsType<BuildingState>(App.Instance.GameStateMgr.CurrentState);
             }
@@ -274,44 +223,6 @@ namespace LittleEmpire2.Tests
                 object action = Activator.CreateInstance(type, true);
                 type.GetField(positionField).SetValue(action, position);
                 Call(App.Instance.InputMgr, "Dispatch", action);
-            }
-
-            class Once : MonoBehaviour
-            {
-                public Action act;
-
-                void Update()
-                {
-                    Action a = act;
-                    act = null;
-                    a?.Invoke();
-                }
-            }
-
-            static void InFrame(Action act)
-            {
-                new GameObject("once").AddComponent<Once>().act = act;
-                PlayerLoop.Step(1f / 30f);
-            }
-
-            /// <summary>
-            /// A building's config, and its model (a plain prefab with a mesh) and texture bundles.
-            /// </summary>
-            static PBBuildingConf Building(int gId, int size)
-            {
-                PBBuildingConf b = new PBBuildingConf { gId = gId, width = size, height = size, nameId = "building_name_" + gId, descId = "building_desc_" + gId };
-                b.upgradeConf.Add(new PBBuildingUpgradeConf { level = 0, model = "m" + gId, texture = "t" + gId, userLevel = 1 });
-                b.upgradeConf.Add(new PBBuildingUpgradeConf { level = 1, model = "m" + gId, texture = "t" + gId, userLevel = 1 });
-                b.countConf.Add(new PBBuildingCountConf { userLevel = 1, count = 5 });
-                string dir = Application.dataPath;
-                Directory.CreateDirectory(dir);
-                using (ZipArchive zip = new ZipArchive(File.Create(Path.Combine(dir, "m" + gId + ".prefab.bundle")), ZipArchiveMode.Create))
-                using (StreamWriter w = new StreamWriter(zip.CreateEntry("m" + gId + ".prefab").Open()))
-                {
-                    w.Write("{ \"name\": \"m" + gId + "\", \"components\": [ { \"type\": \"UnityEngine.MeshRenderer\", \"fields\": { \"m_materials\": [ {} ] } } ] }");
-                }
-                File.WriteAllBytes(Path.Combine(dir, "t" + gId + "_tex.bundle"), new byte[0]);
-                return b;
             }
         }
     }

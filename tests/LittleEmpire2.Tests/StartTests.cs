@@ -1,10 +1,13 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
 using UnityEngine.Internal;
 using Xunit;
@@ -49,6 +52,55 @@ namespace LittleEmpire2.Tests
             {
                 PlayerLoop.Step(1f / 30f);
                 System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
+        /// The program in the Login state: started, or sent back to login as the client does
+        /// (UICommon.OnLogin) from wherever another test left it.
+        /// </summary>
+        public static void ToLogin()
+        {
+            StartToLogin();
+            if (!(App.Instance.GameStateMgr.CurrentState is LoginState))
+            {
+                typeof(App).Assembly.GetType("LittleEmpire2.GameLogic.UI.UICommon").GetMethod("OnLogin").Invoke(null, new object[] { true });
+                RunUntil(() => App.Instance.GameStateMgr.CurrentState is LoginState);
+            }
+        }
+
+        /// <summary>
+        /// A new account (the account screen's CD key) logged in through the client's login senders
+        /// against the stand-in, and the city entered with its buildings loaded; gives the key.
+        /// </summary>
+        public static string ToCity()
+        {
+            ToLogin();
+            string key = "key-" + Guid.NewGuid().ToString("N");
+            Sender("SendGetServerListRequest", key, null);
+            RunUntil(() => App.Instance.GUIFrameMgr.IsActive(GUIFrameID.QuickLogin));
+            Sender("SendLoginRequestByLocalData");
+            RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState
+                && App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType).TrueForAll(b => b.ResReady));
+            return key;
+        }
+
+        public static void Sender(string method, params object[] args)
+        {
+            typeof(App).Assembly.GetType("LittleEmpire2.GameLogic.HttpMsgSender.Http_Login_Sender").GetMethod(method).Invoke(null, args);
+        }
+
+        /// <summary>
+        /// Runs frames (the replies come over real HTTP) until the condition holds, for at most 10 s.
+        /// </summary>
+        public static void RunUntil(Func<bool> condition)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < 10, "timed out");
+                PlayerLoop.Step(1f / 30f);
+                Thread.Sleep(5);
             }
         }
 

@@ -159,7 +159,7 @@ namespace UnityEngine.Internal
                     DestroyNow(go);
                 }
             }
-            Debug.Log("Loaded level '" + name + "' (the stand-in has no scene content).");
+            Debug.Log("Loaded level '" + name + "' (" + AssetFiles.LoadLevel(name) + " objects of its placeholder).");
         }
 
         internal static void ScheduleDestroy(Object obj, float delay)

@@ -117,6 +117,7 @@ namespace LittleEmpire2.GameLogic.GameState
         public override void Exit()
         {
             App.Instance.GUIFrameMgr.DeActive(GUIFrameID.QuickLogin, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AccountLogin, false);
             App.Instance.HttpMgr.ResetWWW();
             App.Instance.SoundMgr.Clear();
         }
