@@ -20,6 +20,10 @@ namespace GameServerStandIn
         public const int ErrorWrongPassword = 3;
         public const int ErrorUnknownAccount = 5;
         public const int ErrorNotLoggedIn = 1;
+        public const int ErrorNameEmpty = 6;
+        public const int ErrorNameTaken = 7;
+        public const int ErrorHeroChosen = 8;
+        public const int ErrorNoSuchHero = 9;
 
         /// <summary>
         /// The password of an account made without one: the one the client keeps for an account it got
@@ -40,6 +44,7 @@ namespace GameServerStandIn
         private readonly Dictionary<long, Account> accountsById = new Dictionary<long, Account>();
         private readonly Dictionary<string, Account> accountsByToken = new Dictionary<string, Account>();
         private readonly Dictionary<string, Func<object, object, PBCommonResponse, bool>> handlers;
+        private readonly Dictionary<string, Func<Account, object, PBCommonResponse, bool>> accountHandlers;
         private readonly string dataDir;
         private readonly string ownAddress;
         private readonly PBConf conf;
@@ -54,6 +59,13 @@ namespace GameServerStandIn
             {
                 { "getServerList", (req, resp, common) => GetServerList((PBGetServerListMessage.PBRequest)req, (PBGetServerListMessage.PBResponse)resp, common) },
                 { "login", (req, resp, common) => Login((PBLoginMessage.PBRequest)req, (PBLoginMessage.PBResponse)resp, common) },
+            };
+            // The actions of a logged-in account (found by the request's token).
+            accountHandlers = new Dictionary<string, Func<Account, object, PBCommonResponse, bool>>
+            {
+                { "setName", (account, req, common) => SetName(account, (PBSetNameMessage.PBRequest)req, common) },
+                { "selectHero", (account, req, common) => SelectHero(account, (PBSelectHeroMessage.PBRequest)req, common) },
+                { "sync", (account, req, common) => Sync(account, common) },
             };
         }
 
@@ -93,7 +105,9 @@ namespace GameServerStandIn
                 }
                 else
                 {
-                    common.success = FindByToken(commonRequest, common) != null;
+                    Account account = FindByToken(commonRequest, common);
+                    Func<Account, object, PBCommonResponse, bool> accountHandler;
+                    common.success = account != null && (!accountHandlers.TryGetValue(property.Name, out accountHandler) || accountHandler(account, request, common));
                 }
                 property.PropertyType.GetProperty("commonResponse").SetValue(answer, common);
                 if (response != null)
@@ -147,6 +161,59 @@ namespace GameServerStandIn
             response.token = account.token;
             common.city = account.city;
             common.conf = conf;
+            return true;
+        }
+
+        // A name of one or more letters that no other account has.
+        private bool SetName(Account account, PBSetNameMessage.PBRequest request, PBCommonResponse common)
+        {
+            string name = (request.name ?? "").Trim();
+            if (name.Length == 0)
+            {
+                common.error = ErrorNameEmpty;
+                return false;
+            }
+            foreach (Account other in accountsById.Values)
+            {
+                if (other != account && other.city.userInfo.name == name)
+                {
+                    common.error = ErrorNameTaken;
+                    return false;
+                }
+            }
+            account.city.userInfo.name = name;
+            account.city.userInfo.isSetName = true;
+            common.city = new PBViewUser { userInfo = new PBViewUserSimple { name = name, isSetName = true } };
+            return true;
+        }
+
+        // The first hero, once: the asked hero config, or the first hero of the config for gid 0.
+        private bool SelectHero(Account account, PBSelectHeroMessage.PBRequest request, PBCommonResponse common)
+        {
+            if (account.city.heroes.Count > 0)
+            {
+                common.error = ErrorHeroChosen;
+                return false;
+            }
+            PBWarriorConf chosen = conf.warriorConf.Find(w => w.category == PBWarriorCategory.hero && (request.gid == 0 || w.gid == request.gid));
+            if (chosen == null)
+            {
+                common.error = ErrorNoSuchHero;
+                return false;
+            }
+            PBViewHero hero = new PBViewHero { id = nextId++, gid = chosen.gid, level = 1 };
+            account.city.heroes.Add(hero);
+            account.city.hasHeroes = true;
+            common.create = new PBViewCreate();
+            common.create.heroes.Add(hero);
+            return true;
+        }
+
+        // What the account holds now that the client shows all the time: its counters.
+        private bool Sync(Account account, PBCommonResponse common)
+        {
+            PBViewUser city = account.city;
+            common.city = new PBViewUser { level = city.level, xp = city.xp, gold = city.gold, mojo = city.mojo, power = city.power, stamina = city.stamina };
             return true;
         }
 

@@ -23,7 +23,7 @@ namespace LittleEmpire2.Tests
         const int Goldmine = 10000002;
 
         [Fact]
-        public void BuildingStateCreatesALogicObjectForEachBuildingAtItsPlace()
+        public void TheCityShowsEachBuildingAtItsPlaceAndTheResourceBarItsValues()
         {
             City.Enter();
 
@@ -39,6 +39,12 @@ namespace LittleEmpire2.Tests
                 Assert.Equal(new Vector3((float)v.centerX, 0, (float)v.centerY), obj.DisplayObject.transform.position);
                 Assert.Equal(v.type, ((LittleEmpire2.GameLogic.LogicObjs.Building.SampleBuildingDataComp)obj.GetComp(LogicObjCompID.BuildingData)).viewData.type);
             }
+
+            // The main screen's resource bar shows the city's level, gold and mojo.
+            PBViewUser city = (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser).user;
+            Assert.Equal(city.level.ToString(), GameObject.Find("MainUI/Camera/Panel/ResBar/Level").GetComponent<UILabel>().text);
+            Assert.Equal(city.gold.ToString(), GameObject.Find("MainUI/Camera/Panel/ResBar/Gold").GetComponent<UILabel>().text);
+            Assert.Equal(city.mojo.ToString(), GameObject.Find("MainUI/Camera/Panel/ResBar/Mojo").GetComponent<UILabel>().text);
         }
 
         [Fact]

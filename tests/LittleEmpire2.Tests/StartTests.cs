@@ -1,10 +1,12 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using LittleEmpire2;
+using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.UI;
@@ -78,7 +80,8 @@ namespace LittleEmpire2.Tests
             ToLogin();
             string key = "key-" + Guid.NewGuid().ToString("N");
             Sender("SendGetServerListRequest", key, null);
-            RunUntil(() => App.Instance.GUIFrameMgr.IsActive(GUIFrameID.QuickLogin));
+            DataSysLocalAccount accounts = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
+            RunUntil(() => accounts.localUserAccounts.Values.Any(a => a.email == key) && App.Instance.GUIFrameMgr.IsActive(GUIFrameID.QuickLogin));
             Sender("SendLoginRequestByLocalData");
             RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState
                 && App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType).TrueForAll(b => b.ResReady));
@@ -91,14 +94,15 @@ namespace LittleEmpire2.Tests
         }
 
         /// <summary>
-        /// Runs frames (the replies come over real HTTP) until the condition holds, for at most 10 s.
+        /// Runs frames (the replies come over real HTTP) until the condition holds, for at most
+        /// the given seconds.
         /// </summary>
-        public static void RunUntil(Func<bool> condition)
+        public static void RunUntil(Func<bool> condition, double seconds = 10)
         {
             Stopwatch clock = Stopwatch.StartNew();
             while (!condition())
             {
-                Assert.True(clock.Elapsed.TotalSeconds < 10, "timed out");
+                Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out");
                 PlayerLoop.Step(1f / 30f);
                 Thread.Sleep(5);
             }

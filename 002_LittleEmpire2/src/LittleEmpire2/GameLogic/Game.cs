@@ -89,8 +89,8 @@ namespace LittleEmpire2.GameLogic
 
         /// <summary>
         /// The state and scene managers are built and started first. InitState runs after
-        /// ConfigureMgr.Start and before CacheMgr.Start. The event, newbie guide, effect and user
-        /// name managers get no Start call here.
+        /// ConfigureMgr.Start and before CacheMgr.Start. The event, newbie guide and effect managers
+        /// get no Start call here; the user name manager reads its name lists.
         /// </summary>
         public void Start()
         {
@@ -105,6 +105,7 @@ namespace LittleEmpire2.GameLogic
             //初始化状态管理
             InitState();
             m_CacheMgr.Start();
+            m_UserNameMgr.InitXMLConfig();
         }
 
         /// <summary>

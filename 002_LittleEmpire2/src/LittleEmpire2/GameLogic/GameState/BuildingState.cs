@@ -601,6 +601,15 @@ namespace LittleEmpire2.GameLogic.GameState
                   App.Instance.GUIFrameMgr.PopStoreFrame();
               }
 
+              // A new user names the player and gets the first hero.
+              if (App.Instance.Game.generatedName)
+              {
+                  App.Instance.GUIFrameMgr.Active(GUIFrameID.CreateName);
+              }
+              if (user.user.heroes.Count == 0)
+              {
+                  ChooseHero(false);
+              }
           }
 
           private void DestoryGui()

@@ -118,6 +118,7 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             App.Instance.GUIFrameMgr.DeActive(GUIFrameID.QuickLogin, false);
             App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AccountLogin, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ServerSelect, false);
             App.Instance.HttpMgr.ResetWWW();
             App.Instance.SoundMgr.Clear();
         }

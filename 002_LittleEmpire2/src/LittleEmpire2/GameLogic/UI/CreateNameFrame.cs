@@ -52,18 +52,19 @@ namespace LittleEmpire2.GameLogic.UI
         }
 
         /// <summary>
-        /// The button's string parameter carries the typed name; without one the name on the
-        /// screen is sent.
+        /// The message's string parameter carries the name in the field (the random one unless the
+        /// player typed another); an empty name is refused with a toast.
         /// </summary>
         private void HandleCreateNameMsg(GUIMsg msg)
         {
             QuickParamMsg paramMsg = msg as QuickParamMsg;
-            if (paramMsg != null && !string.IsNullOrEmpty(paramMsg.StringParam))
+            if (paramMsg != null)
             {
                 SetName(paramMsg.StringParam);
             }
             if (string.IsNullOrEmpty(mName.Trim()))
             {
+                UICommon.ShowToast(App.Instance.TextMgr.GetMutiText("Please_input_information_name"));
                 return;
             }
             Http_Login_Sender.SendSetNameRequest(mName.Trim());
