@@ -14,7 +14,7 @@ using ProtoBuf;
 
 namespace GameServerStandIn
 {
-    public class GameServer
+    public partial class GameServer
     {
         /// <summary>Error codes the stand-in answers with (the client shows the text "error_" + code).</summary>
         public const int ErrorWrongPassword = 3;
@@ -31,7 +31,7 @@ namespace GameServerStandIn
         /// </summary>
         public const string DefaultPassword = "123456";
 
-        class Account
+        partial class Account
         {
             public PBViewUserAccount view;
             public string password;
@@ -67,7 +67,11 @@ namespace GameServerStandIn
                 { "selectHero", (account, req, common) => SelectHero(account, (PBSelectHeroMessage.PBRequest)req, common) },
                 { "sync", (account, req, common) => Sync(account, common) },
             };
+            AddBuildingHandlers();
         }
+
+        // The building actions (Buildings.cs).
+        partial void AddBuildingHandlers();
 
         public byte[] HandleBatch(byte[] body)
         {
