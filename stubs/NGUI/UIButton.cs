@@ -1,12 +1,12 @@
 // Stands in for the UI kit's UIButton (with the project's modified member mbOk): runs onClick when
-// clicked while enabled, and shows the normal or disabled sprite on the sprite of the same object.
+// clicked while enabled and its action allowed (mbOk), and shows the normal or disabled sprite on the sprite of the same object.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIButton : UIButtonColor
 {
     /// <summary>The modified kit's flag: whether the action behind the button is allowed.</summary>
-    public bool mbOk;
+    public bool mbOk = true;
 
     public string hoverSprite;
 
@@ -76,7 +76,7 @@ public class UIButton : UIButtonColor
 
     private void OnClick()
     {
-        if (isEnabled)
+        if (isEnabled && mbOk)
         {
             EventDelegate.Execute(onClick);
         }

@@ -6,18 +6,25 @@
 //   type <objectPath> <text>   the text typed into the field at that path (its UIInput's label, or its
 //                              UILabel), as the player types into a shown screen
 //   press <objectPath>         the object at that path gets OnClick, as the UI camera sends it to the
-//                              object under the pointer
+//                              object under the pointer (in a path, name#n is the n-th shown object of
+//                              that name, as `show` writes it)
 //   show [objectPath]          the shown objects under that path (every shown screen without one) as
 //                              an indented tree of names, each with its label text, sprite, input
 //                              value, toggle, button functionName / onClick methods, a model's place
+//   tap <x> <z>                the finger on the city's ground point (x, 0, z), as the scene's Main
+//                              Camera shows it, for one frame and lifted on the next (a click there)
+//   drag <x1> <z1> <x2> <z2>   the finger down on the first ground point, moved to the second over
+//                              10 frames, lifted on the next
 //   frames N      run N frames before the next command
 //   wait S        run S seconds before the next command
 //   quit          stop (OnApplicationQuit, OnDestroy) and exit
 // Option --frames N stops after N frames. The log (Debug) goes to standard output.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -29,11 +36,14 @@ namespace Player
     {
         const float FrameSeconds = 1f / 30f;
         const string ButtonObjectName = "PlayerClickButton";
+        const int DragSteps = 10;
 
         static readonly BlockingCollection<string> s_commands = new BlockingCollection<string>();
         static Assembly s_game;
         static int s_holdFrames;
         static float s_holdUntil = -1f;
+        // The pointer's states still to come, one set before each frame (screen point, held).
+        static readonly Queue<(Vector2, bool)> s_pointerSteps = new Queue<(Vector2, bool)>();
 
         static int Main(string[] args)
         {
@@ -72,6 +82,11 @@ namespace Player
                 if (!RunCommands())
                 {
                     break;
+                }
+                if (s_pointerSteps.Count > 0)
+                {
+                    (Vector2 position, bool held) = s_pointerSteps.Dequeue();
+                    UnityEngine.Internal.Pointer.Set(position, held);
                 }
                 double now = clock.Elapsed.TotalSeconds;
                 PlayerLoop.Step((float)(now - last));
@@ -125,7 +140,7 @@ namespace Player
         // Runs the typed commands due before this frame; false when the program should stop.
         static bool RunCommands()
         {
-            while (s_holdFrames == 0 && Time.time >= s_holdUntil && s_commands.TryTake(out string line))
+            while (s_holdFrames == 0 && Time.time >= s_holdUntil && s_pointerSteps.Count == 0 && s_commands.TryTake(out string line))
             {
                 Console.Out.WriteLine("> " + line);
                 string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -143,6 +158,10 @@ namespace Player
                     case "show":
                         Show(words);
                         break;
+                    case "tap":
+                    case "drag":
+                        Finger(words);
+                        break;
                     case "frames":
                         if (words.Length > 1 && int.TryParse(words[1], out int n))
                         {
@@ -158,7 +177,7 @@ namespace Player
                     case "quit":
                         return false;
                     default:
-                        Console.Out.WriteLine("unknown command: " + words[0] + " (click, type, press, show, frames, wait, quit)");
+                        Console.Out.WriteLine("unknown command: " + words[0] + " (click, type, press, show, tap, drag, frames, wait, quit)");
                         break;
                 }
             }
@@ -203,7 +222,7 @@ namespace Player
         // type <objectPath> <text>: the shown object at that path gets the text in its field.
         static void TypeText(string[] words, string line)
         {
-            GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+            GameObject target = words.Length > 1 ? Find(words[1]) : null;
             if (target == null)
             {
                 Console.Out.WriteLine(words.Length > 1 ? "error: no shown object " + words[1] + "." : "usage: type <objectPath> <text>");
@@ -222,7 +241,7 @@ namespace Player
         // press <objectPath>: OnClick to the shown object at that path.
         static void Press(string[] words)
         {
-            GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+            GameObject target = words.Length > 1 ? Find(words[1]) : null;
             if (target == null)
             {
                 Console.Out.WriteLine(words.Length > 1 ? "error: no shown object " + words[1] + "." : "usage: press <objectPath>");
@@ -231,13 +250,43 @@ namespace Player
             target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
         }
 
+        // tap <x> <z> / drag <x1> <z1> <x2> <z2>: the pointer's states for the next frames, at the screen
+        // points where the Main Camera shows those ground points: down; moved (drag); up.
+        static void Finger(string[] words)
+        {
+            int count = words[0] == "tap" ? 2 : 4;
+            float[] v = new float[count];
+            for (int i = 0; i < count; i++)
+            {
+                if (words.Length != count + 1 || !float.TryParse(words[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out v[i]))
+                {
+                    Console.Out.WriteLine(count == 2 ? "usage: tap <x> <z>" : "usage: drag <x1> <z1> <x2> <z2>");
+                    return;
+                }
+            }
+            Camera camera = GameObject.Find("Main Camera")?.GetComponent<Camera>();
+            if (camera == null)
+            {
+                Console.Out.WriteLine("error: no Main Camera in the scene.");
+                return;
+            }
+            Vector2 from = camera.WorldToScreenPoint(new Vector3(v[0], 0f, v[1]));
+            Vector2 to = count == 2 ? from : (Vector2)camera.WorldToScreenPoint(new Vector3(v[2], 0f, v[3]));
+            s_pointerSteps.Enqueue((from, true));
+            for (int step = 1; count == 4 && step <= DragSteps; step++)
+            {
+                s_pointerSteps.Enqueue((from + (to - from) * ((float)step / DragSteps), true));
+            }
+            s_pointerSteps.Enqueue((to, false));
+        }
+
         // show [objectPath]: the shown object at that path, or every shown root but the player's button,
         // with the descendants that show something; the names of a line's ancestors make its path.
         static void Show(string[] words)
         {
             if (words.Length > 1)
             {
-                GameObject target = GameObject.Find(words[1]);
+                GameObject target = Find(words[1]);
                 Console.Out.Write(target == null ? "error: no shown object " + words[1] + ".\n" : ShowTree(target.transform, words[1], 0, true));
                 return;
             }
@@ -254,9 +303,15 @@ namespace Player
         static string ShowTree(Transform t, string name, int depth, bool always)
         {
             string below = "";
+            Dictionary<string, int> seen = new Dictionary<string, int>();
             foreach (Transform child in t)
             {
-                below += child.gameObject.activeInHierarchy ? ShowTree(child, child.name, depth + 1, false) : "";
+                if (child.gameObject.activeInHierarchy)
+                {
+                    // The n-th shown child of a name is written name#n, as `press` and `type` take it.
+                    seen[child.name] = seen.TryGetValue(child.name, out int n) ? n + 1 : 1;
+                    below += ShowTree(child, seen[child.name] > 1 ? child.name + "#" + seen[child.name] : child.name, depth + 1, false);
+                }
             }
             string shows = Shows(t.gameObject);
             return shows.Length > 0 || below.Length > 0 || always ? new string(' ', 2 * depth) + name + shows + "\n" + below : "";
@@ -310,6 +365,43 @@ namespace Player
                 }
             }
             return shows;
+        }
+
+        // The shown object at a path of names from a root, as GameObject.Find takes it; a name written
+        // name#n is the n-th shown object of that name there.
+        static GameObject Find(string path)
+        {
+            if (path.IndexOf('#') < 0)
+            {
+                return GameObject.Find(path);
+            }
+            Transform at = null;
+            foreach (string part in path.Split('/'))
+            {
+                string name = part;
+                int n = 1;
+                int hash = part.LastIndexOf('#');
+                if (hash > 0 && int.TryParse(part.Substring(hash + 1), out int index))
+                {
+                    name = part.Substring(0, hash);
+                    n = index;
+                }
+                Transform found = null;
+                foreach (Transform t in at == null ? UnityEngine.Object.FindObjectsOfType<Transform>() : at.Cast<Transform>())
+                {
+                    if ((at != null || t.parent == null) && t.name == name && t.gameObject.activeInHierarchy && --n == 0)
+                    {
+                        found = t;
+                        break;
+                    }
+                }
+                if (found == null)
+                {
+                    return null;
+                }
+                at = found;
+            }
+            return at.gameObject;
         }
 
         // The line from its n-th word on (so the string value may hold spaces).

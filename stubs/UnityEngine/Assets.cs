@@ -2,8 +2,8 @@
 // placeholder of the asked type), TextAsset, AssetBundle (its bytes read as a zip archive of assets),
 // AssetBundleRequest, AsyncOperation, ScriptableObject; a missing prefab or model is a blank one (a
 // MeshRenderer with a blank material, an Animation of blank clips). Levels (LoadLevel) are .prefab files too. A prefab is a .prefab text file: JSON of a
-// GameObject tree, {"name", "position": {x, y, z}, "rotation": {x, y, z} (Euler angles), "components": [...],
-// "children": [...]}; a component is its type name, or
+// GameObject tree, {"name", "position": {x, y, z}, "rotation": {x, y, z} (Euler angles), "active": false
+// (an inactive object, such as a list item's template), "components": [...], "children": [...]}; a component is its type name, or
 // {"type": name, "fields": {field: value}} with the values its inspector would hold: a reference to an
 // object (or to a component of the field's type) is the path of that object from the root ("" is the
 // root), a list is an array, a plain class (such as an EventDelegate) an object of its fields.
@@ -333,6 +333,10 @@ namespace UnityEngine
                 {
                     BuildPrefab(child, go.transform, fields);
                 }
+            }
+            if (node.TryGetProperty("active", out value) && !value.GetBoolean())
+            {
+                go.SetActive(false);
             }
             return go;
         }

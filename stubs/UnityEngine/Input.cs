@@ -1,5 +1,8 @@
-// Stands in for the engine's UnityEngine.Input: there is no pointer or touch screen, so no finger
-// touches, no mouse button is held and the mouse stays where it is (at first the screen's corner).
+// Stands in for the engine's UnityEngine.Input: no touch screen, so no finger touches; the mouse (its
+// position and left button) is the one the host sets through UnityEngine.Internal.Pointer (at first at
+// the screen's corner, not held); the other buttons are never held.
+using UnityEngine.Internal;
+
 namespace UnityEngine
 {
     public enum TouchPhase
@@ -18,9 +21,11 @@ namespace UnityEngine
     public sealed class Input
     {
         static readonly Touch[] s_touches = new Touch[0];
-        static readonly bool[] s_mouseButtons = new bool[3];
 
-        public static Vector3 mousePosition { get; }
+        public static Vector3 mousePosition
+        {
+            get { return Pointer.Position; }
+        }
 
         public static int touchCount
         {
@@ -38,7 +43,7 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button)
         {
-            return button >= 0 && button < s_mouseButtons.Length && s_mouseButtons[button];
+            return button == 0 && Pointer.Held;
         }
     }
 }
