@@ -44,7 +44,7 @@ namespace GameServerStandIn
         private readonly Dictionary<long, Account> accountsById = new Dictionary<long, Account>();
         private readonly Dictionary<string, Account> accountsByToken = new Dictionary<string, Account>();
         private readonly Dictionary<string, Func<object, object, PBCommonResponse, bool>> handlers;
-        private readonly Dictionary<string, Func<Account, object, PBCommonResponse, bool>> accountHandlers;
+        private readonly Dictionary<string, Func<Account, object, object, PBCommonResponse, bool>> accountHandlers;
         private readonly string dataDir;
         private readonly string ownAddress;
         private readonly PBConf conf;
@@ -61,11 +61,11 @@ namespace GameServerStandIn
                 { "login", (req, resp, common) => Login((PBLoginMessage.PBRequest)req, (PBLoginMessage.PBResponse)resp, common) },
             };
             // The actions of a logged-in account (found by the request's token).
-            accountHandlers = new Dictionary<string, Func<Account, object, PBCommonResponse, bool>>
+            accountHandlers = new Dictionary<string, Func<Account, object, object, PBCommonResponse, bool>>
             {
-                { "setName", (account, req, common) => SetName(account, (PBSetNameMessage.PBRequest)req, common) },
-                { "selectHero", (account, req, common) => SelectHero(account, (PBSelectHeroMessage.PBRequest)req, common) },
-                { "sync", (account, req, common) => Sync(account, common) },
+                { "setName", (account, req, resp, common) => SetName(account, (PBSetNameMessage.PBRequest)req, common) },
+                { "selectHero", (account, req, resp, common) => SelectHero(account, (PBSelectHeroMessage.PBRequest)req, common) },
+                { "sync", (account, req, resp, common) => Sync(account, common) },
             };
             AddBuildingHandlers();
         }
@@ -110,8 +110,8 @@ namespace GameServerStandIn
                 else
                 {
                     Account account = FindByToken(commonRequest, common);
-                    Func<Account, object, PBCommonResponse, bool> accountHandler;
-                    common.success = account != null && (!accountHandlers.TryGetValue(property.Name, out accountHandler) || accountHandler(account, request, common));
+                    Func<Account, object, object, PBCommonResponse, bool> accountHandler;
+                    common.success = account != null && (!accountHandlers.TryGetValue(property.Name, out accountHandler) || accountHandler(account, request, response, common));
                 }
                 property.PropertyType.GetProperty("commonResponse").SetValue(answer, common);
                 if (response != null)

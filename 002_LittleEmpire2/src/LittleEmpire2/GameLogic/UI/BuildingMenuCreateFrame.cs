@@ -46,8 +46,8 @@ namespace LittleEmpire2.GameLogic.UI
         }
 
         /// <summary>
-        /// Asks the server for the building at the place it was dropped. The preview object is
-        /// removed; the server's answer creates the real building.
+        /// Asks the server for the building at the place it was dropped and hides the menu; the
+        /// server's answer turns the preview into the real building (BuildingState.BuildingCreate).
         /// </summary>
         private void HandleCreateOk(GUIMsg msg)
         {
@@ -58,6 +58,11 @@ namespace LittleEmpire2.GameLogic.UI
             if (!bIsTempMode)
             {
                 Http_Building_Sender.CreateBuildingRequest(bldgGameObj);
+                if (gameObject != null)
+                {
+                    gameObject.SetActive(false);
+                }
+                return;
             }
             EndCreating();
         }

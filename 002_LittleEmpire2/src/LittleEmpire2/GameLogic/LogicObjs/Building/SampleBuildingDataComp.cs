@@ -25,7 +25,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         /// <summary>
         /// This is rebuilt whenever viewData is set, because mine settings depend on the building's
-        /// level.
+        /// level. A new view's timeLeft holds as of now, so the count restarts from now.
         /// </summary>
         private PBGoldenMineConf _mGoldenMineConf = null; // 等级改变时重新初始化
         public PBViewBuilding viewData
@@ -37,6 +37,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             set
             {
                 _mErl = value;
+                mSyncTime = 0;
                 _mGoldenMineConf = null;
                 if (_mErl != null && _mErl.type == (int)GlobalType.Mine)
                 {
