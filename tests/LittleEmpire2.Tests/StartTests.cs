@@ -103,9 +103,23 @@ namespace LittleEmpire2.Tests
             while (!condition())
             {
                 Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out");
-                PlayerLoop.Step(1f / 30f);
-                Thread.Sleep(5);
+                Frame();
             }
+        }
+
+        private static readonly Stopwatch s_frameClock = Stopwatch.StartNew();
+        private static double s_lastFrame;
+
+        /// <summary>
+        /// One frame of about 1/30 s of real time, as the Player runs them (the game's clocks read both
+        /// the engine's frame time and the wall clock, and the stand-in's timers the wall clock).
+        /// </summary>
+        public static void Frame()
+        {
+            Thread.Sleep(Math.Max(0, (int)(1000 / 30.0 - (s_frameClock.Elapsed.TotalMilliseconds - s_lastFrame * 1000))));
+            double now = s_frameClock.Elapsed.TotalSeconds;
+            PlayerLoop.Step((float)(now - s_lastFrame));
+            s_lastFrame = now;
         }
 
         private static void StartServer()

@@ -20,6 +20,8 @@ namespace LittleEmpire2.GameLogic.GameState
             LoadingStateParam loadingParam = param as LoadingStateParam;
             Logger.Log("Loading State Begin: " + loadingParam.targetName);
             App.Instance.GUIFrameMgr.Active(GUIFrameID.Loading);
+            // The logic objects of the scene left go with its objects.
+            App.Instance.LogicSceneMgr.ClearLogicObjs(false);
             App.Instance.ResMgr.LoadLevel(loadingParam.targetName);
             m_Loaded = true;
         }

@@ -35,6 +35,7 @@ namespace LittleEmpire2.GameLogic.GameState
             Logger.Log("Switching State Begin: " + m_Param.resName + " (" + m_Param.switchingStyle + ")");
             if (!string.IsNullOrEmpty(m_Param.resName))
             {
+                App.Instance.LogicSceneMgr.ClearLogicObjs(false);
                 App.Instance.ResMgr.LoadLevel(m_Param.resName);
             }
         }

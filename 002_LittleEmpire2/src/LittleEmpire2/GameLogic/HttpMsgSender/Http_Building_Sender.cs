@@ -54,7 +54,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
         /// <summary>
         /// Collects the finished production of a building (gold from a mine, a recruited soldier,
-        /// a finished research).
+        /// a finished research). Sent ahead of the queue without the wait prompt: the harvest menu
+        /// shows its own.
         /// </summary>
         public static void BuildingHarvestRequest(long buildingKey)
         {
@@ -64,7 +65,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBBaseMessage baseMessage = new PBBaseMessage();
             baseMessage.action = PBBaseMessage.Action.BUILDING_HARVEST;
             baseMessage.buildingHarvest = msg;
-            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage, true));
             Logger.Log("BuildingHarvestRequest: " + buildingKey);
         }
 

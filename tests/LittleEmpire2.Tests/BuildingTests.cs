@@ -1,0 +1,235 @@
+using System.Linq;
+using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.UI;
+using UnityEngine;
+using UnityEngine.Internal;
+using Xunit;
+
+namespace LittleEmpire2.Tests
+{
+    /// <summary>
+    /// The city's buildings, worked as a player does: the finger on the ground, the screens'
+    /// buttons, against the stand-in (a new account: castle at (-10, 10), gold mine at (-4, 4),
+    /// residence at (-16, 14), temple at (-20, 4); 1000 gold, 100 mojo).
+    /// </summary>
+    [Collection("Program")]
+    public class BuildingTests
+    {
+        const string Menu = "BuildingMenuSelect/Camera/Anchor/Panel/MenuPos/";
+        const string CreateMenu = "BuildingMenuCreate(Clone)/Camera/Anchor/Panel/MenuPos/";
+
+        [Fact]
+        public void ABuildingIsCreatedOnAFreePlaceForItsCostAndATakenPlaceIsRefused()
+        {
+            NewPlayer();
+            Press("MainUI/Camera/Panel/BottomRight/ButtonCreate");
+            Program.RunUntil(() => GameObject.Find("BuildingList/TabBarrack") != null);
+            Press("BuildingList/TabBarrack");
+            Frames(2);
+            // The second item of the second tab: the residence, 40 gold.
+            GameObject residence = GameObject.Find("BuildingList/Scroll/Grid").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ElementAt(1).gameObject;
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("building_name_10000003"), residence.transform.Find("Name").GetComponent<UILabel>().text);
+            residence.SendMessage("OnClick");
+            Program.RunUntil(() => GameObject.Find(CreateMenu + "ButtonCreateOk") != null);
+            Wait(2);
+            object operation = App.Instance.LogicSceneMgr.OpMgr;
+            Vector3 free = ((LittleEmpire2.GameLogic.LogicObjs.LogicObj)operation.GetType().GetField("createdBuilding").GetValue(operation)).DisplayObject.transform.position;
+
+            // Dropped on the castle, OK sends nothing.
+            Drag(free, new Vector3(-10, 0, 10));
+            Press(CreateMenu + "ButtonCreateOk");
+            Wait(1);
+            Assert.Equal(4, Buildings().Count);
+
+            Drag(new Vector3(-10, 0, 10), free);
+            Press(CreateMenu + "ButtonCreateOk");
+            Program.RunUntil(() => Buildings().Count == 5);
+            PBViewBuilding created = Buildings().Single(b => b.key > 4);
+            Assert.Equal(10000003, created.type);
+            Assert.Equal(((double)free.x, (double)free.z), ((double)created.centerX, (double)created.centerY));
+            Assert.Equal(960, User().gold);
+            Assert.Equal("960", Label("MainUI/Camera/Panel/ResBar/Gold").text);
+        }
+
+        [Fact]
+        public void AnUpgradeTakesItsCostAndSpeedingItUpWithMojoRaisesTheLevel()
+        {
+            NewPlayer();
+            Select(-4, 4);
+            Press(Menu + "ButtonUpgrade");
+            Program.RunUntil(() => GameObject.Find("BuildingUpgradeInfoUI/Upgrade") != null);
+            Assert.Equal("100", Label("BuildingUpgradeInfoUI/CostGold").text);
+            Press("BuildingUpgradeInfoUI/Upgrade");
+            Program.RunUntil(() => Mine().status == 4);
+            Assert.Equal(900, User().gold);
+            Wait(1);
+
+            Tap(5, -5);
+            Select(-4, 4);
+            Press(Menu + "ButtonSpeedup");
+            Program.RunUntil(() => App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CommonDialog) && GameObject.Find("CommonDialogUI") != null);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("text_613").Replace("{0}", "1"), Label("CommonDialogUI/Message").text);
+            Press("CommonDialogUI/Ok");
+            Program.RunUntil(() => Mine().level == 1 && Mine().status == 0);
+            Assert.Equal(99, User().mojo);
+        }
+
+        [Fact]
+        public void WithoutTheMojoASpeedUpIsRefusedWithTheClientsMessage()
+        {
+            NewPlayer();
+            Select(-4, 4);
+            Press(Menu + "ButtonUpgrade");
+            Program.RunUntil(() => GameObject.Find("BuildingUpgradeInfoUI/Upgrade") != null);
+            Press("BuildingUpgradeInfoUI/Upgrade");
+            Program.RunUntil(() => Mine().status == 4);
+            Wait(1);
+
+            User().mojo = 0;
+            Tap(5, -5);
+            Select(-4, 4);
+            Press(Menu + "ButtonSpeedup");
+            Program.RunUntil(() => GameObject.Find("ToastUI(Clone)") != null && Label("ToastUI(Clone)/Camera/Message").text == App.Instance.TextMgr.GetMutiText("text_431"));
+            Assert.False(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CommonDialog));
+        }
+
+        [Fact]
+        public void ASoldBuildingGoesForTheGoldOfItsLevelAndAMineIsHarvested()
+        {
+            NewPlayer();
+            Select(-16, 14);
+            Press(Menu + "ButtonSellBuilding");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Ok") != null);
+            Press("CommonDialogUI/Ok");
+            Program.RunUntil(() => Buildings().Count == 3);
+            Assert.DoesNotContain(Buildings(), b => b.type == 10000003);
+            Assert.Equal(1020, User().gold);
+
+            // The mine's harvest button comes up once it has gathered; a press brings its gold.
+            Program.RunUntil(() => GameObject.Find("GlobalPanel/m10000002_0.prefab(Clone)/HarvestMenu(Clone)") != null);
+            Press("GlobalPanel/m10000002_0.prefab(Clone)/HarvestMenu(Clone)");
+            Program.RunUntil(() => User().gold > 1020);
+            Assert.Equal(User().gold.ToString(), Label("MainUI/Camera/Panel/ResBar/Gold").text);
+        }
+
+        [Fact]
+        public void AMovedBuildingKeepsItsNewPlaceOnTheServer()
+        {
+            NewPlayer();
+            Select(-20, 4);
+            Drag(new Vector3(-20, 0, 4), new Vector3(-26, 0, 4));
+            Tap(5, -5);
+            // The moves are sent when the building list opens.
+            Press("MainUI/Camera/Panel/BottomRight/ButtonCreate");
+            Program.RunUntil(() => GameObject.Find("BuildingList") != null && !App.Instance.GUIFrameMgr.IsActive(GUIFrameID.NetWait));
+            Press("BuildingList/Close");
+
+            Program.ToLogin();
+            Program.Sender("SendLoginRequestByLocalData");
+            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is LittleEmpire2.GameLogic.GameState.BuildingState && Buildings().Count == 4);
+            PBViewBuilding temple = Buildings().Single(b => b.type == 10000014);
+            Assert.Equal(-26.0, (double)temple.centerX);
+        }
+
+        private static void NewPlayer()
+        {
+            Program.ToCity();
+            Program.RunUntil(() => App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CreateName) && GameObject.Find("CreateNameDialogUI/OK") != null);
+            Wait(0.5);
+            Label("CreateNameDialogUI/Name/Label").text = "p" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+            Press("CreateNameDialogUI/OK");
+            Program.RunUntil(() => Label("MainUI/Camera/Panel/ResBar/Name").text != "");
+            Wait(2);
+        }
+
+        private static System.Collections.Generic.List<PBViewBuilding> Buildings()
+        {
+            return (App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings).buildingList;
+        }
+
+        private static PBViewBuilding Mine()
+        {
+            return Buildings().Single(b => b.key == 2);
+        }
+
+        private static PBViewUser User()
+        {
+            return (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser).user;
+        }
+
+        private static UILabel Label(string path)
+        {
+            return GameObject.Find(path).GetComponent<UILabel>();
+        }
+
+        private static void Press(string path)
+        {
+            GameObject.Find(path).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            Frames(2);
+        }
+
+        private static void Wait(double seconds)
+        {
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            Program.RunUntil(() => clock.Elapsed.TotalSeconds >= seconds);
+        }
+
+        private static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Program.Frame();
+            }
+        }
+
+        /// <summary>
+        /// The finger down on a ground point and lifted on the next frame.
+        /// </summary>
+        private static void Tap(float x, float z)
+        {
+            Vector2 at = Screen(new Vector3(x, 0, z));
+            Pointer.Set(at, true);
+            Frames(1);
+            Pointer.Set(at, false);
+            Wait(0.5);
+        }
+
+        /// <summary>
+        /// Taps the building at a ground point until its menu is up (a wandering worker may stand in
+        /// the way, as it may for a player).
+        /// </summary>
+        private static void Select(float x, float z)
+        {
+            for (int i = 0; i < 5 && !(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.BuildingMenuSelect) && SelectedAt(x, z)); i++)
+            {
+                Tap(x, z);
+            }
+            Assert.True(SelectedAt(x, z));
+        }
+
+        private static bool SelectedAt(float x, float z)
+        {
+            return App.Instance.LogicSceneMgr.GetLogicObjsByType(LittleEmpire2.GameLogic.LogicObjs.LogicObjTypeID.BuildingType)
+                .Any(b => b.StateMgr.CurState is LittleEmpire2.GameLogic.LogicObjs.Building.SampleBuildingSelectedState && b.DisplayObject.transform.position == new Vector3(x, 0, z));
+        }
+
+        private static void Drag(Vector3 from, Vector3 to)
+        {
+            Vector2 a = Screen(from);
+            Vector2 b = Screen(to);
+            for (int i = 0; i <= 10; i++)
+            {
+                Pointer.Set(Vector2.Lerp(a, b, i / 10f), true);
+                Frames(1);
+            }
+            Pointer.Set(b, false);
+            Wait(0.5);
+        }
+
+        private static Vector2 Screen(Vector3 ground)
+        {
+            return GameObject.Find("Main Camera").GetComponent<UnityEngine.Camera>().WorldToScreenPoint(ground);
+        }
+    }
+}
