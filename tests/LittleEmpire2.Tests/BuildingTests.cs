@@ -53,7 +53,7 @@ namespace LittleEmpire2.Tests
         }
 
         [Fact]
-        public void AnUpgradeTakesItsCostAndSpeedingItUpWithMojoRaisesTheLevel()
+        public void AnUpgradeTakesItsCostAndSpeedingItUpTakesMojoOrIsRefusedWithoutIt()
         {
             NewPlayer();
             Select(-4, 4);
@@ -65,6 +65,15 @@ namespace LittleEmpire2.Tests
             Assert.Equal(900, User().gold);
             Wait(1);
 
+            // Without the mojo the client refuses with its message.
+            User().mojo = 0;
+            Tap(5, -5);
+            Select(-4, 4);
+            Press(Menu + "ButtonSpeedup");
+            Program.RunUntil(() => GameObject.Find("ToastUI(Clone)") != null && Label("ToastUI(Clone)/Camera/Message").text == App.Instance.TextMgr.GetMutiText("text_431"));
+            Assert.False(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CommonDialog));
+
+            User().mojo = 100;
             Tap(5, -5);
             Select(-4, 4);
             Press(Menu + "ButtonSpeedup");
@@ -73,25 +82,6 @@ namespace LittleEmpire2.Tests
             Press("CommonDialogUI/Ok");
             Program.RunUntil(() => Mine().level == 1 && Mine().status == 0);
             Assert.Equal(99, User().mojo);
-        }
-
-        [Fact]
-        public void WithoutTheMojoASpeedUpIsRefusedWithTheClientsMessage()
-        {
-            NewPlayer();
-            Select(-4, 4);
-            Press(Menu + "ButtonUpgrade");
-            Program.RunUntil(() => GameObject.Find("BuildingUpgradeInfoUI/Upgrade") != null);
-            Press("BuildingUpgradeInfoUI/Upgrade");
-            Program.RunUntil(() => Mine().status == 4);
-            Wait(1);
-
-            User().mojo = 0;
-            Tap(5, -5);
-            Select(-4, 4);
-            Press(Menu + "ButtonSpeedup");
-            Program.RunUntil(() => GameObject.Find("ToastUI(Clone)") != null && Label("ToastUI(Clone)/Camera/Message").text == App.Instance.TextMgr.GetMutiText("text_431"));
-            Assert.False(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CommonDialog));
         }
 
         [Fact]
