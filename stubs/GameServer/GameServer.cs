@@ -205,7 +205,7 @@ namespace GameServerStandIn
                 common.error = ErrorNoSuchHero;
                 return false;
             }
-            PBViewHero hero = new PBViewHero { id = nextId++, gid = chosen.gid, level = 1 };
+            PBViewHero hero = new PBViewHero { id = nextId++, gid = chosen.gid, level = 0 };
             account.city.heroes.Add(hero);
             account.city.hasHeroes = true;
             common.create = new PBViewCreate();
