@@ -53,6 +53,24 @@ namespace LittleEmpire2.Tests
         }
 
         [Fact]
+        public void ATappedBuildingShowsItsMenuAndItsFunctionOpensItsScreen()
+        {
+            NewPlayer();
+            Select(-10, 10);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("building_name_10000001"), Label(Menu + "NameLabel").text);
+            Press(Menu + "ButtonFeature");
+            Program.RunUntil(() => GameObject.Find("CastleUI/Heroes/Grid/HeroItem(Clone)") != null);
+            Assert.Equal("Lv1", Label("CastleUI/Heroes/Grid/HeroItem(Clone)/Level").text);
+            Press("CastleUI/Close");
+
+            Select(-16, 14);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("building_name_10000003") + "   Lv1", Label(Menu + "NameLabel").text);
+            Press(Menu + "ButtonFeature");
+            Program.RunUntil(() => GameObject.Find("DecoBuildingInfoUI/Level") != null);
+            Assert.Equal("Lv1", Label("DecoBuildingInfoUI/Level").text);
+        }
+
+        [Fact]
         public void AnUpgradeTakesItsCostAndSpeedingItUpTakesMojoOrIsRefusedWithoutIt()
         {
             NewPlayer();
