@@ -213,14 +213,15 @@ namespace GameServerStandIn
         }
 
         // The battle of the next expansion step (the enlarge row of city level + 1 and the current
-        // progress, for a player at its minUserLevel): the row's master behind a wall of its wallHp.
+        // progress, for a player at its minUserLevel): the row's master (the client puts up the row's
+        // wall of its wallHp itself, StartInstanceFight).
         private bool EnlargeCityPrepare(Account account, PBEnlargeCityPrepareMessage.PBResponse response, PBCommonResponse common)
         {
             PBEnlargeInstanceConf row = EnlargeRow(account.city.cityLevel + 1, account.city.enlargeProgress);
             if (row == null) return Fail(common, ErrorNoEnlarge);
             if (account.city.level < row.minUserLevel) return Fail(common, ErrorLevelTooLow);
             LoadBattleTables();
-            ArmyInfo enemy = new ArmyInfo(row.wallHp, null, null);
+            ArmyInfo enemy = new ArmyInfo();
             if (conf.warriorConf.Exists(w => w.gid == row.mapMasterId)) enemy.AddWarrior(WarriorInfo.Create(row.mapMasterId, 0, 0));
             PlaybackData playback = new PlaybackData { configVersionId = conf.version, randomSeed = random.Next(), mode = (int)BattleMode.PVE };
             playback.rightArmyData.AddRange(PlaybackElem.ToInts(enemy.GetData()));

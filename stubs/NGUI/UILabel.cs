@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-    private string mText = string.Empty;
+    [SerializeField] private string mText = string.Empty;
     private Font mFont;
     private int mFontSize = 16;
     private Color mEffectColor = Color.black;

@@ -1,7 +1,8 @@
 // Stands in for the engine's asset loading: Resources (files under LE2_RESOURCES_DIR, else a blank
 // placeholder of the asked type), TextAsset, AssetBundle (its bytes read as a zip archive of assets),
 // AssetBundleRequest, AsyncOperation, ScriptableObject; a missing prefab or model is a blank one (a
-// MeshRenderer with a blank material, an Animation of blank clips). Levels (LoadLevel) are .prefab files too. A prefab is a .prefab text file: JSON of a
+// MeshRenderer with a blank material, an Animation of blank clips, and a child "Skin" with a
+// SkinnedMeshRenderer of a blank material, as a character model holds). Levels (LoadLevel) are .prefab files too. A prefab is a .prefab text file: JSON of a
 // GameObject tree, {"name", "position": {x, y, z}, "rotation": {x, y, z} (Euler angles), "active": false
 // (an inactive object, such as a list item's template), "components": [...], "children": [...]}; a component is its type name, or
 // {"type": name, "fields": {field: value}} with the values its inspector would hold: a reference to an
@@ -268,7 +269,7 @@ namespace UnityEngine
         }
 
         // A blank asset of the asked type: a new (asset) GameObject for a prefab (a blank model: a renderer
-        // with a blank material, an Animation that plays any clip), otherwise an empty
+        // with a blank material, an Animation that plays any clip, a skinned renderer below), otherwise an empty
         // object of that type.
         internal static Object Placeholder(string name, Type type)
         {
@@ -277,6 +278,9 @@ namespace UnityEngine
                 GameObject model = new GameObject(name, true);
                 ((Animation)model.AttachNew(typeof(Animation))).m_blank = true;
                 ((MeshRenderer)model.AttachNew(typeof(MeshRenderer))).sharedMaterial = new Material();
+                GameObject skin = new GameObject("Skin", true);
+                skin.transform.parent = model.transform;
+                ((SkinnedMeshRenderer)skin.AttachNew(typeof(SkinnedMeshRenderer))).sharedMaterial = new Material();
                 return model;
             }
             if (typeof(Component).IsAssignableFrom(type))

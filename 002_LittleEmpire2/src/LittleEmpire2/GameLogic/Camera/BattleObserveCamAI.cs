@@ -97,7 +97,11 @@ namespace LittleEmpire2.GameLogic.Camera
         {
             cam.ShakeCamera = false;
             NormalCamAIParam param2 = param as NormalCamAIParam;
-            // Throws if the param is not a NormalCamAIParam.
+            // Battle3DState activates this AI without a param: it keeps its own settings then.
+            if (param2 == null)
+            {
+                return;
+            }
             cam.originalFov = param2.originalFov;
             cam.Position = param2.desireCamOrientation;
             cam.Rotaion = param2.desireCamRotation;

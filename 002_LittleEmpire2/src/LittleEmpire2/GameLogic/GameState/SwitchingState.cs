@@ -42,7 +42,8 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public override void Update()
         {
-            if (m_Param == null)
+            // The target state enters once the scene asked for has loaded (as LoadingState waits).
+            if (m_Param == null || Application.isLoadingLevel)
             {
                 return;
             }

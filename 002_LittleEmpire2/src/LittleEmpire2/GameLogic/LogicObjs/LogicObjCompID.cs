@@ -23,6 +23,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public const int WallConnection = 15;
         public const int AvatarData = 101;
         public const int AvatarIdle = 102;
+        public const int AvatarTopMenu = 102;
         public const int AvatarPath = 103;
         public const int AvatarStartState = 104;
         public const int WanderWarrior = 105;

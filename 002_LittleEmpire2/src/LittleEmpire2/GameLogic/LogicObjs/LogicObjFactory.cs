@@ -59,6 +59,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 obj.state = 103;
             }, true);
             avatar.AddCompDisable<AvatarPathComp>(LogicObjCompID.AvatarPath);
+            avatar.AddCompDisable<AvatarTopMenuComp>(LogicObjCompID.AvatarTopMenu);
 
             var attackState = new AvatarAttackState(103, avatar.StateMgr);
             avatar.StateMgr.AddState(attackState);

@@ -210,7 +210,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             PBWarriorConf setting;
             if (m_warrior.IsHero)
                 setting = App.Instance.configMgr.GetHeroConf(m_warrior.TypeID,
-                    m_warrior.Level);
+                    ((VALRORIO.Data.HeroInfo)m_warrior.inf_).star);
             else
                 setting = App.Instance.configMgr.GetWarriorConf(m_warrior.TypeID);
 
