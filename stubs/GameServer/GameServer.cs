@@ -24,6 +24,7 @@ namespace GameServerStandIn
         public const int ErrorNameTaken = 7;
         public const int ErrorHeroChosen = 8;
         public const int ErrorNoSuchHero = 9;
+        public const int ErrorNoSuchPlace = 10;
 
         /// <summary>
         /// The password of an account made without one: the one the client keeps for an account it got
@@ -66,6 +67,7 @@ namespace GameServerStandIn
                 { "setName", (account, req, resp, common) => SetName(account, (PBSetNameMessage.PBRequest)req, common) },
                 { "selectHero", (account, req, resp, common) => SelectHero(account, (PBSelectHeroMessage.PBRequest)req, common) },
                 { "sync", (account, req, resp, common) => Sync(account, common) },
+                { "heroCanFight", (account, req, resp, common) => HeroCanFight(account, (PBHeroCanFightMessage.PBRequest)req, common) },
             };
             AddBuildingHandlers();
         }
@@ -210,6 +212,34 @@ namespace GameServerStandIn
             account.city.hasHeroes = true;
             common.create = new PBViewCreate();
             common.create.heroes.Add(hero);
+            return true;
+        }
+
+        // A hero of the account goes to a place of the battle line (within the player level's
+        // battleCount); the hero standing there leaves the line.
+        private bool HeroCanFight(Account account, PBHeroCanFightMessage.PBRequest request, PBCommonResponse common)
+        {
+            PBViewHero hero = account.city.heroes.Find(h => h.id == request.heroId);
+            if (hero == null)
+            {
+                common.error = ErrorNoSuchHero;
+                return false;
+            }
+            PBUserLevelConf level = conf.levelConf.Find(l => l.userLevel == account.city.level);
+            if (request.position < 0 || level == null || request.position >= level.battleCount)
+            {
+                common.error = ErrorNoSuchPlace;
+                return false;
+            }
+            common.update = new PBViewUpdate();
+            foreach (PBViewHero standing in account.city.heroes.FindAll(h => h.heroState == 1 && h.pos == request.position && h != hero))
+            {
+                standing.heroState = 0;
+                common.update.heroes.Add(standing);
+            }
+            hero.heroState = 1;
+            hero.pos = request.position;
+            common.update.heroes.Add(hero);
             return true;
         }
 
