@@ -140,6 +140,33 @@ namespace LittleEmpire2.Tests
             Assert.Equal(-26.0, (double)temple.centerX);
         }
 
+        [Fact]
+        public void AWonExpansionBattleMovesTheTerritoryToItsNextStage()
+        {
+            NewPlayer();
+            // The first hero goes into the battle line, as the hero screen sends it.
+            DataSysWarrior warriors = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
+            PBViewHero hero = warriors.GetHeroDic().Values.Single();
+            LittleEmpire2.GameLogic.HttpMsgSender.Http_HeroManagemnet_Sender.SendHeroCanFightRequest(hero.id, 0);
+            Program.RunUntil(() => warriors.GetHeroDic()[hero.id].heroState == 1);
+            Assert.Equal(1, User().enlargeProgress);
+
+            // The map's monster offers the expansion screen; its battle is set up by the stand-in.
+            Press("TopMenuUI(Clone)/Camera/Anchor/Panel/MenuPos/Button");
+            Program.RunUntil(() => GameObject.Find("ExpandTerrainUI/Battle") != null);
+            Press("ExpandTerrainUI/Battle");
+            Program.RunUntil(() => GameObject.Find("BattleMainUI/Camera/MainPlane/SmallControlBoard/AutoFormation") != null, 20);
+            Wait(1);
+            Press("BattleMainUI/Camera/MainPlane/SmallControlBoard/AutoFormation");
+            Press("BattleMainUI/Camera/MainPlane/Confirm");
+
+            // The battle plays out; the result comes from the stand-in's replay of it.
+            Program.RunUntil(() => GameObject.Find("BattleResultUI/Quit") != null, 60);
+            Assert.NotNull(GameObject.Find("BattleResultUI/Win"));
+            Press("BattleResultUI/Quit");
+            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is LittleEmpire2.GameLogic.GameState.BuildingState && User().enlargeProgress == 2, 20);
+        }
+
         private static void NewPlayer()
         {
             Program.ToCity();
