@@ -70,10 +70,16 @@ namespace GameServerStandIn
                 { "heroCanFight", (account, req, resp, common) => HeroCanFight(account, (PBHeroCanFightMessage.PBRequest)req, common) },
             };
             AddBuildingHandlers();
+            AddArmyHandlers();
+            AddScienceHandlers();
         }
 
-        // The building actions (Buildings.cs).
+        // The building actions (Buildings.cs), the army's (Army.cs), science and formations (Science.cs).
         partial void AddBuildingHandlers();
+
+        partial void AddArmyHandlers();
+
+        partial void AddScienceHandlers();
 
         public byte[] HandleBatch(byte[] body)
         {
