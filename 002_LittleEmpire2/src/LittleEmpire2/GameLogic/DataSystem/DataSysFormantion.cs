@@ -156,8 +156,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
 				{
 					if (characterDataComp.characterIDs.IsHeroData())
 					{
-						layoutData.heroLayoutData.Add(characterDataComp.characterIDs.heroId);
 						layoutData.heroLayoutData.Add(characterDataComp.characterIDs.soldierId);
+						layoutData.heroLayoutData.Add(characterDataComp.characterIDs.heroId);
 						layoutData.heroLayoutData.Add(characterDataComp.gridRect.m_x);
 						layoutData.heroLayoutData.Add(characterDataComp.gridRect.m_y);
 					}

@@ -215,9 +215,9 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     tInfo.mWorkforce = subConf.population;
                     tInfo.mDetail = App.Instance.TextMgr.GetMutiText(subConf.nameId);
                     
-                    // mCanDrafted is false when the building level is at or above the entry's
+                    // mCanDrafted is false while the building level is below the entry's
                     // buildingLevel. The lock level is recorded in both branches.
-                    if (tDataComp.viewData.level >= tTemp.buildingLevel)
+                    if (tDataComp.viewData.level < tTemp.buildingLevel)
                     {
                         tInfo.mCanDrafted = false;
                         tInfo.mLockLevel = tTemp.buildingLevel;

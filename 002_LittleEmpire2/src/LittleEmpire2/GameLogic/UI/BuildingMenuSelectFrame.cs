@@ -579,6 +579,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else if (data.viewData.type == 10000016)
             {
+                ShowBuildingFeature(1, 1);
             }
             //高级军营
             else if (data.viewData.type == 10000008)
