@@ -16,8 +16,8 @@ namespace LittleEmpire2.Tests
     [Collection("Program")]
     public class BuildingTests
     {
-        const string Menu = "BuildingMenuSelect/Camera/Anchor/Panel/MenuPos/";
-        const string CreateMenu = "BuildingMenuCreate(Clone)/Camera/Anchor/Panel/MenuPos/";
+        internal const string Menu = "BuildingMenuSelect/Camera/Anchor/Panel/MenuPos/";
+        internal const string CreateMenu = "BuildingMenuCreate(Clone)/Camera/Anchor/Panel/MenuPos/";
 
         [Fact]
         public void ABuildingIsCreatedOnAFreePlaceForItsCostAndATakenPlaceIsRefused()
@@ -144,11 +144,7 @@ namespace LittleEmpire2.Tests
         public void AWonExpansionBattleMovesTheTerritoryToItsNextStage()
         {
             NewPlayer();
-            // The first hero goes into the battle line, as the hero screen sends it.
-            DataSysWarrior warriors = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
-            PBViewHero hero = warriors.GetHeroDic().Values.Single();
-            LittleEmpire2.GameLogic.HttpMsgSender.Http_HeroManagemnet_Sender.SendHeroCanFightRequest(hero.id, 0);
-            Program.RunUntil(() => warriors.GetHeroDic()[hero.id].heroState == 1);
+            HeroIntoTheLine();
             Assert.Equal(1, User().enlargeProgress);
 
             // The map's monster offers the expansion screen; its battle is set up by the stand-in.
@@ -167,7 +163,7 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is LittleEmpire2.GameLogic.GameState.BuildingState && User().enlargeProgress == 2, 20);
         }
 
-        private static void NewPlayer()
+        internal static void NewPlayer()
         {
             Program.ToCity();
             Program.RunUntil(() => App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CreateName) && GameObject.Find("CreateNameDialogUI/OK") != null);
@@ -178,7 +174,19 @@ namespace LittleEmpire2.Tests
             Wait(2);
         }
 
-        private static System.Collections.Generic.List<PBViewBuilding> Buildings()
+        /// <summary>
+        /// The first hero goes into the battle line, as the hero screen sends it; gives the hero.
+        /// </summary>
+        internal static PBViewHero HeroIntoTheLine()
+        {
+            DataSysWarrior warriors = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
+            PBViewHero hero = warriors.GetHeroDic().Values.Single();
+            LittleEmpire2.GameLogic.HttpMsgSender.Http_HeroManagemnet_Sender.SendHeroCanFightRequest(hero.id, 0);
+            Program.RunUntil(() => warriors.GetHeroDic()[hero.id].heroState == 1);
+            return hero;
+        }
+
+        internal static System.Collections.Generic.List<PBViewBuilding> Buildings()
         {
             return (App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings).buildingList;
         }
@@ -188,29 +196,29 @@ namespace LittleEmpire2.Tests
             return Buildings().Single(b => b.key == 2);
         }
 
-        private static PBViewUser User()
+        internal static PBViewUser User()
         {
             return (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser).user;
         }
 
-        private static UILabel Label(string path)
+        internal static UILabel Label(string path)
         {
             return GameObject.Find(path).GetComponent<UILabel>();
         }
 
-        private static void Press(string path)
+        internal static void Press(string path)
         {
             GameObject.Find(path).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
             Frames(2);
         }
 
-        private static void Wait(double seconds)
+        internal static void Wait(double seconds)
         {
             System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
             Program.RunUntil(() => clock.Elapsed.TotalSeconds >= seconds);
         }
 
-        private static void Frames(int count)
+        internal static void Frames(int count)
         {
             for (int i = 0; i < count; i++)
             {
@@ -221,7 +229,7 @@ namespace LittleEmpire2.Tests
         /// <summary>
         /// The finger down on a ground point and lifted on the next frame.
         /// </summary>
-        private static void Tap(float x, float z)
+        internal static void Tap(float x, float z)
         {
             Vector2 at = Screen(new Vector3(x, 0, z));
             Pointer.Set(at, true);
@@ -234,7 +242,7 @@ namespace LittleEmpire2.Tests
         /// Taps the building at a ground point until its menu is up (a wandering worker may stand in
         /// the way, as it may for a player).
         /// </summary>
-        private static void Select(float x, float z)
+        internal static void Select(float x, float z)
         {
             for (int i = 0; i < 5 && !(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.BuildingMenuSelect) && SelectedAt(x, z)); i++)
             {
@@ -243,13 +251,13 @@ namespace LittleEmpire2.Tests
             Assert.True(SelectedAt(x, z));
         }
 
-        private static bool SelectedAt(float x, float z)
+        internal static bool SelectedAt(float x, float z)
         {
             return App.Instance.LogicSceneMgr.GetLogicObjsByType(LittleEmpire2.GameLogic.LogicObjs.LogicObjTypeID.BuildingType)
                 .Any(b => b.StateMgr.CurState is LittleEmpire2.GameLogic.LogicObjs.Building.SampleBuildingSelectedState && b.DisplayObject.transform.position == new Vector3(x, 0, z));
         }
 
-        private static void Drag(Vector3 from, Vector3 to)
+        internal static void Drag(Vector3 from, Vector3 to)
         {
             Vector2 a = Screen(from);
             Vector2 b = Screen(to);
@@ -262,7 +270,7 @@ namespace LittleEmpire2.Tests
             Wait(0.5);
         }
 
-        private static Vector2 Screen(Vector3 ground)
+        internal static Vector2 Screen(Vector3 ground)
         {
             return GameObject.Find("Main Camera").GetComponent<UnityEngine.Camera>().WorldToScreenPoint(ground);
         }
