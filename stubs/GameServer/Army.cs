@@ -50,16 +50,6 @@ namespace GameServerStandIn
                 account.city.mojo -= cost;
                 return HarvestSoldiers(account, building, true, common);
             };
-
-            // A login sends a producing building with the time left of its queue.
-            Func<object, object, PBCommonResponse, bool> login = handlers["login"];
-            handlers["login"] = (req, resp, common) =>
-            {
-                bool ok = login(req, resp, common);
-                Account account;
-                if (ok && accountsById.TryGetValue(((PBLoginMessage.PBRequest)req).id, out account)) account.city.buildings.FindAll(b => b.status == StatusProducing).ForEach(b => ProduceTime(account, b));
-                return ok;
-            };
         }
 
         // The sent queue of a barracks (as SoldierRecruitmentFrame keeps it: what is left of the queue

@@ -67,16 +67,6 @@ namespace GameServerStandIn
             accountHandlers["buildingHarvest"] = (account, req, resp, common) => HarvestMine(account, ((PBHarvestBuildingMessage.PBRequest)req).key, common);
             accountHandlers["enlargeCityPrepare"] = (account, req, resp, common) => EnlargeCityPrepare(account, (PBEnlargeCityPrepareMessage.PBResponse)resp, common);
             accountHandlers["enlargeCityFight"] = (account, req, resp, common) => EnlargeCityFight(account, (PBEnlargeCityFightMessage.PBRequest)req, (PBEnlargeCityFightMessage.PBResponse)resp, common);
-
-            // A login sends the city as kept: its buildings' timers are brought to now first.
-            Func<object, object, PBCommonResponse, bool> login = handlers["login"];
-            handlers["login"] = (req, resp, common) =>
-            {
-                bool ok = login(req, resp, common);
-                Account account;
-                if (ok && accountsById.TryGetValue(((PBLoginMessage.PBRequest)req).id, out account)) account.city.buildings.ForEach(b => Refresh(account, b));
-                return ok;
-            };
         }
 
         // A new building of a config type at the asked place: unlocked at the player's level, fewer than
@@ -305,7 +295,8 @@ namespace GameServerStandIn
         }
 
         // Sets timeLeft as the client counts it: the seconds left of a construction or upgrade (rounded
-        // up), or a mine's whole seconds since its last harvest (counted from now when none is kept).
+        // up), a production queue's seconds left, or a mine's whole seconds since its last harvest (counted
+        // from now when none is kept).
         private void Refresh(Account account, PBViewBuilding building)
         {
             DateTime now = DateTime.UtcNow;
@@ -313,6 +304,10 @@ namespace GameServerStandIn
             if (building.status == StatusBuilding || building.status == StatusUpgrading)
             {
                 building.timeLeft = account.buildingReadyAt.TryGetValue(building.key, out at) ? Math.Max(0, (int)Math.Ceiling((at - now).TotalSeconds)) : 0;
+            }
+            else if (building.status == StatusProducing)
+            {
+                ProduceTime(account, building);
             }
             else if (building.status == StatusIdle && BuildingConf(building.type)?.goldenMineConf.Count > 0)
             {

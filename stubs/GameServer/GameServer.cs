@@ -171,6 +171,8 @@ namespace GameServerStandIn
             account.token = Guid.NewGuid().ToString("N");
             accountsByToken[account.token] = account;
             response.token = account.token;
+            // The city as kept, its buildings' timers brought to now.
+            account.city.buildings.ForEach(b => Refresh(account, b));
             common.city = account.city;
             common.conf = conf;
             return true;
