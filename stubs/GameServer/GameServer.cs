@@ -72,6 +72,10 @@ namespace GameServerStandIn
             AddBuildingHandlers();
             AddArmyHandlers();
             AddScienceHandlers();
+            AddTavernHandlers();
+            AddHeroHandlers();
+            AddItemHandlers();
+            AddAdventureHandlers();
         }
 
         // The building actions (Buildings.cs), the army's (Army.cs), science and formations (Science.cs).
@@ -80,6 +84,16 @@ namespace GameServerStandIn
         partial void AddArmyHandlers();
 
         partial void AddScienceHandlers();
+
+        // The tavern, hero skills and evolving (Tavern.cs); feeding, souls, the altar and visits
+        // (Heroes.cs); items and shops (Items.cs); adventure chapters and fights (Adventure.cs).
+        partial void AddTavernHandlers();
+
+        partial void AddHeroHandlers();
+
+        partial void AddItemHandlers();
+
+        partial void AddAdventureHandlers();
 
         public byte[] HandleBatch(byte[] body)
         {
