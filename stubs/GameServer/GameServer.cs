@@ -76,6 +76,7 @@ namespace GameServerStandIn
             AddHeroHandlers();
             AddItemHandlers();
             AddAdventureHandlers();
+            AddAccountHandlers();
         }
 
         // The building actions (Buildings.cs), the army's (Army.cs), science and formations (Science.cs).
@@ -86,7 +87,8 @@ namespace GameServerStandIn
         partial void AddScienceHandlers();
 
         // The tavern, hero skills and evolving (Tavern.cs); feeding, souls, the altar and visits
-        // (Heroes.cs); items and shops (Items.cs); adventure chapters and fights (Adventure.cs).
+        // (Heroes.cs); items and shops (Items.cs); adventure chapters and fights (Adventure.cs);
+        // accounts, tasks, the guide and settings (Accounts.cs).
         partial void AddTavernHandlers();
 
         partial void AddHeroHandlers();
@@ -94,6 +96,8 @@ namespace GameServerStandIn
         partial void AddItemHandlers();
 
         partial void AddAdventureHandlers();
+
+        partial void AddAccountHandlers();
 
         public byte[] HandleBatch(byte[] body)
         {
