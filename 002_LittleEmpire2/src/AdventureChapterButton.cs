@@ -135,6 +135,12 @@ public class AdventureChapterButton : MonoBehaviour
 		}
 	}
 	
+	void Start()
+	{
+		// The chapter of this button is the one its AdventureChapterInfo names.
+		SetConfig(App.Instance.configMgr.InstanceConfigManager.GetInstanceConfig(GetComponent<LittleEmpire2.GameLogic.Adventure.AdventureChapterInfo>().AdventureID));
+	}
+	
 	void OnClick()
 	{
 		// The click time is static, so the one-second throttle is shared by all chapter buttons,

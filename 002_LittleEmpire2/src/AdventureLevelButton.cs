@@ -153,6 +153,8 @@ public class AdventureLevelButton : MonoBehaviour
 
 			frame.mInstance = App.Instance.configMgr.InstanceConfigManager.GetInstanceLevelConfig(mData);
 
+			// The chapter state opens the info frame on entry; it reopens here to show this level.
+			App.Instance.GUIFrameMgr.DeActive(53, true);
 			App.Instance.GUIFrameMgr.Active(53);
 			
 			// Advances the newbie guide only when the info frame actually opens.

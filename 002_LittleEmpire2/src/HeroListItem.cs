@@ -14,7 +14,8 @@ using com.zenmera.highlordserver.proto.view;
 public class HeroListItem : MonoBehaviour
 {
     private List<GameObject> EffectsAddExp = new List<GameObject>();
-    private OperationState opState = OperationState.OperationNone;
+    // Released until the player presses the item: None (held) turns into continuous use after fPressDuration.
+    private OperationState opState = OperationState.OperationRelease;
 
     private string infoMsg = string.Empty;
 

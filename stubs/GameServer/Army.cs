@@ -1,6 +1,7 @@
 // Stand-in for the game server (not the real one): the army's actions of the city: a barracks'
-// soldier recruitment (its production queue, status 2, harvested as the soldiers' times end or
-// sped up), checked against the account and the config as the client's own screens check them.
+// soldier recruitment, a training institute's soldier upgrade and an armory's research (a
+// production queue, status 2, harvested as its times end or sped up), checked against the account
+// and the config as the client's own screens check them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,11 +31,14 @@ namespace GameServerStandIn
         {
             accountHandlers["BuildingProduce"] = (account, req, resp, common) => Produce(account, (PBProduceBuildingMessage.PBRequest)req, common);
 
-            // A producing building's harvest gives its finished soldiers; a gold mine's goes on as before.
+            // A producing building's harvest gives what it finished; a gold mine's goes on as before. A
+            // barracks is asked both by its recruitment queue, soldier by soldier, and by its building
+            // when the whole queue ends, so it answers its state whatever is left to take.
             Func<Account, object, object, PBCommonResponse, bool> harvest = accountHandlers["buildingHarvest"];
             accountHandlers["buildingHarvest"] = (account, req, resp, common) =>
             {
                 PBViewBuilding building = account.city.buildings.Find(b => b.key == ((PBHarvestBuildingMessage.PBRequest)req).key);
+                if (building != null && IsBarracks(building.type) && building.status == StatusIdle) return ArmyUpdated(account, building, common);
                 return building != null && building.status == StatusProducing ? HarvestSoldiers(account, building, false, common) : harvest(account, req, resp, common);
             };
 
@@ -62,6 +66,7 @@ namespace GameServerStandIn
             PBViewBuilding building = account.city.buildings.Find(b => b.key == request.key);
             if (building == null) return Fail(common, ErrorNoSuchBuilding);
             if (building.status != StatusIdle && building.status != StatusProducing) return Fail(common, ErrorBuildingBusy);
+            if (!IsBarracks(building.type)) return Upgrade(account, building, request, common);
             if (building.status == StatusProducing) Collect(account, building, false);
             int count = 0, gold = 0, population = 0;
             foreach (PBViewBuilding.PBViewBuildingProduction asked in request.productions)
@@ -89,11 +94,30 @@ namespace GameServerStandIn
             return ArmyUpdated(account, building, common);
         }
 
-        // The soldiers of the queue whose time is up (all of them when sped up) join the army; none
-        // finished is refused.
+        // A soldier upgrade (SoldierUpgradeInformationFrame) or a research (ScienceUpgradeFrame): one
+        // production, the row of its current level, unlocked at the building's level, paid in gold;
+        // the building must be idle.
+        private bool Upgrade(Account account, PBViewBuilding building, PBProduceBuildingMessage.PBRequest request, PBCommonResponse common)
+        {
+            if (building.status != StatusIdle) return Fail(common, ErrorBuildingBusy);
+            PBBuildingProductionConf row = request.productions.Count == 1 ? ProductionRow(account, building.type, request.productions[0].production) : null;
+            if (row == null) return Fail(common, ErrorNoSuchSoldier);
+            if (building.level < row.buildingLevel) return Fail(common, ErrorLevelTooLow);
+            int gold = row.cost.Where(c => c.type == (int)LittleEmpire2.GameLogic.CurrencyType.Gold).Select(c => c.count).LastOrDefault();
+            if (account.city.gold < gold) return Fail(common, ErrorNotEnoughGold);
+            account.city.gold -= gold;
+            account.producingFrom[building.key] = DateTime.UtcNow;
+            building.status = StatusProducing;
+            building.productions.Clear();
+            building.productions.Add(new PBViewBuilding.PBViewBuildingProduction { production = row.productionId, productionCount = 1 });
+            return ArmyUpdated(account, building, common);
+        }
+
+        // The soldiers of the queue whose time is up (all of them when sped up) join the army; an
+        // upgrade not finished is refused.
         private bool HarvestSoldiers(Account account, PBViewBuilding building, bool all, PBCommonResponse common)
         {
-            if (Collect(account, building, all) == 0) return Fail(common, ErrorNotFinished);
+            if (Collect(account, building, all) == 0 && !IsBarracks(building.type)) return Fail(common, ErrorNotFinished);
             return ArmyUpdated(account, building, common);
         }
 
@@ -111,7 +135,8 @@ namespace GameServerStandIn
                 if (!all && seconds < useTime) break;
                 seconds -= useTime;
                 from = from.AddSeconds(useTime);
-                AddSoldiers(account, first.production, 1);
+                if (IsBarracks(building.type)) AddSoldiers(account, first.production, 1);
+                else LevelUp(account, first.production);
                 done++;
                 if (--first.productionCount == 0) building.productions.RemoveAt(0);
             }
@@ -132,6 +157,30 @@ namespace GameServerStandIn
             soldiers.count += count;
         }
 
+        // The barracks types (as BuildingState.ProduceResponse tells them); the others upgrade.
+        private static bool IsBarracks(int type)
+        {
+            return type == 10000008 || type == 10000010;
+        }
+
+        // A finished upgrade: the soldier's level rises by one; a tech is learned at level 0 (as the
+        // client's DataSysUser.HasLearnedTech tells a learned tech) and then rises by one.
+        private void LevelUp(Account account, int production)
+        {
+            if (conf.techConf.Any(t => t.gid == production))
+            {
+                if (account.city.tech == null) account.city.tech = new PBViewUserTech();
+                PBViewUserTech.PBViewTechLevel tech = account.city.tech.techLevel.Find(t => t.type == production);
+                if (tech == null) account.city.tech.techLevel.Add(new PBViewUserTech.PBViewTechLevel { type = production, level = 0 });
+                else tech.level++;
+                return;
+            }
+            if (account.city.army == null) account.city.army = new PBViewArmy();
+            PBViewArmy.PBViewArmySoldierLevel soldier = account.city.army.soldierLevel.Find(l => l.type == production);
+            if (soldier == null) account.city.army.soldierLevel.Add(new PBViewArmy.PBViewArmySoldierLevel { type = production, level = 1 });
+            else soldier.level++;
+        }
+
         // The building with its queue's time left, the counters, the used population and the army's soldiers.
         private bool ArmyUpdated(Account account, PBViewBuilding building, PBCommonResponse common)
         {
@@ -140,8 +189,14 @@ namespace GameServerStandIn
             common.update.buildings.Add(building);
             Counters(account, common);
             common.city.usedPopulation = account.city.usedPopulation;
-            common.city.army = new PBViewArmy { hasSoldiers = true };
-            if (account.city.army != null) common.city.army.soldiers.AddRange(account.city.army.soldiers);
+            common.city.army = new PBViewArmy { hasSoldiers = true, hasSoldierLevel = true };
+            if (account.city.army != null)
+            {
+                common.city.army.soldiers.AddRange(account.city.army.soldiers);
+                common.city.army.soldierLevel.AddRange(account.city.army.soldierLevel);
+            }
+            common.city.tech = new PBViewUserTech { key = 0 };
+            if (account.city.tech != null) common.city.tech.techLevel.AddRange(account.city.tech.techLevel);
             return true;
         }
 
@@ -154,11 +209,13 @@ namespace GameServerStandIn
             building.timeLeft = Math.Max(0, (int)Math.Ceiling(total - (DateTime.UtcNow - from).TotalSeconds));
         }
 
-        // The production row of a soldier in a building type at the level the army produces it at.
+        // The production row of a soldier (or a tech) in a building type at the level the account has it at.
         private PBBuildingProductionConf ProductionRow(Account account, int type, int soldier)
         {
             PBViewArmy.PBViewArmySoldierLevel level = account.city.army?.soldierLevel.Find(l => l.type == soldier);
-            return BuildingConf(type)?.productionConf.Find(r => r.productionId == soldier && r.productionLevel == (level == null ? 0 : level.level));
+            PBViewUserTech.PBViewTechLevel tech = account.city.tech?.techLevel.Find(t => t.type == soldier);
+            int at = level != null ? level.level : tech != null ? tech.level : 0;
+            return BuildingConf(type)?.productionConf.Find(r => r.productionId == soldier && r.productionLevel == at);
         }
 
         // The population the client counts (LogicSceneMgr.GetMaxPopulation): the init population and

@@ -210,13 +210,7 @@ namespace GameServerStandIn
             PBEnlargeInstanceConf row = EnlargeRow(account.city.cityLevel + 1, account.city.enlargeProgress);
             if (row == null) return Fail(common, ErrorNoEnlarge);
             if (account.city.level < row.minUserLevel) return Fail(common, ErrorLevelTooLow);
-            LoadBattleTables();
-            ArmyInfo enemy = new ArmyInfo();
-            if (conf.warriorConf.Exists(w => w.gid == row.mapMasterId)) enemy.AddWarrior(WarriorInfo.Create(row.mapMasterId, 0, 0));
-            PlaybackData playback = new PlaybackData { configVersionId = conf.version, randomSeed = random.Next(), mode = (int)BattleMode.PVE };
-            playback.rightArmyData.AddRange(PlaybackElem.ToInts(enemy.GetData()));
-            account.enlargeBattle = playback;
-            response.playback = playback;
+            account.enlargeBattle = response.playback = MonsterBattle(row.mapMasterId);
             return true;
         }
 
@@ -245,6 +239,17 @@ namespace GameServerStandIn
             }
             common.city = new PBViewUser { cityLevel = city.cityLevel, enlargeProgress = city.enlargeProgress };
             return true;
+        }
+
+        // A battle against one monster of the config (none when there is no such warrior).
+        private PlaybackData MonsterBattle(int gid)
+        {
+            LoadBattleTables();
+            ArmyInfo enemy = new ArmyInfo();
+            if (conf.warriorConf.Exists(w => w.gid == gid)) enemy.AddWarrior(WarriorInfo.Create(gid, 0, 0));
+            PlaybackData playback = new PlaybackData { configVersionId = conf.version, randomSeed = random.Next(), mode = (int)BattleMode.PVE };
+            playback.rightArmyData.AddRange(PlaybackElem.ToInts(enemy.GetData()));
+            return playback;
         }
 
         // Who won a playback and each side's dead as (gid, count) pairs, walls left out; a battle that

@@ -77,6 +77,8 @@ namespace GameServerStandIn
             AddItemHandlers();
             AddAdventureHandlers();
             AddAccountHandlers();
+            AddEquipmentHandlers();
+            AddSocialHandlers();
         }
 
         // The building actions (Buildings.cs), the army's (Army.cs), science and formations (Science.cs).
@@ -88,7 +90,8 @@ namespace GameServerStandIn
 
         // The tavern, hero skills and evolving (Tavern.cs); feeding, souls, the altar and visits
         // (Heroes.cs); items and shops (Items.cs); adventure chapters and fights (Adventure.cs);
-        // accounts, tasks, the guide and settings (Accounts.cs).
+        // accounts, tasks, the guide and settings (Accounts.cs); equipment, gems and artifacts
+        // (Equipment.cs); friends, visits and the alliance (Social.cs).
         partial void AddTavernHandlers();
 
         partial void AddHeroHandlers();
@@ -98,6 +101,10 @@ namespace GameServerStandIn
         partial void AddAdventureHandlers();
 
         partial void AddAccountHandlers();
+
+        partial void AddEquipmentHandlers();
+
+        partial void AddSocialHandlers();
 
         public byte[] HandleBatch(byte[] body)
         {
@@ -138,6 +145,7 @@ namespace GameServerStandIn
                     Account account = FindByToken(commonRequest, common);
                     Func<Account, object, object, PBCommonResponse, bool> accountHandler;
                     common.success = account != null && (!accountHandlers.TryGetValue(property.Name, out accountHandler) || accountHandler(account, request, response, common));
+                    if (account != null) SocialLists(account, common.city);
                 }
                 property.PropertyType.GetProperty("commonResponse").SetValue(answer, common);
                 if (response != null)
@@ -170,6 +178,7 @@ namespace GameServerStandIn
             response.userId = account.view.id;
             response.suggestServerIdInt = 1;
             response.servers.Add(new PBViewServer { serverId = 1, name = "local", url = ownAddress });
+            response.servers.Add(new PBViewServer { serverId = 2, name = "local 2", url = ownAddress });
             return true;
         }
 
@@ -193,6 +202,7 @@ namespace GameServerStandIn
             account.city.buildings.ForEach(b => Refresh(account, b));
             common.city = account.city;
             common.conf = conf;
+            common.alliance = AllianceView(account);
             return true;
         }
 
@@ -233,7 +243,7 @@ namespace GameServerStandIn
                 common.error = ErrorNoSuchHero;
                 return false;
             }
-            PBViewHero hero = new PBViewHero { id = nextId++, gid = chosen.gid, level = 0 };
+            PBViewHero hero = NewHero(chosen);
             account.city.heroes.Add(hero);
             account.city.hasHeroes = true;
             common.create = new PBViewCreate();

@@ -32,15 +32,78 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => User().army != null && User().army.soldiers.Any(c => c.type == 21000001 && c.count == 2), 20);
         }
 
+        [Fact]
+        public void ARecruitPastThePopulationIsRefusedWithTheClientsMessage()
+        {
+            NewPlayer();
+            PBViewBuilding barracks = Build(10000008);
+            Select((float)barracks.centerX, (float)barracks.centerY);
+            Press(Menu + "ButtonFeature2");
+            Program.RunUntil(() => GameObject.Find("SoldierRecruitment/Soldiers/Grid/SoldierItem(Clone)") != null);
+            // Ten footmen (2 each) take the whole population (10 of the start and 10 of the residence),
+            // sped up for mojo.
+            for (int i = 0; i < 10; i++)
+            {
+                Press("SoldierRecruitment/Soldiers/Grid/SoldierItem(Clone)");
+            }
+            Press("SoldierRecruitment/Ok");
+            Program.RunUntil(() => User().usedPopulation == 20);
+            Select((float)barracks.centerX, (float)barracks.centerY);
+            Press(Menu + "ButtonSpeedup");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Ok") != null);
+            Press("CommonDialogUI/Ok");
+            Program.RunUntil(() => User().army.soldiers.Any(c => c.type == 21000001 && c.count == 10));
+
+            Wait(1);
+            Select((float)barracks.centerX, (float)barracks.centerY);
+            Press(Menu + "ButtonFeature2");
+            Program.RunUntil(() => GameObject.Find("SoldierRecruitment/Soldiers/Grid/SoldierItem(Clone)") != null);
+            Press("SoldierRecruitment/Soldiers/Grid/SoldierItem(Clone)");
+            Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("text_186"), Label("ToastUI(Clone)/Camera/Message").text);
+        }
+
+        [Fact]
+        public void ATrainingInstituteUpgradesASoldierForGold()
+        {
+            NewPlayer();
+            PBViewBuilding institute = Build(10000011);
+            Select((float)institute.centerX, (float)institute.centerY);
+            Press(Menu + "ButtonFeature2");
+            Program.RunUntil(() => GameObject.Find("SoldierUpgrade/Soldiers/Grid/SoldierUpgradeItem(Clone)") != null);
+            Assert.Equal("Lv 1", Label("SoldierUpgrade/Soldiers/Grid/SoldierUpgradeItem(Clone)/Level").text);
+            int gold = User().gold;
+            Press("SoldierUpgrade/Soldiers/Grid/SoldierUpgradeItem(Clone)");
+            Program.RunUntil(() => GameObject.Find("SoldierUpgradeInfo/Ok") != null);
+            Press("SoldierUpgradeInfo/Ok");
+            Program.RunUntil(() => User().gold == gold - 50);
+            // The footman reaches level 1 when the upgrade's 5 s end.
+            Program.RunUntil(() => User().army.soldierLevel.Any(l => l.type == 21000001 && l.level == 1), 15);
+        }
+
+        [Fact]
+        public void AnArmoryResearchesATech()
+        {
+            NewPlayer();
+            PBViewBuilding armory = Build(10000004, "TabBarrack");
+            Select((float)armory.centerX, (float)armory.centerY);
+            Press(Menu + "ButtonFeature");
+            Program.RunUntil(() => GameObject.Find("ScienceUpgrade/Sciences/Grid/ScienceUpgradeItem(Clone)") != null);
+            Press("ScienceUpgrade/Sciences/Grid/ScienceUpgradeItem(Clone)");
+            Wait(1);
+            Press("ScienceUpgrade/Research");
+            Program.RunUntil(() => User().tech.techLevel.Any(t => t.type == 12000001), 15);
+        }
+
         /// <summary>
-        /// A building of that type from the building list's third tab, placed where the list puts it,
-        /// once its construction has ended.
+        /// A building of that type from that tab of the building list (the third by default), placed
+        /// where the list puts it, once its construction has ended.
         /// </summary>
-        private static PBViewBuilding Build(int type)
+        internal static PBViewBuilding Build(int type, string tab = "TabOrnament")
         {
             Press("MainUI/Camera/Panel/BottomRight/ButtonCreate");
-            Program.RunUntil(() => GameObject.Find("BuildingList/TabOrnament") != null);
-            Press("BuildingList/TabOrnament");
+            Program.RunUntil(() => GameObject.Find("BuildingList/" + tab) != null);
+            Press("BuildingList/" + tab);
             GameObject.Find("BuildingList/Scroll/Grid").transform.Cast<Transform>()
                 .First(t => t.gameObject.activeSelf && t.Find("Name").GetComponent<UILabel>().text == App.Instance.TextMgr.GetMutiText("building_name_" + type)).gameObject.SendMessage("OnClick");
             Program.RunUntil(() => GameObject.Find(CreateMenu + "ButtonCreateOk") != null);

@@ -462,6 +462,14 @@ namespace LittleEmpire2.GameLogic
             return _allHeroConfDic.ContainsKey(key) ? _allHeroConfDic[key] : null;
         }
 
+        /// <summary>
+        /// The star-0 config of a hero config id (callers pass a gid as int, a hero's id as long).
+        /// </summary>
+        public PBWarriorConf GetHeroConf(int gid)
+        {
+            return GetHeroConf(gid, 0);
+        }
+
         public PBWarriorConf GetHeroConf(PBViewHero viewHero)
         {
             // The hero's star count is used as the upgrade part of the key.

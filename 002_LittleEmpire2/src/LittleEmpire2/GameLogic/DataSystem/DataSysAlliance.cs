@@ -33,7 +33,10 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public Dictionary<long, PBViewMailTransferContent> dicAllianceMail = new Dictionary<long, PBViewMailTransferContent>();
 
         public DataSysAlliance(int id)
-            : base(id) { }
+            : base(id)
+        {
+            InitRecordPath();
+        }
 
         #region local record data
         private string _mFilePath;

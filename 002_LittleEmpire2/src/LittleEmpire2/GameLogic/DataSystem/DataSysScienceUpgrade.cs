@@ -72,15 +72,15 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     tInfo.mTime = tTemp.useTime;
                     tInfo.mName = tConf.name;
              
-                    // mCanResearch is false when the building level is at or above the entry's
+                    // mCanResearch is false while the building level is below the entry's
                     // buildingLevel.
                     if (tDataComp.viewData.level >= tTemp.buildingLevel)
                     {
-                        tInfo.mCanResearch = false;
+                        tInfo.mCanResearch = true;
                     }
                     else
                     {
-                        tInfo.mCanResearch = true;
+                        tInfo.mCanResearch = false;
                     }
                     mList.Add(tInfo);
                 }

@@ -331,7 +331,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                         tTemp.mCreaterInterTime = tTemp.mInterTime;
                         mSoldierProductBack = tTemp;
                         Http_Building_Sender.BuildingHarvestRequest(tTemp.mSoldierUUID);
-                        App.Instance.EventMgr.SendEvent(new HarvestSoldierEvent(tTemp.mType, 1, tTemp.mSoldierUUID));
+                        App.Instance.EventMgr.SendEvent(new HarvestSoldierEvent(tTemp.mSoldierId, 1, tTemp.mSoldierUUID));
                     }
                     if (tTemp.mHarvestTime < 0)//生产完成
                     {

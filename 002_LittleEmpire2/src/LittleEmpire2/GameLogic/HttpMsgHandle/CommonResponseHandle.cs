@@ -521,6 +521,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                         city.arena.score = rCity.arena.score;
                 }
 
+                // the player's alliance, as the alliance screens and the task link read it
+                if (rCity.allianceSimple != null)
+                {
+                    city.allianceSimple = rCity.allianceSimple;
+                }
+
                 // alliance info in user info
                 if (rCity.userInfo != null)
                 {

@@ -32,7 +32,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				// The bag frame is fetched without an IsActive check, so this path expects
 				// GetFrame to return a BagFrame.
 				BagFrame frame =App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Bag) as BagFrame;
-				frame.CallWapperFunction("RefreshBag",null);
+				frame.CallWapperFunction("RefreshBag", dsitem.GetItemList());
 			}
 			else
 			{
@@ -55,7 +55,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				DataSysItem dsitem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 				dsitem.ReBuildBagList();
 				BagFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Bag) as BagFrame;
-				frame.CallWapperFunction("RefreshBag", null);
+				frame.CallWapperFunction("RefreshBag", dsitem.GetItemList());
 
 			}
 			else
@@ -99,9 +99,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EquipUpgrade))
 				{
-					// The static selection is re-fetched after the rebuild so the frames get the
-					// enhanced copy and not the stale object.
-					EquipUpgradeFrame.viewEquip = dsitem.GetEquip(EquipUpgradeFrame.viewEquip.id);
+					// The enhanced equip (the frame's curEquip, which the request was sent for) is
+					// re-fetched after the rebuild so the frames get the enhanced copy and not the
+					// stale object.
+					EquipUpgradeFrame.viewEquip = dsitem.GetEquip(EquipUpgradeFrame.instance.curEquip.id);
 					EquipUpgradeFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipUpgrade) as EquipUpgradeFrame;
 					// This passes s_SelectedEquip.currUseCount, while s_SelectedItem is the field
 					// reassigned just above.

@@ -151,6 +151,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 {
                     SwitchingStateParam param = new SwitchingStateParam();
                     param.switchToStateId = (int)GameStateID.Building;
+                    // Another player's city is shown by the view-other state, which builds its
+                    // buildings from mThisBuildings; the own city (the way back) by the city state.
+                    DataSysLocalAccount localAccount = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
+                    if (getVisitUserMessage.commonResponse.city.userInfo.id != localAccount.GetLastLoginedAccountID())
+                    {
+                        (App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings).mThisBuildings = getVisitUserMessage.commonResponse.city.buildings;
+                        param.switchToStateId = (int)GameStateID.ViewOther;
+                    }
                     param.resName = "zhucheng";
                     param.switchingStyle = SwitchingStateParam.SwitchingStyle.Cloud;
 

@@ -69,6 +69,22 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         }
 
         /// <summary>
+        /// Sells count items of the stack with this id for their sell price.
+        /// </summary>
+        public static void SendItemSellRequset(long itemId, int count)
+        {
+            PBItemSellMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBItemSellMessage>();
+            msg.request.id = itemId;
+            msg.request.count = count;
+
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.ITEM_SELL;
+            baseMessage.itemSell = msg;
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+            Logger.Log("SendItemSellRequset id: " + itemId + ", count: " + count);
+        }
+
+        /// <summary>
         /// Enhances an equip to targetLevel; -1 asks for as many levels as the gold allows.
         /// addedLevels is how many levels the screen already showed the player as gained.
         /// </summary>

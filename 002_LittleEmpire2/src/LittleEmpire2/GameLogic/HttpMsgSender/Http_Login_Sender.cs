@@ -182,7 +182,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 			SetChannelRegisterInfo(request);
 			request.inviteCode = email;
 			DataSysLocalAccount.loginedEmail = email;//获取邀请码
-			localAccountDataSys.tempPassword = "123456";
+			localAccountDataSys.tempPassword = string.IsNullOrEmpty(password) ? "123456" : password;
 			PBGetServerListMessage reqGetServerList = new PBGetServerListMessage();
 			reqGetServerList.request = request;
 

@@ -76,8 +76,8 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			base.Active();
 			// The mode is passed on every activation, so changing IsApplyMode takes effect the
-			// next time the frame opens.
-			this.CallWapperFunction("InitMemberInfo", AllianceMemberInfoFrame.IsApplyMode);
+			// next time the frame opens; the wrapper takes whether the player is a member.
+			this.CallWapperFunction("InitMemberInfo", !AllianceMemberInfoFrame.IsApplyMode);
 		}
 
 		private void HandleAllianceMemberClose(GUIMsg msg)

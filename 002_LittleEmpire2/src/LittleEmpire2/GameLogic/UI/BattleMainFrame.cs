@@ -219,6 +219,7 @@ namespace LittleEmpire2.GameLogic.UI
             msgmgr.RegisterHandler(SysUtil.StringToHash("StartChallenge"), HandleChallenge);
             msgmgr.RegisterHandler(SysUtil.StringToHash("ViewMyFormation"), HandleMyOtherFormation);
             msgmgr.RegisterHandler(SysUtil.StringToHash("AutoFormation"), HandleAutoFormation);
+            msgmgr.RegisterHandler(SysUtil.StringToHash("AutoSpellSkill"), HandleAutoSpellSkill);
         }
 
         /// <summary>
@@ -241,6 +242,7 @@ namespace LittleEmpire2.GameLogic.UI
             msgmgr.UnRegisterHandler(SysUtil.StringToHash("StartChallenge"), HandleChallenge);
             msgmgr.UnRegisterHandler(SysUtil.StringToHash("ViewMyFormation"), HandleMyOtherFormation);
             msgmgr.UnRegisterHandler(SysUtil.StringToHash("AutoFormation"), HandleAutoFormation);
+            msgmgr.UnRegisterHandler(SysUtil.StringToHash("AutoSpellSkill"), HandleAutoSpellSkill);
         }
 
         /// <summary>
@@ -319,6 +321,12 @@ namespace LittleEmpire2.GameLogic.UI
         {
             (App.Instance.GameStateMgr.CurrentState as Battle3DState).BattleSpeedUp();
             CallWapperFunction("ChangeSpeedUpText", Battle3DState.battleSpeedUp);
+        }
+
+        // A tapped hero icon (its slot in the button's int) casts that hero's tap skill.
+        void HandleAutoSpellSkill(GUIMsg msg)
+        {
+            CallWapperFunction("AutoSpellSkill", ((QuickParamMsg)msg).IntParam);
         }
 
         void HandleBattleQuit(GUIMsg msg)

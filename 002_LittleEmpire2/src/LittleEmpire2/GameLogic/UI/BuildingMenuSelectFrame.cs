@@ -465,17 +465,20 @@ namespace LittleEmpire2.GameLogic.UI
             //军械库
             else if (data.viewData.type == 10000004)
             {
-                // No feature button in either branch, so at max level the sell button alone sits
-                // at x = 0.
+                // Its feature opens the research screen.
                 if (!isMax)
                 {
-                    ShowUpgrade(1, 2);
-                    ShowSell(2, 2);
+                    ShowUpgrade(1, 3);
+                    ShowSell(2, 3);
+                    ShowBuildingFeature(3, 3);
                 }
                 else
                 {
-                    ShowSell(1, 1);
+                    ShowSell(1, 2);
+                    ShowBuildingFeature(2, 2);
                 }
+                SetFeatureIcon("icon_technology1");
+                SetFeatureText(App.Instance.TextMgr.GetMutiText("text_755"));
             }
             //装备
             else if (data.viewData.type == 10000005)
@@ -971,7 +974,8 @@ namespace LittleEmpire2.GameLogic.UI
             //军械库
             else if (data.viewData.type == 10000004)
             {
-
+                ScienceUpgradeFrame.Instance.m_curObj = buildingObj;
+                App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ScienceUpgrade);
             }
             //装备
             else if (data.viewData.type == 10000005)

@@ -209,14 +209,12 @@ namespace LittleEmpire2.GameLogic.UI
         //黑名单列表显示玩家信息
         private void HandleBlackListInfoMsg(GUIMsg ingmsg)
         {
-            // Casts to InviteUserInfoMsg, so blocked-list messages must use that type or renmsg is
-            // null.
-            var renmsg = ingmsg as InviteUserInfoMsg;
+            var renmsg = ingmsg as BlackListInfoMsg;
             PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
-            PlayerInteractionframe.userId = renmsg.invitePlayerInfo.User.id;
+            PlayerInteractionframe.userId = renmsg.blackListInfo.User.id;
             PlayerInteractionframe.type = PlayerInteractionType.BLACK_USER;
-            PlayerInteractionframe.userName = renmsg.invitePlayerInfo.User.name;
+            PlayerInteractionframe.userName = renmsg.blackListInfo.User.name;
             App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
         }
 

@@ -65,7 +65,7 @@ namespace LittleEmpire2.GameLogic.UI
             RegisterCommonFrame(GUIFrameID.HeroChoose, "HeroChooseUI");
             RegisterCommonFrame(GUIFrameID.SkillLevelUp, "SkillLevelUpUI");
 
-            RegisterCommonFrame(GUIFrameID.EquipInfo, "EquipInfomationUI");
+            RegisterCommonFrame(GUIFrameID.EquipInformation, "EquipInfomationUI");
 
             RegisterCommonFrame(GUIFrameID.HeroAltar, "HeroAltarUI");
             RegisterCommonFrame(GUIFrameID.HeroAltarChoose, "HeroAltarChooseUI");           

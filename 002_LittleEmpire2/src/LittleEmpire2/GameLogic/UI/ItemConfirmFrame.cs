@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using com.zenmera.highlordserver.proto;
 using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2.Base.Util;
@@ -74,9 +75,18 @@ namespace LittleEmpire2.GameLogic.UI
             App.Instance.GUIFrameMgr.DeActive(401);
         }
 
+        /// <summary>
+        /// Sells the stack at position selectid of the bag's list, all of it.
+        /// </summary>
         void HandleItemConfirm(GUIMsg iMsg) 
         {
-            
+            DataSysItem dataSysItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
+            List<UIGameItem> items = dataSysItem.GetItemList();
+            if (selectid >= 1 && selectid <= items.Count)
+            {
+                HttpItemSender.SendItemSellRequset(items[selectid - 1].Item.id, items[selectid - 1].Item.count);
+            }
+            App.Instance.GUIFrameMgr.DeActive(401);
         }
         #endregion
 

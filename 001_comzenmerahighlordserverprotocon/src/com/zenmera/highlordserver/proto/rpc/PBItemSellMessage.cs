@@ -14,6 +14,11 @@ namespace com.zenmera.highlordserver.proto.rpc
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PBRequest")]
     public class PBRequest : global::ProtoBuf.IExtensible
     {
+      [global::ProtoBuf.ProtoMember(1, Name=@"id")]
+      public long id { get; set; }
+      [global::ProtoBuf.ProtoMember(2, Name=@"count")]
+      public int count { get; set; }
+
       private global::ProtoBuf.IExtension extensionObject;
       global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -1,0 +1,109 @@
+// Stand-in for the game server (not the real one): the account's own actions: binding an email and
+// a password to the account (register), changing the password, and taking a finished task's or
+// daily task's reward (experience raises the player level by the level table).
+using com.zenmera.highlordserver.proto.config;
+using com.zenmera.highlordserver.proto.rpc;
+using com.zenmera.highlordserver.proto.view;
+
+namespace GameServerStandIn
+{
+    public partial class GameServer
+    {
+        public const int ErrorWrongOldPassword = 110;
+        public const int ErrorFieldEmpty = 111;
+        public const int ErrorEmailTaken = 112;
+        public const int ErrorTaskNotFinished = 113;
+
+        partial void AddAccountHandlers()
+        {
+            accountHandlers["register"] = (account, req, resp, common) => Register(account, (PBRegisterMessage.PBRequest)req, common);
+            // The password is changed from the account screen too, before a login: the request
+            // names the account by its email and proves it by the old password.
+            handlers["changePassword"] = (req, resp, common) => ChangePassword((PBChangePasswordMessage.PBRequest)req, common);
+            accountHandlers["getTaskReward"] = (account, req, resp, common) => GetTaskReward(account, ((PBGetTaskRewardMessage.PBRequest)req).taskGid, common);
+            accountHandlers["getDailyTaskReward"] = (account, req, resp, common) => GetDailyTaskReward(account, ((PBGetDailyTaskRewardMessage.PBRequest)req).taskGid, common);
+        }
+
+        // An email no other account logs in with, and a password: the account logs in with either
+        // its key or that email from now on, with that password.
+        private bool Register(Account account, PBRegisterMessage.PBRequest request, PBCommonResponse common)
+        {
+            if (string.IsNullOrEmpty(request.email) || string.IsNullOrEmpty(request.password)) return Fail(common, ErrorFieldEmpty);
+            Account other;
+            if (accountsByEmail.TryGetValue(request.email, out other) && other != account) return Fail(common, ErrorEmailTaken);
+            accountsByEmail[request.email] = account;
+            account.password = request.password;
+            account.view.reg_finished = true;
+            account.city.userInfo.email = request.email;
+            account.city.userInfo.reg_finished = true;
+            common.city = new PBViewUser { userInfo = new PBViewUserSimple { id = account.city.userInfo.id, email = request.email, reg_finished = true } };
+            return true;
+        }
+
+        private bool ChangePassword(PBChangePasswordMessage.PBRequest request, PBCommonResponse common)
+        {
+            if (string.IsNullOrEmpty(request.email) || string.IsNullOrEmpty(request.oldPassword) || string.IsNullOrEmpty(request.password)) return Fail(common, ErrorFieldEmpty);
+            Account account;
+            if (!accountsByEmail.TryGetValue(request.email, out account)) return Fail(common, ErrorUnknownAccount);
+            if (account.password != request.oldPassword) return Fail(common, ErrorWrongOldPassword);
+            account.password = request.password;
+            return true;
+        }
+
+        // A finished task of the account (status 1) pays its config's rewards and leaves the list.
+        private bool GetTaskReward(Account account, long taskGid, PBCommonResponse common)
+        {
+            PBViewUserTask task = account.city.tasks.Find(t => t.taskGid == taskGid);
+            PBTaskConf row = conf.tasks.Find(t => t.gid == taskGid);
+            if (task == null || row == null || task.status != 1) return Fail(common, ErrorTaskNotFinished);
+            foreach (PBViewReward reward in row.rewards)
+            {
+                if (reward.type == (int)GlobalType.PlayerXP) GainXp(account, reward.count);
+                else Grant(account, reward);
+            }
+            account.city.tasks.Remove(task);
+            common.delete = new PBViewDelete();
+            common.delete.tasks.Add(task);
+            common.city = new PBViewUser { level = account.city.level, xp = account.city.xp, gold = account.city.gold, mojo = account.city.mojo, wallHp = account.city.wallHp };
+            return true;
+        }
+
+        // A finished daily task (status 1) pays its config's rewards and is marked taken (status 2).
+        private bool GetDailyTaskReward(Account account, long taskGid, PBCommonResponse common)
+        {
+            PBViewUserDailyTask task = account.city.dailytasks.Find(t => t.taskGid == taskGid);
+            PBDailyTaskConf row = conf.dailyTasks.Find(t => t.gid == taskGid);
+            if (task == null || row == null || task.status != 1) return Fail(common, ErrorTaskNotFinished);
+            foreach (PBViewReward reward in row.rewards)
+            {
+                if (reward.type == (int)GlobalType.PlayerXP) GainXp(account, reward.count);
+                else Grant(account, reward);
+            }
+            task.status = 2;
+            common.update = new PBViewUpdate();
+            common.update.dailytasks.Add(task);
+            common.city = new PBViewUser { level = account.city.level, xp = account.city.xp, gold = account.city.gold, mojo = account.city.mojo, wallHp = account.city.wallHp };
+            return true;
+        }
+
+        // Experience within the level, as the player screen shows it against the level's span of the
+        // level table (the xp of the level less that of the one below); a full span moves the player
+        // to the next level listed, with that level's wall, and pays the left level's levelUpRewards.
+        private void GainXp(Account account, int xp)
+        {
+            account.city.xp += xp;
+            while (true)
+            {
+                PBUserLevelConf level = conf.levelConf.Find(l => l.userLevel == account.city.level);
+                PBUserLevelConf below = conf.levelConf.Find(l => l.userLevel == account.city.level - 1);
+                if (level == null || !conf.levelConf.Exists(l => l.userLevel == account.city.level + 1)) return;
+                int span = level.xp - (below == null ? 0 : below.xp);
+                if (account.city.xp < span) return;
+                account.city.xp -= span;
+                account.city.level++;
+                account.city.wallHp += conf.levelConf.Find(l => l.userLevel == account.city.level).wallHp - level.wallHp;
+                level.levelUpRewards.ForEach(r => Grant(account, r));
+            }
+        }
+    }
+}

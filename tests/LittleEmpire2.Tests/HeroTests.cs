@@ -1,0 +1,209 @@
+using System;
+using System.Linq;
+using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.UI;
+using UnityEngine;
+using Xunit;
+using static LittleEmpire2.Tests.BuildingTests;
+
+namespace LittleEmpire2.Tests
+{
+    /// <summary>
+    /// The temple's heroes (inherit, souls into heroes, the altar) and a look at another player's
+    /// battle line from the arena's top list, worked as a player does, against the stand-in.
+    /// </summary>
+    [Collection("Program")]
+    public class HeroTests
+    {
+        const int Tavern = 10000006, ExpItem = 50000010;
+        const string Altar = "HeroAltarUI/";
+
+        [Fact]
+        public void AHeroInheritsTheExpOfTheHeroGivenForIt()
+        {
+            NewPlayer();
+            Draw(() => Heroes().Count == 2);
+            PBViewHero given = Heroes().Values.Last();
+            Feed(given, 2);
+            Assert.Equal(1, Heroes()[given.id].level);
+
+            Select(-20, 4);
+            Press(Menu + "ButtonFeature3");
+            Program.RunUntil(() => GameObject.Find("HeroListUI/Scroll/Grid/HeroItem(Clone)") != null);
+            long keeper = GameObject.Find("HeroListUI/Scroll/Grid/HeroItem(Clone)").GetComponent<HeroListItem>().ID;
+            Press("HeroListUI/Scroll/Grid/HeroItem(Clone)/Inherit");
+            Program.RunUntil(() => GameObject.Find("HeroInheritUI/Scroll/Grid/HeroItem(Clone)") != null);
+            Assert.Equal("Lv.1", Label("HeroInheritUI/CurHero/Level").text);
+            Press("HeroInheritUI/Scroll/Grid/HeroItem(Clone)");
+            Assert.Equal("Lv.2", Label("HeroInheritUI/InheritHero/Level").text);
+
+            // Its 120 exp (level 1 and 20) go to the hero; the given hero is gone.
+            Press("HeroInheritUI/Start");
+            Program.RunUntil(() => Heroes().Count == 1);
+            Assert.Equal(1, Heroes()[keeper].level);
+            Assert.Equal(20, Heroes()[keeper].xp);
+            Assert.Equal("Lv.2", Label("HeroInheritUI/CurHero/Level").text);
+            Press("HeroInheritUI/Close");
+        }
+
+        [Fact]
+        public void SoulsOfAHeroTheAccountLacksBecomeThatHeroOnceAndTooFewAreRefused()
+        {
+            NewPlayer();
+            // Three to five souls of one of them: one conversion leaves too few for another.
+            Draw(() => Heroes().Count == 2 && Heroes().Values.Any(h => Souls(h.gid) >= 3 && Souls(h.gid) <= 5));
+            PBViewHero gone = Heroes().Values.First(h => Souls(h.gid) >= 3 && Souls(h.gid) <= 5);
+            int souls = Souls(gone.gid);
+            Promote(Heroes().Values.First(h => h != gone), gone);
+
+            Select(-20, 4);
+            Press(Menu + "ButtonFeature4");
+            Program.RunUntil(() => SoulItem(gone.gid) != null);
+            // Tapped twice before the answer: the souls make the hero once; the second time too few
+            // are left and the stand-in refuses with the client's message.
+            GameObject item = SoulItem(gone.gid);
+            item.SendMessage("OnClick");
+            item.SendMessage("OnClick");
+            Program.RunUntil(() => Heroes().Values.Any(h => h.gid == gone.gid) && GameObject.Find("CommonDialogUI/Message") != null);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("error_77"), Label("CommonDialogUI/Message").text);
+            Assert.Equal(souls - 3, Souls(gone.gid));
+            Assert.Single(Heroes().Values, h => h.gid == gone.gid);
+            Press("CommonDialogUI/Ok");
+            // The result screen shows the hero.
+            Program.RunUntil(() => GameObject.Find("BistroLotteryUI/Reward/Name") != null && Label("BistroLotteryUI/Reward/Name").text == App.Instance.TextMgr.GetMutiText("hero_name_" + gone.gid));
+            Press("BistroLotteryUI/Close");
+        }
+
+        [Fact]
+        public void TheAltarResetsALevelledHeroAndTakesHeroesAndSoulsForItsPoints()
+        {
+            NewPlayer();
+            Draw(() => Heroes().Count == 2 && Warriors().GetSoulDic().Values.Any(s => s.count >= 2));
+            PBViewHero levelled = Heroes().Values.First();
+            Feed(levelled, 2);
+
+            Select(-20, 4);
+            Press(Menu + "ButtonFeature");
+            Program.RunUntil(() => GameObject.Find(Altar + "Sacrifice") != null);
+            // Nothing chosen: the client's message.
+            Press(Altar + "Sacrifice");
+            Program.RunUntil(() => GameObject.Find("ToastUI(Clone)") != null && Label("ToastUI(Clone)/Camera/Message").text == App.Instance.TextMgr.GetMutiText("text_750"));
+
+            // The levelled hero back to level 0.
+            Press(Altar + "GOHeroReset");
+            Program.RunUntil(() => GameObject.Find("HeroChooseUI/Panel/Grid/ChooseHeroItem(Clone)") != null);
+            Press("HeroChooseUI/Panel/Grid/ChooseHeroItem(Clone)");
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("hero_name_" + levelled.gid), Label(Altar + "GOHeroReset/Name").text);
+            Press(Altar + "Reset");
+            Program.RunUntil(() => Heroes()[levelled.id].level == 0);
+            Assert.Equal(0, Heroes()[levelled.id].xp);
+            // No hero left to reset: the client's message.
+            Press(Altar + "GOHeroReset");
+            Program.RunUntil(() => GameObject.Find("ToastUI(Clone)") != null && Label("ToastUI(Clone)/Camera/Message").text == App.Instance.TextMgr.GetMutiText("text_749"));
+
+            // Picked in the chooser: a hero and two souls of one kind, one point each.
+            Press(Altar + "Slots/GOHero0");
+            Program.RunUntil(() => GameObject.Find("HeroAltarChooseUI/Souls/Grid/SoulItem(Clone)") != null);
+            int heroes = Heroes().Count;
+            int souls = Warriors().GetSoulDic().Values.Sum(s => s.count);
+            Press("HeroAltarChooseUI/Heroes/Grid/HeroItem(Clone)");
+            GameObject soul = GameObject.Find("HeroAltarChooseUI/Souls/Grid").transform.Cast<Transform>().Select(t => t.gameObject)
+                .First(g => g.activeSelf && int.Parse(g.transform.Find("SoulNumber").GetComponent<UILabel>().text) >= 2);
+            Click(soul);
+            Click(soul);
+            Assert.Equal("2/6", Label("HeroAltarChooseUI/ChooseNumber").text);
+            Press("HeroAltarChooseUI/Ok");
+            Assert.Equal("2", Label(Altar + "Slots/GOHero1/Num").text);
+            Press(Altar + "Sacrifice");
+            Program.RunUntil(() => User().altar.sacrificePoint == 3 && Heroes().Count == heroes - 1);
+            Assert.Equal(souls - 2, Warriors().GetSoulDic().Values.Sum(s => s.count));
+        }
+
+        [Fact]
+        public void TheArenasTopListShowsAnotherPlayersBattleLine()
+        {
+            NewPlayer();
+            PBViewHero hero = HeroIntoTheLine();
+            string other = Label("MainUI/Camera/Panel/ResBar/Name").text;
+
+            NewPlayer();
+            Press("MainUI/Camera/Panel/BottomRight/ButtonBattle");
+            Program.RunUntil(() => GameObject.Find("BattleListUI/TabTop") != null);
+            Press("BattleListUI/TabTop");
+            Program.RunUntil(() => TopItem(other) != null);
+            Click(TopItem(other));
+            Program.RunUntil(() => App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroToBattle) && GameObject.Find("HeroToBattleUI/HeroModel/Name") != null);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("hero_name_" + hero.gid), Label("HeroToBattleUI/HeroModel/Name").text);
+        }
+
+        /// <summary>
+        /// A tavern from the building list, then its gold draws (the free ones, then paid) until the
+        /// account holds what the test needs.
+        /// </summary>
+        private static void Draw(Func<bool> enough)
+        {
+            PBViewBuilding tavern = ArmyTests.Build(Tavern);
+            Select((float)tavern.centerX, (float)tavern.centerY);
+            Press(Menu + "ButtonFeature");
+            Program.RunUntil(() => GameObject.Find("BistroUI/Small") != null);
+            Press("BistroUI/Small");
+            for (int i = 0; i < 40 && !enough(); i++)
+            {
+                Program.RunUntil(() => !Http_HeroManagemnet_Sender.RecruitReqeustFlag && GameObject.Find("BistroLotteryUI/Continue") != null);
+                Press("BistroLotteryUI/Continue");
+            }
+            Program.RunUntil(() => !Http_HeroManagemnet_Sender.RecruitReqeustFlag && enough());
+            Wait(1);
+            Press("BistroLotteryUI/Close");
+        }
+
+        /// <summary>
+        /// Exp items bought in the shop's sender and used on the hero, as the hero list uses them.
+        /// </summary>
+        private static void Feed(PBViewHero hero, int count)
+        {
+            int level = hero.level;
+            HttpItemSender.SendBuyItemRequset(ExpItem, 0, count);
+            Program.RunUntil(() => User().items.Any(i => i.gid == ExpItem && i.count == count));
+            HttpItemSender.SendPBItemUseMessage(User().items.First(i => i.gid == ExpItem).id, count, hero.id);
+            Program.RunUntil(() => Heroes()[hero.id].level > level);
+        }
+
+        private static void Promote(PBViewHero keeper, PBViewHero given)
+        {
+            Http_HeroManagemnet_Sender.SendHeroPromoteRequest(keeper.id, given.id);
+            Program.RunUntil(() => !Heroes().ContainsKey(given.id));
+        }
+
+        private static DataSysWarrior Warriors() => App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
+
+        private static System.Collections.Generic.Dictionary<long, PBViewHero> Heroes() => Warriors().GetHeroDic();
+
+        private static int Souls(int heroGid)
+        {
+            int soul = App.Instance.configMgr.GetHeroConf(heroGid).hero.sfId;
+            return Warriors().GetSoulDic().TryGetValue(soul, out PBViewSoulFragment held) ? held.count : 0;
+        }
+
+        private static GameObject SoulItem(int heroGid)
+        {
+            int soul = App.Instance.configMgr.GetHeroConf(heroGid).hero.sfId;
+            return GameObject.Find("HeroSoulList/Scroll/Grid")?.transform.Cast<Transform>()
+                .Select(t => t.gameObject).FirstOrDefault(g => g.activeSelf && g.GetComponent<HeroImprintItem>().ID == soul);
+        }
+
+        private static GameObject TopItem(string name)
+        {
+            return GameObject.Find("BattleListUI/Panel/Contents/TopBoard/Grid")?.transform.Cast<Transform>()
+                .Select(t => t.gameObject).FirstOrDefault(g => g.activeSelf && g.transform.Find("Name").GetComponent<UILabel>().text == name);
+        }
+
+        private static void Click(GameObject item)
+        {
+            item.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            Frames(2);
+        }
+    }
+}
