@@ -1,12 +1,15 @@
 // Stand-in for the game server (not the real one): equipment, gems and artifacts (bought in the shop,
-// worn and taken off by heroes, enhanced), checked against the account and the config as the
-// client's own screens check them.
+// worn and taken off by heroes, enhanced, gems combined and set), artifact fragments looted from other
+// players and combined, checked against the account and the config as the client's own screens check
+// them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
+using VALRORIO;
+using VALRORIO.Data;
 
 namespace GameServerStandIn
 {
@@ -21,18 +24,27 @@ namespace GameServerStandIn
         public const int ErrorGemAtMaxLevel = 146;
         public const int ErrorNoSuchSocket = 147;
         public const int ErrorSameGemSet = 148;
+        public const int ErrorNoSuchArtifact = 149;
+        public const int ErrorArtifactAtMaxLevel = 150;
+        public const int ErrorMaterialWorn = 151;
+        public const int ErrorNoSuchFragment = 152;
+        public const int ErrorNotEnoughFragments = 153;
 
         partial void AddEquipmentHandlers()
         {
-            // The shop's rows of equipment (DataSysShop.GetItemPriceByGid prices them by their own
-            // config); the other rows are the bag items' purchase.
+            // The shop's rows of equipment, gems and artifacts (DataSysShop.GetItemPriceByGid prices
+            // them by their own config); the other rows are the bag items' purchase (Items.cs).
             Func<Account, object, object, PBCommonResponse, bool> buyItem = accountHandlers["itemBuy"];
-            accountHandlers["itemBuy"] = (account, req, resp, common) => IsEquipGid(((PBItemBuyMessage.PBRequest)req).gid) || IsGemGid(((PBItemBuyMessage.PBRequest)req).gid) ? BuyEquip(account, (PBItemBuyMessage.PBRequest)req, common) : buyItem(account, req, resp, common);
+            accountHandlers["itemBuy"] = (account, req, resp, common) => IsEquipGid(((PBItemBuyMessage.PBRequest)req).gid) || IsGemGid(((PBItemBuyMessage.PBRequest)req).gid) || IsArtifactGid(((PBItemBuyMessage.PBRequest)req).gid) ? BuyEquip(account, (PBItemBuyMessage.PBRequest)req, common) : buyItem(account, req, resp, common);
             accountHandlers["equipHero"] = (account, req, resp, common) => EquipHero(account, (PBEquipHeroMessage.PBRequest)req, common);
             accountHandlers["unEquipHero"] = (account, req, resp, common) => UnEquipHero(account, (PBUnEquipHeroMessage.PBRequest)req, common);
             accountHandlers["equipEnhance"] = (account, req, resp, common) => EnhanceEquip(account, (PBEquipEnhanceMessage.PBRequest)req, common);
             accountHandlers["gemSynthesis"] = (account, req, resp, common) => CombineGems(account, (PBGemSynthesisMessage.PBRequest)req, common);
             accountHandlers["gemInlay"] = (account, req, resp, common) => InlayGem(account, (PBGemInlayMessage.PBRequest)req, common);
+            accountHandlers["artifactEnhance"] = (account, req, resp, common) => EnhanceArtifact(account, (PBArtifactEnhanceMessage.PBRequest)req, common);
+            accountHandlers["arenaGrabFindOpps"] = (account, req, resp, common) => LootOpponents(account, ((PBArenaGrabFindOppsMessage.PBRequest)req).fragment, (PBArenaGrabFindOppsMessage.PBResponse)resp, common);
+            accountHandlers["arenaGrabFight"] = (account, req, resp, common) => LootFight(account, (PBArenaGrabFightMessage.PBRequest)req, (PBArenaGrabFightMessage.PBResponse)resp, common);
+            accountHandlers["synthesisArtifact"] = (account, req, resp, common) => CombineArtifact(account, ((PBSynthesisArtifactMessage.PBRequest)req).gid, common);
             accountHandlers["gemUnInlay"] = (account, req, resp, common) => UnInlayGem(account, (PBGemUnInlayMessage.PBRequest)req, common);
         }
 
@@ -40,17 +52,20 @@ namespace GameServerStandIn
 
         private static bool IsGemGid(int gid) => gid / 1000000 == 55;
 
-        // count of a store row's equipment or gems for mojo: the config's buyPrice (a gem's of the
-        // row's level) plus the row's addPrice for each buy of the day
-        // (DataSysShop.GetItemPriceByGid, CalMultiShopItemMojo); each piece of equipment a new one at
-        // level 0, the gems added to the stack of their level.
+        private static bool IsArtifactGid(int gid) => gid / 1000000 == 31;
+
+        // count of a store row's equipment, gems or artifacts for mojo: the config's buyPrice (a
+        // gem's of the row's level) plus the row's addPrice for each buy of the day
+        // (DataSysShop.GetItemPriceByGid, CalMultiShopItemMojo); each piece of equipment or artifact
+        // a new one at level 0, the gems added to the stack of their level.
         private bool BuyEquip(Account account, PBItemBuyMessage.PBRequest request, PBCommonResponse common)
         {
             PBStoreConf row = conf.storeItems.Find(s => s.itemGid == request.gid && s.goodsLevel == request.level);
             PBEquipConf equip = row == null ? null : conf.equipConf.Find(e => e.gid == row.itemGid);
             PBGemConf gem = row == null ? null : conf.gemConf.Find(g => g.gid == row.itemGid && row.goodsLevel < g.levels.Count);
-            if ((equip == null && gem == null) || request.count < 1) return Fail(common, ErrorNoSuchGoods);
-            int price = equip != null ? equip.buyPrice : gem.levels[row.goodsLevel].buyPrice;
+            PBArtifactConf artifact = row == null ? null : conf.artifacts.Find(a => a.gid == row.itemGid);
+            if ((equip == null && gem == null && artifact == null) || request.count < 1) return Fail(common, ErrorNoSuchGoods);
+            int price = equip != null ? equip.buyPrice : gem != null ? gem.levels[row.goodsLevel].buyPrice : artifact.buyPrice;
             PBViewUserBuyRecord record = BuyRecord(account, row.itemGid);
             int most = row.dailyQuantity == 0 ? conf.globalConf.shopMaxBuyCount : row.dailyQuantity - record.dailyCount;
             if (request.count > most) return Fail(common, ErrorSoldOut);
@@ -69,6 +84,7 @@ namespace GameServerStandIn
                 account.city.hasEquips = true;
             }
             if (gem != null) AddGems(account, gem.gid, row.goodsLevel, n, common);
+            for (int i = 0; artifact != null && i < n; i++) AddArtifact(account, artifact.gid, common);
             Counters(account, common);
             common.city.buyRecord.AddRange(account.city.buyRecord);
             return true;
@@ -90,6 +106,9 @@ namespace GameServerStandIn
         // 2 armor, 3 helmet, 4 and 5 the two ornaments) and the config type that fits it
         // (DataSysItem.ReBuildBagList's lists).
         private static readonly int[] SlotTypes = { 0, 1, 2, 3, 4, 4 };
+
+        // The artifact's position (ArtifactListItem.ArtifactEquipPosition).
+        private const int ArtifactPosition = 6;
 
         private static long SlotOf(PBViewHero hero, int position)
         {
@@ -122,6 +141,7 @@ namespace GameServerStandIn
         {
             PBViewHero hero = account.city.heroes.Find(h => h.id == request.heroId);
             if (hero == null) return Fail(common, ErrorNoSuchHero);
+            if (request.position == ArtifactPosition) return WearArtifact(account, hero, request.itemId, common);
             PBViewEquip equip = account.city.equips.Find(e => e.id == request.itemId);
             PBEquipConf row = equip == null ? null : conf.equipConf.Find(e => e.gid == equip.gid);
             if (row == null) return Fail(common, ErrorNoSuchEquip);
@@ -154,6 +174,17 @@ namespace GameServerStandIn
         {
             PBViewHero hero = account.city.heroes.Find(h => h.id == request.heroId);
             if (hero == null) return Fail(common, ErrorNoSuchHero);
+            if (request.position == ArtifactPosition)
+            {
+                PBViewHeroArtifact artifact = account.city.artifacts.Find(a => a.id == hero.artifactId && a.id != 0);
+                if (artifact == null) return Fail(common, ErrorSlotEmpty);
+                hero.artifactId = 0;
+                artifact.heroId = 0;
+                common.update = new PBViewUpdate();
+                common.update.heroes.Add(hero);
+                common.update.artfacts.Add(artifact);
+                return true;
+            }
             PBViewEquip worn = account.city.equips.Find(e => e.id == SlotOf(hero, request.position) && e.id != 0);
             if (worn == null) return Fail(common, ErrorSlotEmpty);
             SetSlot(hero, request.position, 0);
@@ -305,6 +336,183 @@ namespace GameServerStandIn
             account.city.gem.Remove(stack);
             if (common.delete == null) common.delete = new PBViewDelete();
             common.delete.gems.Add(stack);
+        }
+
+        // A new artifact of the account at level 0 (created).
+        private PBViewHeroArtifact AddArtifact(Account account, int gid, PBCommonResponse common)
+        {
+            PBViewHeroArtifact artifact = new PBViewHeroArtifact { id = nextId++, gid = gid, userId = account.city.userInfo.id };
+            account.city.artifacts.Add(artifact);
+            account.city.hasArtifact = true;
+            if (common.create == null) common.create = new PBViewCreate();
+            common.create.artfacts.Add(artifact);
+            return artifact;
+        }
+
+        // An artifact of the account to the hero; the one the hero wore comes off, and a hero who
+        // wore this one loses it.
+        private bool WearArtifact(Account account, PBViewHero hero, long id, PBCommonResponse common)
+        {
+            PBViewHeroArtifact artifact = account.city.artifacts.Find(a => a.id == id);
+            if (artifact == null) return Fail(common, ErrorNoSuchEquip);
+            common.update = new PBViewUpdate();
+            PBViewHero wearer = account.city.heroes.Find(h => h.id == artifact.heroId && h != hero);
+            if (wearer != null)
+            {
+                wearer.artifactId = 0;
+                common.update.heroes.Add(wearer);
+            }
+            PBViewHeroArtifact worn = account.city.artifacts.Find(a => a.id == hero.artifactId && a != artifact);
+            if (worn != null)
+            {
+                worn.heroId = 0;
+                common.update.artfacts.Add(worn);
+            }
+            hero.artifactId = artifact.id;
+            artifact.heroId = hero.id;
+            common.update.heroes.Add(hero);
+            common.update.artfacts.Add(artifact);
+            return true;
+        }
+
+        // An artifact absorbs unworn artifacts (all the exp they hold) and unworn equipment (its
+        // config's absorbFactor), which are gone; the equipment pays back its enhance row's
+        // returnGold times its enhanceFactor and its gems go back to the bag
+        // (ArtifactEnhanceFrameWrapper.RefreshSelected). The exp raises the level through the
+        // levels' levelUpXp, up to the last level (ConfigureMgr.GetArtifactLevelConfByTotalXP).
+        private bool EnhanceArtifact(Account account, PBArtifactEnhanceMessage.PBRequest request, PBCommonResponse common)
+        {
+            PBViewHeroArtifact target = account.city.artifacts.Find(a => a.id == request.enhanceId);
+            PBArtifactConf row = target == null ? null : conf.artifacts.Find(a => a.gid == target.gid);
+            if (row == null) return Fail(common, ErrorNoSuchArtifact);
+            if (target.level >= row.levelConfMap.Count - 1) return Fail(common, ErrorArtifactAtMaxLevel);
+            List<PBViewHeroArtifact> artifacts = request.artifacts.Distinct().Select(id => account.city.artifacts.Find(a => a.id == id && a != target)).ToList();
+            List<PBViewEquip> equips = request.equips.Distinct().Select(id => account.city.equips.Find(e => e.id == id)).ToList();
+            if (artifacts.Contains(null) || equips.Contains(null) || artifacts.Count + equips.Count == 0) return Fail(common, ErrorNoSuchEquip);
+            if (artifacts.Any(a => a.heroId != 0) || equips.Any(e => e.heroId != 0)) return Fail(common, ErrorMaterialWorn);
+            int exp = ArtifactExp(target);
+            common.update = new PBViewUpdate();
+            common.delete = new PBViewDelete();
+            foreach (PBViewHeroArtifact artifact in artifacts)
+            {
+                exp += ArtifactExp(artifact);
+                account.city.artifacts.Remove(artifact);
+                common.delete.artfacts.Add(artifact);
+            }
+            foreach (PBViewEquip equip in equips)
+            {
+                PBEquipConf equipRow = conf.equipConf.Find(e => e.gid == equip.gid);
+                PBEquipEnhanceConf enhance = equipRow == null ? null : conf.equipEnhanceConfs.Find(e => e.equipType == equipRow.type && e.equipQuality == equipRow.quality && e.equipLevel == equip.level);
+                exp += equipRow == null ? 0 : equipRow.absorbFactor;
+                if (enhance != null) account.city.gold += (int)(enhance.returnGold * equipRow.enhanceFactor);
+                for (int slot = 0; slot < 4; slot++)
+                {
+                    int[] socket = Socket(equip, slot);
+                    if (socket[0] > 0) AddGems(account, socket[0], socket[1], 1, common);
+                }
+                account.city.equips.Remove(equip);
+                common.delete.equips.Add(equip);
+            }
+            int level = 0;
+            while (level < row.levelConfMap.Count - 1 && row.levelConfMap[level].levelUpXp <= exp) level++;
+            target.level = level;
+            target.xp = exp - (level == 0 ? 0 : row.levelConfMap[level - 1].levelUpXp);
+            common.update.artfacts.Add(target);
+            Counters(account, common);
+            return true;
+        }
+
+        // All the exp an artifact holds: its level's starting exp and its xp (GetAbsorbTotalXP).
+        private int ArtifactExp(PBViewHeroArtifact artifact)
+        {
+            PBArtifactConf row = conf.artifacts.Find(a => a.gid == artifact.gid);
+            return (artifact.level == 0 || row == null ? 0 : row.levelConfMap[artifact.level - 1].levelUpXp) + artifact.xp;
+        }
+
+        // The players a fragment can be looted from: the other named accounts of the arena's list
+        // (Arena.cs), each with its battle line. A won fight takes the fragment (the stand-in's own
+        // rule, so each is shown with the best chance).
+        private bool LootOpponents(Account account, int fragment, PBArenaGrabFindOppsMessage.PBResponse response, PBCommonResponse common)
+        {
+            if (conf.artiFragments.Find(f => f.gid == fragment) == null) return Fail(common, ErrorNoSuchFragment);
+            foreach (Account player in ArenaRanking().Where(a => a != account))
+            {
+                PBViewPVPOpponent opponent = Opponent(player);
+                opponent.grabProb = PBViewPVPOpponent.PBGrabProb.PBGpA;
+                response.opps.Add(opponent);
+            }
+            return true;
+        }
+
+        // A loot fight for the globalConf's grabCostPower: the sent layout against the opponent's
+        // defence layout (Arena.cs), each before its wall, replayed on the battle engine; a win gives the fragment,
+        // which the opponent loses when it holds one.
+        private bool LootFight(Account account, PBArenaGrabFightMessage.PBRequest request, PBArenaGrabFightMessage.PBResponse response, PBCommonResponse common)
+        {
+            Account opponent;
+            if (conf.artiFragments.Find(f => f.gid == request.fragment) == null) return Fail(common, ErrorNoSuchFragment);
+            if (!accountsById.TryGetValue(request.oppId, out opponent) || opponent == account || !opponent.city.userInfo.isSetName) return Fail(common, ErrorNoOpponent);
+            if (account.city.power < conf.globalConf.grabCostPower) return Fail(common, ErrorNotEnoughPower);
+            ArmyInfo left = LayoutArmy(account, request.layout);
+            if (left == null) return Fail(common, ErrorBadLayout);
+            ArmyInfo right = LayoutArmy(opponent, opponent.defenceLayout) ?? new ArmyInfo();
+            // Each side stands before its city's wall (a fighting army has a base).
+            left.SetWallHp(account.city.wallHp);
+            right.SetWallHp(opponent.city.wallHp);
+            LoadBattleTables();
+            PlaybackData playback = new PlaybackData { configVersionId = conf.version, randomSeed = random.Next(), mode = (int)BattleMode.PVP };
+            playback.leftArmyData.AddRange(PlaybackElem.ToInts(left.GetData()));
+            playback.rightArmyData.AddRange(PlaybackElem.ToInts(right.GetData()));
+            PBBattleSummaryMessage summary = Replay(playback);
+            account.city.power -= conf.globalConf.grabCostPower;
+            if (summary.leftWin)
+            {
+                PBViewArtifactFragment theirs = opponent.city.heroArtFragments.Find(f => f.gid == request.fragment && f.count > 0);
+                if (theirs != null) theirs.count--;
+                AddArtifactFragment(account, request.fragment, common);
+                response.reward.Add(new PBViewReward { type = request.fragment, count = 1 });
+            }
+            response.playback = playback;
+            response.summary = summary;
+            if (common.city == null) common.city = new PBViewUser();
+            common.city.power = account.city.power;
+            return true;
+        }
+
+        // One of each fragment of an artifact's synthesisFragments becomes the artifact
+        // (ArtifactCombiner.CanSynthesis).
+        private bool CombineArtifact(Account account, int gid, PBCommonResponse common)
+        {
+            PBArtifactConf row = conf.artifacts.Find(a => a.gid == gid);
+            if (row == null) return Fail(common, ErrorNoSuchArtifact);
+            List<PBViewArtifactFragment> fragments = row.synthesisFragments.Select(f => account.city.heroArtFragments.Find(h => h.gid == f && h.count > 0)).ToList();
+            if (fragments.Contains(null)) return Fail(common, ErrorNotEnoughFragments);
+            common.update = new PBViewUpdate();
+            foreach (PBViewArtifactFragment fragment in fragments)
+            {
+                fragment.count--;
+                common.update.fragments.Add(fragment);
+            }
+            AddArtifact(account, gid, common);
+            return true;
+        }
+
+        // One more of a fragment: the account's fragment updated, or a new one created.
+        private void AddArtifactFragment(Account account, int gid, PBCommonResponse common)
+        {
+            PBViewArtifactFragment fragment = account.city.heroArtFragments.Find(f => f.gid == gid);
+            if (fragment != null)
+            {
+                fragment.count++;
+                if (common.update == null) common.update = new PBViewUpdate();
+                common.update.fragments.Add(fragment);
+                return;
+            }
+            fragment = new PBViewArtifactFragment { id = nextId++, gid = gid, count = 1 };
+            account.city.heroArtFragments.Add(fragment);
+            account.city.hasArtifactFragment = true;
+            if (common.create == null) common.create = new PBViewCreate();
+            common.create.fragments.Add(fragment);
         }
     }
 }

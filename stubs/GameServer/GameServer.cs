@@ -79,6 +79,8 @@ namespace GameServerStandIn
             AddAccountHandlers();
             AddEquipmentHandlers();
             AddSocialHandlers();
+            AddArenaHandlers();
+            AddMailHandlers();
         }
 
         // The building actions (Buildings.cs), the army's (Army.cs), science and formations (Science.cs).
@@ -105,6 +107,11 @@ namespace GameServerStandIn
         partial void AddEquipmentHandlers();
 
         partial void AddSocialHandlers();
+
+        // The arena (Arena.cs); mails and battle reports (Mail.cs).
+        partial void AddArenaHandlers();
+
+        partial void AddMailHandlers();
 
         public byte[] HandleBatch(byte[] body)
         {

@@ -29,10 +29,12 @@ namespace GameServerStandIn
         public const int ErrorNotInAlliance = 135;
         public const int ErrorNoSuchApplicant = 136;
         public const int ErrorNotChief = 137;
+        public const int ErrorNoSuchTechLevel = 138;
+        public const int ErrorNotEnoughContribution = 139;
 
         // The alliance events' mail types (AllianceMailType), kept in transferType's upper bits as
         // AllinceEventItem reads them.
-        private const int MailJoin = 401, MailQuit = 402, MailKick = 403, MailContribution = 407, MailDeny = 409;
+        private const int MailJoin = 401, MailQuit = 402, MailKick = 403, MailContribution = 407, MailTech = 408, MailDeny = 409;
         private const int GoldType = 98000001, MojoType = 98000002;
 
         // An alliance: its view, its gold, its members (the first is the chief) and applicants by
@@ -44,6 +46,8 @@ namespace GameServerStandIn
             public List<long> memberIds = new List<long>();
             public List<long> applicantIds = new List<long>();
             public List<PBViewMailTransferContent> mails = new List<PBViewMailTransferContent>();
+            // The levels the alliance has researched, by tech.
+            public Dictionary<int, int> techLevels = new Dictionary<int, int>();
         }
 
         private readonly List<Alliance> alliances = new List<Alliance>();
@@ -67,6 +71,8 @@ namespace GameServerStandIn
             public Alliance alliance;
             // Resources given to the alliance now and in all.
             public int contribution, totalContribution;
+            // The alliance tech levels the player has learnt, by tech.
+            public Dictionary<int, int> allianceTechLevels = new Dictionary<int, int>();
         }
 
         partial void AddSocialHandlers()
@@ -91,6 +97,8 @@ namespace GameServerStandIn
             accountHandlers["allianceDenyRequest"] = (account, req, resp, common) => AnswerApplicant(account, ((PBAllianceDenyRequestMessage.PBRequest)req).targetId, false, common);
             accountHandlers["allianceDismissMember"] = (account, req, resp, common) => DismissMember(account, ((PBAllianceDismissMemberMessage.PBRequest)req).targetKey, common);
             accountHandlers["allianceContributeResource"] = (account, req, resp, common) => Contribute(account, (PBAllianceContributeResourceMessage.PBRequest)req, common);
+            accountHandlers["allianceUpgradeTech"] = (account, req, resp, common) => ResearchAllianceTech(account, ((PBAllianceUpgradeTechMessage.PBRequest)req).tech, ((PBAllianceUpgradeTechMessage.PBRequest)req).techLevel, common);
+            accountHandlers["allianceMemberAchieveTech"] = (account, req, resp, common) => LearnAllianceTech(account, ((PBAllianceMemberAchieveTechMessage.PBRequest)req).techGid, ((PBAllianceMemberAchieveTechMessage.PBRequest)req).techLevel, common);
             accountHandlers["allianceGetMails"] = (account, req, resp, common) => AllianceMails(account, (PBAllianceGetMailsMessage.PBResponse)resp);
             accountHandlers["changeSign"] = (account, req, resp, common) => ChangeSign(account, ((PBChangeSignMessage.PBRequest)req).sign, common);
             accountHandlers["changeIcon"] = (account, req, resp, common) => ChangeIcon(account, ((PBChangeIconMessage.PBRequest)req).gid, common);
@@ -164,7 +172,7 @@ namespace GameServerStandIn
             Account other = OtherAccount(account, friendId, common);
             if (other == null) return false;
             if (account.friendIds.Contains(friendId)) return Fail(common, ErrorAlreadyFriend);
-            if (account.friendIds.Count >= FriendCapacity + account.city.addFriend) return Fail(common, ErrorFriendListFull);
+            if (account.friendIds.Count >= FriendCapacity) return Fail(common, ErrorFriendListFull);
             if (!other.inviterIds.Contains(account.view.id)) other.inviterIds.Add(account.view.id);
             Relist(account, other);
             common.city = new PBViewUser();
@@ -178,7 +186,7 @@ namespace GameServerStandIn
             Account inviter = accountsById[inviterId];
             if (agree)
             {
-                if (account.friendIds.Count >= FriendCapacity + account.city.addFriend || inviter.friendIds.Count >= FriendCapacity + inviter.city.addFriend) return Fail(common, ErrorFriendListFull);
+                if (account.friendIds.Count >= FriendCapacity || inviter.friendIds.Count >= FriendCapacity) return Fail(common, ErrorFriendListFull);
                 account.friendIds.Add(inviterId);
                 inviter.friendIds.Add(account.view.id);
                 inviter.inviterIds.Remove(account.view.id);
@@ -221,15 +229,16 @@ namespace GameServerStandIn
             return true;
         }
 
-        // A visit answers the visited player's city, its buildings' timers brought to now (the
-        // client shows it in place of its own; visiting its own id brings it back).
+        // A visit answers (a copy of) the visited player's city, its buildings' timers brought to
+        // now (the client shows it in place of its own; visiting its own id brings it back); the
+        // copy carries the visitor's own friend lists.
         private bool VisitUser(long userId, PBCommonResponse common)
         {
             Account other;
             if (!accountsById.TryGetValue(userId, out other)) return Fail(common, ErrorNoSuchUser);
             other.city.buildings.ForEach(b => Refresh(other, b));
             if (other.city.helpUserInfo == null) other.city.helpUserInfo = new PBViewHelpUserInfo();
-            common.city = other.city;
+            common.city = (PBViewUser)serializer.DeepClone(other.city);
             return true;
         }
 
@@ -288,7 +297,14 @@ namespace GameServerStandIn
         {
             Alliance alliance = account.alliance;
             if (alliance == null) return null;
-            PBViewAlliance view = new PBViewAlliance { allianceSimple = alliance.simple, gold = alliance.gold, hasMembers = true };
+            PBViewAlliance view = new PBViewAlliance { allianceSimple = alliance.simple, gold = alliance.gold, hasMembers = true, tech = new PBViewUserTech() };
+            // Every tech of the config, at level 0 until researched or learnt (the science screen
+            // asks for the level after the one listed).
+            foreach (PBAllianceTechConf tech in conf.allianceTechConfs)
+            {
+                view.tech.techLevel.Add(new PBViewUserTech.PBViewTechLevel { type = tech.gid, level = Level(account.allianceTechLevels, tech.gid) });
+                view.tech.allianceTechLevel.Add(new PBViewUserTech.PBViewTechLevel { type = tech.gid, level = Level(alliance.techLevels, tech.gid) });
+            }
             foreach (long id in alliance.memberIds)
             {
                 Account member = accountsById[id];
@@ -301,14 +317,19 @@ namespace GameServerStandIn
         }
 
         // An event of the alliance: its type and the player it names (data key 2), plus the ints
-        // the event's text reads (keys 4 on).
+        // the event's text reads (keys 4 on, or from the key given).
         private void AllianceMail(Alliance alliance, int type, Account player, params int[] values)
+        {
+            AllianceMail(alliance, type, player, 4, values);
+        }
+
+        private void AllianceMail(Alliance alliance, int type, Account player, int firstKey, int[] values)
         {
             PBViewMailTransferContent mail = new PBViewMailTransferContent { id = nextAllianceMailId++, transferType = type << 4, sendtime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
             mail.data.Add(new PBViewMailTransferContent.Pair { key = 2, valueString = player.city.userInfo.name });
             for (int i = 0; i < values.Length; i++)
             {
-                mail.data.Add(new PBViewMailTransferContent.Pair { key = 4 + i, valueInt = values[i] });
+                mail.data.Add(new PBViewMailTransferContent.Pair { key = firstKey + i, valueInt = values[i] });
             }
             alliance.mails.Add(mail);
         }
@@ -440,6 +461,48 @@ namespace GameServerStandIn
         private bool AllianceMails(Account account, PBAllianceGetMailsMessage.PBResponse response)
         {
             if (account.alliance != null) response.mail.AddRange(account.alliance.mails);
+            return true;
+        }
+
+        private static int Level(Dictionary<int, int> levels, int tech)
+        {
+            int level;
+            return levels.TryGetValue(tech, out level) ? level : 0;
+        }
+
+        // The alliance researches the next level of a tech (a level row of its config) for that
+        // row's allianceResearchCosts, paid from the alliance's gold.
+        private bool ResearchAllianceTech(Account account, int techGid, int techLevel, PBCommonResponse common)
+        {
+            Alliance alliance = account.alliance;
+            if (alliance == null) return Fail(common, ErrorNotInAlliance);
+            PBAllianceTechConf tech = conf.allianceTechConfs.Find(t => t.gid == techGid);
+            int level = Level(alliance.techLevels, techGid);
+            if (tech == null || techLevel != level + 1 || level >= tech.levelConf.Count) return Fail(common, ErrorNoSuchTechLevel);
+            int cost = tech.levelConf[level].allianceResearchCosts.Count > 0 ? tech.levelConf[level].allianceResearchCosts[0].count : 0;
+            if (alliance.gold < cost) return Fail(common, ErrorNotEnoughGold);
+            alliance.gold -= cost;
+            alliance.techLevels[techGid] = techLevel;
+            AllianceMail(alliance, MailTech, account, 7, new[] { techGid, techLevel });
+            AllianceAnswer(account, common);
+            return true;
+        }
+
+        // A member learns the next level of a tech, up to the level the alliance has researched,
+        // for that row's userResearchCosts, paid from the member's contribution.
+        private bool LearnAllianceTech(Account account, int techGid, int techLevel, PBCommonResponse common)
+        {
+            Alliance alliance = account.alliance;
+            if (alliance == null) return Fail(common, ErrorNotInAlliance);
+            PBAllianceTechConf tech = conf.allianceTechConfs.Find(t => t.gid == techGid);
+            int level = Level(account.allianceTechLevels, techGid);
+            if (tech == null || techLevel != level + 1 || techLevel > Level(alliance.techLevels, techGid)) return Fail(common, ErrorNoSuchTechLevel);
+            int cost = tech.levelConf[level].userResearchCosts.Count > 0 ? tech.levelConf[level].userResearchCosts[0].count : 0;
+            if (account.contribution < cost) return Fail(common, ErrorNotEnoughContribution);
+            account.contribution -= cost;
+            account.city.userInfo.allianceContribution = account.contribution;
+            account.allianceTechLevels[techGid] = techLevel;
+            AllianceAnswer(account, common);
             return true;
         }
     }

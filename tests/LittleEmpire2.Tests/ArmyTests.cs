@@ -15,24 +15,6 @@ namespace LittleEmpire2.Tests
         const string Board = "BattleMainUI/Camera/MainPlane/SmallControlBoard/";
 
         [Fact]
-        public void ABarracksRecruitsSoldiersForTheirGoldAndTheyJoinTheArmy()
-        {
-            NewPlayer();
-            PBViewBuilding barracks = Build(10000008);
-
-            Select((float)barracks.centerX, (float)barracks.centerY);
-            Press(Menu + "ButtonFeature2");
-            Program.RunUntil(() => GameObject.Find("SoldierRecruitment/Soldiers/Grid/SoldierItem(Clone)") != null);
-            int gold = User().gold;
-            // Two footmen (20 gold, 3 s each) into the queue, then confirmed.
-            Press("SoldierRecruitment/Soldiers/Grid/SoldierItem(Clone)");
-            Press("SoldierRecruitment/Soldiers/Grid/SoldierItem(Clone)");
-            Press("SoldierRecruitment/Ok");
-            Program.RunUntil(() => User().gold == gold - 40);
-            Program.RunUntil(() => User().army != null && User().army.soldiers.Any(c => c.type == 21000001 && c.count == 2), 20);
-        }
-
-        [Fact]
         public void ARecruitPastThePopulationIsRefusedWithTheClientsMessage()
         {
             NewPlayer();

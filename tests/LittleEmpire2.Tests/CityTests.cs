@@ -80,6 +80,8 @@ namespace LittleEmpire2.Tests
         public void ANetworkErrorShowsTheRetryDialogAndRetryGoesOnOnceTheServerAnswers()
         {
             Program.ToCity();
+            // The requests the login starts (the new mail) are answered first.
+            BuildingTests.Wait(3);
             DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             int gold = user.user.gold;
             string domain = App.Instance.HttpMgr.Domain;

@@ -124,7 +124,10 @@ namespace LittleEmpire2.Base.InfiniteList
             }
             else
             {
+                // Rows take their entry as InitiateByData, the artifact lists' rows
+                // (Artifact2x1Item, ArtifactEnhance3x1Item) as PushData.
                 row.SendMessage("InitiateByData", dataList[dataIndex], SendMessageOptions.DontRequireReceiver);
+                row.SendMessage("PushData", dataList[dataIndex], SendMessageOptions.DontRequireReceiver);
             }
         }
 

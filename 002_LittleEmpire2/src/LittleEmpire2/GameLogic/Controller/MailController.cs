@@ -53,6 +53,14 @@ namespace LittleEmpire2.GameLogic.Controller
             }
         }
 
+        public List<MailItem> PlayerMailList
+        {
+            get
+            {
+                return mailCollectionData.PlayerMailList;
+            }
+        }
+
         public List<MailItem> UnreadMailList
         { 
             get

@@ -151,8 +151,10 @@ namespace LittleEmpire2.GameLogic.GameState
             switchingParam.switchToStateParam   = new Battle3DStateParam(index);
             switchingParam.switchingStyle       = SwitchingStateParam.SwitchingStyle.Normal;
             App.Instance.GameStateMgr.SwitchTo((int)GameStateID.SwitchRole, switchingParam);
-            // This runs after the switch request, so a new battle starts as not replaying.
+            // This runs after the switch request, so a new battle starts as not replaying and not
+            // over (the last battle's result left battleIsOver set).
             isReplaying = false;
+            battleIsOver = false;
         }
 
         public static string GetCurrentSceneName()
@@ -1866,9 +1868,10 @@ namespace LittleEmpire2.GameLogic.GameState
             // Each warrior counts as three "CachedOneAsset" events, the same weight
             // CacheCharacterAsset uses. CacheOneAsset finishes loading only when
             // cachePlaybackIndex reaches this total, so the factor must match the number of events
-            // each CharacterCacher raises.
-            playbackCacheAssetCount = armyInfo.Warriors.Count * 3;
-            foreach (var warrior in armyInfo.Warriors)
+            // each CharacterCacher raises. The wall has no model (PutOnInstancePlayBackWarriors
+            // puts it up by its hp), so it is not cached.
+            playbackCacheAssetCount = armyInfo.Warriors.Count(w => !w.IsWall) * 3;
+            foreach (var warrior in armyInfo.Warriors.Where(w => !w.IsWall))
             {
                 PBWarriorConf warriorConf           = App.Instance.configMgr.GetWarriorConf(warrior.libId, warrior.level);
                 CharacterCacher cacher              = new CharacterCacher(warriorConf.model, warriorConf.texture);
@@ -1940,13 +1943,13 @@ namespace LittleEmpire2.GameLogic.GameState
                 playbackCacheAssetCount         = 0;
                 isPlayBacking                   = true;
                 // An empty side adds nothing to the count. If both sides are empty the count stays
-                // 0, and the early exit below takes over.
+                // 0, and the early exit below takes over. Walls have no model and are not cached.
                 if (BattleResultFrame.playBackInfo.rightArmyData.Count > 0)
                 {
                     ArmyInfo rightArmyInfo  = new ArmyInfo();
                     rightArmyInfo.Initiate(PlaybackElem.ToIntsInts(BattleResultFrame.playBackInfo.rightArmyData.ToArray()), BattleResultFrame.playBackInfo.versionId);
-                    playbackCacheAssetCount         += rightArmyInfo.Warriors.Count * 3;
-                    foreach (var warrior in rightArmyInfo.Warriors)
+                    playbackCacheAssetCount         += rightArmyInfo.Warriors.Count(w => !w.IsWall) * 3;
+                    foreach (var warrior in rightArmyInfo.Warriors.Where(w => !w.IsWall))
                     {
                         PBWarriorConf warriorConf   = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
                         CharacterCacher cacher      = new CharacterCacher(warriorConf.model, warriorConf.texture);
@@ -1956,8 +1959,8 @@ namespace LittleEmpire2.GameLogic.GameState
                 {
                     ArmyInfo leftArmyInfo   = new ArmyInfo();
                     leftArmyInfo.Initiate(PlaybackElem.ToIntsInts(BattleResultFrame.playBackInfo.leftArmyData.ToArray()), BattleResultFrame.playBackInfo.versionId);
-                    playbackCacheAssetCount += leftArmyInfo.Warriors.Count * 3;
-                    foreach (var warrior in leftArmyInfo.Warriors)
+                    playbackCacheAssetCount += leftArmyInfo.Warriors.Count(w => !w.IsWall) * 3;
+                    foreach (var warrior in leftArmyInfo.Warriors.Where(w => !w.IsWall))
                     {
                         PBWarriorConf warriorConf = warrior.isHero ? App.Instance.configMgr.GetHeroConf(warrior.libId, warrior.level) : App.Instance.configMgr.GetWarriorConf(warrior.libId, 0);
                         CharacterCacher cacher  = new CharacterCacher(warriorConf.model, warriorConf.texture);
@@ -2065,9 +2068,10 @@ namespace LittleEmpire2.GameLogic.GameState
                     {
                         backBattleGround.SetActive(false);
                         backBattleGroundEnemy.SetActive(false);
-                        PlayPlayBack(BattleResultFrame.playBackInfo, BattleResultFrame.isAttackSuccess);
+                        // The battle screen is asked for (and so built) first: the fight starts on it.
                         App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
                         App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
+                        PlayPlayBack(BattleResultFrame.playBackInfo, BattleResultFrame.isAttackSuccess);
                     }
                     realLoaded                  = true;
                 }

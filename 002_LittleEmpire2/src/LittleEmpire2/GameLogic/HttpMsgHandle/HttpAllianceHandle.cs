@@ -338,6 +338,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBAllianceUpgradeTechMessage message = ret.allianceUpgradeTech;
             if (message.commonResponse.success == true)
             {
+                // The new levels (commonResponse.alliance.tech) are applied before the refresh
+                // reads them.
+                CommonResponseHandle.Handle(message.commonResponse);
                 // The main frame is assumed to exist, because tech upgrades are started from it.
                 AllianceMainFrame alliancemainframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceMain) as AllianceMainFrame;
                 alliancemainframe.CallWapperFunction("RefreshTechInfomaiton", null);
@@ -375,6 +378,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBAllianceMemberAchieveTechMessage message = ret.allianceMemberAchieveTech;
             if (message.commonResponse.success == true)
             {
+                CommonResponseHandle.Handle(message.commonResponse);
                 AllianceMainFrame alliancemainframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceMain) as AllianceMainFrame;
                 alliancemainframe.CallWapperFunction("RefreshTechInfomaiton", null);
             }

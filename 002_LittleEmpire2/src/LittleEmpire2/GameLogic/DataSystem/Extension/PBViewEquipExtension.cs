@@ -28,9 +28,12 @@ namespace LittleEmpire2.GameLogic.DataSystem.Extension
             return App.Instance.configMgr.GetEquipConf(equip.gid).attrList;
         }
 
+        /// <summary>
+        /// A socket holds a gem when its gid is above 0 (-1 is a shut socket, 0 an empty one).
+        /// </summary>
         public static bool HasAnyGem(this PBViewEquip equip)
         {
-            return equip.slot0Gid != 0 || equip.slot1Gid != 0 || equip.slot2Gid != 0 || equip.slot3Gid != 0;
+            return equip.slot0Gid > 0 || equip.slot1Gid > 0 || equip.slot2Gid > 0 || equip.slot3Gid > 0;
         }
     }
 }

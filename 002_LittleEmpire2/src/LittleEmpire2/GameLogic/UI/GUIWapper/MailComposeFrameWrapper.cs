@@ -44,8 +44,13 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
             HttpMailSender.SendMailSendingRequest(originMail.SenderId, TitleLabel.text, ContentLabel.text,
                 (PBBaseMessage msg) =>
                 {
-                    // Runs on any reply from the sender, with no check of the message, and assumes
-                    // a non-null callback.
+                    // Runs on any reply; a refused mail (no receiver, no text) shows the server's
+                    // error and the frame stays open. Assumes a non-null callback.
+                    if (msg != null && !msg.sendMail.commonResponse.success)
+                    {
+                        UICommon.ShowNetErrorCode(msg.sendMail.commonResponse.error);
+                        return;
+                    }
                     onSuccessCB();
                 });
             Logger.Log("Send button pressed with receiver ID: " + originMail.SenderId);

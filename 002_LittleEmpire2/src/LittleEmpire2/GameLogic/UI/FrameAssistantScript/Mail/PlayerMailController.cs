@@ -49,7 +49,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
             }
 
             items = null;
-            foreach (MailItem data in MailController.Instance.MailList)
+            foreach (MailItem data in MailController.Instance.PlayerMailList)
             {
                 GameObject item = Instantiate(ItemObject) as GameObject;
                 item.SetActive(true);

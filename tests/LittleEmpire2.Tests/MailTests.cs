@@ -1,0 +1,177 @@
+using System.Linq;
+using LittleEmpire2.GameLogic.Controller;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.UI;
+using UnityEngine;
+using Xunit;
+using static LittleEmpire2.Tests.BuildingTests;
+
+namespace LittleEmpire2.Tests
+{
+    /// <summary>
+    /// The mail box against the stand-in: the welcome mail and its attachments, letters between two
+    /// accounts and the arena's battle reports, worked as players do.
+    /// </summary>
+    [Collection("Program")]
+    public class MailTests
+    {
+        const string MainButtons = "MainUI/Camera/Panel/BottomRight/";
+
+        static DataSysLocalAccount Accounts
+        {
+            get { return App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount; }
+        }
+
+        [Fact]
+        public void TheMailBoxSyncsTheWelcomeMailWhichIsReadAndRemoved()
+        {
+            NewPlayer();
+            Press(MainButtons + "ButtonMail");
+            Program.RunUntil(() => Item("System") != null);
+            Assert.Equal("Welcome", Item("System").transform.Find("Title").GetComponent<UILabel>().text);
+
+            // Opened it is read; removed it is gone from the box.
+            Click(Item("System"));
+            Program.RunUntil(() => GameObject.Find("MailContentAttachUI/Remove") != null && MailController.Instance.MailList.Single().IsRead);
+            Press("MailContentAttachUI/Remove");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Ok") != null);
+            Press("CommonDialogUI/Ok");
+            Program.RunUntil(() => MailController.Instance.ServerMailList.Count == 0 && Item("System") == null);
+            Press("Mail2UI/Close");
+        }
+
+        [Fact]
+        public void TheWelcomeMailsAttachmentsReachTheAccount()
+        {
+            NewPlayer();
+            int gold = User().gold, mojo = User().mojo;
+            Press(MainButtons + "ButtonMail");
+            Program.RunUntil(() => Item("System") != null);
+            Click(Item("System"));
+            Program.RunUntil(() => GameObject.Find("MailContentAttachUI/GetAttachment") != null);
+            Press("MailContentAttachUI/GetAttachment");
+            Program.RunUntil(() => GameObject.Find("ReceiveRewardPanel/Close") != null);
+            Assert.Equal(gold + 500, User().gold);
+            Assert.Equal(mojo + 20, User().mojo);
+            Press("ReceiveRewardPanel/Close");
+            Press("Mail2UI/Close");
+        }
+
+        [Fact]
+        public void ALetterWithoutTextIsRefusedAndTheOtherPlayerReadsAndAnswersIt()
+        {
+            NewPlayer();
+            string alice = Accounts.GetLastLoginUserAccount().email;
+            long aliceId = User().userInfo.id;
+
+            NewPlayer();
+            string bob = User().userInfo.name;
+            long bobId = User().userInfo.id;
+            Press(MainButtons + "ButtonFriends");
+            Press("FriendsUI/TabAround");
+            Program.RunUntil(() => FriendRow(aliceId) != null);
+            Click(FriendRow(aliceId));
+            Program.RunUntil(() => GameObject.Find("PlayerInteractionUI/Mail") != null);
+            Press("PlayerInteractionUI/Mail");
+            Program.RunUntil(() => GameObject.Find("MailComposeUI/Send") != null);
+            Label("MailComposeUI/Title/Label").text = "Hello";
+            Press("MailComposeUI/Send");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Message") != null);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("error_172"), Label("CommonDialogUI/Message").text);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
+            Label("MailComposeUI/Content/Label").text = "Good fight";
+            Press("MailComposeUI/Send");
+            Program.RunUntil(() => GameObject.Find("MailComposeUI/Send") == null);
+
+            LoginAs(alice);
+            Press(MainButtons + "ButtonMail");
+            Program.RunUntil(() => Item("Players") != null);
+            Click(Item("Players"));
+            Program.RunUntil(() => GameObject.Find("PlayerMailContentUI/Content") != null);
+            Assert.Equal(bob, Label("PlayerMailContentUI/Sender").text);
+            Assert.Equal("Good fight", Label("PlayerMailContentUI/Content").text);
+            Press("PlayerMailContentUI/Favorite");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Ok") != null);
+            Press("CommonDialogUI/Ok");
+            Program.RunUntil(() => MailController.Instance.PlayerMailList.Single().IsFavorite);
+            Press("PlayerMailContentUI/Reply");
+            Program.RunUntil(() => GameObject.Find("MailComposeUI/Send") != null);
+            Assert.Equal(bob, Label("MailComposeUI/To").text);
+            Label("MailComposeUI/Content/Label").text = "Thanks";
+            Press("MailComposeUI/Send");
+            Program.RunUntil(() => GameObject.Find("MailComposeUI/Send") == null);
+
+            // The sender blocked.
+            Click(Item("Players"));
+            Program.RunUntil(() => GameObject.Find("PlayerMailContentUI/Block") != null);
+            Press("PlayerMailContentUI/Block");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Ok") != null);
+            Press("CommonDialogUI/Ok");
+            Program.RunUntil(() => (App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends).BlackList.ContainsKey(bobId));
+        }
+
+        [Fact]
+        public void AnArenaFightLeavesAReportWithBothPlayersThatReplaysTheFight()
+        {
+            string alice = ArenaTests.Defender();
+            string aliceKey = Accounts.GetLastLoginUserAccount().email;
+            NewPlayer();
+            HeroIntoTheLine();
+            ArenaTests.Challenge(alice);
+            Press("BattleResultUI/Quit");
+            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState, 20);
+            Wait(1);
+
+            LoginAs(aliceKey);
+            Press(MainButtons + "ButtonMail");
+            Program.RunUntil(() => Item("Defences") != null);
+            Click(Item("Defences"));
+            Program.RunUntil(() => GameObject.Find("BattleReportUI/Playback") != null);
+            // The defender's report shows the defender on the left.
+            Assert.Equal(alice, Label("BattleReportUI/NameLeft").text);
+            Press("BattleReportUI/Playback");
+            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is Battle3DState && Battle3DState.battleType == Battle3DState.EBattleType.eBattleReport, 20);
+            Program.RunUntil(() => GameObject.Find("BattleMainUI/Camera/PlayBackQuit") != null, 60);
+            Assert.Equal(alice, Label("BattleMainUI/Camera/EnemyHead/Name").text);
+            Press("BattleMainUI/Camera/PlayBackQuit");
+            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState, 20);
+        }
+
+        /// <summary>
+        /// Back at login, the account of that key logs in again and enters its city.
+        /// </summary>
+        static void LoginAs(string key)
+        {
+            Program.ToLogin();
+            Program.Sender("SendGetServerListRequest", key, null);
+            Program.RunUntil(() => Accounts.GetLastLoginUserAccount() != null && Accounts.GetLastLoginUserAccount().email == key && App.Instance.GUIFrameMgr.IsActive(GUIFrameID.QuickLogin));
+            Program.Sender("SendLoginRequestByLocalData");
+            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState && User().userInfo.name != ""
+                && App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType).TrueForAll(b => b.ResReady));
+            Wait(1);
+        }
+
+        /// <summary>
+        /// The first shown row of a tab of the mail box.
+        /// </summary>
+        static GameObject Item(string tab)
+        {
+            return GameObject.Find("Mail2UI/" + tab + "/Scroll/Grid")?.transform.Cast<Transform>()
+                .Select(t => t.gameObject).FirstOrDefault(g => g.activeSelf);
+        }
+
+        static GameObject FriendRow(long userId)
+        {
+            return GameObject.Find("FriendsUI/Scroll/Grid")?.transform.Cast<Transform>()
+                .Select(t => t.gameObject).FirstOrDefault(g => g.activeSelf && g.transform.Find("Id").GetComponent<UILabel>().text == userId.ToString());
+        }
+
+        static void Click(GameObject item)
+        {
+            item.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            Frames(2);
+        }
+    }
+}
