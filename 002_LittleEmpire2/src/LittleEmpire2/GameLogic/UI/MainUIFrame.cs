@@ -276,9 +276,10 @@ namespace LittleEmpire2.GameLogic.UI
 				return;				
 			}
 			
-			// Resets shared state on the hero frame before it opens, so a previous auto-add or
-			// targeted battle does not carry over. Needs the hero frame to have been constructed
-			// already.
+			// Resets shared state on the hero frame before it opens, so a previous auto-add,
+			// targeted battle or view of another player's heroes does not carry over. Needs the hero
+			// frame to have been constructed already.
+			HeroToBattleFrame.strThis.isTrial = false;
 			HeroToBattleFrame.strThis.autoAddheroState = false;
 			HeroToBattleFrame.heroActionInfo = null;
 
