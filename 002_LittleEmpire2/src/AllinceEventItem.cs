@@ -63,11 +63,11 @@ public class AllinceEventItem : MonoBehaviour
         }
         else if (type == 407)
         {
-            eventMsg = string.Format("{0} let {1} become our cheif", newMail[2].valueString, newMail[4].valueInt.ToString(), newMail[5].valueInt.ToString(), newMail[6].valueInt.ToString());
+            eventMsg = string.Format("{0} contribute {1} {2}, contribution + {3}", newMail[2].valueString, newMail[4].valueInt.ToString(), newMail[5].valueInt.ToString(), newMail[6].valueInt.ToString());
         }
         else if (type == 408)
         {
-            eventMsg = string.Format("{0} let {1} become our cheif", newMail[7].valueInt.ToString(), newMail[8].valueInt.ToString());
+            eventMsg = string.Format("alliance tech {0} level up to {1}", newMail[7].valueInt.ToString(), newMail[8].valueInt.ToString());
         }
         else if (type == 409)
         {

@@ -1,6 +1,8 @@
 // Stand-in for the game server (not the real one): the account's own actions: binding an email and
 // a password to the account (register), changing the password, and taking a finished task's or
-// daily task's reward (experience raises the player level by the level table).
+// daily task's reward (experience raises the player level by the level table, and a new level readies
+// the guide that opens there); and the notifications the account is told (another player's help).
+using System.Collections.Generic;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
@@ -13,6 +15,12 @@ namespace GameServerStandIn
         public const int ErrorFieldEmpty = 111;
         public const int ErrorEmailTaken = 112;
         public const int ErrorTaskNotFinished = 113;
+
+        partial class Account
+        {
+            // The helps with the account's buildings (building key and helper) it was told of.
+            public List<string> toldHelps = new List<string>();
+        }
 
         partial void AddAccountHandlers()
         {
@@ -56,6 +64,7 @@ namespace GameServerStandIn
             PBViewUserTask task = account.city.tasks.Find(t => t.taskGid == taskGid);
             PBTaskConf row = conf.tasks.Find(t => t.gid == taskGid);
             if (task == null || row == null || task.status != 1) return Fail(common, ErrorTaskNotFinished);
+            PBViewUserGuide guide = account.city.userGuide;
             foreach (PBViewReward reward in row.rewards)
             {
                 if (reward.type == (int)GlobalType.PlayerXP) GainXp(account, reward.count);
@@ -65,6 +74,7 @@ namespace GameServerStandIn
             common.delete = new PBViewDelete();
             common.delete.tasks.Add(task);
             common.city = new PBViewUser { level = account.city.level, xp = account.city.xp, gold = account.city.gold, mojo = account.city.mojo, wallHp = account.city.wallHp };
+            if (account.city.userGuide != guide) common.city.userGuide = account.city.userGuide;
             return true;
         }
 
@@ -74,6 +84,7 @@ namespace GameServerStandIn
             PBViewUserDailyTask task = account.city.dailytasks.Find(t => t.taskGid == taskGid);
             PBDailyTaskConf row = conf.dailyTasks.Find(t => t.gid == taskGid);
             if (task == null || row == null || task.status != 1) return Fail(common, ErrorTaskNotFinished);
+            PBViewUserGuide guide = account.city.userGuide;
             foreach (PBViewReward reward in row.rewards)
             {
                 if (reward.type == (int)GlobalType.PlayerXP) GainXp(account, reward.count);
@@ -83,6 +94,7 @@ namespace GameServerStandIn
             common.update = new PBViewUpdate();
             common.update.dailytasks.Add(task);
             common.city = new PBViewUser { level = account.city.level, xp = account.city.xp, gold = account.city.gold, mojo = account.city.mojo, wallHp = account.city.wallHp };
+            if (account.city.userGuide != guide) common.city.userGuide = account.city.userGuide;
             return true;
         }
 
@@ -103,7 +115,40 @@ namespace GameServerStandIn
                 account.city.level++;
                 account.city.wallHp += conf.levelConf.Find(l => l.userLevel == account.city.level).wallHp - level.wallHp;
                 level.levelUpRewards.ForEach(r => Grant(account, r));
+                ReadyGuide(account);
             }
+        }
+
+        // A help another player gave one of the account's buildings (Social.cs keeps the helpers on
+        // the building) is told in the account's next successful answer, one at a time (the client shows
+        // the first notification only), as the client shows it: a title and a text, in the client's
+        // language.
+        partial void Notify(Account account, PBCommonResponse common)
+        {
+            if (!common.success) return;
+            foreach (PBViewBuilding building in account.city.buildings)
+            {
+                foreach (long helper in building.helpUers)
+                {
+                    string help = building.key + ":" + helper;
+                    if (account.toldHelps.Contains(help)) continue;
+                    account.toldHelps.Add(help);
+                    common.notifications.Add(new PBViewNotification { title = "好友帮助", content = accountsById[helper].city.userInfo.name + "帮你的建筑加速了" });
+                    return;
+                }
+            }
+        }
+
+        // The guide of the guide table that opens at the account's new level (its level), once the
+        // guide it follows (preGid, 0 for none) was the account's: the account keeps it as its guide
+        // ready to play, which the answer that raised the level and every login hand to the client
+        // (CommonResponseHandle starts it). The client never tells how far a guide got, so a kept
+        // guide starts again at each login.
+        private void ReadyGuide(Account account)
+        {
+            int before = account.city.userGuide == null ? 0 : account.city.userGuide.guideGid;
+            PBGuideConf guide = conf.guideConfs.Find(g => g.level == account.city.level && g.preGid == before);
+            if (guide != null) account.city.userGuide = new PBViewUserGuide { guideGid = guide.gid, status = PBViewUserGuide.PBGuideStatus.GUIDE_READY };
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the game server (not the real one): equipment, gems and artifacts (bought in the shop,
 // worn and taken off by heroes, enhanced, gems combined and set), artifact fragments looted from other
-// players and combined, checked against the account and the config as the client's own screens check
+// players and combined, equipment fragments combined, checked against the account and the config as the client's own screens check
 // them.
 using System;
 using System.Collections.Generic;
@@ -29,6 +29,7 @@ namespace GameServerStandIn
         public const int ErrorMaterialWorn = 151;
         public const int ErrorNoSuchFragment = 152;
         public const int ErrorNotEnoughFragments = 153;
+        public const int ErrorNotEnoughEquipFragments = 154;
 
         partial void AddEquipmentHandlers()
         {
@@ -45,6 +46,7 @@ namespace GameServerStandIn
             accountHandlers["arenaGrabFindOpps"] = (account, req, resp, common) => LootOpponents(account, ((PBArenaGrabFindOppsMessage.PBRequest)req).fragment, (PBArenaGrabFindOppsMessage.PBResponse)resp, common);
             accountHandlers["arenaGrabFight"] = (account, req, resp, common) => LootFight(account, (PBArenaGrabFightMessage.PBRequest)req, (PBArenaGrabFightMessage.PBResponse)resp, common);
             accountHandlers["synthesisArtifact"] = (account, req, resp, common) => CombineArtifact(account, ((PBSynthesisArtifactMessage.PBRequest)req).gid, common);
+            accountHandlers["synthesisEquip"] = (account, req, resp, common) => CombineEquip(account, ((PBSynthesisEquipMessage.PBRequest)req).gid, common);
             accountHandlers["gemUnInlay"] = (account, req, resp, common) => UnInlayGem(account, (PBGemUnInlayMessage.PBRequest)req, common);
         }
 
@@ -494,6 +496,30 @@ namespace GameServerStandIn
                 common.update.fragments.Add(fragment);
             }
             AddArtifact(account, gid, common);
+            return true;
+        }
+
+        // The synthesisCount of an equipment fragment become the piece of equipment it makes
+        // (EquipFragmentFrameWrapper.FragmentBarClick); the fragment is updated, or deleted once none
+        // is left.
+        private bool CombineEquip(Account account, int gid, PBCommonResponse common)
+        {
+            PBEquipFragmentConf row = conf.equipFragmentConfs.Find(f => f.gid == gid);
+            PBEquipConf equip = row == null ? null : conf.equipConf.Find(e => e.gid == row.equipGid);
+            PBViewEquipFragment fragment = account.city.equipFragments.Find(f => f.gid == gid);
+            if (equip == null || fragment == null) return Fail(common, ErrorNoSuchFragment);
+            if (fragment.count < row.synthesisCount) return Fail(common, ErrorNotEnoughEquipFragments);
+            fragment.count -= row.synthesisCount;
+            if (fragment.count > 0) (common.update = new PBViewUpdate()).equipFragments.Add(fragment);
+            else
+            {
+                account.city.equipFragments.Remove(fragment);
+                (common.delete = new PBViewDelete()).equipFragments.Add(fragment);
+            }
+            PBViewEquip piece = NewEquip(equip);
+            account.city.equips.Add(piece);
+            account.city.hasEquips = true;
+            (common.create = new PBViewCreate()).equips.Add(piece);
             return true;
         }
 

@@ -113,6 +113,9 @@ namespace GameServerStandIn
 
         partial void AddMailHandlers();
 
+        // What the account is told in its next answer (Accounts.cs).
+        partial void Notify(Account account, PBCommonResponse common);
+
         public byte[] HandleBatch(byte[] body)
         {
             MemoryStream output = new MemoryStream();
@@ -153,6 +156,7 @@ namespace GameServerStandIn
                     Func<Account, object, object, PBCommonResponse, bool> accountHandler;
                     common.success = account != null && (!accountHandlers.TryGetValue(property.Name, out accountHandler) || accountHandler(account, request, response, common));
                     if (account != null) SocialLists(account, common.city);
+                    if (account != null) Notify(account, common);
                 }
                 property.PropertyType.GetProperty("commonResponse").SetValue(answer, common);
                 if (response != null)

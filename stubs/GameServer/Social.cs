@@ -31,11 +31,16 @@ namespace GameServerStandIn
         public const int ErrorNotChief = 137;
         public const int ErrorNoSuchTechLevel = 138;
         public const int ErrorNotEnoughContribution = 139;
+        public const int ErrorNotAMember = 180;
+        public const int ErrorAlreadyPromoted = 181;
+        public const int ErrorAllianceLevelChanged = 182;
 
         // The alliance events' mail types (AllianceMailType), kept in transferType's upper bits as
         // AllinceEventItem reads them.
-        private const int MailJoin = 401, MailQuit = 402, MailKick = 403, MailContribution = 407, MailTech = 408, MailDeny = 409;
+        private const int MailJoin = 401, MailQuit = 402, MailKick = 403, MailPromotion = 404, MailChangeChief = 406, MailContribution = 407, MailTech = 408, MailDeny = 409;
         private const int GoldType = 98000001, MojoType = 98000002;
+        // A member's title (allianceTitle): 0 as joined, 1 once the chief promoted it.
+        private const int TitlePromoted = 1;
 
         // An alliance: its view, its gold, its members (the first is the chief) and applicants by
         // id, and its event mails.
@@ -96,6 +101,9 @@ namespace GameServerStandIn
             accountHandlers["allianceAllowRequest"] = (account, req, resp, common) => AnswerApplicant(account, ((PBAllianceAllowRequestMessage.PBRequest)req).targetId, true, common);
             accountHandlers["allianceDenyRequest"] = (account, req, resp, common) => AnswerApplicant(account, ((PBAllianceDenyRequestMessage.PBRequest)req).targetId, false, common);
             accountHandlers["allianceDismissMember"] = (account, req, resp, common) => DismissMember(account, ((PBAllianceDismissMemberMessage.PBRequest)req).targetKey, common);
+            accountHandlers["alliancePromotion"] = (account, req, resp, common) => Promote(account, ((PBAlliancePromotionMessage.PBRequest)req).targetId, common);
+            accountHandlers["allianceChangeAllianceChief"] = (account, req, resp, common) => ChangeChief(account, ((PBAllianceChangeAllianceChiefMessage.PBRequest)req).targetUserId, common);
+            accountHandlers["allianceLevelUp"] = (account, req, resp, common) => LevelUpAlliance(account, ((PBAllianceLevelUpMessage.PBRequest)req).level, common);
             accountHandlers["allianceContributeResource"] = (account, req, resp, common) => Contribute(account, (PBAllianceContributeResourceMessage.PBRequest)req, common);
             accountHandlers["allianceUpgradeTech"] = (account, req, resp, common) => ResearchAllianceTech(account, ((PBAllianceUpgradeTechMessage.PBRequest)req).tech, ((PBAllianceUpgradeTechMessage.PBRequest)req).techLevel, common);
             accountHandlers["allianceMemberAchieveTech"] = (account, req, resp, common) => LearnAllianceTech(account, ((PBAllianceMemberAchieveTechMessage.PBRequest)req).techGid, ((PBAllianceMemberAchieveTechMessage.PBRequest)req).techLevel, common);
@@ -311,6 +319,7 @@ namespace GameServerStandIn
                 PBViewUserSimple simple = Simple(member);
                 simple.allianceContribution = member.contribution;
                 simple.allianceTotalContribution = member.totalContribution;
+                simple.allianceTitle = member.city.userInfo.allianceTitle;
                 view.members.Add(simple);
             }
             return view;
@@ -338,6 +347,7 @@ namespace GameServerStandIn
         {
             account.alliance = alliance;
             account.contribution = 0;
+            account.city.userInfo.allianceTitle = 0;
             alliance.memberIds.Add(account.view.id);
             alliance.simple.count = alliance.memberIds.Count;
             account.city.allianceSimple = alliance.simple;
@@ -429,8 +439,59 @@ namespace GameServerStandIn
             member.alliance = null;
             member.city.allianceSimple = null;
             member.city.userInfo.allianceId = 0;
+            member.city.userInfo.allianceTitle = 0;
             AllianceMail(alliance, userId == account.view.id ? MailQuit : MailKick, member);
             if (alliance.memberIds.Count == 0) alliances.Remove(alliance);
+            AllianceAnswer(account, common);
+            return true;
+        }
+
+        // Another member of the alliance whose chief the account is (else the failure, and null).
+        private Account OtherMember(Account account, long userId, PBCommonResponse common)
+        {
+            Alliance alliance = account.alliance;
+            if (alliance == null) Fail(common, ErrorNotInAlliance);
+            else if (alliance.memberIds[0] != account.view.id) Fail(common, ErrorNotChief);
+            else if (userId == account.view.id) Fail(common, ErrorOwnself);
+            else if (!alliance.memberIds.Contains(userId)) Fail(common, ErrorNotAMember);
+            else return accountsById[userId];
+            return null;
+        }
+
+        // The chief promotes a member once; an event of the alliance.
+        private bool Promote(Account account, long userId, PBCommonResponse common)
+        {
+            Account member = OtherMember(account, userId, common);
+            if (member == null) return false;
+            if (member.city.userInfo.allianceTitle >= TitlePromoted) return Fail(common, ErrorAlreadyPromoted);
+            member.city.userInfo.allianceTitle = TitlePromoted;
+            AllianceMail(account.alliance, MailPromotion, member);
+            AllianceAnswer(account, common);
+            return true;
+        }
+
+        // The chief hands the alliance to another member, who comes first in its list (the chief);
+        // the event names the old chief.
+        private bool ChangeChief(Account account, long userId, PBCommonResponse common)
+        {
+            Account member = OtherMember(account, userId, common);
+            if (member == null) return false;
+            Alliance alliance = account.alliance;
+            alliance.memberIds.Remove(userId);
+            alliance.memberIds.Insert(0, userId);
+            AllianceMail(alliance, MailChangeChief, account);
+            AllianceAnswer(account, common);
+            return true;
+        }
+
+        // The chief raises the alliance from the level the client shows (the request's) to the next.
+        private bool LevelUpAlliance(Account account, int level, PBCommonResponse common)
+        {
+            Alliance alliance = account.alliance;
+            if (alliance == null) return Fail(common, ErrorNotInAlliance);
+            if (alliance.memberIds[0] != account.view.id) return Fail(common, ErrorNotChief);
+            if (level != alliance.simple.level) return Fail(common, ErrorAllianceLevelChanged);
+            alliance.simple.level++;
             AllianceAnswer(account, common);
             return true;
         }

@@ -193,12 +193,12 @@ namespace LittleEmpire2.Tests
             Assert.False(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.TaskList));
 
             Press("MainUI/Camera/Panel/BottomRight/ButtonTask");
-            Program.RunUntil(() => Rows("TaskListUI/Scroll/Grid").Count() == 2);
+            Program.RunUntil(() => Rows("TaskListUI/Scroll/Grid").Count() == 4);
 
             // The unfinished task is not sent; the finished one pays its gold and experience.
             Click(Task("建造兵营"));
             Frames(5);
-            Assert.Equal(2, Rows("TaskListUI/Scroll/Grid").Count());
+            Assert.Equal(4, Rows("TaskListUI/Scroll/Grid").Count());
             Click(Task("拥有金矿"));
             Program.RunUntil(() => GameObject.Find("TaskCompleteUI/Ok") != null && GameObject.Find("PlayerUpgradeUI/Close") != null);
             Assert.Equal("拥有金矿", Label("TaskCompleteUI/Desc").text);
@@ -208,7 +208,7 @@ namespace LittleEmpire2.Tests
             Assert.Equal(new[] { "等级", "城墙生命" }, Rows("PlayerUpgradeUI/Scroll/RegionUp").Select(r => r.Find("Name").GetComponent<UILabel>().text));
             Press("TaskCompleteUI/Ok");
             Press("PlayerUpgradeUI/Close");
-            Assert.Single(Rows("TaskListUI/Scroll/Grid"));
+            Assert.Equal(3, Rows("TaskListUI/Scroll/Grid").Count());
 
             Click(Task("建造兵营").Find("BtnLink"));
             Program.RunUntil(() => App.Instance.GUIFrameMgr.IsActive(GUIFrameID.BuildingList) && !App.Instance.GUIFrameMgr.IsActive(GUIFrameID.TaskList));

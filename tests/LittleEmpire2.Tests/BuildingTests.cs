@@ -175,6 +175,21 @@ namespace LittleEmpire2.Tests
         }
 
         /// <summary>
+        /// Back at login, the account of that key logs in again and enters its city.
+        /// </summary>
+        internal static void LoginAs(string key)
+        {
+            DataSysLocalAccount accounts = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
+            Program.ToLogin();
+            Program.Sender("SendGetServerListRequest", key, null);
+            Program.RunUntil(() => accounts.GetLastLoginUserAccount() != null && accounts.GetLastLoginUserAccount().email == key && App.Instance.GUIFrameMgr.IsActive(GUIFrameID.QuickLogin));
+            Program.Sender("SendLoginRequestByLocalData");
+            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is LittleEmpire2.GameLogic.GameState.BuildingState && User().userInfo.name != ""
+                && App.Instance.LogicSceneMgr.GetLogicObjsByType(LittleEmpire2.GameLogic.LogicObjs.LogicObjTypeID.BuildingType).TrueForAll(b => b.ResReady));
+            Wait(1);
+        }
+
+        /// <summary>
         /// The first hero goes into the battle line, as the hero screen sends it; gives the hero.
         /// </summary>
         internal static PBViewHero HeroIntoTheLine()
@@ -212,10 +227,10 @@ namespace LittleEmpire2.Tests
             Frames(2);
         }
 
+        // The frames of that many seconds of game time (in a fight they take less of the wall clock).
         internal static void Wait(double seconds)
         {
-            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-            Program.RunUntil(() => clock.Elapsed.TotalSeconds >= seconds);
+            Frames((int)(seconds * 30));
         }
 
         internal static void Frames(int count)
@@ -244,7 +259,7 @@ namespace LittleEmpire2.Tests
         /// </summary>
         internal static void Select(float x, float z)
         {
-            for (int i = 0; i < 5 && !(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.BuildingMenuSelect) && SelectedAt(x, z)); i++)
+            for (int i = 0; i < 10 && !(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.BuildingMenuSelect) && SelectedAt(x, z)); i++)
             {
                 Tap(x, z);
             }

@@ -277,18 +277,11 @@ namespace LittleEmpire2.Tests
         }
 
         [Fact]
-        public void TheLootScreenListsOtherPlayersToFightForAFragmentAndCombinesNoneWithoutThem()
+        public void TheLootScreenListsOtherPlayersWhoseFragmentsAreWonAndCombined()
         {
-            // Another player, whose battle line defends it (its training ground's formation).
+            // Another player, with no battle line set up: its wall alone defends it.
             NewPlayer();
             string other = User().userInfo.name;
-            HeroIntoTheLine();
-            PBViewBuilding ground = ArmyTests.Build(10000016);
-            Select(ground.centerX, ground.centerY);
-            Press(Menu + "ButtonFeature");
-            Program.RunUntil(() => GameObject.Find("ArenaUI/BuildingArmy") != null);
-            Press("ArenaUI/BuildingArmy");
-            Fight();
 
             NewPlayer();
             HeroIntoTheLine();
@@ -300,22 +293,71 @@ namespace LittleEmpire2.Tests
             Press("LootUI/Combine");
             Assert.Equal(App.Instance.TextMgr.GetMutiText("text_638"), Toast());
 
-            // A fragment's screen looks for players to loot it from; the other player is fought.
-            Press("LootUI/CombinePanel/CombineGrid/ArtifactCombineItem(Clone)/NewguideFragmentPiece0");
-            Program.RunUntil(() => GameObject.Find("ArtifactFragmentInfoUI/Confirm") != null);
-            Assert.Equal(App.Instance.TextMgr.GetMutiText("fragment_name_32000001"), Label("ArtifactFragmentInfoUI/Name").text);
-            Press("ArtifactFragmentInfoUI/Confirm");
-            Program.RunUntil(() => GameObject.Find("LootListUI/Region/Grid/Item(Clone)") != null);
-            Transform row = GameObject.Find("LootListUI/Region/Grid").transform.Cast<Transform>().Single(t => t.gameObject.activeSelf && t.Find("Name").GetComponent<UILabel>().text == other);
-            Assert.Equal(App.Instance.TextMgr.GetMutiText("text_635"), row.Find("Probability").GetComponent<UILabel>().text);
+            // Each fragment's screen looks for players to loot it from; the other player is fought
+            // and the fragment won.
             int power = User().power;
-            row.Find("Loot").gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-            Fight();
-            Program.RunUntil(() => GameObject.Find("BattleResultUI/Quit") != null, 60);
-            Assert.True(User().power < power);
-            Assert.Equal(other, Label("BattleResultUI/FightingCapacity/Right/Name").text);
-            Press("BattleResultUI/Quit");
-            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is LittleEmpire2.GameLogic.GameState.BuildingState, 20);
+            foreach (int piece in new[] { 0, 1 })
+            {
+                Press("LootUI/CombinePanel/CombineGrid/ArtifactCombineItem(Clone)/NewguideFragmentPiece" + piece);
+                Program.RunUntil(() => GameObject.Find("ArtifactFragmentInfoUI/Confirm") != null);
+                Assert.Equal(App.Instance.TextMgr.GetMutiText("fragment_name_3200000" + (piece + 1)), Label("ArtifactFragmentInfoUI/Name").text);
+                Press("ArtifactFragmentInfoUI/Confirm");
+                Program.RunUntil(() => GameObject.Find("LootListUI/Region/Grid/Item(Clone)") != null);
+                Transform row = GameObject.Find("LootListUI/Region/Grid").transform.Cast<Transform>().Single(t => t.gameObject.activeSelf && t.Find("Name").GetComponent<UILabel>().text == other);
+                Assert.Equal(App.Instance.TextMgr.GetMutiText("text_635"), row.Find("Probability").GetComponent<UILabel>().text);
+                row.Find("Loot").gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+                Fight();
+                Program.RunUntil(() => GameObject.Find("BattleResultUI/Quit") != null, 60);
+                Assert.Equal(other, Label("BattleResultUI/FightingCapacity/Right/Name").text);
+                Assert.Equal(piece + 1, User().heroArtFragments.Count(f => f.count == 1));
+                Press("BattleResultUI/Quit");
+                Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is LittleEmpire2.GameLogic.GameState.BuildingState, 20);
+                Program.RunUntil(() => GameObject.Find("LootListUI/Close") != null);
+                Press("LootListUI/Close");
+                Program.RunUntil(() => GameObject.Find("LootUI/Combine") != null);
+            }
+            Assert.Equal(power - 2 * App.Instance.configMgr._gameConfig.globalConf.grabCostPower, User().power);
+
+            // Both of the horn's fragments make the horn.
+            Press("LootUI/Combine");
+            Program.RunUntil(() => User().artifacts.Count == 1);
+            Assert.Equal(Horn, User().artifacts.Single().gid);
+            Assert.All(User().heroArtFragments, f => Assert.Equal(0, f.count));
+        }
+
+        [Fact]
+        public void TheForgeCombinesEachKindOfEquipmentFragmentOnceThereAreEnough()
+        {
+            // A new account holds three iron sword fragments (two make one) and three steel sword
+            // fragments (three make one).
+            NewPlayer();
+            PBViewBuilding forge = ArmyTests.Build(Forge);
+            Select(forge.centerX, forge.centerY);
+            Press(Menu + "ButtonFeature3");
+            Program.RunUntil(() => Rows("EquipFragmentUI/Scroll/Grid") == 2);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("text_76"), Label("EquipFragmentUI/Scroll/Grid/Item(Clone)/Progress/Num").text);
+
+            // The steel sword's fragments come first (the better sword) and are used up.
+            Press("EquipFragmentUI/Scroll/Grid/Item(Clone)/Progress");
+            Program.RunUntil(() => Have(SteelSword) == 1 && Rows("EquipFragmentUI/Scroll/Grid") == 1);
+            Assert.Equal(string.Format(App.Instance.TextMgr.GetMutiText("text_822"), "Steel Sword"), Toast());
+
+            // Two of the iron sword's make one; the one left is not enough, and its bar sends nothing.
+            Press("EquipFragmentUI/Scroll/Grid/Item(Clone)/Progress");
+            Program.RunUntil(() => Have(IronSword) == 1 && User().equipFragments.Single().count == 1);
+            Frames(2);
+            Assert.Equal("1/2", Label("EquipFragmentUI/Scroll/Grid/Item(Clone)/Progress/Num").text);
+            Press("EquipFragmentUI/Scroll/Grid/Item(Clone)/Progress");
+            Wait(0.5);
+            Assert.Equal(1, Have(IronSword));
+            Press("EquipFragmentUI/Close");
+
+            // The stand-in's account holds the same.
+            Program.ToLogin();
+            Program.Sender("SendLoginRequestByLocalData");
+            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is LittleEmpire2.GameLogic.GameState.BuildingState && User().equips.Count == 2);
+            Assert.Equal(1, User().equipFragments.Single(f => f.gid == 33000001).count);
+            Assert.Single(User().equipFragments);
         }
 
         private static void OpenHeroes()

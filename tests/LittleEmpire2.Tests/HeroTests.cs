@@ -70,7 +70,8 @@ namespace LittleEmpire2.Tests
             Assert.Equal(App.Instance.TextMgr.GetMutiText("error_77"), Label("CommonDialogUI/Message").text);
             Assert.Equal(souls - 3, Souls(gone.gid));
             Assert.Single(Heroes().Values, h => h.gid == gone.gid);
-            Press("CommonDialogUI/Ok");
+            // The dialog's Ok would send the refused request again.
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
             // The result screen shows the hero.
             Program.RunUntil(() => GameObject.Find("BistroLotteryUI/Reward/Name") != null && Label("BistroLotteryUI/Reward/Name").text == App.Instance.TextMgr.GetMutiText("hero_name_" + gone.gid));
             Press("BistroLotteryUI/Close");

@@ -140,20 +140,6 @@ namespace LittleEmpire2.Tests
         }
 
         /// <summary>
-        /// Back at login, the account of that key logs in again and enters its city.
-        /// </summary>
-        static void LoginAs(string key)
-        {
-            Program.ToLogin();
-            Program.Sender("SendGetServerListRequest", key, null);
-            Program.RunUntil(() => Accounts.GetLastLoginUserAccount() != null && Accounts.GetLastLoginUserAccount().email == key && App.Instance.GUIFrameMgr.IsActive(GUIFrameID.QuickLogin));
-            Program.Sender("SendLoginRequestByLocalData");
-            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState && User().userInfo.name != ""
-                && App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType).TrueForAll(b => b.ResReady));
-            Wait(1);
-        }
-
-        /// <summary>
         /// The first shown row of a tab of the mail box.
         /// </summary>
         static GameObject Item(string tab)

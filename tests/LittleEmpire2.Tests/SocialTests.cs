@@ -38,20 +38,6 @@ namespace LittleEmpire2.Tests
         }
 
         /// <summary>
-        /// Back at login, the account of that key logs in again and enters its city.
-        /// </summary>
-        static void LoginAs(string key)
-        {
-            Program.ToLogin();
-            Program.Sender("SendGetServerListRequest", key, null);
-            Program.RunUntil(() => Accounts.GetLastLoginUserAccount() != null && Accounts.GetLastLoginUserAccount().email == key && App.Instance.GUIFrameMgr.IsActive(GUIFrameID.QuickLogin));
-            Program.Sender("SendLoginRequestByLocalData");
-            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState && User().userInfo.name != ""
-                && App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType).TrueForAll(b => b.ResReady));
-            Wait(1);
-        }
-
-        /// <summary>
         /// The friends screen's row of that player on the current tab.
         /// </summary>
         static GameObject Row(long userId)
@@ -207,13 +193,36 @@ namespace LittleEmpire2.Tests
         }
 
         /// <summary>
-        /// The alliance screen as the task list's alliance link opens it (TaskListFrame.DoTaskLink):
-        /// the list for a player in no alliance, the alliance's own screen for a member.
+        /// The alliance screen through the alliance task's link in the task list
+        /// (TaskListFrame.DoTaskLink): the list for a player in no alliance, the alliance's own
+        /// screen for a member.
         /// </summary>
         static void OpenAlliance()
         {
-            App.Instance.GUIFrameMgr.Active(User().allianceSimple == null || User().allianceSimple.key == 0L ? GUIFrameID.AllianceList : GUIFrameID.AllianceMain);
+            Press(MainButtons + "ButtonTask");
+            string task = App.Instance.TextMgr.GetMutiText("task_name_3");
+            System.Func<Transform> row = () => GameObject.Find("TaskListUI/Scroll/Grid")?.transform.Cast<Transform>()
+                .FirstOrDefault(r => r.gameObject.activeSelf && r.Find("Name").GetComponent<UILabel>().text == task);
+            Program.RunUntil(() => row() != null);
+            row().Find("BtnLink").SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
             Frames(2);
+        }
+
+        /// <summary>
+        /// The request sent is answered (the client's wait screen is down).
+        /// </summary>
+        static void Answered()
+        {
+            Program.RunUntil(() => !App.Instance.GUIFrameMgr.IsActive(GUIFrameID.NetWait));
+        }
+
+        /// <summary>
+        /// The tab is pressed on (a tab left on by an earlier screen is pressed off first).
+        /// </summary>
+        static void Tab(string path)
+        {
+            if (GameObject.Find(path).GetComponent<UIToggle>().value) Press(path);
+            Press(path);
         }
 
         [Fact]
@@ -314,7 +323,7 @@ namespace LittleEmpire2.Tests
         }
 
         [Fact]
-        public void AnAllowedApplicantIsAMemberUntilHeQuits()
+        public void AnAllowedApplicantIsPromotedMadeChiefAndQuits()
         {
             string aliceKey = NewPlayerKey();
             string name = "M" + User().userInfo.name;
@@ -342,14 +351,40 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => !App.Instance.GUIFrameMgr.IsActive(GUIFrameID.AllianceMemberInfo));
             Press("AllianceApplyListUI/Close");
 
-            // Both see the two members.
+            // Back in, the chief raises the alliance's level (confirmed in the dialog), promotes Bob
+            // and hands him the alliance; no longer chief, she may not raise the level again.
+            LoginAs(aliceKey);
+            OpenAlliance();
+            Program.RunUntil(() => GameObject.Find("AllianceMainUI/LevelUp") != null);
+            Press("AllianceMainUI/LevelUp");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Ok") != null);
+            Press("CommonDialogUI/Ok");
+            Answered();
+            Tab("AllianceMainUI/TabMember");
+            System.Func<Transform> members = () => GameObject.Find("AllianceMainUI/Members/Grid").transform;
+            Program.RunUntil(() => members().childCount == 2);
+            members().GetChild(1).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            Program.RunUntil(() => GameObject.Find("AllianceMemberInfoUI/ControlPanel/Appoint") != null);
+            Press("AllianceMemberInfoUI/ControlPanel/Appoint");
+            Answered();
+            Press("AllianceMemberInfoUI/ControlPanel/Transfer");
+            Answered();
+            Press("AllianceMemberInfoUI/Close");
+            Press("AllianceMainUI/LevelUp");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Ok") != null);
+            Press("CommonDialogUI/Ok");
+            ErrorShown(137);
+            CancelErrorDialog();
+
+            // Bob sees the new level, his title and himself first, as the chief.
             LoginAs(bobKey);
+            Assert.Equal(2, User().allianceSimple.level);
+            Assert.Equal(1, User().userInfo.allianceTitle);
             OpenAlliance();
             Program.RunUntil(() => GameObject.Find("AllianceMainUI/TabMember") != null);
-            Press("AllianceMainUI/TabMember");
-            Program.RunUntil(() => GameObject.Find("AllianceMainUI/Members/Grid").transform.childCount == 2);
-            Transform members = GameObject.Find("AllianceMainUI/Members/Grid").transform;
-            Assert.Equal(new[] { alice, bob }, new[] { 0, 1 }.Select(i => members.GetChild(i).Find("Name").GetComponent<UILabel>().text));
+            Tab("AllianceMainUI/TabMember");
+            Program.RunUntil(() => members().childCount == 2);
+            Assert.Equal(new[] { bob, alice }, new[] { 0, 1 }.Select(i => members().GetChild(i).Find("Name").GetComponent<UILabel>().text));
 
             // Bob quits (confirmed in the dialog) and is in no alliance.
             Press("AllianceMainUI/Quit");

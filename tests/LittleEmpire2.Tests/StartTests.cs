@@ -116,6 +116,14 @@ namespace LittleEmpire2.Tests
         /// </summary>
         public static void Frame()
         {
+            // A fight runs on the engine's frame time alone, so its frames need not wait for the wall clock.
+            if (Battle3DState.isFighting && App.Instance.GameStateMgr.CurrentState is Battle3DState)
+            {
+                Thread.Sleep(1);
+                PlayerLoop.Step(1f / 30f);
+                s_lastFrame = s_frameClock.Elapsed.TotalSeconds;
+                return;
+            }
             Thread.Sleep(Math.Max(0, (int)(1000 / 30.0 - (s_frameClock.Elapsed.TotalMilliseconds - s_lastFrame * 1000))));
             double now = s_frameClock.Elapsed.TotalSeconds;
             PlayerLoop.Step((float)(now - s_lastFrame));

@@ -1869,13 +1869,15 @@ namespace LittleEmpire2.GameLogic.GameState
             // CacheCharacterAsset uses. CacheOneAsset finishes loading only when
             // cachePlaybackIndex reaches this total, so the factor must match the number of events
             // each CharacterCacher raises. The wall has no model (PutOnInstancePlayBackWarriors
-            // puts it up by its hp), so it is not cached.
+            // puts it up by its hp), so it is not cached; a side of only a wall caches nothing, and
+            // the playback is put on at once.
             playbackCacheAssetCount = armyInfo.Warriors.Count(w => !w.IsWall) * 3;
             foreach (var warrior in armyInfo.Warriors.Where(w => !w.IsWall))
             {
                 PBWarriorConf warriorConf           = App.Instance.configMgr.GetWarriorConf(warrior.libId, warrior.level);
                 CharacterCacher cacher              = new CharacterCacher(warriorConf.model, warriorConf.texture);
             }
+            if (playbackCacheAssetCount == 0) CacheOneAsset(null);
         }
 
         public void CacheCharacterAsset()

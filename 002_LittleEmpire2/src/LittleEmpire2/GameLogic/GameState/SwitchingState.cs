@@ -19,7 +19,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
     /// <summary>
     /// Switches scenes behind a mask: loads the scene named in the parameter, then enters the
-    /// target state with its parameter (and opens the target frame, when one is given).
+    /// target state with its parameter.
     /// </summary>
     public class SwitchingState : GameState
     {
@@ -49,11 +49,8 @@ namespace LittleEmpire2.GameLogic.GameState
             }
             SwitchingStateParam param = m_Param;
             m_Param = null;
-            Mgr.SwitchTo(param.switchToStateId, param.switchToStateParam);
-            if (param.TargetFrameID >= 0)
-            {
-                App.Instance.GUIFrameMgr.Active(param.TargetFrameID);
-            }
+            // The task list's links name the state to enter as TargetFrameID.
+            Mgr.SwitchTo(param.TargetFrameID >= 0 ? param.TargetFrameID : param.switchToStateId, param.switchToStateParam);
         }
     }
 }

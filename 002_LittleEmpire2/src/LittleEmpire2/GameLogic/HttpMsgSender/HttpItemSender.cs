@@ -118,6 +118,20 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         }
 
         /// <summary>
+        /// Decomposes equipment; the request names nothing (PBEquipDecomposeMessage).
+        /// </summary>
+        public static void SendEquipDecomposeRequset()
+        {
+            PBEquipDecomposeMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBEquipDecomposeMessage>();
+
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.EQUIP_DECOMPOSE;
+            baseMessage.equipDecompose = msg;
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+            Logger.Log("SendEquipDecomposeRequset");
+        }
+
+        /// <summary>
         /// Sets the gem into the equip's slot.
         /// </summary>
         public static void SendGemInlayRequset(long equipId, long gemId, int slot)

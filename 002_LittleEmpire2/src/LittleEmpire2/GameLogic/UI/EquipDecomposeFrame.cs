@@ -64,11 +64,11 @@ namespace LittleEmpire2.GameLogic.UI
         }
 
         /// <summary>
-        /// Bound to the decompose button message; it does nothing, so pressing the button sends no
-        /// request.
+        /// Bound to the decompose button message; it sends the decompose request.
         /// </summary>
         void HandleEquipDecompose(GUIMsg pMsg)
         {
+            HttpMsgSender.HttpItemSender.SendEquipDecomposeRequset();
         }
     }
 }
