@@ -236,11 +236,6 @@ namespace LittleEmpire2.Tests
             Frames(2);
         }
 
-        private static DataSysLocalAccount Accounts
-        {
-            get { return App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount; }
-        }
-
         private static void Send(string message)
         {
             App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg(message));

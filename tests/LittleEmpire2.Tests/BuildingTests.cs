@@ -174,15 +174,19 @@ namespace LittleEmpire2.Tests
             Wait(2);
         }
 
+        internal static DataSysLocalAccount Accounts
+        {
+            get { return App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount; }
+        }
+
         /// <summary>
         /// Back at login, the account of that key logs in again and enters its city.
         /// </summary>
         internal static void LoginAs(string key)
         {
-            DataSysLocalAccount accounts = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
             Program.ToLogin();
             Program.Sender("SendGetServerListRequest", key, null);
-            Program.RunUntil(() => accounts.GetLastLoginUserAccount() != null && accounts.GetLastLoginUserAccount().email == key && App.Instance.GUIFrameMgr.IsActive(GUIFrameID.QuickLogin));
+            Program.RunUntil(() => Accounts.GetLastLoginUserAccount() != null && Accounts.GetLastLoginUserAccount().email == key && App.Instance.GUIFrameMgr.IsActive(GUIFrameID.QuickLogin));
             Program.Sender("SendLoginRequestByLocalData");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is LittleEmpire2.GameLogic.GameState.BuildingState && User().userInfo.name != ""
                 && App.Instance.LogicSceneMgr.GetLogicObjsByType(LittleEmpire2.GameLogic.LogicObjs.LogicObjTypeID.BuildingType).TrueForAll(b => b.ResReady));

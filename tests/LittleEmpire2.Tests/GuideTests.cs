@@ -16,11 +16,6 @@ namespace LittleEmpire2.Tests
     [Collection("Program")]
     public class GuideTests
     {
-        static DataSysLocalAccount Accounts
-        {
-            get { return App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount; }
-        }
-
         [Fact]
         public void TheLevelATaskRaisesStartsItsGuideWhichIsBackAfterALogin()
         {

@@ -19,11 +19,6 @@ namespace LittleEmpire2.Tests
     {
         const string MainButtons = "MainUI/Camera/Panel/BottomRight/";
 
-        static DataSysLocalAccount Accounts
-        {
-            get { return App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount; }
-        }
-
         [Fact]
         public void TheMailBoxSyncsTheWelcomeMailWhichIsReadAndRemoved()
         {

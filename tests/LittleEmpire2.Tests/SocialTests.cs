@@ -18,11 +18,6 @@ namespace LittleEmpire2.Tests
     {
         const string MainButtons = "MainUI/Camera/Panel/BottomRight/";
 
-        static DataSysLocalAccount Accounts
-        {
-            get { return App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount; }
-        }
-
         static DataSysFriends Friends
         {
             get { return App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends; }
