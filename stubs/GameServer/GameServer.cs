@@ -154,7 +154,8 @@ namespace GameServerStandIn
                 {
                     Account account = FindByToken(commonRequest, common);
                     Func<Account, object, object, PBCommonResponse, bool> accountHandler;
-                    common.success = account != null && (!accountHandlers.TryGetValue(property.Name, out accountHandler) || accountHandler(account, request, response, common));
+                    // An action without a rule here is refused: its function is not open (error_103).
+                    common.success = account != null && (accountHandlers.TryGetValue(property.Name, out accountHandler) ? accountHandler(account, request, response, common) : Fail(common, ErrorNotOpen));
                     if (account != null) SocialLists(account, common.city);
                     if (account != null) Notify(account, common);
                 }
