@@ -219,9 +219,10 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => Rows("TaskListUI/Scroll/Grid").Count() == 2);
             Assert.Equal("每日任务", Label("TaskListUI/Title").text);
             Click(Task("每日登录"));
-            Program.RunUntil(() => App.Instance.GUIFrameMgr.IsActive(GUIFrameID.ReceiveReward) && Rows("TaskListUI/Scroll/Grid").Count() == 1);
+            Program.RunUntil(() => GameObject.Find("TaskCompleteUI/Ok") != null && Rows("TaskListUI/Scroll/Grid").Count() == 1);
+            Assert.Equal("每日登录", Label("TaskCompleteUI/Desc").text);
             Assert.Equal(gold + 50 + 30, User().gold);
-            Press("ReceiveRewardPanel/Close");
+            Press("TaskCompleteUI/Ok");
             Press("TaskListUI/Close");
         }
 

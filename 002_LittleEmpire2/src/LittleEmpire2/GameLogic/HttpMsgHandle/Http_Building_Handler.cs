@@ -314,9 +314,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (pb.commonResponse.success)
             {
                 CommonResponseHandle.Handle(pb.commonResponse);
-                // After a daily task reward, the daily login frame is opened before the task list
+                // After a daily task reward, the task complete frame is opened before the task list
                 // is refreshed.
-                App.Instance.GUIFrameMgr.Active(GUIFrameID.ReceiveReward);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.TaskComplete);
                 if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.TaskList)
                     && TaskListFrame.Instance.isBusy)
                 {
