@@ -51,6 +51,8 @@ namespace LittleEmpire2.Tests
             GameObject.Find("TaskListUI/Scroll/Grid").transform.Cast<Transform>().Single(r => r.gameObject.activeSelf && r.Find("Name").GetComponent<UILabel>().text == "冒险第一关").Find("BtnLink").gameObject.SendMessage("OnClick");
             Program.RunUntil(() => App.Instance.NewbieGuideMgr.completed);
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is AdventureChapterState, 20);
+            // The link names the chapter's first level, whose chapter opens on its levels.
+            Program.RunUntil(() => GameObject.Find("Chapters/LevelCanvas/LevelBtn1001") != null);
         }
 
         [Fact]
