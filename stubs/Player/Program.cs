@@ -11,6 +11,7 @@
 //   show [objectPath]          the shown objects under that path (every shown screen without one) as
 //                              an indented tree of names, each with its label text, sprite, input
 //                              value, toggle, button functionName / onClick methods, a model's place
+//                              (without a path, then the textures the last frame drew over them)
 //   tap <x> <z>                the finger on the city's ground point (x, 0, z), as the scene's Main
 //                              Camera shows it, for one frame and lifted on the next (a click there)
 //   drag <x1> <z1> <x2> <z2>   the finger down on the first ground point, moved to the second over
@@ -296,6 +297,10 @@ namespace Player
                 {
                     Console.Out.Write(ShowTree(root, root.name, 0, false));
                 }
+            }
+            foreach (string drawn in PlayerLoop.Drawn)
+            {
+                Console.Out.WriteLine("drawn " + drawn);
             }
         }
 

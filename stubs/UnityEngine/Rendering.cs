@@ -330,11 +330,12 @@ namespace UnityEngine
         public static LightmapData[] lightmaps { get; set; } = new LightmapData[0];
     }
 
-    // Drawing calls: nothing is drawn.
+    // Drawing calls: nothing is drawn; a drawn texture's name and rectangle are kept for the host's show.
     public sealed class Graphics
     {
         public static void DrawTexture(Rect screenRect, Texture texture)
         {
+            Internal.PlayerLoop.Drawn.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} at ({1:F0}, {2:F0}) size ({3:F1}, {4:F1})", texture.name, screenRect.x, screenRect.y, screenRect.width, screenRect.height));
         }
 
         public static void Blit(Texture source, RenderTexture dest, Material mat)

@@ -37,6 +37,8 @@ namespace LittleEmpire2.Tests
             Press("TaskCompleteUI/Ok");
             Press("PlayerUpgradeUI/Close");
             Press("TaskListUI/Close");
+            // On the main screen the step draws its ring and hand.
+            Program.RunUntil(() => UnityEngine.Internal.PlayerLoop.Drawn.Any(d => d.StartsWith("icon_shou ")));
 
             // Going to login drops the running guide; the account's login starts it again.
             Program.ToLogin();

@@ -1,6 +1,7 @@
 // Not part of the engine's API: the engine's own frame loop, which the host (stubs/Player) calls. It keeps
 // the scene's objects and scripts, and each Step runs one frame: Start for new scripts, Update, Invoke
-// calls and coroutines, LateUpdate, OnGUI, then the destroys and level load asked for during the frame.
+// calls and coroutines, LateUpdate, OnGUI (keeping what it drew), then the destroys and level load asked
+// for during the frame.
 using System;
 using System.Collections.Generic;
 
@@ -18,6 +19,9 @@ namespace UnityEngine.Internal
         {
             get { return s_levelToLoad != null; }
         }
+
+        // The textures the last OnGUI pass drew (Graphics.DrawTexture), for the host's show.
+        public static readonly List<string> Drawn = new List<string>();
 
         // Application.Quit was called; the host stops after this frame.
         public static bool QuitRequested { get; private set; }
@@ -46,6 +50,7 @@ namespace UnityEngine.Internal
                 }
             }
             CallEach(scripts, "LateUpdate");
+            Drawn.Clear();
             CallEach(scripts, "OnGUI");
             RunDestroys();
             if (s_levelToLoad != null)
