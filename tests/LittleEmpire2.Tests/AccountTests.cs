@@ -206,6 +206,8 @@ namespace LittleEmpire2.Tests
             Assert.Equal(gold + 50, User().gold);
             Assert.Equal(mojo + 10, User().mojo);
             Assert.Equal(new[] { "等级", "城墙生命" }, Rows("PlayerUpgradeUI/Scroll/RegionUp").Select(r => r.Find("Name").GetComponent<UILabel>().text));
+            // The level's reward slot: 10 mojo, its icon and name.
+            Assert.Equal("10 icon_mojo 魔晶", Label("PlayerUpgradeUI/Scroll/RegionMiddle/RewardItem(Clone)/Num").text + " " + GameObject.Find("PlayerUpgradeUI/Scroll/RegionMiddle/RewardItem(Clone)/Icon").GetComponent<UISprite>().spriteName + " " + Label("PlayerUpgradeUI/Scroll/RegionMiddle/RewardItem(Clone)/Name").text);
             Press("TaskCompleteUI/Ok");
             Press("PlayerUpgradeUI/Close");
             Assert.Equal(3, Rows("TaskListUI/Scroll/Grid").Count());
