@@ -36,7 +36,7 @@ namespace GameServerStandIn
             // The shop's rows of equipment, gems and artifacts (DataSysShop.GetItemPriceByGid prices
             // them by their own config); the other rows are the bag items' purchase (Items.cs).
             Func<Account, object, object, PBCommonResponse, bool> buyItem = accountHandlers["itemBuy"];
-            accountHandlers["itemBuy"] = (account, req, resp, common) => IsEquipGid(((PBItemBuyMessage.PBRequest)req).gid) || IsGemGid(((PBItemBuyMessage.PBRequest)req).gid) || IsArtifactGid(((PBItemBuyMessage.PBRequest)req).gid) ? BuyEquip(account, (PBItemBuyMessage.PBRequest)req, common) : buyItem(account, req, resp, common);
+            accountHandlers["itemBuy"] = (account, req, resp, common) => IsEquipGid(((PBItemBuyMessage.PBRequest)req).gid) || IsGemGid(((PBItemBuyMessage.PBRequest)req).gid) ? BuyEquip(account, (PBItemBuyMessage.PBRequest)req, common) : buyItem(account, req, resp, common);
             accountHandlers["equipHero"] = (account, req, resp, common) => EquipHero(account, (PBEquipHeroMessage.PBRequest)req, common);
             accountHandlers["unEquipHero"] = (account, req, resp, common) => UnEquipHero(account, (PBUnEquipHeroMessage.PBRequest)req, common);
             accountHandlers["equipEnhance"] = (account, req, resp, common) => EnhanceEquip(account, (PBEquipEnhanceMessage.PBRequest)req, common);
@@ -54,20 +54,17 @@ namespace GameServerStandIn
 
         private static bool IsGemGid(int gid) => gid / 1000000 == 55;
 
-        private static bool IsArtifactGid(int gid) => gid / 1000000 == 31;
-
-        // count of a store row's equipment, gems or artifacts for mojo: the config's buyPrice (a
+        // count of a store row's equipment or gems for mojo: the config's buyPrice (a
         // gem's of the row's level) plus the row's addPrice for each buy of the day
-        // (DataSysShop.GetItemPriceByGid, CalMultiShopItemMojo); each piece of equipment or artifact
+        // (DataSysShop.GetItemPriceByGid, CalMultiShopItemMojo); each piece of equipment
         // a new one at level 0, the gems added to the stack of their level.
         private bool BuyEquip(Account account, PBItemBuyMessage.PBRequest request, PBCommonResponse common)
         {
             PBStoreConf row = conf.storeItems.Find(s => s.itemGid == request.gid && s.goodsLevel == request.level);
             PBEquipConf equip = row == null ? null : conf.equipConf.Find(e => e.gid == row.itemGid);
             PBGemConf gem = row == null ? null : conf.gemConf.Find(g => g.gid == row.itemGid && row.goodsLevel < g.levels.Count);
-            PBArtifactConf artifact = row == null ? null : conf.artifacts.Find(a => a.gid == row.itemGid);
-            if ((equip == null && gem == null && artifact == null) || request.count < 1) return Fail(common, ErrorNoSuchGoods);
-            int price = equip != null ? equip.buyPrice : gem != null ? gem.levels[row.goodsLevel].buyPrice : artifact.buyPrice;
+            if ((equip == null && gem == null) || request.count < 1) return Fail(common, ErrorNoSuchGoods);
+            int price = equip != null ? equip.buyPrice : gem.levels[row.goodsLevel].buyPrice;
             PBViewUserBuyRecord record = BuyRecord(account, row.itemGid);
             int most = row.dailyQuantity == 0 ? conf.globalConf.shopMaxBuyCount : row.dailyQuantity - record.dailyCount;
             if (request.count > most) return Fail(common, ErrorSoldOut);
@@ -86,7 +83,6 @@ namespace GameServerStandIn
                 account.city.hasEquips = true;
             }
             if (gem != null) AddGems(account, gem.gid, row.goodsLevel, n, common);
-            for (int i = 0; artifact != null && i < n; i++) AddArtifact(account, artifact.gid, common);
             Counters(account, common);
             common.city.buyRecord.AddRange(account.city.buyRecord);
             return true;

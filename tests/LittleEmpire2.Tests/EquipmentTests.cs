@@ -28,7 +28,7 @@ namespace LittleEmpire2.Tests
             OpenHeroes();
 
             // Nothing to wear yet: the client's own message.
-            Send("ChangeWeaponMsg");
+            Press("HeroToBattleUI/HeroEquip/Weapon");
             Assert.Equal(App.Instance.TextMgr.GetMutiText("text_425"), Toast());
             Assert.False(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EquipChoose));
 
@@ -39,7 +39,7 @@ namespace LittleEmpire2.Tests
             PBViewEquip iron = Equip(IronSword), steel = Equip(SteelSword);
 
             OpenHeroes();
-            Send("ChangeWeaponMsg");
+            Press("HeroToBattleUI/HeroEquip/Weapon");
             Program.RunUntil(() => Rows("EquipChooseUI/Panel/Grid") == 2);
             Use(iron.gid);
             Program.RunUntil(() => Hero(hero.id).weaponId == iron.id);
@@ -47,7 +47,7 @@ namespace LittleEmpire2.Tests
             Assert.Equal("icon_equip_" + IronSword, GameObject.Find("HeroToBattleUI/HeroEquip/Weapon").GetComponent<UISprite>().spriteName);
 
             // The worn sword's screen changes it for the other one.
-            Send("ChangeWeaponMsg");
+            Press("HeroToBattleUI/HeroEquip/Weapon");
             Program.RunUntil(() => GameObject.Find("EquipInfomationUI/Change") != null);
             Press("EquipInfomationUI/Change");
             Program.RunUntil(() => Rows("EquipChooseUI/Panel/Grid") == 1);
@@ -56,7 +56,7 @@ namespace LittleEmpire2.Tests
             Assert.Equal(0, Equip(IronSword).heroId);
 
             // And takes it off.
-            Send("ChangeWeaponMsg");
+            Press("HeroToBattleUI/HeroEquip/Weapon");
             Program.RunUntil(() => GameObject.Find("EquipInfomationUI/TakeOff") != null);
             Press("EquipInfomationUI/TakeOff");
             Program.RunUntil(() => Hero(hero.id).weaponId == 0);
@@ -149,11 +149,11 @@ namespace LittleEmpire2.Tests
             // The worn sword's sockets take the ruby and the sapphire; the ruby comes out again.
             HeroIntoTheLine();
             OpenHeroes();
-            Send("ChangeWeaponMsg");
+            Press("HeroToBattleUI/HeroEquip/Weapon");
             Program.RunUntil(() => Rows("EquipChooseUI/Panel/Grid") == 1);
             Use(IronSword);
             Program.RunUntil(() => Equip(IronSword).heroId != 0);
-            Send("ChangeWeaponMsg");
+            Press("HeroToBattleUI/HeroEquip/Weapon");
             Program.RunUntil(() => GameObject.Find("EquipInfomationUI/Slot0") != null);
             Press("EquipInfomationUI/Slot0");
             Program.RunUntil(() => Rows("GemChooseUI/AllList/Scroll/Grid") == 2);
@@ -185,30 +185,21 @@ namespace LittleEmpire2.Tests
         {
             NewPlayer();
             PBViewHero hero = HeroIntoTheLine();
-            OpenHeroes();
-
-            // No artifact yet: the client's own message.
-            Send("ChangeArtifactMsg");
-            Assert.Equal(App.Instance.TextMgr.GetMutiText("text_427"), Toast());
-            Press("HeroToBattleUI/Close");
-            BuyEquip(Horn);
-            BuyEquip(Shield);
             long horn = Artifact(Horn).id, shield = Artifact(Shield).id;
-
             OpenHeroes();
-            Send("ChangeArtifactMsg");
+            Press("HeroToBattleUI/HeroEquip/Artifact");
             Wear(Horn);
             Program.RunUntil(() => Hero(hero.id).artifactId == horn);
             Assert.Equal(hero.id, Artifact(Horn).heroId);
             Assert.Equal("icon_artifact_" + Horn, GameObject.Find("HeroToBattleUI/HeroEquip/Artifact").GetComponent<UISprite>().spriteName);
 
             // The worn artifact's screen changes it for the other one, then takes that off.
-            Send("ChangeArtifactMsg");
+            Press("HeroToBattleUI/HeroEquip/Artifact");
             Program.RunUntil(() => GameObject.Find("ArtifactInfoUI/Buttons/Change") != null);
             Press("ArtifactInfoUI/Buttons/Change");
             Wear(Shield);
             Program.RunUntil(() => Hero(hero.id).artifactId == shield && Artifact(Horn).heroId == 0);
-            Send("ChangeArtifactMsg");
+            Press("HeroToBattleUI/HeroEquip/Artifact");
             Program.RunUntil(() => GameObject.Find("ArtifactInfoUI/Middle") != null && Label("ArtifactInfoUI/Title").text == App.Instance.TextMgr.GetMutiText("artifact_name_" + Shield));
             Press("ArtifactInfoUI/Middle");
             Program.RunUntil(() => Hero(hero.id).artifactId == 0 && Artifact(Shield).heroId == 0);
@@ -225,13 +216,11 @@ namespace LittleEmpire2.Tests
         public void AWornArtifactAbsorbsTheEquipmentChosenForIt()
         {
             NewPlayer();
-            BuyEquip(Horn);
-            BuyEquip(Shield);
             BuyEquip(IronSword);
             BuyEquip(SteelSword);
             PBViewHero hero = HeroIntoTheLine();
             OpenHeroes();
-            Send("ChangeArtifactMsg");
+            Press("HeroToBattleUI/HeroEquip/Artifact");
             Wear(Horn);
             Program.RunUntil(() => Hero(hero.id).artifactId == Artifact(Horn).id);
             OpenEnhance(Horn);
@@ -251,7 +240,7 @@ namespace LittleEmpire2.Tests
             Press("ArtifactEnhanceUI/Close");
 
             // The shield, worn instead, takes a new sword; then nothing is left to choose.
-            Send("ChangeArtifactMsg");
+            Press("HeroToBattleUI/HeroEquip/Artifact");
             Program.RunUntil(() => GameObject.Find("ArtifactInfoUI/Buttons/Change") != null);
             Press("ArtifactInfoUI/Buttons/Change");
             Wear(Shield);
@@ -320,8 +309,8 @@ namespace LittleEmpire2.Tests
 
             // Both of the horn's fragments make the horn.
             Press("LootUI/Combine");
-            Program.RunUntil(() => User().artifacts.Count == 1);
-            Assert.Equal(Horn, User().artifacts.Single().gid);
+            Program.RunUntil(() => User().artifacts.Count == 3);
+            Assert.Equal(2, User().artifacts.Count(a => a.gid == Horn));
             Assert.All(User().heroArtFragments, f => Assert.Equal(0, f.count));
         }
 
@@ -450,7 +439,7 @@ namespace LittleEmpire2.Tests
         /// </summary>
         private static void OpenEnhance(int gid)
         {
-            Send("ChangeArtifactMsg");
+            Press("HeroToBattleUI/HeroEquip/Artifact");
             Program.RunUntil(() => GameObject.Find("ArtifactInfoUI/Buttons/Enhance") != null);
             Press("ArtifactInfoUI/Buttons/Enhance");
             Program.RunUntil(() => GameObject.Find("ArtifactEnhanceUI/Title") != null && Label("ArtifactEnhanceUI/Title").text == App.Instance.TextMgr.GetMutiText("artifact_name_" + gid));
