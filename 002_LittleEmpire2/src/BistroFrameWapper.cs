@@ -75,7 +75,7 @@ public class BistroFrameWapper : MonoBehaviour
         
         // The Hero1 config supplies both the single and the ten-draw prices shown by RefreshUI.
         conf = App.Instance.configMgr.GetTavernConf(1);
-        if (DataSysHeroRecruit.DailyEliteCount > conf.maxDailyCount)
+        if (DataSysHeroRecruit.DailyEliteCount >= conf.maxDailyCount)
         {
             StopCDMiddleRecruit();
             middleInfo.text = string.Format(App.Instance.TextMgr.GetMutiText("text_293"));

@@ -741,7 +741,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         {
             // The confirmation tip is skipped when a bell is held or the daily limit is reached.
             // The crystal draw also skips it for ten-draws or when order items are held.
-            BistroFrame.useHeroPointOrCrystal = (DataSysHeroRecruit.CustomCount > 0) || ((DataSysHeroRecruit.DailyCustomCount >= tavernconf.maxDailyCount)) || false;
+            BistroFrame.useHeroPointOrCrystal = (DataSysHeroRecruit.NextCustomRewardTime > 0) || ((DataSysHeroRecruit.DailyCustomCount >= tavernconf.maxDailyCount)) || false;
         }
         else
         {

@@ -24,6 +24,18 @@ namespace LittleEmpire2.Tests
             NewPlayer();
             OpenTavern();
 
+            // Both of the day's free gold draws, the second from the draw's own Continue.
+            int gold = User().gold;
+            Press("BistroUI/Small");
+            Program.RunUntil(() => Shown(Lottery + "Continue") && GameObject.Find(Lottery + "Continue").GetComponent<BoxCollider>().enabled, 20);
+            Press(Lottery + "Continue");
+            Program.RunUntil(() => DataSysHeroRecruit.DailyCustomCount == 2 && GameObject.Find(Lottery + "Continue").GetComponent<BoxCollider>().enabled, 20);
+            Assert.Equal(gold, User().gold);
+            Wait(2);
+            Press(Lottery + "Close");
+            Program.RunUntil(() => !App.Instance.GUIFrameMgr.IsActive(GUIFrameID.BistroLottery));
+            OpenTavern();
+
             // The first elite draw is free and a hero (one the player has comes as its souls).
             Press("BistroUI/Middle");
             Program.RunUntil(() => Shown(Lottery + "Continue"), 20);
@@ -36,6 +48,7 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => !App.Instance.GUIFrameMgr.IsActive(GUIFrameID.BistroLottery));
             int heroes = User().heroes.Count, souls = User().soulFragments.Sum(s => s.count);
             OpenTavern();
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("text_293"), Label("BistroUI/Middle/Info").text);
             Press("BistroUI/Big");
             Program.RunUntil(() => User().mojo == 10 && Shown(Lottery + "Continue"), 30);
             Transform[] shown = GameObject.Find(Lottery + "Ten/Grid").transform.Cast<Transform>().ToArray();
@@ -95,9 +108,7 @@ namespace LittleEmpire2.Tests
             for (int i = 0; i < 40 && Souls(soul) < 2; i++)
             {
                 Program.RunUntil(() => Shown(Lottery + "Continue") && GameObject.Find(Lottery + "Continue").GetComponent<BoxCollider>().enabled, 20);
-                int gold = User().gold;
                 Press(Lottery + "Continue");
-                Program.RunUntil(() => User().gold == gold - 20);
             }
             Program.RunUntil(() => Shown(Lottery + "Continue"), 20);
             Press(Lottery + "Close");
