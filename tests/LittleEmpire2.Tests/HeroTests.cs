@@ -81,9 +81,11 @@ namespace LittleEmpire2.Tests
         public void TheAltarResetsALevelledHeroAndTakesHeroesAndSoulsForItsPoints()
         {
             NewPlayer();
-            Draw(() => Heroes().Count == 2 && Warriors().GetSoulDic().Values.Any(s => s.count >= 2));
+            Draw(() => Heroes().Count == 2 && Souls(Heroes().Values.First().gid) >= 2);
             PBViewHero levelled = Heroes().Values.First();
             Feed(levelled, 2);
+            Http_HeroManagemnet_Sender.SendHeroEvolveRequest(App.Instance.configMgr.GetHeroConf(levelled.gid).hero.sfId, 1);
+            Program.RunUntil(() => Heroes()[levelled.id].star == 1);
 
             Select(-20, 4);
             Press(Menu + "ButtonFeature");
@@ -92,7 +94,7 @@ namespace LittleEmpire2.Tests
             Press(Altar + "Sacrifice");
             Program.RunUntil(() => GameObject.Find("ToastUI(Clone)") != null && Label("ToastUI(Clone)/Camera/Message").text == App.Instance.TextMgr.GetMutiText("text_750"));
 
-            // The levelled hero back to level 0.
+            // The levelled hero back to level 0 and star 0; its souls come back, shown with its icon.
             Press(Altar + "GOHeroReset");
             Program.RunUntil(() => GameObject.Find("HeroChooseUI/Panel/Grid/ChooseHeroItem(Clone)") != null);
             Press("HeroChooseUI/Panel/Grid/ChooseHeroItem(Clone)");
@@ -100,6 +102,9 @@ namespace LittleEmpire2.Tests
             Press(Altar + "Reset");
             Program.RunUntil(() => Heroes()[levelled.id].level == 0);
             Assert.Equal(0, Heroes()[levelled.id].xp);
+            Program.RunUntil(() => GameObject.Find("ReceiveRewardPanel/Content/Items/Grid/RewardItem(Clone)/Icon") != null);
+            Assert.Equal(App.Instance.configMgr.GetHeroConf(levelled.gid).icon, GameObject.Find("ReceiveRewardPanel/Content/Items/Grid/RewardItem(Clone)/Icon").GetComponent<UISprite>().spriteName);
+            Press("ReceiveRewardPanel/Close");
             // No hero left to reset: the client's message.
             Press(Altar + "GOHeroReset");
             Program.RunUntil(() => GameObject.Find("ToastUI(Clone)") != null && Label("ToastUI(Clone)/Camera/Message").text == App.Instance.TextMgr.GetMutiText("text_749"));
