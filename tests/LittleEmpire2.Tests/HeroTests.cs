@@ -128,6 +128,37 @@ namespace LittleEmpire2.Tests
         }
 
         [Fact]
+        public void TheHeroScreenPutsTheHeroInTheLineAndBothHeroScreensShowItsAttributeDetails()
+        {
+            NewPlayer();
+            PBViewHero hero = Heroes().Values.Single();
+            Press("MainUI/Camera/Panel/BottomRight/ButtonHero");
+            Program.RunUntil(() => GameObject.Find("HeroToBattleUI/HeroListPanel/Grid/HeroItem(Clone)") != null);
+            Press("HeroToBattleUI/HeroListPanel/Grid/HeroItem(Clone)");
+            Program.RunUntil(() => GameObject.Find("HeroChooseUI/Panel/Grid/ChooseHeroItem(Clone)") != null);
+            Press("HeroChooseUI/Panel/Grid/ChooseHeroItem(Clone)");
+            Program.RunUntil(() => Heroes()[hero.id].heroState == 1);
+            // No hero left at home to change it for: the client's message.
+            Press("HeroToBattleUI/ChangeHero");
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("text_423"), Label("ToastUI(Clone)/Camera/Message").text);
+
+            string hp = App.Instance.configMgr.GetHeroConf(hero.gid).hero.baseHp.ToString();
+            Press("HeroToBattleUI/Detail");
+            Program.RunUntil(() => GameObject.Find("HeroDetailAttrUI/V8") != null);
+            Assert.Equal(hp, Label("HeroDetailAttrUI/V8").text);
+            Press("HeroDetailAttrUI/Close");
+            Press("HeroToBattleUI/Close");
+            Select(-20, 4);
+            Press(Menu + "ButtonFeature3");
+            Program.RunUntil(() => GameObject.Find("HeroListUI/Scroll/Grid/HeroItem(Clone)") != null);
+            Press("HeroListUI/Scroll/Grid/HeroItem(Clone)");
+            Program.RunUntil(() => GameObject.Find("HeroInformationUI/Detail") != null);
+            Press("HeroInformationUI/Detail");
+            Program.RunUntil(() => GameObject.Find("HeroDetailAttrUI/V8") != null);
+            Assert.Equal(hp, Label("HeroDetailAttrUI/V8").text);
+        }
+
+        [Fact]
         public void TheArenasTopListShowsAnotherPlayersBattleLine()
         {
             NewPlayer();
