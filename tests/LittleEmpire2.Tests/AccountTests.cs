@@ -72,7 +72,7 @@ namespace LittleEmpire2.Tests
         {
             NewPlayer();
             long id = Accounts.GetLastLoginedAccountID();
-            Send("ButtonAllianceMsg");
+            Press("MainUI/Camera/Panel/BottomRight/ButtonAlliance");
             Program.RunUntil(() => GameObject.Find("AccountRegisterUI/Register") != null);
             string email = "p" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
             Label("AccountRegisterUI/Email").text = email;

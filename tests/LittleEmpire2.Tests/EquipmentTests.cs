@@ -274,7 +274,7 @@ namespace LittleEmpire2.Tests
 
             NewPlayer();
             HeroIntoTheLine();
-            Send("OpenLootUI");
+            Press("MainUI/Camera/Panel/BottomRight/ButtonLoot");
             Program.RunUntil(() => GameObject.Find("LootUI/CombinePanel/CombineGrid/ArtifactCombineItem(Clone)/NewguideFragmentPiece0") != null);
             Assert.Equal(2, GameObject.Find("LootUI/CombinePanel/CombineGrid").transform.childCount);
 
@@ -471,12 +471,6 @@ namespace LittleEmpire2.Tests
         private static PBViewHero Hero(long id)
         {
             return (App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior).GetHeroDic()[id];
-        }
-
-        private static void Send(string message)
-        {
-            App.Instance.GUIFrameMgr.MsgMgr.SendMsg(new GUIMsg(message));
-            Frames(2);
         }
 
         private static int Rows(string grid)
