@@ -146,25 +146,23 @@ namespace LittleEmpire2.Tests
             Assert.Equal(string.Format(App.Instance.TextMgr.GetMutiText("text_214"), 3), Toast());
             Press("GemUI/Close");
 
-            // The worn sword's sockets take the ruby and the sapphire; the ruby comes out again.
-            HeroIntoTheLine();
-            OpenHeroes();
-            Press("HeroToBattleUI/HeroEquip/Weapon");
-            Program.RunUntil(() => Rows("EquipChooseUI/Panel/Grid") == 1);
-            Use(IronSword);
-            Program.RunUntil(() => Equip(IronSword).heroId != 0);
-            Press("HeroToBattleUI/HeroEquip/Weapon");
-            Program.RunUntil(() => GameObject.Find("EquipInfomationUI/Slot0") != null);
-            Press("EquipInfomationUI/Slot0");
+            // In the forge's inlay screen, the sword's sockets take the ruby and the sapphire; the
+            // ruby comes out again.
+            PBViewBuilding forge = ArmyTests.Build(Forge);
+            Select(forge.centerX, forge.centerY);
+            Press(Menu + "ButtonFeature2");
+            Program.RunUntil(() => Rows("EquipInlayUI/AllList/Scroll/Grid") == 1);
+            Press("EquipInlayUI/AllList/Scroll/Grid/EquipItem(Clone)");
+            Press("EquipInlayUI/Slot0");
             Program.RunUntil(() => Rows("GemChooseUI/AllList/Scroll/Grid") == 2);
             Click("GemChooseUI/AllList/Scroll/Grid", "icon_gem_" + Ruby + "_1");
             Program.RunUntil(() => Equip(IronSword).slot0Gid == Ruby && Have(Ruby) == 0);
-            Press("EquipInfomationUI/Slot1");
+            Press("EquipInlayUI/Slot1");
             Program.RunUntil(() => Rows("GemChooseUI/AllList/Scroll/Grid") == 1);
             Click("GemChooseUI/AllList/Scroll/Grid", "icon_gem_" + Sapphire + "_1");
             Program.RunUntil(() => Equip(IronSword).slot1Gid == Sapphire);
-            Assert.Equal("icon_gem_" + Sapphire + "_1", GameObject.Find("EquipInfomationUI/Slot1/Gem").GetComponent<UISprite>().spriteName);
-            Press("EquipInfomationUI/Slot0");
+            Assert.Equal("icon_gem_" + Sapphire + "_1", GameObject.Find("EquipInlayUI/Slot1/Gem").GetComponent<UISprite>().spriteName);
+            Press("EquipInlayUI/Slot0");
             Program.RunUntil(() => GameObject.Find("GemChooseUI/AllList/Scroll/Grid/Unload(Clone)") != null);
             Press("GemChooseUI/AllList/Scroll/Grid/Unload(Clone)");
             Program.RunUntil(() => Equip(IronSword).slot0Gid == 0 && Have(Ruby) == 1);
