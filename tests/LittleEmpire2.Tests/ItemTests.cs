@@ -23,6 +23,8 @@ namespace LittleEmpire2.Tests
         {
             NewPlayer();
             Buy(0, 2);
+            // Each row shows what it sells.
+            Assert.All(GameObject.Find("ShopUI/Scroll/Grid").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf), t => Assert.NotEqual("", t.Find("Name").GetComponent<UILabel>().text));
             Buy(2, 1);
             Assert.Equal(2, Count(GoldBag));
             Assert.Equal(1, Count(ExpBook));
