@@ -30,6 +30,8 @@ namespace LittleEmpire2.Tests
             // Opened it is read; removed it is gone from the box.
             Click(Item("System"));
             Program.RunUntil(() => GameObject.Find("MailContentAttachUI/Remove") != null && MailController.Instance.MailList.Single().IsRead);
+            Assert.Equal("Welcome", Label("MailContentAttachUI/Title").text);
+            Assert.Equal("20", Label("MailContentAttachUI/Attachments/Attachment1/Count").text);
             Press("MailContentAttachUI/Remove");
             Program.RunUntil(() => GameObject.Find("CommonDialogUI/Ok") != null);
             Press("CommonDialogUI/Ok");
