@@ -104,7 +104,7 @@ namespace GameServerStandIn
             winner.city.arena.score += ArenaWinScore;
             loser.city.arena.score -= taken;
             ArenaRanking();
-            BattleReport(account, opponent, playback, summary);
+            BattleReport(account, opponent, playback, summary, taken);
 
             response.playback = playback;
             response.summary = summary;

@@ -28,6 +28,7 @@ namespace GameServerStandIn
         // transferType: the mail type (MailType) above the low four bits, the category less one
         // (MailCategory: system 1, player 2, defence report 3, attack report 4) in them.
         private const int LetterType = (100 << 4) | 1, AttackReportType = (1 << 4) | 3, DefenceReportType = (2 << 4) | 2;
+        private const int ArenaScoreType = 98000011;
 
         partial class Account
         {
@@ -121,13 +122,16 @@ namespace GameServerStandIn
         }
 
         // The report of an arena fight: the attacker's and the defender's, each with the fight's
-        // playback and summary.
-        private void BattleReport(Account attacker, Account defender, PlaybackData playback, PBBattleSummaryMessage summary)
+        // playback and summary, titled won or lost (text_647, text_648) and with its owner's change
+        // of arena score (the winner's ArenaWinScore, the loser's loss) as the report's reward.
+        private void BattleReport(Account attacker, Account defender, PlaybackData playback, PBBattleSummaryMessage summary, int taken)
         {
             foreach (Account owner in new[] { attacker, defender })
             {
-                PBViewMailTransferContent report = new PBViewMailTransferContent { transferType = owner == attacker ? AttackReportType : DefenceReportType, attackUser = Simple(attacker), defenceUser = Simple(defender) };
+                bool won = (owner == attacker) == summary.leftWin;
+                PBViewMailTransferContent report = new PBViewMailTransferContent { transferType = owner == attacker ? AttackReportType : DefenceReportType, titleId = won ? "text_647" : "text_648", attackUser = Simple(attacker), defenceUser = Simple(defender) };
                 report.data.Add(new PBViewMailTransferContent.Pair { key = 11, playback = playback, summary = summary });
+                report.data.Add(new PBViewMailTransferContent.Pair { key = 12, reward = { new PBViewReward { type = ArenaScoreType, count = won ? ArenaWinScore : -taken } } });
                 Deliver(owner, report);
             }
         }

@@ -116,7 +116,7 @@ namespace LittleEmpire2.Tests
             string aliceKey = Accounts.GetLastLoginUserAccount().email;
             NewPlayer();
             HeroIntoTheLine();
-            ArenaTests.Challenge(alice);
+            bool won = ArenaTests.Challenge(alice);
             Press("BattleResultUI/Quit");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState, 20);
             Wait(1);
@@ -128,6 +128,9 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => GameObject.Find("BattleReportUI/Playback") != null);
             // The defender's report shows the defender on the left.
             Assert.Equal(alice, Label("BattleReportUI/NameLeft").text);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText(won ? "text_648" : "text_647"), Label("BattleReportUI/Message").text);
+            Assert.Equal(won ? "0(+0)" : "0(+10)", Label("BattleReportUI/Score").text);
+            Assert.Equal(won ? "icon_lost" : "icon_win1", GameObject.Find("BattleReportUI/ResultLeft/Result").GetComponent<UISprite>().spriteName);
             Press("BattleReportUI/Playback");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is Battle3DState && Battle3DState.battleType == Battle3DState.EBattleType.eBattleReport, 20);
             Program.RunUntil(() => GameObject.Find("BattleMainUI/Camera/PlayBackQuit") != null, 60);

@@ -16,7 +16,7 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
         private const long FAVORITE_FLAG = 0x02;
 
         /// <summary>
-        /// Text id for the localized title of a report; subclasses set it.
+        /// Text id for the localized title (TitleMultiTextId); reports format it.
         /// </summary>
         protected string _localizationKey;
 
@@ -70,11 +70,10 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
         /// <summary>
         /// Text ids used instead of the plain title and content when not empty.
         /// </summary>
-        private string titleMultiTextId;
         public string TitleMultiTextId
         {
-            get { return titleMultiTextId; }
-            set { titleMultiTextId = value; }
+            get { return _localizationKey; }
+            set { _localizationKey = value; }
         }
 
         private string contentMultiTextId;
