@@ -75,9 +75,9 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => GameObject.Find("MailComposeUI/Send") != null);
             Label("MailComposeUI/Title/Label").text = "Hello";
             Press("MailComposeUI/Send");
-            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Message") != null);
-            Assert.Equal(App.Instance.TextMgr.GetMutiText("error_172"), Label("CommonDialogUI/Message").text);
-            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
+            Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("error_172"), Label("ToastUI(Clone)/Camera/Message").text);
+            Assert.Null(GameObject.Find("CommonDialogUI/Ok"));
             Label("MailComposeUI/Content/Label").text = "Good fight";
             Press("MailComposeUI/Send");
             Program.RunUntil(() => GameObject.Find("MailComposeUI/Send") == null);

@@ -45,10 +45,10 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
                 (PBBaseMessage msg) =>
                 {
                     // Runs on any reply; a refused mail (no receiver, no text) shows the server's
-                    // error and the frame stays open. Assumes a non-null callback.
+                    // error as a message and the frame stays open. Assumes a non-null callback.
                     if (msg != null && !msg.sendMail.commonResponse.success)
                     {
-                        UICommon.ShowNetErrorCode(msg.sendMail.commonResponse.error);
+                        UICommon.ShowMessageBox(App.Instance.TextMgr.GetMutiText("error_" + msg.sendMail.commonResponse.error));
                         return;
                     }
                     onSuccessCB();
