@@ -35,9 +35,9 @@ public class FriendsFrameWrapper : MonoBehaviour
 
   private void UpdateFriendNum()
   {
-    DataSysUser datasys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
+    DataSysFriends datasys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
     // The friend count is shown against a fixed cap of 100, e.g. 37 friends gives "37/100".
-    FriendNum.text = datasys.user.friends.Count.ToString() + "/100";
+    FriendNum.text = datasys.Friends.Count.ToString() + "/100";
   }
 
   private void FriendTabShow()

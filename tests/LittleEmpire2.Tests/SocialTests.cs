@@ -114,6 +114,7 @@ namespace LittleEmpire2.Tests
             LoginAs(bobKey);
             Assert.Contains(alice, Friends.Friends.Keys);
             Press(MainButtons + "ButtonFriends");
+            Assert.Equal("1/100", Label("FriendsUI/FriendNum").text);
             Press("FriendsUI/TabFriend");
             PressRow(alice);
             Press("PlayerInteractionUI/Delete");
