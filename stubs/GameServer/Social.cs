@@ -110,6 +110,17 @@ namespace GameServerStandIn
             accountHandlers["allianceGetMails"] = (account, req, resp, common) => AllianceMails(account, (PBAllianceGetMailsMessage.PBResponse)resp);
             accountHandlers["changeSign"] = (account, req, resp, common) => ChangeSign(account, ((PBChangeSignMessage.PBRequest)req).sign, common);
             accountHandlers["changeIcon"] = (account, req, resp, common) => ChangeIcon(account, ((PBChangeIconMessage.PBRequest)req).gid, common);
+            // A sync carries the alliance and the player's alliance fields as a login does, so the
+            // changes of the alliance's answers and of other members reach the client.
+            Func<Account, object, object, PBCommonResponse, bool> sync = accountHandlers["sync"];
+            accountHandlers["sync"] = (account, req, resp, common) =>
+            {
+                if (!sync(account, req, resp, common)) return false;
+                common.alliance = AllianceView(account);
+                common.city.allianceSimple = account.city.allianceSimple;
+                common.city.userInfo = new PBViewUserSimple { allianceId = account.city.userInfo.allianceId, allianceTitle = account.city.userInfo.allianceTitle, allianceContribution = account.contribution };
+                return true;
+            };
         }
 
         // The client replaces its friend, invite and black lists by those of every city it gets
@@ -295,7 +306,7 @@ namespace GameServerStandIn
         private void AllianceAnswer(Account account, PBCommonResponse common)
         {
             Alliance alliance = account.alliance;
-            common.city = new PBViewUser { allianceSimple = alliance?.simple, userInfo = new PBViewUserSimple { allianceId = alliance == null ? 0 : alliance.simple.key } };
+            common.city = new PBViewUser { allianceSimple = alliance?.simple, userInfo = new PBViewUserSimple { allianceId = alliance == null ? 0 : alliance.simple.key, allianceContribution = account.contribution } };
             common.alliance = AllianceView(account);
         }
 

@@ -1,6 +1,7 @@
 using System.Linq;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
@@ -252,18 +253,22 @@ namespace LittleEmpire2.Tests
             Press("AllianceDonateUI/ConfirmPanel/Donate");
             Program.RunUntil(() => !App.Instance.GUIFrameMgr.IsActive(GUIFrameID.AllianceDonate));
 
-            // Opened again, the alliance screen shows its gold and the gift among its events (the
-            // mails asked for with the cached list's MD5).
+            // After the next sync, opened again, the alliance screen shows its gold, the player's
+            // contribution and the gift among its events (the mails asked for with the cached list's MD5).
+            HttpGeneralSender.SendSyncRequest();
+            Program.RunUntil(() => User().userInfo.allianceContribution == 100);
             Press("AllianceMainUI/Close");
             OpenAlliance();
             DataSysAlliance alliance = App.Instance.DataSysMgr.GetDataSys(DataSysID.Alliance) as DataSysAlliance;
             Program.RunUntil(() => alliance.dicAllianceMail.Count == 1 && GameObject.Find("AllianceMainUI/TabEvent") != null);
+            Assert.Equal(new[] { "100", "100" }, new[] { "Gold", "Donate" }.Select(l => Label("AllianceMainUI/Content/" + l).text));
             Assert.Equal(407 << 4, alliance.dicAllianceMail.Values.Single().transferType);
             Press("AllianceMainUI/TabEvent");
             Program.RunUntil(() => GameObject.Find("AllianceMainUI/Events/Grid").transform.childCount == 1);
             LoginAs(key);
             Assert.Equal(gold - 100, User().gold);
             Assert.Equal(100, (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser).alliance.gold);
+            Assert.Equal(100, User().userInfo.allianceContribution);
             CancelErrorDialog();
         }
 
@@ -347,15 +352,21 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => !App.Instance.GUIFrameMgr.IsActive(GUIFrameID.AllianceMemberInfo));
             Press("AllianceApplyListUI/Close");
 
-            // Back in, the chief raises the alliance's level (confirmed in the dialog), promotes Bob
-            // and hands him the alliance; no longer chief, she may not raise the level again.
-            LoginAs(aliceKey);
+            // After the next sync, the alliance screen opened again lists Bob; the chief raises the
+            // alliance's level (confirmed in the dialog, the sync after brings it), promotes Bob and
+            // hands him the alliance; no longer chief, she may not raise the level again.
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
+            HttpGeneralSender.SendSyncRequest();
+            Program.RunUntil(() => user.alliance.members.Count == 2);
+            Press("AllianceMainUI/Close");
             OpenAlliance();
             Program.RunUntil(() => GameObject.Find("AllianceMainUI/LevelUp") != null);
             Press("AllianceMainUI/LevelUp");
             Program.RunUntil(() => GameObject.Find("CommonDialogUI/Ok") != null);
             Press("CommonDialogUI/Ok");
             Answered();
+            HttpGeneralSender.SendSyncRequest();
+            Program.RunUntil(() => user.alliance.allianceSimple.level == 2);
             Tab("AllianceMainUI/TabMember");
             System.Func<Transform> members = () => GameObject.Find("AllianceMainUI/Members/Grid").transform;
             Program.RunUntil(() => members().childCount == 2);

@@ -544,6 +544,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                     if (rCity.userInfo.allianceTitleSpecified)
                         city.userInfo.allianceTitle = rCity.userInfo.allianceTitle;
+
+                    if (rCity.userInfo.allianceContributionSpecified)
+                        city.userInfo.allianceContribution = rCity.userInfo.allianceContribution;
                 }
 
                 if (rCity.instance != null)

@@ -5,8 +5,13 @@ namespace com.zenmera.highlordserver.proto.view
   {
     [global::ProtoBuf.ProtoMember(1, Name=@"address")]
     public string address { get; set; }
-    [global::ProtoBuf.ProtoMember(2, Name=@"allianceContribution")]
-    public int allianceContribution { get; set; }
+    private int? _allianceContribution;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"allianceContribution", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int allianceContribution { get { return _allianceContribution ?? default(int); } set { _allianceContribution = value; } }
+    [global::System.Xml.Serialization.XmlIgnore, global::System.ComponentModel.Browsable(false)]
+    public bool allianceContributionSpecified { get { return _allianceContribution != null; } set { if (value == (_allianceContribution == null)) _allianceContribution = value ? this.allianceContribution : (int?)null; } }
+    private bool ShouldSerializeallianceContribution() { return allianceContributionSpecified; }
+    private void ResetallianceContribution() { allianceContributionSpecified = false; }
     private long? _allianceId;
     [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"allianceId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long allianceId { get { return _allianceId ?? default(long); } set { _allianceId = value; } }
