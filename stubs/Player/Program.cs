@@ -6,8 +6,8 @@
 //   type <objectPath> <text>   the text typed into the field at that path (its UIInput's label, or its
 //                              UILabel), as the player types into a shown screen
 //   press <objectPath>         the object at that path gets OnClick, as the UI camera sends it to the
-//                              object under the pointer (in a path, name#n is the n-th shown object of
-//                              that name, as `show` writes it)
+//                              object under the pointer, nothing to a disabled button (in a path, name#n
+//                              is the n-th shown object of that name, as `show` writes it)
 //   show [objectPath]          the shown objects under that path (every shown screen without one) as
 //                              an indented tree of names, each with its label text, sprite, input
 //                              value, toggle, button functionName / onClick methods, a model's place
@@ -245,6 +245,13 @@ namespace Player
             if (target == null)
             {
                 Console.Out.WriteLine(words.Length > 1 ? "error: no shown object " + words[1] + "." : "usage: press <objectPath>");
+                return;
+            }
+            // A disabled button's collider is off, so the UI camera sends it nothing.
+            UIButton button = target.GetComponent<UIButton>();
+            if (button != null && !button.isEnabled)
+            {
+                Console.Out.WriteLine("error: " + words[1] + " is disabled.");
                 return;
             }
             target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);

@@ -182,6 +182,7 @@ namespace LittleEmpire2.Tests
             Wait(0.5);
             // The second could be had once.
             Assert.Equal("0", Row("ArenaShopUI/Scroll/Grid", 1).Find("Count/Left").GetComponent<UILabel>().text);
+            Assert.False(Row("ArenaShopUI/Scroll/Grid", 1).Find("Exchange").GetComponent<UIButton>().isEnabled);
             // The third needs 10 arena score.
             Click(Row("ArenaShopUI/Scroll/Grid", 2), "Exchange");
             Assert.Equal(App.Instance.TextMgr.GetMutiText("text_668"), Toast());
