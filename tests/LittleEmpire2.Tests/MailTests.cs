@@ -30,6 +30,8 @@ namespace LittleEmpire2.Tests
             // Opened it is read; removed it is gone from the box.
             Click(Item("System"));
             Program.RunUntil(() => GameObject.Find("MailContentAttachUI/Remove") != null && MailController.Instance.MailList.Single().IsRead);
+            Assert.Equal("Welcome", Label("MailContentAttachUI/Title").text);
+            Assert.Equal("20", Label("MailContentAttachUI/Attachments/Attachment1/Count").text);
             Press("MailContentAttachUI/Remove");
             Program.RunUntil(() => GameObject.Find("CommonDialogUI/Ok") != null);
             Press("CommonDialogUI/Ok");
@@ -73,9 +75,9 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => GameObject.Find("MailComposeUI/Send") != null);
             Label("MailComposeUI/Title/Label").text = "Hello";
             Press("MailComposeUI/Send");
-            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Message") != null);
-            Assert.Equal(App.Instance.TextMgr.GetMutiText("error_172"), Label("CommonDialogUI/Message").text);
-            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
+            Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("error_172"), Label("ToastUI(Clone)/Camera/Message").text);
+            Assert.Null(GameObject.Find("CommonDialogUI/Ok"));
             Label("MailComposeUI/Content/Label").text = "Good fight";
             Press("MailComposeUI/Send");
             Program.RunUntil(() => GameObject.Find("MailComposeUI/Send") == null);
@@ -114,7 +116,7 @@ namespace LittleEmpire2.Tests
             string aliceKey = Accounts.GetLastLoginUserAccount().email;
             NewPlayer();
             HeroIntoTheLine();
-            ArenaTests.Challenge(alice);
+            bool won = ArenaTests.Challenge(alice);
             Press("BattleResultUI/Quit");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState, 20);
             Wait(1);
@@ -126,6 +128,9 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => GameObject.Find("BattleReportUI/Playback") != null);
             // The defender's report shows the defender on the left.
             Assert.Equal(alice, Label("BattleReportUI/NameLeft").text);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText(won ? "text_648" : "text_647"), Label("BattleReportUI/Message").text);
+            Assert.Equal(won ? "0(+0)" : "0(+10)", Label("BattleReportUI/Score").text);
+            Assert.Equal(won ? "icon_lost" : "icon_win1", GameObject.Find("BattleReportUI/ResultLeft/Result").GetComponent<UISprite>().spriteName);
             Press("BattleReportUI/Playback");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is Battle3DState && Battle3DState.battleType == Battle3DState.EBattleType.eBattleReport, 20);
             Program.RunUntil(() => GameObject.Find("BattleMainUI/Camera/PlayBackQuit") != null, 60);
