@@ -29,7 +29,7 @@ namespace LittleEmpire2.Tests
             Press("BistroUI/Small");
             Program.RunUntil(() => Shown(Lottery + "Continue") && GameObject.Find(Lottery + "Continue").GetComponent<BoxCollider>().enabled, 20);
             Press(Lottery + "Continue");
-            Program.RunUntil(() => DataSysHeroRecruit.DailyCustomCount == 2 && GameObject.Find(Lottery + "Continue").GetComponent<BoxCollider>().enabled, 20);
+            Program.RunUntil(() => DataSysHeroRecruit.DailyCustomCount == 2 && Shown(Lottery + "Continue") && GameObject.Find(Lottery + "Continue").GetComponent<BoxCollider>().enabled, 20);
             Assert.Equal(gold, User().gold);
             Wait(2);
             Press(Lottery + "Close");
