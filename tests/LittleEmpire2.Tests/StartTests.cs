@@ -2,10 +2,12 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using LittleEmpire2;
+using LittleEmpire2.Base.ResMgr;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.LogicObjs;
@@ -45,7 +47,16 @@ namespace LittleEmpire2.Tests
                 }
                 Environment.SetEnvironmentVariable("LE2_DATA_DIR", Path.Combine(Path.GetTempPath(), "le2-tests-" + Guid.NewGuid().ToString("N")));
                 Environment.SetEnvironmentVariable("LE2_RESOURCES_DIR", Path.Combine(root, "002_LittleEmpire2", "Resources"));
-                Environment.SetEnvironmentVariable("LE2_BUNDLE_URL", new Uri(Path.Combine(root, "002_LittleEmpire2", "Bundles") + "/").AbsoluteUri);
+                // A copy of the bundle folder whose list names two bundles, which the start downloads.
+                string bundles = Directory.CreateTempSubdirectory("le2-bundles-").FullName;
+                using (ZipArchive list = ZipFile.Open(Path.Combine(bundles, "basechecksum.txt.bundle"), ZipArchiveMode.Create))
+                using (StreamWriter text = new StreamWriter(list.CreateEntry("basechecksum.txt").Open()))
+                {
+                    text.Write("a.bundle=1=1=1\nb.bundle=2=1=1\n");
+                }
+                File.WriteAllText(Path.Combine(bundles, "a.bundle"), "a");
+                File.WriteAllText(Path.Combine(bundles, "b.bundle"), "b");
+                Environment.SetEnvironmentVariable("LE2_BUNDLE_URL", new Uri(bundles + "/").AbsoluteUri);
                 StartServer();
                 new GameObject("Main").AddComponent(typeof(App).Assembly.GetType("Main"));
             }
@@ -171,6 +182,8 @@ namespace LittleEmpire2.Tests
 
             Assert.NotNull(App.Instance);
             Assert.IsType<LoginState>(App.Instance.GameStateMgr.CurrentState);
+            Assert.Equal("b", File.ReadAllText(BundleMgr.m_strLocalBundlePath + "b.bundle"));
+            Assert.Contains("b.bundle=2=1=1", File.ReadAllText(BundleChecksumMgr.m_strLocalBundleChecksumPath + "basechecksum.txt"));
         }
     }
 }
