@@ -1,8 +1,11 @@
 using System;
 using System.Linq;
+using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2.Base.NetWork;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.HttpMsgHandle;
 using LittleEmpire2.GameLogic.UI;
 using Xunit;
 
@@ -27,8 +30,16 @@ namespace LittleEmpire2.Tests
             Assert.True(LocalAccounts.localSeverlist.Count > 0);
 
             Program.RunUntil(() => App.Instance.GUIFrameMgr.IsActive(GUIFrameID.QuickLogin));
+            // The mail download that handling the login's reply sends carries the new token.
+            HttpMsgMgr msgs = HttpMgr.Instance.MsgMgr;
+            bool? mailDownloaded = null;
+            msgs.UnRegisterHandler(PBBaseMessage.Action._mailOperation);
+            msgs.RegisterHandler(PBBaseMessage.Action._mailOperation, m => { mailDownloaded ??= m.mailOperation.commonResponse.success; HttpMailHandler.HandleMailOperationResponse(m); });
             Program.Sender("SendLoginRequestByLocalData");
-            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState);
+            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState && mailDownloaded != null);
+            msgs.UnRegisterHandler(PBBaseMessage.Action._mailOperation);
+            msgs.RegisterHandler(PBBaseMessage.Action._mailOperation, HttpMailHandler.HandleMailOperationResponse);
+            Assert.True(mailDownloaded);
 
             Assert.False(string.IsNullOrEmpty(DataSysUser.Token));
             Assert.Equal(account.id, LocalAccounts.GetLastLoginedAccountID());

@@ -27,11 +27,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 {
                     App.Instance.configMgr.InitGameConfigWithLocalData();
                 }
+                // The session token is stored first, so the requests that handling the reply sends (the
+                // mail download) and those made after entering the building state carry it.
+                DataSysUser.Token = loginMsg.response.token;
                 CommonResponseHandle.Handle(loginMsg.commonResponse);
 				PBViewUser user = loginMsg.commonResponse.city;
-				// The session token is stored before the account record is saved and the state
-				// changes, so requests made after entering the building state carry it.
-				DataSysUser.Token = loginMsg.response.token;
 				datasys.RefreshCurrentAccountLastLoginedInfo(datasys.GetLastLoginServerID(),QuickLoginFrame.instance.GetLoginedUserName());
 				datasys.SaveLocalRecordData();
 				CommonResponseHandle.TryParseMailIDs(loginMsg.commonResponse);
