@@ -187,7 +187,8 @@ namespace GameServerStandIn
             }
             response.account = account.view;
             response.userId = account.view.id;
-            response.suggestServerIdInt = 1;
+            // The server the account last logged in on (a new account's is the first), which the client keeps as its last.
+            response.suggestServerIdInt = account.view.lastServerId;
             response.servers.Add(new PBViewServer { serverId = 1, name = "local", url = ownAddress });
             response.servers.Add(new PBViewServer { serverId = 2, name = "local 2", url = ownAddress });
             return true;
@@ -206,6 +207,7 @@ namespace GameServerStandIn
                 common.error = ErrorWrongPassword;
                 return false;
             }
+            account.view.lastServerId = request.serverId;
             account.token = Guid.NewGuid().ToString("N");
             accountsByToken[account.token] = account;
             response.token = account.token;

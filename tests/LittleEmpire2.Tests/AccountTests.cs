@@ -32,6 +32,7 @@ namespace LittleEmpire2.Tests
             Press("AccountQuickLoginUI/Login");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState);
             Assert.Equal(Accounts.localUserAccounts.Values.Single(a => a.email == key).id, Accounts.GetLastLoginedAccountID());
+            Assert.Equal(2, Accounts.GetLastLoginUserAccount().lastServerId);
         }
 
         [Fact]

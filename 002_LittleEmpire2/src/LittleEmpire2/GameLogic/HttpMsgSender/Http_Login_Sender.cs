@@ -74,6 +74,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 				reqMessage.commonRequest.confVersion = localAccountDataSys.GetConfVersionID();
 				reqMessage.request.serverId = serverID; // do difference here
 				reqMessage.request.inviteCode = localAccount.email;
+				localAccountDataSys.SetLastLoginServerID(serverID);
 				localAccountDataSys.ChangeURLbyServerID(serverID);
 			}
 			else
