@@ -135,6 +135,7 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState && App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CreateName));
             Assert.NotEqual(old, Accounts.GetLastLoginedAccountID());
             Assert.Contains(old, Accounts.localUserAccounts.Keys);
+            Assert.NotEqual(Accounts.GetLocalAccountByID(old).email, Accounts.GetLastLoginUserAccount().email);
         }
 
         [Fact]

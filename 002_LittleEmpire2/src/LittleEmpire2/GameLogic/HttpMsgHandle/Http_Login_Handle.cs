@@ -102,9 +102,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 datasys.currentLoginedServerId = lastLogedServerID;
                 datasys.SetLastLoginServerID(lastLogedServerID);
                 datasys.SetLastLoginedAccountID(fetchServerMsg.response.account.id);
-                // The reply's account email is overwritten with the locally held one before it is
-                // stored.
-                fetchServerMsg.response.account.email = DataSysLocalAccount.loginedEmail;
+                // The reply's account email is overwritten with the locally held one (the key sent)
+                // before it is stored; a new guest, sent with none, keeps the reply's.
+                fetchServerMsg.response.account.email = DataSysLocalAccount.loginedEmail ?? fetchServerMsg.response.account.email;
                 // A non-empty cached email means account data was cached before this request. That
                 // account is stored under the cached email and given the suggested server instead
                 // of the last one.

@@ -209,6 +209,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 			App.Instance.HttpMgr.ChangeServerURL((System.Environment.GetEnvironmentVariable("LE2_SERVER_URL") ?? "http://203.0.113.10:9000/").Replace("http://", string.Empty));//临时添加的针对服务器地址
 			PBGetServerListMessage.PBRequest request = new PBGetServerListMessage.PBRequest();
 			PBGetServerListMessage reqGetServerList = new PBGetServerListMessage();
+			DataSysLocalAccount.loginedEmail = null;
 			localAccountDataSys.tempPassword = "123456";
 			request.password = localAccountDataSys.tempPassword;
 			request.createNew = true;
