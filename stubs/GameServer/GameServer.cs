@@ -180,7 +180,7 @@ namespace GameServerStandIn
             {
                 account = CreateAccount(request.email, request.password ?? DefaultPassword);
             }
-            else if (request.password != null && account.password != request.password)
+            else if (account.password != (request.password ?? DefaultPassword))
             {
                 common.error = ErrorWrongPassword;
                 return false;

@@ -110,6 +110,11 @@ namespace LittleEmpire2.Tests
             Press("AccountChangePasswordUI/ChangePassword");
             Program.RunUntil(() => Accounts.GetLocalAccountByID(account.id).password == "secret2");
             Press("AccountChangePasswordUI/Close");
+            // The key typed again without its new password is refused; the new password is kept.
+            Label("AccountLoginUI/Account").text = account.email;
+            Press("AccountLoginUI/Login");
+            Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null && Label("ToastUI(Clone)/Camera/Message").text == "邀请码错误");
+            Assert.Equal("secret2", Accounts.GetLocalAccountByID(account.id).password);
 
             // Back at login, the account logs in again with the new password.
             typeof(App).Assembly.GetType("LittleEmpire2.GameLogic.UI.UICommon").GetMethod("OnLogin").Invoke(null, new object[] { true });
