@@ -20,7 +20,7 @@ public class MainUIFrameWrapper : MonoBehaviour
  {
   DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
   NameLabel.text = dsUser.user.userInfo.name;
-  LevelLabel.text = dsUser.user.level.ToString();
+  LevelLabel.text = (dsUser.user.level + 1).ToString();
   MojoLabel.text = dsUser.user.mojo.ToString();
   UpdateGoldValue();
  }

@@ -40,9 +40,9 @@ namespace LittleEmpire2.Tests
                 Assert.Equal(v.type, ((LittleEmpire2.GameLogic.LogicObjs.Building.SampleBuildingDataComp)obj.GetComp(LogicObjCompID.BuildingData)).viewData.type);
             }
 
-            // The main screen's resource bar shows the city's level, gold and mojo.
+            // The main screen's resource bar shows the city's level (counted from 1, as the other screens show it), gold and mojo.
             PBViewUser city = (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser).user;
-            Assert.Equal(city.level.ToString(), GameObject.Find("MainUI/Camera/Panel/ResBar/Level").GetComponent<UILabel>().text);
+            Assert.Equal((city.level + 1).ToString(), GameObject.Find("MainUI/Camera/Panel/ResBar/Level").GetComponent<UILabel>().text);
             Assert.Equal(city.gold.ToString(), GameObject.Find("MainUI/Camera/Panel/ResBar/Gold").GetComponent<UILabel>().text);
             Assert.Equal(city.mojo.ToString(), GameObject.Find("MainUI/Camera/Panel/ResBar/Mojo").GetComponent<UILabel>().text);
         }
