@@ -38,6 +38,9 @@ namespace GameServerStandIn
             public string password;
             public PBViewUser city;
             public string token;
+            // The level the client was last told (its login's city, or an answer's), which it reads as
+            // a level-up whenever an answer carries one.
+            public int toldLevel;
         }
 
         private readonly ProtobufSerializer serializer = new ProtobufSerializer();
@@ -157,6 +160,7 @@ namespace GameServerStandIn
                     common.success = account != null && (!accountHandlers.TryGetValue(property.Name, out accountHandler) || accountHandler(account, request, response, common));
                     if (account != null) SocialLists(account, common.city);
                     if (account != null) Notify(account, common);
+                    if (account != null && common.city != null && common.city.levelSpecified) account.toldLevel = common.city.level;
                 }
                 property.PropertyType.GetProperty("commonResponse").SetValue(answer, common);
                 if (response != null)
@@ -208,6 +212,7 @@ namespace GameServerStandIn
                 return false;
             }
             account.view.lastServerId = request.serverId;
+            account.toldLevel = account.city.level;
             account.token = Guid.NewGuid().ToString("N");
             accountsByToken[account.token] = account;
             response.token = account.token;
@@ -292,11 +297,13 @@ namespace GameServerStandIn
             return true;
         }
 
-        // What the account holds now that the client shows all the time: its counters.
+        // What the account holds now that the client shows all the time: its counters, and its level
+        // only when the client was not told it yet.
         private bool Sync(Account account, PBCommonResponse common)
         {
             PBViewUser city = account.city;
-            common.city = new PBViewUser { level = city.level, xp = city.xp, gold = city.gold, mojo = city.mojo, power = city.power, stamina = city.stamina };
+            common.city = new PBViewUser { xp = city.xp, gold = city.gold, mojo = city.mojo, power = city.power, stamina = city.stamina };
+            if (city.level != account.toldLevel) common.city.level = city.level;
             return true;
         }
 

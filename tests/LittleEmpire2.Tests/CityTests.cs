@@ -74,6 +74,8 @@ namespace LittleEmpire2.Tests
 
             Program.RunUntil(() => user.user.gold == gold, 30);
             Assert.Equal(gold.ToString(), Label("MainUI/Camera/Panel/ResBar/Gold").text);
+            // The level, unchanged, is not taken as a level-up to show after the next battle.
+            Assert.False(PlayerUpgradeFrame.instance.GetShowUpgradeFlag());
         }
 
         [Fact]
