@@ -38,6 +38,9 @@ namespace GameServerStandIn
             public string password;
             public PBViewUser city;
             public string token;
+            // The level the client was last told (its login's city, or an answer's), which it reads as
+            // a level-up whenever an answer carries one.
+            public int toldLevel;
         }
 
         private readonly ProtobufSerializer serializer = new ProtobufSerializer();
@@ -158,6 +161,7 @@ namespace GameServerStandIn
                     common.success = account != null && (accountHandlers.TryGetValue(property.Name, out accountHandler) ? accountHandler(account, request, response, common) : Fail(common, ErrorNotOpen));
                     if (account != null) SocialLists(account, common.city);
                     if (account != null) Notify(account, common);
+                    if (account != null && common.city != null && common.city.levelSpecified) account.toldLevel = common.city.level;
                 }
                 property.PropertyType.GetProperty("commonResponse").SetValue(answer, common);
                 if (response != null)
@@ -181,14 +185,15 @@ namespace GameServerStandIn
             {
                 account = CreateAccount(request.email, request.password ?? DefaultPassword);
             }
-            else if (request.password != null && account.password != request.password)
+            else if (account.password != (request.password ?? DefaultPassword))
             {
                 common.error = ErrorWrongPassword;
                 return false;
             }
             response.account = account.view;
             response.userId = account.view.id;
-            response.suggestServerIdInt = 1;
+            // The server the account last logged in on (a new account's is the first), which the client keeps as its last.
+            response.suggestServerIdInt = account.view.lastServerId;
             response.servers.Add(new PBViewServer { serverId = 1, name = "local", url = ownAddress });
             response.servers.Add(new PBViewServer { serverId = 2, name = "local 2", url = ownAddress });
             return true;
@@ -207,6 +212,8 @@ namespace GameServerStandIn
                 common.error = ErrorWrongPassword;
                 return false;
             }
+            account.view.lastServerId = request.serverId;
+            account.toldLevel = account.city.level;
             account.token = Guid.NewGuid().ToString("N");
             accountsByToken[account.token] = account;
             response.token = account.token;
@@ -291,11 +298,13 @@ namespace GameServerStandIn
             return true;
         }
 
-        // What the account holds now that the client shows all the time: its counters.
+        // What the account holds now that the client shows all the time: its counters, and its level
+        // only when the client was not told it yet.
         private bool Sync(Account account, PBCommonResponse common)
         {
             PBViewUser city = account.city;
-            common.city = new PBViewUser { level = city.level, xp = city.xp, gold = city.gold, mojo = city.mojo, power = city.power, stamina = city.stamina };
+            common.city = new PBViewUser { xp = city.xp, gold = city.gold, mojo = city.mojo, power = city.power, stamina = city.stamina };
+            if (city.level != account.toldLevel) common.city.level = city.level;
             return true;
         }
 
