@@ -50,6 +50,8 @@ namespace LittleEmpire2.Tests
             Assert.Equal(((double)free.x, (double)free.z), ((double)created.centerX, (double)created.centerY));
             Assert.Equal(960, User().gold);
             Assert.Equal("960", Label("MainUI/Camera/Panel/ResBar/Gold").text);
+            // Built on its timer, it adds its population (10 at the start, 10 a residence).
+            Program.RunUntil(() => (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser).GetMaxPopulation() == 30, 20);
         }
 
         [Fact]
@@ -128,6 +130,13 @@ namespace LittleEmpire2.Tests
             Press("GlobalPanel/m10000002_0.prefab(Clone)/HarvestMenu(Clone)");
             Program.RunUntil(() => User().gold > 1020);
             Assert.Equal(User().gold.ToString(), Label("MainUI/Camera/Panel/ResBar/Gold").text);
+
+            // An upgrade ended on its timer shows the new level's model.
+            Select(-4, 4);
+            Press(Menu + "ButtonUpgrade");
+            Program.RunUntil(() => GameObject.Find("BuildingUpgradeInfoUI/Upgrade") != null);
+            Press("BuildingUpgradeInfoUI/Upgrade");
+            Program.RunUntil(() => GameObject.Find("GlobalPanel/m10000002_1.prefab(Clone)") != null, 30);
         }
 
         [Fact]

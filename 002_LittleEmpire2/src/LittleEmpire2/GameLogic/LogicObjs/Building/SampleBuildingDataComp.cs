@@ -38,6 +38,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 _mErl = value;
                 mSyncTime = 0;
+                mHarvestSent = false;
                 _mGoldenMineConf = null;
                 if (_mErl != null && _mErl.type == (int)GlobalType.Mine)
                 {
@@ -116,6 +117,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         }
 
         private float mSyncTime;
+        private bool mHarvestSent;
         /// <summary>
         /// Returns whole seconds passed since the last call and carries the leftover fraction
         /// forward; for example, 2.7 seconds gives 2, and 0.7 carries over. The first call only
@@ -141,7 +143,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         private void Update()
         {
-            if (_mErl == null)
+            if (_mErl == null || mHarvestSent)
             {
                 return;
             }
@@ -165,12 +167,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     break;
 
                 case 0x01:
-                    // The status is cleared before the request is sent, so the completion request
-                    // goes out only once.
+                    // The status is kept for the harvest response to branch on; the request goes
+                    // out once, until the next view is set.
                     if (_mErl.timeLeft <= 0)
                     {
                         _mErl.timeLeft = 0;
-                        _mErl.status = 0x00;
+                        mHarvestSent = true;
                         Http_Building_Sender.BuildingConstructHarvestRequest(Owner.DataID);
                         Owner.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
                     }
@@ -184,7 +186,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     if (_mErl.timeLeft <= 0)
                     {
                         _mErl.timeLeft = 0;
-                        _mErl.status = 0x00;
+                        mHarvestSent = true;
                         Http_Building_Sender.BuildingHarvestRequest(Owner.DataID);
                         Owner.StateMgr.ChangeToState(LogicObjStateID.BuildingNormal);
                     }
@@ -200,7 +202,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     if (_mErl.timeLeft <= 0)
                     {
                         _mErl.timeLeft = 0;
-                        _mErl.status = 0x00;
+                        mHarvestSent = true;
 
                         Http_Building_Sender.BuildingUpgradeHarvestRequest(Owner.DataID);
 
