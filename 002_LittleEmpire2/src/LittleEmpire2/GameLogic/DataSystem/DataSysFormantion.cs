@@ -163,7 +163,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 					}
 					else
 					{
-						layoutData.warriorLayoutData.Add((int)characterDataComp.characterIDs.soldierId);
+						layoutData.warriorLayoutData.Add(characterDataComp.characterIDs.heroId);
 						layoutData.warriorLayoutData.Add(characterDataComp.gridRect.m_x);
 						layoutData.warriorLayoutData.Add(characterDataComp.gridRect.m_y);
 					}
