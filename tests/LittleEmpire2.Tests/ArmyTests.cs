@@ -1,5 +1,6 @@
 using System.Linq;
 using com.zenmera.highlordserver.proto.view;
+using LittleEmpire2.GameLogic.DataSystem;
 using UnityEngine;
 using Xunit;
 using static LittleEmpire2.Tests.BuildingTests;
@@ -106,6 +107,16 @@ namespace LittleEmpire2.Tests
         {
             NewPlayer();
             PBViewHero hero = HeroIntoTheLine();
+            PBViewBuilding barracks = Build(10000008);
+            Select((float)barracks.centerX, (float)barracks.centerY);
+            Press(Menu + "ButtonFeature2");
+            Program.RunUntil(() => GameObject.Find("SoldierRecruitment/Soldiers/Grid/SoldierItem(Clone)") != null);
+            for (int i = 0; i < 3; i++)
+            {
+                Press("SoldierRecruitment/Soldiers/Grid/SoldierItem(Clone)");
+            }
+            Press("SoldierRecruitment/Ok");
+            Program.RunUntil(() => User().army.soldiers.Any(c => c.type == 21000001 && c.count == 3), 20);
 
             PBViewBuilding ground = Build(10000016);
 
@@ -135,6 +146,11 @@ namespace LittleEmpire2.Tests
             Press("FormationUI/Scroll/Grid/FormationItem(Clone)");
             Wait(1);
             Assert.Equal("0", Label("BattleMainUI/Camera/MainPlane/SoldierPanel/Warrior1/Num").text);
+            Assert.Equal("0", Label("BattleMainUI/Camera/MainPlane/SoldierPanel/Warrior2/Num").text);
+            // The footmen (type, column, row) stand on three cells.
+            var layout = (App.Instance.DataSysMgr.GetDataSys(DataSysID.Formation) as DataSysFormantion).GenerateFormantionByActorList().warriorLayoutData;
+            Assert.Equal(new[] { 21000001, 21000001, 21000001 }, new[] { layout[0], layout[3], layout[6] });
+            Assert.Equal(3, new[] { (layout[1], layout[2]), (layout[4], layout[5]), (layout[7], layout[8]) }.Distinct().Count());
 
             // Confirmed, the stand-in keeps the layout and answers it.
             Press("BattleMainUI/Camera/MainPlane/Confirm");

@@ -1090,8 +1090,8 @@ namespace LittleEmpire2.GameLogic.Operation
             GridRect rect = new GridRect();
             rect.m_y = 0;
             rect.m_x = 0;
-            rect.m_height = sizeInCol;
-            rect.m_width = sizeInRow;
+            rect.m_width = sizeInCol;
+            rect.m_height = sizeInRow;
             // Columns are scanned from the first one whose anchor leaves room for the width, and
             // rows down to the last one that still fits the height. The first free spot in this
             // column-major order is returned, or null when nothing fits.
@@ -1099,8 +1099,8 @@ namespace LittleEmpire2.GameLogic.Operation
             {
                 for (int row = DataSysBattleGrid.MIN_ROW; row < DataSysBattleGrid.MAX_ROW - sizeInRow + 1; row++)
                 {
-                    rect.m_y = col;
-                    rect.m_x = row;
+                    rect.m_x = col;
+                    rect.m_y = row;
                     if (IsEmptyCell(rect))
                     {
                         return rect;
@@ -1151,7 +1151,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     }
                 }
 
-                AutoPutOneWarrior(rect.m_y, rect.m_x, warriorConf,
+                AutoPutOneWarrior(rect.m_x, rect.m_y, warriorConf,
                     new SelectCharacterIDs(warriorId, warriorConf.gid), scale);
                 curHeroCount++;
                 PutShortDistanceHero();
@@ -1169,7 +1169,7 @@ namespace LittleEmpire2.GameLogic.Operation
             if (rect != null)
             {
                 PBWarriorConf warriorConf = App.Instance.configMgr.GetHeroConf(warriorId);
-                AutoPutOneWarrior(rect.m_y, rect.m_x, warriorConf,
+                AutoPutOneWarrior(rect.m_x, rect.m_y, warriorConf,
                     new SelectCharacterIDs(warriorId, warriorConf.gid));
                 curHeroCount++;
                 PutLongDistanceHero();
@@ -1190,7 +1190,7 @@ namespace LittleEmpire2.GameLogic.Operation
             GridRect rect = GetFirstEmptyCell(warriorConf.width, warriorConf.height);
             if (rect != null)
             {
-                AutoPutOneWarrior(rect.m_y, rect.m_x, warriorConf, 
+                AutoPutOneWarrior(rect.m_x, rect.m_y, warriorConf, 
                     new SelectCharacterIDs(0, warriorConf.gid));
                 if (BattleMainFrame.CarriedWarrior[gid] <= 0)
                 {
@@ -1211,7 +1211,7 @@ namespace LittleEmpire2.GameLogic.Operation
             GridRect rect = GetFirstEmptyCell(warriorConf.width, warriorConf.height);
             if (rect != null)
             {
-                AutoPutOneWarrior(rect.m_y, rect.m_x, warriorConf,
+                AutoPutOneWarrior(rect.m_x, rect.m_y, warriorConf,
                     new SelectCharacterIDs(0, warriorConf.gid));
                 if (BattleMainFrame.CarriedWarrior[gid] <= 0)
                 {
