@@ -71,6 +71,11 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => GameObject.Find("CommonDialogUI/Message") != null);
             Assert.Equal("体力不足，使用道具可恢复10点体力", Label("CommonDialogUI/Message").text);
             Assert.True(App.Instance.GameStateMgr.CurrentState is AdventureChapterState);
+            // Its buttons read their words; buying one tells so.
+            Assert.Equal("购买", Label("CommonDialogUI/Feature1/Label").text);
+            Assert.Equal("使用道具", Label("CommonDialogUI/Feature2/Label").text);
+            Press("CommonDialogUI/Feature1");
+            Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null && Label("ToastUI(Clone)/Camera/Message").text == "购买成功");
         }
 
         [Fact]

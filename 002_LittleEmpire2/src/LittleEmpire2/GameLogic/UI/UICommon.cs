@@ -45,6 +45,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			CommonDialogFrame.instance.SetCommonDialogInfo(content, button_ok_show, button_ok_string, button_cancel_string, button_f1_string, button_f2_string, custom_button1_string, custom_button2_string, custom_button3_string, OnOk, OnFeature1, OnFeature2);
 			App.Instance.GUIFrameMgr.Active(499);
+			CommonDialogFrame.instance.CallWapperFunction("InitCommonDialog", CommonDialogFrame.instance);
 		}
 
 		public static void ShowTimeOut(string message)
