@@ -5,7 +5,7 @@ using UnityEngine;
 public class UISprite : UIBasicSprite
 {
     private UIAtlas mAtlas;
-    private string mSpriteName;
+    [SerializeField] private string mSpriteName;
 
     public UIAtlas atlas
     {
