@@ -50,6 +50,8 @@ namespace LittleEmpire2.Tests
             Assert.Equal(((double)free.x, (double)free.z), ((double)created.centerX, (double)created.centerY));
             Assert.Equal(960, User().gold);
             Assert.Equal("960", Label("MainUI/Camera/Panel/ResBar/Gold").text);
+            // Built on its timer, it adds its population (10 at the start, 10 a residence).
+            Program.RunUntil(() => (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser).GetMaxPopulation() == 30, 20);
         }
 
         [Fact]
@@ -100,6 +102,15 @@ namespace LittleEmpire2.Tests
             Press("CommonDialogUI/Ok");
             Program.RunUntil(() => Mine().level == 1 && Mine().status == 0);
             Assert.Equal(99, User().mojo);
+
+            // A barracks' screen shows its soldier places.
+            PBViewBuilding barracks = ArmyTests.Build(10000008);
+            Select((float)barracks.centerX, (float)barracks.centerY);
+            Press(Menu + "ButtonUpgrade");
+            Program.RunUntil(() => GameObject.Find("BuildingUpgradeInfoUI/BarracksGroup/SoldierSpace2") != null);
+            Assert.Equal("12", Label("BuildingUpgradeInfoUI/BarracksGroup/SoldierSpace2").text);
+            Press("BuildingUpgradeInfoUI/Upgrade");
+            Program.RunUntil(() => Buildings().Single(b => b.key == barracks.key).status == 4);
         }
 
         [Fact]
@@ -119,6 +130,13 @@ namespace LittleEmpire2.Tests
             Press("GlobalPanel/m10000002_0.prefab(Clone)/HarvestMenu(Clone)");
             Program.RunUntil(() => User().gold > 1020);
             Assert.Equal(User().gold.ToString(), Label("MainUI/Camera/Panel/ResBar/Gold").text);
+
+            // An upgrade ended on its timer shows the new level's model.
+            Select(-4, 4);
+            Press(Menu + "ButtonUpgrade");
+            Program.RunUntil(() => GameObject.Find("BuildingUpgradeInfoUI/Upgrade") != null);
+            Press("BuildingUpgradeInfoUI/Upgrade");
+            Program.RunUntil(() => GameObject.Find("GlobalPanel/m10000002_1.prefab(Clone)") != null, 30);
         }
 
         [Fact]
