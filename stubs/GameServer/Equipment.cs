@@ -33,7 +33,7 @@ namespace GameServerStandIn
 
         partial void AddEquipmentHandlers()
         {
-            // The shop's rows of equipment, gems and artifacts (DataSysShop.GetItemPriceByGid prices
+            // The shop's rows of equipment and gems (DataSysShop.GetItemPriceByGid prices
             // them by their own config); the other rows are the bag items' purchase (Items.cs).
             Func<Account, object, object, PBCommonResponse, bool> buyItem = accountHandlers["itemBuy"];
             accountHandlers["itemBuy"] = (account, req, resp, common) => IsEquipGid(((PBItemBuyMessage.PBRequest)req).gid) || IsGemGid(((PBItemBuyMessage.PBRequest)req).gid) ? BuyEquip(account, (PBItemBuyMessage.PBRequest)req, common) : buyItem(account, req, resp, common);
