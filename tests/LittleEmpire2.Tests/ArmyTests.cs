@@ -44,6 +44,13 @@ namespace LittleEmpire2.Tests
             Press("SoldierRecruitment/Soldiers/Grid/SoldierItem(Clone)");
             Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null);
             Assert.Equal(App.Instance.TextMgr.GetMutiText("text_186"), Label("ToastUI(Clone)/Camera/Message").text);
+
+            // The army is the account's: another account's login shows none, its own brings it back.
+            string key = Accounts.GetLastLoginUserAccount().email;
+            NewPlayer();
+            Assert.Empty(User().army.soldiers);
+            LoginAs(key);
+            Assert.Contains(User().army.soldiers, c => c.type == 21000001 && c.count == 10);
         }
 
         [Fact]
