@@ -3,7 +3,7 @@ using LittleEmpire2.GameLogic.UI;
 
 /// <summary>
 /// The shared dialog's layout: the message, and the OK, Cancel and two feature buttons, each
-/// shown when the frame asks for it, with the frame's texts (OK keeps its own without one). A
+/// shown when the frame asks for it, with the frame's texts (OK and Cancel keep their own without one). A
 /// dialog with custom button texts labels its feature buttons with them, and then the OK and
 /// Cancel strings name the feature buttons' icons and the feature strings their counts; the
 /// third custom text labels OK.
@@ -38,7 +38,10 @@ public class CommonDialogFrameWrapper : MonoBehaviour
             OkLabel.text = frame.ConfirmText;
         }
         CancelButton.SetActive(frame.ShowCancelButton && !custom);
-        CancelLabel.text = frame.CancelText;
+        if (!string.IsNullOrEmpty(frame.CancelText))
+        {
+            CancelLabel.text = frame.CancelText;
+        }
         Feature1Button.SetActive(!string.IsNullOrEmpty(frame.Feature1Text));
         Feature1Label.text = custom ? frame.CustomButtonTexts[0] : frame.Feature1Text;
         Feature1Icon.spriteName = custom ? frame.ConfirmText : string.Empty;
