@@ -155,20 +155,16 @@ namespace LittleEmpire2.Tests
             }
         }
 
+        // The port in the listening state, seen without connecting: a connection that comes while
+        // HttpListener.Start is still setting up its accept loop can crash the listener.
         private static bool Listening(int port)
         {
-            try
-            {
-                using (TcpClient client = new TcpClient())
-                {
-                    client.Connect(IPAddress.Loopback, port);
-                    return true;
-                }
-            }
-            catch (SocketException)
+            if (!System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(e => e.Port == port))
             {
                 return false;
             }
+            Thread.Sleep(200);
+            return true;
         }
     }
 
