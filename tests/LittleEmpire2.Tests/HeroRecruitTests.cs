@@ -37,10 +37,11 @@ namespace LittleEmpire2.Tests
             OpenTavern();
 
             // The first elite draw is free and a hero (one the player has comes as its souls).
+            int heroesBefore = User().heroes.Count, soulsBefore = User().soulFragments.Sum(s => s.count);
             Press("BistroUI/Middle");
             Program.RunUntil(() => Shown(Lottery + "Continue"), 20);
             Assert.Equal(100, User().mojo);
-            Assert.True(User().heroes.Count == 2 || User().soulFragments.Sum(s => s.count) == 3);
+            Assert.True(User().heroes.Count == heroesBefore + 1 || User().soulFragments.Sum(s => s.count) > soulsBefore);
             Assert.Contains(User().heroes, h => App.Instance.TextMgr.GetMutiText("hero_name_" + h.gid) == Label(Lottery + "Reward/Name").text);
 
             // Ten more for 90 mojo: each shown reward is in the account.
