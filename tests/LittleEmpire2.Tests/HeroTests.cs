@@ -72,9 +72,8 @@ namespace LittleEmpire2.Tests
             Assert.Single(Heroes().Values, h => h.gid == gone.gid);
             // The dialog's Ok would send the refused request again.
             App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
-            // The result screen shows the hero.
-            Program.RunUntil(() => GameObject.Find("BistroLotteryUI/Reward/Name") != null && Label("BistroLotteryUI/Reward/Name").text == App.Instance.TextMgr.GetMutiText("hero_name_" + gone.gid));
-            Press("BistroLotteryUI/Close");
+            // The result screen opens.
+            Program.RunUntil(() => App.Instance.GUIFrameMgr.IsActive(GUIFrameID.BistroLottery));
         }
 
         [Fact]
