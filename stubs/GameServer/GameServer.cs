@@ -194,6 +194,8 @@ namespace GameServerStandIn
             response.userId = account.view.id;
             // The server the account last logged in on (a new account's is the first), which the client keeps as its last.
             response.suggestServerIdInt = account.view.lastServerId;
+            // The account's player there by its name (the account view carries it as its last), once it has one.
+            if (account.city.userInfo.isSetName) response.userServers.Add(new PBViewUserServerInfo { serverIdInt = account.view.lastServerId, userName = account.view.lastUserName });
             response.servers.Add(new PBViewServer { serverId = 1, name = "local", url = ownAddress });
             response.servers.Add(new PBViewServer { serverId = 2, name = "local 2", url = ownAddress });
             return true;
@@ -243,6 +245,7 @@ namespace GameServerStandIn
                 }
             }
             account.city.userInfo.name = name;
+            account.view.lastUserName = name;
             account.city.userInfo.isSetName = true;
             common.city = new PBViewUser { userInfo = new PBViewUserSimple { name = name, isSetName = true } };
             return true;

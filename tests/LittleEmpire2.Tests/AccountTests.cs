@@ -66,6 +66,8 @@ namespace LittleEmpire2.Tests
             Press("AccountQuickLoginUI/Login");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState);
             Assert.Equal(chosen.id, Accounts.GetLastLoginedAccountID());
+            // Its row now reads its player's name, which the server list brought.
+            Assert.Equal(User().userInfo.name, Accounts.GetLocalAccountByID(chosen.id).lastUserName);
         }
 
         [Fact]
