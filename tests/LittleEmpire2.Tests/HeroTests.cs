@@ -140,6 +140,9 @@ namespace LittleEmpire2.Tests
             // No hero left at home to change it for: the client's message.
             Press("HeroToBattleUI/ChangeHero");
             Assert.Equal(App.Instance.TextMgr.GetMutiText("text_423"), Label("ToastUI(Clone)/Camera/Message").text);
+            // Its power, and the line's, count its attributes by the conf's power factors.
+            Assert.NotEqual("0", Label("HeroToBattleUI/HeroAttr/BattlePower").text);
+            Assert.NotEqual("0", Label("HeroToBattleUI/HeroAttr/BattlePowerAll").text);
 
             string hp = App.Instance.configMgr.GetHeroConf(hero.gid).hero.baseHp.ToString();
             Press("HeroToBattleUI/Detail");
