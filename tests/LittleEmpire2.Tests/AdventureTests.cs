@@ -76,6 +76,12 @@ namespace LittleEmpire2.Tests
             Assert.Equal("使用道具", Label("CommonDialogUI/Feature2/Label").text);
             Press("CommonDialogUI/Feature1");
             Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null && Label("ToastUI(Clone)/Camera/Message").text == "购买成功");
+            // A second one too: the bread has no daily limit.
+            int mojo = User().mojo;
+            Press(Info + "Difficult0/FightButton0");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Feature1") != null);
+            Press("CommonDialogUI/Feature1");
+            Program.RunUntil(() => User().mojo < mojo);
         }
 
         [Fact]
