@@ -156,6 +156,11 @@ namespace LittleEmpire2.Tests
             Press(Menu + "ButtonFeature");
             Program.RunUntil(() => GameObject.Find("EventAdventureUI/Raid0/Entry") != null);
             Assert.Equal("哥布林突袭", Label("EventAdventureUI/Raid0/Name").text);
+            // The third raid is closed: its card tells its description.
+            Press("EventAdventureUI/Raid2/Entry");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Message") != null);
+            Assert.Equal("周末开放：击败训练假人获得金币", Label("CommonDialogUI/Message").text);
+            Press("CommonDialogUI/Ok");
             Press("EventAdventureUI/Raid0/Entry");
             Program.RunUntil(() => GameObject.Find("EventAdventureLevelInfo/FightButton0") != null);
             Assert.Equal("3/3", Label("EventAdventureLevelInfo/ChallengeCount").text);
