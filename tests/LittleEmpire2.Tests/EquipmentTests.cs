@@ -93,6 +93,7 @@ namespace LittleEmpire2.Tests
 
             // The steel sword (choosing it sends the iron sword's enhance).
             Choose(ids[1]);
+            Assert.Equal("钢剑", Label("EquipUpgradeUI/Upgrade/Name").text);
             Program.RunUntil(() => User().equips.Single(e => e.id == ids[0]).level == 1);
             Enhance();
             Assert.Equal(50, User().gold);
@@ -327,7 +328,7 @@ namespace LittleEmpire2.Tests
             // The steel sword's fragments come first (the better sword) and are used up.
             Press("EquipFragmentUI/Scroll/Grid/Item(Clone)/Progress");
             Program.RunUntil(() => Have(SteelSword) == 1 && Rows("EquipFragmentUI/Scroll/Grid") == 1);
-            Assert.Equal(string.Format(App.Instance.TextMgr.GetMutiText("text_822"), "Steel Sword"), Toast());
+            Assert.Equal(string.Format(App.Instance.TextMgr.GetMutiText("text_822"), "钢剑"), Toast());
 
             // Two of the iron sword's make one; the one left is not enough, and its bar sends nothing.
             Press("EquipFragmentUI/Scroll/Grid/Item(Clone)/Progress");

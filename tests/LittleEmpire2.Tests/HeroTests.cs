@@ -121,6 +121,8 @@ namespace LittleEmpire2.Tests
             Assert.Equal("2/6", Label("HeroAltarChooseUI/ChooseNumber").text);
             Press("HeroAltarChooseUI/Ok");
             Assert.Equal("2", Label(Altar + "Slots/GOHero1/Num").text);
+            string soulName = Label(Altar + "Slots/GOHero1/Name").text;
+            Assert.Contains(Warriors().GetSoulDic().Keys, gid => App.Instance.TextMgr.GetMutiText("soul_name_" + gid) == soulName);
             Press(Altar + "Sacrifice");
             Program.RunUntil(() => User().altar.sacrificePoint == 3 && Heroes().Count == heroes - 1);
             Assert.Equal(souls - 2, Warriors().GetSoulDic().Values.Sum(s => s.count));
