@@ -60,6 +60,7 @@ namespace LittleEmpire2.Tests
             NewPlayer();
             Select(-10, 10);
             Assert.Equal(App.Instance.TextMgr.GetMutiText("building_name_10000001"), Label(Menu + "NameLabel").text);
+            Assert.Equal("城堡", Label("BuildingInfoUI(Clone)/NameLabel").text);
             Press(Menu + "ButtonFeature");
             Program.RunUntil(() => GameObject.Find("CastleUI/Heroes/Grid/HeroItem(Clone)") != null);
             Assert.Equal("Lv1", Label("CastleUI/Heroes/Grid/HeroItem(Clone)/Level").text);
