@@ -311,6 +311,7 @@ namespace LittleEmpire2.Tests
             Transform tech = GameObject.Find("AllianceMainUI/Sciences/Grid").transform.GetChild(0);
             tech.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
             Program.RunUntil(() => Label("AllianceMainUI/Science/GoldCost").text == "50" && Label("AllianceMainUI/Science/ContributionCost").text == "20");
+            Assert.Equal("部落之力", Label("AllianceMainUI/Science/Name").text);
 
             // Not researched by the alliance yet, the tech cannot be learnt.
             Press("AllianceMainUI/Science/Learn");
