@@ -103,12 +103,13 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => Mine().level == 1 && Mine().status == 0);
             Assert.Equal(99, User().mojo);
 
-            // A barracks' screen shows its soldier places.
+            // A barracks' screen shows its soldier places, and none of the mine's output.
             PBViewBuilding barracks = ArmyTests.Build(10000008);
             Select((float)barracks.centerX, (float)barracks.centerY);
             Press(Menu + "ButtonUpgrade");
             Program.RunUntil(() => GameObject.Find("BuildingUpgradeInfoUI/BarracksGroup/SoldierSpace2") != null);
             Assert.Equal("12", Label("BuildingUpgradeInfoUI/BarracksGroup/SoldierSpace2").text);
+            Assert.Equal("", Label("BuildingUpgradeInfoUI/GoldCurValue").text);
             Press("BuildingUpgradeInfoUI/Upgrade");
             Program.RunUntil(() => Buildings().Single(b => b.key == barracks.key).status == 4);
         }

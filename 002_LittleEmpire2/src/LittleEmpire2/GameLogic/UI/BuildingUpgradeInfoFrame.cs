@@ -16,6 +16,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public BuildingUpgradeInfoFrame(int frameID) : base(frameID)
         {
+            isRebuildFrame = true;
         }
 
         internal override void RegisterHandlers(GUIMsgMgr msgMgr)
