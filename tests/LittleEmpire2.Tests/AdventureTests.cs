@@ -31,6 +31,9 @@ namespace LittleEmpire2.Tests
                 Assert.NotNull(GameObject.Find("Chapters/ChapterButtonSet/ChapterButton81000002/Locked"));
                 Assert.Null(GameObject.Find("Chapters/ChapterButtonSet/ChapterButton81000002/Open"));
                 Assert.Equal("0/6", Label("Chapters/ChapterButtonSet/ChapterButton81000001/Open/Star").text);
+                Press("Chapters/ChapterButtonSet/ChapterButton81000002");
+                Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null && Label("ToastUI(Clone)/Camera/Message").text == "请先通关上一章");
+                Wait(1);
             });
             Assert.True(Locked(1002));
             Assert.False(Locked(1001));
@@ -71,11 +74,18 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => GameObject.Find("CommonDialogUI/Message") != null);
             Assert.Equal("体力不足，使用道具可恢复10点体力", Label("CommonDialogUI/Message").text);
             Assert.True(App.Instance.GameStateMgr.CurrentState is AdventureChapterState);
-            // Its buttons read their words; buying one tells so.
+            // Its buttons read their words; with none held the item is not used, one is bought
+            // once a day.
             Assert.Equal("购买", Label("CommonDialogUI/Feature1/Label").text);
             Assert.Equal("使用道具", Label("CommonDialogUI/Feature2/Label").text);
-            Press("CommonDialogUI/Feature1");
-            Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null && Label("ToastUI(Clone)/Camera/Message").text == "购买成功");
+            foreach (string[] step in new[] { new[] { "Feature2", "没有该道具" }, new[] { "Feature1", "购买成功" }, new[] { "Feature1", "今日购买次数已用完" } })
+            {
+                Press("CommonDialogUI/" + step[0]);
+                Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null && Label("ToastUI(Clone)/Camera/Message").text == step[1]);
+                OpenLevel(1001);
+                Press(Info + "Difficult0/FightButton0");
+                Program.RunUntil(() => GameObject.Find("CommonDialogUI/Message") != null);
+            }
         }
 
         [Fact]
