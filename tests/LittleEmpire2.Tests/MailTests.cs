@@ -124,7 +124,21 @@ namespace LittleEmpire2.Tests
             LoginAs(aliceKey);
             Press(MainButtons + "ButtonMail");
             Program.RunUntil(() => Item("Defences") != null);
+            // Favoured, the welcome mail and the report leave their tabs for the favourites, where
+            // the report opens.
+            Click(Item("System"));
+            Program.RunUntil(() => GameObject.Find("MailContentAttachUI/Favorite") != null);
+            Press("MailContentAttachUI/Favorite");
+            Program.RunUntil(() => Item("System") == null);
+            Press("MailContentAttachUI/Close");
             Click(Item("Defences"));
+            Program.RunUntil(() => GameObject.Find("BattleReportUI/Favorite") != null);
+            Press("BattleReportUI/Favorite");
+            Program.RunUntil(() => Item("Defences") == null);
+            Press("BattleReportUI/Close");
+            GameObject[] favorites = GameObject.Find("Mail2UI/Favorites/Scroll/Grid").transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf).ToArray();
+            Assert.Equal(2, favorites.Length);
+            Click(favorites.Single(g => g.transform.Find("Title").GetComponent<UILabel>().text != "Welcome"));
             Program.RunUntil(() => GameObject.Find("BattleReportUI/Playback") != null);
             // The defender's report shows the defender on the left.
             Assert.Equal(alice, Label("BattleReportUI/NameLeft").text);
