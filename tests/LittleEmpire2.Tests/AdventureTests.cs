@@ -90,6 +90,10 @@ namespace LittleEmpire2.Tests
             int mojo = User().mojo;
             Press("CommonDialogUI/Feature1");
             Program.RunUntil(() => User().mojo < mojo);
+
+            // Closing the cleared chapter opens the next one, its lock faded out.
+            Press("Chapters/LevelMapClose");
+            Program.RunUntil(() => GameObject.Find("Chapters/ChapterButtonSet/ChapterButton81000002/Open") != null && GameObject.Find("Chapters/ChapterButtonSet/ChapterButton81000002/Locked") == null);
         }
 
         [Fact]
