@@ -73,7 +73,8 @@ namespace GameServerStandIn
             account.city.tasks.Remove(task);
             common.delete = new PBViewDelete();
             common.delete.tasks.Add(task);
-            common.city = new PBViewUser { level = account.city.level, xp = account.city.xp, gold = account.city.gold, mojo = account.city.mojo, wallHp = account.city.wallHp };
+            common.city = new PBViewUser { xp = account.city.xp, gold = account.city.gold, mojo = account.city.mojo, wallHp = account.city.wallHp };
+            if (account.city.level != account.toldLevel) common.city.level = account.city.level;
             if (account.city.userGuide != guide) common.city.userGuide = account.city.userGuide;
             return true;
         }
@@ -93,7 +94,8 @@ namespace GameServerStandIn
             task.status = 2;
             common.update = new PBViewUpdate();
             common.update.dailytasks.Add(task);
-            common.city = new PBViewUser { level = account.city.level, xp = account.city.xp, gold = account.city.gold, mojo = account.city.mojo, wallHp = account.city.wallHp };
+            common.city = new PBViewUser { xp = account.city.xp, gold = account.city.gold, mojo = account.city.mojo, wallHp = account.city.wallHp };
+            if (account.city.level != account.toldLevel) common.city.level = account.city.level;
             if (account.city.userGuide != guide) common.city.userGuide = account.city.userGuide;
             return true;
         }

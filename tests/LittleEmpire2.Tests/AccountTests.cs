@@ -231,6 +231,8 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => GameObject.Find("TaskCompleteUI/Ok") != null && Rows("TaskListUI/Scroll/Grid").Count() == 1);
             Assert.Equal("每日登录", Label("TaskCompleteUI/Desc").text);
             Assert.Equal(gold + 50 + 30, User().gold);
+            // The reward left the level as it was: it is not taken as a level-up to show.
+            Assert.False(PlayerUpgradeFrame.instance.GetShowUpgradeFlag());
             Press("TaskCompleteUI/Ok");
             Press("TaskListUI/Close");
         }
