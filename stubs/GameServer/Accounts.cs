@@ -1,7 +1,8 @@
 // Stand-in for the game server (not the real one): the account's own actions: binding an email and
 // a password to the account (register), changing the password, and taking a finished task's or
 // daily task's reward (experience raises the player level by the level table, and a new level readies
-// the guide that opens there); and the notifications the account is told (another player's help).
+// the guide that opens there), the tasks' progress; and the notifications the account is told (another
+// player's help).
 using System.Collections.Generic;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.rpc;
@@ -16,10 +17,19 @@ namespace GameServerStandIn
         public const int ErrorEmailTaken = 112;
         public const int ErrorTaskNotFinished = 113;
 
+        // The tasks of the config whose actions the stand-in counts, as their texts name them: build a
+        // barracks and the daily gold-mine harvests (a task whose taskLink is a level counts that level's
+        // wins). 加入部落 is left open: its link is the client's only way to the alliance screens, and
+        // the client hides a finished task's link.
+        private const int TaskBarracks = 1, DailyTaskHarvest = 2;
+
         partial class Account
         {
             // The helps with the account's buildings (building key and helper) it was told of.
             public List<string> toldHelps = new List<string>();
+            // The tasks and daily tasks that moved since the account's last answer.
+            public List<PBViewUserTask> movedTasks = new List<PBViewUserTask>();
+            public List<PBViewUserDailyTask> movedDailyTasks = new List<PBViewUserDailyTask>();
         }
 
         partial void AddAccountHandlers()
@@ -100,6 +110,26 @@ namespace GameServerStandIn
             return true;
         }
 
+        // An action a task of the account in progress (status 0) counts: one more, and the task is
+        // finished (status 1) at its config's target count. The account is told in its next answer.
+        private void MoveTask(Account account, int gid)
+        {
+            PBViewUserTask task = account.city.tasks.Find(t => t.taskGid == gid && t.status == 0);
+            PBTaskConf row = conf.tasks.Find(t => t.gid == gid);
+            if (task == null || row == null) return;
+            if (++task.finishDatas[0].finishCount >= row.conditionList[0].targetCount) task.status = 1;
+            account.movedTasks.Add(task);
+        }
+
+        private void MoveDailyTask(Account account, int gid)
+        {
+            PBViewUserDailyTask task = account.city.dailytasks.Find(t => t.taskGid == gid && t.status == 0);
+            PBDailyTaskConf row = conf.dailyTasks.Find(t => t.gid == gid);
+            if (task == null || row == null) return;
+            if (++task.finishCount >= row.condition.targetCount) task.status = 1;
+            account.movedDailyTasks.Add(task);
+        }
+
         // Experience within the level, as the player screen shows it against the level's span of the
         // level table (the xp of the level less that of the one below); a full span moves the player
         // to the next level listed, with that level's wall, and pays the left level's levelUpRewards.
@@ -124,10 +154,18 @@ namespace GameServerStandIn
         // A help another player gave one of the account's buildings (Social.cs keeps the helpers on
         // the building) is told in the account's next successful answer, one at a time (the client shows
         // the first notification only), as the client shows it: a title and a text, in the client's
-        // language.
+        // language. The tasks that moved are sent changed in the next successful answer too.
         partial void Notify(Account account, PBCommonResponse common)
         {
             if (!common.success) return;
+            if (account.movedTasks.Count + account.movedDailyTasks.Count > 0)
+            {
+                if (common.update == null) common.update = new PBViewUpdate();
+                common.update.tasks.AddRange(account.movedTasks);
+                common.update.dailytasks.AddRange(account.movedDailyTasks);
+                account.movedTasks.Clear();
+                account.movedDailyTasks.Clear();
+            }
             foreach (PBViewBuilding building in account.city.buildings)
             {
                 foreach (long helper in building.helpUers)

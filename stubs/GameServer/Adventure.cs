@@ -83,6 +83,7 @@ namespace GameServerStandIn
                     instance.lastFinished = !next;
                 }
                 response.reward.AddRange(Play(account, row, request.difficulty));
+                conf.tasks.FindAll(t => t.taskLink == row.levelId).ForEach(t => MoveTask(account, t.gid));
             }
             common.city = new PBViewUser { gold = account.city.gold, xp = account.city.xp, stamina = account.city.stamina, instance = instance };
             return true;

@@ -90,6 +90,7 @@ namespace GameServerStandIn
             common.create = new PBViewCreate();
             common.create.buildings.Add(building);
             Counters(account, common);
+            if (type.gId == (int)GlobalType.Barracks) MoveTask(account, TaskBarracks);
             return true;
         }
 
@@ -199,6 +200,7 @@ namespace GameServerStandIn
             if (building.timeLeft <= row.minHarvestScale) return Fail(common, ErrorNotFinished);
             account.city.gold += (int)Math.Min(row.storage, (long)row.productionPerHour * building.timeLeft / 3600);
             account.harvestedAt[key] = DateTime.UtcNow;
+            MoveDailyTask(account, DailyTaskHarvest);
             return Updated(account, building, common);
         }
 

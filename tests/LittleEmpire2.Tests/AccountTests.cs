@@ -223,15 +223,39 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => App.Instance.GUIFrameMgr.IsActive(GUIFrameID.BuildingList) && !App.Instance.GUIFrameMgr.IsActive(GUIFrameID.TaskList));
             Press("BuildingList/Close");
 
-            // At the new level the daily tasks open; the finished one pays and leaves the list.
+            // A barracks built finishes its task.
+            ArmyTests.Build(10000008);
+            Press("MainUI/Camera/Panel/BottomRight/ButtonTask");
+            Program.RunUntil(() => Rows("TaskListUI/Scroll/Grid").Count() == 3);
+            Click(Task("建造兵营"));
+            Program.RunUntil(() => GameObject.Find("TaskCompleteUI/Ok") != null);
+            Assert.Equal("建造兵营", Label("TaskCompleteUI/Desc").text);
+            Press("TaskCompleteUI/Ok");
+            Press("TaskListUI/Close");
+
+            // Three harvests of the gold mine finish the daily task 收获金币.
+            const string Harvest = "GlobalPanel/m10000002_0.prefab(Clone)/HarvestMenu(Clone)";
+            for (int i = 0; i < 3; i++)
+            {
+                gold = User().gold;
+                Program.RunUntil(() => GameObject.Find(Harvest) != null);
+                Press(Harvest);
+                Program.RunUntil(() => User().gold > gold);
+            }
+
+            // At the new level the daily tasks open; the finished ones pay and leave the list.
+            gold = User().gold;
             Press("MainUI/Camera/Panel/BottomRight/ButtonTaskday");
             Program.RunUntil(() => Rows("TaskListUI/Scroll/Grid").Count() == 2);
             Assert.Equal("每日任务", Label("TaskListUI/Title").text);
             Click(Task("每日登录"));
             Program.RunUntil(() => GameObject.Find("TaskCompleteUI/Ok") != null && Rows("TaskListUI/Scroll/Grid").Count() == 1);
             Assert.Equal("每日登录", Label("TaskCompleteUI/Desc").text);
-            Assert.Equal(gold + 50 + 30, User().gold);
-            // The reward left the level as it was: it is not taken as a level-up to show.
+            Press("TaskCompleteUI/Ok");
+            Click(Task("收获金币"));
+            Program.RunUntil(() => GameObject.Find("TaskCompleteUI/Ok") != null && !Rows("TaskListUI/Scroll/Grid").Any());
+            Assert.Equal(gold + 30 + 60, User().gold);
+            // The rewards left the level as it was: it is not taken as a level-up to show.
             Assert.False(PlayerUpgradeFrame.instance.GetShowUpgradeFlag());
             Press("TaskCompleteUI/Ok");
             Press("TaskListUI/Close");
