@@ -41,6 +41,8 @@ namespace GameServerStandIn
             // The level the client was last told (its login's city, or an answer's), which it reads as
             // a level-up whenever an answer carries one.
             public int toldLevel;
+            // When the city's power and stamina were last brought to now.
+            public DateTime recoveredAt = DateTime.UtcNow;
         }
 
         private readonly ProtobufSerializer serializer = new ProtobufSerializer();
@@ -156,11 +158,13 @@ namespace GameServerStandIn
                 else
                 {
                     Account account = FindByToken(commonRequest, common);
+                    if (account != null) Recover(account, common);
                     Func<Account, object, object, PBCommonResponse, bool> accountHandler;
                     // An action without a rule here is refused: its function is not open (error_103).
                     common.success = account != null && (accountHandlers.TryGetValue(property.Name, out accountHandler) ? accountHandler(account, request, response, common) : Fail(common, ErrorNotOpen));
                     if (account != null) SocialLists(account, common.city);
                     if (account != null) Notify(account, common);
+                    if (account != null) Recover(account, common);
                     if (account != null && common.city != null && common.city.levelSpecified) account.toldLevel = common.city.level;
                 }
                 property.PropertyType.GetProperty("commonResponse").SetValue(answer, common);
@@ -214,6 +218,7 @@ namespace GameServerStandIn
             }
             account.view.lastServerId = request.serverId;
             account.toldLevel = account.city.level;
+            Recover(account, common);
             account.token = Guid.NewGuid().ToString("N");
             accountsByToken[account.token] = account;
             response.token = account.token;
@@ -306,6 +311,42 @@ namespace GameServerStandIn
             common.city = new PBViewUser { xp = city.xp, gold = city.gold, mojo = city.mojo, power = city.power, stamina = city.stamina };
             if (city.level != account.toldLevel) common.city.level = city.level;
             return true;
+        }
+
+        // Power and stamina come back a point each globalConf.powerRecoverTime / staminaRecoverTime
+        // seconds up to the player level's energy and stamina, as the client counts them
+        // (DataSysUser.Update): the city keeps the seconds left to the next point (0 at the cap), which
+        // an answer carrying the account's power or stamina sends along (a visited city carries its own).
+        private void Recover(Account account, PBCommonResponse common)
+        {
+            PBViewUser city = account.city;
+            PBUserLevelConf level = conf.levelConf.Find(l => l.userLevel == city.level);
+            int seconds = (int)(DateTime.UtcNow - account.recoveredAt).TotalSeconds;
+            account.recoveredAt = account.recoveredAt.AddSeconds(seconds);
+            int left = city.leftPowerRecoverTime;
+            city.power = Recover(city.power, level.energy, conf.globalConf.powerRecoverTime, seconds, ref left);
+            city.leftPowerRecoverTime = left;
+            left = city.leftStaminaRecoverTime;
+            city.stamina = Recover(city.stamina, level.stamina, conf.globalConf.staminaRecoverTime, seconds, ref left);
+            city.leftStaminaRecoverTime = left;
+            if (common.city == null || common.city == city) return;
+            if (common.city.powerSpecified && !common.city.leftPowerRecoverTimeSpecified) common.city.leftPowerRecoverTime = city.leftPowerRecoverTime;
+            if (common.city.staminaSpecified && !common.city.leftStaminaRecoverTimeSpecified) common.city.leftStaminaRecoverTime = city.leftStaminaRecoverTime;
+        }
+
+        // A value below its cap whose countdown is not running (left 0) starts one; each whole period
+        // past gives a point.
+        private static int Recover(int value, int cap, int period, int seconds, ref int left)
+        {
+            if (value < cap && left == 0) left = period + seconds;
+            left -= seconds;
+            while (value < cap && left <= 0)
+            {
+                value++;
+                left += period;
+            }
+            if (value >= cap) left = 0;
+            return value;
         }
 
         private Account FindByToken(PBCommonRequest commonRequest, PBCommonResponse common)

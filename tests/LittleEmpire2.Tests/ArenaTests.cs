@@ -27,8 +27,8 @@ namespace LittleEmpire2.Tests
             int power = User().power;
             bool won = Challenge(alice);
 
-            // Two points spent; below its cap the client refills one at once (DataSysUser's recovery).
-            Assert.Equal(power - 2 + 1, User().power);
+            // Two points spent, as the stand-in keeps them (the answer tells the time to the next point).
+            Assert.Equal(power - 2, User().power);
             Assert.Equal(won ? 10 : 0, User().arena.score);
             Press("BattleResultUI/Quit");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState, 20);

@@ -282,7 +282,7 @@ namespace LittleEmpire2.Tests
 
             // Each fragment's screen looks for players to loot it from; the other player is fought
             // and the fragment won.
-            int power = User().power;
+            int power = User().power, cost = App.Instance.configMgr._gameConfig.globalConf.grabCostPower;
             foreach (int piece in new[] { 0, 1 })
             {
                 Press("LootUI/CombinePanel/CombineGrid/ArtifactCombineItem(Clone)/NewguideFragmentPiece" + piece);
@@ -297,13 +297,14 @@ namespace LittleEmpire2.Tests
                 Program.RunUntil(() => GameObject.Find("BattleResultUI/Quit") != null, 60);
                 Assert.Equal(other, Label("BattleResultUI/FightingCapacity/Right/Name").text);
                 Assert.Equal(piece + 1, User().heroArtFragments.Count(f => f.count == 1));
+                // The power paid stays as the stand-in keeps it (the answer tells the time to its next point).
+                Assert.Equal(power - (piece + 1) * cost, User().power);
                 Press("BattleResultUI/Quit");
                 Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is LittleEmpire2.GameLogic.GameState.BuildingState, 20);
                 Program.RunUntil(() => GameObject.Find("LootListUI/Close") != null);
                 Press("LootListUI/Close");
                 Program.RunUntil(() => GameObject.Find("LootUI/Combine") != null);
             }
-            Assert.Equal(power - 2 * App.Instance.configMgr._gameConfig.globalConf.grabCostPower, User().power);
 
             // Both of the horn's fragments make the horn.
             Press("LootUI/Combine");
