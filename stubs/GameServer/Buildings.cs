@@ -252,8 +252,8 @@ namespace GameServerStandIn
             return playback;
         }
 
-        // Who won a playback and each side's dead as (gid, count) pairs, walls left out; a battle that
-        // does not end within an hour of battle time is lost.
+        // Who won a playback and each side's dead as (gid, count) pairs, walls and heroes left out; a
+        // battle that does not end within an hour of battle time is lost.
         private static PBBattleSummaryMessage Replay(PlaybackData playback)
         {
             BattleManager manager = new BattleManager(0.62f, 6, 5, 2, 0, 0);
@@ -281,7 +281,7 @@ namespace GameServerStandIn
 
         private static void AddDead(List<int> pairs, List<WarriorInfo> dead)
         {
-            foreach (IGrouping<int, WarriorInfo> kind in dead.Where(w => !w.IsWall).GroupBy(w => w.libId))
+            foreach (IGrouping<int, WarriorInfo> kind in dead.Where(w => !w.IsWall && !w.isHero).GroupBy(w => w.libId))
             {
                 pairs.Add(kind.Key);
                 pairs.Add(kind.Count());

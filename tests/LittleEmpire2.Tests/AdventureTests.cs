@@ -76,6 +76,18 @@ namespace LittleEmpire2.Tests
             Assert.Equal("使用道具", Label("CommonDialogUI/Feature2/Label").text);
             Press("CommonDialogUI/Feature1");
             Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null && Label("ToastUI(Clone)/Camera/Message").text == "购买成功");
+
+            // With the item's stamina, the second difficulty's win opens the third, which is lost:
+            // its result lists no losses (the dead hero is not one), and it takes nothing.
+            Press(Info + "Difficult0/FightButton0");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Feature2") != null);
+            Press("CommonDialogUI/Feature2");
+            Program.RunUntil(() => User().stamina == 14);
+            OpenLevel(1001);
+            Fight(Info + "Difficult1/FightButton1");
+            OpenLevel(1001);
+            Fight(Info + "Difficult2/FightButton2", false);
+            Assert.Equal(8, User().stamina);
         }
 
         [Fact]
@@ -228,9 +240,9 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => GameObject.Find(Info + "Level") != null && Label(Info + "Level").text == App.Instance.TextMgr.GetMutiText("instance_level_" + levelId));
         }
 
-        // A fight button's battle, the line set up by the battle screen, to its won result and back
-        // to the screen the battle came from.
-        private static void Fight(string button)
+        // A fight button's battle, the line set up by the battle screen, to its won (or lost) result,
+        // with none of the player's units listed dead, and back to the screen the battle came from.
+        private static void Fight(string button, bool win = true)
         {
             Press(button);
             Program.RunUntil(() => GameObject.Find(Board + "SmallControlBoard/AutoFormation") != null, 20);
@@ -238,8 +250,9 @@ namespace LittleEmpire2.Tests
             Press(Board + "SmallControlBoard/AutoFormation");
             Wait(1);
             Press(Board + "Confirm");
-            Program.RunUntil(() => GameObject.Find("BattleResultUI/Quit") != null, 60);
-            Assert.NotNull(GameObject.Find("BattleResultUI/Win"));
+            Program.RunUntil(() => GameObject.Find("BattleResultUI/DeadWarriors") != null, 60);
+            Assert.NotNull(GameObject.Find(win ? "BattleResultUI/Win" : "BattleResultUI/Fail"));
+            Assert.Null(GameObject.Find("BattleResultUI/DeadWarriors/MyScroll/Grid/MyDeadItem(Clone)"));
             Press("BattleResultUI/Quit");
             Program.RunUntil(() => !(App.Instance.GameStateMgr.CurrentState is Battle3DState) && !(App.Instance.GameStateMgr.CurrentState is LoadingState), 20);
             Wait(1);
