@@ -104,7 +104,7 @@ namespace GameServerStandIn
             winner.city.arena.score += ArenaWinScore;
             loser.city.arena.score -= taken;
             ArenaRanking();
-            BattleReport(account, opponent, playback, summary, taken);
+            BattleReport(account, opponent, playback, summary);
 
             response.playback = playback;
             response.summary = summary;

@@ -122,16 +122,16 @@ namespace GameServerStandIn
         }
 
         // The report of an arena fight: the attacker's and the defender's, each with the fight's
-        // playback and summary, titled won or lost (text_647, text_648) and with its owner's change
-        // of arena score (the winner's ArenaWinScore, the loser's loss) as the report's reward.
-        private void BattleReport(Account attacker, Account defender, PlaybackData playback, PBBattleSummaryMessage summary, int taken)
+        // playback and summary, titled won or lost (text_647, text_648) and with its owner's gain
+        // of arena score (the winner's ArenaWinScore, the loser's 0) as the report's reward.
+        private void BattleReport(Account attacker, Account defender, PlaybackData playback, PBBattleSummaryMessage summary)
         {
             foreach (Account owner in new[] { attacker, defender })
             {
                 bool won = (owner == attacker) == summary.leftWin;
                 PBViewMailTransferContent report = new PBViewMailTransferContent { transferType = owner == attacker ? AttackReportType : DefenceReportType, titleId = won ? "text_647" : "text_648", attackUser = Simple(attacker), defenceUser = Simple(defender) };
                 report.data.Add(new PBViewMailTransferContent.Pair { key = 11, playback = playback, summary = summary });
-                report.data.Add(new PBViewMailTransferContent.Pair { key = 12, reward = { new PBViewReward { type = ArenaScoreType, count = won ? ArenaWinScore : -taken } } });
+                report.data.Add(new PBViewMailTransferContent.Pair { key = 12, reward = { new PBViewReward { type = ArenaScoreType, count = won ? ArenaWinScore : 0 } } });
                 Deliver(owner, report);
             }
         }

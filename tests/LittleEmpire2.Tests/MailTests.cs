@@ -114,8 +114,7 @@ namespace LittleEmpire2.Tests
         {
             string alice = ArenaTests.Defender();
             string aliceKey = Accounts.GetLastLoginUserAccount().email;
-            NewPlayer();
-            HeroIntoTheLine();
+            string bob = ArenaTests.Defender();
             bool won = ArenaTests.Challenge(alice);
             Press("BattleResultUI/Quit");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState, 20);
@@ -137,6 +136,20 @@ namespace LittleEmpire2.Tests
             Assert.Equal(alice, Label("BattleMainUI/Camera/EnemyHead/Name").text);
             Press("BattleMainUI/Camera/PlayBackQuit");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState, 20);
+            Wait(1);
+
+            // Challenging back: a lost fight's report shows no gain (not the score its loser gave up).
+            bool wonBack = ArenaTests.Challenge(bob);
+            Press("BattleResultUI/Quit");
+            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState, 20);
+            // The report comes with the next sync; the replay left the mail box and its report open.
+            Program.RunUntil(() => MailController.Instance.AttackReportList.Count == 1 && GameObject.Find("BattleReportUI/Close") != null, 30);
+            Press("BattleReportUI/Close");
+            Press("Mail2UI/Attacks");
+            Program.RunUntil(() => Item("Attacks") != null);
+            Click(Item("Attacks"));
+            Program.RunUntil(() => GameObject.Find("BattleReportUI/Playback") != null);
+            Assert.Equal(wonBack ? "0(+10)" : "0(+0)", Label("BattleReportUI/Score").text);
         }
 
         /// <summary>
