@@ -234,6 +234,8 @@ namespace LittleEmpire2.Tests
             Press("ArtifactEnhanceUI/Enhance");
             Program.RunUntil(() => Artifact(Horn).level == 1 && User().equips.Count == 0);
             Assert.Equal(80, Artifact(Horn).xp);
+            // The bar's second layer draws the xp the horn has.
+            Assert.NotNull(GameObject.Find("ArtifactEnhanceUI/Bar/Current"));
             Assert.Equal(1000 + 50 + 600, User().gold);
             Press("ArtifactEnhanceUI/Close");
 
