@@ -55,7 +55,7 @@ public class AllinceEventItem : MonoBehaviour
         }
         else if (type == 406)
         {
-            eventMsg = string.Format("{0} let {1} become our cheif", newMail[2].valueString, newMail[2].valueString);
+            eventMsg = string.Format("{0} let {1} become our cheif", newMail[2].valueString, newMail[3].valueString);
         }
         else if (type == 405)
         {

@@ -482,7 +482,7 @@ namespace GameServerStandIn
         }
 
         // The chief hands the alliance to another member, who comes first in its list (the chief);
-        // the event names the old chief.
+        // the event names the old chief (data key 2) and the new one (key 3).
         private bool ChangeChief(Account account, long userId, PBCommonResponse common)
         {
             Account member = OtherMember(account, userId, common);
@@ -491,6 +491,7 @@ namespace GameServerStandIn
             alliance.memberIds.Remove(userId);
             alliance.memberIds.Insert(0, userId);
             AllianceMail(alliance, MailChangeChief, account);
+            alliance.mails[alliance.mails.Count - 1].data.Add(new PBViewMailTransferContent.Pair { key = 3, valueString = member.city.userInfo.name });
             AllianceAnswer(account, common);
             return true;
         }

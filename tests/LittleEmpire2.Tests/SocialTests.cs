@@ -263,7 +263,7 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => alliance.dicAllianceMail.Count == 1 && GameObject.Find("AllianceMainUI/TabEvent") != null);
             Assert.Equal(new[] { "100", "100" }, new[] { "Gold", "Donate" }.Select(l => Label("AllianceMainUI/Content/" + l).text));
             Assert.Equal(407 << 4, alliance.dicAllianceMail.Values.Single().transferType);
-            Press("AllianceMainUI/TabEvent");
+            Tab("AllianceMainUI/TabEvent");
             Program.RunUntil(() => GameObject.Find("AllianceMainUI/Events/Grid").transform.childCount == 1);
             LoginAs(key);
             Assert.Equal(gold - 100, User().gold);
@@ -392,6 +392,11 @@ namespace LittleEmpire2.Tests
             Tab("AllianceMainUI/TabMember");
             Program.RunUntil(() => members().childCount == 2);
             Assert.Equal(new[] { bob, alice }, new[] { 0, 1 }.Select(i => members().GetChild(i).Find("Name").GetComponent<UILabel>().text));
+            // Among the events (his joining, promotion and the new chief), the old chief and the new.
+            Tab("AllianceMainUI/TabEvent");
+            System.Func<Transform> events = () => GameObject.Find("AllianceMainUI/Events/Grid").transform;
+            Program.RunUntil(() => events().childCount == 3);
+            Assert.Contains(alice + " let " + bob + " become our cheif", events().Cast<Transform>().Select(e => e.Find("Content").GetComponent<UILabel>().text));
 
             // Bob quits (confirmed in the dialog) and is in no alliance.
             Press("AllianceMainUI/Quit");
