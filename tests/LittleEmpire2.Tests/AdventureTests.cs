@@ -91,6 +91,20 @@ namespace LittleEmpire2.Tests
             Press("CommonDialogUI/Feature1");
             Program.RunUntil(() => User().mojo < mojo);
 
+            // With the item's stamina, the second difficulty's win opens the third, which is lost:
+            // its result lists no losses (the dead hero is not one), and it takes nothing.
+            Press(Info + "Difficult0/FightButton0");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Feature2") != null);
+            int stamina = User().stamina;
+            Press("CommonDialogUI/Feature2");
+            Program.RunUntil(() => User().stamina >= stamina + 10);
+            OpenLevel(1001);
+            Fight(Info + "Difficult1/FightButton1");
+            stamina = User().stamina;
+            OpenLevel(1001);
+            Fight(Info + "Difficult2/FightButton2", false);
+            Assert.True(User().stamina >= stamina);
+
             // Closing the cleared chapter opens the next one, its lock faded out.
             Press("Chapters/LevelMapClose");
             Program.RunUntil(() => GameObject.Find("Chapters/ChapterButtonSet/ChapterButton81000002/Open") != null && GameObject.Find("Chapters/ChapterButtonSet/ChapterButton81000002/Locked") == null);
@@ -251,9 +265,9 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => GameObject.Find(Info + "Level") != null && Label(Info + "Level").text == App.Instance.TextMgr.GetMutiText("instance_level_" + levelId));
         }
 
-        // A fight button's battle, the line set up by the battle screen, to its won result and back
-        // to the screen the battle came from.
-        private static void Fight(string button)
+        // A fight button's battle, the line set up by the battle screen, to its won (or lost) result,
+        // with none of the player's units listed dead, and back to the screen the battle came from.
+        private static void Fight(string button, bool win = true)
         {
             Press(button);
             Program.RunUntil(() => GameObject.Find(Board + "SmallControlBoard/AutoFormation") != null, 20);
@@ -261,8 +275,9 @@ namespace LittleEmpire2.Tests
             Press(Board + "SmallControlBoard/AutoFormation");
             Wait(1);
             Press(Board + "Confirm");
-            Program.RunUntil(() => GameObject.Find("BattleResultUI/Quit") != null, 60);
-            Assert.NotNull(GameObject.Find("BattleResultUI/Win"));
+            Program.RunUntil(() => GameObject.Find("BattleResultUI/DeadWarriors") != null, 60);
+            Assert.NotNull(GameObject.Find(win ? "BattleResultUI/Win" : "BattleResultUI/Fail"));
+            Assert.Null(GameObject.Find("BattleResultUI/DeadWarriors/MyScroll/Grid/MyDeadItem(Clone)"));
             Press("BattleResultUI/Quit");
             Program.RunUntil(() => !(App.Instance.GameStateMgr.CurrentState is Battle3DState) && !(App.Instance.GameStateMgr.CurrentState is LoadingState), 20);
             Wait(1);
