@@ -77,9 +77,10 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     /// </summary>
     private void OnDataChange(DataSysUser ds)
     {
-        // User data can change while the panel is hidden, and m_InstanceConfig may still be null
-        // before the first SetConfig, so refresh only when visible.
-        if (gameObject.activeInHierarchy)
+        // User data can change while the panel is hidden, and m_InstanceConfig is still null
+        // while the chapter state shows the panel before a level is chosen, so refresh only a
+        // visible panel with a level.
+        if (gameObject.activeInHierarchy && m_InstanceConfig != null)
         {
             RefreshUI();
         }

@@ -33,7 +33,10 @@ namespace LittleEmpire2.Tests
                 Assert.Equal("0/6", Label("Chapters/ChapterButtonSet/ChapterButton81000001/Open/Star").text);
                 Press("Chapters/ChapterButtonSet/ChapterButton81000002");
                 Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null && Label("ToastUI(Clone)/Camera/Message").text == "请先通关上一章");
-                Wait(1);
+                // A sync before a level is chosen leaves the level panel shown on entry as it is.
+                LittleEmpire2.GameLogic.HttpMsgSender.HttpGeneralSender.SendSyncRequest();
+                Wait(2);
+                Assert.False(UnityEngine.Internal.PlayerLoop.QuitRequested);
             });
             Assert.True(Locked(1002));
             Assert.False(Locked(1001));
