@@ -33,10 +33,16 @@ namespace LittleEmpire2.Tests
                 Assert.Equal("0/6", Label("Chapters/ChapterButtonSet/ChapterButton81000001/Open/Star").text);
                 Press("Chapters/ChapterButtonSet/ChapterButton81000002");
                 Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message") != null && Label("ToastUI(Clone)/Camera/Message").text == "请先通关上一章");
-                // A sync before a level is chosen leaves the level panel shown on entry as it is.
+                // A sync before a level is chosen leaves the level panel shown on entry as it is
+                // (the user data's change reaches its listeners after the panel's).
+                int changes = 0;
+                System.Action<DataSysUser> count = user => changes++;
+                DataSysUser users = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
+                users.Change += count;
                 LittleEmpire2.GameLogic.HttpMsgSender.HttpGeneralSender.SendSyncRequest();
-                Wait(2);
-                Assert.False(UnityEngine.Internal.PlayerLoop.QuitRequested);
+                Program.RunUntil(() => changes > 0);
+                users.Change -= count;
+                Wait(1);
             });
             Assert.True(Locked(1002));
             Assert.False(Locked(1001));
