@@ -37,6 +37,17 @@ namespace LittleEmpire2.Tests
             Press("CommonDialogUI/Ok");
             Program.RunUntil(() => User().army.soldiers.Any(c => c.type == 21000001 && c.count == 10));
 
+            // The castle lists them, and a row's information screen shows them.
+            Select(-10, 10);
+            Press(Menu + "ButtonFeature");
+            Program.RunUntil(() => GameObject.Find("CastleUI/Soldiers/Grid/SoldierItem(Clone)") != null);
+            Press("CastleUI/Soldiers/Grid/SoldierItem(Clone)");
+            Program.RunUntil(() => GameObject.Find("SoldierInfomation/Close") != null);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("soldier_name_21000001"), Label("SoldierInfomation/Name").text);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("text_524").Replace("{0}", "10"), Label("SoldierInfomation/Num").text);
+            Press("SoldierInfomation/Close");
+            Press("CastleUI/Close");
+
             Wait(1);
             Select((float)barracks.centerX, (float)barracks.centerY);
             Press(Menu + "ButtonFeature2");
