@@ -173,6 +173,15 @@ namespace LittleEmpire2.Tests
             Press("ExpandTerrainUI/Battle");
             Program.RunUntil(() => GameObject.Find("BattleMainUI/Camera/MainPlane/SmallControlBoard/AutoFormation") != null, 20);
             Wait(1);
+            // On the enemy's side, the monster tapped shows its tip (the values of its config).
+            Press("BattleMainUI/Camera/ViewOther");
+            Wait(2);
+            Vector3 monster = GameObject.Find("monster_22000001_model_a.prefab(Clone)").transform.position;
+            Tap(monster.x, monster.z);
+            Program.RunUntil(() => GameObject.Find("EmenyWarriorTipsUI/Close") != null);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("monster_name_22000001"), Label("EmenyWarriorTipsUI/Name").text);
+            Assert.Equal("60", Label("EmenyWarriorTipsUI/Hp").text);
+            Press("EmenyWarriorTipsUI/Close");
             Press("BattleMainUI/Camera/MainPlane/SmallControlBoard/AutoFormation");
             Press("BattleMainUI/Camera/MainPlane/Confirm");
 
