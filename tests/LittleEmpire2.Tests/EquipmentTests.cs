@@ -18,7 +18,7 @@ namespace LittleEmpire2.Tests
     {
         const int IronSword = 30000001, SteelSword = 30000002, Forge = 10000005;
         const int Ruby = 55000001, Sapphire = 55000002, GemFactory = 10000015;
-        const int Horn = 31000001, Shield = 31000002;
+        const int Horn = 31000001, Shield = 31000002, Ruins = 10000017;
 
         [Fact]
         public void AHeroWearsTheSwordsBoughtInTheShopAndTakesThemOff()
@@ -209,6 +209,18 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is LittleEmpire2.GameLogic.GameState.BuildingState && User().artifacts.Count == 2);
             Assert.Equal(0, Hero(hero.id).artifactId);
             Assert.All(User().artifacts, a => Assert.Equal(0, a.heroId));
+
+            // The ruins' second function lists them; a row's icon opens its screen.
+            Wait(1);
+            PBViewBuilding ruins = ArmyTests.Build(Ruins);
+            Select(ruins.centerX, ruins.centerY);
+            Press(Menu + "ButtonFeature2");
+            Program.RunUntil(() => Rows("ArtifactUI/Scroll/Grid") == 2);
+            Transform row = GameObject.Find("ArtifactUI/Scroll/Grid/ArtifactListItem(Clone)").transform;
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("artifact_name_" + Shield), row.Find("Name").GetComponent<UILabel>().text);
+            row.Find("IconView").gameObject.SendMessage("OnClick");
+            Program.RunUntil(() => GameObject.Find("ArtifactInfoUI/Title") != null);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("artifact_name_" + Shield), Label("ArtifactInfoUI/Title").text);
         }
 
         [Fact]
