@@ -29,6 +29,11 @@ namespace LittleEmpire2.Tests
             Assert.Equal(2, Count(GoldBag));
             Assert.Equal(1, Count(ExpBook));
             Assert.Equal(100 - 20 - 10, User().mojo);
+            // A row's icon shows the item and how many the player has.
+            Click(Row("ShopUI/Scroll/Grid", 0), "Icon");
+            Program.RunUntil(() => GameObject.Find("ItemInteractionUI/Close") != null);
+            Assert.Equal(string.Format(App.Instance.TextMgr.GetMutiText("text_191"), 2), Label("ItemInteractionUI/Num").text);
+            Press("ItemInteractionUI/Close");
 
             // 99 potions cost more than the mojo left: the client's own message, nothing sent.
             Click(Row("ShopUI/Scroll/Grid", 1), "Buy");
@@ -57,6 +62,10 @@ namespace LittleEmpire2.Tests
             Buy(1, 1);
             OpenBag();
             Assert.Equal(2, Rows("BagUI/Scroll/Grid"));
+            Click(Row("BagUI/Scroll/Grid", 1), "Icon");
+            Program.RunUntil(() => GameObject.Find("ItemInteractionUI/Name") != null);
+            Assert.Equal(App.Instance.TextMgr.GetMutiText("item_name_" + GoldBag), Label("ItemInteractionUI/Name").text);
+            Press("ItemInteractionUI/Close");
             int gold = User().gold, power = User().power;
 
             // Usable items first, the larger gid first: the potion, then the bag of gold.
