@@ -165,6 +165,10 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => GameObject.Find("HelpSpeedUpUI(Clone)") != null && Label("VisitUserMainUI/BeHelpedCount").text == "0/30");
             Press("HelpSpeedUpUI(Clone)");
             Program.RunUntil(() => Label("VisitUserMainUI/BeHelpedCount").text == "1/30");
+            Press("VisitUserMainUI/Hero");
+            Program.RunUntil(() => GameObject.Find("FightHeroUI/Close") != null);
+            Press("FightHeroUI/Close");
+            Program.RunUntil(() => !App.Instance.GUIFrameMgr.IsActive(GUIFrameID.FightHero));
 
             Press("VisitUserMainUI/Home");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState && User().userInfo.id == bob);
