@@ -9,6 +9,7 @@ using com.zenmera.highlordserver.proto.rpc;
 using com.zenmera.highlordserver.proto.view;
 using VALRORIO;
 using VALRORIO.Data;
+using VALRORIO.Highlord;
 
 namespace GameServerStandIn
 {
@@ -92,9 +93,11 @@ namespace GameServerStandIn
             LoadBattleTables();
             ArmyInfo left = LayoutArmy(account, request.layout);
             if (left == null) return Fail(common, ErrorBadLayout);
-            PlaybackData playback = new PlaybackData { configVersionId = conf.version, randomSeed = random.Next(), mode = (int)BattleMode.PVP };
+            ArmyInfo right = LayoutArmy(opponent, opponent.defenceLayout ?? new PBViewLayout()) ?? new ArmyInfo((int)opponent.city.wallHp, null, new int[0]);
+            // Each side's power as the result screen shows it (the report shows these).
+            PlaybackData playback = new PlaybackData { configVersionId = conf.version, randomSeed = random.Next(), mode = (int)BattleMode.PVP, leftPowerRank = PowerRankManager.Instance.Compute(left), rightPowerRank = PowerRankManager.Instance.Compute(right) };
             playback.leftArmyData.AddRange(PlaybackElem.ToInts(left.GetData()));
-            playback.rightArmyData.AddRange(PlaybackElem.ToInts((LayoutArmy(opponent, opponent.defenceLayout ?? new PBViewLayout()) ?? new ArmyInfo((int)opponent.city.wallHp, null, new int[0])).GetData()));
+            playback.rightArmyData.AddRange(PlaybackElem.ToInts(right.GetData()));
             PBBattleSummaryMessage summary = Replay(playback);
 
             account.city.power -= ArenaPowerCost;

@@ -154,6 +154,7 @@ namespace LittleEmpire2.Tests
 
             // Challenging back: a lost fight's report shows no gain (not the score its loser gave up).
             bool wonBack = ArenaTests.Challenge(bob);
+            string[] powers = new[] { "Left", "Right" }.Select(s => Label("BattleResultUI/FightingCapacity/" + s + "/Power").text).ToArray();
             Press("BattleResultUI/Quit");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState, 20);
             // The report comes with the next sync; the replay left the mail box and its report open.
@@ -164,6 +165,8 @@ namespace LittleEmpire2.Tests
             Click(Item("Attacks"));
             Program.RunUntil(() => GameObject.Find("BattleReportUI/Playback") != null);
             Assert.Equal(wonBack ? "0(+10)" : "0(+0)", Label("BattleReportUI/Score").text);
+            // Each side's power, as the fight's result screen showed it.
+            Assert.Equal(powers, new[] { "PowerLeft", "PowerRight" }.Select(l => Label("BattleReportUI/" + l).text));
         }
 
         /// <summary>
