@@ -232,7 +232,8 @@ namespace GameServerStandIn
             return true;
         }
 
-        // A name of one or more letters that no other account has.
+        // A name of one or more letters that no other account has; the named player is answered
+        // with the arena (its rank and opponents), as the sync is.
         private bool SetName(Account account, PBSetNameMessage.PBRequest request, PBCommonResponse common)
         {
             string name = (request.name ?? "").Trim();
@@ -253,7 +254,7 @@ namespace GameServerStandIn
             account.view.lastUserName = name;
             account.city.userInfo.isSetName = true;
             common.city = new PBViewUser { userInfo = new PBViewUserSimple { name = name, isSetName = true } };
-            return true;
+            return ArenaOpponents(account, common.city);
         }
 
         // The first hero, once: the asked hero config, or the first hero of the config for gid 0.

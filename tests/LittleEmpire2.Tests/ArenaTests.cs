@@ -23,6 +23,8 @@ namespace LittleEmpire2.Tests
         {
             string alice = Defender();
             NewPlayer();
+            // Named, the player is ranked at once (after Alice, as the sync would rank him).
+            Assert.NotEqual(0, User().arena.rank);
             HeroIntoTheLine();
             int power = User().power;
             bool won = Challenge(alice);
