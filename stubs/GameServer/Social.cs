@@ -310,10 +310,11 @@ namespace GameServerStandIn
             common.alliance = AllianceView(account);
         }
 
-        // The account's alliance with its members (none for a player in no alliance); a login
-        // answers it too.
+        // The account's alliance with its members (none for a player in no alliance), the alliances
+        // ranked first; a login answers it too.
         private PBViewAlliance AllianceView(Account account)
         {
+            RankAlliances();
             Alliance alliance = account.alliance;
             if (alliance == null) return null;
             PBViewAlliance view = new PBViewAlliance { allianceSimple = alliance.simple, gold = alliance.gold, hasMembers = true, tech = new PBViewUserTech() };
@@ -381,18 +382,21 @@ namespace GameServerStandIn
             return true;
         }
 
-        // The alliances ranked by level, then members; both lists show them all.
+        // The alliances ranked; both lists show them all.
         private bool ListAlliances(Account account, List<PBViewAllianceSimple> list, PBCommonResponse common)
+        {
+            foreach (Alliance alliance in RankAlliances()) list.Add(alliance.simple);
+            AllianceAnswer(account, common);
+            return true;
+        }
+
+        // The alliances ranked by level, then members, each with its rank (1 the best).
+        private List<Alliance> RankAlliances()
         {
             List<Alliance> ranked = new List<Alliance>(alliances);
             ranked.Sort((a, b) => a.simple.level != b.simple.level ? b.simple.level - a.simple.level : b.memberIds.Count - a.memberIds.Count);
-            for (int i = 0; i < ranked.Count; i++)
-            {
-                ranked[i].simple.rank = i + 1;
-                list.Add(ranked[i].simple);
-            }
-            AllianceAnswer(account, common);
-            return true;
+            for (int i = 0; i < ranked.Count; i++) ranked[i].simple.rank = i + 1;
+            return ranked;
         }
 
         // The first alliance whose name holds the asked part.

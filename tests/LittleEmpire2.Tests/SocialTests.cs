@@ -240,6 +240,8 @@ namespace LittleEmpire2.Tests
             CancelErrorDialog();
             LoginAs(key);
             CreateAlliance(name);
+            // A new alliance is ranked among the others at once.
+            Assert.NotEqual("0", Label("AllianceMainUI/Content/Rank").text);
 
             // More gold than the player has is refused; 100 goes to the alliance.
             int gold = User().gold;
