@@ -314,6 +314,7 @@ namespace LittleEmpire2.Tests
             tech.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
             Program.RunUntil(() => Label("AllianceMainUI/Science/GoldCost").text == "50" && Label("AllianceMainUI/Science/ContributionCost").text == "20");
             Assert.Equal("部落之力", Label("AllianceMainUI/Science/Name").text);
+            Assert.Equal("提升部落成员部队的攻击", Label("AllianceMainUI/Science/Desc").text);
 
             // Not researched by the alliance yet, the tech cannot be learnt.
             Press("AllianceMainUI/Science/Learn");
