@@ -40,8 +40,11 @@ namespace LittleEmpire2.Tests
             // On the main screen the step draws its ring and hand.
             Program.RunUntil(() => UnityEngine.Internal.PlayerLoop.Drawn.Any(d => d.StartsWith("icon_shou ")));
 
-            // Going to login drops the running guide; the account's login starts it again.
-            Program.ToLogin();
+            // Changing account drops the running guide; the account's login starts it again.
+            Press("MainUI/Camera/Panel/BottomRight/ButtonCastle");
+            Program.RunUntil(() => GameObject.Find("PlayerInfoUI/ChangeAccount") != null);
+            Press("PlayerInfoUI/ChangeAccount");
+            Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is LoginState);
             Assert.Null(App.Instance.NewbieGuideMgr.currentGuides);
             LoginAs(key);
             Program.RunUntil(() => App.Instance.NewbieGuideMgr.currentNewbieGuide != null);

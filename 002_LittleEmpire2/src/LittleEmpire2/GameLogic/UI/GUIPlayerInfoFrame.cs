@@ -91,6 +91,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             GameLogic.GameState.LoadingStateParam param = new GameLogic.GameState.LoadingStateParam("Login", true);
             App.Instance.GameStateMgr.SwitchTo((int)GameLogic.GameState.GameStateID.Loading, param);
+            App.Instance.NewbieGuideMgr.Shutdown();
         }
         public override void Active()
         {
