@@ -100,6 +100,7 @@ namespace LittleEmpire2.Tests
             Press(Menu + "ButtonSpeedup");
             Program.RunUntil(() => App.Instance.GUIFrameMgr.IsActive(GUIFrameID.CommonDialog) && GameObject.Find("CommonDialogUI") != null);
             Assert.Equal(App.Instance.TextMgr.GetMutiText("text_613").Replace("{0}", "1"), Label("CommonDialogUI/Message").text);
+            Assert.Equal(new[] { "确定", "取消" }, new[] { "Ok", "Cancel" }.Select(b => Label("CommonDialogUI/" + b + "/Label").text));
             Press("CommonDialogUI/Ok");
             Program.RunUntil(() => Mine().level == 1 && Mine().status == 0);
             Assert.Equal(99, User().mojo);
