@@ -81,7 +81,7 @@ namespace LittleEmpire2.Tests
             OpenLevel(1001);
             Press(Info + "Difficult0/FightButton0");
             Program.RunUntil(() => GameObject.Find("CommonDialogUI/Message") != null);
-            Assert.Equal("体力不足，使用道具可恢复10点体力", Label("CommonDialogUI/Message").text);
+            Assert.Equal("行动力不足，使用道具可恢复10点行动力", Label("CommonDialogUI/Message").text);
             Assert.True(App.Instance.GameStateMgr.CurrentState is AdventureChapterState);
             // Its buttons read their words; with none held the item is not used, one is bought
             // as often as asked.
