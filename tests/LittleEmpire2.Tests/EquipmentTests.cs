@@ -45,6 +45,8 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => Hero(hero.id).weaponId == iron.id);
             Assert.Equal(hero.id, Equip(IronSword).heroId);
             Assert.Equal("icon_equip_" + IronSword, GameObject.Find("HeroToBattleUI/HeroEquip/Weapon").GetComponent<UISprite>().spriteName);
+            // Its attack (5) is added to the hero's (10).
+            Program.RunUntil(() => Label("HeroToBattleUI/HeroAttr/Atk").text == "15");
 
             // The worn sword's screen changes it for the other one.
             Press("HeroToBattleUI/HeroEquip/Weapon");
@@ -94,6 +96,8 @@ namespace LittleEmpire2.Tests
             // The steel sword (choosing it sends the iron sword's enhance).
             Choose(ids[1]);
             Assert.Equal("钢剑", Label("EquipUpgradeUI/Upgrade/Name").text);
+            // Its attack now and after the enhance: the growth (3) apart.
+            Assert.Equal(new[] { "攻击", "+10", "+13" }, new[] { "Name", "Before", "After" }.Select(l => Label("EquipUpgradeUI/Upgrade/Att0/" + l).text));
             Program.RunUntil(() => User().equips.Single(e => e.id == ids[0]).level == 1);
             Enhance();
             Assert.Equal(50, User().gold);
