@@ -36,6 +36,7 @@ namespace LittleEmpire2.Tests
             BuyEquip(IronSword);
             BuyEquip(SteelSword);
             Assert.Equal(100 - 10 - 20, User().mojo);
+            BuyEquip(Ruby);
             PBViewEquip iron = Equip(IronSword), steel = Equip(SteelSword);
 
             OpenHeroes();
@@ -56,6 +57,21 @@ namespace LittleEmpire2.Tests
             Use(steel.gid);
             Program.RunUntil(() => Hero(hero.id).weaponId == steel.id);
             Assert.Equal(0, Equip(IronSword).heroId);
+
+            // Its gem screen sets the ruby into a socket and takes it out.
+            Press("HeroToBattleUI/HeroEquip/Weapon");
+            Program.RunUntil(() => GameObject.Find("EquipInfomationUI/Inlay") != null);
+            Press("EquipInfomationUI/Inlay");
+            Program.RunUntil(() => GameObject.Find("GemInlayUI/Slot0/Inlay") != null);
+            Assert.Equal("钢剑", Label("GemInlayUI/Name").text);
+            Assert.Equal("攻击 + 10", Label("GemInlayUI/Att0").text);
+            Press("GemInlayUI/Slot0/Inlay");
+            Program.RunUntil(() => Rows("GemChooseUI/AllList/Scroll/Grid") == 1);
+            Click("GemChooseUI/AllList/Scroll/Grid", "icon_gem_" + Ruby + "_0");
+            Program.RunUntil(() => Equip(SteelSword).slot0Gid == Ruby && GameObject.Find("GemInlayUI/Slot0/Gem") != null);
+            Press("GemInlayUI/Slot0/Unload");
+            Program.RunUntil(() => Equip(SteelSword).slot0Gid == 0 && Label("GemInlayUI/Slot0/Att").text == App.Instance.TextMgr.GetMutiText("equip_gem_inlay_nogem"));
+            Press("GemInlayUI/Close");
 
             // And takes it off.
             Press("HeroToBattleUI/HeroEquip/Weapon");

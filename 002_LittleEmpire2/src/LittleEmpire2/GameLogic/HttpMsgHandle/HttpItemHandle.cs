@@ -226,6 +226,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 						EquipInformationFrame frame1 = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipInformation) as EquipInformationFrame;
 						frame1.CallWapperFunction("InitUI", GemChooseFrame.curEquip);
 						break;
+					case GUIFrameID.GemInlay:
+						GemInlayFrame.curEquip = GemChooseFrame.curEquip;
+						App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.GemInlay).CallWapperFunction("InitUI", GemChooseFrame.curEquip);
+						break;
 				}
 				// The rebuild comes after the switch here, unlike the other handlers; GetEquip is
 				// read before the bag list is rebuilt.
@@ -234,7 +238,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				{
 					EquipChooseFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipChoose) as EquipChooseFrame;
 					// These list updates pass GemInlayFrame.curEquip, which this method
-					// never reassigns.
+					// reassigns only for the gem inlay screen.
 					frame.CallWapperFunction("UpdateItem", GemInlayFrame.curEquip);
 				}
                 if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Equip))
@@ -281,6 +285,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 						EquipInformationFrame.viewEquip = dsitem.GetEquip(EquipInformationFrame.viewEquip.id);
 						EquipInformationFrame frame1 = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipInformation) as EquipInformationFrame;
 						frame1.CallWapperFunction("InitUI",GemChooseFrame.curEquip);
+						break;
+					case GUIFrameID.GemInlay:
+						GemInlayFrame.curEquip = GemChooseFrame.curEquip;
+						App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.GemInlay).CallWapperFunction("InitUI", GemChooseFrame.curEquip);
 						break;
 				}
 				dsitem.ReBuildBagList();

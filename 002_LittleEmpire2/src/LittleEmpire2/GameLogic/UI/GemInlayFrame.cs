@@ -47,6 +47,8 @@ namespace LittleEmpire2.GameLogic.UI
 		public override void Active()
 		{
 			base.Active();
+			GemChooseFrame.curEquip = curEquip;
+			GemChooseFrame.filterType = GUIFrameID.GemInlay;
 			CallWapperFunction("InitUI", curEquip);
 		}
 		public static com.zenmera.highlordserver.proto.view.PBViewEquip curEquip;
@@ -61,6 +63,7 @@ namespace LittleEmpire2.GameLogic.UI
 			var renmsg = msg as QuickParamMsg;
 			// The slot index arrives in the ety field of the message.
 			curSlot = renmsg.IntParam;
+			GemChooseFrame.selectIndex = curSlot;
 			App.Instance.GUIFrameMgr.Active((int)GUIFrameID.GemChoose);
 		}
 
