@@ -121,6 +121,8 @@ namespace LittleEmpire2.Tests
             Assert.Equal("+1", Label("HeroEvolveConformUI/Upgrade").text);
             Assert.Equal(souls - 2, Souls(soul));
             Assert.EndsWith("+1", Label("HeroInformationUI/Model/Name").text);
+            // The armour it had and has.
+            Assert.Equal(new[] { "1", "2" }, new[] { "Before", "After" }.Select(c => Label("HeroEvolveConformUI/" + c + "/Def").text));
         }
 
         /// <summary>

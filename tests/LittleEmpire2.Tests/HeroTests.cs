@@ -145,11 +145,15 @@ namespace LittleEmpire2.Tests
             // Its power, and the line's, count its attributes by the conf's power factors.
             Assert.NotEqual("0", Label("HeroToBattleUI/HeroAttr/BattlePower").text);
             Assert.NotEqual("0", Label("HeroToBattleUI/HeroAttr/BattlePowerAll").text);
+            // Its armour, magic power and magic armour.
+            Assert.Equal(new[] { "1", "5", "1" }, new[] { "Def", "Fq", "Mk" }.Select(l => Label("HeroToBattleUI/HeroAttr/" + l).text));
 
             string hp = App.Instance.configMgr.GetHeroConf(hero.gid).hero.baseHp.ToString();
             Press("HeroToBattleUI/Detail");
             Program.RunUntil(() => GameObject.Find("HeroDetailAttrUI/V8") != null);
             Assert.Equal(hp, Label("HeroDetailAttrUI/V8").text);
+            // Hit, dodge, critical, tenacity and critical damage.
+            Assert.Equal(new[] { "20", "10", "20", "10", "50.0%" }, new[] { 15, 16, 17, 18, 19 }.Select(v => Label("HeroDetailAttrUI/V" + v).text));
             Press("HeroDetailAttrUI/Close");
             Press("HeroToBattleUI/Close");
             Select(-20, 4);
