@@ -211,6 +211,8 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => Hero(hero.id).artifactId == horn);
             Assert.Equal(hero.id, Artifact(Horn).heroId);
             Assert.Equal("icon_artifact_" + Horn, GameObject.Find("HeroToBattleUI/HeroEquip/Artifact").GetComponent<UISprite>().spriteName);
+            // The knight and the horn are a pair: its bonus (20) counts in the hero's power.
+            Program.RunUntil(() => Label("HeroToBattleUI/HeroAttr/BattlePower").text == "137");
 
             // The worn artifact's screen changes it for the other one, then takes that off.
             Press("HeroToBattleUI/HeroEquip/Artifact");
@@ -218,6 +220,7 @@ namespace LittleEmpire2.Tests
             Press("ArtifactInfoUI/Buttons/Change");
             Wear(Shield);
             Program.RunUntil(() => Hero(hero.id).artifactId == shield && Artifact(Horn).heroId == 0);
+            Program.RunUntil(() => Label("HeroToBattleUI/HeroAttr/BattlePower").text == "117");
             Press("HeroToBattleUI/HeroEquip/Artifact");
             Program.RunUntil(() => GameObject.Find("ArtifactInfoUI/Middle") != null && Label("ArtifactInfoUI/Title").text == App.Instance.TextMgr.GetMutiText("artifact_name_" + Shield));
             Press("ArtifactInfoUI/Middle");

@@ -145,8 +145,9 @@ namespace LittleEmpire2.Tests
             // Its power, and the line's, count its attributes by the conf's power factors.
             Assert.NotEqual("0", Label("HeroToBattleUI/HeroAttr/BattlePower").text);
             Assert.NotEqual("0", Label("HeroToBattleUI/HeroAttr/BattlePowerAll").text);
-            // Its armour, magic power and magic armour.
+            // Its armour, magic power and magic armour; the first of its combinations is its artifact pair.
             Assert.Equal(new[] { "1", "5", "1" }, new[] { "Def", "Fq", "Mk" }.Select(l => Label("HeroToBattleUI/HeroAttr/" + l).text));
+            Assert.Equal("骑士与战争号角", Label("HeroToBattleUI/HeroDesc/HeroCom1").text);
 
             string hp = App.Instance.configMgr.GetHeroConf(hero.gid).hero.baseHp.ToString();
             Press("HeroToBattleUI/Detail");
@@ -164,6 +165,12 @@ namespace LittleEmpire2.Tests
             Press("HeroInformationUI/Detail");
             Program.RunUntil(() => GameObject.Find("HeroDetailAttrUI/V8") != null);
             Assert.Equal(hp, Label("HeroDetailAttrUI/V8").text);
+            // Its combinations: the artifact pair and the team.
+            Press("HeroDetailAttrUI/Close");
+            Press("HeroInformationUI/TabGroup");
+            Program.RunUntil(() => GameObject.Find("HeroInformationUI/Group/Grid/ComponentItem(Clone)") != null);
+            Assert.Equal(new[] { "骑士佩戴战争号角时战力提升", "骑士与弓箭手同时上阵，攻击提升10%" },
+                GameObject.Find("HeroInformationUI/Group/Grid").GetComponentsInChildren<ComponentItem>().Select(i => i.Desc.text));
         }
 
         [Fact]
