@@ -36,6 +36,7 @@ namespace LittleEmpire2.Tests
             BuyEquip(IronSword);
             BuyEquip(SteelSword);
             Assert.Equal(100 - 10 - 20, User().mojo);
+            BuyEquip(Ruby);
             PBViewEquip iron = Equip(IronSword), steel = Equip(SteelSword);
 
             OpenHeroes();
@@ -45,6 +46,8 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => Hero(hero.id).weaponId == iron.id);
             Assert.Equal(hero.id, Equip(IronSword).heroId);
             Assert.Equal("icon_equip_" + IronSword, GameObject.Find("HeroToBattleUI/HeroEquip/Weapon").GetComponent<UISprite>().spriteName);
+            // Its attack (5) is added to the hero's (10).
+            Program.RunUntil(() => Label("HeroToBattleUI/HeroAttr/Atk").text == "15");
 
             // The worn sword's screen changes it for the other one.
             Press("HeroToBattleUI/HeroEquip/Weapon");
@@ -54,6 +57,21 @@ namespace LittleEmpire2.Tests
             Use(steel.gid);
             Program.RunUntil(() => Hero(hero.id).weaponId == steel.id);
             Assert.Equal(0, Equip(IronSword).heroId);
+
+            // Its gem screen sets the ruby into a socket and takes it out.
+            Press("HeroToBattleUI/HeroEquip/Weapon");
+            Program.RunUntil(() => GameObject.Find("EquipInfomationUI/Inlay") != null);
+            Press("EquipInfomationUI/Inlay");
+            Program.RunUntil(() => GameObject.Find("GemInlayUI/Slot0/Inlay") != null);
+            Assert.Equal("钢剑", Label("GemInlayUI/Name").text);
+            Assert.Equal("攻击 + 10", Label("GemInlayUI/Att0").text);
+            Press("GemInlayUI/Slot0/Inlay");
+            Program.RunUntil(() => Rows("GemChooseUI/AllList/Scroll/Grid") == 1);
+            Click("GemChooseUI/AllList/Scroll/Grid", "icon_gem_" + Ruby + "_0");
+            Program.RunUntil(() => Equip(SteelSword).slot0Gid == Ruby && GameObject.Find("GemInlayUI/Slot0/Gem") != null);
+            Press("GemInlayUI/Slot0/Unload");
+            Program.RunUntil(() => Equip(SteelSword).slot0Gid == 0 && Label("GemInlayUI/Slot0/Att").text == App.Instance.TextMgr.GetMutiText("equip_gem_inlay_nogem"));
+            Press("GemInlayUI/Close");
 
             // And takes it off.
             Press("HeroToBattleUI/HeroEquip/Weapon");
@@ -94,6 +112,8 @@ namespace LittleEmpire2.Tests
             // The steel sword (choosing it sends the iron sword's enhance).
             Choose(ids[1]);
             Assert.Equal("钢剑", Label("EquipUpgradeUI/Upgrade/Name").text);
+            // Its attack now and after the enhance: the growth (3) apart.
+            Assert.Equal(new[] { "攻击", "+10", "+13" }, new[] { "Name", "Before", "After" }.Select(l => Label("EquipUpgradeUI/Upgrade/Att0/" + l).text));
             Program.RunUntil(() => User().equips.Single(e => e.id == ids[0]).level == 1);
             Enhance();
             Assert.Equal(50, User().gold);
@@ -191,6 +211,8 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => Hero(hero.id).artifactId == horn);
             Assert.Equal(hero.id, Artifact(Horn).heroId);
             Assert.Equal("icon_artifact_" + Horn, GameObject.Find("HeroToBattleUI/HeroEquip/Artifact").GetComponent<UISprite>().spriteName);
+            // The knight and the horn are a pair: its bonus (20) counts in the hero's power.
+            Program.RunUntil(() => Label("HeroToBattleUI/HeroAttr/BattlePower").text == "137");
 
             // The worn artifact's screen changes it for the other one, then takes that off.
             Press("HeroToBattleUI/HeroEquip/Artifact");
@@ -198,6 +220,7 @@ namespace LittleEmpire2.Tests
             Press("ArtifactInfoUI/Buttons/Change");
             Wear(Shield);
             Program.RunUntil(() => Hero(hero.id).artifactId == shield && Artifact(Horn).heroId == 0);
+            Program.RunUntil(() => Label("HeroToBattleUI/HeroAttr/BattlePower").text == "117");
             Press("HeroToBattleUI/HeroEquip/Artifact");
             Program.RunUntil(() => GameObject.Find("ArtifactInfoUI/Middle") != null && Label("ArtifactInfoUI/Title").text == App.Instance.TextMgr.GetMutiText("artifact_name_" + Shield));
             Press("ArtifactInfoUI/Middle");
