@@ -2,6 +2,7 @@
 // opponents list in city.arenaOpps, sent with the login and the sync), and a challenge fought on
 // the battle engine between the sent layout and the opponent's defence layout (Science.cs), which
 // costs power, moves score and rank and leaves a battle report mail with both players (Mail.cs).
+// The ranking is settled at short intervals, each ranked player mailed its rank's reward.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +23,14 @@ namespace GameServerStandIn
         private const int ArenaPowerCost = 2;
         private const int ArenaWinScore = 10;
 
+        // The ranking is settled every ArenaRewardPeriod seconds (a short season of the stand-in's
+        // own; --arena-period sets it): each ranked player gets a mail of its rank with, per place
+        // counted up from the last (the last has one), ArenaRewardGold gold to take and
+        // ArenaRewardContribution alliance contribution (Mail.cs).
+        public static int ArenaRewardPeriod = 180;
+        private const int ArenaRewardGold = 100, ArenaRewardContribution = 10;
+        private DateTime arenaSettlesAt = DateTime.UtcNow.AddSeconds(ArenaRewardPeriod);
+
         partial void AddArenaHandlers()
         {
             Func<object, object, PBCommonResponse, bool> login = handlers["login"];
@@ -36,14 +45,19 @@ namespace GameServerStandIn
             accountHandlers["arenaPVPFight"] = (account, req, resp, common) => ArenaFight(account, (PBArenaPVPFightMessage.PBRequest)req, (PBArenaPVPFightMessage.PBResponse)resp, common);
         }
 
-        // The named players by arena score, best first (the earlier account first on a tie).
+        // The named players by arena score, best first (the earlier account first on a tie), with
+        // the seconds left to the next settlement; a settlement that is due is made first.
         private List<Account> ArenaRanking()
         {
             List<Account> ranking = accountsById.Values.Where(a => a.city.userInfo.isSetName).OrderByDescending(a => a.city.arena?.score ?? 0).ThenBy(a => a.view.id).ToList();
+            bool settle = DateTime.UtcNow >= arenaSettlesAt;
+            if (settle) arenaSettlesAt = DateTime.UtcNow.AddSeconds(ArenaRewardPeriod);
             for (int rank = 0; rank < ranking.Count; rank++)
             {
                 if (ranking[rank].city.arena == null) ranking[rank].city.arena = new PBViewArenaPVP();
                 ranking[rank].city.arena.rank = rank;
+                ranking[rank].city.arena.rewardLeftTime = (int)(arenaSettlesAt - DateTime.UtcNow).TotalSeconds;
+                if (settle) ArenaRankReward(ranking[rank], rank, ranking.Count - rank);
             }
             return ranking;
         }

@@ -1,8 +1,8 @@
 // Stand-in for the game server (not the real one): each account's mail box: the welcome mail of
-// data/welcome.json, letters of other players and arena battle reports. The box's (id, flags) list
-// the client syncs by (MailController.ProcessMailIDData) goes with the login, the sync and the mail
-// actions; the mails are downloaded, marked read, kept as favourites, removed, and a mail's
-// attachments are taken into the account.
+// data/welcome.json, letters of other players, arena battle reports and rank rewards. The box's
+// (id, flags) list the client syncs by (MailController.ProcessMailIDData) goes with the login, the
+// sync and the mail actions; the mails are downloaded, marked read, kept as favourites, removed,
+// and a mail's attachments are taken into the account.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,8 +27,8 @@ namespace GameServerStandIn
 
         // transferType: the mail type (MailType) above the low four bits, the category less one
         // (MailCategory: system 1, player 2, defence report 3, attack report 4) in them.
-        private const int LetterType = (100 << 4) | 1, AttackReportType = (1 << 4) | 3, DefenceReportType = (2 << 4) | 2;
-        private const int ArenaScoreType = 98000011;
+        private const int LetterType = (100 << 4) | 1, AttackReportType = (1 << 4) | 3, DefenceReportType = (2 << 4) | 2, RankRewardType = 103 << 4;
+        private const int ArenaScoreType = 98000011, ContributionType = 98000009;
 
         partial class Account
         {
@@ -134,6 +134,20 @@ namespace GameServerStandIn
                 report.data.Add(new PBViewMailTransferContent.Pair { key = 12, reward = { new PBViewReward { type = ArenaScoreType, count = won ? ArenaWinScore : 0 } } });
                 Deliver(owner, report);
             }
+        }
+
+        // The arena's rank reward (MailFactory: the rank as the list shows it, data key 21, and the
+        // rewards, key 15, whose alliance contribution text_691 names): the contribution is credited
+        // now, the gold is the attachment; each is its ArenaReward amount times the place's height.
+        private void ArenaRankReward(Account owner, int rank, int height)
+        {
+            PBViewReward gold = new PBViewReward { type = GoldType, count = height * ArenaRewardGold };
+            PBViewMailTransferContent mail = new PBViewMailTransferContent { transferType = RankRewardType, titleId = "text_690", contentId = "text_691" };
+            mail.data.Add(new PBViewMailTransferContent.Pair { key = 21, valueInt = rank + 1 });
+            mail.data.Add(new PBViewMailTransferContent.Pair { key = 15, reward = { gold, new PBViewReward { type = ContributionType, count = height * ArenaRewardContribution } } });
+            mail.property.Add(gold);
+            owner.city.userInfo.allianceContribution = owner.contribution += height * ArenaRewardContribution;
+            Deliver(owner, mail);
         }
     }
 }

@@ -15,6 +15,7 @@ namespace GameServerStandIn
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--port") port = int.Parse(args[i + 1]);
+                if (args[i] == "--arena-period") GameServer.ArenaRewardPeriod = int.Parse(args[i + 1]);
             }
             string dataDir = Path.Combine(AppContext.BaseDirectory, "data");
             GameServer server = new GameServer(dataDir, "127.0.0.1:" + port + "/");

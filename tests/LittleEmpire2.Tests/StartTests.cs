@@ -148,7 +148,8 @@ namespace LittleEmpire2.Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             Environment.SetEnvironmentVariable("LE2_SERVER_URL", "http://127.0.0.1:" + port + "/");
-            new Thread(() => GameServerStandIn.Program.Main(new[] { "--port", port.ToString() })) { IsBackground = true }.Start();
+            // No arena settlement within a run: its mails would join the boxes the tests count.
+            new Thread(() => GameServerStandIn.Program.Main(new[] { "--port", port.ToString(), "--arena-period", "86400" })) { IsBackground = true }.Start();
             for (int i = 0; i < 100 && !Listening(port); i++)
             {
                 Thread.Sleep(50);
