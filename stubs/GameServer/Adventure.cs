@@ -61,7 +61,7 @@ namespace GameServerStandIn
 
         // The prepared level's battle as fought; a win at a difficulty up to the level's stars gives
         // that difficulty + 1 stars (kept when more), takes an attempt and the stamina, gives the
-        // difficulty's gold and the row's experience and opens the next level.
+        // difficulty's gold, the row's experience and its heroes' experience and opens the next level.
         private bool InstanceFight(Account account, PBInstanceFightMessage.PBRequest request, PBInstanceFightMessage.PBResponse response, PBCommonResponse common)
         {
             PBInstanceConf row = conf.instanceItems.Find(r => r.levelId == request.levelId);
@@ -83,6 +83,7 @@ namespace GameServerStandIn
                     instance.lastFinished = !next;
                 }
                 response.reward.AddRange(Play(account, row, request.difficulty));
+                HeroExp(account, request.playback, row.heroExp, response.heroLevelUp, common);
                 conf.tasks.FindAll(t => t.taskLink == row.levelId).ForEach(t => MoveTask(account, t.gid));
             }
             common.city = new PBViewUser { gold = account.city.gold, xp = account.city.xp, stamina = account.city.stamina, instance = instance };
@@ -149,7 +150,7 @@ namespace GameServerStandIn
         }
 
         // The prepared raid battle as fought; a win takes a play and the raid's stamina and gives the
-        // band's rewards and player experience.
+        // band's rewards, player experience and hero experience.
         private bool RaidFight(Account account, PBRaidInstanceFightMessage.PBRequest request, PBRaidInstanceFightMessage.PBResponse response, PBCommonResponse common)
         {
             PBRaidConf raid = conf.raidConfs.Find(r => r.type == request.type);
@@ -165,6 +166,7 @@ namespace GameServerStandIn
                 response.reward.AddRange(band.reward);
                 response.reward.Add(new PBViewReward { type = (int)GlobalType.PlayerXP, count = band.playerExp });
                 response.reward.ForEach(r => Grant(account, r));
+                HeroExp(account, request.playback, band.heroExp, response.heroLevelUp, common);
             }
             common.city = new PBViewUser { gold = account.city.gold, mojo = account.city.mojo, xp = account.city.xp, stamina = account.city.stamina, raidInstance = account.city.raidInstance };
             return true;
@@ -194,6 +196,23 @@ namespace GameServerStandIn
             };
             rewards.ForEach(r => Grant(account, r));
             return rewards;
+        }
+
+        // A won fight's hero experience: each hero of the sent left army (the account's hero of that
+        // gid) gains exp as from an EXP item; they go in the update, those whose level rose in levelUp.
+        private void HeroExp(Account account, PlaybackData playback, int exp, List<long> levelUp, PBCommonResponse common)
+        {
+            ArmyInfo left = PlaybackUtils.Decode(playback).mLeftArmy;
+            common.update = new PBViewUpdate();
+            for (int i = 0; i < left.GetHeroCount(); i++)
+            {
+                PBViewHero hero = account.city.heroes.Find(h => h.gid == left.GetHero(i).libId);
+                if (hero == null) continue;
+                int level = hero.level;
+                AddHeroExp(hero, exp);
+                common.update.heroes.Add(hero);
+                if (hero.level > level) levelUp.Add(hero.id);
+            }
         }
 
         // The monster a level shows: the warrior with that icon.

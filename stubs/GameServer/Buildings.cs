@@ -217,8 +217,8 @@ namespace GameServerStandIn
         }
 
         // The prepared expansion battle as fought (the sent playback replayed on the battle engine);
-        // a win moves to the next stage (levelIndex) of the plot, or after its last stage to the next
-        // city level at the first stage of the plot after it.
+        // a win gives the row's hero experience and moves to the next stage (levelIndex) of the plot,
+        // or after its last stage to the next city level at the first stage of the plot after it.
         private bool EnlargeCityFight(Account account, PBEnlargeCityFightMessage.PBRequest request, PBEnlargeCityFightMessage.PBResponse response, PBCommonResponse common)
         {
             PBViewUser city = account.city;
@@ -228,6 +228,7 @@ namespace GameServerStandIn
             response.summary = Replay(request.playback);
             if (response.summary.leftWin)
             {
+                HeroExp(account, request.playback, (int)EnlargeRow(city.cityLevel + 1, city.enlargeProgress).heroExp, response.heroLevelUp, common);
                 if (EnlargeRow(city.cityLevel + 1, city.enlargeProgress + 1) != null)
                 {
                     city.enlargeProgress++;
