@@ -76,7 +76,7 @@ namespace GameServerStandIn
         private static PBViewPVPOpponent Opponent(Account player)
         {
             PBViewUser city = player.city;
-            PBViewPVPOpponent opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = (int)player.view.id, name = city.userInfo.name, level = city.level }, heros = new PBViewUserHerosSimple() };
+            PBViewPVPOpponent opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = (int)player.view.id, name = city.userInfo.name, level = city.level, icon = city.userInfo.icon }, heros = new PBViewUserHerosSimple() };
             opponent.pvpRank = new PBViewPVPRankItem { id = player.view.id, level = city.level, name = city.userInfo.name, score = city.arena.score, rank = city.arena.rank };
             opponent.heros.heros.AddRange(DefenceHeroes(player).Select(h => new PBViewHeroSimple { gid = h.gid }));
             return opponent;
@@ -97,7 +97,8 @@ namespace GameServerStandIn
 
         // A challenge of another named player, for ArenaPowerCost power, with heroes of the account:
         // the sent layout (left) against the opponent's defence layout (right), replayed on the
-        // battle engine. The winner takes ArenaWinScore of the loser's score; both get the report.
+        // battle engine. The winner takes ArenaWinScore of the loser's score (a won challenge's
+        // reward); it counts as the account's attack and the opponent's defence; both get the report.
         private bool ArenaFight(Account account, PBArenaPVPFightMessage.PBRequest request, PBArenaPVPFightMessage.PBResponse response, PBCommonResponse common)
         {
             Account opponent;
@@ -117,11 +118,14 @@ namespace GameServerStandIn
             int taken = Math.Min(ArenaWinScore, loser.city.arena.score);
             winner.city.arena.score += ArenaWinScore;
             loser.city.arena.score -= taken;
+            account.city.arena.attackNum++;
+            opponent.city.arena.defenceNum++;
             ArenaRanking();
             BattleReport(account, opponent, playback, summary);
 
             response.playback = playback;
             response.summary = summary;
+            if (summary.leftWin) response.reward.Add(new PBViewReward { type = ArenaScoreType, count = ArenaWinScore });
             response.oppName = opponent.city.userInfo.name;
             response.opps.AddRange(ArenaRanking().Select(Opponent));
             common.city = new PBViewUser { power = account.city.power, arena = account.city.arena };
