@@ -90,7 +90,8 @@ namespace GameServerStandIn
             if (building.status == StatusIdle) account.producingFrom[building.key] = DateTime.UtcNow;
             building.status = StatusProducing;
             building.productions.Clear();
-            building.productions.AddRange(request.productions.Where(p => p.productionCount > 0).Select(p => new PBViewBuilding.PBViewBuildingProduction { production = p.production, productionCount = p.productionCount }));
+            // Soldiers' productions are of type 1 (BuildingMenuSelectFrame.SpeedUp lets those out).
+            building.productions.AddRange(request.productions.Where(p => p.productionCount > 0).Select(p => new PBViewBuilding.PBViewBuildingProduction { production = p.production, productionCount = p.productionCount, productionType = 1 }));
             return ArmyUpdated(account, building, common);
         }
 
