@@ -219,6 +219,7 @@ namespace GameServerStandIn
                 return false;
             }
             account.view.lastServerId = request.serverId;
+            account.city.userInfo.lastLoginTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             account.toldLevel = account.city.level;
             Recover(account, common);
             account.token = Guid.NewGuid().ToString("N");

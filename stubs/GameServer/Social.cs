@@ -331,6 +331,7 @@ namespace GameServerStandIn
                 simple.allianceContribution = member.contribution;
                 simple.allianceTotalContribution = member.totalContribution;
                 simple.allianceTitle = member.city.userInfo.allianceTitle;
+                simple.lastLoginTime = member.city.userInfo.lastLoginTime;
                 view.members.Add(simple);
             }
             return view;

@@ -78,7 +78,7 @@ namespace com.zenmera.highlordserver.proto.view
     private bool ShouldSerializeisSetName() { return isSetNameSpecified; }
     private void ResetisSetName() { isSetNameSpecified = false; }
     [global::ProtoBuf.ProtoMember(13, Name=@"lastLoginTime")]
-    public int lastLoginTime { get; set; }
+    public long lastLoginTime { get; set; }
     private int? _level;
     [global::ProtoBuf.ProtoMember(14, IsRequired = false, Name=@"level", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public int level { get { return _level ?? default(int); } set { _level = value; } }
