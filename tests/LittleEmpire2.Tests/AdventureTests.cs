@@ -58,12 +58,14 @@ namespace LittleEmpire2.Tests
         public void AWonLevelShowsItsStarsAndALevelWithoutAttemptsOrStaminaIsRefused()
         {
             NewPlayer();
-            HeroIntoTheLine();
+            var hero = HeroIntoTheLine();
             OpenChapter();
 
-            // Each won level comes back to the chapter with its star; the next level opens.
+            // Each won level comes back to the chapter with its star; the next level opens. Its hero
+            // has the row's hero experience.
             OpenLevel(1001);
             Fight(Info + "Difficult0/FightButton0");
+            Assert.Equal(10, (App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior).GetHeroDic()[hero.id].xp);
             Assert.Equal("icon_pve_level", Sprite(Levels + "LevelBtn1001/Stars/Star1"));
             Assert.Equal("icon_pve_level_gray", Sprite(Levels + "LevelBtn1001/Stars/Star2"));
             Assert.False(Locked(1002));

@@ -22,6 +22,10 @@ namespace LittleEmpire2.Tests
         public void AChallengeIsFoughtForPowerAndMovesTheScore()
         {
             string alice = Defender();
+            // Her portrait, which her opponents see.
+            User().userInfo.icon = 2;
+            typeof(App).Assembly.GetType("LittleEmpire2.GameLogic.HttpMsgSender.HttpSocialSender").GetMethod("SendChangeHeadIconRequset").Invoke(null, null);
+            Wait(1);
             NewPlayer();
             HeroIntoTheLine();
             int power = User().power;
@@ -30,6 +34,12 @@ namespace LittleEmpire2.Tests
             // Two points spent, as the stand-in keeps them (the answer tells the time to the next point).
             Assert.Equal(power - 2, User().power);
             Assert.Equal(won ? 10 : 0, User().arena.score);
+            // One attack counted; a win's score is its reward; the opponent's portrait; the time left
+            // to the ranking's rewards.
+            Assert.Equal(1, User().arena.attackNum);
+            Assert.Equal(won ? new[] { 98000011, 10, 0 } : new int[0], ((System.Collections.Generic.List<int>)typeof(App).Assembly.GetType("LittleEmpire2.GameLogic.UI.BattleResultFrame").GetField("decompRewards").GetValue(null)).ToArray());
+            Assert.Equal(2, DataSysBattleList.opponentBattleData.userSimple.icon);
+            Assert.True((App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList).ArenaRewardLeftTime > 0);
             Press("BattleResultUI/Quit");
             Program.RunUntil(() => App.Instance.GameStateMgr.CurrentState is BuildingState, 20);
         }

@@ -393,6 +393,8 @@ namespace LittleEmpire2.Tests
             Tab("AllianceMainUI/TabMember");
             Program.RunUntil(() => members().childCount == 2);
             Assert.Equal(new[] { bob, alice }, new[] { 0, 1 }.Select(i => members().GetChild(i).Find("Name").GetComponent<UILabel>().text));
+            // Each at its last login.
+            Assert.All(members().Cast<Transform>(), m => Assert.True(System.DateTime.Parse(m.Find("LastLoginTime").GetComponent<UILabel>().text) > System.DateTime.Now.AddHours(-1)));
             // Among the events (his joining, promotion and the new chief), the old chief and the new.
             Tab("AllianceMainUI/TabEvent");
             System.Func<Transform> events = () => GameObject.Find("AllianceMainUI/Events/Grid").transform;
