@@ -2,6 +2,7 @@
 // opponents list in city.arenaOpps, sent with the login and the sync), and a challenge fought on
 // the battle engine between the sent layout and the opponent's defence layout (Science.cs), which
 // costs power, moves score and rank and leaves a battle report mail with both players (Mail.cs).
+// The ranking is settled at short intervals, each ranked player mailed its rank's reward.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,6 +24,14 @@ namespace GameServerStandIn
         private const int ArenaPowerCost = 2;
         private const int ArenaWinScore = 10;
 
+        // The ranking is settled every ArenaRewardPeriod seconds (a short season of the stand-in's
+        // own; --arena-period sets it): each ranked player gets a mail of its rank with, per place
+        // counted up from the last (the last has one), ArenaRewardGold gold to take and
+        // ArenaRewardContribution alliance contribution (Mail.cs).
+        public static int ArenaRewardPeriod = 180;
+        private const int ArenaRewardGold = 100, ArenaRewardContribution = 10;
+        private DateTime arenaSettlesAt = DateTime.UtcNow.AddSeconds(ArenaRewardPeriod);
+
         partial void AddArenaHandlers()
         {
             Func<object, object, PBCommonResponse, bool> login = handlers["login"];
@@ -37,14 +46,19 @@ namespace GameServerStandIn
             accountHandlers["arenaPVPFight"] = (account, req, resp, common) => ArenaFight(account, (PBArenaPVPFightMessage.PBRequest)req, (PBArenaPVPFightMessage.PBResponse)resp, common);
         }
 
-        // The named players by arena score, best first (the earlier account first on a tie).
+        // The named players by arena score, best first (the earlier account first on a tie), with
+        // the seconds left to the next settlement; a settlement that is due is made first.
         private List<Account> ArenaRanking()
         {
             List<Account> ranking = accountsById.Values.Where(a => a.city.userInfo.isSetName).OrderByDescending(a => a.city.arena?.score ?? 0).ThenBy(a => a.view.id).ToList();
+            bool settle = DateTime.UtcNow >= arenaSettlesAt;
+            if (settle) arenaSettlesAt = DateTime.UtcNow.AddSeconds(ArenaRewardPeriod);
             for (int rank = 0; rank < ranking.Count; rank++)
             {
                 if (ranking[rank].city.arena == null) ranking[rank].city.arena = new PBViewArenaPVP();
                 ranking[rank].city.arena.rank = rank;
+                ranking[rank].city.arena.rewardLeftTime = (int)(arenaSettlesAt - DateTime.UtcNow).TotalSeconds;
+                if (settle) ArenaRankReward(ranking[rank], rank, ranking.Count - rank);
             }
             return ranking;
         }
@@ -63,7 +77,7 @@ namespace GameServerStandIn
         private static PBViewPVPOpponent Opponent(Account player)
         {
             PBViewUser city = player.city;
-            PBViewPVPOpponent opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = (int)player.view.id, name = city.userInfo.name, level = city.level }, heros = new PBViewUserHerosSimple() };
+            PBViewPVPOpponent opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = (int)player.view.id, name = city.userInfo.name, level = city.level, icon = city.userInfo.icon }, heros = new PBViewUserHerosSimple() };
             opponent.pvpRank = new PBViewPVPRankItem { id = player.view.id, level = city.level, name = city.userInfo.name, score = city.arena.score, rank = city.arena.rank };
             opponent.heros.heros.AddRange(DefenceHeroes(player).Select(h => new PBViewHeroSimple { gid = h.gid }));
             return opponent;
@@ -84,7 +98,8 @@ namespace GameServerStandIn
 
         // A challenge of another named player, for ArenaPowerCost power, with heroes of the account:
         // the sent layout (left) against the opponent's defence layout (right), replayed on the
-        // battle engine. The winner takes ArenaWinScore of the loser's score; both get the report.
+        // battle engine. The winner takes ArenaWinScore of the loser's score (a won challenge's
+        // reward); it counts as the account's attack and the opponent's defence; both get the report.
         private bool ArenaFight(Account account, PBArenaPVPFightMessage.PBRequest request, PBArenaPVPFightMessage.PBResponse response, PBCommonResponse common)
         {
             Account opponent;
@@ -106,11 +121,14 @@ namespace GameServerStandIn
             int taken = Math.Min(ArenaWinScore, loser.city.arena.score);
             winner.city.arena.score += ArenaWinScore;
             loser.city.arena.score -= taken;
+            account.city.arena.attackNum++;
+            opponent.city.arena.defenceNum++;
             ArenaRanking();
             BattleReport(account, opponent, playback, summary);
 
             response.playback = playback;
             response.summary = summary;
+            if (summary.leftWin) response.reward.Add(new PBViewReward { type = ArenaScoreType, count = ArenaWinScore });
             response.oppName = opponent.city.userInfo.name;
             response.opps.AddRange(ArenaRanking().Select(Opponent));
             common.city = new PBViewUser { power = account.city.power, arena = account.city.arena };
