@@ -408,7 +408,12 @@ namespace LittleEmpire2.Tests
             Program.RunUntil(() => events().childCount == 3);
             Assert.Contains(alice + " let " + bob + " become our cheif", events().Cast<Transform>().Select(e => e.Find("Content").GetComponent<UILabel>().text));
 
-            // Bob quits (confirmed in the dialog) and is in no alliance.
+            // Bob cancels the question and stays; then quits (confirmed in the dialog) and is in no alliance.
+            Press("AllianceMainUI/Quit");
+            Program.RunUntil(() => GameObject.Find("CommonDialogUI/Cancel") != null);
+            Press("CommonDialogUI/Cancel");
+            Wait(2);
+            Assert.True(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.AllianceMain) && User().allianceSimple != null);
             Press("AllianceMainUI/Quit");
             Program.RunUntil(() => GameObject.Find("CommonDialogUI/Ok") != null);
             Press("CommonDialogUI/Ok");

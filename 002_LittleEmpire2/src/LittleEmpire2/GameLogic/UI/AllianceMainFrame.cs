@@ -142,11 +142,11 @@ namespace LittleEmpire2.GameLogic.UI
         }
 
         /// <summary>
-        /// Runs whatever the value of ok and sends the current alliance level, read from the user
-        /// data.
+        /// On OK sends the current alliance level, read from the user data (Cancel only closes).
         /// </summary>
         void ScienceUpgradeDialogConfirm(bool ok)
         {
+            if (!ok) return;
             DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
           
             HttpAllianceSender.SendPBAllianceLevelUpMessage(data.user.allianceSimple.level);
@@ -155,10 +155,11 @@ namespace LittleEmpire2.GameLogic.UI
 
         /// <summary>
         /// Quitting is sent as dismissing the player's own member id, and mQuit is set first so
-        /// later code can tell a self-quit from other removals.
+        /// later code can tell a self-quit from other removals. Cancel only closes the dialog.
         /// </summary>
         void AllianceQuitDialogConfirm(bool ok)
         {
+            if (!ok) return;
             mQuit = true;
             DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
