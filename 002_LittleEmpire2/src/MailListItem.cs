@@ -86,7 +86,7 @@ public class MailListItem : MonoBehaviour
             MailIcon.spriteName = m_Data.IsRead ? "icon_email_4" : "icon_email_2";
             AttachmentIcon.gameObject.SetActive(m_Data.Attachments.Count > 0);
             StarIcon.gameObject.SetActive(m_Data.IsFavorite);
-            TitleLabel.text = m_Data.Title;
+            TitleLabel.text = m_Data.TitleReadOnly;
             FromTextLabel.gameObject.SetActive(true);
             // A sender ID of -1 shows a localized fixed name instead of FromName.
             FromLabel.text = (m_Data.SenderId == -1) ? App.Instance.TextMgr.GetMutiText("text_499") : m_Data.SenderName;
