@@ -373,6 +373,7 @@ namespace GameServerStandIn
             account.password = password;
             account.city = JsonConvert.DeserializeObject<PBViewUser>(File.ReadAllText(Path.Combine(dataDir, "city.json")));
             account.city.userInfo.id = (int)id;
+            account.city.userInfo.icon = conf.iconConf[0].gid;
             accountsByEmail[email] = account;
             accountsById[id] = account;
             return account;

@@ -1,6 +1,7 @@
 // Stands in for the engine's UnityEngine.WWW: a download started by the constructor, from a file
-// (file://; a missing .bundle file is a blank bundle) or over real HTTP (System.Net.Http), polled with
-// isDone/progress, usable as a coroutine yield; error, bytes and assetBundle when done.
+// (file://; a missing .bundle file in a folder that is there is a blank bundle) or over real HTTP
+// (System.Net.Http), polled with isDone/progress, usable as a coroutine yield; error, bytes and assetBundle
+// when done. As in the engine, a request is seen done from the frame after the one that made it on.
 using System;
 using System.IO;
 using System.Net;
@@ -15,6 +16,7 @@ namespace UnityEngine
         static readonly HttpClient s_http = new HttpClient();
 
         readonly string m_url;
+        readonly int m_frame = Time.frameCount;
         volatile bool m_done;
         long m_received;
         long m_total = -1;
@@ -35,14 +37,14 @@ namespace UnityEngine
 
         public bool isDone
         {
-            get { return m_done; }
+            get { return m_done && Time.frameCount > m_frame; }
         }
 
         public float progress
         {
             get
             {
-                if (m_done)
+                if (isDone)
                 {
                     return 1f;
                 }
@@ -54,7 +56,7 @@ namespace UnityEngine
         // Null when the download worked.
         public string error
         {
-            get { return m_done ? m_error : null; }
+            get { return isDone ? m_error : null; }
         }
 
         public byte[] bytes
@@ -86,7 +88,7 @@ namespace UnityEngine
 
         void CheckDone()
         {
-            if (!m_done)
+            if (!isDone)
             {
                 throw new UnityException("WWW is not ready downloading yet");
             }
@@ -101,7 +103,8 @@ namespace UnityEngine
                 {
                     m_error = "Invalid URL: " + m_url;
                 }
-                else if (uri.IsFile && !File.Exists(uri.LocalPath) && uri.LocalPath.EndsWith(".bundle"))
+                else if (uri.IsFile && !File.Exists(uri.LocalPath) && uri.LocalPath.EndsWith(".bundle")
+                    && Directory.Exists(Path.GetDirectoryName(uri.LocalPath)))
                 {
                     // Missing art: a blank bundle, whose loads give placeholders.
                     m_bytes = Array.Empty<byte>();

@@ -182,5 +182,27 @@ namespace LittleEmpire2.Tests
             Assert.Equal("b", File.ReadAllText(BundleMgr.m_strLocalBundlePath + "b.bundle"));
             Assert.Contains("b.bundle=2=1=1", File.ReadAllText(BundleChecksumMgr.m_strLocalBundleChecksumPath + "basechecksum.txt"));
         }
+
+        [Fact]
+        public void ABundleThatFailsToDownloadIsAskedForAgainUntilItComes()
+        {
+            Program.StartToLogin();
+            // Its folder is not there yet: each try toasts the client's message and tries again.
+            string folder = Path.Combine(Path.GetTempPath(), "le2-later-" + Guid.NewGuid().ToString("N"));
+            WWW loaded = null;
+            App.Instance.WWWFileMgr.LoadWWWFile(new Uri(folder + "/c.bundle").AbsoluteUri, new WWWListener(www => loaded = www));
+            string retrying = App.Instance.TextMgr.GetMutiText("www_error_download_res");
+            Program.RunUntil(() => GameObject.Find("ToastUI(Clone)/Camera/Message")?.GetComponent<UILabel>().text == retrying);
+            for (int frame = 0; frame < 10; frame++)
+            {
+                Program.Frame();
+            }
+            Assert.Null(loaded);
+
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "c.bundle"), "c");
+            Program.RunUntil(() => loaded != null);
+            Assert.Equal("c", System.Text.Encoding.ASCII.GetString(loaded.bytes));
+        }
     }
 }
