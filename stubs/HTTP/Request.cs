@@ -8,7 +8,8 @@ namespace HTTP
 {
     public class Request
     {
-        private static readonly HttpClient client = new HttpClient();
+        // Idle connections are dropped before the server stand-in's 15 s keep-alive ends, so none is reused as it closes.
+        private static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { PooledConnectionIdleTimeout = TimeSpan.FromSeconds(10) });
 
         /// <summary>
         /// When false the request asks caches on the way not to answer from a stored copy.
