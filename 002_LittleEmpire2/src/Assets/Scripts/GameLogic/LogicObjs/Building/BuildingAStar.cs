@@ -21,6 +21,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         private ConnectionComp mConnectionComp;
         private Bounds mBounds;
         private bool mRefreshAstar;
+        private bool mForceRefresh;
         private PathfindingManager mPathfindMgr;
 
         /// <summary>
@@ -43,9 +44,9 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         /// </summary>
         public void RequestRefresh()
         {
-            // Clearing mBounds makes the next RefreshAstar see a change, so the graph is updated
-            // even if the size stays the same.
-            mBounds = new Bounds();
+            // Setting mForceRefresh makes the next RefreshAstar update the graph even if the size
+            // stays the same.
+            mForceRefresh = true;
             mRefreshAstar = true;
         }
 
@@ -54,8 +55,9 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         /// </summary>
         public void RefreshAstar()
         {
-            if ((null != mCollider) && !mBounds.Equals(mCollider.bounds))
+            if ((null != mCollider) && (mForceRefresh || !mBounds.Equals(mCollider.bounds)))
             {
+                mForceRefresh = false;
                 // Both the old and the new footprint are updated, so cells the building leaves
                 // become walkable and cells it now covers are blocked.
                 mPathfindMgr.UpdateGraphs(mBounds);
