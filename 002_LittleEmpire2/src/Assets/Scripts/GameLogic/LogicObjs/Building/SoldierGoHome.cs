@@ -41,6 +41,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             // Parked events are dropped on disable, so soldiers parked before that are never
             // released.
             batchingSoldiers.Clear();
+            delaying_buildingId.Clear();
         }
 
         void SoldierGo(LittleEmpire2.GameLogic.GameEvent.Event evt)
