@@ -82,7 +82,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
                 if (warriorId == 0) {
                     played = PlayAnimationOnce("play");
                 } else {
-                    int state = Random.Range(0, 3);
+                    int state = Random.Range(0, 4);
                     switch (state)
                     {
                         case 0: played = PlayAnimationOnce("play");
