@@ -180,7 +180,7 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
 				if (aConf.type == bConf.type)
 				{
 					// 类型相同拿id来比较
-					return aConf.gid > bConf.gid ? -1 : 1;
+					return aConf.gid > bConf.gid ? -1 : (aConf.gid < bConf.gid ? 1 : 0);
 				}
 
 				return aConf.type < bConf.type ? -1 : 1;
