@@ -63,8 +63,8 @@ public class HeroEvolveConformWapper : MonoBehaviour
     {
         var pbWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
 		heroData = pbWarrior.GetHero (EvFrame.heroId);
-        // The old model is removed before new loads begin. Its ready flags are reset only when a
-        // model existed.
+        // The old model is removed before new loads begin. Its ready flags and assets are always
+        // reset.
         DestroyModel();
 
         var heroconf = App.Instance.configMgr.GetHeroConf(heroData.gid, heroData.star);
@@ -131,13 +131,13 @@ public class HeroEvolveConformWapper : MonoBehaviour
         {
             GameObject.DestroyImmediate(model);
             model = null;
-            prefabMesh = null;
-            prefabTexture = null;
-            prefabAnimation = null;
-            meshReady = false;
-            textureReady = false;
-            animationReady = false;
         }
+        prefabMesh = null;
+        prefabTexture = null;
+        prefabAnimation = null;
+        meshReady = false;
+        textureReady = false;
+        animationReady = false;
     }
 
   
