@@ -281,7 +281,7 @@ namespace LittleEmpire2.GameLogic.Camera
                 radius = angleFromCameraToDesire * height;
             }
             else {
-                radius = resideAngleInTriangle - Mathf.Sqrt(hypotenuseInTriangle * hypotenuseInTriangle - height * height);
+                radius = angleFromCameraToDesire == 0 ? 0 : resideAngleInTriangle - Mathf.Sqrt(hypotenuseInTriangle * hypotenuseInTriangle - height * height);
             }
 
             Vector3 forward = cam.UnityCamera.transform.forward;
