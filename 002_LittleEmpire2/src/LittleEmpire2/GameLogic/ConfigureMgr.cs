@@ -97,6 +97,12 @@ namespace LittleEmpire2.GameLogic
             _gameConfig = gameConfig;
 
             #region Init configs
+            _allHeroConfDic.Clear();
+            _allWarriorConfDic.Clear();
+            _equipEnhanceConfDic.Clear();
+            _lotteryRewardDic.Clear();
+            _storeConfDic.Clear();
+            _guideDetailDic.Clear();
             //武将的hero表
             foreach (var conf in gameConfig.warriorConf)
             {
@@ -113,8 +119,8 @@ namespace LittleEmpire2.GameLogic
                 else//武将的warrior表
                 {
                     // Non-hero rows are keyed by gid alone; the first row wins. This dictionary
-                    // and the hero one are never cleared, so calling InitGameConfig again keeps
-                    // old rows and ignores changed ones with the same key.
+                    // and the hero one are cleared at the start of each load, so calling
+                    // InitGameConfig again replaces old rows.
                     if (!_allWarriorConfDic.ContainsKey(conf.gid)) _allWarriorConfDic.Add(conf.gid, conf);
                 }
             }
