@@ -82,12 +82,12 @@ namespace LittleEmpire2.GameLogic.DataSystem
             List<PBBuildingConf> buildingConfs = new List<PBBuildingConf>();
             buildingConfs.AddRange(App.Instance.configMgr._gameConfig.buildingConf);
             int totalBuildingCount = App.Instance.configMgr._gameConfig.buildingConf.Count;
-            // A selection sort by disOrder. Only configs with disOrder below 1000 are picked; once
-            // none is left, an empty conf is added each pass until the counts match.
+            // A selection sort by disOrder. Each pass moves the config with the lowest disOrder
+            // until the counts match.
             while (buildingConfsTmp.Count < totalBuildingCount)
             {
-                PBBuildingConf minOrderConf = new PBBuildingConf();
-                int minOrder = 1000;
+                PBBuildingConf minOrderConf = buildingConfs[0];
+                int minOrder = minOrderConf.disOrder;
                 foreach (PBBuildingConf buildingConf in buildingConfs)
                 {
                     if (buildingConf.disOrder < minOrder)
