@@ -161,9 +161,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
             {
                 return;
             }
-            // Status 0 is idle; building type 10000002 accumulates timeLeft instead. Any busy
-            // building that has reached zero stops the whole loop, so later entries miss this
-            // tick.
+            // Status 0 is idle; building type 10000002 accumulates timeLeft instead. A busy
+            // building that has reached zero is skipped.
             foreach (PBViewBuilding data in buildingList)
             {
                 if (data == null)
@@ -183,7 +182,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 {
                     if (data.timeLeft <= 0)
                     {
-                        return;
+                        continue;
                     }
                     data.timeLeft -= interval;
                 }
