@@ -79,9 +79,9 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			if (CurrentUpgrade != null && CurrentUpgrade.RemainingTime != 0)
 			{
 				CurrentUpgrade.RemainingTime -= App.Instance.Clock.ElapsedTime;
-				// The request fires once, on the frame the time first drops below zero, after
+				// The request fires once, on the frame the time first reaches zero or below, after
 				// which the upgrade is cleared.
-				if (CurrentUpgrade.RemainingTime < 0)
+				if (CurrentUpgrade.RemainingTime <= 0)
 				{
 					Http_Building_Sender.BuildingHarvestRequest(CurrentUpgrade.BuildingId);
 					CurrentUpgrade.RemainingTime = 0L;
