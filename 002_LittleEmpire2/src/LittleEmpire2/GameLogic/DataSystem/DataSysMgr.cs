@@ -70,13 +70,14 @@ namespace LittleEmpire2.GameLogic.DataSystem
         }
 
         /// <summary>
-        /// Removing a system here does not take its ID out of the active list. If that ID is still
-        /// active, Update and Shutdown would look it up in the dictionary and throw.
+        /// Removing a system here first deactivates it if it is active, so its ID also leaves the
+        /// active list.
         /// </summary>
         public void UnRegister(int pInId)
         {
             if (mDataSysDic.ContainsKey(pInId))
             {
+                DeActive(pInId);
                 mDataSysDic.Remove(pInId);
             }
         }
