@@ -172,6 +172,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             int passed = SysUtil.GetPassedSeconds(warAvoidSyncTime);
             warAvoidLeftTime -= passed;
+            warAvoidSyncTime = warAvoidSyncTime.AddSeconds(passed);
             if (warAvoidLeftTime < 0)
                 warAvoidLeftTime = 0;
         }
