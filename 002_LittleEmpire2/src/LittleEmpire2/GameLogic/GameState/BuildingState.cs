@@ -145,20 +145,20 @@ namespace LittleEmpire2.GameLogic.GameState
                   var ai = App.Instance.LogicSceneMgr.GameCamera.CurCameraAI as NormalCamAI;
                   // A focus id of -1 means no building is focused. The view changes, and the
                   // surround effect is only cached. Otherwise the effect plays at once. Both read
-                  // logicObj, which is null when the loop skipped it.
+                  // logicObj, and are skipped when the loop left it null.
                   if (ai.CurFocusBuildingId == -1)
                   {
                       ai.ChangeView();
                 // Only configs with buildCamera set to 1 get the camera effect, using the new
                 // building's position.
-                if (config.buildCamera == 1)//for wall and some buildings need camera effect
+                if (config.buildCamera == 1 && logicObj != null)//for wall and some buildings need camera effect
                 {
                     ai.SetCacheSurroundingCenterPosition(logicObj.DisplayObject.transform.position);
                 }
                   }
                   else
                   {
-                if (config.buildCamera == 1)//for wall and some buildings need camera effect
+                if (config.buildCamera == 1 && logicObj != null)//for wall and some buildings need camera effect
                 {
                     ai.PlaySurroundingEffect(logicObj.DisplayObject.transform.position);
                 }
