@@ -60,8 +60,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				CommonResponseHandle.Handle(registerMsg.commonResponse);
 				user = registerMsg.commonResponse.city;
                 // This looks up a local account by the server's user id. If none exists,
-                // AddOrRefreshLocalAccount receives null.
+                // a new account with that id is passed to AddOrRefreshLocalAccount.
                 PBViewUserAccount account = datasys.GetLocalAccountByID(user.userInfo.id);
+                if (account == null)
+                {
+                    account = new PBViewUserAccount();
+                    account.id = user.userInfo.id;
+                    account.email = user.userInfo.email;
+                }
                 datasys.AddOrRefreshLocalAccount(account,datasys.tempPassword);
                 datasys.SetLastLoginedAccountID(user.userInfo.id);
                 datasys.SetLastLoginServerID(datasys.currentLoginedServerId);
