@@ -278,7 +278,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 return;
             }
 
-            float animationLeftTime = animat[currentPlay].time;
+            float animationLeftTime = animat[currentPlay].length;
             // For a 2 s clip at normalizedTime 0.25 this gives 2 × 0.75 = 1.5 s of fade.
             float currentAniTime = animationLeftTime * (1 - animat[currentPlay].normalizedTime);
             // Weight starts at zero so the blend fades in from nothing.
