@@ -72,9 +72,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
                 if (null != render)
                 {
-                    render.sharedMaterial.shader = Shader.Find("Diffuse");
-                    render.sharedMaterial.mainTexture = tex;
-                    render.sharedMaterial.SetColor("_Color", new UnityEngine.Color(1,1,1));
+                    render.material.shader = Shader.Find("Diffuse");
+                    render.material.mainTexture = tex;
+                    render.material.SetColor("_Color", new UnityEngine.Color(1,1,1));
                     Initiated(clone);
                 }
 
