@@ -228,7 +228,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             List<LogicObj> objs = GetLogicObjsByType(LogicObjTypeID.BuildingType);
             if (objs.Count > 0)
             {
-                float dis = 0f;
+                float dis = float.MaxValue;
                 foreach (LogicObj obj in objs)
                 {
                     if (obj != null && obj.DisplayObject != null)
@@ -237,9 +237,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         RaycastHit hit;
                         if (boxCollider != null && boxCollider.Raycast(ray, out hit, 10000f))
                         {
-                            // Keeps the building with the greatest hit distance among all
+                            // Keeps the building with the smallest hit distance among all
                             // colliders the ray crosses.
-                            if(hit.distance > dis)
+                            if(hit.distance < dis)
                             {
                                 dis = hit.distance;
                                 result = obj;
