@@ -269,10 +269,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // The walk clip always runs 1.5 times faster than the config rate. Each unit starts
             // its walk at a random point so units don't step in sync. Sample applies that pose
             // before Play starts.
-            animation[kMoving].speed = config.moveActRate * 1.5f;
-            animation[kMoving].normalizedTime = UnityEngine.Random.Range(0, 1.0f);
-            animation.Sample();
-            animation.Play(kMoving);
+            if (null != animation[kMoving])
+            {
+                animation[kMoving].speed = config.moveActRate * 1.5f;
+                animation[kMoving].normalizedTime = UnityEngine.Random.Range(0, 1.0f);
+                animation.Sample();
+                animation.Play(kMoving);
+            }
         }
 
         void Update()
