@@ -601,14 +601,21 @@ namespace LittleEmpire2.GameLogic.Operation
 
         private void ClearModelRes()
         {
-            // This only drops the reference. The drag model and the pooled group models are not
-            // destroyed here, so callers destroy the drag model first where needed.
+            // This only drops the reference to the drag model, so callers destroy it first where
+            // needed. Pooled group models still held here were not placed and are destroyed.
             if (null != cachedDragModel)
             {
                 cachedDragModel = null;
             }
             if (null != allGroupModels)
             {
+                foreach (GameObject model in allGroupModels.Values)
+                {
+                    if (null != model)
+                    {
+                        GameObject.Destroy(model);
+                    }
+                }
                 allGroupModels.Clear();
             }
         }
@@ -660,7 +667,9 @@ namespace LittleEmpire2.GameLogic.Operation
                 {
                     allGroupModels[id].SetActive(true);
                 }
-                return allGroupModels[id];
+                GameObject model = allGroupModels[id];
+                allGroupModels.Remove(id);
+                return model;
             }
             return null;
         }
