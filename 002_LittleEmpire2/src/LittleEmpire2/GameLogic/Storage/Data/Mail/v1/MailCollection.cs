@@ -18,7 +18,7 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v1 {
     }
 
     override public string ToString () {
-      return string.Format ("[v1.MailCollection] " + _loadedText);
+      return string.Format ("[v1.MailCollection] {0}", _loadedText);
     }
   }
 }
