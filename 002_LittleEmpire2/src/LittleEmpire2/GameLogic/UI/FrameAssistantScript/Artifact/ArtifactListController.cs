@@ -123,7 +123,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
             // List.Sort expects.
             if (a.GetConfQuality() == b.GetConfQuality() && a.level == b.level && a.id == b.id)
                 return 0;
-            bool a_space = a.heroId == 0 && b.heroId != 0;
+            bool a_space = a.heroId != 0 && b.heroId == 0;
             bool equal_space = (a.heroId == 0) == (b.heroId == 0);
             return a_space ||
                 (equal_space && a.GetConfQuality() < b.GetConfQuality()) ||
