@@ -201,6 +201,7 @@ namespace LittleEmpire2.GameLogic.UI
             DestroyFrame(GUIFrameID.MessageBox);
             DestroyFrame(GUIFrameID.QuickLogin);
             DestroyFrame(GUIFrameID.MainUI);
+            DestroyFrame(GUIFrameID.CityMainUI);
             DestroyFrame(GUIFrameID.Box);
             DestroyFrame(GUIFrameID.BuildingMenuCreate);
             DestroyFrame(GUIFrameID.BuildingMenuSelect);
@@ -256,6 +257,7 @@ namespace LittleEmpire2.GameLogic.UI
             DestroyFrame(GUIFrameID.BattleList);
             DestroyFrame(GUIFrameID.Challenge);
             DestroyFrame(GUIFrameID.TaskList);
+            DestroyFrame(GUIFrameID.SpeedUpBuilding);
             DestroyFrame(GUIFrameID.Artifact);
             DestroyFrame(GUIFrameID.ArtifactInfo);
             DestroyFrame(GUIFrameID.ArtifactEnhance);
