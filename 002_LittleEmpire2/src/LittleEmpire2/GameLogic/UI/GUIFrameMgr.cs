@@ -126,7 +126,7 @@ namespace LittleEmpire2.GameLogic.UI
             msgMgr.Update();
             
             // Frames update in draw order, bottom first.
-            foreach (int i in activeFrames)
+            foreach (int i in new List<int>(activeFrames))
             {
                 frames[i].Update();
             }
@@ -134,7 +134,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void OnGUI()
         {
-            foreach (int key in activeFrames)
+            foreach (int key in new List<int>(activeFrames))
             {
                 frames[key].OnGUI();
             }
@@ -181,6 +181,7 @@ namespace LittleEmpire2.GameLogic.UI
                     activeFrames.Remove(eID);
                 }
 
+                pendingActives.Remove(eID);
                 frames[eID].UnRegisterHandlers(msgMgr);
                 frames[eID].FrameMgr = null;
                 frames.Remove(eID);
@@ -479,7 +480,7 @@ namespace LittleEmpire2.GameLogic.UI
                     }
                     flag = true;
                 }
-                pendingActives.Clear();
+                pendingActives.RemoveAll(tmpFrms.Contains);
                 tmpFrms.Clear();
             }
 
