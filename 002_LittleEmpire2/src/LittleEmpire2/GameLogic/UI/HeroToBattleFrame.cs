@@ -33,8 +33,8 @@ namespace LittleEmpire2.GameLogic.UI
         public List<PBViewHeroArtifact> allArtifacts = new List<PBViewHeroArtifact>();
         public List<PBViewHero> showModelHeros = new List<PBViewHero>();
         /// <summary>
-        /// Written only by AddHeros; the swipe bounds in HandleDragHeroToBattleMsg read it, so they
-        /// depend on AddHeros having run.
+        /// Written by AddHeros and AddHerosWithPos; the swipe bounds in HandleDragHeroToBattleMsg
+        /// read it, so they depend on one of them having run.
         /// </summary>
         int sHeroCount = 0;
         int beginX = 0;
@@ -199,15 +199,16 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 if (moveXOfButton < 0)
                 {
-                    moveX = moveX - buttonWidth;
+                    if (curSelectModelIndex < showModelHeros.Count - 1)
+                        moveX = moveX - buttonWidth;
                 }
                 else
                 {
-                    moveX = moveX + buttonWidth;
+                    if (curSelectModelIndex > 0)
+                        moveX = moveX + buttonWidth;
                 }
                 // moveX is always a multiple of buttonWidth, so the absolute quotient is the new
-                // page index; dragging right from page 0 gives moveX = 350 and index 1, so the
-                // sign of the offset is lost here.
+                // page index; moveX stays between the first and the last page.
                 curSelectModelIndex = System.Math.Abs(moveX / buttonWidth);
             }
             SpringPanel.Begin(heroModelPanel.gameObject, new Vector3(moveX, 0, 0), 10);
@@ -222,7 +223,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The slot list scrolls only once the hero's pos is past 6; pos 9 with heroItemWidth
             // 98 moves the list to x = -294 so the selected slot stays in view.
-            if (curHero.pos > 6)
+            if (curHero != null && curHero.pos > 6)
             {
                 SpringPanel.Begin(heroListPanel.gameObject, new Vector3((curHero.pos-6) * -heroItemWidth, 0, 0), 10);
             }
@@ -688,7 +689,7 @@ namespace LittleEmpire2.GameLogic.UI
                 }
 
             }
-
+            sHeroCount = showModelHeros.Count;
         }
 
         void AddHeros()
