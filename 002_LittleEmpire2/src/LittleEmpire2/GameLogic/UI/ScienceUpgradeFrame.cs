@@ -48,6 +48,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public override void Active()
 		{
 			base.Active();
+			this.m_selectedInfo = null;
 			Refresh();
 		}
 
@@ -74,7 +75,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			ScienceUpgradeItemInfoMsg scienceUpgradeItemInfoMsg = msg as ScienceUpgradeItemInfoMsg;
 			// Kept so that BeginResearch knows what to send; it stays set until another item is
-			// picked.
+			// picked or the frame is opened again.
 			this.m_selectedInfo = scienceUpgradeItemInfoMsg.scienceitem;
 			CallWapperFunction("UpdateScienceUpgradeDesc", scienceUpgradeItemInfoMsg.scienceitem);
 		}
