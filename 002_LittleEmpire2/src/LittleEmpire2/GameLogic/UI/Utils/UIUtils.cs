@@ -391,7 +391,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
 					name = artifactFragmentConf.name;
 
                     //修改ICon
-                    ChangeArtifactIconByIndex(ref spriteFrame, 13);
+                    ChangeArtifactIconByIndex(ref spriteIcon, 13);
 					detail = App.Instance.TextMgr.GetMutiText(artifactFragmentConf.desc);
                     if (objFragment != null)
                     {
