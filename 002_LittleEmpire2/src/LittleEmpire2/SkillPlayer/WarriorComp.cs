@@ -135,8 +135,8 @@ namespace LittleEmpire2.SkillPlayer
         }
 
         /// <summary>
-        /// Only one flag is remembered. A second FlagOn before FlagOff replaces it, and each FlagOn
-        /// schedules another FlagOff.
+        /// Only one flag is remembered. A second FlagOn before FlagOff removes the earlier effect and
+        /// replaces it, and its FlagOff replaces the pending one.
         /// </summary>
         private int lastFixedFlag;
 
@@ -146,6 +146,11 @@ namespace LittleEmpire2.SkillPlayer
             if(flagEffectConfig == null)
             {
                 return;
+            }
+            if (lastFixedFlag != 0)
+            {
+                CancelInvoke("FlagOff");
+                FlagOff();
             }
             lastFixedFlag = flag;
             // 2 stone, 3 ice, 4 weakness, 5 growth to 1.2x, 6 sheep. Textures are loaded once and
