@@ -60,8 +60,8 @@ namespace LittleEmpire2
 
         public override Vector3 GetTargetPosition()
         {
-            // Returns the offset from start to the ground point, not a world position.
-            return new Vector3(weaponTargetX, 0, weaponTargetZ) - new Vector3(attackerStartPosX, attackerStartPosY, attackerStartPosZ);
+            // Returns the ground point as a world position.
+            return new Vector3(weaponTargetX, 0, weaponTargetZ);
         }
 
         public override Vector3 GetDirection()
