@@ -30,7 +30,7 @@ namespace LittleEmpire2.UnityEx
         {
             // Also destroys this object itself if it has T, because GetComponentsInChildren
             // includes the root.
-            gameObject.GetComponentsInChildren<T>().ToList().ForEach(a => GameObject.DestroyImmediate(a.gameObject));
+            gameObject.GetComponentsInChildren<T>().ToList().ForEach(a => { if (a != null) GameObject.DestroyImmediate(a.gameObject); });
         }
 
         public static void SetLayerRecursively(this GameObject go, int layerNumber)
