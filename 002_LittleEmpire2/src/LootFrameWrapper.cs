@@ -291,8 +291,9 @@ public class LootFrameWrapper : MonoBehaviour
                 value += combineItemOffset;
             }
             // The new index comes from the snapped offset, e.g. offset 300 with cells of 100 gives
-            // index 3; it is not clamped to the number of artifacts.
-            scrollSelectedIndex = (int)Math.Abs(value / combineItemOffset);
+            // index 3; it is clamped to the range of artifacts.
+            scrollSelectedIndex = Math.Max(0, Math.Min(Mathf.RoundToInt(value / combineItemOffset), ArtifactDic.Count - 1));
+            value = scrollSelectedIndex * combineItemOffset;
         }
         SpringPanel.Begin(CombinePanel.gameObject, new Vector3(0, value, 0), 10.0f);
 
@@ -328,13 +329,17 @@ public class LootFrameWrapper : MonoBehaviour
             if (ArtifactCombineDic[scrollSelectedIndex].GetComponent<ArtifactCombiner>().CanSynthesis())
             {
                 // The button stays off until RefreshUIAfterCombine, so the same combine cannot be
-                // sent twice; if the reply is null it stays off.
+                // sent twice; if the reply is null it is turned back on.
                 CombineButtonCollider.enabled = false;
                 LittleEmpire2.GameLogic.HttpMsgSender.HttpLootListSender.SendPBSynthesisArtifactRequest(CanSynthesisArtifact[scrollSelectedIndex], (message) =>
                 {
                     if (null != message)
                     {
                         SynthesisArtifactOver();
+                    }
+                    else
+                    {
+                        CombineButtonCollider.enabled = true;
                     }
                 });
             }
