@@ -119,6 +119,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
         // 2. Scenario is playing, and player switches to player info frame.
         // In such a case, we should switch back to original frame.
         isFinishingScenario = false;
+        mIsPlaying = false;
         if (mScenarioConfig != null)
         {
             // Plays the fade-out tweens back whenever the frame is hidden during a scenario.
@@ -185,9 +186,11 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
     private void OnSkipBtn()
     {
-        // Clears the text on the current anchor. mCurrentAnchorIndex must be 0 or 1 here, because
-        // INVALID_INDEX would index out of range.
-        NPCLabelEffects[mCurrentAnchorIndex].ShowText(string.Empty, null);
+        // Clears the text on the current anchor, if a line has been shown.
+        if (mCurrentAnchorIndex != INVALID_INDEX)
+        {
+            NPCLabelEffects[mCurrentAnchorIndex].ShowText(string.Empty, null);
+        }
 
         if (mHeroAnchorIndex != INVALID_INDEX)
         {
@@ -509,8 +512,11 @@ public class ScenarioFrameWrapper : MonoBehaviour
 				SetIndicatorsActive(false);
             }
 
-            NPCLabelEffects[mCurrentAnchorIndex].Reset();
-            NPCTitleLabels[mCurrentAnchorIndex].text = string.Empty;
+            if (mCurrentAnchorIndex != INVALID_INDEX)
+            {
+                NPCLabelEffects[mCurrentAnchorIndex].Reset();
+                NPCTitleLabels[mCurrentAnchorIndex].text = string.Empty;
+            }
             isFinishingScenario = true;
 
             // INVALID_INDEX slides out the current hero and clears mCurrentTalker.
