@@ -104,13 +104,16 @@ public class SoldierUpgradeItem : MonoBehaviour
             tex.spriteName = "icon_beijing";
         }
 
-        // Destroy is deferred to the end of the frame, and the load flags and cached assets are
-        // left set here.
+        // Destroy is deferred to the end of the frame; the load flags are cleared here and the
+        // cached assets are left set.
         if (mHumanObj != null)
         {
             GameObject.Destroy(mHumanObj);
             mHumanObj = null;
         }
+        mLoadMeshPrefab = false;
+        mLoadTexture = false;
+        mLoadAni = false;
 
         
         App.Instance.ResMgr.GetAsset(temp.model + ".prefab", temp.model + ".prefab", new ResListener(OnLoadMeshPrefab, string.Empty));
