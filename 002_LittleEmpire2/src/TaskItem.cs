@@ -281,6 +281,7 @@ public class TaskItem : MonoBehaviour
         Back7.gameObject.SetActive(false);
         RewardIcon7.gameObject.SetActive(false);
         Reward7.gameObject.SetActive(false);
+        ResetBackPositions();
 
         // Slot i takes the i-th config reward, so the config order decides which reward is the
         // first fixed slot and which are the typed slots.
@@ -333,8 +334,8 @@ public class TaskItem : MonoBehaviour
                         Back3.gameObject.SetActive(true);
 
                         Vector3 v3 = new Vector3(Back3.gameObject.transform.localPosition.x, Back3.gameObject.transform.localPosition.y, Back3.gameObject.transform.localPosition.z);
-                        // The shift is added to the current position and never reset, so showing
-                        // the same widget again moves the slot further left each time.
+                        // The shift is added to the slot's base position, which is restored at the
+                        // start of each update, so repeated updates do not accumulate.
                         Back3.gameObject.transform.localPosition = new Vector3(v3.x + changeX, v3.y, v3.z);
 
                         // Reward level chooses the gem icon level or the hero config level.
@@ -560,6 +561,28 @@ public class TaskItem : MonoBehaviour
 
                 ++i;
             }
+        }
+    }
+
+    private Vector3[] backBasePositions;
+
+    /// <summary>
+    /// Records the typed slots' first positions once, then puts each slot back there.
+    /// </summary>
+    private void ResetBackPositions()
+    {
+        UISprite[] backs = { Back3, Back4, Back5, Back6, Back7 };
+        if (backBasePositions == null)
+        {
+            backBasePositions = new Vector3[backs.Length];
+            for (int k = 0; k < backs.Length; ++k)
+            {
+                backBasePositions[k] = backs[k].gameObject.transform.localPosition;
+            }
+        }
+        for (int k = 0; k < backs.Length; ++k)
+        {
+            backs[k].gameObject.transform.localPosition = backBasePositions[k];
         }
     }
 
