@@ -42,10 +42,10 @@ public class TweenScaleOnEnable : MonoBehaviour
         if (bTween)
         {
             // The tween stops on the frame after it passes 0.2 s, but the curve is still applied
-            // once more at time 0 on that frame.
+            // once more at its end time on that frame.
             if (elapsedTime > tweenTime)
             {
-                elapsedTime = 0;
+                elapsedTime = tweenTime;
                 bTween = false;
             }
 
