@@ -236,7 +236,7 @@ namespace VALRORIO.Actions
                     break;
             }
             // A duration of -1 means the action never ends on its own timer.
-            if (this.duration != -1f && this.elapsed >= this.duration)
+            if (!this.finished && this.duration != -1f && this.elapsed >= this.duration)
             {
                 // OnFinished actions run once, right before Finish is called.
                 if (this.executeType == ExecuteType.OnFinished)
@@ -362,7 +362,10 @@ namespace VALRORIO.Actions
             this.currentX = this.startX;
             this.currentY = this.startY;
             this.speedX = (this.speedY = 0f);
-            this.damageScale = 1f;
+            if (this.bounceCount == 0)
+            {
+                this.damageScale = 1f;
+            }
             this.bullet.Initiate(this.owner, this.spell);
         }
         protected override bool PreviewFinish()
