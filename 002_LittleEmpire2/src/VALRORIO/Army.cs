@@ -250,9 +250,13 @@ namespace VALRORIO
 		        int height = ConfigsManager.Instance.GetWarriorConfig(type, level).height;
 		        int center = owner.inf_.Row + (owner.inf_.Height / 2);
 		        // Centring example: an owner on Row 2 with Height 4 has its centre at row 4. Three
-		        // ghosts of height 2 then start at row 4 - 3 = 1. The start is clamped at 0, but
-		        // there is no upper clamp.
+		        // ghosts of height 2 then start at row 4 - 3 = 1. The start is moved up so the stack
+		        // ends within the grid, and clamped at 0.
 		        int row = center - (((height * count) / 2));
+		        if (row + (height * count) > battleManager.RowCount)
+		        {
+		            row = battleManager.RowCount - (height * count);
+		        }
 		        if (row < 0)
 		        {
 		            row = 0;
@@ -260,6 +264,11 @@ namespace VALRORIO
 		        
 		        for (int i = 0; i < count; i++)
 		        {
+		            if (row >= battleManager.RowCount)
+		            {
+		                break;
+		            }
+		            
 		            WarriorInfo info = WarriorInfo.Create(type, level, 0);
 		            info.Column = 0;
 		            info.Row = row;
