@@ -279,6 +279,7 @@ namespace VALRORIO.Highlord
                     if (pSkillId != complexSkillId)
                     {
                         dic2[complexSkillId] = getSkillData(list);
+                        list.Clear();
 
                         complexSkillId = pSkillId;
                     }
