@@ -82,11 +82,10 @@ public class EventAdventureFrameWrapper : MonoBehaviour
             var smr = target.GetComponentInChildren<SkinnedMeshRenderer>();
             if (smr != null)
             {
-                // Unavailable events show the hero grayed out; this edits the shared material, so
-                // every renderer sharing it changes too.
-                smr.sharedMaterial.shader = Shader.Find(isAvailable ? "Diffuse" : "Custom/GrayColor");
-                smr.sharedMaterial.mainTexture = t1;
-                smr.sharedMaterial.SetColor("_Color", new Color(1, 1, 1));
+                // Unavailable events show the hero grayed out.
+                smr.material.shader = Shader.Find(isAvailable ? "Diffuse" : "Custom/GrayColor");
+                smr.material.mainTexture = t1;
+                smr.material.SetColor("_Color", new Color(1, 1, 1));
             }
            LittleEmpire2.GameLogic.LogicObjs.CharacterLoader.CopyAnimation(target, (Object)piece.animationObject, "idle");
             target.SetActive(true);

@@ -380,16 +380,15 @@ public class ScenarioFrameWrapper : MonoBehaviour
             if (comp != null)
             {
                 // The material is changed only in the battle and building states. In any other
-                // state the model keeps its prefab material. sharedMaterial is changed, so other
-                // users of that material are affected too.
+                // state the model keeps its prefab material.
                 if (App.Instance.GameStateMgr.CurrentState is Battle3DState) {
-                    comp.sharedMaterial.shader = Shader.Find("Diffuse");
-                    comp.sharedMaterial.mainTexture = converted;
-                    comp.sharedMaterial.SetColor("_Color", new Color(1f, 1f, 1f));
+                    comp.material.shader = Shader.Find("Diffuse");
+                    comp.material.mainTexture = converted;
+                    comp.material.SetColor("_Color", new Color(1f, 1f, 1f));
                 } else if (App.Instance.GameStateMgr.CurrentState is BuildingState) {
-                    comp.sharedMaterial.shader = Shader.Find("Self-Illumin/Diffuse");
-                    comp.sharedMaterial.mainTexture = converted;
-                    comp.sharedMaterial.SetColor("_Color", new Color(0.6f, 0.6f, 0.6f));
+                    comp.material.shader = Shader.Find("Self-Illumin/Diffuse");
+                    comp.material.mainTexture = converted;
+                    comp.material.SetColor("_Color", new Color(0.6f, 0.6f, 0.6f));
                 }
             }
 

@@ -96,9 +96,7 @@ namespace LittleEmpire2.SkillPlayer
                 SkinnedMeshRenderer meshRender = prioChar.GetComponentInChildren<SkinnedMeshRenderer>();
                 if(null != meshRender)
                 {
-                    // Setting the texture on sharedMaterial changes every renderer that shares
-                    // this material, not only this instance.
-                    meshRender.sharedMaterial.mainTexture = tex;
+                    meshRender.material.mainTexture = tex;
                 }
 
                 Transform[] transArray = prioChar.GetComponentsInChildren<Transform>();

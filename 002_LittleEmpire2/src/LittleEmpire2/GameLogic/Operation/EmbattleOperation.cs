@@ -584,9 +584,7 @@ namespace LittleEmpire2.GameLogic.Operation
             SkinnedMeshRenderer curSkinnedMeshRenderer = objModel.GetComponentInChildren(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
             if (null != curSkinnedMeshRenderer)
             {
-                // Setting the texture on sharedMaterial changes the material asset that every
-                // renderer using it shares.
-                curSkinnedMeshRenderer.sharedMaterial.mainTexture = tex;
+                curSkinnedMeshRenderer.material.mainTexture = tex;
             }
             return objModel;
         }
