@@ -609,19 +609,17 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
     private void DestroyModel()
     {
-        // Load flags are reset only when a model was built. Assets still in flight keep their
-        // flags until the next ResReadyNotify.
         if (m_UIModelRoot != null)
         {
             DestroyImmediate(m_UIModelRoot);
             m_UIModelRoot = null;
-            m_heroMeshLoaded = null;
-            m_textureLoaded = null;
-            m_LoadedAniPrefab = null;
-            m_isMeshPrefabLoaded = false;
-            m_isTextureLoaded = false;
-            m_IsAniPrefabLoaded = false;
         }
+        m_heroMeshLoaded = null;
+        m_textureLoaded = null;
+        m_LoadedAniPrefab = null;
+        m_isMeshPrefabLoaded = false;
+        m_isTextureLoaded = false;
+        m_IsAniPrefabLoaded = false;
         if (m_particles == null)
             return;
         // Stop alone would leave live particles on screen, so Clear removes them as well.

@@ -216,8 +216,8 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
  }
 
  /// <summary>
- /// Clears the load flags only when a model exists. Loads that finished without making a model keep
- /// their flags set.
+ /// Destroys the model if there is one and clears the load flags, so the next build waits for a
+ /// fresh set of assets.
  /// </summary>
  void DestroyModel()
  {
@@ -225,13 +225,13 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
   {
    DestroyImmediate(m_model);
    m_model = null;
-   m_handlerMesh = null;
-   m_handlerTexture = null;
-   m_handlerAni = null;
-   isMeshLoadOk = false;
-   isTextureLoadOk = false;
-   isModelLoadOk = false;
   }
+  m_handlerMesh = null;
+  m_handlerTexture = null;
+  m_handlerAni = null;
+  isMeshLoadOk = false;
+  isTextureLoadOk = false;
+  isModelLoadOk = false;
  }
 
  /// <summary>

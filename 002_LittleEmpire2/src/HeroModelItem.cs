@@ -50,13 +50,13 @@ public class HeroModelItem : MonoBehaviour
         {
             DestroyImmediate(heroModel);
             heroModel = null;
-            oMesh = null;
-            oTex = null;
-            oAnm = null;
-            bFinishLoadMeshPrefab = false;
-            bFinishLoadTexturePrefab = false;
-            bFinishLoadAnimPrefab = false;
         }
+        oMesh = null;
+        oTex = null;
+        oAnm = null;
+        bFinishLoadMeshPrefab = false;
+        bFinishLoadTexturePrefab = false;
+        bFinishLoadAnimPrefab = false;
     }
 
     /// <summary>

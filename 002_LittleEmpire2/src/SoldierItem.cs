@@ -189,13 +189,13 @@ public class SoldierItem : MonoBehaviour
         {
             DestroyImmediate(mHumanObj);
             mHumanObj = null;
-            mMeshPrefab = null;
-            mAniPrefab = null;
-            mTexture = null;
-            mLoadMeshPrefab = false;
-            mLoadTexture = false;
-            mLoadAni = false;
         }
+        mMeshPrefab = null;
+        mAniPrefab = null;
+        mTexture = null;
+        mLoadMeshPrefab = false;
+        mLoadTexture = false;
+        mLoadAni = false;
     }
 
     void OnClick()
