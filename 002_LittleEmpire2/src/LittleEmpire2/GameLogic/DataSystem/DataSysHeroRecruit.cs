@@ -79,11 +79,13 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			int passedSeconds = GetPassedSeconds(CustomSyncTime);
 			int passedSeconds2 = GetPassedSeconds(EliteSyncTime);
 			NextCustomRewardTime -= passedSeconds;
+			CustomSyncTime = CustomSyncTime.AddSeconds(passedSeconds);
 			if (NextCustomRewardTime < 0)
 			{
 				NextCustomRewardTime = 0;
 			}
 			NextEliteRewardTime -= passedSeconds2;
+			EliteSyncTime = EliteSyncTime.AddSeconds(passedSeconds2);
 			if (NextEliteRewardTime < 0)
 			{
 				NextEliteRewardTime = 0;
