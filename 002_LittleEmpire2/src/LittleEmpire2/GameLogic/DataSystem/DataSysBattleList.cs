@@ -488,6 +488,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             if (lhs.Priority < rhs.Priority)
                 return 1;
+            if (lhs.Priority == rhs.Priority)
+                return 0;
             return -1;
         }
 
