@@ -333,7 +333,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                         Http_Building_Sender.BuildingHarvestRequest(tTemp.mSoldierUUID);
                         App.Instance.EventMgr.SendEvent(new HarvestSoldierEvent(tTemp.mSoldierId, 1, tTemp.mSoldierUUID));
                     }
-                    if (tTemp.mHarvestTime < 0)//生产完成
+                    if (tTemp.mHarvestTime <= 0)//生产完成
                     {
                         tTemp.mHarvestTime = 0;//修改为0
                         // The entry is removed while the list is being enumerated. The break right
