@@ -14,7 +14,7 @@ namespace com.zenmera.highlord
 	/// </summary>
 	public sealed partial class ProtobufSerializer : TypeModel
 	{
-		/// <summary>Type to key; filled by the static constructor in ProtobufSerializer.2.cs.</summary>
+		/// <summary>Type to key; filled by the static constructor in ProtobufSerializer_KnownTypes.cs.</summary>
 		private static readonly Dictionary<Type, int> knownTypes;
 		/// <summary>Key to type, the reverse of knownTypes; built on first use.</summary>
 		private static Type[] keyTypes;
