@@ -837,8 +837,8 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     private Object m_aniPrefab = null;
     private GameObject m_heroRender = null;
     private Object m_meshPrefab = null;
-    private bool m_isBattlePower = false;
-    private bool m_isUpdateCileGrid = false;
+    private bool m_isAniReady = false;
+    private bool m_isMeshReady = false;
     private bool m_matIsReady = false;
     private Object m_PrefabMaterialTexture = null;
     private Material m_renderMaterial = null;
@@ -855,9 +855,9 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             m_meshPrefab = null;
             m_PrefabMaterialTexture = null;
             m_aniPrefab = null;
-            m_isUpdateCileGrid = false;
+            m_isMeshReady = false;
             m_matIsReady = false;
-            m_isBattlePower = false;
+            m_isAniReady = false;
         }
     }
 
@@ -964,10 +964,8 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         {
             return;
         }
-        // m_isUpdateCileGrid marks that the mesh has loaded; despite its name it is one of the
-        // three readiness flags tested in ResReadyNotify.
         this.m_meshPrefab = prefabObject;
-        this.m_isUpdateCileGrid = true;
+        this.m_isMeshReady = true;
         Logger.Log(" *********************** OnLoadMeshPrefab *********************** ");
         this.ResReadyNotify();
     }
@@ -978,10 +976,8 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         {
             return;
         }
-        // m_isBattlePower marks that the animation prefab has loaded; it is a readiness flag and
-        // has nothing to do with power values.
         this.m_aniPrefab = prefabObject;
-        this.m_isBattlePower = true;
+        this.m_isAniReady = true;
         Logger.Log(" *********************** OnLoadAniPrefab *********************** ");
         this.ResReadyNotify();
     }
@@ -1005,9 +1001,9 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         // later callback cannot build a model into an inactive frame.
         if (!this.gameObject.activeSelf)
         {
-            this.m_isUpdateCileGrid = false;
+            this.m_isMeshReady = false;
             this.m_matIsReady = false;
-            this.m_isBattlePower = false;
+            this.m_isAniReady = false;
         }
         else
         {
@@ -1017,7 +1013,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             // The model is built only once all three loads (mesh, animation, texture) have
             // reported in; each OnLoad callback sets its own flag, so whichever arrives last
             // triggers instantiation, in any order.
-            if ((this.m_isUpdateCileGrid && this.m_matIsReady) && this.m_isBattlePower)
+            if ((this.m_isMeshReady && this.m_matIsReady) && this.m_isAniReady)
             {
                 this.m_heroRender =
                     Instantiate(this.m_meshPrefab) as GameObject;
