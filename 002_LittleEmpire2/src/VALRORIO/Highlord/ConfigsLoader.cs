@@ -29,10 +29,7 @@ namespace VALRORIO.Highlord
         /// </summary>
         public void Load(PBConf conf)
         {
-            // Despite its name, this list pairs the shoot column with the percentage, while
-            // critical2PercentList below pairs the critical column. Both are passed on in that
-            // order.
-            List<KeyValuePair<float, float>> critical2Percent = new List<KeyValuePair<float, float>>();
+            List<KeyValuePair<float, float>> shoot2PercentList = new List<KeyValuePair<float, float>>();
             List<KeyValuePair<float, float>> dodge2PercentList = new List<KeyValuePair<float, float>>();
             List<KeyValuePair<float, float>> critical2PercentList = new List<KeyValuePair<float, float>>();
             List<KeyValuePair<float, float>> tenacity2PercentList = new List<KeyValuePair<float, float>>();
@@ -44,7 +41,7 @@ namespace VALRORIO.Highlord
             {
                 // Percentages are stored in ten-thousandths. A value of 500 gives 0.05.
                 float percent = ValueToScale(attrMappingConf.value[i]);
-                critical2Percent.Add(new KeyValuePair<float, float>(attrMappingConf.shoot[i], percent));
+                shoot2PercentList.Add(new KeyValuePair<float, float>(attrMappingConf.shoot[i], percent));
                 dodge2PercentList.Add(new KeyValuePair<float, float>(attrMappingConf.dodge[i], percent));
                 critical2PercentList.Add(new KeyValuePair<float, float>(attrMappingConf.critical[i], percent));
                 tenacity2PercentList.Add(new KeyValuePair<float, float>(attrMappingConf.tenacity[i], percent));
@@ -65,7 +62,7 @@ namespace VALRORIO.Highlord
                 warriorConfigs, skillConfigs, LoadEquipConfig(conf), 
                 LoadGemConfig(conf), artifactConfigs,
                 LoadTechConfig(conf),
-                critical2Percent.ToArray(), dodge2PercentList.ToArray(), critical2PercentList.ToArray(),
+                shoot2PercentList.ToArray(), dodge2PercentList.ToArray(), critical2PercentList.ToArray(),
                 tenacity2PercentList.ToArray(), heroTeamArray, LoadMonsterSpells(conf));
 
             PowerRankManager.Instance.Config = LoadPowerRankConf(conf);
