@@ -9,10 +9,9 @@ namespace LittleEmpire2.GameLogic.Adventure
 		public int AdventureID;
 		
 		/// <summary>
-		/// Despite its name, this returns the config's PrevInstanceID and not a level; it is 0 when
-		/// the config is missing.
+		/// The config's PrevInstanceID; 0 when the config is missing.
 		/// </summary>
-		public int RequiredLevel
+		public int PrevInstanceID
 		{
 			get
 			{
