@@ -47,13 +47,10 @@ public class QuickLoginFrameWapper : MonoBehaviour
         label.text = playerName;
     }
 
-    /// <summary>
-    /// The parameter holds the server name, despite its name.
-    /// </summary>
-    private void SetServerName(string playerName)
+    private void SetServerName(string serverName)
     {
         UILabel label = ServerLabel.GetComponent<UILabel>();
-        label.text = playerName;
+        label.text = serverName;
     }
 
     public string GetUserName()
