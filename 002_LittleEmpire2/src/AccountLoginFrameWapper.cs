@@ -22,7 +22,7 @@ public class AccountLoginFrameWapper : MonoBehaviour
         accountDesc.text = App.Instance.TextMgr.GetMutiText("CD_KEY");
         UILabel accountText = Account.GetComponent<UILabel>();
         accountText.text = App.Instance.TextMgr.GetMutiText("text_878");
-        DataSysLocalAccount datasys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.LocalAccount) as DataSysLocalAccount;
+        DataSysLocalAccount datasys = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
         // With no stored account on this device, the close button stays hidden and the panel can
         // only be left by logging in.
         if (!datasys.HaveAccountInfoOnThisDevice())

@@ -58,7 +58,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     {
         // Subscribes in Start rather than OnEnable, so the handler stays attached while the panel
         // is hidden; OnDataChange filters on activeInHierarchy for that reason.
-        m_DataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
+        m_DataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
         m_DataSysUser.Change += new Action<DataSysUser>(OnDataChange);
     }
 
@@ -164,14 +164,14 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         LevelLabel.text = App.Instance.TextMgr.GetMutiText(m_InstanceConfig.nameTextId);
         // Caches the adventure data system for IsSweepCoolingDown and RefreshSweepLabels, which
         // return early while it is null.
-        m_DataSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
+        m_DataSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
 
         // Remaining attempts over the total, e.g. cnt 5 with 2 used shows "3/5".
         ChallengeCountLabel.text = (m_InstanceConfig.maxPlayCountDaily - m_DataSys.GetLevelCount(m_InstanceConfig.levelId)) + "/" + m_InstanceConfig.maxPlayCountDaily;
 
         StaminaLabel.text = m_InstanceConfig.staminaCost.ToString();
 
-        DataSysItem itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item);
+        DataSysItem itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(DataSysID.Item);
         SweepItemLabel.text = itemSys.GetItemCount(App.Instance.configMgr._gameConfig.globalConf.sweepItemId).ToString();
 
         int i;
@@ -288,9 +288,9 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     /// </summary>
     private void OnInsufficientStanima()
     {
-        var itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item);
-        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
-        var shopSys = (DataSysShop)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop);
+        var itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(DataSysID.Item);
+        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
+        var shopSys = (DataSysShop)App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop);
         int shopId = App.Instance.configMgr._gameConfig.globalConf.staminaItemShopGid;
         int itemId = App.Instance.configMgr._gameConfig.globalConf.staminaItemId;
 
@@ -361,7 +361,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
                 // Closes the alert dialog right after sending, without waiting for the server
                 // reply.
-                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialog, false);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
             }
             else
             {
@@ -377,9 +377,9 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     /// </summary>
     private void OnSweepCoolingDown(int rank)
     {
-        var itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item);
-        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
-        var shopSys = (DataSysShop)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop);
+        var itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(DataSysID.Item);
+        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
+        var shopSys = (DataSysShop)App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop);
         int itemId = App.Instance.configMgr._gameConfig.globalConf.sweepItemId;
         int shopId = App.Instance.configMgr._gameConfig.globalConf.sweepItemShopGid;
         int mojo = shopSys.CalSingleShopItemMojo(shopId);
@@ -413,7 +413,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
                 BagFrame.UseItemTip = App.Instance.TextMgr.GetMutiText("item_020012");
                 HttpItemSender.SendPBItemUseMessage(itemRecord.id, 1, 0);
 
-                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialog, false);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
             }
             else
             {
@@ -446,10 +446,10 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             return;
         }
 
-        var itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item);
+        var itemSys = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(DataSysID.Item);
         int itemId = App.Instance.configMgr._gameConfig.globalConf.instanceResetItemId;
-        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
-        var shopSys = (DataSysShop)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop);
+        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
+        var shopSys = (DataSysShop)App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop);
         // The reset item id is passed where the other dialogs pass a shop id, for both the store
         // config and the price.
         var storeConf = App.Instance.configMgr.GetStoreItemConf(itemId, 0);
@@ -506,7 +506,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
                 // The level id is sent as the third argument so the reset applies to this level.
                 HttpItemSender.SendPBItemUseMessage(itemRecord.id, 1, m_InstanceConfig.levelId);
 
-                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialog, false);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
             }
             else
             {
@@ -538,7 +538,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     private void TestSweepResultPanel()
     {
-        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AdventureSweepResult);
+        App.Instance.GUIFrameMgr.Active(GUIFrameID.AdventureSweepResult);
     }
 
     public void OnSweepBtn1()
@@ -553,7 +553,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     public void OnSweepBtn(int difficultyLevel)
     {
-        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
+        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 
         // Level is compared with <, yet the toast shows sweepOpenLevel + 1, so the shown level is
         // the first one that passes.
@@ -564,7 +564,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             return;
         }
 
-        var adventureSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
+        var adventureSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
 
         /// Difficulty check.
         int rankToSweep = adventureSys.GetLevelRank(m_InstanceConfig.levelId);
@@ -612,9 +612,9 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
                 // The response is set on the result frame before it is activated, so the frame has
                 // data when it opens.
-                var resultFrame = (AdventureSweepResultFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AdventureSweepResult);
+                var resultFrame = (AdventureSweepResultFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.AdventureSweepResult);
                 resultFrame.mSweepResponse = sweepMsg.response;
-                App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AdventureSweepResult);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.AdventureSweepResult);
             }
             else
             {
@@ -628,9 +628,9 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         if (m_BattleFlag)
             return;
 
-        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
+        var userSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 
-        var adventureSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
+        var adventureSys = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
 
         /// Challenge Count.
         if (adventureSys.GetLevelCount(m_InstanceConfig.levelId) >= m_InstanceConfig.maxPlayCountDaily)
@@ -654,6 +654,6 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         m_BattleFlag = true;
 
         HttpBattleSender.InstancePrepareRequest(m_InstanceConfig.levelId);
-        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AdventureLevelInfo, true);
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AdventureLevelInfo, true);
     }
 }

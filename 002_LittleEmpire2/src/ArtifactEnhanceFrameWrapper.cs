@@ -438,8 +438,8 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
                 + userDataSys.user.equips.Where(e => e.heroId == 0).Count();
             if (availableCount > 0)
             {
-                App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ArtifactEnhanceSelection);
-                var frame = (ArtifactEnhanceSelectionFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.ArtifactEnhanceSelection);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactEnhanceSelection);
+                var frame = (ArtifactEnhanceSelectionFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactEnhanceSelection);
                 frame.OnSelectionConfirmed = OnItemSelect;
                 frame.SetSelectedIDs(selectedIDs);
                 frame.ClearBlockIDs();

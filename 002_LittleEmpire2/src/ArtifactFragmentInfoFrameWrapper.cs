@@ -40,12 +40,12 @@ public class ArtifactFragmentInfoFrameWrapper : MonoBehaviour
         {
             LootListFrame.instance.HandleFragmentClick(itemGId);
         }
-        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.ArtifactFragmentInfo);
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ArtifactFragmentInfo);
     }
 
     void CloseUI()
     {
-        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.ArtifactFragmentInfo);
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ArtifactFragmentInfo);
     }
 
     public void RefreshUI()

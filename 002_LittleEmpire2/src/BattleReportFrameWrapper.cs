@@ -273,7 +273,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
         HeroToBattleFrame.strThis.allArtifacts.AddRange(pbViewHeroArtifact);
         HeroToBattleFrame.strThis.maxHero = mReportItem.defenseUserLevel;
         HeroToBattleFrame.strThis.isTrial = true;
-        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.HeroToBattle);
+        App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroToBattle);
     }
 
     public void OnPlaybackBtn()

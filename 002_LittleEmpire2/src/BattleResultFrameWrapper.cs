@@ -160,7 +160,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
     {
         m_bWin = win;
         // Also updates m_bWin, so this must agree with the value SetWinResult was given.
-        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         // The right side always shows the opposite outcome of the left side, both in sprite and in
         // label colours.
         LeftWinOrLoseSprite.spriteName = win ? "icon_win1" : "icon_lost";
@@ -290,7 +290,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
         QuitUI.transform.localPosition = m_vQuitButtonPos + Vector3.right * m_fFightAgainOffset;
 
 
-        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         // Players below the rookie protection level always see the no-losses hint. Everyone else
         // sees it only when their own side lost no warriors.
         if (userData.user.level < App.Instance.configMgr._gameConfig.globalConf.rookieProtectEndLevel)
@@ -654,7 +654,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
         // There are only five hero slots, so any heroes after the fifth are not shown.
         for (int i = 0; i < BattleResultFrame.m_warrior.Count && i < 5; ++i)
         {
-            DataSysWarrior warriorData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+            DataSysWarrior warriorData = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             PBViewHero hero = warriorData.GetHero(BattleResultFrame.m_warrior[i]);
             // The config is looked up only for a hero that exists. The code below uses conf
             // without a null check, so every shown hero needs a warrior config.
@@ -738,7 +738,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
                 }
                 else if (Battle3DState.battleType == Battle3DState.EBattleType.eExpand)
                 {
-                    DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                    DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                     // First tries the config for the next city level at the current enlarge
                     // progress. If none exists, it falls back to the current city level, which
                     // must then exist.
@@ -839,7 +839,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
         // another player.
         HeroToBattleFrame.strThis.isTrial = true;
 
-        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.HeroToBattle);
+        App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroToBattle);
     }
 
 
@@ -851,7 +851,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
 
     public void OpenArtifact()
     {
-        DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+        DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
         if (dataSys.user.level < App.Instance.configMgr._gameConfig.globalConf.grabOpenLevel)
         {
@@ -860,7 +860,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
             return;
         }
 
-        ArtifactFrame pFrame = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Artifact);
+        ArtifactFrame pFrame = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Artifact);
         pFrame.FromBattleReport = true;
         pFrame.RichMode = false;
         BuildingState.s_fristID = 45;
@@ -876,7 +876,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
         {
             BuildingState.s_fristID = 201;
             BuildingState.s_secondID = 0;
-            DataSysWarrior pWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+            DataSysWarrior pWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             PBViewHero pHero = pWarrior.GetHero(BattleResultFrame.m_warrior[0]);
             HeroInformationFrame.curSelectHeroId = BattleResultFrame.m_warrior[0];
             HeroInformationFrame.curSelectHero = pHero;
@@ -900,7 +900,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
         {
             BuildingState.s_fristID = 201;
             BuildingState.s_secondID = 1;
-            DataSysWarrior pWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+            DataSysWarrior pWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             PBViewHero pHero = pWarrior.GetHero(BattleResultFrame.m_warrior[0]);
             HeroInformationFrame.curSelectHeroId = BattleResultFrame.m_warrior[0];
             HeroInformationFrame.curSelectHero = pHero;
@@ -919,7 +919,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
 
     public void FightAgain()
     {
-        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
         PBItemConf itemconf = App.Instance.configMgr.GetItemConf(50000004);
 
@@ -932,10 +932,10 @@ public class BattleResultFrameWrapper : MonoBehaviour
             // The placeholder is filled with the stamina value granted by the item config.
             Content = Content.Replace("{0}", itemconf.power.ToString());
 
-            DataSysItem pDataSysItem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
-            DataSysUser pDataSysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysItem pDataSysItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
+            DataSysUser pDataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
-            DataSysShop dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop) as DataSysShop;
+            DataSysShop dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
             int needMojo = dataSys.CalSingleShopItemMojo(50000004);
             string muiBtn1 = App.Instance.TextMgr.GetMutiText("text_452");
             string muiBtn2 = App.Instance.TextMgr.GetMutiText("text_453");
@@ -948,16 +948,16 @@ public class BattleResultFrameWrapper : MonoBehaviour
         if (Battle3DState.battleType == Battle3DState.EBattleType.eLoot)
         {
             (App.Instance.GameStateMgr.CurrentState as Battle3DState).PrepareRestartBattle();
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BattleResult);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BattleResult);
         }
     }
 
     public void BuyStamina()
     {
-        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         PBStoreConf staminaConf = App.Instance.configMgr.GetStoreItemConf(50000004, 0);
 
-        DataSysShop dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop) as DataSysShop;
+        DataSysShop dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
         int needMojo = dataSys.CalSingleShopItemMojo(50000004);
         if (userData.user.mojo <= needMojo)
         {
@@ -977,7 +977,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
 
     public void UserItem()
     {
-        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+        DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         PBViewItem staminaItem = userData.GetItem(50000004);
         // A missing item and a zero count both count as having none.
         if (null == staminaItem || staminaItem.count <= 0)
@@ -988,7 +988,7 @@ public class BattleResultFrameWrapper : MonoBehaviour
 
         HttpItemSender.SendPBItemUseMessage(staminaItem.id, 1);
         // The item-use request is sent before the frame closes. The reply is handled elsewhere.
-        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Equip);
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Equip);
     }
     #endregion
 }

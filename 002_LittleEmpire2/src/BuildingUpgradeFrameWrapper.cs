@@ -149,7 +149,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
   ////CostGold
   UILabel costGold = CostGold.GetComponent<UILabel>();
   costGold.text = App.Instance.configMgr.GetCostGold(pbBuildingUpgradeConf).ToString();
-  DataSysUser tmpUserData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+  DataSysUser tmpUserData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
   // Cost text turns orange-red (255, 64, 0) when the user's gold is below the upgrade cost, and
   // white otherwise.
   if (tmpUserData.user.gold < App.Instance.configMgr.GetCostGold(pbBuildingUpgradeConf))
@@ -196,7 +196,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
    InitHouseGroup();
   }
 
-  DataSysUser userdata = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+  DataSysUser userdata = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
   PBBuildingUpgradeConf buildingLevelUpConfig = App.Instance.configMgr.GetBuildingUpgradeConf(currentData.buildingId, currentData.buildingLevel + 1);
   // Upgrading is blocked while the user level is below the required level. The hint then shows
   // userLevel + 1, so a requirement of 9 shows as 10.
@@ -312,7 +312,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
   // are ignored.
   int result = -1;
   PBBuildingConf buildingConfig = App.Instance.configMgr.GetBuildingConf(currentBuildingInfo.buildingId);
-  DataSysWarrior dataWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+  DataSysWarrior dataWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
   foreach (PBBuildingProductionConf productionConfig in buildingConfig.productionConf)
   {
    if (productionConfig.buildingLevel == (currentBuildingInfo.buildingLevel + 1))
@@ -327,7 +327,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour
  void ShowUnLockSoldierGrade()
  {
   UnlockUpgradeListClear();
-  DataSysWarrior dataWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+  DataSysWarrior dataWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
   PBBuildingConf buildingConfig = App.Instance.configMgr.GetBuildingConf(currentBuildingInfo.buildingId);
   foreach (PBBuildingProductionConf productionConfig in buildingConfig.productionConf)
   {

@@ -32,7 +32,7 @@ public class BuyShopItemClk : MonoBehaviour {
 	void OnClick()
 	{
         // Checks the remaining purchase allowance for this item before asking to buy it.
-        DataSysUser userData = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser);
+        DataSysUser userData = (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser);
 
         int gid = ShopItem.GetComponent<ShopItem>().Info.mShopItemInfo.itemGid;
         int total = ShopItem.GetComponent<ShopItem>().Info.mShopItemInfo.dailyQuantity;

@@ -30,7 +30,7 @@ public class CastleItem : MonoBehaviour {
         // Refreshes the remaining time every frame; if the user no longer holds the item, the
         // label keeps its last value.
         UILabel label = TimeLabel.GetComponent<UILabel>();
-        DataSysUser GameState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser);
+        DataSysUser GameState = (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser);
         PBViewItem viewItem = GameState.GetItem(ItemId);
         if (viewItem == null)
         {

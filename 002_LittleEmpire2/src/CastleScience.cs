@@ -34,7 +34,7 @@ public class CastleScience : MonoBehaviour {
         UILabel label = NameLabel.GetComponent<UILabel>();
         label.text = tech.name;
 
-        DataSysUser GameState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser);
+        DataSysUser GameState = (App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser);
 
         label = LevelLabel.GetComponent<UILabel>();
         // The tech level is stored zero-based, so it shows with one added.

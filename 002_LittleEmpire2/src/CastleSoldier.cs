@@ -51,7 +51,7 @@ public class CastleSoldier : MonoBehaviour {
 			UILabel label = NameLabel.GetComponent<UILabel>();
 			label.text = App.Instance.TextMgr.GetMutiText(warriorConf.nameId);
 			
-			DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior);
+			DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior);
 			
 			label = NumLabel.GetComponent<UILabel>();
 			label.text = WarriorState.GetSoldierCount(soldierId).ToString();
@@ -72,7 +72,7 @@ public class CastleSoldier : MonoBehaviour {
 			UILabel label = NameLabel.GetComponent<UILabel>();
 			label.text = string.Empty;
 			
-			DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior);
+			DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior);
 			
 			label = NumLabel.GetComponent<UILabel>();
 			label.text = string.Empty;
@@ -95,7 +95,7 @@ public class CastleSoldier : MonoBehaviour {
             info.mSoldierID = SoldierId;
 
             PBWarriorConf warriorConf = App.Instance.configMgr.GetWarriorConf(SoldierId, 0);
-            DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior);
+            DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior);
             info.mDraftedCount = WarriorState.GetSoldierCount(SoldierId);
             info.mSoldierLevel = WarriorState.GetSoldierProductLevel(SoldierId);
             info.mWorkforce = warriorConf.population;

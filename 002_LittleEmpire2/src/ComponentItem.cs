@@ -84,7 +84,7 @@ public class ComponentItem : MonoBehaviour
         Level5.spriteName = string.Empty;
         Back5.spriteName = string.Empty;
 
-        DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior);
+        DataSysWarrior WarriorState = (App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior);
 
         //初始化装备信息
         PBHeroArtifactConf conf = App.Instance.configMgr.GetHeroArtifactConf(_compositeId);

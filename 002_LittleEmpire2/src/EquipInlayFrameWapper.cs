@@ -261,7 +261,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
     /// </summary>
     public void BuildOrShowTargetTable()
     {
-        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
         item.ReBuildBagList();
         // The Armor tab shows helmets and armor together, so both lists are merged before the tab
         // is picked.
@@ -563,7 +563,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
 
     public void GemInlay(int location)
     {
-        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
         item.ReBuildBagList();
         List<UIGameItem> temp = item.GetGemList();
 
@@ -632,12 +632,12 @@ public class EquipInlayFrameWapper : MonoBehaviour
         // GemChooseFrame reads these static values when it opens, so they must be set before
         // Active is called.
         GemChooseFrame.curEquip = EquipInlayFrame.viewEquip;
-        GemChooseFrame.filterType = (int)GUIFrameID.EquipInlay;
+        GemChooseFrame.filterType = GUIFrameID.EquipInlay;
         GemChooseFrame.selectIndex = location;
 
 
         //打开镶嵌选择
-        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.GemChoose);
+        App.Instance.GUIFrameMgr.Active(GUIFrameID.GemChoose);
     }
 
     #endregion
@@ -685,7 +685,7 @@ public class EquipInlayFrameWapper : MonoBehaviour
 
     public void CloseUI()
     {
-        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.EquipInlay);
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipInlay);
     }
 
     #endregion

@@ -119,7 +119,7 @@ public class EquipStrengthenFrameWrapper : MonoBehaviour
         PBEquipConf pBEquipConf = App.Instance.configMgr.GetEquipConf(pBViewEquip.gid);
         RefreshIcon(pBEquipConf.icon, pBEquipConf.name, pBEquipConf.quality);
         Level.text = "Lv." + (pBViewEquip.level + 1).ToString();
-        DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+        DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         // The cap shown is the player level plus one, in the same 1-based display as the equip
         // level.
         MaxLevel.text = string.Format(App.Instance.TextMgr.GetMutiText("equip_strengthen_max_level"), user.user.level + 1);
@@ -241,6 +241,6 @@ public class EquipStrengthenFrameWrapper : MonoBehaviour
 
     public void CloseUI()
     {
-        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.EquipStrengthen);
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipStrengthen);
     }
 }

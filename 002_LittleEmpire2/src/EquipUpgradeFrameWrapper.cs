@@ -146,7 +146,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
     }
     public void BuildOrShowTargetTable()
     {
-        DataSysItem itemDSys = (DataSysItem)(App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item));
+        DataSysItem itemDSys = (DataSysItem)(App.Instance.DataSysMgr.GetDataSys(DataSysID.Item));
         itemDSys.ReBuildBagList();
          
         List<UIGameItem> ArmorItem = new List<UIGameItem>();
@@ -400,13 +400,13 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour {
 	
 	public void OnUpgradeFromServer(PBViewEquip msgBack)
 	{
-        DataSysItem itemDSys = (DataSysItem)(App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item));
+        DataSysItem itemDSys = (DataSysItem)(App.Instance.DataSysMgr.GetDataSys(DataSysID.Item));
         UpdateItem(itemDSys.GetEquip(msgBack.id));
 	}
 	
 	public void OnUpgradeSuccess(PBViewEquip msgBack)
 	{
-        DataSysItem itemDSys = (DataSysItem)(App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item));
+        DataSysItem itemDSys = (DataSysItem)(App.Instance.DataSysMgr.GetDataSys(DataSysID.Item));
         UpdateItem(itemDSys.GetEquip(msgBack.id));
 		
 		upgradeController.RefreshTotal(msgBack);

@@ -26,7 +26,7 @@ public class EquipmentStorageWapper : MonoBehaviour
     void UpdataEquipment()
     {
         ClearChildren();
-        DataSysItem itemDSys = (DataSysItem)(App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item));
+        DataSysItem itemDSys = (DataSysItem)(App.Instance.DataSysMgr.GetDataSys(DataSysID.Item));
         Dictionary<long, com.zenmera.highlordserver.proto.view.PBViewEquip> eqList = itemDSys.GetEquipDic();
         foreach (long id in eqList.Keys)
         {

@@ -341,7 +341,7 @@ public class GemFrameWrapper : MonoBehaviour {
 
     public void CloseUI()
     {
-        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Gem);
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Gem);
 
     }
 

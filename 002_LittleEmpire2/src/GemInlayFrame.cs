@@ -315,6 +315,6 @@ public class GemInlayFrameWrapper : MonoBehaviour
     //------
     public void CloseUI()
     {
-        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.GemInlay);
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.GemInlay);
     }
 }

@@ -46,7 +46,7 @@ public class HeroChooseFrameWrapper : MonoBehaviour {
         int limit = 40;
             // The label shows how many heroes the user has. The limit value is not put into any
             // text.
-            var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            var user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             int num = user.user.heroes.Count;
             HeroCount.text = num.ToString();
    }

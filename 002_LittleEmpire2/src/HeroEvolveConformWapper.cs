@@ -61,7 +61,7 @@ public class HeroEvolveConformWapper : MonoBehaviour
 
     void InitHeroInfoUI()
     {
-        var pbWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
+        var pbWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior);
 		heroData = pbWarrior.GetHero (EvFrame.heroId);
         // The old model is removed before new loads begin. Its ready flags and assets are always
         // reset.

@@ -264,7 +264,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         List<HeroInfo> heroInfoList = new List<HeroInfo>();
         if (!HeroToBattleFrame.strThis.isTrial)
         {
-            DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             foreach (PBViewHero hero in dataSys.user.heroes)
             {
                 if (hero.heroState == 1)
@@ -315,7 +315,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     {
         HeroInfo heroInfo = new HeroInfo(ehero.gid, ehero.level, ehero.star);
 
-        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
         PBWarriorConf warriorConf = App.Instance.configMgr.GetHeroConf(ehero.gid, ehero.star);
         List<int> list = new List<int>();
         List<int> list2 = new List<int>();
@@ -530,7 +530,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             if (!HeroToBattleFrame.strThis.isTrial)
             {
                 DataSysUser user = 
-                    (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
+                    (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
                 artifact = 
                     user.GetArtifactByID(ehero.artifactId);
             }
@@ -570,7 +570,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
 
     private void ShowHeroDetailAttr(PBViewHero ehero)
     {
-        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
         PBWarriorConf warriorConf = 
             App.Instance.configMgr.GetHeroConf(ehero.gid, ehero.star);
 
@@ -622,7 +622,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             float num3 = PowerRankManager.Instance.Compute(warrior.inf_, this.GetFriends(warrior.TypeConfigID));
             num += num3;
         }
-        DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+        DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         // The team total is the sum of every warrior's power plus a bonus from the player's
         // account level, cut to int only at the end. For example, 1200.6 + 980.7 + 50 gives 2231.
         float num4 = PowerRankManager.Instance.ComputeUserLevel(user.user.level);
@@ -632,7 +632,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
 
     private void SetHeroData(PBViewHero ehero)
     {
-        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
         PBWarriorConf warriorConf =
             App.Instance.configMgr.GetHeroConf(ehero.gid, ehero.star);
 
@@ -681,7 +681,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         HeroCom3.color = NotActiveColor;
         HeroCom4.color = NotActiveColor;
 
-        DataSysWarrior dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+        DataSysWarrior dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         int num3 = 0;
         Color activeColor = new Color(1f, 0.7176471f, 0.3647059f);
         // Composite bonuses fill the labels first, then team bonuses continue from the same
@@ -1153,7 +1153,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         IconView.GetComponent<RichIconView>().SetStarCount(0, false);
 
        
-        DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+        DataSysUser dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         BattlePower.text = string.Empty;
         // With no hero selected the team power falls back to the account-level bonus alone, which
         // is the same base GetBattlePowerAll adds.
@@ -1172,7 +1172,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         ClothAdd.gameObject.SetActive(false);
         WeaponAdd.gameObject.SetActive(false);
 
-        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
         PBEquipConf equipConf;
         PBViewEquip equip;
         if (ehero.weaponId != 0L)
@@ -1477,7 +1477,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             if (!HeroToBattleFrame.strThis.isTrial)
             {
                 DataSysUser user = 
-                    (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
+                    (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
                 info =  user.GetArtifactByID(ehero.artifactId);
             }
             else
@@ -1543,7 +1543,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
 
     public bool HasEquip(int type)
     {
-        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
         bool flag = false;
         if (type == 1)
         {
@@ -1576,7 +1576,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     {
         bool flag = false;
         DataSysUser user =
-            App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         foreach (PBViewHeroArtifact artifact in user.user.artifacts)
         {
             if (artifact.heroId <= 0L)
@@ -1595,7 +1595,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     public bool GetCanUseEquip(List<UIGameItem> list)
     {
         bool flag = false;
-        DataSysItem item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+        DataSysItem item = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
         item.ReBuildBagList();
         foreach (UIGameItem item2 in list)
         {

@@ -80,7 +80,7 @@ public class ReceiveRewardFrameWrapper : MonoBehaviour
     
     public void SetTitle () 
     {
-        ReceiveRewardFrame t_frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.ReceiveReward) as ReceiveRewardFrame;
+        ReceiveRewardFrame t_frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ReceiveReward) as ReceiveRewardFrame;
 
         // receiveType 2 picks a different title.
         if (t_frame.ShowType == 2)

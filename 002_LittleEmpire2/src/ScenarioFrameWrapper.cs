@@ -219,7 +219,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
     private void FinishScenario()
     {
-        ScenarioFrame frame = (ScenarioFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Scenario);
+        ScenarioFrame frame = (ScenarioFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Scenario);
         frame.OnCloseBtn(null);
     }
 
@@ -264,7 +264,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
     private PBWarriorConf QueryFirstSuitableHero()
     {
-        DataSysWarrior sysWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
+        DataSysWarrior sysWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior);
         PBWarriorConf playerHeroConf = null;
         // Prefers the first hero, in position order, whose state is WS_ARMY. Otherwise it takes
         // the first hero in the dictionary.

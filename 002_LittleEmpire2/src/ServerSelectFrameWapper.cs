@@ -26,7 +26,7 @@ public class ServerSelectFrameWapper : MonoBehaviour {
     /// </summary>
     private void InitServerList()
     {
-        DataSysLocalAccount ds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.LocalAccount) as DataSysLocalAccount;
+        DataSysLocalAccount ds = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
 		ArrayList dataList = new ArrayList();
         var map = ds.localSeverlist;
         List<ServerItem> itemList= new List<ServerItem>();

@@ -77,7 +77,7 @@ namespace LittleEmpire2.GameLogic
         {
             // Reads the configuration cached in the local account data; a null result is handled
             // by InitGameConfig.
-            var account = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.LocalAccount) as DataSysLocalAccount;
+            var account = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
             _gameConfig = account.LoadConfigure();
             InitGameConfig(_gameConfig);
         }
@@ -168,7 +168,7 @@ namespace LittleEmpire2.GameLogic
             // The shop data system is initialised in the middle of loading, after the tables above
             // are filled and before items, instances and the rest. Any config it reads has to be
             // among the tables filled before this line.
-            DataSysShop dataSysShop = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop) as DataSysShop;
+            DataSysShop dataSysShop = App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
             dataSysShop.InitDataSysShopInfo();
             _itemConfDic = gameConfig.items.ToDictionary(v => v.gid);
             _allianceTechConfDic = gameConfig.allianceTechConfs.ToDictionary(v => v.gid);
@@ -485,7 +485,7 @@ namespace LittleEmpire2.GameLogic
         public PBWarriorConf GetHeroConf(long heroId)
         {
             DataSysWarrior dataSysWarrior =
-                App.Instance.DataSysMgr.GetDataSys((int) DataSysID.Warrior) as DataSysWarrior;
+                App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             PBViewHero viewHero = dataSysWarrior.GetHero(heroId);
             // Returns null when the player does not own a hero with this id.
             if (viewHero == null)

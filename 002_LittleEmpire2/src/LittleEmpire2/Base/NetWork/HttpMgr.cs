@@ -175,7 +175,7 @@ namespace LittleEmpire2.Base.NetWork
                 return;
             }
 
-            DataSysNet dataSystem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Net) as DataSysNet;
+            DataSysNet dataSystem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Net) as DataSysNet;
             dataSystem.ResetIntervalTime();
             dataSystem.mMainMsgQueue = reqMsg;
 
@@ -336,7 +336,7 @@ namespace LittleEmpire2.Base.NetWork
                 return;
             }
             UICommon.HideNetWait();
-            DataSysNet dataSystem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Net) as DataSysNet;
+            DataSysNet dataSystem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Net) as DataSysNet;
             // Heartbeat failures are silent, so the player sees no error for a background
             // heartbeat.
             if(dataSystem.mMainMsgQueue.Msg.action != PBBaseMessage.Action.HEART_BEAT_REQ)

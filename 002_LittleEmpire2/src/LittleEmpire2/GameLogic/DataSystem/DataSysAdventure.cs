@@ -168,7 +168,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public bool IsStarChestWithdrawn(int instanceID, int chestIndex)
         {
             bool ret = false;
-            var user = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
+            var user = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             int status = 0;
             if (user.user.starChest != null)
             {
@@ -192,7 +192,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public int GetFirstLockedInstanceIndex()
         {
             int ret = App.Instance.configMgr.InstanceConfigManager.GetInstanceCount(); ;
-            var dataSysAdv = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
+            var dataSysAdv = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
             // the last one not finished is ID + 1
             int lastFinishedID = (int)dataSysAdv.lastFinishedLevelID + (dataSysAdv.lastFinished ? 1 : 0);
             for (int i = 1; i < App.Instance.configMgr.InstanceConfigManager.GetInstanceCount(); i++)
@@ -354,7 +354,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     if(curInsConfig.maxLevelId == newlyRankLevelID.Value)
                     {
                         InstanceConfig nextInsConfig = App.Instance.configMgr.InstanceConfigManager.GetInstanceConfigByIndex(i + 1);
-                        var user = (DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User);
+                        var user = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
                         if(nextInsConfig.minUserLevel <= user.user.level)
                         {
                             newlyOpenInstanceID = nextInsConfig.gid;

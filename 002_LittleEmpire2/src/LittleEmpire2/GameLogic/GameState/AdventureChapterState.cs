@@ -73,7 +73,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
             if (!validInstance)
             {
-                DataSysAdventure advData = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
+                DataSysAdventure advData = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
                 // Falls back to the island of the instance just before the first locked one. For
                 // example, a first locked index of 5 looks up index 4, and 0 passes -1.
                 lockedInstanceIdx = App.Instance.configMgr.InstanceConfigManager.GetIslandIndex(advData.GetFirstLockedInstanceIndex() - 1);
@@ -96,7 +96,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // The flag is cleared before the level info frame is activated.
             AdventureLevelInfoFrameWrapper.m_BattleFlag = false;
             // Show the level info panel
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AdventureLevelInfo);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.AdventureLevelInfo);
         }
 
         public override void Exit()
@@ -105,7 +105,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // still open.
             base.Exit();
 
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AdventureLevelInfo, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AdventureLevelInfo, false);
             App.Instance.GUIFrameMgr.CloseAllActiveFrm();
         }
     }

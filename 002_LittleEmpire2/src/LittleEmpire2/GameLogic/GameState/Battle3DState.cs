@@ -166,7 +166,7 @@ namespace LittleEmpire2.GameLogic.GameState
             }
             else if (battleType == EBattleType.eExpand)
             {
-                DataSysUser datasysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                DataSysUser datasysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                 // The expand config is looked up for the next city level and the current enlarge
                 // progress; GetCurrentSceneColorIndex uses the same key.
                 var enlargeConf = App.Instance.configMgr.GetEnlargeInstanceConf((int)datasysUser.user.cityLevel + 1, (int)datasysUser.user.enlargeProgress);
@@ -198,7 +198,7 @@ namespace LittleEmpire2.GameLogic.GameState
             }
             else if (battleType == EBattleType.eExpand)
             {
-                DataSysUser datasysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                DataSysUser datasysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                 var enlargeConf         = App.Instance.configMgr.GetEnlargeInstanceConf((int)datasysUser.user.cityLevel + 1, (int)datasysUser.user.enlargeProgress);
                 index                   = enlargeConf.sceneColor;
             }
@@ -235,7 +235,7 @@ namespace LittleEmpire2.GameLogic.GameState
             //初始化武将阵型
             UI.BattleMainFrame.InitCarryedWarroirDic(false);
             
-            m_loadingScreen = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Loading) as LoadingFrame;
+            m_loadingScreen = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Loading) as LoadingFrame;
             App.Instance.GUIFrameMgr.SetMainAssetBarActive(true);
 
             RenderSettings.ambientLight = new UnityEngine.Color(0.93333334f, 0.93333334f, 0.93333334f);
@@ -270,24 +270,24 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void LaunchStartMovie()
         {
-            ScenarioFrame scenarioFrame     = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Scenario) as ScenarioFrame;
+            ScenarioFrame scenarioFrame     = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Scenario) as ScenarioFrame;
             scenarioFrame.m_config          = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.instanceId, 1);
             m_nextMoveTime                  = 1.0f;
         }
 
         public void LaunchEndMovie()
         {
-            ScenarioFrame scenarioFrame     = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.Scenario) as ScenarioFrame;
+            ScenarioFrame scenarioFrame     = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Scenario) as ScenarioFrame;
             scenarioFrame.m_config          = App.Instance.configMgr.ScenarioConfigManager.QueryConfig(DataSysPlayBackData.instanceId, 2);
 
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BattleMain, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BattleMain, false);
 
             ActivateScenarioFrame();
         }
 
         void ActivateScenarioFrame()
         {
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.Scenario);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.Scenario);
         }
         
         public void EndSceneMovieOver()
@@ -295,7 +295,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // The upgrade frame is shown first if the player levelled up; otherwise the state goes
             // idle.
             battleState = PlayerUpgradeFrame.instance.GetShowUpgradeFlag() ? EBattleState.eShowUpgradeFrame : EBattleState.eIdle;
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleResult);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleResult);
         }
 
         public void StartSceneMovieOver()
@@ -304,7 +304,7 @@ namespace LittleEmpire2.GameLogic.GameState
             LoadFormation(0);
             isFreezing = false;
 
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleMain);
 
 
         }
@@ -318,7 +318,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public void ReSetBattleAreaSize()
         {
-            DataSysUser datasysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser datasysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             var userLevelConf = App.Instance.configMgr.GetUserLevelConf((int)datasysUser.user.level);
            
             DataSysBattleGrid.MIN_ROW = userLevelConf.battleRightTopY;
@@ -416,11 +416,11 @@ namespace LittleEmpire2.GameLogic.GameState
                         else
                         {
                             battleState = PlayerUpgradeFrame.instance.GetShowUpgradeFlag() ? EBattleState.eShowUpgradeFrame : EBattleState.eIdle;
-                            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleResult);
+                            App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleResult);
                         }
 
                     }
-                    else if (!App.Instance.GUIFrameMgr.IsActive((int)GUIFrameID.NetWait) && !battleResultUIShow)
+                    else if (!App.Instance.GUIFrameMgr.IsActive(GUIFrameID.NetWait) && !battleResultUIShow)
                     {
                         battleResultUIShow = true;
                         UICommon.ShowNetWait();
@@ -450,10 +450,10 @@ namespace LittleEmpire2.GameLogic.GameState
            
             battleSpeedUp = 1;
             RemoveEventListener();
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BattleMain,false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BattleMain,false);
             battleType = EBattleType.eNormal;
 
-            DataSysBattleGrid grid = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleGrid) as DataSysBattleGrid;
+            DataSysBattleGrid grid = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleGrid) as DataSysBattleGrid;
             // Grid data is cleared before the objects and pool are rebuilt, so the next Enter
             // starts empty.
             grid.ClearAllGridData();
@@ -484,7 +484,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void InitSoliderData()
         {
-            DataSysCharacter characterDataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Character) as DataSysCharacter;
+            DataSysCharacter characterDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Character) as DataSysCharacter;
             characterDataSys.ClearSoldierData();
 
             foreach (int character_id in BattleMainFrame.CarriedWarrior.Keys)
@@ -565,7 +565,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
                     // Every piece is registered in the grid data, including hidden ones, so grid
                     // lookups by index stay valid for all 60 cells.
-                    DataSysBattleGrid grid = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleGrid) as DataSysBattleGrid;
+                    DataSysBattleGrid grid = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleGrid) as DataSysBattleGrid;
                     BattleGridData gridData = grid.GetGridData(i, j);
                     gridData.go = clone;
                     clone.tag = "BattleGrid";
@@ -732,7 +732,7 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 if (battleType == EBattleType.eInstance)
                 {
-                    DataSysAdventure sysAdventure = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
+                    DataSysAdventure sysAdventure = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
                     int firstChapterLevelOrder = sysAdventure.GetLevelRank(instanceConf.levelId);
 
                     // Early chapter levels, and instance levels with type 0, open on the player's
@@ -789,13 +789,13 @@ namespace LittleEmpire2.GameLogic.GameState
             ClearAllWarriorsAndWeapon();
             backBattleGround.SetActive(true);
             backBattleGroundEnemy.SetActive(true);
-            DataSysBattleGrid grid = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleGrid) as DataSysBattleGrid;
+            DataSysBattleGrid grid = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleGrid) as DataSysBattleGrid;
             grid.ClearAllGridData();
 
             OperationMgr op = new EmbattleOperation();
             App.Instance.LogicSceneMgr.SetOpMgr(op);
 
-            BattleMainFrame mainPanel = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
+            BattleMainFrame mainPanel = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleMain) as BattleMainFrame;
             mainPanel.CallWapperFunction("ResetBattle", null);
             LoadFormation(0);
             App.Instance.LogicSceneMgr.GameCamera.ActiveCameraAI((int)CamAID.BattleObserveCamAID, null);
@@ -947,7 +947,7 @@ namespace LittleEmpire2.GameLogic.GameState
             }
             else if (type == EBattleCameraMoveType.eViewMyArmy)
             {
-                BattleMainFrame mainPanel = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
+                BattleMainFrame mainPanel = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleMain) as BattleMainFrame;
                 mainPanel.CallWapperFunction("OpenMainPanel", null);
             }
         }
@@ -956,8 +956,8 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             ClearFormation();
 
-            DataSysFormantion dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Formation) as DataSysFormantion;
-            DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+            DataSysFormantion dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Formation) as DataSysFormantion;
+            DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
 
             PBViewLayout layout = dataSys.LoadFormation(idx);
             if (null == layout)
@@ -1016,7 +1016,7 @@ namespace LittleEmpire2.GameLogic.GameState
             List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach(LogicObj obj in warriors)
             {
-                CharacterDataComp charComp  = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+                CharacterDataComp charComp  = obj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                 // Only the player's temp warriors are removed; enemy previews from a playback stay
                 // on the board.
                 if(charComp.isInBattle)
@@ -1048,7 +1048,7 @@ namespace LittleEmpire2.GameLogic.GameState
             List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.WarriorType);
             foreach(LogicObj obj in warriors)
             {
-                AnimationComp animComp  = obj.GetComp((int)LogicObjCompID.Animation) as AnimationComp;
+                AnimationComp animComp  = obj.GetComp(LogicObjCompID.Animation) as AnimationComp;
                 if(null != animComp)
                 {
                     animComp.ChangeAniSpeed(battleSpeedUp);
@@ -1102,7 +1102,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // The boards are hidden so that only the replayed units show.
             backBattleGround.SetActive(false);
             backBattleGroundEnemy.SetActive(false);
-            DataSysPlayBackData dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.PlayBackData) as DataSysPlayBackData;
+            DataSysPlayBackData dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.PlayBackData) as DataSysPlayBackData;
             PlaybackData playback = null;
             dataSys.LoadPlayBackData(out playback);
             if (null == playback)
@@ -1170,7 +1170,7 @@ namespace LittleEmpire2.GameLogic.GameState
             List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.WarriorType);
             foreach(LogicObj obj in warriors)
             {
-                EffectComp effectComp   = obj.GetComp((int)LogicObjCompID.Effect) as EffectComp;
+                EffectComp effectComp   = obj.GetComp(LogicObjCompID.Effect) as EffectComp;
                 if (null != effectComp)
                 {
                     effectComp.FreezingInvoke(freezing);
@@ -1180,7 +1180,7 @@ namespace LittleEmpire2.GameLogic.GameState
             List<LogicObj> magics   = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.EffectType);
             foreach (LogicObj obj in magics)
             {
-                EffectComp effectComp = obj.GetComp((int)LogicObjCompID.Effect) as EffectComp;
+                EffectComp effectComp = obj.GetComp(LogicObjCompID.Effect) as EffectComp;
                 if (null != effectComp)
                 {
                     effectComp.FreezingInvoke(freezing);
@@ -1266,7 +1266,7 @@ namespace LittleEmpire2.GameLogic.GameState
             isLeft = false;
             cameraShake = false;
 
-            BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
+            BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleMain) as BattleMainFrame;
             
 
             mainFrame.CallWapperFunction("FinishBattle", manager.result.Win);
@@ -1276,7 +1276,7 @@ namespace LittleEmpire2.GameLogic.GameState
             List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.WarriorType);
             foreach(LogicObj obj in warriors)
             {
-                AnimationComp animComp  = obj.GetComp((int)LogicObjCompID.Animation) as AnimationComp;
+                AnimationComp animComp  = obj.GetComp(LogicObjCompID.Animation) as AnimationComp;
                 if(null != animComp)
                 {
                     animComp.ChangeAniSpeed(1f);
@@ -1435,7 +1435,7 @@ namespace LittleEmpire2.GameLogic.GameState
             List<LogicObj> listObj = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach (LogicObj obj in listObj)
             {
-                CharacterDataComp charComp = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+                CharacterDataComp charComp = obj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                 if (null != charComp)
                 {
                     // A temp warrior on the same side and grid position is reused, so the model
@@ -1487,7 +1487,7 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 if (warrior.IsOpposite)
                 {
-                    BattleMainFrame mainFrame   = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
+                    BattleMainFrame mainFrame   = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleMain) as BattleMainFrame;
                     if (null == mainFrame.RootObject)
                     {
                         mainFrame.CallWapperFunction("AddHero", warrior);
@@ -1500,7 +1500,7 @@ namespace LittleEmpire2.GameLogic.GameState
             }
             else if (warrior.IsBase)
             {
-                BattleMainFrame mainFrame   = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
+                BattleMainFrame mainFrame   = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleMain) as BattleMainFrame;
                 if (warrior.IsOpposite)
                 {
                     // leftHero and rightHero hold the wall warriors; IsOnWallDead reads their
@@ -1560,7 +1560,7 @@ namespace LittleEmpire2.GameLogic.GameState
             List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.WarriorType);
             foreach(LogicObj obj in warriors)
             {
-                EffectComp effComp      = obj.GetComp((int)LogicObjCompID.Effect) as EffectComp;
+                EffectComp effComp      = obj.GetComp(LogicObjCompID.Effect) as EffectComp;
                 effComp.TryCancelLaunchedStartEffects();
             }
         }
@@ -1570,7 +1570,7 @@ namespace LittleEmpire2.GameLogic.GameState
             List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.WarriorType);
             foreach (LogicObj obj in warriors)
             {
-                EffectComp effComp      = obj.GetComp((int)LogicObjCompID.Effect) as EffectComp;
+                EffectComp effComp      = obj.GetComp(LogicObjCompID.Effect) as EffectComp;
                 effComp.DestoryAllEffectEffects();
             }
         }
@@ -1606,7 +1606,7 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             manager.Fight();
             battleState = EBattleState.eFighting;
-            BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
+            BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleMain) as BattleMainFrame;
             mainFrame.RootObject.GetComponent<BattleMainFrameWapper>().StartBattle();
 
             InitWallState();
@@ -1771,7 +1771,7 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             TechSegment tech = null;
             TechInfo techInfo = new TechInfo();
-            DataSysBuildings buildingSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
+            DataSysBuildings buildingSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
             foreach (PBViewBuilding pbViewBuilding in buildingSys.buildingList)
             {
                 PBBuildingConf pbBuildingConfig = App.Instance.configMgr.GetBuildingConf(pbViewBuilding.type);
@@ -1796,8 +1796,8 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public void StartInstanceFight(PlaybackData playBackData, int wallHp)
         {
-            DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
-            DataSysUser userSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
+            DataSysUser userSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             rightArmy = new ArmyInfo();
             // The enemy army comes from the playback's right army data, and the wall HP passed in
             // overrides it.
@@ -1822,7 +1822,7 @@ namespace LittleEmpire2.GameLogic.GameState
             List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach (LogicObj obj in warriors)
             {
-                CharacterDataComp charComp = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+                CharacterDataComp charComp = obj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                 if (null != charComp && charComp.isInBattle)
                 {
                     if (DataSysUser.IsHero(charComp.characterIDs.heroId))
@@ -1852,7 +1852,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     // The animated move to the normal view ends in CameraMoveComplete, which
                     // prepares the battle and starts the run-in.
                     CameraMoveTo(EBattleCameraMoveType.eNormal, true);
-                    BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
+                    BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleMain) as BattleMainFrame;
                     mainFrame.CallWapperFunction("EnableAllUI", false);
                 }
             }
@@ -1886,7 +1886,7 @@ namespace LittleEmpire2.GameLogic.GameState
             cachePlaybackIndex              = 0;
             List<int> soldierList           = DataSysCharacter.GetAllCanBeUsedCharacters();
             Dictionary<int, int> heroList   = new Dictionary<int, int>();
-            DataSysWarrior warriorSys       = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+            DataSysWarrior warriorSys       = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             var hero_dic                    = warriorSys.GetHeroDic();
             foreach(var item in hero_dic.Values)
             {
@@ -1975,10 +1975,10 @@ namespace LittleEmpire2.GameLogic.GameState
             // screen is closed here and the battle UI or start movie is shown directly.
             if (playbackCacheAssetCount == 0)
             {
-                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Loading, false);
                 if (!isFreezing)
                 {
-                    App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleMain);
                 }
                 else
                 {
@@ -2021,23 +2021,23 @@ namespace LittleEmpire2.GameLogic.GameState
                     {
                         PutOnInstancePlayBackWarriors(DataSysPlayBackData.CACHE_ArenaInstancePlayBackData);
                         CameraMoveTo(EBattleCameraMoveType.eNormal, true);
-                        BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
+                        BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleMain) as BattleMainFrame;
                         mainFrame.CallWapperFunction("EnableAllUI", false);
                     }
                     else if(battleType == EBattleType.eLoot)
                     {
                         PutOnInstancePlayBackWarriors(DataSysPlayBackData.CACHE_LootInstancePlayBackData);
                         CameraMoveTo(EBattleCameraMoveType.eNormal, true);
-                        BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
+                        BattleMainFrame mainFrame       = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleMain) as BattleMainFrame;
                         mainFrame.CallWapperFunction("EnableAllUI", false);
                     }
                     else if (battleType == EBattleType.eExpand)
                     {
-                        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
+                        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Loading, false);
                         PutOnInstancePlayBackWarriors(DataSysPlayBackData.ExpandInstancePlayBackData);
                         if (!isFreezing)
                         {
-                            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
+                            App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleMain);
                             LoadFormation(0);
                         }
                         else
@@ -2047,11 +2047,11 @@ namespace LittleEmpire2.GameLogic.GameState
                     }
                     else if (battleType == EBattleType.eInstance)
                     {
-                        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
+                        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Loading, false);
                         PutOnInstancePlayBackWarriors(DataSysPlayBackData.AdventureInstancePlayBackData);
                         if (!isFreezing)
                         {
-                            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
+                            App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleMain);
                             LoadFormation(0);
                         }
                         else
@@ -2061,9 +2061,9 @@ namespace LittleEmpire2.GameLogic.GameState
                     }
                     else if (battleType == EBattleType.eRaidInstance)
                     {
-                        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
+                        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Loading, false);
                         PutOnInstancePlayBackWarriors(DataSysPlayBackData.RaidInstancePlayBackData);
-                        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
+                        App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleMain);
                         LoadFormation(0);
                     }
                     else if (battleType == EBattleType.eBattleReport)
@@ -2071,8 +2071,8 @@ namespace LittleEmpire2.GameLogic.GameState
                         backBattleGround.SetActive(false);
                         backBattleGroundEnemy.SetActive(false);
                         // The battle screen is asked for (and so built) first: the fight starts on it.
-                        App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
-                        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
+                        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Loading, false);
+                        App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleMain);
                         PlayPlayBack(BattleResultFrame.playBackInfo, BattleResultFrame.isAttackSuccess);
                     }
                     realLoaded                  = true;
@@ -2083,10 +2083,10 @@ namespace LittleEmpire2.GameLogic.GameState
                 ++cachePlaybackIndex;
                 if (cachePlaybackIndex >= playbackCacheAssetCount)
                 {
-                    App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Loading, false);
+                    App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Loading, false);
                     if (!isFreezing)
                     {
-                        App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BattleMain);
+                        App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleMain);
                     }
                     else
                     {
@@ -2147,7 +2147,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 return;
             }
 
-            DataSysPlayBackData dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.PlayBackData) as DataSysPlayBackData;
+            DataSysPlayBackData dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.PlayBackData) as DataSysPlayBackData;
             dataSys.SavePlayBackData(data, SysUtil.ToStandardDateTimeString((DateTime.Now)));
         }
 
@@ -2173,7 +2173,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     {
                         PBWarriorConf conf = App.Instance.configMgr.GetWarriorConf(warriorInfo.libId, warriorInfo.level);
                         LogicObj obj = LogicObjFactory.CreateTempWarroir(SysUtil.CreateGUID(), conf.model, conf.texture, conf.shadowX, conf.shadowY);
-                        CharacterDataComp charComp = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+                        CharacterDataComp charComp = obj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                         charComp.isInBattle = false;
                         charComp.campType = warriorInfo.camp;
 
@@ -2212,7 +2212,7 @@ namespace LittleEmpire2.GameLogic.GameState
             List<LogicObj> warriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach(LogicObj obj in warriors)
             {
-                CharacterDataComp comp  = obj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+                CharacterDataComp comp  = obj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                 if (comp.isInBattle)
                 {
                     return true;

@@ -56,7 +56,7 @@ namespace LittleEmpire2.GameLogic.GameState
               }
               // The second id is only passed on for the hero information frame. Its value of -1
               // means it is unset.
-              if (s_secondID != -1 && s_fristID == (int)GUIFrameID.HeroInformation)
+              if (s_secondID != -1 && s_fristID == GUIFrameID.HeroInformation)
               {
                   HeroInformationFrame.curSelectTab = s_secondID;
               }
@@ -74,8 +74,8 @@ namespace LittleEmpire2.GameLogic.GameState
           private void BuildingCreate(GameEvent.Event e)
           {
               Logger.Log("BuildingCreate");
-              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
+              var user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
+              var builds = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
               if (user.lastCreate.buildings.Count > 1)
               {
                   Logger.LogError("how can do that???");
@@ -99,10 +99,10 @@ namespace LittleEmpire2.GameLogic.GameState
                   // The placeholder object from the create operation takes the server key. After
                   // that, later updates reach it through GetObjByServerId.
                   logicObj.DataID = v.key; ;
-                  var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
+                  var dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   dataSys.mCurrBuildingInstanceId = logicObj.DataID;
 
-                  var dataComponent = logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                  var dataComponent = logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                   dataComponent.viewData = v;
                   logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingCountdown);
 
@@ -176,8 +176,8 @@ namespace LittleEmpire2.GameLogic.GameState
           private void BuildingDelete(GameEvent.Event e)
           {
               Logger.Log("BuildingDelete");
-              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
+              var user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
+              var builds = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
 
               //find destory building. higher and homeland may destory in one cmd
               foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.lastDelete.buildings)
@@ -188,7 +188,7 @@ namespace LittleEmpire2.GameLogic.GameState
                   //destory 必须最早入手， 后面有用到product
                   App.Instance.LogicSceneMgr.DestroyLogicObjImm(logicObj.UnitID);
 
-                  var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
+                  var dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   dataSys.DeleteUnit(logicObj.DataID);
 
                   builds.DelBuilding(v);
@@ -209,7 +209,7 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               bool flag = true;
               //gold
-              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              var user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
               var update = App.Instance.configMgr.GetBuildingUpgradeConf(type, 0);
               int gold = App.Instance.configMgr.GetCostGold(update);
               int mojo = App.Instance.configMgr.GetCostMojo(update);
@@ -249,8 +249,8 @@ namespace LittleEmpire2.GameLogic.GameState
 
           private void BuildingUpdate(GameEvent.Event evt)
           {
-              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
+              var user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
+              var builds = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
 
               foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in user.lastUpdate.buildings)
               {
@@ -281,7 +281,7 @@ namespace LittleEmpire2.GameLogic.GameState
           private void ProduceResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
           {
               LogicObj logicObj =App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
-              var p= (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
+              var p= (logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
               p.viewData = v;
               logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingProduce);
 
@@ -289,7 +289,7 @@ namespace LittleEmpire2.GameLogic.GameState
           // BuildingCreate for these types. If it doesn't, GetUnit's result is dereferenced here.
           if (v.type == 10000008 || v.type == 10000010)
               {
-                  var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
+                  var dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   SoldierRecruitmentUnit buildingInfo = dataSys.GetUnit(v.key);
                   buildingInfo.mActive = true;
               }
@@ -298,7 +298,7 @@ namespace LittleEmpire2.GameLogic.GameState
           private void UpgradeResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
           {
               LogicObj logicObj =App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
-              var p= (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
+              var p= (logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
               p.viewData = v;
               logicObj.StateMgr.ChangeToState(LogicObjStateID.BuildingCountdown);
           }
@@ -306,7 +306,7 @@ namespace LittleEmpire2.GameLogic.GameState
           private void HarvestResponse(com.zenmera.highlordserver.proto.view.PBViewBuilding v)
           {
               LogicObj logicObj = App.Instance.LogicSceneMgr.GetObjByServerId(v.key);
-              var p = (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
+              var p = (logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
               // Branches on the status stored before this update, since the incoming building
               // always has status 0 here. Each branch replaces sampleBuilding with the new view
@@ -355,7 +355,7 @@ namespace LittleEmpire2.GameLogic.GameState
           {
               if (v.type == 10000008 || v.type == 10000010)
               {
-                  var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
+                  var dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   SoldierRecruitmentUnit buildingInfo = dataSys.GetUnit(v.key);
                   buildingInfo.mActive = false;
                   buildingInfo.mProductInfoList.Clear();
@@ -370,7 +370,7 @@ namespace LittleEmpire2.GameLogic.GameState
           {
                 if (v.type == 10000003 || (v.type >= 10100001 && v.type <= 10100014))
                 {
-                    var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                    var user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                     user.SetMaxPopulation(App.Instance.LogicSceneMgr.GetMaxPopulation());
                 }
           }
@@ -389,13 +389,13 @@ namespace LittleEmpire2.GameLogic.GameState
                   }
               }
 
-              var p = (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
+              var p = (logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
               // The position is read from OriginalPos before the object is destroyed, because the
               // data component goes away with it. The new building is placed at the same spot.
               Vector3 pos = p.originalPos;
               App.Instance.LogicSceneMgr.DestroyLogicObjImm(logicObj.UnitID);
-              var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
+              var dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   dataSys.DeleteUnit(logicObj.DataID);
 
               // The server's center coordinates are overwritten with the stored position. The
@@ -407,10 +407,10 @@ namespace LittleEmpire2.GameLogic.GameState
               // position.
               logicObj = CreateBuilding(v);
 
-              var dataSys2 = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BuildingCreate) as DataSysBuildingCreate;
+              var dataSys2 = App.Instance.DataSysMgr.GetDataSys(DataSysID.BuildingCreate) as DataSysBuildingCreate;
               dataSys2.InitBuildingCreateInfo();
 
-              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              var user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
               user.SetMaxPopulation(App.Instance.LogicSceneMgr.GetMaxPopulation());
               return logicObj;
           }
@@ -425,7 +425,7 @@ namespace LittleEmpire2.GameLogic.GameState
               OperationMgr opMgr = new BuildingOperationMgr();
               App.Instance.LogicSceneMgr.SetOpMgr(opMgr);
 
-              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              var user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
               int beginTerrainId = user.user.cityLevel;
 
               // Order matters. The camera is set first because InitGUI and later steps use
@@ -487,7 +487,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
           void InitNameFrame()
           {
-                  App.Instance.GUIFrameMgr.Active((int)GUIFrameID.HeroChoose);
+                  App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroChoose);
           }
 
           void ChooseHero(bool isWaiting)
@@ -497,7 +497,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
           void ShowTerrainExpand()
           {
-              var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              var dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
               bool needToDisplay = dataSys.isCityLevelUp;
               if (needToDisplay)
               {
@@ -507,7 +507,7 @@ namespace LittleEmpire2.GameLogic.GameState
                   if (conf != null && !string.IsNullOrEmpty(conf.sucessHintID))
                   {
                       ExpandTerrainWinFrame.instance.expandGoldDesc = App.Instance.TextMgr.GetMutiText(conf.sucessHintID);
-                      App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ExpandTerrainWin);
+                      App.Instance.GUIFrameMgr.Active(GUIFrameID.ExpandTerrainWin);
 
                       dataSys.oldCityLevel = dataSys.user.cityLevel;
                   }
@@ -519,7 +519,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
           public void InitMonster()
           {
-              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              var user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
               // The monster comes from the config for the next city level at the current progress.
               // If there is no config, nothing is spawned.
               var conf = App.Instance.configMgr.GetEnlargeInstanceConf(user.user.cityLevel + 1, user.user.enlargeProgress);
@@ -582,13 +582,13 @@ namespace LittleEmpire2.GameLogic.GameState
 
               if (!App.Instance.Game.NeedPlayCg)
               {
-                  App.Instance.GUIFrameMgr.Active((int)GUIFrameID.MainUI);
+                  App.Instance.GUIFrameMgr.Active(GUIFrameID.MainUI);
                   MainUIFrame.mThis.NormalState();
               }
 
               OpenCachedFrame();
 
-              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              var user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
               bool needToShow = user.isCityLevelUp;
 
               //save badk frames
@@ -619,19 +619,19 @@ namespace LittleEmpire2.GameLogic.GameState
 
           private void InitBuildings()
           {
-              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
+              var builds = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
               foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding v in builds.buildingList)
               {
                   CreateBuilding(v);
               }
 
-              var buildcreate = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BuildingCreate) as DataSysBuildingCreate;
+              var buildcreate = App.Instance.DataSysMgr.GetDataSys(DataSysID.BuildingCreate) as DataSysBuildingCreate;
               buildcreate.InitBuildingCreateInfo();
 
-              var user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+              var user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
               user.SetMaxPopulation(App.Instance.LogicSceneMgr.GetMaxPopulation());
 
-              var troopCntrInfos = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
+              var troopCntrInfos = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
               troopCntrInfos.CacheSoldier(10000008);
               troopCntrInfos.CacheSoldier(10000010);
           }
@@ -644,13 +644,13 @@ namespace LittleEmpire2.GameLogic.GameState
               logicObj.DisplayObject.transform.position = pos;
               logicObj.DataID = showBuilding.key;
 
-              var p = (logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
+              var p = (logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
               p.viewData = showBuilding;
               p.originalPos = pos;
 
               if (showBuilding.type == 10000008 || showBuilding.type == 10000010)
               {
-                  var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
+                  var dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                   dataSys.AddUnitSoldierInfo(showBuilding.key);
 
                   // Status 2 is the producing status, the same value that BuildingUpdate routes to
@@ -667,7 +667,7 @@ namespace LittleEmpire2.GameLogic.GameState
                       foreach (com.zenmera.highlordserver.proto.view.PBViewBuilding.PBViewBuildingProduction pr in showBuilding.productions)
                       {
                           Logger.Log("highlordserver.proto.view.PBViewBuilding.PBViewBuildingProduction");
-                          var warrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+                          var warrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                           int level = warrior.GetSoldierProductLevel(pr.production);
 
                           SoldierProduceInfo spInfo = new SoldierProduceInfo();
@@ -784,7 +784,7 @@ namespace LittleEmpire2.GameLogic.GameState
               App.Instance.Game.NeedPlayCg = false;
 
               bg.SetActive(false);
-              App.Instance.GUIFrameMgr.Active((int)GUIFrameID.MainUI);
+              App.Instance.GUIFrameMgr.Active(GUIFrameID.MainUI);
               MainUIFrame.mThis.NormalState();
 
               InitNameFrame();
@@ -808,7 +808,7 @@ namespace LittleEmpire2.GameLogic.GameState
               // Sends building position changes to the server when the state is left.
               Http_Building_Sender.SendBuildingTransformChangeRequest();
 
-              App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.MainUI, false);
+              App.Instance.GUIFrameMgr.DeActive(GUIFrameID.MainUI, false);
 
               DestoryGui();
           }
@@ -840,7 +840,7 @@ namespace LittleEmpire2.GameLogic.GameState
               if (pos != Vector3.zero)
               {
                   cOpMgr.createdBuilding.DisplayObject.transform.position = pos;
-                  var dc = (cOpMgr.createdBuilding.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp);
+                  var dc = (cOpMgr.createdBuilding.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
                   dc.originalPos = pos;
               }
               else
@@ -866,7 +866,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
               this.mode = BuildingMode.create;
 
-              MainUIFrame frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.MainUI) as MainUIFrame;
+              MainUIFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.MainUI) as MainUIFrame;
               frame.CreateState();
           }
 
@@ -887,13 +887,13 @@ namespace LittleEmpire2.GameLogic.GameState
 
 
               //to state
-              var frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.CityMainUI) as CityMainUIFrame;
+              var frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.CityMainUI) as CityMainUIFrame;
               frame.TransformState();
-              App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Bag, false);
-              App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.MainUI, false);
+              App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Bag, false);
+              App.Instance.GUIFrameMgr.DeActive(GUIFrameID.MainUI, false);
 
 
-              App.Instance.GUIFrameMgr.Active((int)GUIFrameID.CityMainUI);
+              App.Instance.GUIFrameMgr.Active(GUIFrameID.CityMainUI);
           }
 
           public void ToNormalOperation()
@@ -904,15 +904,15 @@ namespace LittleEmpire2.GameLogic.GameState
 
               HideAllBuildingsGrounds();
 
-              MainUIFrame frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.MainUI) as MainUIFrame;
+              MainUIFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.MainUI) as MainUIFrame;
               frame.NormalState();
-              App.Instance.GUIFrameMgr.Active((int)GUIFrameID.MainUI);
-              App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CityMainUI, false);
+              App.Instance.GUIFrameMgr.Active(GUIFrameID.MainUI);
+              App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CityMainUI, false);
           }
 
           public void OutOfBag()
           {
-              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
+              var builds = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
               if (builds.buildingsToBox.Count > 0)
               {
                   // Takes the oldest building from the bag, returns it to the created state and
@@ -934,7 +934,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
           public void StoreAllBuildingPos()
           {
-              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
+              var builds = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
               builds.uiPositionMap.Clear();
               List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
               foreach (LogicObj logicObj in lst)
@@ -945,7 +945,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
           public void RestoreAllBuildingPos()
           {
-              var builds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
+              var builds = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
               // Ids that no longer match an object are skipped. The saved positions are cleared
               // afterwards.
               foreach (string id in builds.uiPositionMap.Keys)
@@ -965,7 +965,7 @@ namespace LittleEmpire2.GameLogic.GameState
               List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
               foreach (LogicObj logicObj in lst)
               {
-                  var dataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
+                  var dataC = (logicObj.GetComp(LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
                   dataC.ShowGround(0);
               }
           }
@@ -975,7 +975,7 @@ namespace LittleEmpire2.GameLogic.GameState
               List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
               foreach (LogicObj logicObj in lst)
               {
-                  var dataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
+                  var dataC = (logicObj.GetComp(LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
                   dataC.HideGround();
               }
           }
@@ -996,7 +996,7 @@ namespace LittleEmpire2.GameLogic.GameState
                       }
                   }
 
-                  CityMainUIFrame frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.CityMainUI) as CityMainUIFrame;
+                  CityMainUIFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.CityMainUI) as CityMainUIFrame;
                   frame.ToAllTransformState();
               }
           }
@@ -1006,13 +1006,13 @@ namespace LittleEmpire2.GameLogic.GameState
               if (App.Instance.LogicSceneMgr.OpMgr is TranslateBuildingOperation)
               {
                   LogicObj baseObj = (App.Instance.LogicSceneMgr.OpMgr as TranslateBuildingOperation).CurLogicObj;
-                  var dataC = (baseObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
+                  var dataC = (baseObj.GetComp(LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
                   List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
                   foreach (LogicObj logicObj in lst)
                   {
                       if (!(logicObj.StateMgr.CurState is SampleBuildingToBagState))
                       {
-                          var logicdataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
+                          var logicdataC = (logicObj.GetComp(LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
                           // Selects buildings of the same type that share an exact x or z
                           // coordinate with the base building. The float comparison depends on
                           // positions being snapped.
@@ -1027,7 +1027,7 @@ namespace LittleEmpire2.GameLogic.GameState
                       }
                   }
 
-                  CityMainUIFrame frame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.CityMainUI) as CityMainUIFrame;
+                  CityMainUIFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.CityMainUI) as CityMainUIFrame;
                   frame.ToSelectRowState();
               }
               
@@ -1036,11 +1036,11 @@ namespace LittleEmpire2.GameLogic.GameState
           private void SaveLocalBuildingData()
           {
               List<LogicObj> lst = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.BuildingType);
-              var dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
+              var dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
               dataSys.buildingList.Clear();
               foreach (LogicObj logicObj in lst)
               {
-                  var dataC = (logicObj.GetComp((int)LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
+                  var dataC = (logicObj.GetComp(LogicObjCompID.BuildingData)) as SampleBuildingDataComp;
                   // The scene position is written back into the view data, with world Z stored as
                   // centerY, matching CreateBuilding.
                   dataC.viewData.centerX = logicObj.DisplayObject.transform.position.x;

@@ -25,8 +25,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(message.commonResponse);
                 // The create frame is closed before the main frame is opened. Reversing the order
                 // would leave both frames active for a moment.
-                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceCreate,false);
-                App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AllianceMain);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceCreate,false);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.AllianceMain);
                 Logger.Log("Alliance create success");
             }
             else
@@ -50,7 +50,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     // The static result is set before the frame is activated, because the frame
                     // reads ViewAlliance when it is shown.
                     AllianceInformationFrame.allianceInfo =  message.response.alliance;
-                    App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AllianceInformation);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.AllianceInformation);
                 }
                 else
                 {
@@ -77,14 +77,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 DataSysAlliance.DataAllianceByRank.AddRange(message.response.allianceData);
                 // Only frames that are currently active are refreshed. Inactive frames read
                 // DataAllianceByRank when they are opened later.
-                if (App.Instance.GUIFrameMgr.IsActive((int)GUIFrameID.AllianceList))
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.AllianceList))
                 {
-                    AllianceListFrame alliancelistframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceList) as AllianceListFrame;
+                    AllianceListFrame alliancelistframe = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.AllianceList) as AllianceListFrame;
                     alliancelistframe.CallWapperFunction("RefreshAllianceByRank", null);
                 }
-                if (App.Instance.GUIFrameMgr.IsActive((int)GUIFrameID.AllianceMain))
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.AllianceMain))
                 {
-                    AllianceMainFrame alliancemainframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceMain) as AllianceMainFrame;
+                    AllianceMainFrame alliancemainframe = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.AllianceMain) as AllianceMainFrame;
                     alliancemainframe.CallWapperFunction("RefreshAllianceByRank", null);
                 }
             }
@@ -107,7 +107,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 DataSysAlliance.DataAllianceByRandom.AddRange(message.response.allianceData);
                 // Unlike the rank handler, this one does not check that the list frame is active.
                 // It expects GetFrame to return a frame that is live.
-                AllianceListFrame alliancelistframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceList) as AllianceListFrame;
+                AllianceListFrame alliancelistframe = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.AllianceList) as AllianceListFrame;
                 alliancelistframe.CallWapperFunction("RefreshAllianceByRandom", null);
 
             }
@@ -126,7 +126,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 // The join request is accepted, so the information frame the player sent it from
                 // is closed.
-                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceInformation,false);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceInformation,false);
 
             }
             else
@@ -148,14 +148,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 AllianceApplyListFrame.applyLists.AddRange(message.response.members);
                 // If the list is already open, it is rebuilt in place. Otherwise it is opened and
                 // reads the cache that was just filled.
-                if (App.Instance.GUIFrameMgr.IsActive((int)GUIFrameID.AllianceApplyList))
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.AllianceApplyList))
                 {
-                    AllianceApplyListFrame alliancelistframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceApplyList) as AllianceApplyListFrame;
+                    AllianceApplyListFrame alliancelistframe = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.AllianceApplyList) as AllianceApplyListFrame;
                     alliancelistframe.CallWapperFunction("InitApplyList", null);
                 }
                 else
                 {
-                    App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AllianceApplyList);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.AllianceApplyList);
                 }
 
             }
@@ -191,7 +191,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBAllianceAllowRequestMessage message = ret.allianceAllowRequest;
             if (message.commonResponse.success == true)
             {
-                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceMemberInfo, false);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceMemberInfo, false);
 
             }
             else
@@ -215,14 +215,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (AllianceMainFrame.mQuit == true)
                 {
                     AllianceMainFrame.mQuit = false;
-                    DataSysUser datasysuser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                    DataSysUser datasysuser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                     // Setting allianceSimple to null marks the local user as no longer in an
                     // alliance.
                     datasysuser.user.allianceSimple = null;
                 }
 
                 // The main frame closes after both kinds of dismissal, not only after a disband.
-                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceMain,false);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceMain,false);
             }
             else
             {
@@ -281,7 +281,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBAllianceContributeResourceMessage message = ret.allianceContributeResource;
             if (message.commonResponse.success == true)
             {
-                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceDonate, false);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceDonate, false);
             }
             else
             {
@@ -342,7 +342,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // reads them.
                 CommonResponseHandle.Handle(message.commonResponse);
                 // The main frame is assumed to exist, because tech upgrades are started from it.
-                AllianceMainFrame alliancemainframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceMain) as AllianceMainFrame;
+                AllianceMainFrame alliancemainframe = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.AllianceMain) as AllianceMainFrame;
                 alliancemainframe.CallWapperFunction("RefreshTechInfomaiton", null);
             }
             else
@@ -361,7 +361,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // When the response is null, the mail cache is left as it was.
                 if (message.response != null)
                 {
-                    DataSysAlliance datasysalliance = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Alliance) as DataSysAlliance;
+                    DataSysAlliance datasysalliance = App.Instance.DataSysMgr.GetDataSys(DataSysID.Alliance) as DataSysAlliance;
                     datasysalliance.RefreshAllianceMail(message.response.mail);
                 }
             }
@@ -379,7 +379,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (message.commonResponse.success == true)
             {
                 CommonResponseHandle.Handle(message.commonResponse);
-                AllianceMainFrame alliancemainframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.AllianceMain) as AllianceMainFrame;
+                AllianceMainFrame alliancemainframe = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.AllianceMain) as AllianceMainFrame;
                 alliancemainframe.CallWapperFunction("RefreshTechInfomaiton", null);
             }
             else

@@ -87,9 +87,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // clearing it.
                 if(message.response.opps.Count>0)
                 {
-                    DataSysBattleList datasysbattlelist = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleList) as DataSysBattleList;
+                    DataSysBattleList datasysbattlelist = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
                     datasysbattlelist.BattleDict.Clear();
-                    DataSysUser datasysuser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                    DataSysUser datasysuser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                     foreach (PBViewPVPOpponent viewpvpopponent in message.response.opps)
                     {
                         BattleItemInfo iteminfo = new BattleItemInfo();
@@ -164,7 +164,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 
                 ScenarioConfig scenarioMagicConfig = null;
                 ScenarioConfig scenarioSwordsmanConfig = null;
-                DataSysAdventure DataSysAdventure = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure);
+                DataSysAdventure DataSysAdventure = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
                 // Scenario configs are looked up only when GetLevelRank returns 0, which the code
                 // treats as a level not yet ranked. Otherwise both configs stay null and both
                 // scenario flags passed to EnterBattle are false.

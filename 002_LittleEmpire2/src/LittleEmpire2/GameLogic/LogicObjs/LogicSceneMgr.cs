@@ -650,7 +650,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 if (comp.originalPos != Vector3.zero)
                 {
                     obj.DisplayObject.transform.position = comp.originalPos;
-                    DataSysBuildings buildingsDS = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
+                    DataSysBuildings buildingsDS = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
                     buildingsDS.TransformBuilding(obj);
                 }
                 obj.StateMgr.ChangeToState(1);
@@ -661,7 +661,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             if (m_groundBuilded)
                 return;
-            DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
             int cityLevel = dsUser.user.cityLevel;
             UnityEngine.Object prefab = App.Instance.ResMgr.LoadRes("GroundPrefab");
@@ -760,7 +760,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public bool IsForbidenCreateBuild(Vector3 target, int type)
         {
-            DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             int cityLevel = dsUser.user.cityLevel;
             bool result = false;
             List<LogicObj> buildings = GetLogicObjsByType(LogicObjTypeID.BuildingType);
@@ -899,7 +899,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public bool IsForbidenBuild(Vector3 target, LogicObj building)
         {
-            DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser dsUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             int cityLevel = dsUser.user.cityLevel;
             bool result = false;
             List<LogicObj> logicObjects = GetLogicObjsByType(LogicObjTypeID.BuildingType);
@@ -1412,7 +1412,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             Ability[] result = CloneAbility(abiities);
 
-            DataSysBuildings dsBuilding = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
+            DataSysBuildings dsBuilding = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
             foreach (var buildingView in dsBuilding.buildingList)
             {
                 // Each decoration building adds its bonus once per instance. abilityValues must

@@ -151,13 +151,13 @@ namespace LittleEmpire2.GameLogic.Operation
             {
                 if (container.LevelMapCloseObj != null)
                 {
-                    DataSysAdventure dataSysAdventure = ((DataSysAdventure)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Adventure));
+                    DataSysAdventure dataSysAdventure = ((DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure));
                     // When bNewNormalChapterOpened is set, the chapter with id maxChapterOpened +
                     // 1 is also allowed; e.g. max 3 with the flag lets id 4 open, without it only
                     // ids up to 3.
                     if (dataSysAdventure.maxChapterOpened >= instanceConfig.gid - (dataSysAdventure.bNewNormalChapterOpened ? 1 : 0))
                     {
-                        DataSysUser dataSysUser = ((DataSysUser)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User));
+                        DataSysUser dataSysUser = ((DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User));
                         if (dataSysUser.user.level >= instanceConfig.minUserLevel)
                         {
                             //active cam AI.

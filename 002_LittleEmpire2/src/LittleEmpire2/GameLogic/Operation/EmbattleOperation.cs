@@ -53,8 +53,8 @@ namespace LittleEmpire2.GameLogic.Operation
 
         public void InitBattleGridGameObjectReference()
         {
-            dataBattleGrid = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleGrid) as DataSysBattleGrid;
-            dataWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+            dataBattleGrid = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleGrid) as DataSysBattleGrid;
+            dataWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         }
 
         public override void Release()
@@ -93,7 +93,7 @@ namespace LittleEmpire2.GameLogic.Operation
                                 if (null != actor)
                                 {
                                     //拖拽出战位引发其他位置变化
-                                    CharacterDataComp curCharacterDataComp = actor.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+                                    CharacterDataComp curCharacterDataComp = actor.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                                     cachedDragRect = curCharacterDataComp.gridRect;
                                     curCharacterDataComp.SetGridsActive(false);
 
@@ -142,7 +142,7 @@ namespace LittleEmpire2.GameLogic.Operation
                             if (null != actor)
                             {
                                 //拖拽出战位引发其他位置变化
-                                CharacterDataComp curCharacterDataComp = actor.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+                                CharacterDataComp curCharacterDataComp = actor.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                                 cachedDragRect = curCharacterDataComp.gridRect;
                                 curCharacterDataComp.SetGridsActive(false);
 
@@ -241,7 +241,7 @@ namespace LittleEmpire2.GameLogic.Operation
         /// </summary>
         private void StopWarriorSelectedByClick()
         {
-            BattleMainFrame aFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
+            BattleMainFrame aFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleMain) as BattleMainFrame;
             aFrame.CallWapperFunction("StopAllAlphaTween", null);
         }
         /// <summary>
@@ -385,7 +385,7 @@ namespace LittleEmpire2.GameLogic.Operation
             List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach (LogicObj logicObj in curWarriors)
             {
-                CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+                CharacterDataComp characterDataComp = logicObj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                 if (characterDataComp.isInBattle && characterDataComp.gridRect.IsPerfectMatch(rect))
                 {
                     characterDataComp.InitRect(this.cachedDragRect);
@@ -422,7 +422,7 @@ namespace LittleEmpire2.GameLogic.Operation
             List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach (LogicObj logicObj in curWarriors)
             {
-                CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+                CharacterDataComp characterDataComp = logicObj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                 // Every placed unit whose rectangle meets this area goes back to the selection
                 // frame before its object is destroyed, so counts in BattleMainFrame stay
                 // consistent with the grid.
@@ -465,7 +465,7 @@ namespace LittleEmpire2.GameLogic.Operation
             // never counts against it.
             if (!this.bExchange && warriorConf.hero != null && BattleMainFrame.EnoughHerosInBattle())
             {
-                DataSysUser sysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                DataSysUser sysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                 UICommon.ShowMessageBox(string.Format(App.Instance.TextMgr.GetMutiText("hero_mebattle_max_hero_num"),
                     App.Instance.configMgr.GetUserLevelConf(sysUser.user.level).battleCount));
 
@@ -500,7 +500,7 @@ namespace LittleEmpire2.GameLogic.Operation
             }
             charactersOnScene.DisplayObject.transform.position = GetWarriorCenterPosition(curCol, curRow, warriorConf.width, warriorConf.height);
             App.Instance.LogicSceneMgr.AddLogicObj(charactersOnScene);
-            CharacterDataComp characterDataComp = charactersOnScene.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+            CharacterDataComp characterDataComp = charactersOnScene.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
             characterDataComp.SetCharacterInfo(DataSysCharacter.SelectedCharacterId, true);
             characterDataComp.InitRect(rect);
 
@@ -550,7 +550,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
             charactersOnScene.DisplayObject.transform.position = GetWarriorCenterPosition(startCol, startRow, warriorConf.width, warriorConf.height);
             App.Instance.LogicSceneMgr.AddLogicObj(charactersOnScene);
-            CharacterDataComp characterDataComp = charactersOnScene.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+            CharacterDataComp characterDataComp = charactersOnScene.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
             characterDataComp.SetCharacterInfo(info, true);
             characterDataComp.InitRect(rect);
 
@@ -765,7 +765,7 @@ namespace LittleEmpire2.GameLogic.Operation
             //only check these cached grids
             if (curCol >= 0 && curRow >= 0 && curCol < DataSysBattleGrid.MAX_COL && curRow < DataSysBattleGrid.MAX_ROW)
             {
-                DataSysBattleGrid sysBattleGrid = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleGrid) as DataSysBattleGrid;
+                DataSysBattleGrid sysBattleGrid = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleGrid) as DataSysBattleGrid;
                 BattleGridData bgData = sysBattleGrid.GetGridData(curCol, curRow);
                 return bgData.lastTarget;
             }
@@ -988,7 +988,7 @@ namespace LittleEmpire2.GameLogic.Operation
             List<LogicObj> curWarriors = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach (LogicObj logicObj in curWarriors)
             {
-                CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+                CharacterDataComp characterDataComp = logicObj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                 // Only units not placed by the player, meaning enemies, are checked for a hit
                 // under the tap.
                 if (null != characterDataComp && !characterDataComp.isInBattle)
@@ -1008,13 +1008,13 @@ namespace LittleEmpire2.GameLogic.Operation
             EnemyWarriorTipsFrame.selectID = info;
             // When the popup is already open, its content is refreshed in place, because
             // activating it again would have no effect.
-            if (App.Instance.GUIFrameMgr.IsActive((int)GUIFrameID.EnemyWarriorTips))
+            if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EnemyWarriorTips))
             {
                 EnemyWarriorTipsFrame.Instance.ShowInfo();
             }
             else
             {
-                App.Instance.GUIFrameMgr.Active((int)GUIFrameID.EnemyWarriorTips);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.EnemyWarriorTips);
             }
         }
 
@@ -1026,7 +1026,7 @@ namespace LittleEmpire2.GameLogic.Operation
             this.bExchange = false;
             //读取用户等级
             //计算编制数量
-            DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             this.allowedHeroCount = App.Instance.configMgr.GetUserLevelConf(user.user.level).battleCount;
             this.curHeroCount = BattleMainFrame.CurrentHeroInBattleCount();
             shortDistanceHero.Clear();
@@ -1036,7 +1036,7 @@ namespace LittleEmpire2.GameLogic.Operation
             List<CharacterDataComp> list = new List<CharacterDataComp>();
             foreach (LogicObj logicObj in curWarriors)
             {
-                CharacterDataComp characterDataComp = logicObj.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+                CharacterDataComp characterDataComp = logicObj.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                 if (characterDataComp.isInBattle)
                 {
                     cachedWarriorPosRects.Add(characterDataComp.gridRect);

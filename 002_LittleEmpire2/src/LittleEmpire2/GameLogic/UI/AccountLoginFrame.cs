@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.UI
             Http_Login_Sender.SendGetServerListRequest(loginMsg.Account, loginMsg.Password); 
 
             // The frame closes right after sending, without waiting for the reply.
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AccountLogin); 
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AccountLogin); 
         }
         
         /// <summary>
@@ -80,22 +80,22 @@ namespace LittleEmpire2.GameLogic.UI
             dataAccount.currentLoginedServerId = dataAccount.GetLastLoginServerID() ;
 
 			// show server list frame  
-			App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ServerSelect); 
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AccountLogin);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.ServerSelect); 
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AccountLogin);
         }
 
 		private void HandleOpenChangePassword(GUIMsg msg)
 		{
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AccountChangePassword); 
-			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AccountLogin);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.AccountChangePassword); 
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AccountLogin);
 		}
 		/// <summary>
 		/// Opens the other-accounts frame in place of this one.
 		/// </summary>
 		private void HandleMoreAccounts(GUIMsg msg)
 		{
-			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AccountLogin);
-			App.Instance.GUIFrameMgr.Active((int)GUIFrameID.LoginedAccountList);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AccountLogin);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.LoginedAccountList);
 		}
     }
 }

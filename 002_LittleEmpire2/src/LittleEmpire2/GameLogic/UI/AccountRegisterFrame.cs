@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.UI
 
 		void HandleCloseRegisterAccount(GUIMsg msg)
 		{
-			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AccountRegister);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AccountRegister);
         }
     }
 }

@@ -55,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleClose(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceApplyList);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceApplyList);
         }
 
         /// <summary>

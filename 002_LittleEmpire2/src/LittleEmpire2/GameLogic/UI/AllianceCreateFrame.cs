@@ -40,7 +40,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleCloseAllianceCreate(GUIMsg msg)
         {
             // Closes only this frame without reopening the alliance list.
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceCreate);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceCreate);
         }
 
         void HandleCreateAlliance(GUIMsg msg)

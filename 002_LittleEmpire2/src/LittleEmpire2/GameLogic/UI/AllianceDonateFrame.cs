@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleAllianceDonateClose(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceDonate);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceDonate);
         }
 
         private void HandleAllianceDonate(GUIMsg msg)

@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleChooseMessage(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceIconChoose,false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceIconChoose,false);
         }
 
         /// <summary>

@@ -66,7 +66,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Closes without the default handling by passing false, matching the other mini
             // popups.
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceInformation,false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceInformation,false);
         }
     }
 }

@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
         { 
           
 
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceList);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceList);
         }
 
         /// <summary>
@@ -61,8 +61,8 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleCreateMessage(GUIMsg msg)
         {
 
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AllianceCreate);
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceList);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.AllianceCreate);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceList);
         }
 
         private void HandleRefreshMessage(GUIMsg msg)

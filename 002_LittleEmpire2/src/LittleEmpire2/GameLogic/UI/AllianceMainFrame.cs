@@ -78,14 +78,14 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseMessage(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.AllianceMain);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceMain);
         }
 
         private void HandleAllianceLevelUpMessage(GUIMsg msg)
         {         
             // The dialog is activated before its fields are set, so CommonDialogFrame.instance
             // must already exist by then.
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.CommonDialog);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
          
             CommonDialogFrame.instance.message = "Are you sure to cost 9999999 $ ?";
             CommonDialogFrame.instance.ShowCancelButton = true;
@@ -112,12 +112,12 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleAllianceDonateMessage(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.AllianceDonate);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.AllianceDonate);
         }
 
         private void HandleAllianceQuitMessage(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.CommonDialog);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
 
             // Same dialog pattern as the level-up one; the quit request is sent only from the
             // confirm callback.
@@ -128,7 +128,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleAllianceScienceUpgradeMessage(GUIMsg msg)
         {  
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.CommonDialog);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
             // The cancel button flag is not set here, so the dialog keeps whatever value the
             // previous use left.
             CommonDialogFrame.instance.message = "Are you sure to cost 9999999 $ ?";            
@@ -150,7 +150,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
           
             HttpAllianceSender.SendPBAllianceLevelUpMessage(data.user.allianceSimple.level);
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialog);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog);
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
             HttpAllianceSender.SendPBAllianceDismissMemberMessage(data.user.userInfo.id);
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialog);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog);
         }
     }
 }

@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandlePvpWithOtherMsg(GUIMsg msg)
         {
-            DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             // Challenges are treated as used up at power 1 or below, not only at 0. The dialog
             // then offers to buy or use the stamina item instead of starting a battle.
             if ((user.user.power <= 1)) 
@@ -90,9 +90,9 @@ namespace LittleEmpire2.GameLogic.UI
 
                 desc = desc.Replace("{0}", itemconf.power.ToString());
 
-                DataSysItem ds = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
-                DataSysUser du = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
-                DataSysShop dsh = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop) as DataSysShop;
+                DataSysItem ds = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
+                DataSysUser du = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
+                DataSysShop dsh = App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
                 int priceToBuy = dsh.CalSingleShopItemMojo(PowerItemId);
                 string butDesc = App.Instance.TextMgr.GetMutiText("text_452");
                 string useDesc = App.Instance.TextMgr.GetMutiText("text_453");
@@ -112,9 +112,9 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void BuyStamina()
         {
-            DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             PBStoreConf storeconf = App.Instance.configMgr.GetStoreItemConf(PowerItemId, 0);
-            DataSysShop dsh = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Shop) as DataSysShop;
+            DataSysShop dsh = App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
             int priceToBuy = dsh.CalSingleShopItemMojo(PowerItemId);
             // The purchase goes ahead only when mojo is strictly greater than the price. Mojo
             // exactly equal to the price still takes the insufficient-mojo path.
@@ -137,7 +137,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void UserItem()
         {
-            DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             // 获得体力道具
             PBViewItem viewitem = user.GetItem(PowerItemId);
             if (viewitem == null || viewitem.count <= 0) 
@@ -225,10 +225,10 @@ namespace LittleEmpire2.GameLogic.UI
         {
             CallWapperFunction("SetCost", null);
 
-            DataSysBattleList dsbl = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.BattleList) as DataSysBattleList;
+            DataSysBattleList dsbl = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleList) as DataSysBattleList;
             if (CurrentTab == 0)
             {
-                DataSysUser du = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                DataSysUser du = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                 // rank stays 0 when the user has no arena record. Lines 256 and 268 read
                 // arena.score without this null check.
                 int rank = 0;

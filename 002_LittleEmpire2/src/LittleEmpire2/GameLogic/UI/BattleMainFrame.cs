@@ -294,11 +294,11 @@ namespace LittleEmpire2.GameLogic.UI
             List<LogicObj> logicObjs = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.SoldierType);
             foreach (var i in logicObjs)
             {
-                CharacterDataComp characterDataComp = i.GetComp((int)LogicObjCompID.CharacterData) as CharacterDataComp;
+                CharacterDataComp characterDataComp = i.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
                 if (null != characterDataComp && characterDataComp.characterIDs != null && characterDataComp.isInBattle)
                 {
                     FormationFrame.curIndex = 0;
-                    App.Instance.GUIFrameMgr.Active ((int)GUIFrameID.Formation);
+                    App.Instance.GUIFrameMgr.Active (GUIFrameID.Formation);
                     return;
                 }
             }
@@ -309,7 +309,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Loading opens the same frame in read-only mode.
             FormationFrame.curIndex = (int)FormationFrame.eFormationFrameFlag.OnlyRead;
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.Formation);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.Formation);
         }
 
         void HandleBattleSkip(GUIMsg msg)
@@ -386,7 +386,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // is then disabled so no second request can go out before the reply.
                 dataSysFormation.SaveFormationToDisk(0, viewLayout, string.Empty);
                 HttpBattleSender.SendArenaPVPFightMessageRequset(DataSysBattleList.opponentBattleData.userSimple.id, viewLayout);
-                BattleMainFrame battleMainFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
+                BattleMainFrame battleMainFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleMain) as BattleMainFrame;
                 // Same as the arena branch, but sends a loot request against the stored loot
                 // target, together with its playback GUID.
                 battleMainFrame.CallWapperFunction("EnableAllUI", false);
@@ -401,7 +401,7 @@ namespace LittleEmpire2.GameLogic.UI
                 }
                 dataSysFormation.SaveFormationToDisk(0, viewLayout, string.Empty);
                 HttpLootListSender.SendLootRequest(DataSysPlayBackData.opponentInfo.userSimple.id, viewLayout, DataSysPlayBackData.cityId);
-                BattleMainFrame battleMainFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BattleMain) as BattleMainFrame;
+                BattleMainFrame battleMainFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleMain) as BattleMainFrame;
                 battleMainFrame.CallWapperFunction("EnableAllUI", false);
             }
             else if (Battle3DState.battleType == Battle3DState.EBattleType.eInstance)

@@ -99,7 +99,7 @@ namespace LittleEmpire2.GameLogic.UI
                 CallWapperFunction("ClearAll", null);
                 CallWapperFunction("SetWinResult", battleReport.leftWin);
 
-                DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
                 // Own losses are never listed for arena or loot battles. For other types they are
                 // listed only once the player has reached the rookie protection end level.
@@ -270,7 +270,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         void HandleCloseMessage(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BattleResult, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BattleResult, false);
 
             if (uploadReplay)
             {
@@ -318,7 +318,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         void HandlePlayPlayBackMessage(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BattleResult, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BattleResult, false);
 
             if (uploadReplay && playBackInfo != null)
             {

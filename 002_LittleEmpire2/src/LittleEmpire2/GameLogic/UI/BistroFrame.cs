@@ -119,7 +119,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             heroRecruitType = -1;
             CallWapperFunction("StopCounting", null);
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BistroLottery, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BistroLottery, false);
         }
 
         void HandleHeroRecharge(GUIMsg msg)
@@ -147,7 +147,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandlePreviewRecruit(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.RecruitPreview);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.RecruitPreview);
         }
 
         public void HandleUpdateTimeDataFromServer(GameEvent.Event evt)

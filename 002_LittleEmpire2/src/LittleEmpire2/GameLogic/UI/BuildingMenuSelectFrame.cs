@@ -975,7 +975,7 @@ namespace LittleEmpire2.GameLogic.UI
             else if (data.viewData.type == 10000004)
             {
                 ScienceUpgradeFrame.Instance.m_curObj = buildingObj;
-                App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ScienceUpgrade);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.ScienceUpgrade);
             }
             //装备
             else if (data.viewData.type == 10000005)

@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The bag list is rebuilt first so the wrapper's re-init below reads items as they are
             // now, not as they were when the screen last opened.
-            DataSysItem dataItem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+            DataSysItem dataItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
             dataItem.ReBuildBagList();
 
             base.Active();

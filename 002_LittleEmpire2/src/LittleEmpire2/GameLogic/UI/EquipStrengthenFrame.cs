@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.UI {
         }
 
         void HandleEquipStrengtheng(GUIMsg pMsg) {
-            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             PBEquipConf equipConf = App.Instance.configMgr.GetEquipConf(viewEquip.gid);
             // The cost is looked up for the equip's current level, so it is the price of the next
             // step.
@@ -76,7 +76,7 @@ namespace LittleEmpire2.GameLogic.UI {
         }
 
         void HandleOneKeyEquipStrengtheng(GUIMsg pMsg) {
-            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             PBEquipConf equipConf = App.Instance.configMgr.GetEquipConf(viewEquip.gid);
             PBEquipEnhanceConf equipEnhanceConf = App.Instance.configMgr.GetEquipEnhanceConf(equipConf.type, equipConf.quality, viewEquip.level);
 

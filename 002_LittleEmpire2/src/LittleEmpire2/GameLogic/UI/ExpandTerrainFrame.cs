@@ -70,7 +70,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleExpandTerrainBattleMsg(GUIMsg pMsg)
         {
-            DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser dataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             // The configuration is keyed on the next city level and the current expansion
             // progress.
             PBEnlargeInstanceConf enlarageInstanceConf = App.Instance.configMgr.GetEnlargeInstanceConf(dataUser.user.cityLevel + 1, dataUser.user.enlargeProgress);

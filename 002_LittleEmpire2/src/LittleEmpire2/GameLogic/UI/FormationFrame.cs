@@ -61,7 +61,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         private void HandleCloseMessage(GUIMsg ingmsg)
         {
-			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Formation, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Formation, false);
         }
 
         public override void Active()

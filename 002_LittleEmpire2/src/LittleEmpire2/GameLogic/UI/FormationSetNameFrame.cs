@@ -49,7 +49,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         private void HandleCloseMessage(GUIMsg ingmsg)
         {
-			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.FormationSetName, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.FormationSetName, false);
         }
 
         public override void Active()
@@ -67,11 +67,11 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void FormationSetName(string name)
         {
-            var df = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Formation) as DataSysFormantion;
+            var df = App.Instance.DataSysMgr.GetDataSys(DataSysID.Formation) as DataSysFormantion;
             // Null is passed for the second argument and only the name is given here.
             df.SaveFormationToDisk(FormationSetNameFrame.formationIndex,null,name);
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Formation, false);
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.FormationSetName, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Formation, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.FormationSetName, false);
         }
     }
 }

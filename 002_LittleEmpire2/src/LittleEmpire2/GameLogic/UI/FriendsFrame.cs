@@ -83,7 +83,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleExtendFrmMsg(GUIMsg ingmsg)
         {
             Logger.Log("HandleExtendFriendMsg");
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ExtendFriend);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.ExtendFriend);
         }
 
         private void HandleFindUserFrameMsg(GUIMsg ingmsg)
@@ -91,8 +91,8 @@ namespace LittleEmpire2.GameLogic.UI
             Logger.Log("HandleFindUserFrameMsg");
             // The friends screen is closed before the find-user screen opens, so the two are never
             // shown together.
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Friends, false);
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.FindUser);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Friends, false);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.FindUser);
         }
 
         public override void Active()
@@ -111,7 +111,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The friend data system is assumed to be present; a failed cast would throw on the
             // first loop.
-            var pDataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Friends) as DataSysFriends;
+            var pDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
 			CallWapperFunction ("ClearFriends");
 			CallWapperFunction ("ClearAroundPlayers");
 			CallWapperFunction ("ClearInviteUsers");
@@ -174,53 +174,53 @@ namespace LittleEmpire2.GameLogic.UI
             var renmsg = ingmsg as FriendInfoMsg;
             // The interaction frame is filled in before it is activated so its Active sees the
             // chosen player.
-            PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
+            PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
             PlayerInteractionframe.userId = renmsg.friendinfo.User.id;
             PlayerInteractionframe.type = PlayerInteractionType.FRIEND;
             PlayerInteractionframe.userName = renmsg.friendinfo.User.name;
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.PlayerInteraction);
         }
 
         //显示好友信息界面
         private void HandleAroundPlayerInfoMsg(GUIMsg ingmsg)
         {
             var renmsg = ingmsg as AroundPlayerInfoMsg;
-            PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
+            PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
             PlayerInteractionframe.userId = renmsg.itemaroundplayerinfo.User.id;
             PlayerInteractionframe.type = PlayerInteractionType.AROUND;
             PlayerInteractionframe.userName = renmsg.itemaroundplayerinfo.User.name;
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.PlayerInteraction);
         }
 
         //申请好友信息界面
         private void HandleInviteUserInfoMsg(GUIMsg ingmsg)
         {
             var renmsg = ingmsg as InviteUserInfoMsg;
-            PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
+            PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
             PlayerInteractionframe.userId = renmsg.invitePlayerInfo.User.id;
             PlayerInteractionframe.type = PlayerInteractionType.INVITE_USER;
             PlayerInteractionframe.userName = renmsg.invitePlayerInfo.User.name;
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.PlayerInteraction);
         }
 
         //黑名单列表显示玩家信息
         private void HandleBlackListInfoMsg(GUIMsg ingmsg)
         {
             var renmsg = ingmsg as BlackListInfoMsg;
-            PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
+            PlayerInteractionFrame PlayerInteractionframe = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.PlayerInteraction) as PlayerInteractionFrame;
 
             PlayerInteractionframe.userId = renmsg.blackListInfo.User.id;
             PlayerInteractionframe.type = PlayerInteractionType.BLACK_USER;
             PlayerInteractionframe.userName = renmsg.blackListInfo.User.name;
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.PlayerInteraction);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.PlayerInteraction);
         }
 
         private void HandleCloseFriendsMsg(GUIMsg ingmsg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Friends, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Friends, false);
         }
     }
 }

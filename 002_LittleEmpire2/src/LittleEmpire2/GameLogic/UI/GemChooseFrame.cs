@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public override void Active()
 		{
 			base.Active();
-			var data_sys_item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+			var data_sys_item = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 			// The bag list is rebuilt before the tables are drawn, so they show the current items.
 			data_sys_item.ReBuildBagList();
 			CallWapperFunction("InitAllTables");

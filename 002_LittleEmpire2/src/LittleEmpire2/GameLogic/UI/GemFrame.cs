@@ -75,7 +75,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public override void Active()
 		{
 			base.Active();
-			var data_sys_item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+			var data_sys_item = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 			data_sys_item.ReBuildBagList();
 			CallWapperFunction("Init");
 

@@ -55,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public static int curSlot;
 		private void HandleCloseGemInlay(GUIMsg ingmsg)
 		{
-			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.GemInlay, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.GemInlay, false);
 		}
 
 		private void HandleGemInlay(GUIMsg msg)
@@ -64,13 +64,13 @@ namespace LittleEmpire2.GameLogic.UI
 			// The slot index arrives in the ety field of the message.
 			curSlot = renmsg.IntParam;
 			GemChooseFrame.selectIndex = curSlot;
-			App.Instance.GUIFrameMgr.Active((int)GUIFrameID.GemChoose);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.GemChoose);
 		}
 
 		public void InlayGemWithSlot(int slot)
 		{
 			curSlot = slot;
-			App.Instance.GUIFrameMgr.Active((int)GUIFrameID.GemChoose);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.GemChoose);
 		}
 
 		private void HandleUnloadGem(GUIMsg msg)

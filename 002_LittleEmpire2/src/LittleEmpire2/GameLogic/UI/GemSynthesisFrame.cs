@@ -40,7 +40,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public override void Active()
 		{
 			base.Active();
-			var data_sys_item = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+			var data_sys_item = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 			data_sys_item.ReBuildBagList();
 			// Cleared on each opening so an earlier choice is not carried into a new session.
 			GemSynthesisFrame.selectedGemId = 0;
@@ -49,9 +49,9 @@ namespace LittleEmpire2.GameLogic.UI
 
 		private void HandleCloseGemSynthesis(GUIMsg msg)
 		{
-			App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.GemSynthesis, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.GemSynthesis, false);
 			// Closing reopens the bag screen rather than just hiding this one.
-			App.Instance.GUIFrameMgr.Active((int)GUIFrameID.Bag);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.Bag);
 		}
 		
 		public static com.zenmera.highlordserver.proto.view.PBViewGem curGem;

@@ -62,7 +62,7 @@ namespace LittleEmpire2.GameLogic.UI
                     if (data_comp.originalPos != Vector3.zero)
                     {
                         obj.DisplayObject.transform.position = data_comp.originalPos;
-                        var data_buildings = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Buildings) as DataSysBuildings;
+                        var data_buildings = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
                         // The moved building is reported to the building data so its stored
                         // position follows the transform.
                         data_buildings.TransformBuilding(obj);

@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // the reply.
                 obj.StateMgr.ChangeToState(15);
 
-                var data_user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                var data_user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                 HttpSocialSender.SendHelpSpeedUpRequset(data_user.user.userInfo.id, obj.DataID);
             }
         }

@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void ShowFrame()
         {
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.HeroAltarChoose);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroAltarChoose);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace LittleEmpire2.GameLogic.UI
         public void CloseHeroAltarFrame(GUIMsg msg)
         {
             HeroAltarFrame.Instance.RefreshSacrificeChanged(false, mSelectedHeros, mSelectedCounts);
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.HeroAltarChoose, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.HeroAltarChoose, false);
             App.Instance.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
         }
 
@@ -80,7 +80,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Confirm passes false snapshots, so the altar keeps its current selection.
             HeroAltarFrame.Instance.RefreshSacrificeChanged(true, null, null);
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.HeroAltarChoose, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.HeroAltarChoose, false);
         }
 
         public void SetSelectedNumber()

@@ -232,7 +232,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysItem dataSysItem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+            DataSysItem dataSysItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
             // The fragment count comes from GetCurSkillFragment, not from a lookup by this skill's
             // gid.
             PBViewItem curSkillFragment = dataSysItem.GetCurSkillFragment();
@@ -257,7 +257,7 @@ namespace LittleEmpire2.GameLogic.UI
             else
             {
                 float costGold = skillConf.levelConfs[skillLevel].costGold;//所需要的银币数量
-                var dataSysUser = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+                var dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                 if (dataSysUser.user.gold < costGold)
                 {
                     //消耗金币不足
@@ -383,7 +383,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandleChangeHeroMsg(GUIMsg msg)
         {
-            DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
+            DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior);
             int[] heroes = dataWarrior.GetAllOnHomeHeroGid();
             // Changing the hero needs at least one hero at home. Otherwise the chooser frame is
             // not opened.
@@ -427,7 +427,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void Refresh()
         {
-            DataSysWarrior dataSys = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+            DataSysWarrior dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             if (curSelectHero != null)
             {
                 if (dataSys.GetHero(curSelectHero.id) != null)

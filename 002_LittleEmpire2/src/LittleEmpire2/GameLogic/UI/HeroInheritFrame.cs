@@ -79,7 +79,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
+            DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior);
             PBViewHero sacrificeHero = dataWarrior.GetHero(sacrificeHeroId);
             PBWarriorConf sacrificeConf = App.Instance.configMgr.GetWarriorConf(sacrificeHero.gid, 0);
             // Sacrificing a hero of quality 4 or higher needs confirmation in the common dialog

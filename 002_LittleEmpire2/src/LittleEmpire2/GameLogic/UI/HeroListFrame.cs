@@ -80,7 +80,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void SendUseItemMsg(int itemPos, int count, long heroId)
         {
-            DataSysItem dataSysItem = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Item) as DataSysItem;
+            DataSysItem dataSysItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
             HttpItemSender.SendPBItemUseMessage(dataSysItem.GetItemId(itemPos), count, heroId);
         }
 
@@ -167,7 +167,7 @@ namespace LittleEmpire2.GameLogic.UI
             QuickParamMsg qMsg = msg as QuickParamMsg;
             Logger.Log("select hero in hero list - index: " + qMsg.LongParam);
 
-            DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
+            DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior);
             PBViewHero hero = dataWarrior.GetHero(qMsg.LongParam);
             HeroInformationFrame.curSelectHeroId = qMsg.LongParam;
             HeroInformationFrame.curSelectHero = hero;
@@ -181,7 +181,7 @@ namespace LittleEmpire2.GameLogic.UI
             QuickParamMsg qMsg = msg as QuickParamMsg;
 
 
-            DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior);
+            DataSysWarrior dataWarrior = (DataSysWarrior)App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior);
 
             // Returns quietly when no hero owns this soul id.
             PBViewHero hero = dataWarrior.GetHeroBySoulID(qMsg.IntParam);

@@ -40,7 +40,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleRecruitHeroDone(GUIMsg msg)
 		{
 			// Closes by its fixed depth rather than Depth.
-			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.RecruitHero, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.RecruitHero, false);
 		}
 
 		public override void Active()

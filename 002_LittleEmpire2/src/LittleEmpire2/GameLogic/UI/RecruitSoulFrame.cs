@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.UI
 
 		private void HandleRecruitSoulDone(GUIMsg msg)
 		{
-			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.RecruitSoul, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.RecruitSoul, false);
 		}
 
 		public override void Active()

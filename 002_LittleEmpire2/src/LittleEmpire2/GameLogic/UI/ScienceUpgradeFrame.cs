@@ -68,7 +68,7 @@ namespace LittleEmpire2.GameLogic.UI
 		
 		private void HandleScienceUpgradeCloseMsg(GUIMsg msg)
 		{
-			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.ScienceUpgrade, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ScienceUpgrade, false);
 		}
 		
 		private void HandleScienceUpgradeItemInfoMsg(GUIMsg msg)
@@ -83,7 +83,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleBeginResearchMsg(GUIMsg msg)
 		{
 			// The frame closes even when nothing was picked; in that case no request goes out.
-			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.ScienceUpgrade, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ScienceUpgrade, false);
 			if(this.m_selectedInfo==null)
 			{
 				return;

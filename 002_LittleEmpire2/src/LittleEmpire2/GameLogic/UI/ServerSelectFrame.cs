@@ -79,8 +79,8 @@ namespace LittleEmpire2.GameLogic.UI
 			// Marks the login as a server switch, so the login screen, opened next, acts on
 			// currentLoginedServerId.
 			DataSysLocalAccount.loginState = UserLoginState.eLocalAccountSwitchServer;
-			App.Instance.GUIFrameMgr.Active((int) GUIFrameID.QuickLogin);
-			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.ServerSelect, false);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.QuickLogin);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ServerSelect, false);
 		}
 
 		
@@ -89,8 +89,8 @@ namespace LittleEmpire2.GameLogic.UI
 		/// </summary>
 		private void HandleCloseSelectServer(GUIMsg msg)
 		{
-			App.Instance.GUIFrameMgr.Active((int) GUIFrameID.QuickLogin);
-			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.ServerSelect, false);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.QuickLogin);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ServerSelect, false);
 		}
 		
 		public override void Active()

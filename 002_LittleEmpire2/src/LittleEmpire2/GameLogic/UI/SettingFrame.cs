@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.UI
 		
 		private void HandleCloseSettingMsg(GUIMsg msg)
 		{
-			App.Instance.GUIFrameMgr.DeActive((int) GUIFrameID.Setting, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Setting, false);
 			App.Instance.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
 			// Settings reach disk only on close; toggles before that change memory alone.
 			SaveSettingToDisk();

@@ -72,7 +72,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         public void HandleCloseShopCountMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.ShopCount, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ShopCount, false);
             App.Instance.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
         }
         public override void DeActive()
@@ -122,7 +122,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             this.ShopItemId = itemId;
             this.MaxCount = maxCount;
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.ShopCount);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.ShopCount);
         }
     }
 }

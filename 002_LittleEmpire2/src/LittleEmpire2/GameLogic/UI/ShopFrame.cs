@@ -213,7 +213,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseShopMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.Shop, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Shop, false);
             App.Instance.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
         }
 

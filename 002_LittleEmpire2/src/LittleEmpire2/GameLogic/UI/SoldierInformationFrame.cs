@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The false argument is passed through to GUIMgr.DeActive unchanged, the same way the
             // other frames close.
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierInformation, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SoldierInformation, false);
             App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 

@@ -148,7 +148,7 @@ namespace LittleEmpire2.GameLogic.UI
             Logger.Log("HandleSoldierItemMsgHandleSoldierItemMsg");
             DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             SoldierItemMsg soldierItemMsg = msg as SoldierItemMsg;
-            MessageBoxFrame messageBoxFrame = (MessageBoxFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.MessageBox) as MessageBoxFrame;
+            MessageBoxFrame messageBoxFrame = (MessageBoxFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.MessageBox) as MessageBoxFrame;
 
             // The checks run in this order: gold, then population, then queue space. Only the
             // first failing check shows its prompt.
@@ -299,7 +299,7 @@ namespace LittleEmpire2.GameLogic.UI
                 dataSysUser.user.usedPopulation = mOldUsePalaceUser;
                 dataSysUser.user.gold = mOldUseGold;
 
-                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierRecruitment, false);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SoldierRecruitment, false);
                 mIsOk = true;
 
                 App.Instance.SoundMgr.Play(AudioResources.bubble);
@@ -313,7 +313,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // Confirmation sends the building's queue to the server. Local data is left as
                 // edited, and no rollback happens.
                 Http_Building_Sender.BuildingProduceRequest(mBuilding);
-                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierRecruitment, false);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SoldierRecruitment, false);
                 App.Instance.SoundMgr.Play(AudioResources.produce4);
                 mIsOk = true;
             }
@@ -336,8 +336,8 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The frame is closed and reopened so that Active runs again: it takes a new snapshot
             // and rebuilds both lists for the selected building.
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierRecruitment, false);
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.SoldierRecruitment);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SoldierRecruitment, false);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.SoldierRecruitment);
         }
 
         private void HandleNextRecruitMsg(GUIMsg msg)
@@ -354,8 +354,8 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
 
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierRecruitment, false);
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.SoldierRecruitment);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SoldierRecruitment, false);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.SoldierRecruitment);
         }
 
         private void HandleSoldierItemInfoMsg(GUIMsg msg)
@@ -363,9 +363,9 @@ namespace LittleEmpire2.GameLogic.UI
             SoldierItemInfoMsg soldierItemInfoMsg = msg as SoldierItemInfoMsg;
             // The info has to be assigned before Active, because the information frame reads it
             // there.
-            SoldierInformationFrame frame = (SoldierInformationFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.SoldierInformation) as SoldierInformationFrame;
+            SoldierInformationFrame frame = (SoldierInformationFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.SoldierInformation) as SoldierInformationFrame;
             frame.mSoldierRecruitmentInfo = soldierItemInfoMsg.Soldierinfo;
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.SoldierInformation);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.SoldierInformation);
         }
     }
 

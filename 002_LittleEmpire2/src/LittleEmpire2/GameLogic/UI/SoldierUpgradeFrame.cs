@@ -60,18 +60,18 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleSoldierUpgradeCloseMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierUpgrade, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SoldierUpgrade, false);
             App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 
         void HandleSoldierUpgradeItemInfoMsg(GUIMsg msg)
         {
             SoldierUpgradeItemInfoMsg soldierUpgradeItemInfoMsg = msg as SoldierUpgradeItemInfoMsg;
-            SoldierUpgradeInformationFrame frame = (SoldierUpgradeInformationFrame)App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.SoldierUpgradeInformation) as SoldierUpgradeInformationFrame;
+            SoldierUpgradeInformationFrame frame = (SoldierUpgradeInformationFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.SoldierUpgradeInformation) as SoldierUpgradeInformationFrame;
             // Store the selection before activating, since the information frame's Active passes
             // mSoldierUpgradeInfo to its init wrapper.
             frame.mSoldierUpgradeInfo = soldierUpgradeItemInfoMsg.soldierupgradeinfo;
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.SoldierUpgradeInformation);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.SoldierUpgradeInformation);
         }
     }
 }

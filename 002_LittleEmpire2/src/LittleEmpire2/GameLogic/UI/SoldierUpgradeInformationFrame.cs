@@ -45,7 +45,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseSoldierUpgradeInformationMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierUpgradeInformation, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SoldierUpgradeInformation, false);
             App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 
@@ -66,14 +66,14 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            SoldierUpgradeFrame soldierUpgradeFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.SoldierUpgrade) as SoldierUpgradeFrame;
+            SoldierUpgradeFrame soldierUpgradeFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.SoldierUpgrade) as SoldierUpgradeFrame;
             // The request uses the building held by the upgrade list frame, so that frame must
             // still hold the building the info came from.
             Http_Building_Sender.BuildingUpgradeSoldierRequest(soldierUpgradeFrame.mBuilding);
             
             // Both this frame and the list frame are closed after sending the request.
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierUpgradeInformation, false);
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SoldierUpgrade, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SoldierUpgradeInformation, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SoldierUpgrade, false);
 
         }
     }

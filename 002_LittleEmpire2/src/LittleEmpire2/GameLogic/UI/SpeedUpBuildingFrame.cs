@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleSpeedUpBuildingMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SpeedUpBuilding, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SpeedUpBuilding, false);
 
             //找到正在升级并且剩余时间最少的那个建筑
             LogicObj building = App.Instance.LogicSceneMgr.GetMinLeftTimeBuilding();
@@ -96,7 +96,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseSpeedUpBuildingMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.SpeedUpBuilding, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SpeedUpBuilding, false);
         }
     }
 }

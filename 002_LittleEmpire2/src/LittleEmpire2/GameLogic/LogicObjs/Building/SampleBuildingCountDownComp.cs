@@ -30,7 +30,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         protected override void OnEnableInternal()
         {
             base.OnEnableInternal();
-            dataComp = Owner.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            dataComp = Owner.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             mBulidingKey = dataComp.viewData.key;
             try
             {
@@ -44,9 +44,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             if (isCreating)
             {
-                mSoldierRecruitmentData = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
+                mSoldierRecruitmentData = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
 
-                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
 
                 // Only the first production entry is read, so a building that is creating must
                 // have at least one production.

@@ -13,21 +13,21 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         public override void Enter()
         {
             Logger.Log("building count down state");
-            SampleBuildingDataComp dataComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp dataComp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             // When no time is left, neither the countdown nor the scaffolding is enabled.
             if (dataComp.viewData.timeLeft <= 0)
             {
                 return;
             }
             // countDown
-            SampleBuildingCountDownComp countDownComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp countDownComp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
             if (countDownComp != null)
             {
                 countDownComp.enabled = true;
             }
 
             // 脚手架
-            SampleBuildingHelperComp helperComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingHelper) as SampleBuildingHelperComp;
+            SampleBuildingHelperComp helperComp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingHelper) as SampleBuildingHelperComp;
             if (helperComp != null)
             {
                 // Exit does not turn the scaffolding off, so it stays on after this state ends.
@@ -38,7 +38,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         public override void Exit()
         {
             // countDown
-            SampleBuildingCountDownComp countDownComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp countDownComp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
             if (countDownComp != null)
             {
                 countDownComp.enabled = false;

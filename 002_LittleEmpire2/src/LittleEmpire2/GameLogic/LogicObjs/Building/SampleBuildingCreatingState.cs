@@ -64,10 +64,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
 
             // 打开UI对应的构件
-            dataComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            dataComp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             dataComp.ShowGround(1);
 
-            BuildingMenuCreateFrame menuFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BuildingMenuCreate) as BuildingMenuCreateFrame;
+            BuildingMenuCreateFrame menuFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BuildingMenuCreate) as BuildingMenuCreateFrame;
             menuFrame.bldgGameObj = stateMgr.logicObj;
             menuFrame.bIsTempMode = false;
             menuFrame.gameObject = menu;
@@ -85,19 +85,19 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             // 特效
 
-            SampleBuildingSelectEffectComp effectComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp effectComp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
             if (effectComp != null)
             {
                 effectComp.enabled = true;
             }
-            SampleBuildingClrEffectComp clrComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp clrComp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (clrComp != null)
             {
                 clrComp.enabled = true;
             }
 
             // 刷新寻路
-            BuildingAStar aStarComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingAStar) as BuildingAStar;
+            BuildingAStar aStarComp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingAStar) as BuildingAStar;
             if (aStarComp != null)
             {
                 aStarComp.RequestRefresh();
@@ -122,12 +122,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             dataComp.HideGround();
 
-            SampleBuildingSelectEffectComp effectComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp effectComp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
             if (effectComp != null)
             {
                 effectComp.enabled = false;
             }
-            SampleBuildingClrEffectComp clrComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp clrComp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (clrComp != null)
             {
                 clrComp.enabled = false;

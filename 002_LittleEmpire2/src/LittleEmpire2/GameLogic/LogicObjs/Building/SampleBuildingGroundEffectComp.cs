@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             childGo = GameObject.Instantiate(prefab) as GameObject;
 
-            SampleBuildingDataComp dataComp = Owner.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp dataComp = Owner.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
             // Width and height are swapped here because the texture's axes do not match the
             // model's axes.

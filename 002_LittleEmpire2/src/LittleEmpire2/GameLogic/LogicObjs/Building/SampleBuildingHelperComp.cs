@@ -9,7 +9,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             GameObject helper = GameObject.Instantiate(Resources.Load("scaffold")) as GameObject; // 脚手架
 
-            SampleBuildingDataComp dataComp = Owner.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp dataComp = Owner.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
             helper.transform.parent = Owner.DisplayObject.transform;
 

@@ -9,7 +9,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
     {
         protected override GameObject LoadChildGo(GameObject pLoadedChild)
         {
-            SampleBuildingDataComp dataComp = Owner.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp dataComp = Owner.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             PBBuildingUpgradeConf upgradeConf = App.Instance.configMgr.GetBuildingUpgradeConf(dataComp.id, dataComp.mLevel);
             // A level with no effect name, or no matching resource, gives no child object.
             if (!string.IsNullOrEmpty(upgradeConf.effect))

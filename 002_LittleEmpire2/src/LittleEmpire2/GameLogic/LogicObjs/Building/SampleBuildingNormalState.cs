@@ -25,27 +25,27 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             Logger.Log("building normal state");
             // Cached here because Update reads it every frame; Update would throw if the object
             // had no data component.
-            m_BuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            m_BuildingData = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             m_BuildingData.PlayAnimation(true);
 
-            SampleBuildingNormalEffectComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingNormalEffect) as SampleBuildingNormalEffectComp;
+            SampleBuildingNormalEffectComp comp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingNormalEffect) as SampleBuildingNormalEffectComp;
             comp.enabled = true;
-            SampleBuildingHelperComp helperComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingHelper) as SampleBuildingHelperComp;
+            SampleBuildingHelperComp helperComp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingHelper) as SampleBuildingHelperComp;
             if (helperComp != null)
             {
                 helperComp.enabled = false;
             }
-            BuildingAStar astarComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingAStar) as Assets.Scripts.GameLogic.LogicObjs.Building.BuildingAStar;
+            BuildingAStar astarComp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingAStar) as Assets.Scripts.GameLogic.LogicObjs.Building.BuildingAStar;
             if (astarComp != null)
             {
                 astarComp.RefreshAstar();
             }
             // The connection component may be registered under either key, so the helper slot is
             // tried first and the connection slot second.
-            ConnectionComp connectionComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
+            ConnectionComp connectionComp = stateMgr.logicObj.GetComp(LogicObjCompID.RoadConnection) as ConnectionComp;
             if (connectionComp == null)
             {
-                connectionComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
+                connectionComp = stateMgr.logicObj.GetComp(LogicObjCompID.RoadConnection) as ConnectionComp;
             }
             if (connectionComp != null)
             {
@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // building is left where it is.
             if (App.Instance.LogicSceneMgr.IsForbidenBuild(stateMgr.logicObj.DisplayObject.transform.position, stateMgr.logicObj))
             {
-                SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 if (sampleBuildingData.originalPos != Vector3.zero)
                 {
                     stateMgr.logicObj.DisplayObject.transform.position = sampleBuildingData.originalPos;

@@ -31,7 +31,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 Initiate();
 
-                SampleBuildingDataComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 comp.PlayAnimation(false);
 
                 // The clip is stopped only if it exists, since indexing a missing clip name gives
@@ -45,7 +45,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             //If the building stands in an area where building is forbidden, move it back to its last position.
             if (App.Instance.LogicSceneMgr.IsForbidenBuild(stateMgr.logicObj.DisplayObject.transform.position, stateMgr.logicObj))
             {
-                SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+                SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                 if (sampleBuildingData.originalPos != Vector3.zero)
                 {
                     stateMgr.logicObj.DisplayObject.transform.position = sampleBuildingData.originalPos;

@@ -19,7 +19,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         public override void Enter()
         {
             Logger.Log("building produce state");
-            SampleBuildingCountDownComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp comp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
             if (comp != null)
             {
                 comp.isCreating = true;
@@ -29,7 +29,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Exit()
         {
-            SampleBuildingCountDownComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp comp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
             if (comp != null)
             {
                 comp.isCreating = false;

@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             arrow3_buildingsel = UnityEngine.Object.Instantiate(arrowAsset) as GameObject;
             arrow4_buildingsel = UnityEngine.Object.Instantiate(arrowAsset) as GameObject;
 
-            buildingInfo = Owner.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            buildingInfo = Owner.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
             float distance;
             // Even widths get a 0.5 offset and odd widths a full 1. If width is an integer, width
@@ -120,10 +120,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             arrow3_buildingsel.SetActive(true);
             arrow4_buildingsel.SetActive(true);
 
-            connectionComponent = Owner.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
+            connectionComponent = Owner.GetComp(LogicObjCompID.RoadConnection) as ConnectionComp;
             if (connectionComponent == null)
             {
-                connectionComponent = Owner.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
+                connectionComponent = Owner.GetComp(LogicObjCompID.RoadConnection) as ConnectionComp;
             }
             if (connectionComponent != null)
             {

@@ -28,16 +28,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Enter()
         {
-            m_BuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            m_BuildingData = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
 
-            BuildingMenuSelectFrame buildingMenu = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BuildingMenuSelect) as BuildingMenuSelectFrame;
+            BuildingMenuSelectFrame buildingMenu = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BuildingMenuSelect) as BuildingMenuSelectFrame;
             // The menu is given the building before ShowCurrentMenu so the task-specific menu acts
             // on this building.
             buildingMenu.buildingObj = stateMgr.logicObj;
             
             ShowCurrentMenu();
 
-            SampleBuildingSelectEffectComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp comp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
             if (comp != null)
             {
                 comp.enabled = true;
@@ -46,14 +46,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // The pop animation plays only when the building is flagged to flash.
             if (m_BuildingData.flashing)
             {
-                SampleBuildingSelectedAnimComp comp2 = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectedAnim) as SampleBuildingSelectedAnimComp;
+                SampleBuildingSelectedAnimComp comp2 = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingSelectedAnim) as SampleBuildingSelectedAnimComp;
                 if (comp2 != null)
                 {
                     comp2.enabled = true;
                 }
             }
 
-            SampleBuildingClrEffectComp comp3 = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp comp3 = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (comp3 != null)
             {
                 comp3.enabled = true;
@@ -98,30 +98,30 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             // Exit reverses ShowCurrentMenu, switching the menu off and returning the main UI to
             // its normal layout.
-            App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BuildingMenuSelect, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BuildingMenuSelect, false);
 
-            MainUIFrame mainMenu = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.MainUI) as MainUIFrame;
+            MainUIFrame mainMenu = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.MainUI) as MainUIFrame;
             mainMenu.NormalState();
 
-            SampleBuildingSelectEffectComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp comp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
             if (comp != null)
             {
                 comp.enabled = false;
             }
 
-            SampleBuildingSelectedAnimComp comp2 = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectedAnim) as SampleBuildingSelectedAnimComp;
+            SampleBuildingSelectedAnimComp comp2 = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingSelectedAnim) as SampleBuildingSelectedAnimComp;
             if (comp2 != null)
             {
                 comp2.enabled = false;
             }
 
-            SampleBuildingClrEffectComp comp3 = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp comp3 = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (comp3 != null)
             {
                 comp3.enabled = false;
             }
 
-            SampleBuildingCountDownComp comp4 = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp comp4 = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingCountDown) as SampleBuildingCountDownComp;
             if (comp4 != null)
             {
                 // The countdown is disabled here even though this state never enabled it.
@@ -131,20 +131,20 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         void ShowCurrentMenu()
         {
-            App.Instance.GUIFrameMgr.Active((int)GUIFrameID.BuildingMenuSelect);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.BuildingMenuSelect);
 
-            MainUIFrame mainMenu = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.MainUI) as MainUIFrame;
+            MainUIFrame mainMenu = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.MainUI) as MainUIFrame;
             mainMenu.ContractState();
 
-            BuildingListFrame m_BuildingListFrame = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BuildingList) as BuildingListFrame;
+            BuildingListFrame m_BuildingListFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BuildingList) as BuildingListFrame;
             // The building list is closed so it does not stay open on top of the selection menu.
             if (m_BuildingListFrame.IsActived)
             {
-                App.Instance.GUIFrameMgr.DeActive((int)GUIFrameID.BuildingList, false);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.BuildingList, false);
             }
 
             
-            BuildingMenuSelectFrame buildingMenu = App.Instance.GUIFrameMgr.GetFrame((int)GUIFrameID.BuildingMenuSelect) as BuildingMenuSelectFrame;
+            BuildingMenuSelectFrame buildingMenu = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BuildingMenuSelect) as BuildingMenuSelectFrame;
             // A task status outside the four known ones leaves the menu without a task-specific
             // layout.
             switch (m_BuildingData.viewData.status)

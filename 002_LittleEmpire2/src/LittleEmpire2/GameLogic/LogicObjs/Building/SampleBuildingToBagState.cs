@@ -27,11 +27,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 r.enabled = false;
             }
 
-            SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             // Connection visuals are turned off only for these two building types.
             if (sampleBuildingData.id == 10100001 || sampleBuildingData.id == 10100002)
             {
-                ConnectionComp connectionComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
+                ConnectionComp connectionComp = stateMgr.logicObj.GetComp(LogicObjCompID.RoadConnection) as ConnectionComp;
                 connectionComp.enabled = false;
             }
 
@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // while this one is stored.
             App.Instance.LogicSceneMgr.RemoveLogicObj(stateMgr.logicObj.UnitID);
 
-            BuildingAStar buildingAStar = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingAStar) as BuildingAStar;
+            BuildingAStar buildingAStar = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingAStar) as BuildingAStar;
             if (buildingAStar != null)
             {
                 buildingAStar.enabled = false;
@@ -58,10 +58,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // object again.
             App.Instance.LogicSceneMgr.AddLogicObj(stateMgr.logicObj);
 
-            SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp sampleBuildingData = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             if (sampleBuildingData.viewData.type == 10100001 || sampleBuildingData.viewData.type == 10100002)
             {
-                ConnectionComp connectionComp = stateMgr.logicObj.GetComp((int)LogicObjCompID.RoadConnection) as ConnectionComp;
+                ConnectionComp connectionComp = stateMgr.logicObj.GetComp(LogicObjCompID.RoadConnection) as ConnectionComp;
                 connectionComp.enabled = true;
             }
 
@@ -70,7 +70,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             Vector3 vPos = App.Instance.LogicSceneMgr.FindFreeBuildingPos(stateMgr.logicObj);
             stateMgr.logicObj.DisplayObject.transform.position = vPos;
 
-            BuildingAStar buildingAStar = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingAStar) as BuildingAStar;
+            BuildingAStar buildingAStar = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingAStar) as BuildingAStar;
             if (buildingAStar != null)
             {
                 buildingAStar.enabled = true;

@@ -34,17 +34,17 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Enter()
         {
-            m_BuildingData = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingData) as SampleBuildingDataComp;
+            m_BuildingData = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             // The ground starts in the allowed mode (1) until CanSetBuilding is set.
             m_BuildingData.ShowGround(1);
 
-            SampleBuildingSelectEffectComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp comp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
             if (comp != null)
             {
                 comp.enabled = true;
             }
 
-            SampleBuildingClrEffectComp comp2 = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp comp2 = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (comp2 != null)
             {
                 comp2.enabled = true;
@@ -55,13 +55,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             m_BuildingData.HideGround();
 
-            SampleBuildingSelectEffectComp comp = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp comp = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
             if (comp != null)
             {
                 comp.enabled = false;
             }
 
-            SampleBuildingClrEffectComp comp2 = stateMgr.logicObj.GetComp((int)LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp comp2 = stateMgr.logicObj.GetComp(LogicObjCompID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (comp2 != null)
             {
                 comp2.enabled = false;

@@ -22,7 +22,7 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
 		/// </summary>
 		void SetSettingInfo()
 		{
-            DataSysUser settingdata = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser settingdata = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 			bool isMusicOn = settingdata.musicOn;
 			bool isEffectOn = settingdata.soundOn;
 			bool recvPush = settingdata.notifyOn;

@@ -66,7 +66,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             // In the building state the main UI is brought back before this frame closes.
             if (App.Instance.GameStateMgr.CurrentState is BuildingState)
             {
-                App.Instance.GUIFrameMgr.Active((int)GUIFrameID.MainUI);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.MainUI);
             }
             App.Instance.GUIFrameMgr.DeActive(FrameID, false);
         }

@@ -50,7 +50,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
             heroIDs.Clear();
 
-            DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.Warrior) as DataSysWarrior;
+            DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             Dictionary<long, PBViewHero> heros = dataSysWarrior.GetHeroDic();
 
             foreach (PBViewHero hero in heros.Values)
@@ -60,7 +60,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
             wanderIDs.Clear();
 
-            DataSysUser user = App.Instance.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             int cityLevel = user.user.cityLevel;
             
             // Integer division sets the cap: city level 1 allows 1 hero, level 4 allows 3, level 5
