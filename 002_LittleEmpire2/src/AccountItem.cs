@@ -20,7 +20,7 @@ public class AccountItem : MonoBehaviour
     {
         item = (PBViewUserAccount)data;
         email.text = item.email;
-        DataSysLocalAccount tmpDataSys1 = App.Instance.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
+        DataSysLocalAccount tmpDataSys1 = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
         // The last server may no longer be listed, so a placeholder is shown instead of a lookup
         // failure.
         if (tmpDataSys1.localSeverlist.ContainsKey(item.lastServerId))

@@ -1,5 +1,6 @@
 using UnityEngine;
 using LittleEmpire2;
+using LittleEmpire2.GameLogic.DataSystem;
 
 public class AdventureChapterButton : MonoBehaviour
 {
@@ -102,10 +103,10 @@ public class AdventureChapterButton : MonoBehaviour
 		NameLabel.text = App.Instance.configMgr.InstanceConfigManager.GetInstanceName(this.instConfig.gid);
 		
 		LittleEmpire2.GameLogic.DataSystem.DataSysAdventure advData = 
-			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
+			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
 		
 		LittleEmpire2.GameLogic.DataSystem.DataSysUser userData = 
-			(LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
+			(LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 		
 		int earnedStarCount = advData.GetTotalLevelRank(this.instConfig.gid);		
 		

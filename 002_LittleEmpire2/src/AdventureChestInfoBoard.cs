@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2;
+using LittleEmpire2.GameLogic.UI;
 
 public class AdventureChestInfoBoard : MonoBehaviour
 {	
@@ -28,7 +29,7 @@ public class AdventureChestInfoBoard : MonoBehaviour
 	
 	void Start()
 	{
-		mUserData = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
+		mUserData = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 		// The handler is removed in OnDestroy; without that, the user data would keep a reference
 		// to this destroyed board.
 		mUserData.Change += OnDataChange;
@@ -60,7 +61,7 @@ public class AdventureChestInfoBoard : MonoBehaviour
 	void RefreshUI()
 	{		
 		LittleEmpire2.GameLogic.DataSystem.DataSysAdventure advData = 
-			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
+			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
 		
 		// The number of stars player has gotten on this instance.
 		int earnedStarCount = (advData != null) ? advData.GetTotalLevelRank(adventureID) : 0;
@@ -108,9 +109,9 @@ public class AdventureChestInfoBoard : MonoBehaviour
 	void OnClick()
 	{
 		LittleEmpire2.GameLogic.UI.LogicFrame.AdventureRewardFrame frame = 
-			(LittleEmpire2.GameLogic.UI.LogicFrame.AdventureRewardFrame)App.Instance.GUIFrameMgr.GetFrame(55);
+			(LittleEmpire2.GameLogic.UI.LogicFrame.AdventureRewardFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.AdventureReward);
 		
 		frame.mID = adventureID;
-		App.Instance.GUIFrameMgr.Active(55);
+		App.Instance.GUIFrameMgr.Active(GUIFrameID.AdventureReward);
 	}
 }

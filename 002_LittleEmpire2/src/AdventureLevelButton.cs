@@ -6,6 +6,7 @@ using LittleEmpire2.GameLogic.Conf;
 using com.zenmera.highlordserver.proto.config;
 using com.zenmera.highlordserver.proto.rpc;
 using LittleEmpire2;
+using LittleEmpire2.GameLogic.UI;
 
 public class AdventureLevelButton : MonoBehaviour
 {
@@ -99,7 +100,7 @@ public class AdventureLevelButton : MonoBehaviour
 	
 	void RefreshUI()
 	{
-		DataSysAdventure data = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
+		DataSysAdventure data = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
 		
 		InstanceLevelConfig levelConf = App.Instance.configMgr.InstanceConfigManager.GetInstanceLevelConfig(mData);
 		
@@ -143,19 +144,19 @@ public class AdventureLevelButton : MonoBehaviour
 	
 	void OnClick()
 	{
-		DataSysAdventure data = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
+		DataSysAdventure data = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
 		
 		// Locked levels, and a forced-close state of the info frame, only log the click.
 		if (!data.IsLevelLocked(mData) && !AdventureLevelInfoFrameWrapper.m_BattleFlag)
 		{
 			LittleEmpire2.GameLogic.UI.LogicFrame.AdventureLevelInfoFrame frame = 
-				(LittleEmpire2.GameLogic.UI.LogicFrame.AdventureLevelInfoFrame)App.Instance.GUIFrameMgr.GetFrame(53);
+				(LittleEmpire2.GameLogic.UI.LogicFrame.AdventureLevelInfoFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.AdventureLevelInfo);
 
 			frame.mInstance = App.Instance.configMgr.InstanceConfigManager.GetInstanceLevelConfig(mData);
 
 			// The chapter state opens the info frame on entry; it reopens here to show this level.
-			App.Instance.GUIFrameMgr.DeActive(53, true);
-			App.Instance.GUIFrameMgr.Active(53);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AdventureLevelInfo, true);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.AdventureLevelInfo);
 			
 			// Advances the newbie guide only when the info frame actually opens.
 			App.Instance.NewbieGuideMgr.NextStep();

@@ -94,7 +94,7 @@ public class AdventureLevelCanvas : MonoBehaviour
 		});
 
 		LittleEmpire2.GameLogic.DataSystem.DataSysAdventure advData =
-			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
+			(LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
 		
 		// 0 means no level was newly played, so no button matches.
 		int newlyOpenLevel = (advData.newlyRankLevelID == null) ? 0 : advData.newlyRankLevelID.Value;

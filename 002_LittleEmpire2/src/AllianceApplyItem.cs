@@ -55,7 +55,7 @@ public class AllianceApplyItem : MonoBehaviour
         // member.
         AllianceMemberInfoFrame.SelectedMember = m_joinUser;
         AllianceMemberInfoFrame.IsApplyMode = true;
-        App.Instance.GUIFrameMgr.Active(504);
+        App.Instance.GUIFrameMgr.Active(GUIFrameID.AllianceMemberInfo);
 	}
 
     //拒绝申请

@@ -88,7 +88,7 @@ public class AllinceInfoItem : MonoBehaviour
 	{
         // Hands the alliance to frame 503 through a static field before opening it.
         AllianceInformationFrame.allianceInfo = m_allianceSimple;
-        App.Instance.GUIFrameMgr.Active(503);
+        App.Instance.GUIFrameMgr.Active(GUIFrameID.AllianceInformation);
 	}
 
    

@@ -69,7 +69,7 @@ public class AllinceMemberItem : MonoBehaviour {
         AllianceMemberInfoFrame.SelectedMember = m_member;
         // false marks the user as a member, so frame 504 shows the member view.
         AllianceMemberInfoFrame.IsApplyMode = false;
-        App.Instance.GUIFrameMgr.Active(504);
+        App.Instance.GUIFrameMgr.Active(GUIFrameID.AllianceMemberInfo);
     }
 
 

@@ -188,7 +188,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                     idList.Add(mReportItem.Id);
                     // Frame 54 is cast to BattleReportFrame; this cast throws if that frame is
                     // some other type.
-                    BattleReportFrame battleReportFrameInstance = (BattleReportFrame)App.Instance.GUIFrameMgr.GetFrame(54);
+                    BattleReportFrame battleReportFrameInstance = (BattleReportFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleReport);
                     // A favourite report, or any report opened from the favourites list, is only
                     // unfavourited rather than deleted.
                     if (mReportItem.IsFavorite || battleReportFrameInstance.fromFavorites)

@@ -277,7 +277,7 @@ public class EquipInformationFrameWapper : MonoBehaviour
         if (EquipInformationFrame.FromWhere == EquipInformationFrame.EquipWear)
             return;
 
-        DataSysItem dataSys = App.Instance.DataSysMgr.GetDataSys(201) as DataSysItem;
+        DataSysItem dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 
         // The bag list is rebuilt first so that the gem list reflects the current inventory.
         dataSys.ReBuildBagList();
@@ -345,13 +345,13 @@ public class EquipInformationFrameWapper : MonoBehaviour
         GemChooseFrame.curEquip = EquipInformationFrame.viewEquip;
         GemChooseFrame.filterType = 206;
 		GemChooseFrame.selectIndex = slotID;
-		App.Instance.GUIFrameMgr.Active (409);
+		App.Instance.GUIFrameMgr.Active (GUIFrameID.GemChoose);
     }
 
     public void CloseUI()
     {
 		// Closes this panel's frame (206), the same ID given to the chooser as its parent.
-		App.Instance.GUIFrameMgr.DeActive(206, false);
+		App.Instance.GUIFrameMgr.DeActive(GUIFrameID.EquipInformation, false);
     }
 
 }

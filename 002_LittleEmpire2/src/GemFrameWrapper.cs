@@ -128,7 +128,7 @@ public class GemFrameWrapper : MonoBehaviour {
     /// </summary>
     public void RefreshAllTable(bool ResetP)
     {
-        var gemSys= App.Instance.DataSysMgr.GetDataSys(201)as DataSysItem;
+        var gemSys= App.Instance.DataSysMgr.GetDataSys(DataSysID.Item)as DataSysItem;
         #region Get Item Lists
         // The bag list is rebuilt before reading so the gem list reflects the latest data; items
         // is also read later by OnSynthesisSuccess.
@@ -263,7 +263,7 @@ public class GemFrameWrapper : MonoBehaviour {
 
 
 
-        DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         var GemConf = App.Instance.configMgr.GetGemConf(item.gameItem.Gem.gid);
         var curLevelGemConf = GemConf.levels[item.gameItem.Gem.level];
 

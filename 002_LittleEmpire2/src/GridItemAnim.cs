@@ -55,7 +55,7 @@ public class GridItemAnim : MonoBehaviour
         }
 
         // While frame 11 is active and has no empty space left, the preview stays off.
-        if (App.Instance.GUIFrameMgr.IsActive(11) &&
+        if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.SoldierRecruitment) &&
             LittleEmpire2.GameLogic.UI.SoldierRecruitmentFrame.Instance.GetEmptySpace() <= 0)
         {
             m_IsSoldierSoldPreview = false;

@@ -38,7 +38,7 @@ public class HeadItem : MonoBehaviour
     {
         // Closes UI 41 before changing the icon, so the picker is gone by the time the request
         // goes out.
-        App.Instance.GUIFrameMgr.DeActive(41, false);
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ChangeHead, false);
         DataSysUser dataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
         // The local user record is changed first, so the request and the refresh below both read
         // the new icon id.

@@ -107,7 +107,7 @@ public class HeroListItem : MonoBehaviour
 
     private void InitUIbyHeroID(long id)
     {
-        var heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+        var heroDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         PBViewHero hero = heroDataSys.GetHero(id);
         this.hero = hero;
         InitExpBarSetting(hero);
@@ -185,12 +185,12 @@ public class HeroListItem : MonoBehaviour
             SetHeroExp();
         }
      
-        var heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+        var heroDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
     }
 
     private void SetHeroExp()
     {
-        var heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+        var heroDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         this.GOFullExpFlag.SetActive(heroDataSys.IsHeroFullExp(this.hero));
 
         int xp = this.hero.xp;
@@ -229,7 +229,7 @@ public class HeroListItem : MonoBehaviour
             // at full instead of showing a new empty level.
             if (Mathf.RoundToInt(this.ExpBarWidth) == 0 && this.IsFullHeroExp)
             {
-                var heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+                var heroDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                 this.ExpBarWidth = HeroListItem.FullHeroexpBarWidth;
                 this.GOFullExpFlag.SetActive(heroDataSys.IsHeroFullExp(this.hero));
                 break;
@@ -286,8 +286,8 @@ public class HeroListItem : MonoBehaviour
     private void UseItem(int count)// 1, or LongPressCount
     {
 
-        DataSysItem heroItemDataSys = App.Instance.DataSysMgr.GetDataSys(201) as DataSysItem;
-        DataSysWarrior heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+        DataSysItem heroItemDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
+        DataSysWarrior heroDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         // Items reserved elsewhere in the event are subtracted, so only the free ones can be spent
         // here.
         int retailCount = HeroListFrame.instance.GetRetainCount();
@@ -411,7 +411,7 @@ public class HeroListItem : MonoBehaviour
     void OnClick()
     {
         // Clicks are ignored while UI 43 is open.
-        if(App.Instance.GUIFrameMgr.IsActive(43))
+        if(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.NetWait))
         {
             return;
         }
@@ -534,7 +534,7 @@ public class HeroListItem : MonoBehaviour
 
     private void UpdateHeroState()
     {
-        var heroDataSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+        var heroDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
         PBViewHero hero = heroDataSys.GetHero(ID);
         this.GoFightLabel.GetComponent<UILabel>().text = hero.heroState == 0 ? "Go Fight" : "Call Back";
     }

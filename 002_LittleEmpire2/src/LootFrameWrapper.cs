@@ -261,7 +261,7 @@ public class LootFrameWrapper : MonoBehaviour
 
     private void CloseLootUI()
     {
-        App.Instance.GUIFrameMgr.DeActive(601, false);
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Loot, false);
     }
 
     private void UpdateSelectedMark(int index)
@@ -418,7 +418,7 @@ public class LootFrameWrapper : MonoBehaviour
             return;
         }
         BagFrame.BagUseItem(pvi);
-        App.Instance.GUIFrameMgr.DeActive(499, false);
+        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
     }
 
     int GetCost(PBStoreConf conf)

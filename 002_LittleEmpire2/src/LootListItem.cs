@@ -3,6 +3,7 @@ using com.zenmera.highlordserver.proto.view;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2;
+using LittleEmpire2.GameLogic.UI;
 
 /// <summary>
 /// One row of the loot opponent list: level, name, loot chance and up to five hero slots for a
@@ -152,8 +153,8 @@ public class LootListItem : MonoBehaviour {
 	    // Advances the tutorial only when its current step targets this row's icon path.
 	    if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null && App.Instance.NewbieGuideMgr.currentNewbieGuide.mArrowDesc.ObjPath == "Region/Grid/Item(Clone)/icon")
             App.Instance.NewbieGuideMgr.NextStep();
-      App.Instance.GUIFrameMgr.GetFrame(605).ShouldStore = true;
-      App.Instance.GUIFrameMgr.DeActive(605);
+      App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.LootList).ShouldStore = true;
+      App.Instance.GUIFrameMgr.DeActive(GUIFrameID.LootList);
       App.Instance.GUIFrameMgr.PushStoreFrame();
 		// The clicked object is a child of the row, so the opponent is read from the parent's
 		// LootListItem.

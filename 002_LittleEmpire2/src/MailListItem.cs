@@ -10,6 +10,7 @@ using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.UI;
 
 /// <summary>
 /// One list row that shows either a mail or a battle report; which one depends on the last SetData
@@ -139,10 +140,10 @@ public class MailListItem : MonoBehaviour
         if (m_Data.Category == MailCategory.SystemMail)
         {
 			// The frame's data is set before Active so the frame can read it when it opens.
-			SysMailContentFrame frame = App.Instance.GUIFrameMgr.GetFrame(22) as SysMailContentFrame;
+			SysMailContentFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.SysMailContent) as SysMailContentFrame;
             frame.mailItem = m_Data;
             frame.fromFavorites = (itemType == ItemType.InFavoriteFolder);
-			App.Instance.GUIFrameMgr.Active(22);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.SysMailContent);
             if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null)
             {
                 // Moves the tutorial forward only when the current guide step targets this exact
@@ -168,9 +169,9 @@ public class MailListItem : MonoBehaviour
         }
 
         // Report data and favorite state are set before the report frame is activated.
-        BattleReportFrame reportFrame = App.Instance.GUIFrameMgr.GetFrame(54) as BattleReportFrame;
+        BattleReportFrame reportFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleReport) as BattleReportFrame;
         reportFrame.ri = m_ReportData;
         reportFrame.fromFavorites = (itemType == ItemType.InFavoriteFolder);
-        App.Instance.GUIFrameMgr.Active(54);
+        App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleReport);
     }
 }

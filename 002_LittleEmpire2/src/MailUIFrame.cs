@@ -31,7 +31,7 @@ namespace LittleEmpire2.GameLogic .UI.LogicFrame
         {
             Logger.Log("MailUIFrame: Close button clicked.");
             // This id must match the one the mailbox is opened under.
-            App.Instance.GUIFrameMgr.DeActive(18);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.MailUI);
         }
 
         void Start()

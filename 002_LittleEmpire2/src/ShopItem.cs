@@ -115,12 +115,12 @@ public class ShopItem : MonoBehaviour
 #region Private
 
     /// <summary>
-    /// The price is read from the shop data system that GetDataSys(107) returns, not from the goods
+    /// The price is read from the shop data system that GetDataSys(DataSysID.Shop) returns, not from the goods
     /// data.
     /// </summary>
     int GetCost(int uid)
     {
-        DataSysShop dss = App.Instance.DataSysMgr.GetDataSys(107) as DataSysShop;
+        DataSysShop dss = App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
         return dss.CalSingleShopItemMojo(uid);
     }
 

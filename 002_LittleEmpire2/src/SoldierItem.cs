@@ -119,7 +119,7 @@ public class SoldierItem : MonoBehaviour
             LockedLabel.SetActive(false);
 
             UILabel labelLevel = LevelLabel.GetComponent<UILabel>();
-            DataSysWarrior ds = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+            DataSysWarrior ds = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             int level = ds.GetSoldierProductLevel(Info.mSoldierID);
             // The card's info is given the current production level, so the message sent on click
             // carries it.
@@ -128,7 +128,7 @@ public class SoldierItem : MonoBehaviour
 
             UILabel labelGold = GoldLabel.GetComponent<UILabel>();
             labelGold.text = Info.mGold.ToString();
-            DataSysUser dsu = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dsu = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             // The cost is coloured red-orange when the user's gold is below it; for example, 80
             // gold against a cost of 100 turns it red.
             if (dsu.user.gold < Info.mGold)

@@ -56,13 +56,13 @@ public class SoldierUpgradeItem : MonoBehaviour
             labelN.text = App.Instance.TextMgr.GetMutiText(temp.nameId);
 
             labelN = LevelLabel.GetComponent<UILabel>();
-            DataSysWarrior ds = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+            DataSysWarrior ds = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             int level = ds.GetSoldierProductLevel((int)Info.productionID);
             labelN.text = "Lv " + (level + 1);
 
             labelN = GoldLabel.GetComponent<UILabel>();
             labelN.text = Info.levelCost.ToString();
-            DataSysUser dsu = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dsu = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             // When gold is below the consumption cost, the cost label is coloured red-orange.
             if (dsu.user.gold < Info.levelCost)
             {

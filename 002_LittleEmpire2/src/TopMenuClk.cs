@@ -17,7 +17,7 @@ public class TopMenuClk : MonoBehaviour {
     void OnClick()
     {
         // Scenario 40 is opened as given; its meaning is not defined here.
-        App.Instance.GUIFrameMgr.Active(40);
+        App.Instance.GUIFrameMgr.Active(GUIFrameID.ExpandTerrain);
     }
 
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using LittleEmpire2.GameLogic.Camera;
+using LittleEmpire2.GameLogic.DataSystem;
 
 namespace LittleEmpire2.GameLogic.Adventure
 {
@@ -26,7 +27,7 @@ namespace LittleEmpire2.GameLogic.Adventure
 				
 				
                 LittleEmpire2.GameLogic.DataSystem.DataSysAdventure advData =
-                    (LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
+                    (LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
 				
 				if (advData.newlyOpenInstanceID != null)
 				{

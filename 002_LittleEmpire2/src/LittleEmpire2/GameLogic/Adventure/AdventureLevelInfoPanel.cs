@@ -17,7 +17,7 @@ namespace LittleEmpire2.GameLogic.Adventure
 		
 		void Awake()
 		{
-			this.mAdventureData = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(301);
+			this.mAdventureData = (DataSysAdventure)App.Instance.DataSysMgr.GetDataSys(DataSysID.Adventure);
 			
 			this.blurCameraObj = GameObject.Find("MaskUI/Camera");
 		}

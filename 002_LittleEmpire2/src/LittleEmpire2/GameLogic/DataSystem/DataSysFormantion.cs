@@ -41,7 +41,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		/// </summary>
 		public string GetLocalAccountFormationPath()
 		{
-			DataSysLocalAccount dataSysLocalAccount = App.Instance.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
+			DataSysLocalAccount dataSysLocalAccount = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
 			string text = LittleEmpire2.Base.ResMgr.BundleMgr.m_strLocalBundlePath + "record/" + dataSysLocalAccount.currentAccountIid + "/";
 			if (!System.IO.Directory.Exists(text))
 			{
@@ -150,7 +150,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			System.Collections.Generic.List<LittleEmpire2.GameLogic.LogicObjs.LogicObj> logicObjsByType = App.Instance.LogicSceneMgr.GetLogicObjsByType(302);
 			foreach (LittleEmpire2.GameLogic.LogicObjs.LogicObj item in logicObjsByType)
 			{
-				LittleEmpire2.GameLogic.LogicObjs.CharacterDataComp characterDataComp = item.GetComp(200) as LittleEmpire2.GameLogic.LogicObjs.CharacterDataComp;
+				LittleEmpire2.GameLogic.LogicObjs.CharacterDataComp characterDataComp = item.GetComp(LittleEmpire2.GameLogic.LogicObjs.LogicObjCompID.CharacterData) as LittleEmpire2.GameLogic.LogicObjs.CharacterDataComp;
 				// Only actors with both data objects present and the flag set are recorded.
 				if (null != characterDataComp && characterDataComp.gridRect != null && characterDataComp.isInBattle)
 				{

@@ -46,10 +46,10 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             mList.Clear();
             LogicObj tObj = App.Instance.LogicSceneMgr.GetObjByServerId(pInServerId);
-            var tDataComp = tObj.GetComp(1) as SampleBuildingDataComp;
+            var tDataComp = tObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             PBBuildingConf tBuildInfo = App.Instance.configMgr.GetBuildingConf(tDataComp.viewData.type);
-            DataSysWarrior tSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
-            DataSysUser tUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysWarrior tSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
+            DataSysUser tUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             foreach (PBBuildingProductionConf tTemp in tBuildInfo.productionConf)
             {
                 //玩家当前等级只能研究比当前等级低一级的

@@ -4,6 +4,7 @@ using LittleEmpire2.Base.ResMgr;
 using com.zenmera.highlordserver.proto.view;
 using com.zenmera.highlordserver.proto.config;
 using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.UI;
 namespace LittleEmpire2.GameLogic.DataSystem
 {
     public class ShopItemInfo
@@ -45,7 +46,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// <returns></returns>
         public PBViewUserBuyRecord GetBuyRecord(int pGoodsId)
         {
-            DataSysUser tSys = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser tSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             List<PBViewUserBuyRecord> tRecord = tSys.user.buyRecord;
             foreach (PBViewUserBuyRecord tTemp in tRecord)
             {
@@ -102,7 +103,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             int tCount = tRecord != null ? tRecord.dailyCount : 0;
             // The price configuration is looked up in the registered system with id 107, not
             // necessarily in this instance. A missing entry makes tConf null and throws.
-            DataSysShop tSys = App.Instance.DataSysMgr.GetDataSys(107) as DataSysShop;
+            DataSysShop tSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
             PBStoreConf tConf = tSys.GetShopItemById(pItemId);
             int tPrice = GetItemPriceByGid(tConf.itemGid, tConf.goodsLevel);
             int tAddPrice = tConf.addPrice;
@@ -121,7 +122,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             PBViewUserBuyRecord tRecord = GetBuyRecord(pItemId);
             int tCount = tRecord != null ? tRecord.dailyCount : 0;
-            DataSysShop tSys = App.Instance.DataSysMgr.GetDataSys(107) as DataSysShop;
+            DataSysShop tSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
             PBStoreConf tConf = tSys.GetShopItemById(pItemId);
             int tPrice = GetItemPriceByGid(tConf.itemGid, tConf.goodsLevel);
             int tAddPrice = tConf.addPrice;
@@ -191,7 +192,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 if (mTime <= -1)
                 {
                     mIsInitialized = true;
-                    if (App.Instance.GUIFrameMgr.IsActive(751))
+                    if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.MysteryShop))
                     {
                         HttpShopSender.MysterShopAutoRefreshRequest();
                     }

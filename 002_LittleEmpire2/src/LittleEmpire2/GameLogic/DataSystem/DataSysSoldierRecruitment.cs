@@ -166,9 +166,9 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             SoldierRecruitmentUnit tUnit = new SoldierRecruitmentUnit();
             LogicObj tObj = App.Instance.LogicSceneMgr.GetObjByServerId(pInServerId);
-            var tDataComp = tObj.GetComp(1) as SampleBuildingDataComp;
+            var tDataComp = tObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             PBBuildingConf tBuildInfo = App.Instance.configMgr.GetBuildingConf(tDataComp.viewData.type);
-            DataSysWarrior tSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+            DataSysWarrior tSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
 
             //保存files.proto无序处理后按照等级排序后的List
             List<PBBuildingProductionConf> tmpProduConf = new List<PBBuildingProductionConf>();
@@ -241,7 +241,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public void CacheSoldier(int pInBuildingType)
         {
             PBBuildingConf tInfo = App.Instance.configMgr.GetBuildingConf(pInBuildingType);
-            DataSysWarrior tSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+            DataSysWarrior tSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             foreach (PBBuildingProductionConf tTemp in tInfo.productionConf)
             {
                 //玩家当前等级只能生产比当前等级低一级的,应该提示未解锁信息

@@ -294,7 +294,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             user.equipFragments.AddRange(create.equipFragments);
             user.buyRecord.AddRange(create.buyRecords);
 
-            DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+            DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
             foreach (PBViewHero hero in create.heroes)
             {
                 warriorSys.AddHero(hero);
@@ -304,7 +304,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 warriorSys.AddSoul(soul);
             }
 
-            DataSysItem itemSys = App.Instance.DataSysMgr.GetDataSys(201) as DataSysItem;
+            DataSysItem itemSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
             foreach (PBViewEquip equip in create.equips)
             {
                 itemSys.AddEquip(equip);
@@ -332,7 +332,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
             if (create.friends.Count != 0)
             {
-                DataSysFriends friendSys = App.Instance.DataSysMgr.GetDataSys(105) as DataSysFriends;
+                DataSysFriends friendSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
                 foreach (PBViewUserSimple friend in create.friends)
                 {
                     FriendInfo info = new FriendInfo();
@@ -345,7 +345,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (create.invites.Count != 0)
             {
-                DataSysFriends friendSys = App.Instance.DataSysMgr.GetDataSys(105) as DataSysFriends;
+                DataSysFriends friendSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
                 foreach (PBViewUserSimple invite in create.invites)
                 {
                     InviteUserInfo info = new InviteUserInfo();
@@ -355,7 +355,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (create.tasks.Count != 0)
             {
-                DataSysTaskList taskSys = App.Instance.DataSysMgr.GetDataSys(16) as DataSysTaskList;
+                DataSysTaskList taskSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
                 foreach (PBViewUserTask task in create.tasks)
                 {
                     TaskInfo info = new TaskInfo();
@@ -375,8 +375,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public void UpdateUpdates(PBViewUpdate update)
         {
             lastUpdate = update;
-            DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
-            DataSysItem itemSys = App.Instance.DataSysMgr.GetDataSys(201) as DataSysItem;
+            DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
+            DataSysItem itemSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 
             // Artifacts and fragments are replaced in place by index, keeping their positions.
             // Unknown ids are silently ignored.
@@ -521,7 +521,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     {
                         user.army.soldierLevel.Remove(old);
                         user.army.soldierLevel.Add(soldier);
-                        DataSysWarrior armySys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+                        DataSysWarrior armySys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                         armySys.SetArmy(user.army);
                         break;
                     }
@@ -534,7 +534,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             {
                 user.army.soldierLevel.Clear();
                 user.army.soldierLevel.AddRange(update.soldierLevel);
-                DataSysWarrior armySys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+                DataSysWarrior armySys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                 armySys.SetArmy(user.army);
             }
 
@@ -542,7 +542,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             // UpdateCreates.
             if (update.tasks.Count != 0)
             {
-                DataSysTaskList taskSys = App.Instance.DataSysMgr.GetDataSys(16) as DataSysTaskList;
+                DataSysTaskList taskSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
                 foreach (PBViewUserTask task in update.tasks)
                 {
                     if (taskSys.mainTaskList.ContainsKey((long)task.taskGid))
@@ -552,7 +552,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
             if (update.dailytasks.Count != 0)
             {
-                DataSysTaskList taskSys = App.Instance.DataSysMgr.GetDataSys(16) as DataSysTaskList;
+                DataSysTaskList taskSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
                 foreach (PBViewUserDailyTask task in update.dailytasks)
                 {
                     if (taskSys.dailyTaskList.ContainsKey((long)task.taskGid))
@@ -570,7 +570,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 }
                 else
                 {
-                    DataSysBuildings buildingSys = App.Instance.DataSysMgr.GetDataSys(101) as DataSysBuildings;
+                    DataSysBuildings buildingSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Buildings) as DataSysBuildings;
                     foreach (PBViewBuilding building in update.buildings)
                     {
                         buildingSys.UpdateBuilding(building);
@@ -597,8 +597,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             lastDelete = delete;
             Logger.Log("UpdateDeletes: ****************");
-            DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
-            DataSysItem itemSys = App.Instance.DataSysMgr.GetDataSys(201) as DataSysItem;
+            DataSysWarrior warriorSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
+            DataSysItem itemSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 
             if (delete.artfacts.Count > 0)
             {
@@ -722,7 +722,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
             if (delete.friends.Count != 0)
             {
-                DataSysFriends friendSys = App.Instance.DataSysMgr.GetDataSys(105) as DataSysFriends;
+                DataSysFriends friendSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
                 // Friends and invites are deleted by id alone; removing an unknown id is a no-op.
                 foreach (long friendId in delete.friends)
                 {
@@ -731,7 +731,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (delete.invites.Count != 0)
             {
-                DataSysFriends friendSys = App.Instance.DataSysMgr.GetDataSys(105) as DataSysFriends;
+                DataSysFriends friendSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends) as DataSysFriends;
                 foreach (long inviteId in delete.invites)
                 {
                     friendSys.InviteUsers.Remove(inviteId);
@@ -741,7 +741,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             // last one is shown in frame 39, because it is the only one popped.
             if (delete.tasks.Count != 0)
             {
-                DataSysTaskList taskSys = App.Instance.DataSysMgr.GetDataSys(16) as DataSysTaskList;
+                DataSysTaskList taskSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.TaskList) as DataSysTaskList;
                 taskSys.batchMainTaskStack.Clear();
                 foreach (PBViewUserTask task in delete.tasks)
                 {
@@ -749,10 +749,10 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     taskSys.batchMainTaskStack.Push(task);
                 }
                 // Reached only when tasks is non-empty, so the Pop has at least one entry.
-                TaskCompleteFrame frame = App.Instance.GUIFrameMgr.GetFrame(39) as TaskCompleteFrame;
+                TaskCompleteFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.TaskComplete) as TaskCompleteFrame;
                 PBViewUserTask completed = taskSys.batchMainTaskStack.Pop();
                 frame.TaskGid = (int)completed.taskGid;
-                App.Instance.GUIFrameMgr.Active(39);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.TaskComplete);
                 if (PlayerUpgradeFrame.instance.GetShowUpgradeFlag())
                     PlayerUpgradeFrame.instance.InitUI();
             }

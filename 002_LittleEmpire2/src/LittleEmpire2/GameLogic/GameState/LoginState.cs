@@ -86,7 +86,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 }
                 else
                 {
-                    App.Instance.GUIFrameMgr.Active(101);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.AccountLogin);
                 }
             }
             else if (mState == ELoginState.eWaitServerListResponse)

@@ -82,7 +82,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 // Frame id 5 is cast to MainUIFrame; if that frame is not a MainUIFrame, the cast
                 // yields null and the next line throws.
-                MainUIFrame mainUIFrame = App.Instance.GUIFrameMgr.GetFrame(5) as MainUIFrame;
+                MainUIFrame mainUIFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.MainUI) as MainUIFrame;
                 // The sold building no longer exists, so the main UI goes back to its normal state
                 // and the selection is cleared. Otherwise the UI would keep pointing at a removed
                 // object.

@@ -31,7 +31,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     HeroToBattleFrame.strThis.allArtifacts.AddRange(ArmyLayeroutMessage.response.artifacts);
                     HeroToBattleFrame.strThis.maxHero = ArmyLayeroutMessage.response.user.level;
                     HeroToBattleFrame.strThis.isTrial = true;
-                    App.Instance.GUIFrameMgr.Active(212);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroToBattle);
                 }
             }
             else
@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(recruitMessage.commonResponse);
                 // Heroes and soul fragments are only replaced when the reply carries a city and
                 // the matching has-flag is set, so an absent list leaves the local copy as it was.
-                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                 if (recruitMessage.commonResponse.city != null)
                 {
                     if (recruitMessage.commonResponse.city.hasHeroes)
@@ -68,14 +68,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 BistroLotteryFrame.rewardItems.AddRange(recruitMessage.response.rewards);
                 // Frame 200 is closed before frame 214 is shown, so the result screen is not
                 // stacked on the tavern page.
-                if (App.Instance.GUIFrameMgr.IsActive(200))
-                    App.Instance.GUIFrameMgr.DeActive(200, false);//关闭酒馆铰链页面
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Bistro))
+                    App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Bistro, false);//关闭酒馆铰链页面
                 // If frame 214 is already open it is re-initialised in place rather than activated
                 // again.
-                if (App.Instance.GUIFrameMgr.IsActive(214))
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.BistroLottery))
                     BistroLotteryFrame.frame.CallWapperFunction("InitUI", null);
                 else
-                    App.Instance.GUIFrameMgr.Active(214);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.BistroLottery);
                 // This runs after frame 214 is activated or re-initialised, so the wrapper sees
                 // the reward list filled above.
                 BistroLotteryFrame.frame.RootObject.GetComponent<BistroLotteryFrameWrapper>().RecruitNetMessageBack();
@@ -95,19 +95,19 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(promoteMessage.commonResponse);
 
                 //更新英雄奖励信息
-                HeroInheritFrame item = App.Instance.GUIFrameMgr.GetFrame(203)as HeroInheritFrame;
+                HeroInheritFrame item = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.HeroInherit)as HeroInheritFrame;
                 // Frame 203 is refreshed without an IsActive check, unlike frames 202 and 201
                 // below.
                 item.CallWapperFunction("RefreshRewards", null);
 
                 //刷新英雄列表
-                if (App.Instance.GUIFrameMgr.IsActive(202))
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroList))
                 {
-                    HeroListFrame heroListFrame = App.Instance.GUIFrameMgr.GetFrame(202)as HeroListFrame;
+                    HeroListFrame heroListFrame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.HeroList)as HeroListFrame;
                     heroListFrame.CallWapperFunction("RefreshCurrentList", null);
                 }
 
-                if (App.Instance.GUIFrameMgr.IsActive(201))
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroInformation))
                     HeroInformationFrame.instance.Refresh();
 
             }
@@ -150,7 +150,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 CommonResponseHandle.Handle(sacrificeHeroMessage.commonResponse);
 
-                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                 if (sacrificeHeroMessage.commonResponse.city != null)
                 {
                     if (sacrificeHeroMessage.commonResponse.city.hasHeroes)
@@ -158,7 +158,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     if (sacrificeHeroMessage.commonResponse.city.hasSoulFragments)
                         dataSysWarrior.UpdateSouls(sacrificeHeroMessage.commonResponse.city.soulFragments);
 
-                    DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+                    DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                     // The sacrifice point is copied from the reply's city altar. This only happens
                     // when the reply carries a city.
                     userDataSys.user.altar.sacrificePoint = sacrificeHeroMessage.commonResponse.city.altar.sacrificePoint;
@@ -187,9 +187,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 // Frame 204 is activated before the info panel is pointed at the evolved hero and
                 // refreshed.
-                App.Instance.GUIFrameMgr.Active(204);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroEvolveConform);
 
-                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
 
                 //刷新英雄信息面板
                 HeroInformationFrame.curSelectHeroId = HeroEvolveConformFrame.heroId;
@@ -199,11 +199,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 HeroInformationFrame.instance.Refresh();
 
                 //刷新英雄列表
-                if (App.Instance.GUIFrameMgr.IsActive(202))
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroList))
                     HeroListFrame.instance.CallWapperFunction("RefreshCurrentList", null);
 
                 //刷新英雄上阵信息
-                if (App.Instance.GUIFrameMgr.IsActive(212))
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroToBattle))
                     HeroToBattleFrame.strThis.Refresh();
 
                 // 新手引导
@@ -257,7 +257,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(convertSoulToHeroMessage.commonResponse);
                 BistroLotteryFrame.needContinue = false;
                 PBViewUserReward item = new PBViewUserReward();
-                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+                DataSysWarrior dataSysWarrior = App.Instance.DataSysMgr.GetDataSys(DataSysID.Warrior) as DataSysWarrior;
                 // The reward shown on the result screen is built locally from the converted config
                 // id, since this reply gives no reward list. It relies on the hero with that id
                 // already being in local data.
@@ -266,7 +266,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 item.type = BistroLotteryFrame.curGetHeroId;//英雄类型
                 BistroLotteryFrame.rewardItems.Clear();
                 BistroLotteryFrame.rewardItems.Add(item);
-                App.Instance.GUIFrameMgr.Active(214);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.BistroLottery);
                 HeroSoulListFrame.instance.CallWapperFunction("RefreshCurrentList", null);
 
                 // 新手引导
@@ -300,8 +300,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     App.Instance.NewbieGuideMgr.NextStep();
 
                 // Frame 46 is closed after a successful equip, and only if it is open.
-                if (App.Instance.GUIFrameMgr.IsActive(46))
-                    App.Instance.GUIFrameMgr.DeActive(46, false);
+                if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.ArtifactInfo))
+                    App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ArtifactInfo, false);
             }
             else
             {

@@ -298,7 +298,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             // The data system is looked up by id 250 and cast with as; if that id does not give a
             // DataSysAlliance, ds is null and the next use throws.
-            DataSysAlliance ds = App.Instance.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+            DataSysAlliance ds = App.Instance.DataSysMgr.GetDataSys(DataSysID.Alliance) as DataSysAlliance;
             PBAllianceGetMailsMessage msg = HttpMessageBuilder.Instance.BuildCommonMessage<PBAllianceGetMailsMessage>();
             msg.request.md5 = ds.GetCurrentMailMd5();
 

@@ -83,12 +83,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     // Local buildings read their type from comp key 1, remote ones from comp key
                     // 3; that type selects the shader and the building config.
                     if (!isRemote){
-                        SampleBuildingDataComp comp = logicObj.GetComp(1)
+                        SampleBuildingDataComp comp = logicObj.GetComp(LogicObjCompID.BuildingData)
                             as SampleBuildingDataComp;
                         id = comp.id;
                     }
                     else{
-                        RemoteBuildingDataComp comp = logicObj.GetComp(3) 
+                        RemoteBuildingDataComp comp = logicObj.GetComp(LogicObjCompID.RemoteBuildingData) 
                             as RemoteBuildingDataComp;
                         id = comp.BuildingID;
                     }

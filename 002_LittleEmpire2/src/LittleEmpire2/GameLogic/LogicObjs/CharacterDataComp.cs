@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             if (gridRect == null)
                 return;
 
-            DataSysBattleGrid sys = App.Instance.DataSysMgr.GetDataSys(10) as DataSysBattleGrid;
+            DataSysBattleGrid sys = App.Instance.DataSysMgr.GetDataSys(DataSysID.BattleGrid) as DataSysBattleGrid;
 
             for (int rg = gridRect.m_x; rg > gridRect.m_x - gridRect.m_width; rg--)
             {

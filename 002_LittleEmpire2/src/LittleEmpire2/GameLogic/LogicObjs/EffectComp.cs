@@ -141,7 +141,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             // Component id 200 is the character data; without it or its warrior item no bones are
             // resolved and every bone stays null.
-            CharacterDataComp characterDataComp = Owner.GetComp(200) as CharacterDataComp;
+            CharacterDataComp characterDataComp = Owner.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
             if (null != characterDataComp && characterDataComp.monsterWarrior != null)
             {
                 mWarriorConf = App.Instance.configMgr.GetWarriorConf(characterDataComp.monsterWarrior.TypeID, characterDataComp.monsterWarrior.Level);
@@ -462,7 +462,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 if (skillConfig.gid == (int)SpellID.SpellID_MergeHeal || skillConfig.gid == (int)SpellID.SpellID_HealSacrifice)
                 {
                     // Component id 206 is the HP component.
-                    HPComp hpComp = Owner.GetComp(206) as HPComp;
+                    HPComp hpComp = Owner.GetComp(LogicObjCompID.HP) as HPComp;
                     if (null != hpComp)
                     {
                         hpComp.HideHPProgressBarImmediately();
@@ -722,7 +722,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public void PlayWinEffect()
         {
-            CharacterDataComp characterDataComp = Owner.GetComp(200) as CharacterDataComp;
+            CharacterDataComp characterDataComp = Owner.GetComp(LogicObjCompID.CharacterData) as CharacterDataComp;
             if (null != characterDataComp && characterDataComp.monsterWarrior != null)
             {
                 // Uses warrior item gid at quality 0, unlike OnResLoaded which reads gid and

@@ -155,7 +155,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             mHpTextContainer = hpCollegtor.GetComponent<HPTextContainerWrapper>();
 
-            mCharacterEffectComp = Owner.GetComp(203) as EffectComp;
+            mCharacterEffectComp = Owner.GetComp(LogicObjCompID.Effect) as EffectComp;
 
             mHpProgressBarContainer = hpProgressBarContainer.GetComponent<HPProgressBarContainerWrapper>();
             mHpBarItem = mHpProgressBarContainer.NewHpBarItem();
@@ -267,7 +267,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             if (null == mCharacterEffectComp)
             {
-                mCharacterEffectComp = Owner.GetComp(203) as EffectComp;
+                mCharacterEffectComp = Owner.GetComp(LogicObjCompID.Effect) as EffectComp;
             }
 
             float headEffectY = mCharacterEffectComp.GetHeadEffectY();

@@ -118,7 +118,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 if(null!=atkerLogicObj)
                 {
                     // 205 is the component key used here to fetch the attacker's WarriorComp.
-                    WarriorComp warriorComp = atkerLogicObj.GetComp(205) as WarriorComp;
+                    WarriorComp warriorComp = atkerLogicObj.GetComp(LogicObjCompID.Warrior) as WarriorComp;
                     if (null != warriorComp)
                         warriorComp.RotateToFaceBySpeed(weaponUpdator.GetTargetPosition(), 16f);
                 }

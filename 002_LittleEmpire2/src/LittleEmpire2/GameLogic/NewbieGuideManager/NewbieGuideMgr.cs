@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using com.zenmera.highlordserver.proto.config;
+using LittleEmpire2.GameLogic.UI;
 
 namespace LittleEmpire2.GameLogic.NewbieGuideManager
 {
@@ -1511,7 +1512,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 return;
             }
             // While force guide 59 is active, this guide does not advance.
-            if(App.Instance.GUIFrameMgr.IsActive(59))
+            if(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Scenario))
             {
                 return;
             }

@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.Storage {
       get {
         string result = null;
         LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount localAccount =
-          App.Instance.DataSysMgr.GetDataSys (13)
+          App.Instance.DataSysMgr.GetDataSys (LittleEmpire2.GameLogic.DataSystem.DataSysID.LocalAccount)
             as LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount;
         if (localAccount != null) {
           string userFolderName = GetUserFolderName (localAccount);

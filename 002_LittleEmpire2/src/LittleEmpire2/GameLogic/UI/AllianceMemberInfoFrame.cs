@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			// 504 is the id this frame is closed by; it has to match the id the frame was
 			// registered under.
-			App.Instance.GUIFrameMgr.DeActive(504, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.AllianceMemberInfo, false);
 		}
 
 		private void HandleAllianceMemberApplyFriend(GUIMsg msg)

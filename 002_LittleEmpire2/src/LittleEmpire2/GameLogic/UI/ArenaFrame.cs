@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleCloseArenaMsg(GUIMsg msg)
 		{
 			// 19 is the id used to close this frame; the handlers below close it by the same id.
-			App.Instance.GUIFrameMgr.DeActive(19, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Arena, false);
 		}
 
 		private void HandleTopListMsg(GUIMsg msg)
@@ -59,9 +59,9 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			// The cast result is not used; only the Active call and the rank request have an
 			// effect.
-			GUIFrame frame = App.Instance.GUIFrameMgr.GetFrame(33);
+			GUIFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BattleList);
 			BattleListFrame battleListFrame = frame as BattleListFrame;
-			App.Instance.GUIFrameMgr.Active(33);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleList);
 			// The rank request is sent after the list frame is opened, so that frame shows before
 			// the data arrives.
 			HttpPvpSender.SendGetPVPRegionRankRequset();
@@ -70,13 +70,13 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleToBattleMsg(GUIMsg msg)
 		{
 			// This frame is closed before frame 34 opens, so the two are not shown together.
-			App.Instance.GUIFrameMgr.DeActive(19, false);
-			App.Instance.GUIFrameMgr.Active(34);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Arena, false);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.Challenge);
 		}
 
 		private void HandleBuildingArmyMsg(GUIMsg msg)
 		{
-			App.Instance.GUIFrameMgr.DeActive(19, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Arena, false);
 			// The arena frame is closed before entering the battle state.
 			Battle3DState.EnterBattle(Battle3DState.EBattleType.eEmbattle, false, false);
 		}

@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleCloseArenaShopMsg(GUIMsg msg)
 		{
 			// The close sound is played after the frame is closed.
-			App.Instance.GUIFrameMgr.DeActive(752, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ArenaShop, false);
 			App.Instance.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
 		}
 

@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			// The bag list is rebuilt before base.Active so that RefreshBag receives current
 			// items.
-			DataSysItem dataSysItem = App.Instance.DataSysMgr.GetDataSys(201) as DataSysItem;
+			DataSysItem dataSysItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 			dataSysItem.ReBuildBagList();
 			base.Active();
 			this.CallWapperFunction("RefreshBag", dataSysItem.GetItemList());
@@ -61,13 +61,13 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleCloseBag(GUIMsg msg)
 		{
 			// The tooltip is cleared on close so that it does not stay on screen.
-			App.Instance.GUIFrameMgr.DeActive(400, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Bag, false);
 			UITooltip.ShowText(null);
 		}
 
 		private void HandleSellBagItem(GUIMsg msg)
 		{
-			App.Instance.GUIFrameMgr.Active(401);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.ItemConfirm);
 			UITooltip.ShowText(null);
 		}
 
@@ -109,7 +109,7 @@ namespace LittleEmpire2.GameLogic.UI
 			}
 			else if (itemConf.type == 5)
 			{
-				DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
+				DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 				// Type 5 needs the item named by boxGid, and type 6 needs the one named by boxKey;
 				// when it is missing a toast is shown and no request is sent.
 				if (dataSysUser.GetItem(itemConf.boxGid) == null)
@@ -122,7 +122,7 @@ namespace LittleEmpire2.GameLogic.UI
 			}
 			else if (itemConf.type == 6)
 			{
-				DataSysUser dataSysUser2 = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
+				DataSysUser dataSysUser2 = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
 				if (dataSysUser2.GetItem(itemConf.boxKey) == null)
 				{
 					PBItemConf itemConf3 = App.Instance.configMgr.GetItemConf(itemConf.boxKey);
@@ -146,7 +146,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleBagToShop(GUIMsg msg)
 		{
 			UITooltip.ShowText(null);
-			App.Instance.GUIFrameMgr.Active(38);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.Shop);
 		}
 
 		private static void ItemUseDialogConfirm(bool confirmed)
@@ -156,7 +156,7 @@ namespace LittleEmpire2.GameLogic.UI
 				HttpItemSender.SendPBItemUseMessage(BagFrame.UsingItem.id, 1, 0L);
 			}
 			// Closes the shared dialog frame 499 whether or not the player confirmed.
-			App.Instance.GUIFrameMgr.DeActive(499, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
 		}
 	}
 }

@@ -148,7 +148,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 HttpMsgSender.HttpItemSender.SendPBItemUseMessage(viewitem.id, 1, 0L);
                 // After sending the item-use request, frame 499 is deactivated.
-                App.Instance.GUIFrameMgr.DeActive(499, false);
+                App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog, false);
             }
 
         }

@@ -102,7 +102,7 @@ namespace LittleEmpire2.GameLogic.UI
                 UILabel label = destObj.gameObject.GetComponent<UILabel>();
                 // Slot 1 is expected to hold a SampleBuildingDataComp. If it does not, data is
                 // null and the next line throws.
-                SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
+                SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
                         
                 PBBuildingConf clickBuildingConf = App.Instance.configMgr.GetBuildingConf(data.viewData.type);
@@ -403,7 +403,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             HideAll();
 
-            SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
+            SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
 
             bool isMax = false;
@@ -682,7 +682,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             HideAll();
 
-            SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
+            SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
             ShowSpeedUp(1, 1);            
         }
@@ -694,7 +694,7 @@ namespace LittleEmpire2.GameLogic.UI
         public void ShowProduceSelect()
         {
             HideAll();
-            SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
+            SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
             if (data.viewData.type == 10000011 || data.viewData.type == 10000013 || data.viewData.type == 10000008 || data.viewData.type == 10000010)
             {
@@ -715,7 +715,7 @@ namespace LittleEmpire2.GameLogic.UI
         public void ShowUpgradeSelect()
         {
             HideAll();
-            SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
+            SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
             ShowSpeedUp(1, 1);
             
@@ -749,10 +749,10 @@ namespace LittleEmpire2.GameLogic.UI
 
             SetUnSelected();
 
-            BuildingSellInfoFrame frame = (App.Instance.GUIFrameMgr.GetFrame(21) as BuildingSellInfoFrame);
+            BuildingSellInfoFrame frame = (App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BuildingSellInfo) as BuildingSellInfoFrame);
 
             string info = App.Instance.TextMgr.GetMutiText("text_522");
-            SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
+            SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
             PBBuildingConf clickBuildingConf = App.Instance.configMgr.GetBuildingConf(data.viewData.type);
             string s = App.Instance.TextMgr.GetMutiText(clickBuildingConf.nameId);
 
@@ -768,7 +768,7 @@ namespace LittleEmpire2.GameLogic.UI
             CommonDialogFrame.instance.message = info;
             CommonDialogFrame.instance.ShowCancelButton = true;
 
-            App.Instance.GUIFrameMgr.Active(499);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
             App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 
         }
@@ -816,12 +816,12 @@ namespace LittleEmpire2.GameLogic.UI
 
             SetUnSelected();
 
-            SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
-            DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+            SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
+            DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
            
             // conf and userDataSys are looked up but not used in this handler.
             PBBuildingUpgradeConf conf = App.Instance.configMgr.GetBuildingUpgradeConf(data.viewData.type, data.viewData.level + 1);
-            BuildingUpgradeInfoFrame frame = (App.Instance.GUIFrameMgr.GetFrame(20) as BuildingUpgradeInfoFrame);
+            BuildingUpgradeInfoFrame frame = (App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BuildingUpgradeInfo) as BuildingUpgradeInfoFrame);
 
             BuildingUpgradeInfoData cpt = new BuildingUpgradeInfoData();
             cpt.buildingId = data.viewData.type;
@@ -829,7 +829,7 @@ namespace LittleEmpire2.GameLogic.UI
             frame.buildingObj = buildingObj;
             frame.infoData = cpt;
            
-            App.Instance.GUIFrameMgr.Active(20);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.BuildingUpgradeInfo);
             App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 
         }
@@ -846,7 +846,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             SetUnSelected();
 
-            SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
+            SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
 
 
@@ -884,7 +884,7 @@ namespace LittleEmpire2.GameLogic.UI
             // 1.5 becomes 2, and zero time left still costs 1.
             int costInt = (int)(cost + 1);
 
-            DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser userDataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 
             // The check is made on the client against locally cached user data, before the dialog
             // opens.
@@ -901,7 +901,7 @@ namespace LittleEmpire2.GameLogic.UI
             CommonDialogFrame.instance.OnDialogConfirm += SpeedUp;
             CommonDialogFrame.instance.ShowCancelButton = true;
             CommonDialogFrame.instance.message = info;
-            App.Instance.GUIFrameMgr.Active(499);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
             App.Instance.SoundMgr.Play(AudioResources.clickbutton);
         }
 
@@ -918,7 +918,7 @@ namespace LittleEmpire2.GameLogic.UI
 
                 Http_Building_Sender.SpeedUpBuildingRequest(buildingObj);                
 
-                SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
+                SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
                 // Uses the productions as currently cached on the building. Other production types
                 // raise no event.
@@ -948,13 +948,13 @@ namespace LittleEmpire2.GameLogic.UI
 
             SetUnSelected();
 
-            SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
+            SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
             //主城
             if (data.viewData.type == 10000001)
             {
                 // This branch opens frame 37 directly, without passing the building.
-                App.Instance.GUIFrameMgr.Active(37);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.Castle);
             }
             //兵营
             else if (data.viewData.type == 10000002)
@@ -969,7 +969,7 @@ namespace LittleEmpire2.GameLogic.UI
             //训练场
             else if (data.viewData.type == 10000016)
             {
-                App.Instance.GUIFrameMgr.Active(19);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.Arena);
             }
             //军械库
             else if (data.viewData.type == 10000004)
@@ -980,21 +980,21 @@ namespace LittleEmpire2.GameLogic.UI
             //装备
             else if (data.viewData.type == 10000005)
             {
-                App.Instance.GUIFrameMgr.Active(216);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipUpgrade);
             }
             else if (data.viewData.type == 10000006)
             {
-                App.Instance.GUIFrameMgr.Active(200);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.Bistro);
             }
             //神殿
             else if (data.viewData.type == 10000014)
             {
-                App.Instance.GUIFrameMgr.Active(720);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroAltar);
             }
             //符文祭台
             else if (data.viewData.type == 10000015)
             {
-                App.Instance.GUIFrameMgr.Active(407);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.Gem);
             }
             //高级军营
             else if (data.viewData.type == 10000008 || data.viewData.type == 10000010)
@@ -1009,17 +1009,17 @@ namespace LittleEmpire2.GameLogic.UI
             //Ashland
             else if (data.viewData.type == 10000018)
             {
-                App.Instance.GUIFrameMgr.Active(60);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.EventAdventure);
             }
             //Honor Arena
             else if (data.viewData.type == 10000019)
             {
-                App.Instance.GUIFrameMgr.Active(752);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.ArenaShop);
             }
             //遗迹
             else if (data.viewData.type == 10000017)
             {
-                App.Instance.GUIFrameMgr.Active(601);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.Loot);
             }
             //内政建筑
             else if (GlobalTypeExtension.IsDecoBuilding((GlobalType)data.viewData.type))
@@ -1036,9 +1036,9 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void ShowInfo()
         {
-            DecoBuildingInfoFrame frame = (DecoBuildingInfoFrame)App.Instance.GUIFrameMgr.GetFrame(58);
+            DecoBuildingInfoFrame frame = (DecoBuildingInfoFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.DecoBuildingInfo);
             frame.buildingObj = buildingObj;
-            App.Instance.GUIFrameMgr.Active(58);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.DecoBuildingInfo);
         }
 
         /// <summary>
@@ -1056,7 +1056,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             SetUnSelected();
 
-            SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
+            SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
             //主城
             if (data.viewData.type == 10000001)
@@ -1080,7 +1080,7 @@ namespace LittleEmpire2.GameLogic.UI
             //装备
             else if (data.viewData.type == 10000005)
             {
-                App.Instance.GUIFrameMgr.Active(217);                
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipInlay);                
             }
             else if (data.viewData.type == 10000006)
             {
@@ -1094,7 +1094,7 @@ namespace LittleEmpire2.GameLogic.UI
             //符文祭台
             else if (data.viewData.type == 10000015)
             {
-                App.Instance.GUIFrameMgr.Active(216);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipUpgrade);
             }
             //高级军营
             else if (data.viewData.type == 10000008 || data.viewData.type == 10000010)
@@ -1102,31 +1102,31 @@ namespace LittleEmpire2.GameLogic.UI
 
                 // The recruitment screen and its data system both need the building: the frame
                 // takes the object and the data system takes the id.
-                SoldierRecruitmentFrame frame = (App.Instance.GUIFrameMgr.GetFrame(11) as SoldierRecruitmentFrame);
+                SoldierRecruitmentFrame frame = (App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.SoldierRecruitment) as SoldierRecruitmentFrame);
                 frame.mBuilding = buildingObj;
-                DataSysSoldierRecruitment dataSys = App.Instance.DataSysMgr.GetDataSys(102) as DataSysSoldierRecruitment;
+                DataSysSoldierRecruitment dataSys = App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment) as DataSysSoldierRecruitment;
                 dataSys.mCurrBuildingInstanceId = buildingObj.DataID;
-                App.Instance.GUIFrameMgr.Active(11);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.SoldierRecruitment);
             }
             //攻城器械
             else if (data.viewData.type == 10000011 || data.viewData.type == 10000013)
             {
-                SoldierUpgradeFrame frame = (App.Instance.GUIFrameMgr.GetFrame(13) as SoldierUpgradeFrame);
+                SoldierUpgradeFrame frame = (App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.SoldierUpgrade) as SoldierUpgradeFrame);
                 frame.mBuilding = buildingObj;
-                App.Instance.GUIFrameMgr.Active(13);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.SoldierUpgrade);
             }
             //Honor Arena
             else if (data.viewData.type == 10000019)
             {
-                App.Instance.GUIFrameMgr.Active(33);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleList);
             }
             //遗迹
             else if (data.viewData.type == 10000017)
             {
                 // Marks the frame as opened from this menu before activating it.
-                ArtifactFrame artFrame = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(45);
+                ArtifactFrame artFrame = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Artifact);
                 artFrame.FromBuildingMenu = true;
-                App.Instance.GUIFrameMgr.Active(45);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.Artifact);
             }
 
             App.Instance.SoundMgr.Play(AudioResources.clickbutton);
@@ -1147,7 +1147,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             SetUnSelected();
 
-            SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
+            SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
             //主城
             if (data.viewData.type == 10000001)
@@ -1180,7 +1180,7 @@ namespace LittleEmpire2.GameLogic.UI
             //神殿
             else if (data.viewData.type == 10000014)
             {
-                App.Instance.GUIFrameMgr.Active(202);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroList);
             }
             //符文祭台
             else if (data.viewData.type == 10000015)
@@ -1222,7 +1222,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             SetUnSelected();
 
-            SampleBuildingDataComp data = (buildingObj.GetComp(1) as SampleBuildingDataComp);
+            SampleBuildingDataComp data = (buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp);
 
             //主城
             if (data.viewData.type == 10000001)
@@ -1255,7 +1255,7 @@ namespace LittleEmpire2.GameLogic.UI
             //神殿
             else if (data.viewData.type == 10000014)
             {
-                App.Instance.GUIFrameMgr.Active(218);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroSoulList);
             }
             //符文祭台
             else if (data.viewData.type == 10000015)

@@ -36,7 +36,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 return;
             }
-            SampleBuildingDataComp data = buildingObj.GetComp(1) as SampleBuildingDataComp;
+            SampleBuildingDataComp data = buildingObj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
             PBBuildingConf conf = App.Instance.configMgr.GetBuildingConf(data.viewData.type);
             CallWapperFunction("InitDecoBuildingInfo", conf);
             CallWapperFunction("SetDecoBuildingLevel", data.viewData.level);

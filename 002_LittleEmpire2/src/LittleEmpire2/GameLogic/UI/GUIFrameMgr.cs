@@ -257,7 +257,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // Data system 14 is cast to DataSysUser; if it is anything else the cast gives null
             // and the next line throws.
-            DataSysUser dSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             frsInfo.userId = dSysUser.user.userInfo.id;
         
             storedFrameStack.Push(frsInfo);
@@ -279,7 +279,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysUser user = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser user = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
             bool hasID = false;
             
             // 判断当前ID的界面信息是否存在，如果不存在，则维持原来状态不变

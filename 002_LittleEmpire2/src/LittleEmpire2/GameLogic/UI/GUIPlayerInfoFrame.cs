@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleSettingMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.Active(50);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.Setting);
         }
 
         private void HandleAdviseMsg(GUIMsg msg)
@@ -68,7 +68,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleChangeHeadMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.Active(41);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.ChangeHead);
         }
 
         private void HandleChangePasswordMsg(GUIMsg msg)
@@ -80,7 +80,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Closes frame 37 before the login state is queued, so it is not left showing over the
             // loading screen.
-            App.Instance.GUIFrameMgr.DeActive(37);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.Castle);
 
             // The flag is set before the login state is pushed, so that state can read it when it
             // runs.
@@ -110,7 +110,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleClosePlayerInfoMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive(49);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.PlayerInfo);
 
             string newSign = this.RootObject.GetComponent<PlayerInfoFrameWrapper>().Sign.text;
             // Ordinal comparison, so any change counts, including case or whitespace. A null on
@@ -174,10 +174,10 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleSendMailMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.Active(24);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.MailCompose);
             // The frame is activated first so that GetFrame returns it. A new item is made so the
             // compose frame addresses this player as if replying.
-            var frame = App.Instance.GUIFrameMgr.GetFrame(24) as LogicFrame.MailComposeFrame;
+            var frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.MailCompose) as LogicFrame.MailComposeFrame;
 
             frame.originMail = new GameLogic.Storage.Data.Mail.v0.MailItem();
             frame.originMail.SenderId = userId;
@@ -186,7 +186,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleClosePlayerInteractionMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive(29);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.PlayerInteraction);
         }
         private void HandleDeleteFriendMsg(GUIMsg msg)
         {
@@ -226,7 +226,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             Logger.Log("HandleVisitFriendMsgHandleVisitFriendMsg");
 
-            App.Instance.GUIFrameMgr.DeActive(29);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.PlayerInteraction);
 
             DataSysFriends dataSysFriends = (DataSysFriends)App.Instance.DataSysMgr.GetDataSys(DataSysID.Friends);
             // The relation type is stored before the visit request so the visited view knows how

@@ -56,7 +56,7 @@ namespace LittleEmpire2.GameLogic.UI
                 obj.StateMgr.ChangeToState(1);
                 if (App.Instance.LogicSceneMgr.IsForbidenBuild(obj.DisplayObject.transform.position, obj))
                 {
-                    var data_comp = obj.GetComp(1) as SampleBuildingDataComp;
+                    var data_comp = obj.GetComp(LogicObjCompID.BuildingData) as SampleBuildingDataComp;
                     // A zero last position means none was saved, so the building is left where it
                     // is.
                     if (data_comp.originalPos != Vector3.zero)

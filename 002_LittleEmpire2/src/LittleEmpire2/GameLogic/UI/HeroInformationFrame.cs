@@ -299,7 +299,7 @@ namespace LittleEmpire2.GameLogic.UI
             SkillLevelUpFrame.mSkillLevel = curSelectHero.skill2Level;
             SkillLevelUpFrame.mSkillKey = 2;
 
-            App.Instance.GUIFrameMgr.Active(215);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.SkillLevelUp);
         }
 
         void HandleUpgradeLevel3Msg(GUIMsg msg)
@@ -311,7 +311,7 @@ namespace LittleEmpire2.GameLogic.UI
             SkillLevelUpFrame.mSkillLevel = curSelectHero.skill3Level;
             SkillLevelUpFrame.mSkillKey = 3;
 
-            App.Instance.GUIFrameMgr.Active(215);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.SkillLevelUp);
         }
 
         void HandleUpgradeLevel4Msg(GUIMsg msg)
@@ -323,7 +323,7 @@ namespace LittleEmpire2.GameLogic.UI
             SkillLevelUpFrame.mSkillLevel = curSelectHero.skill4Level;
             SkillLevelUpFrame.mSkillKey = 4;
 
-            App.Instance.GUIFrameMgr.Active(215);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.SkillLevelUp);
         }
         void HandleHeroAdvMsg(GUIMsg msg)
         {
@@ -354,7 +354,7 @@ namespace LittleEmpire2.GameLogic.UI
             // curHeroId must be set before Active(203), because that frame's Active sends it to
             // the wrapper.
             HeroInheritFrame.curHeroId = curSelectHero.id;
-            App.Instance.GUIFrameMgr.Active(203);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroInherit);
         }//end handler heroinheritmsg
 
 
@@ -394,7 +394,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             HeroChooseFrame.location = curSelectHero.pos;
-            App.Instance.GUIFrameMgr.Active(213);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroChoose);
         }
 
         #endregion
@@ -456,7 +456,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseHeroInformation(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive(201);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.HeroInformation);
             App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
     }

@@ -86,7 +86,7 @@ namespace LittleEmpire2.GameLogic.UI
             // (499). The request is sent only from the confirm callback.
             if (sacrificeConf.hero.quality >= 4)
             {
-                App.Instance.GUIFrameMgr.Active(499);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
 
                 CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_434");
                 CommonDialogFrame.instance.ShowCancelButton = true;
@@ -108,12 +108,12 @@ namespace LittleEmpire2.GameLogic.UI
                 Http_HeroManagemnet_Sender.SendHeroPromoteRequest(curHeroId, sacrificeHeroId);
             }
             // The dialog closes on both confirm and cancel.
-            App.Instance.GUIFrameMgr.DeActive(499);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog);
         }
 
         void HandleCloseHeroInherit(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive(203);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.HeroInherit);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace LittleEmpire2.GameLogic.UI
             selectedHeroId = 0;
             this.selectedHeroPos = itemPos;
             HeroListFrame.model = HeroListFrameOpenModel.eHeroExp;
-            App.Instance.GUIFrameMgr.Active(202);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroList);
         }
 
         public int GetRetainCount()
@@ -158,8 +158,8 @@ namespace LittleEmpire2.GameLogic.UI
             HeroInheritFrame.curHeroId = qMsg.LongParam;
             
             // The inherit frame is activated before this list is deactivated.
-            App.Instance.GUIFrameMgr.Active(203);
-            App.Instance.GUIFrameMgr.DeActive(202);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroInherit);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.HeroList);
         }
 
         void HandleSelectHeroInList(GUIMsg msg)
@@ -173,7 +173,7 @@ namespace LittleEmpire2.GameLogic.UI
             HeroInformationFrame.curSelectHero = hero;
             // 1 selects the skill position for the detail screen's "ShowChooseHero" call.
             HeroInformationFrame.chooseHeroType = 1;
-            App.Instance.GUIFrameMgr.Active(201);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroInformation);
         }
 
         void HandleHeroListEvolve(GUIMsg msg)
@@ -203,7 +203,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandleCloseHeroList(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive(202);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.HeroList);
             App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
     }

@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseHeroList(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive(218);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.HeroSoulList);
             App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 

@@ -72,7 +72,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleCloseItemConfirm(GUIMsg iMsg)
         {
             // This must match the id the screen is opened under, or closing leaves it on screen.
-            App.Instance.GUIFrameMgr.DeActive(401);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ItemConfirm);
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 HttpItemSender.SendItemSellRequset(items[selectid - 1].Item.id, items[selectid - 1].Item.count);
             }
-            App.Instance.GUIFrameMgr.DeActive(401);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ItemConfirm);
         }
         #endregion
 

@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI
         public void ShowItemInteractionUIFrame(int id)
         {
             itemId = id;
-            App.Instance.GUIFrameMgr.Active(715);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.ItemInteractionUI);
         }
 
         #region 信息注册
@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
         //关闭UI
         void CloseItemInteractionMsg(GUIMsg iMsg)
         {
-            App.Instance.GUIFrameMgr.DeActive(715);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.ItemInteractionUI);
             // The sound plays after the screen is closed, so it is heard even as the screen
             // disappears.
             App.Instance.SoundMgr.Play(AudioResources.bubble);

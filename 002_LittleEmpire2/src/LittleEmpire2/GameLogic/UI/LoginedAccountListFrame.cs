@@ -32,7 +32,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseMessage(GUIMsg iMsg)
         {
-            App.Instance.GUIFrameMgr.DeActive(105);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.LoginedAccountList);
             // Closing the picker sends the player back to the account login screen instead of
             // leaving no login UI.
             App.Instance.GUIFrameMgr.PushAccountLoginFrame();
@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The cast gives null if data system 13 is of another type, and the next line would
             // then throw.
-            DataSysLocalAccount dataSysLocalAccount = App.Instance.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
+            DataSysLocalAccount dataSysLocalAccount = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
             dataSysLocalAccount.tempEmail = account.email;
             dataSysLocalAccount.tempPassword = account.password;
             // The state is set before the request is sent, so the reply is handled as an account
@@ -50,7 +50,7 @@ namespace LittleEmpire2.GameLogic.UI
             LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount.loginState = LittleEmpire2.GameLogic.DataSystem.UserLoginState.eAskingServerListForSwitchedAccount;
             LittleEmpire2.GameLogic.HttpMsgSender.Http_Login_Sender.SendGetServerListRequest(account.email, account.password);
             // The screen closes right after sending the request, without waiting for the reply.
-            App.Instance.GUIFrameMgr.DeActive(105);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.LoginedAccountList);
         }
 
         public override void Active()

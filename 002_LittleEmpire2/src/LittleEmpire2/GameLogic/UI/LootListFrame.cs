@@ -54,9 +54,9 @@ namespace LittleEmpire2.GameLogic.UI
         public void HandleLootListMsg(List<PBViewPVPOpponent> items)
         {
             playerList = items;
-            if (!App.Instance.GUIFrameMgr.IsActive(605))
+            if (!App.Instance.GUIFrameMgr.IsActive(GUIFrameID.LootList))
             {
-                App.Instance.GUIFrameMgr.Active(605);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.LootList);
             }
             else
             {
@@ -81,7 +81,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandleCloseLootListMsg(GUIMsg iMsg)
         {
-            App.Instance.GUIFrameMgr.DeActive(605);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.LootList);
             App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 

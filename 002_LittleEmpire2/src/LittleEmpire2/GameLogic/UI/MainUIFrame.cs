@@ -88,14 +88,14 @@ namespace LittleEmpire2.GameLogic.UI
 			
 			// Subscribes on every Active and unsubscribes in DeActive, so activations must pair
 			// with deactivations to avoid double updates.
-			DataSysUser userDSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
+			DataSysUser userDSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             userDSys.Change += OnUserDataChange;
         }
 		
 		 public override void DeActive()
         {
 			base.DeActive();
-			DataSysUser userDSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
+			DataSysUser userDSys = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
             userDSys.Change -= OnUserDataChange;
         }
 		
@@ -148,13 +148,13 @@ namespace LittleEmpire2.GameLogic.UI
 				return;
 			}
 			
-			DataSysUser mDataSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser mDataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 			int level = App.Instance.configMgr._gameConfig.globalConf.grabOpenLevel;
 			// Unlock rule is level >= grabOpenLevel, yet the toast shows level+1. With
 			// grabOpenLevel 5, a level-4 player is told 6 while level 5 already opens the screen.
 			if(mDataSysUser.user.level >= level)
 			{
-				App.Instance.GUIFrameMgr.Active(601);			
+				App.Instance.GUIFrameMgr.Active(GUIFrameID.Loot);			
 				App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 			}
 			else
@@ -172,7 +172,7 @@ namespace LittleEmpire2.GameLogic.UI
 				return;
 			}
 			
-			App.Instance.GUIFrameMgr.Active(49);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.PlayerInfo);
 		}
 
 		private void HandleOpenChatMsg(GUIMsg msg)
@@ -219,7 +219,7 @@ namespace LittleEmpire2.GameLogic.UI
 				return;				
 			}
 			
-			App.Instance.GUIFrameMgr.Active(18);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.MailUI);
 			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 		}
 		
@@ -230,7 +230,7 @@ namespace LittleEmpire2.GameLogic.UI
 				return;				
 			}
 		
-            App.Instance.GUIFrameMgr.Active(38);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.Shop);
 			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 		}
 
@@ -247,10 +247,10 @@ namespace LittleEmpire2.GameLogic.UI
 			// Runs before the building list opens, so the server has the current building
 			// transforms before a new placement begins.
 			Http_Building_Sender.SendBuildingTransformChangeRequest();
-            App.Instance.GUIFrameMgr.Active(10);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.BuildingList);
 
 			// Fetched but not used below.
-			BuildingListFrame buildlistfram = App.Instance.GUIFrameMgr.GetFrame(10) as BuildingListFrame;
+			BuildingListFrame buildlistfram = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.BuildingList) as BuildingListFrame;
 
             // Hides every bottom-right button, including expand, while the building list is open;
             // NormalState must be called to bring them back.
@@ -265,7 +265,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            App.Instance.GUIFrameMgr.Active(400);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.Bag);
 			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
         }
 
@@ -285,7 +285,7 @@ namespace LittleEmpire2.GameLogic.UI
 
 			HeroToBattleFrame.strThis.targetBattleType = -1;
 			
-			App.Instance.GUIFrameMgr.Active(212);	
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroToBattle);	
 			
 			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 		}
@@ -297,7 +297,7 @@ namespace LittleEmpire2.GameLogic.UI
 				return;				
 			}
 
-			App.Instance.GUIFrameMgr.Active(26);	
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.Friends);	
 			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 		}
 
@@ -310,7 +310,7 @@ namespace LittleEmpire2.GameLogic.UI
 				return;
 			}
 			
-			App.Instance.GUIFrameMgr.Active(103);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.AccountRegister);
 		}
 		
 		private void OnUserDataChange(DataSysUser dSys)
@@ -342,7 +342,7 @@ namespace LittleEmpire2.GameLogic.UI
 			// Type 1 selects the normal task list and type 2 the daily list; the type must be set
 			// before Active so the frame opens on that list.
 			TaskListFrame.Instance.TabIndex = 1;
-			App.Instance.GUIFrameMgr.Active(35);	
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.TaskList);	
 			App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 		}
 		
@@ -353,12 +353,12 @@ namespace LittleEmpire2.GameLogic.UI
 				return;				
 			}
 			
-			DataSysUser mDataSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser mDataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 			int level = App.Instance.configMgr._gameConfig.globalConf.dailyTaskOpenLevel;
 			if( mDataSysUser.user.level >= level )
 			{
 				TaskListFrame.Instance.TabIndex = 2;
-				App.Instance.GUIFrameMgr.Active(35);	
+				App.Instance.GUIFrameMgr.Active(GUIFrameID.TaskList);	
 				App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 			}
 			else
@@ -376,12 +376,12 @@ namespace LittleEmpire2.GameLogic.UI
 				return;				
 			}
 			
-			DataSysUser mDataSysUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser mDataSysUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
 			// Same unlock rule and level+1 toast text as the loot screen, using pvpLevel.
 			int level = App.Instance.configMgr._gameConfig.globalConf.pvpLevel;
 			if(mDataSysUser.user.level >= level)
 			{
-				App.Instance.GUIFrameMgr.Active(33);	
+				App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleList);	
 				App.Instance.SoundMgr.Play(AudioResources.clickbutton);
 			}
 			else

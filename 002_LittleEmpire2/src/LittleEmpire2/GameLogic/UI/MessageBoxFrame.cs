@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.UI
                 _onConfirm();
             // The closed frame is id 1, so HandleOk assumes this dialog is registered under tab id
             // 1.
-            App.Instance.GUIFrameMgr.DeActive(1,false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.MessageBox,false);
         }
 
         public void Refresh()

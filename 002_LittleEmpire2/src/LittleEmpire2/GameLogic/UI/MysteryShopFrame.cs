@@ -43,7 +43,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public void AutoRefreshMysteryShopFrame()
 		{
 			// Redraws only when the shop is already on screen; otherwise Active draws it on open.
-			if(App.Instance.GUIFrameMgr.IsActive(751))
+			if(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.MysteryShop))
 			{
 				CallWapperFunction("InitMysteryShop", null);
 			}
@@ -55,26 +55,26 @@ namespace LittleEmpire2.GameLogic.UI
         public void ShowMysteryShopFrame()
         {
 			
-			DataSysShop shopDSys = (DataSysShop)App.Instance.DataSysMgr.GetDataSys(107);
+			DataSysShop shopDSys = (DataSysShop)App.Instance.DataSysMgr.GetDataSys(DataSysID.Shop);
 			// The refresh request is sent before the frame opens or redraws, so the first draw may
 			// still show the old stock until the reply arrives.
 			if (shopDSys.refreshTimesChange)//每日登陆后的第一次进入商店的时候会自动刷新一次玩家的小商铺
 			{
 				HttpShopSender.MysterShopAutoRefreshRequest();
 			}
-			if(App.Instance.GUIFrameMgr.IsActive(751))
+			if(App.Instance.GUIFrameMgr.IsActive(GUIFrameID.MysteryShop))
 			{
 				CallWapperFunction("InitMysteryShop", null);
 			}
 			else
 			{
-				App.Instance.GUIFrameMgr.Active(751);
+				App.Instance.GUIFrameMgr.Active(GUIFrameID.MysteryShop);
 			}
         }
 		
 		private void HandleMysteryCloseMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive(751, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.MysteryShop, false);
 			App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 
@@ -90,8 +90,8 @@ namespace LittleEmpire2.GameLogic.UI
         /// <param name="msg"></param>
         private void HandleClickRefreshMsg(GUIMsg msg)
         {
-            DataSysUser mDataUser = App.Instance.DataSysMgr.GetDataSys(14) as DataSysUser;//获取刷新次数
-			DataSysItem mDataItem = App.Instance.DataSysMgr.GetDataSys(201) as DataSysItem;
+            DataSysUser mDataUser = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;//获取刷新次数
+			DataSysItem mDataItem = App.Instance.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
 			int refreshCountItemCount = mDataItem.GetItemCount(App.Instance.configMgr._gameConfig.globalConf.mysteryItemGid);
 			// Either a free refresh count or at least one mysteryItemGid item lets the request go
 			// out with no cost prompt.

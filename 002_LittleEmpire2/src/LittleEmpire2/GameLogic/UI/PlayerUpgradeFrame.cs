@@ -62,7 +62,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The level must be stored before Active(710), because Active reads it.
             this.newLevel = newLevel;
-            App.Instance.GUIFrameMgr.Active(710);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.PlayerUpgrade);
         }
 
 
@@ -80,7 +80,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void HandleCloseUpgradePlayerMsg(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.DeActive(710);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.PlayerUpgrade);
             App.Instance.SoundMgr.Play(AudioResources.bubble);
 
             if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null)

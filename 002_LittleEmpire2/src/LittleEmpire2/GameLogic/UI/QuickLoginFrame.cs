@@ -77,12 +77,12 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The next frame opens before this one (id 100) closes.
             App.Instance.GUIFrameMgr.PushAccountLoginFrame();
-            App.Instance.GUIFrameMgr.DeActive(100);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.QuickLogin);
         }
         private void HandleOpenServerList(GUIMsg msg)
         {
-            App.Instance.GUIFrameMgr.Active(104);
-            App.Instance.GUIFrameMgr.DeActive(100);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.ServerSelect);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.QuickLogin);
         }       
         private void HandleDeleteLocalAccount(GUIMsg msg)
         {
@@ -93,7 +93,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysLocalAccount.loginState = UserLoginState.eAskingServerListForSwitchedAccount;
             Http_Login_Sender.SendNewUserGetServerListRequest();
 
-            App.Instance.GUIFrameMgr.DeActive(100);            
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.QuickLogin);            
         }
         private void HandleGoToForum(GUIMsg msg)
         {

@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
 
             isBusy = true;
-            App.Instance.GUIFrameMgr.DeActive(35, true);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.TaskList, true);
             TaskLinkClkMsg msg = guiMsg as TaskLinkClkMsg;
             if (msg.TaskInfo.type == 1)
             {
@@ -109,28 +109,28 @@ namespace LittleEmpire2.GameLogic.UI
                     if (userInfo.user == null || userInfo.user.allianceSimple == null || userInfo.user.allianceSimple.key == 0L)
                     {
                         //创建/加入 部落
-                        App.Instance.GUIFrameMgr.Active(501);
+                        App.Instance.GUIFrameMgr.Active(GUIFrameID.AllianceList);
                     }
                     else
                     {                        //部落内
-                        App.Instance.GUIFrameMgr.Active(500);
+                        App.Instance.GUIFrameMgr.Active(GUIFrameID.AllianceMain);
                     }
 
                     break;
                 case 3:
-                    App.Instance.GUIFrameMgr.Active(10);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.BuildingList);
                     break;
                 case 4:
-                    App.Instance.GUIFrameMgr.Active(33);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleList);
                     break;
                 case 5:
-                    App.Instance.GUIFrameMgr.Active(38);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.Shop);
                     break;
                 case 6:
-                    App.Instance.GUIFrameMgr.Active(40);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.ExpandTerrain);
                     break;
                 case 7:
-                    App.Instance.GUIFrameMgr.Active(400);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.Bag);
                     break;
                 case 8:
                     // Opens recruitment for the barracks GetFreeBarracks returns; the building is
@@ -165,17 +165,17 @@ namespace LittleEmpire2.GameLogic.UI
                 case 11:
                     break;
                 case 12:
-                    App.Instance.GUIFrameMgr.Active(200);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.Bistro);
                     break;
                 case 13:
                     break;
                 case 14:
                     break;
                 case 15:
-                    App.Instance.GUIFrameMgr.Active(202);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroList);
                     break;
                 case 16:
-                    App.Instance.GUIFrameMgr.Active(406);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.Equip);
                     break;
                 case 17:
                     break;
@@ -196,7 +196,7 @@ namespace LittleEmpire2.GameLogic.UI
                     App.Instance.GameStateMgr.SwitchTo(12, stateParam);
                     break;
                 case 20:
-                    App.Instance.GUIFrameMgr.Active(601);
+                    App.Instance.GUIFrameMgr.Active(GUIFrameID.Loot);
                     break;
                 case 21:
                     ArtifactFrame artifact = (ArtifactFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Artifact);
@@ -320,7 +320,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleTaskListCloseMsg(GUIMsg guiMsg)
         {
-            App.Instance.GUIFrameMgr.DeActive(35, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.TaskList, false);
             App.Instance.SoundMgr.Play(AudioResources.bubble);
         }
 

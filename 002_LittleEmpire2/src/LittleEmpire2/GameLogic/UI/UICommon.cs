@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public static void ShowCommonDlg(string content, bool button_ok_show = true, string button_ok_string = "", string button_cancel_string = "", string button_f1_string = "", string button_f2_string = "", string custom_button1_string = "", string custom_button2_string = "", string custom_button3_string = "", DialogEventHandler OnOk = null, DialogFeature1EventHandler OnFeature1 = null, DialogFeature2EventHandler OnFeature2 = null)
 		{
 			CommonDialogFrame.instance.SetCommonDialogInfo(content, button_ok_show, button_ok_string, button_cancel_string, button_f1_string, button_f2_string, custom_button1_string, custom_button2_string, custom_button3_string, OnOk, OnFeature1, OnFeature2);
-			App.Instance.GUIFrameMgr.Active(499);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
 			CommonDialogFrame.instance.CallWapperFunction("InitCommonDialog", CommonDialogFrame.instance);
 		}
 
@@ -119,7 +119,7 @@ namespace LittleEmpire2.GameLogic.UI
 
 		public static bool IsNetWaitting()
 		{
-			return App.Instance.GUIFrameMgr.IsActive(43);
+			return App.Instance.GUIFrameMgr.IsActive(GUIFrameID.NetWait);
 		}
 
 		/// <summary>
@@ -129,13 +129,13 @@ namespace LittleEmpire2.GameLogic.UI
 		public static void ShowNetWait()
 		{
 			mNetWaitCount++;
-			App.Instance.GUIFrameMgr.Active(43);
+			App.Instance.GUIFrameMgr.Active(GUIFrameID.NetWait);
 		}
 
 		public static void HideNetWait()
 		{
 			// If frame 43 is already closed, the count resets instead of going negative.
-			if (!App.Instance.GUIFrameMgr.IsActive(43))
+			if (!App.Instance.GUIFrameMgr.IsActive(GUIFrameID.NetWait))
 			{
 				mNetWaitCount = 0;
 				return;
@@ -143,7 +143,7 @@ namespace LittleEmpire2.GameLogic.UI
 			mNetWaitCount--;
 			if (mNetWaitCount == 0)
 			{
-				App.Instance.GUIFrameMgr.DeActive(43, false);
+				App.Instance.GUIFrameMgr.DeActive(GUIFrameID.NetWait, false);
 			}
 		}
 
@@ -153,7 +153,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public static void CloseNetWait()
 		{
 			mNetWaitCount = 0;
-			App.Instance.GUIFrameMgr.DeActive(43, false);
+			App.Instance.GUIFrameMgr.DeActive(GUIFrameID.NetWait, false);
 		}
 	}
 }

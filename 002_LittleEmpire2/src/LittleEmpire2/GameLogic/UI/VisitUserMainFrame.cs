@@ -40,7 +40,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Closes frame 27, then sends a visit request for the last logged-in local account,
             // which loads the player's own data again.
-            App.Instance.GUIFrameMgr.DeActive(27, false);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.VisitUserMain, false);
             DataSysLocalAccount localAccount = App.Instance.DataSysMgr.GetDataSys(DataSysID.LocalAccount) as DataSysLocalAccount;
             HttpSocialSender.SendVisitUserRequset(localAccount.GetLastLoginedAccountID());
         }
@@ -52,12 +52,12 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleVisitUserHeroMsg(GUIMsg guiMsg)
         {
-            App.Instance.GUIFrameMgr.Active(32);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.FightHero);
         }
 
         private void HandleVisitUserInteractionMsg(GUIMsg guiMsg)
         {
-            App.Instance.GUIFrameMgr.Active(29);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.PlayerInteraction);
         }
 
         /// <summary>

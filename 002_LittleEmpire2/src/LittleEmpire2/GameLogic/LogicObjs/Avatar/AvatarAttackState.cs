@@ -19,7 +19,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
                 comp.enabled = true;
             }
 
-			comp = stateMgr.logicObj.GetComp (103);
+			comp = stateMgr.logicObj.GetComp (LogicObjCompID.AvatarPath);
             if (null != comp)
             {
                 comp.enabled = true;
@@ -34,7 +34,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
                 comp.enabled = false;
             }
 
-			comp = stateMgr.logicObj.GetComp (103);
+			comp = stateMgr.logicObj.GetComp (LogicObjCompID.AvatarPath);
             if (null != comp)
             {
                 comp.enabled = false;

@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 			}
 			
 			// Comp 105 must be a WanderWarriorComp, or the next line throws.
-			wanderComp = stateMgr.logicObj.GetComp (105) as WanderWarriorComp;
+			wanderComp = stateMgr.logicObj.GetComp (LogicObjCompID.WanderWarrior) as WanderWarriorComp;
 			wanderComp.PlayAnimation("walk");
 			avatarAI.enabled = true;
 			

@@ -54,8 +54,8 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 			if (this.OnSelectionConfirmed != null)
 			{
 				EnhanceInputSelectionContainter component = this.RootObject.gameObject.GetComponent<EnhanceInputSelectionContainter>();
-				DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(14);
-				DataSysItem dataSysItem = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(201);
+				DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
+				DataSysItem dataSysItem = (DataSysItem)App.Instance.DataSysMgr.GetDataSys(DataSysID.Item);
 				bool flag = false;
 				// Ids are checked as artifacts first and as equipment only when no artifact
 				// matches.
@@ -90,7 +90,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 				{
 					// Valuable inputs need a second confirm through the shared dialog frame 499
 					// before the callback runs.
-					App.Instance.GUIFrameMgr.Active(499);
+					App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
 					CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_328");
 					CommonDialogFrame.instance.ShowCancelButton = false;
 					// The handler is added again on each confirm; it captures the container, so

@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         public void OnUIRemoveBtn(GUIMsg handler)
         {
-            App.Instance.GUIFrameMgr.Active(499);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
             CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_508");
             CommonDialogFrame.instance.ShowCancelButton = false;
             // The shared dialog's event is appended to with +=, so each press adds another
@@ -77,7 +77,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         public void OnUIBlockBtn(GUIMsg handler)
         {
-            App.Instance.GUIFrameMgr.Active(499);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
             CommonDialogFrame.instance.message = App.Instance.TextMgr.GetMutiText("text_509");
             CommonDialogFrame.instance.ShowCancelButton = false;
             CommonDialogFrame.instance.OnDialogConfirm += OnConfirmBlock;
@@ -85,8 +85,8 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         public void OnUISocialBtn(GUIMsg handler)
         {
-            App.Instance.GUIFrameMgr.Active(29);
-            PlayerInteractionFrame frame = (PlayerInteractionFrame)App.Instance.GUIFrameMgr.GetFrame(29);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.PlayerInteraction);
+            PlayerInteractionFrame frame = (PlayerInteractionFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.PlayerInteraction);
             // Frame 29's type is not set here, so it keeps whatever value it had from its last
             // use.
             frame.userId = curMailItem.SenderId;
@@ -109,7 +109,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                         }
                         // Frame 23 closes whether or not the response is null, so it closes even
                         // when the delete fails.
-                        App.Instance.GUIFrameMgr.DeActive(23);
+                        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.PlayerMailContent);
                         return;
                     });
             }
@@ -118,7 +118,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                 Logger.Log("Mail removal canceled.");
             }
             // The dialog closes at once. The delete response arrives later, through the callback.
-            App.Instance.GUIFrameMgr.DeActive(499);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog);
         }
 
         void OnConfirmBlock(bool result)
@@ -131,12 +131,12 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                     {
                         // Dialog 499 is reopened for the result notice, after the DeActive below
                         // has already closed it.
-                        App.Instance.GUIFrameMgr.Active(499);
+                        App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
                         CommonDialogFrame.instance.message = curMailItem.SenderName + " has been blocked.";
                         CommonDialogFrame.instance.ShowCancelButton = false;
                         CommonDialogFrame.instance.OnDialogConfirm += (bool okResult) =>
                         {
-                            App.Instance.GUIFrameMgr.DeActive(499);
+                            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog);
                         };
                     }
                     return;
@@ -144,12 +144,12 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             }
             // This runs synchronously, before the block callback above, so the closing here does
             // not hide the notice.
-            App.Instance.GUIFrameMgr.DeActive(499);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog);
         }
 
         public void OnUIFavoriteBtn(GUIMsg handler)
         {
-            App.Instance.GUIFrameMgr.Active(499);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.CommonDialog);
             if (curMailItem.IsFavorite)
             {
                 CommonDialogFrame.instance.message = "Are you sure to remove it from favorite list?";
@@ -183,7 +183,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             {
                 Logger.Log("Mail set/unset favorite canceled.");
             }
-            App.Instance.GUIFrameMgr.DeActive(499);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog);
         }
 
         public void OnUIReplyBtn(GUIMsg handler)
@@ -191,8 +191,8 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             // This frame closes before compose opens. The reply reuses the mail itself, so the
             // compose frame reads the sender from it.
             App.Instance.GUIFrameMgr.DeActive(FrameID);
-            App.Instance.GUIFrameMgr.Active(24);
-            var dialogFrame = (MailComposeFrame)App.Instance.GUIFrameMgr.GetFrame(24);
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.MailCompose);
+            var dialogFrame = (MailComposeFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.MailCompose);
             Logger.Log("Setting Mail Item: " + curMailItem.SenderName);
             dialogFrame.originMail = curMailItem;
         }

@@ -100,7 +100,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                         }
                         // The frame is closed even when the response is null, so a failed request
                         // still dismisses the mail view; the change event fires only on success.
-                        App.Instance.GUIFrameMgr.DeActive(22, false);
+                        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SysMailContent, false);
                     });
                 }
                 else
@@ -112,7 +112,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                             Logger.Log("Mail #" + mailItem.Id + " remove response callback invoked.");
                             MailController.Instance.TriggerChangeEvent();
                         }
-                        App.Instance.GUIFrameMgr.DeActive(22, false);
+                        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SysMailContent, false);
                     });
                 }
             }
@@ -177,7 +177,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                     {
                         // This frame closes before the reward frame opens, and only when the
                         // response is not null.
-                        App.Instance.GUIFrameMgr.DeActive(22, false);
+                        App.Instance.GUIFrameMgr.DeActive(GUIFrameID.SysMailContent, false);
 
                         MailController.Instance.TriggerChangeEvent();
                         ReceiveRewardFrame receiveRewardFrame = (ReceiveRewardFrame)App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ReceiveReward);

@@ -200,8 +200,8 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             PBViewEquip equip = CreatePBViewEquipByGid(gid);
             EquipInformationFrame.FromWhere = EquipInformationFrame.EquipWear;
             EquipInformationFrame.viewEquip = equip;
-            EquipInformationFrame frame = App.Instance.GUIFrameMgr.GetFrame(206) as EquipInformationFrame;
-            App.Instance.GUIFrameMgr.Active(206);	
+            EquipInformationFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipInformation) as EquipInformationFrame;
+            App.Instance.GUIFrameMgr.Active(GUIFrameID.EquipInformation);	
         }
 
         /// <summary>
@@ -229,8 +229,8 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 PBViewHeroArtifact artifact = CreateArtifactByGid(gid, amount);
                 // The frame is activated before its fields are set, and needRefresh tells it to
                 // redraw with this artifact.
-                App.Instance.GUIFrameMgr.Active(46);
-                ArtifactInfoFrame frame = App.Instance.GUIFrameMgr.GetFrame(46) as ArtifactInfoFrame;
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.ArtifactInfo);
+                ArtifactInfoFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.ArtifactInfo) as ArtifactInfoFrame;
                 frame.Artifact = artifact;
                 frame.RichMode = false;
                 frame.needRefresh = true;

@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
                 BattleResultFrame.playBackInfo = playbackData;
                 BattleResultFrame.uploadReplay = true;
                 // All static frame data must be set before frame 301 is activated.
-                App.Instance.GUIFrameMgr.Active(301);
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.BattleResult);
             }
             else
             {

@@ -88,15 +88,15 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
                 Logger.Log("Initiating SysMailContentFrame.");
                 // Here the frame is activated before its data is set, the reverse of the order in
                 // MailListItem.
-                App.Instance.GUIFrameMgr.Active(22);
-                SysMailContentFrame frame = App.Instance.GUIFrameMgr.GetFrame(22) as SysMailContentFrame;
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.SysMailContent);
+                SysMailContentFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.SysMailContent) as SysMailContentFrame;
                 frame.mailItem = m_Data;
             }
             else
             {
                 Logger.Log("Initiating PlayerMailContentFrame.");
-                App.Instance.GUIFrameMgr.Active(23);
-                PlayerMailContentFrame frame = App.Instance.GUIFrameMgr.GetFrame(23) as PlayerMailContentFrame;
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.PlayerMailContent);
+                PlayerMailContentFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.PlayerMailContent) as PlayerMailContentFrame;
                 frame.curMailItem = m_Data;
             }
         }
