@@ -31,7 +31,7 @@ namespace VALRORIO.Actions
 		protected override void OnFinished()
 		{
 			rushSpeed = 0;
-			// The next state is started only when the owner still has the eyd flag.
+			// The next state is started only when the owner is still rushing.
 			if (owner.IsAlive && owner.IsRushing)
 			{
 				owner.StartNextState();

@@ -61,7 +61,7 @@ namespace LittleEmpire2.GameLogic.UI
 		private void HandleGemInlay(GUIMsg msg)
 		{
 			var renmsg = msg as QuickParamMsg;
-			// The slot index arrives in the ety field of the message.
+			// The slot index arrives in the message's IntParam.
 			curSlot = renmsg.IntParam;
 			GemChooseFrame.selectIndex = curSlot;
 			App.Instance.GUIFrameMgr.Active(GUIFrameID.GemChoose);

@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.UI
 		}
 
 		/// <summary>
-		/// Dialog info must be set on CommonDialogFrame.dei before frame 499 is activated.
+		/// Dialog info must be set on CommonDialogFrame.instance before frame 499 is activated.
 		/// </summary>
 		public static void ShowCommonDlg(string content, bool button_ok_show = true, string button_ok_string = "", string button_cancel_string = "", string button_f1_string = "", string button_f2_string = "", string custom_button1_string = "", string custom_button2_string = "", string custom_button3_string = "", DialogEventHandler OnOk = null, DialogFeature1EventHandler OnFeature1 = null, DialogFeature2EventHandler OnFeature2 = null)
 		{
@@ -81,7 +81,7 @@ namespace LittleEmpire2.GameLogic.UI
 
 		/// <summary>
 		/// ok is ignored, so login always follows. The login state is queued, loading is switched
-		/// to, and then erb is shut down.
+		/// to, and then the newbie guide is shut down.
 		/// </summary>
 		public static void OnLogin(bool ok)
 		{
@@ -95,7 +95,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			if (ok)
 			{
-				// When ࡀ is set, retry falls back to login instead of repeating the request.
+				// While a newbie guide runs, retry falls back to login instead of repeating the request.
 				if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null)
 				{
 					App.Instance.GameStateMgr.PushWaitingState(3, new LoginStateParam());

@@ -35,7 +35,6 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 		private void OnArtifactCloseBtn(GUIMsg msg)
 		{
 			Logger.Log("On artifact close btn in artifact wear UI.");
-			// Closes by cpb, whereas the other artifact frames close by etn.
 			App.Instance.GUIFrameMgr.DeActive(this.FrameID, false);
 		}
 
