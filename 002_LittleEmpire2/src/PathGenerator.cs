@@ -79,7 +79,7 @@ public class PathGenerator : MonoBehaviour {
 	{
 		// Picks a random object of logic type 200 as the next target; with an empty list the
 		// previous end position is kept.
-		List<LogicObj> tmp = App.Instance.LogicSceneMgr.GetLogicObjsByType(200);
+		List<LogicObj> tmp = App.Instance.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.MiningBuildingType);
 		int i = Random.Range(0, tmp.Count);
 		int count = 0;
 		foreach(LogicObj a in tmp)

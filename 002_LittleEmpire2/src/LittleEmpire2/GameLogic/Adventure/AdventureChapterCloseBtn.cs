@@ -36,7 +36,7 @@ namespace LittleEmpire2.GameLogic.Adventure
 				
 				// Switches to the city state focused on building 4; any later click before
 				// re-enable is only logged.
-				App.Instance.GameStateMgr.SwitchTo(12, param);
+				App.Instance.GameStateMgr.SwitchTo(GameStateID.SwitchRole, param);
 				App.Instance.SoundMgr.Play(LittleEmpire2.Base.Sound.AudioResources.build_placing, false, false, 1f);
 				
 				Logger.Log("On Adventure Chapter close button click.");

@@ -147,7 +147,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		{
 			layoutData.heroLayoutData.Clear();
 			layoutData.warriorLayoutData.Clear();
-			System.Collections.Generic.List<LittleEmpire2.GameLogic.LogicObjs.LogicObj> logicObjsByType = App.Instance.LogicSceneMgr.GetLogicObjsByType(302);
+			System.Collections.Generic.List<LittleEmpire2.GameLogic.LogicObjs.LogicObj> logicObjsByType = App.Instance.LogicSceneMgr.GetLogicObjsByType(LittleEmpire2.GameLogic.LogicObjs.LogicObjTypeID.SoldierType);
 			foreach (LittleEmpire2.GameLogic.LogicObjs.LogicObj item in logicObjsByType)
 			{
 				LittleEmpire2.GameLogic.LogicObjs.CharacterDataComp characterDataComp = item.GetComp(LittleEmpire2.GameLogic.LogicObjs.LogicObjCompID.CharacterData) as LittleEmpire2.GameLogic.LogicObjs.CharacterDataComp;

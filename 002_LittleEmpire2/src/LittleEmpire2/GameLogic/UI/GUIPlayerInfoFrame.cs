@@ -87,7 +87,7 @@ namespace LittleEmpire2.GameLogic.UI
             GameLogic.GameState.LoginState.bUse3366 = true;
             // Login is queued as the waiting state and the Loading state runs first. The "Login"
             // parameter names the scene to load before login resumes.
-            App.Instance.GameStateMgr.PushWaitingState(3, new GameLogic.GameState.LoginStateParam());
+            App.Instance.GameStateMgr.PushWaitingState(GameLogic.GameState.GameStateID.Login, new GameLogic.GameState.LoginStateParam());
 
             GameLogic.GameState.LoadingStateParam param = new GameLogic.GameState.LoadingStateParam("Login", true);
             App.Instance.GameStateMgr.SwitchTo((int)GameLogic.GameState.GameStateID.Loading, param);

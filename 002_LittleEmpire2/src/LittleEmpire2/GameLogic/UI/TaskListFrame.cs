@@ -93,7 +93,7 @@ namespace LittleEmpire2.GameLogic.UI
                 stateParam.TargetFrameID = 11;
                 stateParam.switchToStateParam = new AdventureChapterStateParam(taskLink);
                 stateParam.switchingStyle = SwitchingStateParam.SwitchingStyle.Normal;
-                App.Instance.GameStateMgr.SwitchTo(12, stateParam);
+                App.Instance.GameStateMgr.SwitchTo(GameStateID.SwitchRole, stateParam);
                 return;
             }
 
@@ -182,9 +182,9 @@ namespace LittleEmpire2.GameLogic.UI
                 case 18:
                     // Queues state 3 with login parameters, then switches to loading state 2 with
                     // "Login".
-                    App.Instance.GameStateMgr.PushWaitingState(3, new LoginStateParam());
+                    App.Instance.GameStateMgr.PushWaitingState(GameStateID.Login, new LoginStateParam());
                     var loadingStateParam = new LoadingStateParam("Login", true);
-                    App.Instance.GameStateMgr.SwitchTo(2, loadingStateParam);
+                    App.Instance.GameStateMgr.SwitchTo(GameStateID.Loading, loadingStateParam);
                     break;
                 case 19:
                     SwitchingStateParam stateParam = new SwitchingStateParam();
@@ -193,7 +193,7 @@ namespace LittleEmpire2.GameLogic.UI
                     // Same scene switch as links above 1000, but with chapter 0.
                     stateParam.switchToStateParam = new AdventureChapterStateParam(0);
                     stateParam.switchingStyle = SwitchingStateParam.SwitchingStyle.Normal;
-                    App.Instance.GameStateMgr.SwitchTo(12, stateParam);
+                    App.Instance.GameStateMgr.SwitchTo(GameStateID.SwitchRole, stateParam);
                     break;
                 case 20:
                     App.Instance.GUIFrameMgr.Active(GUIFrameID.Loot);

@@ -85,9 +85,9 @@ namespace LittleEmpire2.GameLogic.UI
 		/// </summary>
 		public static void OnLogin(bool ok)
 		{
-			App.Instance.GameStateMgr.PushWaitingState(3, new LoginStateParam());
+			App.Instance.GameStateMgr.PushWaitingState(GameStateID.Login, new LoginStateParam());
 			LoadingStateParam stateParam = new LoadingStateParam("Login", true);
-			App.Instance.GameStateMgr.SwitchTo(2, stateParam);
+			App.Instance.GameStateMgr.SwitchTo(GameStateID.Loading, stateParam);
 			App.Instance.NewbieGuideMgr.Shutdown();
 		}
 
@@ -98,9 +98,9 @@ namespace LittleEmpire2.GameLogic.UI
 				// While a newbie guide runs, retry falls back to login instead of repeating the request.
 				if (App.Instance.NewbieGuideMgr.currentNewbieGuide != null)
 				{
-					App.Instance.GameStateMgr.PushWaitingState(3, new LoginStateParam());
+					App.Instance.GameStateMgr.PushWaitingState(GameStateID.Login, new LoginStateParam());
 					LoadingStateParam stateParam = new LoadingStateParam("Login", true);
-					App.Instance.GameStateMgr.SwitchTo(2, stateParam);
+					App.Instance.GameStateMgr.SwitchTo(GameStateID.Loading, stateParam);
 					App.Instance.NewbieGuideMgr.Shutdown();
 				}
 				else
@@ -110,9 +110,9 @@ namespace LittleEmpire2.GameLogic.UI
 			}
 			else
 			{
-				App.Instance.GameStateMgr.PushWaitingState(3, new LoginStateParam());
+				App.Instance.GameStateMgr.PushWaitingState(GameStateID.Login, new LoginStateParam());
 				LoadingStateParam stateParam2 = new LoadingStateParam("Login", true);
-				App.Instance.GameStateMgr.SwitchTo(2, stateParam2);
+				App.Instance.GameStateMgr.SwitchTo(GameStateID.Loading, stateParam2);
 				App.Instance.NewbieGuideMgr.Shutdown();
 			}
 		}
