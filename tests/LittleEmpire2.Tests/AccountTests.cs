@@ -143,6 +143,8 @@ namespace LittleEmpire2.Tests
             Assert.NotEqual(old, Accounts.GetLastLoginedAccountID());
             Assert.Contains(old, Accounts.localUserAccounts.Keys);
             Assert.NotEqual(Accounts.GetLocalAccountByID(old).email, Accounts.GetLastLoginUserAccount().email);
+            // Its password is its own, not the code's fixed one that every key account gets.
+            Assert.NotEqual(Accounts.GetLocalAccountByID(old).password, Accounts.GetLastLoginUserAccount().password);
         }
 
         [Fact]

@@ -210,7 +210,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 			PBGetServerListMessage.PBRequest request = new PBGetServerListMessage.PBRequest();
 			PBGetServerListMessage reqGetServerList = new PBGetServerListMessage();
 			DataSysLocalAccount.loginedEmail = null;
-			localAccountDataSys.tempPassword = "123456";
+			localAccountDataSys.tempPassword = System.Guid.NewGuid().ToString("N");// a random password of its own, kept with the local account
 			request.password = localAccountDataSys.tempPassword;
 			request.createNew = true;
 			request.deviceModel = SystemInfo.deviceModel;
