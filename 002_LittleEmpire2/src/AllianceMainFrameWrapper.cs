@@ -339,8 +339,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
 
             foreach (PBViewUserTech.PBViewTechLevel tech in dataSysUser.alliance.tech.techLevel)
             {
-                // A server tech type absent from the config goes to the else branch, whose indexer
-                // read throws KeyNotFoundException.
+                // A server tech type absent from the config has no row and is passed over.
                 if (haveAllianceItem.ContainsKey(tech.type))
                 {
                     haveAllianceItem[tech.type].level = tech.level;
@@ -348,7 +347,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
                 }
                 else
                 {
-                    haveAllianceItem[tech.type].level = 0;
+                    continue;
                 }
             }
             Logger.Log("*** " + dataSysUser.alliance.tech.techLevel.Count);
@@ -362,7 +361,7 @@ public class AllianceMainFrameWrapper : MonoBehaviour
                 }
                 else
                 {
-                    haveAllianceItem[tech.type].count = 0;
+                    continue;
                 }
             }
             Logger.Log("*** " + dataSysUser.alliance.tech.allianceTechLevel.Count);
