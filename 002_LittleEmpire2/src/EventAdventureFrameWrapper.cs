@@ -70,11 +70,10 @@ public class EventAdventureFrameWrapper : MonoBehaviour
             // The GUI layer keeps the model visible to the camera that renders this frame.
             target.SetLayerRecursively(LayerMask.NameToLayer("GUI"));
 
-            target.transform.localScale = Vector3.one * heroSize * MODEL_SCALE;
-
-            // Parent is set after scaling, so the scale set above becomes the local scale under
-            // the anchor.
+            // Parent is set before scaling, since setting it keeps the world scale; the scale set
+            // next is then the local scale under the anchor.
             target.transform.parent = HeroAnchors[index];
+            target.transform.localScale = Vector3.one * heroSize * MODEL_SCALE;
             // Pulled -80 along Z toward the camera so it draws in front of the card.
             target.transform.localPosition = new Vector3(0f, 0f, -80f);
 
