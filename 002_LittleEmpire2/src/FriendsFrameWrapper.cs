@@ -43,9 +43,9 @@ public class FriendsFrameWrapper : MonoBehaviour
   private void FriendTabShow()
   {
     UIToggle toggle = TabFriend.GetComponent<UIToggle>();
-    toggle.value = false;
-    toggle = TabAround.GetComponent<UIToggle>();
     toggle.value = true;
+    toggle = TabAround.GetComponent<UIToggle>();
+    toggle.value = false;
     toggle = TabRequest.GetComponent<UIToggle>();
     toggle.value = false;
     toggle = TabBlackList.GetComponent<UIToggle>();
