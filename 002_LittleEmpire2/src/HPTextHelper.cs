@@ -91,7 +91,7 @@ public class HPTextHelper : MonoBehaviour
 
 	/// <summary>
 	/// A pending RealStart is cancelled first, so a reused label never starts moving on an old
-	/// delay. eNormal only sets the font and leaves the label still.
+	/// delay. eNormal fades the label from the start of its tween again and leaves it still.
 	/// </summary>
 	public void StartMove(EHpTextMoveType a)
 	{
@@ -101,6 +101,9 @@ public class HPTextHelper : MonoBehaviour
 		if (a == EHpTextMoveType.eNormal)
 		{
 			label.font = normalFont;
+			alphaScript.ResetToBeginning();
+			alphaScript.PlayForward();
+			colorScript.enabled = false;
 		}
 		else if (a == EHpTextMoveType.eStraigtUpward)
 		{
