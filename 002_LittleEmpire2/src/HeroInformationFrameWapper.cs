@@ -821,8 +821,8 @@ public class HeroInformationFrameWapper : MonoBehaviour
                 ats = heroInfo.AbilityValues;
             }
 
-            // The power is computed against the other deployed heroes as friends. GetFriends
-            // excludes by Index, while the value passed in is the hero's gid.
+            // The power is computed against the other deployed heroes as friends; GetFriends
+            // leaves out the hero's own gid.
             float power = PowerRankManager.Instance.Compute(heroInfo.inf_, GetFriends(curHeroMsg.gid));
 
             BattlePower.text = ((int)power).ToString();
