@@ -341,7 +341,7 @@ public class HeroListItem : MonoBehaviour
             // the next press.
             if (HeroListFrame.instance.SetHeroAndCount(this.hero.id, this.heroUsedCount))
             {
-                this.opState = OperationState.OperationNone;
+                this.opState = OperationState.OperationRelease;
             }
 
             LabelUsedNumber.text = "X" + this.heroUsedCount.ToString();

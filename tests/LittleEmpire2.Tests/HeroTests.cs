@@ -190,6 +190,29 @@ namespace LittleEmpire2.Tests
             Assert.Equal(App.Instance.TextMgr.GetMutiText("hero_name_" + hero.gid), Label("HeroToBattleUI/HeroModel/Name").text);
         }
 
+        [Fact]
+        public void ExpItemsGoOnlyWhereTheyAreTappedWhenTheListMovesToAnotherHero()
+        {
+            NewPlayer();
+            Draw(() => Heroes().Count == 2);
+            HttpItemSender.SendBuyItemRequset(ExpItem, 0, 3);
+            Program.RunUntil(() => User().items.Any(i => i.gid == ExpItem && i.count == 3));
+            Press("MainUI/Camera/Panel/BottomRight/ButtonInventroy");
+            Program.RunUntil(() => GameObject.Find("BagUI/Scroll/Grid/BagItem(Clone)/Use") != null);
+            Press("BagUI/Scroll/Grid/BagItem(Clone)/Use");
+            Program.RunUntil(() => GameObject.Find("HeroListUI/Scroll/Grid/HeroItem(Clone)") != null);
+            Transform[] rows = GameObject.Find("HeroListUI/Scroll/Grid").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+
+            // One tap on each: the first hero's one is sent, and the second spends no more untapped.
+            Click(rows[0].gameObject);
+            Click(rows[1].gameObject);
+            Wait(2);
+            Assert.Equal("X1", rows[1].Find("Exp/Used").GetComponent<UILabel>().text);
+            Program.RunUntil(() => User().items.Single(i => i.gid == ExpItem).count == 2);
+            Press("HeroListUI/Close");
+            Program.RunUntil(() => User().items.Single(i => i.gid == ExpItem).count == 1);
+        }
+
         /// <summary>
         /// A tavern from the building list, then its gold draws (the free ones, then paid) until the
         /// account holds what the test needs.
