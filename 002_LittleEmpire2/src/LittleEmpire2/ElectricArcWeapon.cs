@@ -45,9 +45,6 @@ namespace LittleEmpire2
                     weaponTargetX = data.TargetWorldX;
                     if (data.Owner != null && data.Owner.Config.isWall)
                     {
-                        // Must run before attackerStartPosZ is overwritten below in the non-tick
-                        // branch, so a building's first shot reads the previous value of the
-                        // field.
                         weaponTargetZ = attackerStartPosZ;
                     }
                     else
@@ -57,6 +54,13 @@ namespace LittleEmpire2
                 }
                 else
                 {
+                    // The start position is only fetched for the first shot; ticks reuse the
+                    // previous end point. It comes first, as a building's end Z is its start Z.
+                    Vector3 startPos = App.Instance.LogicSceneMgr.GetWeaponStartPosition(data, skillConf);
+                    attackerStartPosX = startPos.x;
+                    weaponStartY = startPos.y;
+                    attackerStartPosZ = startPos.z;
+
                     weaponTargetX = data.TargetWorldX;
                     if (data.Owner != null && data.Owner.Config.isWall)
                     {
@@ -66,13 +70,6 @@ namespace LittleEmpire2
                     {
                         weaponTargetZ = data.TargetWorldZ;
                     }
-
-                    // The start position is only fetched for the first shot; ticks reuse the
-                    // previous end point.
-                    Vector3 startPos = App.Instance.LogicSceneMgr.GetWeaponStartPosition(data, skillConf);
-                    attackerStartPosX = startPos.x;
-                    weaponStartY = startPos.y;
-                    attackerStartPosZ = startPos.z;
                 }
 
                 if (data.Owner != null)
