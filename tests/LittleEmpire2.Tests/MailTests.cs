@@ -26,10 +26,14 @@ namespace LittleEmpire2.Tests
             Press(MainButtons + "ButtonMail");
             Program.RunUntil(() => Item("System") != null);
             Assert.Equal("Welcome", Item("System").transform.Find("Title").GetComponent<UILabel>().text);
+            Assert.True(MailController.Instance.HasUnreadMail());
+            Assert.Equal(1, MailController.Instance.GetUnreadSysMailCount());
 
             // Opened it is read; removed it is gone from the box.
             Click(Item("System"));
             Program.RunUntil(() => GameObject.Find("MailContentAttachUI/Remove") != null && MailController.Instance.MailList.Single().IsRead);
+            Assert.False(MailController.Instance.HasUnreadMail());
+            Assert.Equal(0, MailController.Instance.GetUnreadSysMailCount());
             Assert.Equal("Welcome", Label("MailContentAttachUI/Title").text);
             Assert.Equal("20", Label("MailContentAttachUI/Attachments/Attachment1/Count").text);
             Press("MailContentAttachUI/Remove");

@@ -134,24 +134,24 @@ namespace LittleEmpire2.GameLogic.Controller
         /// </summary>
         public bool HasUnreadMail()
         {
-            return mailCollectionData.SystemMailList.Exists(item => item.isUnread == false) ||
-                mailCollectionData.AttackReportList.Exists(item => item.isUnread == false) ||
-                mailCollectionData.DefenseReportList.Exists(item => item.isUnread == false);
+            return mailCollectionData.SystemMailList.Exists(item => item.isUnread) ||
+                mailCollectionData.AttackReportList.Exists(item => item.isUnread) ||
+                mailCollectionData.DefenseReportList.Exists(item => item.isUnread);
         }
 
         public int GetUnreadSysMailCount()
         {
-            return mailCollectionData.SystemMailList.Count(item => item.isUnread == false);
+            return mailCollectionData.SystemMailList.Count(item => item.isUnread);
         }
 
         public int GetUnreadDefenseReportCount()
         {
-            return mailCollectionData.DefenseReportList.Count(item => item.isUnread == false);
+            return mailCollectionData.DefenseReportList.Count(item => item.isUnread);
         }
 
         public int GetUnreadAttackReportCount()
         {
-            return mailCollectionData.AttackReportList.Count(item => item.isUnread == false);
+            return mailCollectionData.AttackReportList.Count(item => item.isUnread);
         }
 
         /// <summary>
