@@ -1729,14 +1729,14 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 TechInfo techInfo = new TechInfo();
                 tech = new TechSegment(techInfo);
-                if (hp != 0)
-                {
-                    techInfo.Delta(new TechItem(TechTarget.All, AbilityType.apScale, hp));
-                    techInfo.Delta(new TechItem(TechTarget.All, AbilityType.attackScale, hp));
-                }
                 if (attack != 0)
                 {
-                    techInfo.Delta(new TechItem(TechTarget.All, AbilityType.hpScale, attack));
+                    techInfo.Delta(new TechItem(TechTarget.All, AbilityType.apScale, attack));
+                    techInfo.Delta(new TechItem(TechTarget.All, AbilityType.attackScale, attack));
+                }
+                if (hp != 0)
+                {
+                    techInfo.Delta(new TechItem(TechTarget.All, AbilityType.hpScale, hp));
                 }
                 return new TechSegment[] { tech };
             }
@@ -1753,14 +1753,14 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 TechInfo techInfo = new TechInfo();
                 tech = new TechSegment(techInfo);
-                if (hp != 0)
-                {
-                    techInfo.Delta(new TechItem(TechTarget.All, AbilityType.apScale, hp));
-                    techInfo.Delta(new TechItem(TechTarget.All, AbilityType.attackScale, hp));
-                }
                 if (attack != 0)
                 {
-                    techInfo.Delta(new TechItem(TechTarget.All, AbilityType.hpScale, attack));
+                    techInfo.Delta(new TechItem(TechTarget.All, AbilityType.apScale, attack));
+                    techInfo.Delta(new TechItem(TechTarget.All, AbilityType.attackScale, attack));
+                }
+                if (hp != 0)
+                {
+                    techInfo.Delta(new TechItem(TechTarget.All, AbilityType.hpScale, hp));
                 }
                 return new TechSegment[] { tech };
             }
