@@ -421,11 +421,11 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 DataSysUser userData = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
                 PBEnlargeInstanceConf enlargeExpandConf = App.Instance.configMgr.GetEnlargeInstanceConf(userData.user.cityLevel + 1, userData.user.enlargeProgress);
-                // A missing expand config is only logged. The wallHp read below then throws on
-                // null.
+                // A missing expand config is logged, and no fight starts without its wall HP.
                 if (null == enlargeExpandConf)
                 {
                     Logger.LogError("UserData.ViewUser.cityLevel+1 " + (userData.user.cityLevel + 1) + "  UserData.ViewUser.enlargeProgress " + userData.user.enlargeProgress);
+                    return;
                 }
 
                 dataSysFormation.SaveFormationToDisk(0, null, string.Empty);
