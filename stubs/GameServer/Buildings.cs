@@ -341,7 +341,7 @@ namespace GameServerStandIn
         private static int SpeedUpCost(int seconds)
         {
             float hour = seconds / 3600f;
-            float cost = hour < 0.5f ? 6 * hour : hour <= 2 ? 4 * hour + 1f : hour <= 12 ? 3 * hour + 3f : hour <= 24 ? 2 * hour + 15f : hour + 19f;
+            float cost = hour < 0.5f ? 6 * hour : hour <= 2 ? 4 * hour + 1f : hour <= 12 ? 3 * hour + 3f : hour <= 24 ? 2 * hour + 15f : hour + 39f;
             return (int)(cost + 1);
         }
 

@@ -854,8 +854,7 @@ namespace LittleEmpire2.GameLogic.UI
             // timeLeft is in seconds. For example, 5400 s gives 1.5 h.
             float hour = (data.viewData.timeLeft / 3600f);
             // The cost rises piecewise with hours left, at a lower rate per hour for longer waits.
-            // The pieces meet at 0.5 h (3), 2 h (9) and 12 h (39). At 24 h the third piece gives
-            // 63; just above 24 h the last piece gives about 43.
+            // The pieces meet at 0.5 h (3), 2 h (9), 12 h (39) and 24 h (63).
             if (hour < 0.5)
             {
                 // For example, 0.25 h gives 1.5 before rounding.
@@ -877,7 +876,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else if (hour > 24)
             {
-                cost = 1 * hour + 19f;
+                cost = 1 * hour + 39f;
             }
 
             // Adds one and truncates, so the price is floor(cost) + 1. A cost of 7.0 becomes 8,

@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.UI
             float mojoNeeds = 0;
             // timeLeft is in seconds, so the cost is computed from fractional hours. Examples:
             // 0.25 h costs 1.5, 1 h costs 4*1+1 = 5, 6 h costs 3*6+3 = 21, 20 h costs 2*20+15 =
-            // 55, and 30 h costs 30+19 = 49.
+            // 55, and 30 h costs 30+39 = 69.
             float needHours = dataComp.viewData.timeLeft/3600.0f;
             if (needHours < 0.5)
             {
@@ -79,7 +79,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else if (needHours > 24)
             {
-                mojoNeeds = needHours + 19;
+                mojoNeeds = needHours + 39;
             }
 
             DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
