@@ -37,12 +37,12 @@ public class ImageEffectBase : MonoBehaviour
             return;
         }
 
+        shader = Shader.Find("NewbieGuideEffect");
+
         if (!shader || !shader.isSupported)
         {
             enabled = false;
         }
-
-        shader = Shader.Find("NewbieGuideEffect");
     }
 
     /// <summary>
