@@ -1171,11 +1171,16 @@ namespace VALRORIO
 			if (damage < 0) {
 				damage = 0;
 			}
+			float hpBefore = target.currHp_;
 			target.DeltaHp(this, info, -damage, dmgType);
 			// Kill rewards (kill heal and energy) apply only when this hit did damage and left the
-			// target at or below zero hp. Otherwise the target is interrupted if hit power plus
+			// target at or below zero hp, once for one death: a target already there before this
+			// hit was killed by an earlier one. Otherwise the target is interrupted if hit power plus
 			// interruptPower is greater than its steel-armor power.
 			if (target.currHp_ <= 0 && damage > 0) {
+				if (hpBefore <= 0) {
+					return;
+				}
 				target.inf_.killerID = this.info_;
 				float toHeal = this.GetDynamicAbility(AbilityType.killToHeal) * this.GetScale(AbilityType.healScale);
 				if (toHeal > 0) {
