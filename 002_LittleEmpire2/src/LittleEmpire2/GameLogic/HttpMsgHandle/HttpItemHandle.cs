@@ -237,14 +237,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.EquipChoose))
 				{
 					EquipChooseFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.EquipChoose) as EquipChooseFrame;
-					// These list updates pass GemInlayFrame.curEquip, which this method
-					// reassigns only for the gem inlay screen.
-					frame.CallWapperFunction("UpdateItem", GemInlayFrame.curEquip);
+					frame.CallWapperFunction("UpdateItem", GemChooseFrame.curEquip);
 				}
                 if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Equip))
                 {
                     EquipFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Equip) as EquipFrame;
-                    frame.CallWapperFunction("UpdateItem", GemInlayFrame.curEquip);
+                    frame.CallWapperFunction("UpdateItem", GemChooseFrame.curEquip);
                 }
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroToBattle))
 				{
@@ -295,7 +293,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.Equip))
                 {
                     EquipFrame frame = App.Instance.GUIFrameMgr.GetFrame(GUIFrameID.Equip) as EquipFrame;
-                    frame.CallWapperFunction("UpdateItem", GemInlayFrame.curEquip);
+                    frame.CallWapperFunction("UpdateItem", GemChooseFrame.curEquip);
                 }
 				if (App.Instance.GUIFrameMgr.IsActive(GUIFrameID.HeroToBattle))
 				{
