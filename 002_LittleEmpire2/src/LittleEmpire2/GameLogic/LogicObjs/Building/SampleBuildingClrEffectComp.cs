@@ -53,7 +53,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             base.OnDisableInternal();
 
             mRenderer = Owner.DisplayObject.GetComponentInChildren<MeshRenderer>();
-            mOldMaterial = mRenderer.sharedMaterial;
+            // The original is kept once; after the first enable the shared material is this
+            // renderer's own copy.
+            mOldMaterial = mOldMaterial ?? mRenderer.sharedMaterial;
             mChangedMaterial = mRenderer.material;
             // Putting the colour back to white leaves the building at normal brightness while it
             // is not selected.
