@@ -531,10 +531,8 @@ namespace VALRORIO.Configs
                 case TargetPosition.parabola:
                     posZ = attacker.CurrY + (float)extraSecond;
                     posX = attacker.team_ ? attacker.CurrX + (float)extraFirst : attacker.CurrX - (float)extraFirst;
-                    // The return values of ConstrainX and ConstrainY are not stored, so posX and
-                    // posZ keep their unconstrained values.
-                    attacker.BattleManager.ConstrainX( posX );
-                    attacker.BattleManager.ConstrainY( posZ );
+                    posX = attacker.BattleManager.ConstrainX( posX );
+                    posZ = attacker.BattleManager.ConstrainY( posZ );
                     break;
             }
         }
