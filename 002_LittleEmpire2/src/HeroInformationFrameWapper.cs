@@ -1428,9 +1428,8 @@ public class HeroInformationFrameWapper : MonoBehaviour
         {
             if (null != smr)
             {
-                // This edits the shared material, so the shader and tint apply to every renderer
-                // using that material, not only this instance.
-                Material material = smr.sharedMaterial;
+                // The renderer's own copy is edited, so other models using the material keep it.
+                Material material = smr.material;
                 material.shader = Shader.Find("Self-Illumin/Diffuse");
                 material.color = new Color(0.6f, 0.6f, 0.6f, 1.0f);
                 smr.gameObject.layer = LayerMask.NameToLayer("HeroInfo");
