@@ -155,9 +155,9 @@ public class HeroListItem : MonoBehaviour
         // Quality, not hero.star, drives both star rows.
         SetStars(heroConf.hero.quality);
         RefreshNewStar(heroConf.hero.quality);
-        if (hero.heroState == 1 && null!=this.flag)
+        if (null!=this.flag)
         {
-            this.flag.SetActive(true);
+            this.flag.SetActive(hero.heroState == 1);
         }
     }
 
@@ -502,7 +502,8 @@ public class HeroListItem : MonoBehaviour
         {
             return;
         }
-        // Makes quality + 1 stars; this grid is not cleared here, so calling it again adds more.
+        // Makes quality + 1 stars, after the stars of an earlier binding are removed.
+        ClearStar();
         for (int i = 0; i < star + 1; i++)
         {
             GameObject newStar = Instantiate(Star) as GameObject;
