@@ -422,6 +422,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 return;
             }
 
+            // A unit without a warrior config (a wall) has no bones or sizes to place them by.
+            if (null == mWarriorConf)
+            {
+                return;
+            }
+
             PBSkillConf skillConfig = App.Instance.configMgr.GetSkillConf(pSkillGid);
             if (null != skillConfig)
             {
@@ -433,8 +439,6 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     // chest bone, then the model root.
                     if (mAllBonesList.ContainsKey(detailConfig.boneName))
                     {
-                        // mWarriorConf is read here without a null check, so a unit with no
-                        // warrior config must not have skills with effect details.
                         player.Execute(Owner, detailConfig, mAllBonesList[detailConfig.boneName], true, mWarriorConf.shadowY);
                     }
                     else if (detailConfig.followPoint)
@@ -584,9 +588,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         delay = config.deadEffectDelay[i];
                     }
                     DelayEffectPlayer player = Owner.DisplayObject.AddComponent<DelayEffectPlayer>();
-                    // Uses the chest bone position, so a model with no chest bone resolved cannot
-                    // play dead effects.
-                    player.Execute(mChestBone.position, delay, config.deadEffect[i]);
+                    // At the chest bone, or at the model root when no chest bone was resolved.
+                    player.Execute((null != mChestBone ? mChestBone : Owner.DisplayObject.transform).position, delay, config.deadEffect[i]);
                 }
             }
         }
