@@ -162,7 +162,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             GUIFrame forms = App.Instance.GUIFrameMgr.GetFrame(mArrowDesc.CanvasType);
             if (forms == null) return;
             GameObject PForm = forms.RootObject;
-            if (PForm == null || !PForm.activeSelf) return;
+            if (PForm == null) return;
             BoxCollider[] collider = PForm.GetAllComponentsInChildren<BoxCollider>();
             foreach (BoxCollider boxCollider in collider)
             {
@@ -493,9 +493,8 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         }
 
         /// <summary>
-        /// Undoes the locking done in OnGUI for the same arrow type. It returns early if the frame
-        /// or target is gone, and then those controls stay locked. Type 2 and any other type fall
-        /// through to unlocking the main frame.
+        /// Undoes the locking done in OnGUI for the same arrow type, also while the frame is hidden
+        /// or its target is gone. Type 2 and any other type fall through to unlocking the main frame.
         /// </summary>
         public void Exit()
         {
@@ -504,14 +503,13 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 GUIFrame forms = App.Instance.GUIFrameMgr.GetFrame(mArrowDesc.CanvasType);
                 if (forms == null) return;
                 GameObject PForm = forms.RootObject;
-                if (PForm == null || !PForm.activeSelf) return;
+                if (PForm == null) return;
                 string strMP = mArrowDesc.ObjPath;
                 Transform tfMP = PForm.transform.Find(strMP);
-                if (tfMP == null) return;
-                SetBtnEnable(mArrowDesc.CanvasType, tfMP.gameObject, true);
+                SetBtnEnable(mArrowDesc.CanvasType, tfMP == null ? null : tfMP.gameObject, true);
                 if (this.mScenarioIndex == 11)
                 {
-                    SetInstanceSceneEnable(tfMP.gameObject, true);
+                    SetInstanceSceneEnable(tfMP == null ? null : tfMP.gameObject, true);
                 }
             }
             else if (mArrowType == 4)
