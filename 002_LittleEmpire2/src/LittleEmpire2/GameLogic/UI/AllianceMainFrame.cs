@@ -132,7 +132,7 @@ namespace LittleEmpire2.GameLogic.UI
             // The cancel button flag is not set here, so the dialog keeps whatever value the
             // previous use left.
             CommonDialogFrame.instance.message = "Are you sure to cost 9999999 $ ?";            
-            CommonDialogFrame.instance.OnDialogConfirm += new DialogEventHandler(ScienceUpgradeDialogConfirm);
+            CommonDialogFrame.instance.OnDialogConfirm += new DialogEventHandler(AllianceScienceUpgradeDialogConfirm);
 
         }
 
@@ -150,6 +150,16 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser data = App.Instance.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
           
             HttpAllianceSender.SendPBAllianceLevelUpMessage(data.user.allianceSimple.level);
+            App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog);
+        }
+
+        /// <summary>
+        /// On OK the view upgrades its chosen science, as its Learn button does (Cancel only closes).
+        /// </summary>
+        void AllianceScienceUpgradeDialogConfirm(bool ok)
+        {
+            if (!ok) return;
+            CallWapperFunction("AllianceScienceUpgrade", null);
             App.Instance.GUIFrameMgr.DeActive(GUIFrameID.CommonDialog);
         }
 
