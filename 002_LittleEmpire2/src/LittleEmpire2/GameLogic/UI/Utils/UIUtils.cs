@@ -210,18 +210,20 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         /// </summary>
         public static void OnIconClickShowTips(int gid, int amount = 0)
         {
-            // For hero and soul, only the shared frame data is set here. No frame is activated.
+            // A hero or soul opens the hero detail screen on that hero.
             if (DataSysUser.IsSoul(gid))
             {
                 PBViewHero pbHero = CreatePBViewHeroBySoulGid(gid);
                 HeroInformationFrame.curSelectHero = pbHero;
                 HeroInformationFrame.curSelectTab = 0;
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroInformation);
             }
             else if (GlobalTypeExtension.IsHero((GlobalType)gid))
             {
                 PBViewHero pbHero = CreatePBViewHeroByHeroGid(gid);
                 HeroInformationFrame.curSelectHero = pbHero;
                 HeroInformationFrame.curSelectTab = 0;
+                App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroInformation);
             }
             else if (GlobalTypeExtension.IsArtifact((GlobalType)gid))
             {
