@@ -65,6 +65,33 @@ namespace LittleEmpire2.Tests
         }
 
         [Fact]
+        public void ARecruitPastTheGoldOffersTheGoldChest()
+        {
+            NewPlayer();
+            PBViewBuilding barracks = Build(10000008);
+            int gold = User().gold;
+            Select((float)barracks.centerX, (float)barracks.centerY);
+            Press(Menu + "ButtonFeature2");
+            Program.RunUntil(() => GameObject.Find("SoldierRecruitment/Soldiers/Grid/SoldierItem(Clone)") != null);
+            // Bowmen cost 400 each: the gold pays for two, the third offers the gold chest.
+            GameObject bowman = GameObject.Find("SoldierRecruitment/Soldiers/Grid").transform.Cast<Transform>()
+                .Single(t => t.Find("GoldLabel").GetComponent<UILabel>().text == "400").gameObject;
+            for (int i = 0; i < 3; i++)
+            {
+                bowman.SendMessage("OnClick");
+                Frames(2);
+            }
+            Program.RunUntil(() => GameObject.Find("ShopCountUI/Window/Ok") != null);
+            Assert.Equal("2", Label("SoldierRecruitment/Recruitment/Grid/RecruitmentItem(Clone)/Num").text);
+            // The chest (500 gold) is bought, and the two are paid for.
+            Press("ShopCountUI/Window/Ok");
+            Program.RunUntil(() => User().gold == gold + 500);
+            Press("SoldierRecruitment/Ok");
+            Program.RunUntil(() => User().usedPopulation == 10 && User().gold == gold + 500 - 800);
+            Program.RunUntil(() => User().army.soldiers.Any(c => c.type == 21000002 && c.count == 2), 20);
+        }
+
+        [Fact]
         public void ATrainingInstituteUpgradesASoldierForGold()
         {
             NewPlayer();

@@ -180,9 +180,10 @@ namespace LittleEmpire2.GameLogic.UI
 
             SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mDefaultDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
 
-            // Population is reserved locally as soon as the soldier is queued, so later clicks see
-            // the reduced headroom. Cancelling an item or closing the frame gives it back.
+            // Population and gold are reserved locally as soon as the soldier is queued, so later
+            // clicks see the reduced headroom. Cancelling an item or closing the frame gives them back.
             dataSysUser.user.usedPopulation += soldierItemMsg.Soldier.mWorkforce;
+            dataSysUser.user.gold -= soldierItemMsg.Soldier.mGold;
             bool isNotNew = false;
 
             // Queue entries are keyed by army id plus level. The same soldier at the same level
@@ -232,8 +233,9 @@ namespace LittleEmpire2.GameLogic.UI
                  (DataSysSoldierRecruitment)App.Instance.DataSysMgr.GetDataSys(DataSysID.SoldierRecruitment);
             RecruitmentItemMsg recruitmentItemMsg = msg as RecruitmentItemMsg;
 
-            // Gives back the population reserved for one soldier of this entry.
+            // Gives back the population and gold reserved for one soldier of this entry.
             dataSysUser.user.usedPopulation -= recruitmentItemMsg.soldierproduceinfo.mUseUnit;
+            dataSysUser.user.gold += recruitmentItemMsg.soldierproduceinfo.mGoldCost;
             SoldierRecruitmentUnit soldierRecruitmentUnit = dataSysSoldierRecruitment.mDefaultDic[dataSysSoldierRecruitment.mCurrBuildingInstanceId];
 
             SoldierProduceInfo info2 = null;
@@ -294,8 +296,8 @@ namespace LittleEmpire2.GameLogic.UI
                 }
 
                 DataSysUser dataSysUser = (DataSysUser)App.Instance.DataSysMgr.GetDataSys(DataSysID.User);
-                // Restores the values captured in Active, undoing every population change made
-                // while the frame was open.
+                // Restores the values captured in Active, undoing every population and gold change
+                // made while the frame was open.
                 dataSysUser.user.usedPopulation = mOldUsePalaceUser;
                 dataSysUser.user.gold = mOldUseGold;
 
