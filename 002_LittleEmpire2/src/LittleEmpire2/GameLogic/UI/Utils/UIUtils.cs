@@ -214,16 +214,12 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             if (DataSysUser.IsSoul(gid))
             {
                 PBViewHero pbHero = CreatePBViewHeroBySoulGid(gid);
-                HeroInformationFrame.curSelectHero = pbHero;
-                HeroInformationFrame.curSelectTab = 0;
-                App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroInformation);
+                HeroInformationFrame.EnterFrame(pbHero, 0);
             }
             else if (GlobalTypeExtension.IsHero((GlobalType)gid))
             {
                 PBViewHero pbHero = CreatePBViewHeroByHeroGid(gid);
-                HeroInformationFrame.curSelectHero = pbHero;
-                HeroInformationFrame.curSelectTab = 0;
-                App.Instance.GUIFrameMgr.Active(GUIFrameID.HeroInformation);
+                HeroInformationFrame.EnterFrame(pbHero, 0);
             }
             else if (GlobalTypeExtension.IsArtifact((GlobalType)gid))
             {
